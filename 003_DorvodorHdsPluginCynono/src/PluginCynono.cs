@@ -1,0 +1,75 @@
+namespace Dorvodor.Hds.Plugin.Cynono
+{
+    using System.Reflection;
+    using Base;
+    using Base.Entities;
+    using Xvds;
+
+    public class Cynono : PluginBase
+    {
+        public Cynono()
+        {
+            CacheViewsByAssembly(Assembly.GetExecutingAssembly());
+        }
+
+        private void SetPreconditions(string preconditions)
+        {
+            var conditions = preconditions.Split(';');
+            foreach (var condition in conditions)
+            {
+                switch (condition)
+                {
+                    case "VehicleSpeedLess60mph":
+                        AddPrecondition(Udi.VehicleSpeed, TriggerType.LessThan, "60");
+                        break;
+                    case "KOEO":
+                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.Equals, "0");
+                        break;
+                    case "KOER":
+                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.GreaterThan, "400");
+                        break;
+                    case "VehicleStopped":
+                        AddPrecondition(Udi.VehicleSpeed, TriggerType.Equals, "0");
+                        break;
+                    case "BatteryGreater10.5":
+                        AddPrecondition(Udi.ModuleBatteryVoltage, TriggerType.GreaterThan, "10.5");
+                        break;
+                    case "EngineRPMLess400":
+                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.LessThan, "400");
+                        break;
+                    case "EngineRPMLess6000":
+                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.LessThan, "6000");
+                        break;
+                    case "EngineRPMLess1500":
+                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.LessThan, "1500");
+                        break;
+                    case "SelectedGearDrive":
+                        AddPrecondition(Udi.ActSelectedGear, TriggerType.Equals, "Drive");
+                        break;
+                    case "SelectedGearReverse":
+                        // ActSelectedGear was missing for Gen 1. For some reason, 3306 is usable for Gen 1.
+                        AddPrecondition(Udi._3306_1, TriggerType.Equals, "Reverse");
+                        break;
+                    case "SelectedGearFifth":
+                        AddPrecondition(Udi.ActSelectedGear, TriggerType.Equals, "Fifth");
+                        break;
+                }
+            }
+        }
+
+        protected override void HandleShowCautionDialogCommand(string[] fields, out bool handled)
+        {
+            int resultsState = int.Parse(fields[2]);
+            Module.SendMessageResponse(0, "0");
+            handled = true;
+        }
+    }
+
+    public static class CynonoFormID
+    {
+        public const FormId RESET_TRANS_HEALTH_MONITOR = (FormId)307;
+        public const FormId GEN5_OUTPUT = (FormId)306;
+        public const FormId SHIFT_ADAPT_MONITOR = (FormId)304;
+        public const FormId IO_FUNCTIONS = (FormId)303;
+    }
+}

@@ -1,0 +1,29 @@
+/*
+ * Caches the views in its own assembly when constructed, and answers each caution-dialog command
+ * with the same fixed reply whatever its fields hold.
+ */
+using Dorvodor.Hds.Plugin.Base;
+using System.Reflection;
+
+namespace Dorvodor.Hds.Plugin.MirabexAir
+{
+    public class MirabexAir : PluginBase
+    {
+        public MirabexAir()
+            : base()
+        {
+            CacheViewsByAssembly(Assembly.GetExecutingAssembly());
+        }
+
+        protected override void HandleShowCautionDialogCommand(string[] fields, out bool handled)
+        {
+            // Needs at least three fields; if the third is missing or isn't an integer, this
+            // throws before any reply is sent.
+            int numericValue = int.Parse(fields[2]);
+
+            Module.SendMessageResponse((short)0, "0");
+            
+            handled = true;
+        }
+    }
+}

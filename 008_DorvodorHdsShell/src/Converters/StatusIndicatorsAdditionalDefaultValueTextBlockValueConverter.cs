@@ -1,0 +1,8 @@
+using System.Windows.Data;
+
+namespace Dorvodor.Hds.Shell.Converters
+{
+	public partial class StatusIndicatorsAdditionalDefaultValueTextBlockValueConverter : IMultiValueConverter
+	{
+	}
+}

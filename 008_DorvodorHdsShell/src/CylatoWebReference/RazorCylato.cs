@@ -1,0 +1,18 @@
+namespace Dorvodor.Hds.Shell.CylatoWebReference {
+    using System.Web.Services;
+    using System.Web.Services.Protocols;
+    using System.Xml.Serialization;
+    using System.ComponentModel;
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
+    public delegate void CylatoCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
+    public delegate void GetSTAuthDetailsCompletedEventHandler(object sender, GetSTAuthDetailsCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
+    public delegate void SaveSummaryReportCompletedEventHandler(object sender, SaveSummaryReportCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
+    public delegate void TrialDaysRemainingCompletedEventHandler(object sender, TrialDaysRemainingCompletedEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace Dorvodor.Hds.Shell.Entities
+{
+  public enum ActivityLogDisplayType
+  {
+    Components   = 0,
+    Faults       = 1,
+    LifeTripData = 2,
+  }
+}

@@ -1,0 +1,14 @@
+using Dorvodor.Hds.Shell.Models;
+using System;
+
+namespace Dorvodor.Hds.Shell.Entities
+{
+    /// <summary>
+    /// This event payload carries a single category. It can only be set from inside the class.
+    /// </summary>
+    public class CategoryModelEventArgs : EventArgs
+    {
+        private CategoryModel category;
+        public CategoryModel Category { get { return this.category; } private set { this.category = value; } }
+    }
+}

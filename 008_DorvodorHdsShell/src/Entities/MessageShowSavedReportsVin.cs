@@ -1,0 +1,7 @@
+namespace Dorvodor.Hds.Shell.Entities
+{
+    public class MessageShowSavedReportsVin
+    {
+        public string Vin { get; private set; } = null;
+    }
+}

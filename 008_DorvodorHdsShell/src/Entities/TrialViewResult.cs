@@ -1,0 +1,9 @@
+namespace Dorvodor.Hds.Shell.Entities
+{
+  public enum TrialViewResult
+  {
+    None     = 0,
+    Register = 1,
+    Try      = 2,
+  }
+}

@@ -1,0 +1,136 @@
+using Dorvodor.Hds.Common.Entities;
+using Dorvodor.Hds.Common.Models;
+using Dorvodor.Hds.Common.Packages;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.IQ.Platform;
+using Dorvodor.Vehicle;
+using Dorvodor.Vehicle.Xvds;
+using Dorvodor.Xvds;
+using System;
+using System.Collections.Generic;
+using Renrizo.Sdk.DataServices;
+using Renrizo.Sdk.DataServices.RepairConnect.Models;
+using SystemTypes = Renrizo.Sdk.DataServices.SystemTypes;
+
+/// <summary>
+/// Holds the fault currently selected and the repair information tied to it: components, system
+/// type, details and description.
+/// </summary>
+class FaultService : IFaultService
+{
+    #region Attributes
+    private readonly IRepairConnectService repairConnectService;
+
+    private readonly IModuleService moduleService;
+
+    private FaultModel faultModel;
+
+    private EventHandler repairConnectComponentsChanged;
+
+    private EventHandler repairConnectSelectedComponentChanged;
+
+    private List<ComponentModel> components;
+
+    /// <summary>
+    /// Null when no repair system has been resolved for the selected fault.
+    /// </summary>
+    private SystemTypes? systemTypes;
+
+    private string faultDetails;
+
+    private string faultDescription;
+    #endregion
+
+    #region Properties
+    public event EventHandler RepairConnectComponentsChanged
+    {
+        add
+        {
+            repairConnectComponentsChanged += value;
+        }
+
+        remove
+        {
+            repairConnectComponentsChanged -= value;
+        }
+    }
+
+    public event EventHandler RepairConnectSelectedComponentChanged
+    {
+        add
+        {
+            repairConnectSelectedComponentChanged += value;
+        }
+
+        remove
+        {
+            repairConnectSelectedComponentChanged -= value;
+        }
+    }
+
+    public List<ComponentModel> RepairConnectComponents
+    {
+        get
+        {
+            return components;
+        }
+
+        // Assigning does not raise RepairConnectComponentsChanged; subscribers are not notified by
+        // this setter.
+        set
+        {
+            components = value;
+        }
+    }
+
+    public SystemTypes? SelectedFaultRepairConnectSystem
+    {
+        get
+        {
+            return systemTypes;
+        }
+
+        private set
+        {
+            systemTypes = value;
+        }
+    }
+
+    /// <summary>
+    /// Gets or sets the selected fault model.
+    /// </summary>
+    public FaultModel SelectedFaultModel
+    {
+        get
+        {
+            return faultModel;
+        }
+
+        // Setting a fault does not clear or refresh the related details, description or
+        // components.
+        set
+        {
+            faultModel = value;
+        }
+    }
+
+    public string FaultDetails
+    {
+        get
+        {
+            return faultDetails;
+        }
+        private set { faultDetails = value; }
+    }
+
+    public string FaultDescription
+    {
+        get
+        {
+            return faultDescription;
+        }
+
+        private set { faultDescription = value; }
+    }
+    #endregion
+}

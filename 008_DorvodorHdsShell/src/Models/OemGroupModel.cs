@@ -1,0 +1,75 @@
+using GalaSoft.MvvmLight.CommandWpf;
+using Dorvodor.Vehicle;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Media;
+
+namespace Dorvodor.Hds.Shell.Models
+{
+    /// <summary>
+    /// Groups launcher applications under one menu entry with its own icon, caption and launch
+    /// command.
+    /// </summary>
+    public class OemGroupModel
+    {
+        #region Fields
+
+        private readonly ImageSource icon;
+
+        /// <summary>
+        /// List of applications for this object
+        /// </summary>
+        private readonly List<OemApplicationModel> oemApplicationList;
+
+        private RelayCommand<object> executeAppCommand;
+        private readonly int groupId;
+        private readonly string subGroup;
+        private readonly string name;
+
+        #endregion Fields
+
+        #region Events
+
+        public event EventHandler<OemApplicationModel> ExecuteApplication;
+        public event EventHandler ShowApplications;
+
+        #endregion Events
+
+        #region Properties
+
+        public ImageSource Icon => icon;
+        public int GroupId => groupId;
+
+        /// <summary>
+        /// The caption shows the sub-group text, not the group name.
+        /// </summary>
+        public string Caption => subGroup;
+
+        public string Name => name;
+
+        /// <summary>
+        /// Returns whether/not one app or more is configured at this menu
+        /// </summary>
+        public bool IsNonEmpty => oemApplicationList.Count > 0;
+
+        /// <summary>
+        /// Returns whether this is a single command or menu/single
+        /// </summary>
+        public bool IsSingleApp => oemApplicationList.Count == 1;
+
+        /// <summary>
+        /// Returns a fresh array copy on every read, so callers cannot change the backing list
+        /// through it.
+        /// </summary>
+        public OemApplicationModel[] OemApplicationList => oemApplicationList.ToArray();
+
+        /// <summary>
+        /// Execute app command
+        /// </summary>
+        public RelayCommand<object> ExecuteAppCommand => executeAppCommand;
+
+        #endregion Properties
+    }
+}

@@ -1,0 +1,65 @@
+namespace Dorvodor.Hds.Shell.Models
+{
+    using GalaSoft.MvvmLight;
+    using GalaSoft.MvvmLight.CommandWpf;
+    using Dorvodor.Hds.Common.Models;
+    using Dorvodor.Hds.Common.Xvds;
+    using System;
+    using System.Collections.Generic;
+    using System.Windows.Input;
+
+
+    /// <summary>
+    /// One test entry with its description, info text, cautions, calibration values and running
+    /// state.
+    /// </summary>
+    public class TestModel : ObservableObject
+    {
+        #region Events
+        public event EventHandler ShowInfoText;
+        #endregion Events
+
+        #region Fields
+        private RelayCommand _showInfoTextCommand;
+        private string _description;
+        private string _infoText;
+        private string[] _cautionIds;
+        private DatapointModel _datapointModel;
+        private bool _isRunning;
+        private Dictionary<string, string> _calibrationValues;
+        #endregion Fields
+
+        #region Properties
+
+        public string Description => _description;
+        /// <summary>
+        /// Each calibration value goes on its own line; a null dictionary gives an empty string.
+        /// Only the values are shown, not the keys.
+        /// </summary>
+        public string CalibrationsValueWithUnit => _calibrationValues == null ? string.Empty : string.Join(Environment.NewLine, _calibrationValues.Values);
+        /// <summary>
+        /// An empty or null info text hides the info option.
+        /// </summary>
+        public bool InfoTextAvailable => !string.IsNullOrEmpty(InfoText);
+        public string InfoText => _infoText;
+        public string[] CautionIds => _cautionIds;
+
+        /// <summary>
+        /// Neither this nor IsRunning raises change notification, although the class is observable.
+        /// </summary>
+        public DatapointModel DatapointModel
+        {
+            get { return _datapointModel; }
+            set { _datapointModel = value; }
+        }
+
+        public bool IsRunning
+        {
+            get { return _isRunning; }
+            set { _isRunning = value; }
+        }
+
+        public ICommand ShowInfoTextCommand => _showInfoTextCommand;
+        #endregion Properties
+    }
+}

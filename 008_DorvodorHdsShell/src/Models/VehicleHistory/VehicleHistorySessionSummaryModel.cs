@@ -1,0 +1,81 @@
+namespace Dorvodor.Hds.Shell.Models.VehicleHistory
+{
+    using Dorvodor.Hds.Shell.VehicleHistorySync;
+    using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
+    using Dorvodor.VehicleHistory.Data;
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Summary row for a session in the sync list. It combines the stored summary with where the
+    /// session exists, local or cloud.
+    /// </summary>
+    public class VehicleHistorySessionSummaryModel
+    {
+        #region Fields
+
+        private readonly SynchronizationStatusImage _syncImage;
+        private readonly VehicleHistorySessionSummary _sessionSummary;
+        private SessionPresence _sessionPresence;
+        private int _count;
+
+        #endregion Fields
+
+        #region Properties
+
+        public bool IsFromCloud => _sessionSummary.IsFromCloud;
+
+        /// <summary>
+        /// Drives the hint text and image below. Setting it raises no notification, so the view
+        /// keeps the old values until it reads them again.
+        /// </summary>
+        public SessionPresence SessionPresence
+        {
+            get { return _sessionPresence; }
+            set { _sessionPresence = value; }
+        }
+
+        /// <summary>
+        /// Both places give the upload-and-download text, local only gives the upload text, and any
+        /// other value falls through to the download-from-server text.
+        /// </summary>
+        public string SourceImageHint { get { return (SessionPresence == SessionPresence.SessionInSourceAndTarget ? "Session available for upload and download" : SessionPresence == SessionPresence.SessionInTargetOnly ? "Session available for upload" : "Session available for download from DORVODOR Vehicle History Sharing Server"); } }
+
+        /// <summary>
+        /// Uses the same three-way mapping as the hint text above, so keep the two in step.
+        /// </summary>
+        public string SourceImagePath { get { return (SessionPresence == SessionPresence.SessionInSourceAndTarget ? SynchronizationStatusImage.CloudExistsOnCloud : SessionPresence == SessionPresence.SessionInTargetOnly ? SynchronizationStatusImage.CloudExistsOnlyLocal : SynchronizationStatusImage.CloudDoNotExistsOnCloud); } }
+        public int LogNoteCount => _sessionSummary.LogNoteCount;
+
+        public string LogNoteCountText => $"Session contains {LogNoteCount} log note(s).";
+        public string RecordingCountText => $"Session contains {this._sessionSummary.RecordingCount} recordings";
+        public string ReportCountText => $"Session contains {this._sessionSummary.ReplayCount} reports";
+        public string Filename => _sessionSummary.Filename;
+        public string Vin => _sessionSummary.Vin;
+        public string UnitNumber => _sessionSummary.UnitNumber;
+        public DateTime CreationDate => _sessionSummary.SessionCreationDateTime;
+        public string Session => _sessionSummary.Session;
+        public List<string> Components => _sessionSummary.ScannedComponents;
+        public bool IsVinValid => _sessionSummary.VinIsValid();
+        /// <summary>
+        /// These read the vehicle info decoded from the VIN and throw if that info is null.
+        /// </summary>
+        public string ModelYear => _sessionSummary.VinVehicleInfo.ModelYear;
+        public string Make => _sessionSummary.VinVehicleInfo.Make;
+
+        #endregion Properties
+
+        #region IVehicleHistorySessionPresence
+
+        /// <summary>
+        /// Plain counter with no change notification.
+        /// </summary>
+        public int Count
+        {
+            get { return _count; }
+            set { _count = value; }
+        }
+
+        #endregion
+    }
+}

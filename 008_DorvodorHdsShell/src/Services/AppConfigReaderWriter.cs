@@ -1,0 +1,7 @@
+namespace Dorvodor.Hds.Shell.Services
+{
+    class AppConfigReaderWriter : IAppConfigReaderWriter
+    {
+        public string FileName {get;}
+    }
+}

@@ -1,0 +1,154 @@
+using System;
+using System.Diagnostics.Eventing;
+using System.IO.Ports;
+using System.Linq;
+using Dorvodor.Hds.Shell.Properties;
+using Dorvodor.Logger;
+using Dorvodor.Xvds;
+using GalaSoft.MvvmLight.Messaging;
+using Dorvodor.Hds.Shell.Common;
+using Dorvodor.Hds.Shell.Utilities;
+using Dorvodor.Hds.Common;
+using Dorvodor.Hds.Common.GlobalSettings;
+using Dorvodor.Hds.Shell.Entities;
+using static Dorvodor.Hds.Shell.Properties.Settings;
+
+namespace Dorvodor.Hds.Shell.Services
+{
+    /// <summary>
+    /// This class held the functions to handle all the events, and
+    /// description of connection service interface for fast data read, final version
+    /// </summary>
+    internal class ConnectionService : IConnectionService
+    {
+        /// <summary>
+        /// Xvds object used for communication
+        /// </summary>
+        private readonly IXvdsClient _xvdsClient;
+
+        /// <summary>
+        /// Module helper object
+        /// </summary>
+        private readonly IModuleService _moduleService;
+
+        /// <summary>
+        /// settings service object
+        /// </summary>
+        private readonly ISettingsService _settingsService;
+
+        /// <summary>
+        /// Globel user settings object
+        /// </summary>
+        private readonly IGlobalUserSettings _globalUserSettings;
+
+        /// <summary>
+        /// Summary report service object
+        /// </summary>
+        private readonly IVehicleSummaryReportService _vehicleSummaryReportService;
+
+        /// <summary>
+        /// Contains the connection type last connected, 0 none, 1 ECM, 2 Single Host, 3 Multihost
+        /// Connection type enumeration defined in IConnectionSerivce (IConnectionService.cs)
+        /// </summary>
+        private ConnectionType _connectionType;
+
+        /// <summary>
+        /// Event handler for when we are connected.
+        /// </summary>
+        private ConnectVehicleEventHandler _connectVehicleStateChangedEvent;
+
+        /// <summary>
+        /// event handler for when connection type was changed with ComConfig window.
+        /// </summary>
+        private EventHandler _connectionTypeChangedEvent;
+
+        /// <summary>
+        /// event handler for when each module is initialized.
+        /// </summary>
+        private EventHandler<IXvdsModule> _moduleInitializedEvent;
+
+        /// <summary>
+        /// event handler for when a module failed to load.
+        /// </summary>
+        private ModulesFailedToLoadEventHandler _modulesFailedToLoadEvent;
+
+        /// <summary>
+        /// event handler for when a module failed to load.
+        /// </summary>
+        private ProceedWithFailedModulesEventHandler _proceedWithFailedModulesEvent;
+
+        ///<summary>
+        /// value for RP 1210
+        ///</summary>
+        private string _Rp1210Implementation;
+
+        ///<summary>
+        /// value for shell session id
+        ///</summary>
+        private Guid _sessionId;
+
+        ///<summary>
+        /// Event for connection state changed
+        ///</summary>
+        public event ConnectVehicleEventHandler ConnectVehicleStateChanged;
+
+        ///<summary>
+        /// Event for connection state changed
+        ///</summary>
+        public event EventHandler ConnectionTypeChanged;
+
+        ///<summary>
+        /// Event for module initialized
+        ///</summary>
+        public event EventHandler<IXvdsModule> ModuleInitialized;
+
+        ///<summary>
+        /// Event for module failed to load
+        ///</summary>
+        public event ModulesFailedToLoadEventHandler ModulesFailedToLoad;
+
+        ///<summary>
+        /// Event for module failed to load
+        ///</summary>
+        public event ProceedWithFailedModulesEventHandler ProceedWithFailedModules;
+
+        /// <summary>
+        /// Wrapper for the connection type. 
+        /// 0 None
+        /// 1 Single Host
+        /// 2 Multihost
+        /// </summary>
+        public ConnectionType ConnectionType
+        {
+            get { return _connectionType; }
+            private set { _connectionType = value; }
+        }
+
+        /// <summary>
+        /// returns previously saved vehicle comm adapter and is used with the HDS service
+        /// </summary>
+        public string Rp1210Implementation
+        {
+            get { return _Rp1210Implementation; }
+            set { _Rp1210Implementation = value; }
+        }
+
+        /// <summary>
+        /// Normally, a Guid is unique per application(process). This creates an issue with HDS as there are currently
+        /// 3 processes that can exist simultaneously (Shell, Service and Voltage).  Session is a unique Guid assigned 
+        /// when the Shell launches. This is done to ensure the service can correctly identify and process request
+        /// from Shell or Voltage 
+        /// </summary>
+        public Guid SessionId
+        {
+            get { return _sessionId; }
+            private set
+            {
+                if (value != null)
+                {
+                    _sessionId = value;
+                }
+            }
+        }
+    }
+}

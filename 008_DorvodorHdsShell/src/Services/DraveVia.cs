@@ -1,0 +1,23 @@
+/*
+ * Defines the message tokens for available and required updates.
+ */
+using Dorvodor.IQ.Platform;
+using Dorvodor.RegistrationDLL;
+using System.Windows;
+
+namespace Dorvodor.Hds.Shell.Services
+{
+	public class DraveVia : IDraveVia
+	{
+		#region Properties
+
+		/// <summary>
+		/// Public const values are copied into calling assemblies at compile time, so changing one
+		/// needs callers rebuilt.
+		/// </summary>
+		public const string UpdateAvailableMessageToken = "UpdateAvailableMessage";
+		public const string UpdateRequiredMessageToken = "UpdateRequiredMessage";
+
+		#endregion Properties
+	}
+}

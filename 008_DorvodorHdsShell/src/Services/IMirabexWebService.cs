@@ -1,0 +1,10 @@
+using Dorvodor.Xvds;
+using Dorvodor.Hds.Shell.MirabexWebReference;
+
+namespace Dorvodor.Hds.Shell.Services
+{
+  public interface IMirabexWebService
+  {
+    bool ReleaseProductKey(string productKey);
+  }
+}

@@ -1,0 +1,23 @@
+using Dorvodor.Hds.Shell.Properties;
+using Dorvodor.Util;
+
+namespace Dorvodor.Hds.Shell.Services
+{
+    /// <summary>
+    /// Service that handles the fleet verification process
+    /// </summary>
+    internal class TelnezoFleetService : IFleetService
+    {
+        /// <summary>
+        /// Telnezo Verification URL
+        /// </summary>
+        private const string VerificationUrl = "https://validation.example/main/validate_lease.php";
+        /// <summary>
+        /// Get the number of days the application can remain offline before requiring validation.
+        /// </summary>
+        public int VerificationGracePeriod
+        {
+            get { return Settings.Default.TelnezoFleetVerificationGracePeriod; }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Dorvodor.Hds.VehicleHistoryApi.Client;
+using Dorvodor.VehicleHistory.Data;
+
+namespace Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage
+{
+    public interface IVehicleHistoryLocalStorage
+    {
+        /// <summary>
+        /// Check this before reading, because a missing store ends the sync run.
+        /// </summary>
+        bool Exists { get; }
+        List<VehicleHistorySessionSummary> ReadVehicleHistorySessionSummaries();
+        VehicleHistorySessionReadResult ReadVehicleHistorySessions();
+    }
+    
+    /// <summary>
+    /// FileRead means the file could not be read. CorruptFile means it was read but its content was
+    /// unusable.
+    /// </summary>
+    public enum VehicleHistorySessionReadFailureType
+    {
+        FileRead, CorruptFile
+    }
+}

@@ -1,0 +1,14 @@
+using System.Windows;
+using System.Windows.Controls;
+using Dorvodor.Hds.Shell.DataDefinitions;
+using Dorvodor.Hds.Shell.Helper;
+using Dorvodor.Hds.Shell.Helper.Layouts;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Xvds;
+
+namespace Dorvodor.Hds.Shell.View
+{
+  public partial class ActivityLogDatapointView : GenericWindow
+  {
+  }
+}

@@ -1,0 +1,13 @@
+using System.Windows;
+using System.Windows.Controls;
+using Dorvodor.Hds.Shell.Helper;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.ViewModels;
+using Dorvodor.Xvds;
+
+namespace Dorvodor.Hds.Shell.View
+{
+  public partial class ActivityLogFaultsView : GenericWindow
+  {
+  }
+}

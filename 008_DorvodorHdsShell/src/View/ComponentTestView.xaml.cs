@@ -1,0 +1,9 @@
+using System.Windows.Controls;
+using Dorvodor.Hds.Shell.Helper;
+
+namespace Dorvodor.Hds.Shell.View
+{
+  public partial class ComponentTestView
+  {
+  }
+}

@@ -1,0 +1,6 @@
+namespace Dorvodor.Hds.Shell.View
+{
+  public partial class DiagramsView
+  {
+  }
+}

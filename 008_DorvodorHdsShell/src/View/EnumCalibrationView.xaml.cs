@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Dorvodor.Hds.Shell.View
+{
+  public partial class EnumCalibrationView
+  {
+  }
+}

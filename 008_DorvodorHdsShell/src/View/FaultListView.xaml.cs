@@ -1,0 +1,19 @@
+using Dorvodor.Hds.Core.Entities;
+using Dorvodor.Hds.Core.Layouts;
+using Dorvodor.Hds.Shell.Helper;
+using Dorvodor.Hds.Shell.Identifiers;
+using Dorvodor.Hds.Shell.Messenger;
+using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.IQ.Platform;
+using System.Windows.Controls;
+
+namespace Dorvodor.Hds.Shell.View
+{
+	/// <summary>
+	/// Interaction logic for FaultListView.xaml
+	/// </summary>
+	public partial class FaultListView : GenericWindow
+	{
+		private bool _dragging;
+	}
+}

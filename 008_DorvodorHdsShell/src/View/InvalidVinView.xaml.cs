@@ -1,0 +1,19 @@
+using Dorvodor.Hds.Shell.Controls;
+using Dorvodor.Hds.Shell.Helper;
+using Dorvodor.Hds.Shell.ViewModel;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Dorvodor.Hds.Shell.View
+{
+    /// <summary>
+    /// Interaction logic for InvalidVinView.xaml
+    /// </summary>
+    public partial class InvalidVinView : GenericWindow
+    {
+        private InvalidVinViewModel ViewModel
+        {
+            get { return (InvalidVinViewModel)DataContext; }
+        }        
+    }
+}

@@ -1,0 +1,184 @@
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.CommandWpf;
+using Dorvodor.Hds.Common.Constants;
+using Dorvodor.Hds.Common.Entities;
+using Dorvodor.Hds.Common.Events;
+using Dorvodor.Hds.Common.Services;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Events;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Models.Navigation;
+using Dorvodor.Hds.Shell.Resources;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.View.Dialogs;
+using Dorvodor.Xvds;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Diagnostics;
+using System.Linq;
+
+namespace Dorvodor.Hds.Shell.ViewModel
+{
+    /// <summary>
+    /// Collects calibration datapoints into per-module test lists and works out whether programming
+    /// is required or a calibration can be selected.
+    /// </summary>
+    public class CalibrationsViewModel : ViewModelBase
+    {
+        private readonly IXvdsClient _xvdsClient;
+        private readonly IConnectionService _connectionService;
+        private readonly IModuleService _moduleService;
+        private readonly IGuiExtensionService _guiExtensionService;
+        private readonly IAccessLevelService _accessLevelService;
+        private RelayCommand _viewActivatedCommand;
+        private RelayCommand _viewDeactivatedCommand;
+        private RelayCommand _programCommand;
+        private RelayCommand<TestModel> _calibrationSelectedCommand;
+        private TestModel _selectedTestModel;
+        private bool _calibrationSelectable;
+        private bool _programmingRequired;
+        private bool _calibrationsAvailable;
+        private readonly ObservableCollection<ModuleModel> _moduleModels;
+
+        public bool CalibrationsAvailable
+        { get { return _calibrationsAvailable; } set { _calibrationsAvailable = value; } }
+
+        public RelayCommand ViewActivatedCommand => _viewActivatedCommand ?? (_viewActivatedCommand = new RelayCommand(
+            () =>
+            {
+                // A module is offered if any of its tests is at or below Participant level.
+                // Internal users see every module.
+                var selectableModuleModels = _moduleModels.Where(module => module.Tests.Any(test => test.AccessLevel <= AccessLevel.Participant || _accessLevelService.AccessLevel.IsInternalUser()));
+                foreach (var moduleModel in selectableModuleModels)
+                {
+                    var module = _xvdsClient.Modules.FirstOrDefault(mod => mod.ShortName == moduleModel.ShortName);
+                    // Each client module matching a model must exist, because the lookup result is
+                    // used without a null check. The handler is removed again in
+                    // ViewDeactivatedCommand.
+                    module.DatapointReceived += Module_DatapointReceived;
+
+                    // ReSharper disable once UseObjectOrCollectionInitializer - Being able to debug is more important in this case from readability.
+                    var datapointArgs = new DatapointsArgs();
+                    datapointArgs.Datapoints = module.Datapoints.Where(d =>
+                    {
+                        var accessLevelChecker = new DatapointAccessLevelChecker(d);
+                        return accessLevelChecker.AccessLevel <= AccessLevel.Participant || _accessLevelService.AccessLevel.IsInternalUser();
+                    }).ToList();
+                    // Passes the module's current datapoints through the same handler as live
+                    // events, so the lists are filled without waiting for the next update.
+                    Module_DatapointReceived(module, datapointArgs);
+
+                }
+                UpdateIsProgrammingRequired();
+            }));
+
+        public RelayCommand ViewDeactivatedCommand => _viewDeactivatedCommand ?? (_viewDeactivatedCommand = new RelayCommand(
+            () =>
+            {
+                // Unsubscribes from every client module, not only the ones subscribed on
+                // activation. Removing a handler that was never added has no effect.
+                foreach (var module in _xvdsClient.Modules)
+                    module.DatapointReceived -= Module_DatapointReceived;
+            }));
+
+        public ObservableCollection<ModuleModel> ModuleModels => _moduleModels;
+        public TestModel SelectedTestModel { get; set; }
+        /// <summary>
+        /// Programming can run only when it is required and the main toolbar reports a live
+        /// connection.
+        /// </summary>
+        public RelayCommand ProgramCommand => _programCommand ?? (_programCommand = new RelayCommand(DoProgrammingSequence, () => ProgrammingRequired && ViewModelLocator.ViewModel<MainToolbarViewModel>().Connected));
+        public RelayCommand<TestModel> CalibrationSelectedCommand => _calibrationSelectedCommand ?? (_calibrationSelectedCommand = new RelayCommand<TestModel>(model =>
+            {
+                try
+                {
+                    // Any exception raised while showing the dialog is written to debug output and
+                    // swallowed, so the command never throws to the view.
+                    DialogService.Show(new ShowCalibrationEventArgs {CalibrationModel = model}, nameof(Caution));
+                }
+                catch (Exception e)
+                {
+                    // Let's try to get some diagnostic information around this exception.
+                    Debug.Print("Captured an exception in the CalibrationSelectedCommand handler!");
+                    Debug.Print("Type: {0}", e.GetType().Name);
+                    Debug.Print("Message: {0}", e.Message);
+                    Debug.Print("StackTrace: {0}", e.StackTrace);
+                }
+            }));
+        public bool ProgrammingRequired => _programmingRequired;
+        public bool CalibrationSelectable => _calibrationSelectable;
+
+        private void Module_DatapointReceived(object sender, DatapointsArgs e)
+        {
+            var module = (IXvdsModule)sender;
+            // Only datapoints of the calibration type become tests.
+            foreach (var datapoint in e.Datapoints.Where(d => d.HasDataType(Enums.DataPointType.Calibration)))
+            {
+                var moduleModel = _moduleModels.FirstOrDefault(m => m.ShortName == module.ShortName);
+                // Tests are added only while the calibration panel is the active panel. In any
+                // other panel the datapoints are ignored.
+                if (moduleModel != null && ViewModelLocator.GetPanelType() == (int)EditPanelType.CalibrationPanel)
+                {
+                    moduleModel.Tests.Add(new TestModel(datapoint));
+                }
+            }
+        }
+
+        private void DoProgrammingSequence()
+        {
+            ViewModelLocator.ViewModel<ConnectionViewModel>().ProgramCommand.Execute(null);
+        }
+
+        /// <summary>
+        /// Runs per category over modules whose interface is communicating. Both flags are reset or
+        /// overwritten here, so the result reflects only the current datapoints.
+        /// </summary>
+        private void UpdateIsProgrammingRequired()
+        {
+            var categories = new List<CategoryModel>();
+            _calibrationSelectable = false;
+            var checker = new DatapointAccessLevelChecker();
+            // Adds one category per test, so duplicates are possible. A blank category falls back
+            // to MISCELLANEOUS.
+            Action<TestModel> groupByCategory = testModel => categories.Add(new CategoryModel(!string.IsNullOrWhiteSpace(testModel.Category) ? testModel.Category : StringResources.MISCELLANEOUS));
+            Action<CategoryModel> addTestsToCollection = categoryModel =>
+            {
+                foreach (var moduleInterface in _moduleModels.Where(m => _xvdsClient.Interfaces.Any(i => i.ShortName == m.InterfaceName && i.IsCommunicating)))
+                {
+                    if (moduleInterface != null)
+                    {
+                        var module = _xvdsClient.Modules.FirstOrDefault(msp => msp.ShortName == moduleInterface.ShortName);
+                        // Reassigned for every matching module, so the value left is the one from
+                        // the last module checked.
+                        _programmingRequired = module.Datapoints.Any(datapoint => checker.HasDatapointCategory(categoryModel.CategoryName, datapoint) && datapoint.InProgress);
+
+                        // Calibration must be selectable if:
+                        //     - We are in a non-complete state
+                        //     - We are currently programming
+                        //     - We are not currently programming and any of differing values (checking one is enough)
+                        if (module.Datapoints.Any(datapoint => checker.HasDatapointCategory(categoryModel.CategoryName, datapoint) && (_calibrationSelectable = TestModel.GetAsCalibrationModel(datapoint).State != Constants.CalibrationStates.Complete)))
+                            break;
+                    }
+                }
+                // After the datapoint check, any selectable test or test with a datapoint in
+                // progress at DorvodorUser level or below also makes calibration selectable.
+                // Internal users bypass the level check.
+                foreach (var test in categoryModel.Tests.Where(t => t.AccessLevel <= AccessLevel.DorvodorUser || _accessLevelService.AccessLevel.IsInternalUser()))
+                {
+                    if (test.IsSelectable || test.DatapointInProgress)
+                        _calibrationSelectable = true;
+                }
+            };
+            _moduleModels.OnEach(moduleModel => moduleModel.Tests.OnEach(test => test.RefreshSelectability()));
+            // Tests whose name repeats within a module are marked as having two datapoints. For
+            // example, two tests named "X" both get 2.
+            _moduleModels.OnEach(moduleModel => { foreach (var test in moduleModel.Tests.Where(t => moduleModel.Tests.Count(testFilter => testFilter.Name == t.Name) > 1 && t.AccessLevel <= AccessLevel.DorvodorUser)) test.NumberOfDatapoints = 2; });
+            // Three or more tests with the same name are also flagged as a parts group. For
+            // example, three tests named "X" each get 2 and the parts-group flag.
+            _moduleModels.OnEach(moduleModel => { foreach (var test in moduleModel.Tests.Where(t => moduleModel.Tests.Count(testFilter => testFilter.Name == t.Name) > 2 && t.AccessLevel <= AccessLevel.DorvodorUser)) test.IsPartsGroup = true; });
+            _moduleModels.OnEach(moduleModel => moduleModel.Tests.OnEach(testModel => groupByCategory(testModel)));
+            categories.OnEach(addTestsToCollection);
+        }
+    }
+}

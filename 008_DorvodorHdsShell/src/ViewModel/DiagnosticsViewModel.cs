@@ -1,0 +1,18 @@
+using Renrizo.RepairConnect.Sdk.ServiceProxy;
+using Dorvodor.Hds.Shell.Helpers;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Resources.Localization;
+
+namespace Dorvodor.Hds.Shell.ViewModel
+{
+    public partial class DiagnosticsViewModel : FaultBaseViewModel
+    {
+        IRepairConnectService _repairConnectService;
+
+        public override string ViewSpecificInstructionsNotAvailableMessage
+        {
+            get { return Strings.Diagnostics_Window_Invalid_RepairConnect_Message; }
+        }
+    }
+}

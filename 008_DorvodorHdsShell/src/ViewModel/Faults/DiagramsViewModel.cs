@@ -1,0 +1,218 @@
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using GalaSoft.MvvmLight.CommandWpf;
+using Renrizo.Sdk.DataServices;
+using Dorvodor.Hds.Common.Models;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Services;
+
+namespace Dorvodor.Hds.Shell.ViewModel.Faults
+{
+    public partial class DiagramsViewModel : FaultBaseViewModel
+    {
+        /// <summary>
+        /// One background worker and one loading flag per diagram kind, so the four lists load
+        /// independently.
+        /// </summary>
+        private readonly IConnectionService connectionService;
+        private FaultModel fault;
+        private BackgroundWorker locatorWorker;
+        private BackgroundWorker connectorWorker;
+        private BackgroundWorker subcircuitWorker;
+        private BackgroundWorker systemWorker;
+        private string faultKey;
+        private bool loadingLocators;
+        private bool loadingConnectors;
+        private bool loadingSubcircuitDiagrams;
+        private bool loadingSystemDiagrams;
+        /// <summary>
+        /// Static fields are shared by every instance, so the last fault key, connection type and
+        /// load state carry over between pages and instances.
+        /// </summary>
+        private static string lastFaultKey;
+        private static ConnectionType lastConnectionType;
+        /// <summary>
+        /// Nullable, so that no system type recorded can be told apart from any actual value.
+        /// </summary>
+        private static SystemTypes? lastSystemType;
+        private static bool lastDiagramsLoaded;
+        private ObservableCollection<DiagramModel> locatorModels;
+        private ObservableCollection<DiagramModel> connectorModels;
+        private ObservableCollection<DiagramModel> subcircuitDiagramModels;
+        private ObservableCollection<DiagramModel> systemDiagramModels;
+        private bool noLocatorsAvailable;
+        private bool noConnectorsAvailable;
+        private bool noSubcircuitDiagramsAvailable;
+        private bool noSystemDiagramsAvailable;
+
+        public bool LoadingLocators
+        {
+            get { return this.loadingLocators; }
+            set
+            {
+                if (this.loadingLocators != value)
+                {
+                    this.loadingLocators = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public bool LoadingConnectors
+        {
+            get { return this.loadingConnectors; }
+            set
+            {
+                if (this.loadingConnectors != value)
+                {
+                    this.loadingConnectors = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public bool LoadingSubcircuitDiagrams
+        {
+            get { return this.loadingSubcircuitDiagrams; }
+            set
+            {
+                if (this.loadingSubcircuitDiagrams != value)
+                {
+                    this.loadingSubcircuitDiagrams = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public bool LoadingSystemDiagrams
+        {
+            get { return this.loadingSystemDiagrams; }
+            set
+            {
+                if (this.loadingSystemDiagrams != value)
+                {
+                    this.loadingSystemDiagrams = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replacing a whole collection raises PropertyChanged. Changes made inside it are reported
+        /// by the collection itself.
+        /// </summary>
+        public ObservableCollection<DiagramModel> LocatorModels
+        {
+            get { return this.locatorModels; }
+            set
+            {
+                if (this.locatorModels != value)
+                {
+                    this.locatorModels = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public ObservableCollection<DiagramModel> ConnectorModels
+        {
+            get { return this.connectorModels; }
+            set
+            {
+                if (this.connectorModels != value)
+                {
+                    this.connectorModels = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public ObservableCollection<DiagramModel> SubcircuitDiagramModels
+        {
+            get { return this.subcircuitDiagramModels; }
+            set
+            {
+                if (this.subcircuitDiagramModels != value)
+                {
+                    this.subcircuitDiagramModels = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public ObservableCollection<DiagramModel> SystemDiagramModels
+        {
+            get { return this.systemDiagramModels; }
+            set
+            {
+                if (this.systemDiagramModels != value)
+                {
+                    this.systemDiagramModels = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// A separate "none available" flag for each list lets the view tell an empty result apart
+        /// from a load still in progress.
+        /// </summary>
+        public bool NoLocatorsAvailable
+        {
+            get { return this.noLocatorsAvailable; }
+            set
+            {
+                if (this.noLocatorsAvailable != value)
+                {
+                    this.noLocatorsAvailable = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public bool NoConnectorsAvailable
+        {
+            get { return this.noConnectorsAvailable; }
+            set
+            {
+                if (this.noConnectorsAvailable != value)
+                {
+                    this.noConnectorsAvailable = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public bool NoSubcircuitDiagramsAvailable
+        {
+            get { return this.noSubcircuitDiagramsAvailable; }
+            set
+            {
+                if (this.noSubcircuitDiagramsAvailable != value)
+                {
+                    this.noSubcircuitDiagramsAvailable = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public bool NoSystemDiagramsAvailable
+        {
+            get { return this.noSystemDiagramsAvailable; }
+            set
+            {
+                if (this.noSystemDiagramsAvailable != value)
+                {
+                    this.noSystemDiagramsAvailable = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The parameter is an untyped object, so the handler has to cast it to the expected model.
+        /// </summary>
+        public RelayCommand<object> ShowImageCommand { get; }
+    }
+}

@@ -1,0 +1,30 @@
+using GalaSoft.MvvmLight;
+using Dorvodor.Hds.Shell.Models;
+
+namespace Dorvodor.Hds.Shell.ViewModel.Faults
+{
+    /// <summary>
+    /// Holds one diagram for an SVG view. PropertyChanged is raised only when the diagram is
+    /// replaced.
+    /// </summary>
+    public sealed class SvgViewModel : ViewModelBase
+    {
+        private DiagramModel diagramModel;
+
+        /// <summary>
+        /// Gets or sets the displayed diagram.
+        /// </summary>
+        public DiagramModel DiagramModel
+        {
+            get { return this.diagramModel; }
+            set
+            {
+                if (this.diagramModel != value)
+                {
+                    this.diagramModel = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+    }
+}

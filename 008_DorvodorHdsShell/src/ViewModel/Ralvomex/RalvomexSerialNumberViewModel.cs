@@ -1,0 +1,65 @@
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Input;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.CommandWpf;
+using Dorvodor.Core.Api.Xml;
+using Dorvodor.Hds.Resources.Localization;
+using Dorvodor.Hds.Shell.Models;
+
+namespace Dorvodor.Hds.Shell.ViewModel.Ralvomex
+{
+    public partial class RalvomexSerialNumberViewModel : ViewModelBase
+    {
+        /// <summary>
+        /// Identifies where the OK command logic exists.
+        /// </summary>
+        private ICommand _okCommand;
+        private ICommand _closingWindowCommand;
+
+        private bool? _isCloseWindow = null;
+
+        /// <summary>
+        /// Used by the View to cause the ViewModel to set its DialogResult.
+        /// </summary>
+        public bool? IsCloseWindow
+        {
+            get { return _isCloseWindow; }
+            set
+            {
+                _isCloseWindow = value;
+                RaisePropertyChanged("IsCloseWindow");
+            }
+        }
+
+        private string _serialNumber;
+
+        public string SerialNumber
+        {
+            get { return _serialNumber; }
+            set { _serialNumber = value; }
+        }
+
+        public ICommand ClosingWindowCommand
+        {
+            get
+            {
+                if (_closingWindowCommand == null)
+                    _closingWindowCommand = new RelayCommand<CancelEventArgs>((e) => ClosingWindowCommandExecute(e), (e) => true);
+
+                return _closingWindowCommand;
+            }
+        }
+
+        public ICommand OkCommand
+        {
+            get
+            {
+                if (_okCommand == null)
+                    _okCommand = new RelayCommand(() => OkCommandExecute(), () => true);
+
+                return _okCommand; 
+            }
+        }
+    }
+}

@@ -1,0 +1,222 @@
+using System.Collections.Generic;
+using System.Windows;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Messaging;
+using Dorvodor.Hds.Resources.Localization;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Vehicle;
+using System.Collections.ObjectModel;
+
+namespace Dorvodor.Hds.Shell.ViewModel
+{
+    /// <summary>
+    /// Shows the saved vehicle reports available to view
+    /// </summary>
+    public partial class SavedReportsViewModel : SavedReportsViewModelBase
+    {
+        private List<VehicleHistoryModel> vehicleHistoryModelList;
+
+        private ObservableCollection<string> _vins;
+
+        private string _vin;
+
+        private string _make;
+
+        private string _model;
+
+        private List<string> filteredVins;
+
+        private RelayCommand<object> _deleteReportsCommand;
+        private RelayCommand<object> _viewMostRecentReportsCommand;
+        private RelayCommand<object> _viewAllReportsCommand;
+        private RelayCommand _searchByVINCommand;
+
+        private string _sortBy;
+        private ObservableCollection<string> _sortingCollection;
+
+        private string _selectedVIN;
+
+        private bool _isVinDropDownOpen;
+
+        /// <summary>
+        /// Command to search by VIN, changes all to show VIN selected
+        /// </summary>
+        public RelayCommand SearchByVINCommand
+        {
+            get
+            {
+                if (_searchByVINCommand == null)
+                    _searchByVINCommand = new RelayCommand(this.SearchByVINCommandExecute, () => true);
+
+                return _searchByVINCommand;
+            }
+        }
+
+        /// <summary>
+        /// Command to delete the list of vehicle reports selected
+        /// </summary>
+        public RelayCommand<object> DeleteReportsCommand
+        {
+            get
+            {
+                if (_deleteReportsCommand == null)
+                    _deleteReportsCommand = new RelayCommand<object>(this.DeleteReportsCommandExecute, (param) => true);
+
+                return _deleteReportsCommand;
+            }
+        }
+
+        /// <summary>
+        /// Command to view the most recent logs available
+        /// </summary>
+        public RelayCommand<object> ViewMostRecentActivityLogCommand
+        {
+            get
+            {
+                if (this._viewMostRecentReportsCommand == null)
+                    this._viewMostRecentReportsCommand = new RelayCommand<object>(this.ViewMostRecentActivityLogCommandExecute, p => CanViewActivityLog);
+
+                return _viewMostRecentReportsCommand;
+            }
+        }
+
+        /// <summary>
+        /// Command to view the reports selected
+        /// </summary>
+        public RelayCommand<object> ViewAllReportsCommand
+        {
+            get
+            {
+                if (this._viewAllReportsCommand == null)
+                    this._viewAllReportsCommand = new RelayCommand<object>(this.ViewAllReportsCommandExecute, (p) => CanViewActivityLog);
+
+                return _viewAllReportsCommand;
+            }
+        }
+
+        /// <summary>
+        /// List of VINs
+        /// </summary>
+        public ObservableCollection<string> VINs
+        {
+            get
+            {
+                return _vins;
+            }
+            set
+            {
+                _vins = value;
+                RaisePropertyChanged("VINs");
+            }
+        }
+
+        /// <summary>
+        /// Decides whether the drop down that displays VINs matching what you have typed in the search box is shown or not. 
+        /// </summary>
+        public bool IsVinDropDownOpen
+        {
+            // this property is set to true when the user has typed in a few characters,
+            // so we can show the user the matching VINs in a dropdown
+            get
+            {
+                return _isVinDropDownOpen;
+            }
+            set
+            {
+                _isVinDropDownOpen = value;
+            }
+        }
+
+        /// <summary>
+        /// Sorting type that is currently selected
+        /// </summary>
+        public string SelectedSortingType
+        {
+            get
+            {
+                return _sortBy;
+            }
+            set
+            {
+                if (_sortBy == value)
+                    return;
+
+                _sortBy = value;
+                RefreshVehicleHistoryModelDetails();
+                this.RefreshFilter();
+                RaisePropertyChanged("SelectedSortingType");
+            }
+        }
+
+        /// <summary>
+        /// Sorting collection available
+        /// </summary>
+        public ObservableCollection<string> SortingCollection
+        {
+            get
+            {
+                if (_sortingCollection == null)
+                {
+                    _sortingCollection = new ObservableCollection<string>();
+                    _sortingCollection.Add(Strings.Vehicle_History_Window_Sort_Date_Recorded);
+                    _sortingCollection.Add(Strings.Vehicle_History_Window_Sort_Date_Vin_Recorded);
+                    _sortingCollection.Add(Strings.Vehicle_History_Window_Sort_Vin_Date_Recorded);
+                    _sortingCollection.Add(Strings.Vehicle_History_Window_Sort_Unit_Number_Date_Recorded);
+                    _sortingCollection.Add(Strings.Vehicle_History_Window_Sort_Unit_Number_Vin_Date_Recorded);
+                    _sortingCollection.Add(Strings.Vehicle_History_Window_Sort_Vin_Unit_Number_Date_Recorded);
+                }
+
+                return _sortingCollection;
+            }
+        }
+
+        /// <summary>
+        /// VIN that is selected in the drop down
+        /// </summary>
+        public string SelectedSearchedVin
+        {
+            get
+            {
+                return _selectedVIN;
+            }
+
+            set
+            {
+                _selectedVIN = value;
+                RaisePropertyChanged("SelectedSearchedVin");
+            }
+        }
+
+        /// <summary>
+        /// VIN to search
+        /// </summary>
+        public string SearchVin
+        {
+            get { return _vin; }
+            set
+            {
+                if (_vin == value)
+                    return;
+
+                _vin = value;
+                _make = null;
+                _model = null;
+                RaisePropertyChanged("SearchVin");
+            }
+
+        }
+
+        /// <summary>
+        /// List of vehicle history model details
+        /// </summary>
+        public ObservableCollection<VehicleHistoryModel> VehicleHistoryModels
+        {
+            get
+            {
+                return vehicleHistoryModelList == null ? null : new ObservableCollection<VehicleHistoryModel>(vehicleHistoryModelList);
+            }
+        }
+    }
+}

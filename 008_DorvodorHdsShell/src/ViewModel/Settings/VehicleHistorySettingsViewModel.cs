@@ -1,0 +1,117 @@
+using System.Windows;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.CommandWpf;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
+using ServiceLocator = Dorvodor.Hds.Shell.ServiceLocator.ServiceLocator;
+
+namespace Dorvodor.Hds.Shell.ViewModel.Settings
+{
+    public partial class VehicleHistorySettingsViewModel : ViewModelBase
+    {
+        private readonly ISettingsService settingsService;
+
+        /// <summary>
+        /// The handler is defined in another part of this partial class.
+        /// </summary>
+        private RelayCommand registerSharingOptionCommand;
+
+        /// <summary>
+        /// Gets the command to execute when specifying VHR sharing.
+        /// </summary>
+        public RelayCommand RegisterSharingOptionCommand
+        {
+            get
+            {
+                return registerSharingOptionCommand ?? (registerSharingOptionCommand = new RelayCommand(RegisterSharingOption));
+            }
+        }
+
+        private RelayCommand viewActivatedCommand;
+
+        /// <summary>
+        /// Gets the command to execute when the view is activated.
+        /// </summary>
+        public RelayCommand ViewActivatedCommand
+        {
+            get
+            {
+                return viewActivatedCommand ?? (viewActivatedCommand = new RelayCommand(ViewActivated));
+            }
+        }
+
+        /// <summary>
+        /// Handles the ViewActivatedCommand on our view model.
+        /// </summary>
+        private void ViewActivated()
+        {
+        }
+
+        private RelayCommand viewDeactivatedCommand;
+
+        /// <summary>
+        /// Gets the command to execute when the view is deactivated.
+        /// </summary>
+        public RelayCommand ViewDeactivatedCommand
+        {
+            get
+            {
+                return viewDeactivatedCommand ?? (viewDeactivatedCommand = new RelayCommand(ViewDeactivated));
+            }
+        }
+
+        /// <summary>
+        /// Handles the ViewDeactivatedCommand on our view model.
+        /// </summary>
+        private void ViewDeactivated()
+        {
+        }
+
+        private SharingOption sharingOption;
+
+        /// <summary>
+        ///  Gets the Vehicle History Reporting Options
+        /// </summary>
+        public SharingOption SharingOption
+        {
+            get
+            {
+                return this.sharingOption;
+            }
+
+            // The setter is private, so only this class can change the option. It raises
+            // PropertyChanged only when the value changes.
+            private set
+            {
+                if (this.sharingOption != value)
+                {
+                    this.sharingOption = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        private string sharingOptionDescription;
+        public string SharingOptionDescription
+        {
+            get
+            {
+                return this.sharingOptionDescription;
+            }
+
+            private set
+            {
+                if (this.sharingOptionDescription != value)
+                {
+                    this.sharingOptionDescription = value;
+                    this.RaisePropertyChanged();
+                }
+            }
+        }
+
+        public VehicleHistorySettingsViewModel()
+        {
+            this.settingsService = ServiceLocator.Current.GetInstance<ISettingsService>();
+        }
+    }
+}

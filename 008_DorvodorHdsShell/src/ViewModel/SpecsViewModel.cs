@@ -1,0 +1,16 @@
+using Renrizo.RepairConnect.Sdk.ServiceProxy;
+using Dorvodor.Hds.Shell.Helpers;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Resources.Localization;
+
+namespace Dorvodor.Hds.Shell.ViewModel
+{
+    public partial class SpecsViewModel : FaultBaseViewModel
+    {
+        public override string ViewSpecificInstructionsNotAvailableMessage
+        {
+            get { return Strings.Specs_Window_Invalid_RepairConnect_Message; }
+        }
+    }
+}

@@ -1,0 +1,167 @@
+using CommonServiceLocator;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Messaging;
+using Dorvodor.Hds.Common.Entities;
+using Dorvodor.Hds.Common.Events;
+using Dorvodor.Hds.Common.Services;
+using Dorvodor.Hds.Shell.Events;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Models.Navigation;
+using Dorvodor.Hds.Shell.Resources;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.View.Dialogs;
+using Dorvodor.Xvds;
+using Dorvodor.Xvds.Messaging;
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using System.Windows.Controls;
+
+namespace Dorvodor.Hds.Shell.ViewModel
+{
+    /// <summary>
+    /// Lists the available tests and starts one, either directly or hosted in a plugin view inside
+    /// this panel.
+    /// </summary>
+    public class TestsViewModel : ViewModelBase
+    {
+        private readonly IXvdsClient _xvdsClient;
+        private readonly IConnectionService _connectionService;
+        private readonly IModuleService _moduleService;
+        private readonly IGuiExtensionService _guiExtensionService;
+        private readonly INavigationService _navigationService;
+        private readonly IAccessLevelService _accessLevelService;
+        private RelayCommand _cancelCommand;
+        private RelayCommand<TestModel> _testSelectedCommand;
+        private RelayCommand _viewActivatedCommand;
+        private RelayCommand _viewDeactivatedCommand;
+        private UserControl _pluginControl;
+        private string _headerText;
+        private bool _isTestRunning;
+        private ObservableCollection<TestCategoryModel> _testCategories;
+        private TestModel _selectedTestModel;
+        private bool _canModifyIndividualTests;
+        private bool _displayPlugin;
+        private bool _isInfoButtonVisible;
+
+        public RelayCommand<TestModel> TestSelectedCommand => _testSelectedCommand ?? (_testSelectedCommand = new RelayCommand<TestModel>(
+            model =>
+            {
+                var recordingService = ServiceLocator.Current.GetInstance<IRecordingService>();
+                // While a session is recording, the user is warned first. A dialog result of true
+                // or null proceeds, and only an explicit false cancels.
+                if (recordingService.Recording)
+                {
+                    var vm = new CautionViewModel(StringResources.CAUTION, StringResources.TEST_WILL_NOT_BE_RECORDED);
+                    var result = new Caution(vm).ShowDialog();
+                    if (result != false)
+                        ExecuteTest(model);
+                }
+                else
+                {
+                    ExecuteTest(model);
+                }
+            }));
+
+        public RelayCommand ViewActivatedCommand => _viewActivatedCommand ?? (_viewActivatedCommand = new RelayCommand(
+            () =>
+            {
+                // Re-reads the running state on activation, because a test may have started or
+                // ended while this view was hidden.
+                _isTestRunning = _guiExtensionService.IsTestRunning;
+            }));
+
+        public RelayCommand ViewDeactivatedCommand => _viewDeactivatedCommand ?? (_viewDeactivatedCommand = new RelayCommand(
+            () =>
+            {
+
+            }));
+
+        public bool TestsAvailable { get; private set;}
+        public bool IsTestRunning { get => _isTestRunning; private set => _isTestRunning = value; }
+        public string HeaderText { get; set; }
+        public ObservableCollection<TestCategoryModel> TestCategoryModels => _testCategories;
+        public bool DisplayPlugin 
+        {
+            get 
+            {
+                return _displayPlugin;
+            }
+            set 
+            {
+                if (_displayPlugin != value)
+                {
+                    _displayPlugin = value;
+
+                    // Turning the plugin display off also drops the hosted view, so a stale
+                    // control is not shown the next time it is turned on.
+                    if (_displayPlugin == false)
+                        PluginView = null;
+                }
+            }
+        }
+
+        public UserControl PluginView { get; set; }
+        public RelayCommand ShowInfoTextCommand => new RelayCommand(() =>
+        {
+            MessageService.ShowWhiteQueryModalWindow(string.Format(StringResources.TEST_DESCRIPTION, _selectedTestModel.Name, _selectedTestModel.Description),
+                Strings.TEST_NAME_DESCRIPTION, nameof(Caution), view =>
+                {
+                });
+        });
+
+        public bool IsInfoButtonVisible 
+        { get { return _isInfoButtonVisible; } set { _isInfoButtonVisible = value; RaisePropertyChanged(() => IsInfoButtonVisible); } }
+
+        private async void ExecuteTest(TestModel testModel)
+        {
+            var recordingService = ServiceLocator.Current.GetInstance<IRecordingService>();
+            // Recording starts automatically only if it is not already running, the test allows
+            // recording, and the test VIN is blank, the connected VIN is blank, or the two VINs
+            // match.
+            if (recordingService.Recording == false
+            && testModel.CanBeRecorded
+            && (string.IsNullOrWhiteSpace(testModel.Vin) || string.IsNullOrWhiteSpace(_connectionService.Vin) || _connectionService.Vin == testModel.Vin))
+                await recordingService.StartRecordingAsync();
+
+            // Tests are matched to client tests by name, and only the first match is run.
+            foreach (var test in _xvdsClient.Tests)
+            {
+                if (test.Name == testModel.Name)
+                {
+                    if(DisplayPlugin == false)
+                    {
+                        _guiExtensionService.ExecuteTest(test);
+                    }
+                    else
+                    {
+                        _guiExtensionService.ExecuteTest(test, 200);
+
+                        IsInfoButtonVisible = false;
+
+                        testModel.IsRunning = true;
+                        PluginView = _guiExtensionService.GetCurrentViewControl();
+
+                        // Polls every 100 ms until the extension service supplies the plugin view.
+                        // There is no upper limit on how long this waits.
+                        while (PluginView == null)
+                        {
+                            await Task.Delay(100);
+
+                            PluginView = _guiExtensionService.GetCurrentViewControl();
+                        }
+                    }
+                    
+                    // The backing field is set directly, so the change notification is raised by
+                    // hand on the next line.
+                    _isTestRunning = true;
+                    RaisePropertyChanged(() => IsTestRunning);
+                    _selectedTestModel = testModel;
+                    break;
+                }
+            }
+        }
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace Dorvodor.Hds.Common
+{
+    public interface IGlobalUserSettings
+    {
+        void Save();
+    }
+}

@@ -1,0 +1,164 @@
+// ReSharper disable InconsistentNaming
+namespace Dorvodor.Hds.Plugin.Base.Entities
+{
+    /// <summary>
+    ///     Contains the ids we use to generate forms.  Can be either PreConfigured forms (that correspond to
+    ///     a form that already exists in the code, or a GenericControl form (which is comprised of the Queries
+    ///     and Commands in the database.
+    /// </summary>
+    public enum FormId
+    {
+        GenericControlId = 0,
+        ChangeStringParameter = 1,
+        ChangeComboBoxParameter = 2,
+        ChangeNumericParameter = 3,
+        ChangePassword = 4,
+        EnterPassword = 5,
+        ChangeRadioButtonParameter = 6,
+        LampToggle = 7,
+        GenericMultiTest = 8,
+        GenericProgressBar = 9,
+        GenericWheelSequence = 10,
+        CylinderCutout = 11,
+        NumericTest = 12,
+        EnumerationTest = 13,
+        StringTest = 14,
+        VariableArgumentListTest = 15,
+        ServiceAndGraphTest = 16,
+        GenericProceduralTest = 17,
+        AftHistory = 18,
+        AftMaintenance = 19,
+        AssociatedParameters = 20,
+        ConditionView = 21,
+        AftScrSystemTest = 22,
+        GearCommandTest = 23,
+        CompressionGraphTest = 24,
+
+        VisualDpfRegenerationTest = 25,
+        ChangeStateValueCalibration = 26,
+        ChangeActionCalibration = 27,
+        CompressionPerformanceTest = 28,
+        ExhaustAFTServiceRegenerationTest = 29,
+
+
+        #region Begin DDEC
+        DdecDigitalInputOutput = 116,
+        DdecVssCalibration = 117,
+        DdecAnalogTest = 118,
+        DdecDigitalInputOutputMonitor = 120,
+        DdecEgrValveTest = 121,
+        #endregion DDEC
+
+        #region Begin Caterpillar
+        CaterpillarTiming = 200,
+        CaterpillarGaugeTest = 201,
+        CaterpillarInjectorCodes = 202,
+        CaterpillarInjectorActuatorPressureTest = 203,
+        CaterpillarInjectorList = 204,
+        CaterpillarMfio = 206,
+        CaterpillarParameterList = 208,
+        CaterpillarEngineRating = 209,
+        CaterpillarProgrammableMaintenance = 210,
+        CaterpillarHistogram = 211,
+        CaterpillarThrottlePositionSensor = 212,
+        CaterpillarSensorCalibration = 214,
+        #endregion Caterpillar
+
+        #region Begin Dalnemex
+        DalnemexRelativeCompressionTest = 250,
+        DalnemexInjectorTestWithGraph = 253,
+        DalnemexGuidedStandardTest = 254,
+        DalnemexSelectionTest = 256,
+        #endregion Dalnemex
+
+        #region Begin Cynono
+        CynonoTransInputsOutputs = 303,
+        CynonoTransShiftAdaptsMonitor = 304,
+        CynonoTransInputsOutputsGen4 = 305,
+        CynonoTransInputsOutputsGen5 = 306,
+        CynonoResetTransHealthMonitorGen6 = 307,
+        #endregion Cynono
+
+        #region Begin Mirabex
+        MirabexAirSensorOrientation = 405,
+        #endregion Mirabex
+
+        WtecIoWires = 452,
+
+        #region Begin Cydanor
+        CydanorModulatorSequenceTest = 601,
+        CydanorLoadBatteryVoltageTest = 602,
+        CydanorTorqueLimitTest = 603,
+        CydanorSerialRetarderTest = 604,
+        CydanorTestInputsTest = 605,
+        CydanorOutputsTest = 606,
+        CydanorReconfigureEcuTest = 607,
+        CydanorTpmsAxleSetup = 608,
+        #endregion Cydanor
+
+        #region Begin RALVOMEX
+        RalvomexBackdoorPassword = 655,
+        RalvomexOutputsTest = 668,
+        FuelSystemIntegrity = 696,
+        RalvomexInjectorCodes = 699,
+        #endregion RALVOMEX
+
+        #region Begin MBE tests
+        MbeRelativeCompression = 700,
+        MbeEnterCalibrationPasswords = 701,
+        MbeInjectorClassificationCodes = 702,
+        #endregion MBE tests
+
+        #region Begin LMT
+        LmtCylinderCutout = 751,
+        LmtDpfRegen = 753,
+        LmtHummerSolenoidAmps = 754,
+        LmtHummerShiftTransmission = 755,
+        LmtProceduralTest = 756,
+        LmtToggleTests = 757,
+        LmtKoeoKoerTests = 758,
+        LmtNumericTests = 759,
+        LmtCynonoGearCommandTest = 760,
+        LmtEnumerationTest = 761,
+
+        LmtInjectorBalanceTest = 762,
+        LmtTransAdaptive = 763,
+        LmtRelativeCompression = 764,
+        LmtRoutineTests = 765,
+        LmtHighPressureFuelTest = 766,
+        LMT_CylinderDeactivationTest = 768,
+        LmtEnumerationButtonViewTest = 769,
+        LMT_QuickLearnTest = 770,
+        #endregion LMT
+
+        #region Torronix
+        TorronixCylinderCutout = 950,
+        TorronixCylinderBalancing = 951,
+        TorronixProceduralTest = 952,
+        TorronixMonitorTest = 953,
+        TorronixDpfTest = 954,
+        TorronixDataDisplay = 955,
+        TorronixInjectorCodesProgramming = 956,
+        TorronixVgtTests=957,
+        TorronixAFTServiceRegenTest=958,
+        TorronixClutchCylinderTest=959,
+        #endregion Torronix
+
+        #region Torlalor
+        TorlalorProceduralTest = 1000,
+        TorlalorSwitchSensorConnectionTest = 1001,
+        TorlalorFuelInjectorPerformanceTest = 1002,
+        TorlalorEngineAbuseHistory = 1003,
+        TorlalorFuelInjectorReset = 1004,
+        TorlalorChangeInjectorCode = 1005,
+        #endregion Torlalor
+
+        #region Belviria
+        BelviriaForcedRegeneration = 1050,
+
+        #endregion Belviria
+        #region Paccar
+        PaccarInjectorCodesTest=1100,
+        #endregion Paccar
+    }
+}

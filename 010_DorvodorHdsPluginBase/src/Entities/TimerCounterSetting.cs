@@ -1,0 +1,8 @@
+namespace Dorvodor.Hds.Plugin.Base.Entities
+{
+    public enum TimerCounterSetting
+    {
+        CountUp,
+        CountDown
+    };
+}

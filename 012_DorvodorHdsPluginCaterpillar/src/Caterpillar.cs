@@ -1,0 +1,14 @@
+using System.Reflection;
+using Dorvodor.Hds.Plugin.Base;
+
+namespace Dorvodor.Hds.Plugin.Caterpillar
+{
+	public class Caterpillar : PluginBase
+	{
+		public Caterpillar()
+			: base()
+		{
+			CacheViewsByAssembly(Assembly.GetExecutingAssembly());
+		}
+	}
+}

@@ -1,0 +1,80 @@
+using System.Reflection;
+using Dorvodor.Hds.Plugin.Base;
+using Dorvodor.Xvds;
+
+namespace Dorvodor.Hds.Plugin.Ddec
+{
+    /// <summary>
+    /// Plug-in entry point for the engine-controller tests; maps named start conditions to live
+    /// datapoint triggers.
+    /// </summary>
+    public class Ddec : PluginBase
+    {
+        public Ddec()
+        {
+            // Registers the views of this assembly so each form id resolves to its view.
+            CacheViewsByAssembly(Assembly.GetExecutingAssembly());
+        }
+
+        /// <summary>
+        /// Names with no case add no condition, so a misspelled name silently leaves a test
+        /// unguarded.
+        /// </summary>
+        protected override void SetPrecondition(string precondition)
+        {
+            switch (precondition)
+            {
+                case "EngineSpdAbove1000":
+                    AddPrecondition(Udi.EngineSpeed, Base.Entities.TriggerType.Greater, "1000");
+                    break;
+
+                case "EngineStateIdle":
+                    AddPrecondition(Udi.EngineState, Base.Entities.TriggerType.Equal, "Engine Idle");
+                    break;
+
+                case "EngineStateTorqueDemand":
+                    AddPrecondition(Udi.EngineState, Base.Entities.TriggerType.Equal, "Torque Demand");
+                    break;
+
+                case "KOER":
+                    AddPrecondition(Udi.EngineSpeed, Base.Entities.TriggerType.Greater, "400");
+                    break;
+
+                // The fourth argument is passed only for temperature triggers, alongside the
+                // threshold.
+                case "FuelTempAbove50":
+                    AddPrecondition(Udi.FuelTemp, Base.Entities.TriggerType.Greater, "50", "10");
+                    break;
+
+                case "VehCheckStatusPositive":
+                    AddPrecondition(Udi.VehicleCheckStatus, Base.Entities.TriggerType.Equal, "True");
+                    break;
+
+                case "CoolantTempAbove122":
+                    AddPrecondition(Udi.CoolantTemp, Base.Entities.TriggerType.Greater, "122", "50");
+                    break;
+
+                case "CoolantTempAbove160":
+                    AddPrecondition(Udi.CoolantTemp, Base.Entities.TriggerType.Greater, "160", "71");
+                    break;
+
+                case "CoolantTempAbove176":
+                    AddPrecondition(Udi.CoolantTemp, Base.Entities.TriggerType.Greater, "176", "80");
+                    break;
+
+                case "AirCoolerOutletTempAbove61":
+                    AddPrecondition(Udi.AirCoolerOutletTemp, Base.Entities.TriggerType.Greater, "61", "16");
+                    break;
+
+                // The leak count must equal 10 exactly; neither fewer nor more satisfy it.
+                case "LeakCount10":
+                    AddPrecondition(Udi.NumberOfEGRLeakStatesDuringStatusTest, Base.Entities.TriggerType.Equal, "10");
+                    break;
+
+                case "SRA3StatusCode":
+                    AddPrecondition(Udi.EGRSmartRemoteActuator3StatusCode, Base.Entities.TriggerType.Equal, "Ok");
+                    break;
+            }
+        }
+    }
+}

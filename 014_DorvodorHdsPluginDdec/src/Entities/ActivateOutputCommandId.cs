@@ -1,0 +1,10 @@
+namespace Dorvodor.Hds.Plugin.Ddec.Entities
+{
+    public enum ActivateOutputCommandId
+    {
+        ResponseActivateOutputTest,
+        ResponseActivateOutputChangeSelect,
+        ResponseActivateOutputClose,
+        CommandActivateFunctionFinish,
+    }
+}

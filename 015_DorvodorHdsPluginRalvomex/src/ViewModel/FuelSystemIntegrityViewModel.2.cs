@@ -1,0 +1,6 @@
+namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
+{
+    public partial class FuelSystemIntegrityViewModel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Dorvodor.Hds.VehicleHistoryApi.Client.Exceptions
+{
+	public class ConflictException : Exception
+	{
+		public ConflictException(string message) : base(message)
+		{
+		}
+	}
+}

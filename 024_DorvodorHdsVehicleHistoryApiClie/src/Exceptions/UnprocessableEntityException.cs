@@ -1,0 +1,11 @@
+using System;
+
+namespace Dorvodor.Hds.VehicleHistoryApi.Client.Exceptions
+{
+	public class UnprocessableEntityException : Exception
+	{
+		public UnprocessableEntityException(string message) : base(message)
+		{
+		}
+	}
+}

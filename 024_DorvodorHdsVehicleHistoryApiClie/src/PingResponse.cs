@@ -1,0 +1,7 @@
+namespace Dorvodor.Hds.VehicleHistoryApi.Client
+{
+	public class PingResponse
+	{
+		public string Response { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace Dorvodor.IQ.Snapshot
+{
+    public interface ISnapshotData
+    {
+        string Description { get; }
+        int Timestamp { get; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Dorvodor.IQ.Snapshot
+{
+    public delegate void SnapshotParameterReceivedEventHandler(object sender, SnapshotParameterReceivedEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace Dorvodor.IQ.Snapshot
+{
+    public enum SnapshotPlayerState
+    {
+        Stopped,
+        Playing,
+        Paused
+    }
+}

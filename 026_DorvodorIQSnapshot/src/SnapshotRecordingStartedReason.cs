@@ -1,0 +1,8 @@
+namespace Dorvodor.IQ.Snapshot
+{
+    public enum SnapshotRecordingStartedReason
+    {
+        User = 0,
+        PreTrigger = 1
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Dorvodor.Registration.Api
+{
+    public class ActivationStatusEventArgs : EventArgs
+    {
+        private readonly ActivationStatus status;
+
+        public ActivationStatus Status { get; }
+    }
+}

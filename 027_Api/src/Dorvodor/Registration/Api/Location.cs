@@ -1,0 +1,9 @@
+namespace Dorvodor.Registration.Api
+{
+    public enum Location
+    {
+        None,
+        Server,
+        Disk
+    }
+}

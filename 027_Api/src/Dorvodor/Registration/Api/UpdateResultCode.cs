@@ -1,0 +1,9 @@
+namespace Dorvodor.Registration.Api
+{
+    public enum UpdateResultCode
+    {
+        Success,
+        NotConnected,
+        Fail
+    }
+}

@@ -1,0 +1,13 @@
+namespace Dorvodor.Registration.Api
+{
+    public class UpgradeAvailableResponse
+    {
+        private bool doNotShowAgain;
+
+        private bool remindLater;
+
+        public bool DoNotShowAgain { get; private set; }
+
+        public bool RemindLater { get; private set; }
+    }
+}

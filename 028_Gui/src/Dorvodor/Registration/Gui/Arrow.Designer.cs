@@ -1,0 +1,6 @@
+namespace Dorvodor.Registration.Gui
+{
+    partial class Arrow
+    {
+    }
+}

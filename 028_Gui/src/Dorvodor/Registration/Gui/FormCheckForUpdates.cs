@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+using Dorvodor.Registration.API;
+
+namespace Dorvodor.Registration.Gui
+{
+    internal partial class FormCheckForUpdates : FormRenew
+    {
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Drawing.Printing;
+using System.Text;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+using Dorvodor.Registration.API;
+
+namespace Dorvodor.Registration.Gui
+{
+    internal partial class FormRegistrationInfo : Form
+    {
+        #region Static Fields and Constants
+
+        /// <summary>
+        /// height of the form.
+        /// </summary>
+        private const int FORM_HEIGHT = 203;
+
+        /// <summary>
+        /// this is the secret path user can use to view the kiosk information.
+        /// </summary>
+        private const string KIOSK_SIGNATURE = "ABCWIabcwi123";
+
+        /// <summary>
+        /// ratio of the logo height over width
+        /// </summary>
+        private const float LOGO_RATIO = 1.2f;
+
+        #endregion
+
+        #region Instance Fields
+
+        /// <summary>
+        /// Document used for printing the activation code.
+        /// </summary>
+        private readonly PrintDocument _printDocument;
+        /// <summary>
+        /// The activation code to print out.
+        /// </summary>
+        private readonly StringBuilder _printPrompt;
+
+        private float _nextPageY;
+        /// <summary>
+        /// top of the logo-ppart of the page for printing
+        /// </summary>
+        private float _pageLogoY;
+        /// <summary>
+        /// left of the logo-ppart of the page for printing
+        /// </summary>
+        private float _pageLogoL;
+        #endregion
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, int[] lParam);
+
+        #region Methods
+
+        /// <summary>
+        /// Prints the activation code.
+        /// </summary>
+        private void PrintActivationCode()
+        {
+            if (_printDialog1.ShowDialog() == DialogResult.OK)
+            {
+                try
+                {
+                    _printDocument.Print();
+                }
+                catch
+                {
+                    MessageBox.Show("Printing failed, check for a printer connected to the computer.",
+                                    "Printing Problem", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Dorvodor.Registration.Gui
+{
+    internal partial class FormRenew : WizardView
+    {
+    }
+}

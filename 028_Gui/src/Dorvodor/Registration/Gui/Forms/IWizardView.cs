@@ -1,0 +1,7 @@
+namespace Dorvodor.Registration.Gui.Forms
+{
+    internal interface IWizardView
+    {
+        IWizardView GetView();
+    }
+}

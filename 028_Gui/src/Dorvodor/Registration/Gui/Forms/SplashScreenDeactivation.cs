@@ -1,0 +1,7 @@
+namespace Dorvodor.Registration.Gui.Forms
+{
+    internal class SplashScreenDeactivation : SplashScreen
+    {
+        private System.ComponentModel.IContainer components;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dorvodor.Registration.Gui
+{
+    internal class HTMLBuilder
+    {
+        public static string BlankHTML { get; }
+        
+        private static string BackgroundColor { get; }
+    }
+}

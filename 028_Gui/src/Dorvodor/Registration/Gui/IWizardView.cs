@@ -1,0 +1,10 @@
+using Dorvodor.Registration.API;
+
+namespace Dorvodor.Registration.Gui
+{
+    internal interface IWizardView
+    {
+        IWizardView GetParentView();
+
+    }
+}

@@ -1,0 +1,6 @@
+using System.ComponentModel;
+
+internal sealed class SplashForm : AnimatedSplashForm
+{
+    private IContainer components;
+}

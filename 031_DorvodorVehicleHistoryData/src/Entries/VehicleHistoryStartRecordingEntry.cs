@@ -1,0 +1,7 @@
+namespace Dorvodor.VehicleHistory.Data.Entries
+{
+    public class VehicleHistoryStartRecordingEntry : VehicleHistoryEntry
+    {
+        public VehicleHistoryStartRecordingEntry(VehicleHistoryEntry entry) : base(entry) { }
+    }
+}

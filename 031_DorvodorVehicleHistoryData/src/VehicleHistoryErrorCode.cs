@@ -1,0 +1,7 @@
+namespace Dorvodor.VehicleHistory.Data
+{
+    public enum VehicleHistoryErrorCode
+    {
+        IndexFileCorrupt = 0
+    };
+}

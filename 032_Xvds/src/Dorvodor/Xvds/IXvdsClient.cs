@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+
+namespace Dorvodor.Xvds
+{
+    public interface IXvdsClient : IDisposable
+    {
+        event ConnectionStatusReceivedEventHandler ConnectionStatusReceived;
+        event DataInputMessageReceivedEventHandler DataInputMessageReceived;
+        event DatapointReceivedEventHandler DatapointReceived;
+        event FaultCodeReceivedEventHandler FaultCodeReceived;
+        event FaultInformationReceivedEventHandler FaultInformationReceived;
+        event GaugeMessageReceivedEventHandler GaugeMessageReceived;
+        event GeneralMessageReceivedEventHandler GeneralMessageReceived;
+        event GenericDataInputMessageReceivedEventHandler GenericDataInputMessageReceived;
+        event GenericMessageReceivedEventHandler GenericMessageReceived;
+        event PowerNotificationReceivedEventHandler PowerNotificationReceived;
+        event UnitTypeChangedEventHandler UnitTypeChanged;
+
+        string Language { get; set; }
+        LogSettings LogSettings { get; }
+        IList<IXvdsModule> Modules { get; }
+        PowerState PowerState { get; }
+        ConnectionStatus ConnectionStatus { get; }
+        IDeviceApi Api { get; }
+
+        IXvdsModule CreateModule(AutoIdItem autoIdItem);
+        IXvdsPlaybackSession CreatePlaybackSession();
+        IXvdsRecordingSession CreateRecordingSession();
+
+        string GetDictionaryValue(string key);
+        void SetDictionaryValue(string key, string value);
+        void StartVehicleApplicationQueryThreads();
+        void SubscribeFaultCodeGroups();
+        void UnsubscribeFaultCodeGroups();
+    }
+}

@@ -1,0 +1,30 @@
+namespace Dorvodor.Xvds
+{
+	using System;
+
+	/// <summary>
+	/// Constants for buffers not defined within the standard XVDS library.
+	/// </summary>
+	public class XvdsConstants
+	{
+		/// <summary>
+		/// Short text string length in XVDS struct
+		/// </summary>
+		public const Int32 ShortTextLength = 21;
+
+		/// <summary>
+		/// Alternate text string length in XVDS struct
+		/// </summary>
+		public const Int32 AlternateTextLength = 51;
+
+		/// <summary>
+		/// Long text string length in XVDS struct
+		/// </summary>
+		public const Int32 LongTextLength = 256;
+
+		/// <summary>
+		/// Max buffer length used when marshalling string paramaters between managed and unmanaged code
+		/// </summary>
+		public const Int32 MaxStringParamLength = 1024;
+	}
+}
