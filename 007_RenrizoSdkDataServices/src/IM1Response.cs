@@ -76,6 +76,14 @@ namespace Renrizo.Sdk.DataServices
         {
             get;
         }
+
+        /// <summary>
+        /// The request got a success status code and raised no exception.
+        /// </summary>
+        bool WasSuccessful
+        {
+            get;
+        }
 	}
 
     namespace AuthLink
@@ -110,7 +118,8 @@ namespace Renrizo.Sdk.DataServices
         ServiceTimeout = 502,
         OemError = 503,
         EndpointTimeout = 504,
-        AutoAuthError = 450
+        AutoAuthError = 450,
+        SessionLimitExceeded = 429
     }
     }
 

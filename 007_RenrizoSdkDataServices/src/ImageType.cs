@@ -8,7 +8,7 @@ namespace Renrizo.Sdk.DataServices
 		/// <summary>
 		/// Express the image in the standard format.
 		/// </summary>
-		Standard,
+		Jpg,
 
 		/// <summary>
 		/// Express the image as an SVG.

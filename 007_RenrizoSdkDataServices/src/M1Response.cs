@@ -39,6 +39,8 @@ namespace Renrizo.Sdk.DataServices
         /// give false even though they are success codes.
         /// </summary>
         public bool IsDisplayable => StatusCode == HttpStatusCode.OK || StatusCode == HttpStatusCode.MultipleChoices;
+
+        public bool WasSuccessful => Exception == null && (int)StatusCode >= 200 && (int)StatusCode < 300;
     }
 
     public class M1Response<T> : M1Response, IM1Response<T>

@@ -154,10 +154,9 @@ namespace Renrizo.Sdk.DataServices
 
 		protected string ConvertToQueryString(object requestData)
 		{
-			// requestData.ToString() must be the text of a JSON object, because it is parsed back
-			// into key/value pairs. Pairs with null values are dropped and values are used as
+			// requestData is serialized to a JSON object and parsed back into key/value pairs. Pairs with null values are dropped and values are used as
 			// written, so {"a":1,"b":null,"c":"x y"} gives "a=1&c=x y".
-			Dictionary<string, object> dictionary = JsonConvert.DeserializeObject<Dictionary<string, object>>(requestData.ToString());
+			Dictionary<string, object> dictionary = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject(requestData));
 			List<string> list = new List<string>(dictionary.Count);
 			foreach (KeyValuePair<string, object> item in dictionary)
 			{
@@ -171,7 +170,7 @@ namespace Renrizo.Sdk.DataServices
 
 		protected string GetSafeQueryString(object requestData)
 		{
-			Dictionary<string, object> dictionary = JsonConvert.DeserializeObject<Dictionary<string, object>>(requestData.ToString());
+			Dictionary<string, object> dictionary = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject(requestData));
 			List<string> list = new List<string>(dictionary.Count);
 			foreach (KeyValuePair<string, object> item in dictionary)
 			{
@@ -187,6 +186,11 @@ namespace Renrizo.Sdk.DataServices
 				return string.Join("&", list.ToArray());
 			}
 			return string.Empty;
+		}
+
+		protected HttpWebRequest GetRequest(Uri uri, HttpMethods methodType, string authorizationValue)
+		{
+			return GetRequest(uri, methodType, authorizationValue, 0);
 		}
 
 		protected HttpWebRequest GetRequest(Uri uri, HttpMethods methodType, string authorizationValue, int contentLength)
@@ -389,6 +393,11 @@ namespace Renrizo.Sdk.DataServices
 			// "<response><a/></response>" gives "<a/>"; if either tag is missing, the text comes
 			// back unchanged.
 			return content.Substring(start + "<response>".Length, end - start - "<response>".Length);
+		}
+
+		protected M1Response<T> Execute<T>(M1Response<T> response)
+		{
+			return Execute(response, null);
 		}
 
 		protected M1Response<T> Execute<T>(M1Response<T> response, byte[] postDataBytes)

@@ -1,7 +1,6 @@
 /*
  * Defines an instance-association response type that has no members and so carries no data.
  */
-using Renrizo.Sdk.DataServices.Response;
 using Newtonsoft.Json;
 
 namespace Renrizo.Sdk.DataServices.AuthLink

@@ -4,6 +4,7 @@
  */
 using Newtonsoft.Json;
 using System;
+using MIMELOR.Authorization;
 
 namespace Renrizo.Sdk.DataServices.AuthLink
 {

@@ -33,9 +33,7 @@ namespace Dorvodor.Vehicle.Deere
             var factoryCode = vin.Substring(0, 2);
             var modelNumber = vin.Substring(2, 4);
             var emissionsLevel = vin[6];
-            // Skips the last character, so for 13 characters this takes indices 6 to 11, which
-            // overlaps the emissions level at index 6.
-            var serialNumber = vin.Substring(vin.Length - 7, 6);
+            var serialNumber = vin.Substring(vin.Length - 6, 6);
 
             return new DeereVinData
             {
@@ -58,9 +56,7 @@ namespace Dorvodor.Vehicle.Deere
             var wheelDesignation = vin[11];
             // values of 3 and 7
             var series = string.Format("{0}{1}", vin[3], vin[7]);
-            // Takes indices 11 to 15, leaving out the final character and sharing index 11 with
-            // the wheel designation.
-            var serialNumber = vin.Substring(vin.Length - 6, 5);
+            var serialNumber = vin.Substring(vin.Length - 5, 5);
 
             return new DeereVinData
                        {

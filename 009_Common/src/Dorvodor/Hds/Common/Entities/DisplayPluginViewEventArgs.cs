@@ -10,6 +10,11 @@ namespace Dorvodor.Hds.Common.Entities
 
 	public class DisplayPluginViewEventArgs : EventArgs
 	{
+		public DisplayPluginViewEventArgs(UserControl view)
+		{
+			View = view;
+		}
+
 		public UserControl View { get; private set; }
 	}
 }
