@@ -154,7 +154,8 @@ namespace Renrizo.Sdk.DataServices
 
 		protected string ConvertToQueryString(object requestData)
 		{
-			// requestData is serialized to a JSON object and parsed back into key/value pairs. Pairs with null values are dropped and values are used as
+			// requestData is serialized to a JSON object and parsed back into key/value pairs.
+			// Pairs with null values are dropped and values are used as
 			// written, so {"a":1,"b":null,"c":"x y"} gives "a=1&c=x y".
 			Dictionary<string, object> dictionary = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonConvert.SerializeObject(requestData));
 			List<string> list = new List<string>(dictionary.Count);

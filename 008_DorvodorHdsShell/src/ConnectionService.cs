@@ -27,6 +27,8 @@ using Dorvodor.Xvds;
 
 using GalaSoft.MvvmLight.Views;
 
+namespace Dorvodor.Hds.Shell.Services;
+
 /// <summary>
 /// Service that connects HDS to vehicle via the Xvds.
 /// </summary>

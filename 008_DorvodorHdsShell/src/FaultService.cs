@@ -12,6 +12,8 @@ using Renrizo.Sdk.DataServices;
 using Renrizo.Sdk.DataServices.RepairConnect.Models;
 using SystemTypes = Renrizo.Sdk.DataServices.SystemTypes;
 
+namespace Dorvodor.Hds.Shell.Services;
+
 /// <summary>
 /// Holds the fault currently selected and the repair information tied to it: components, system
 /// type, details and description.

@@ -8,6 +8,8 @@ using Dorvodor.Vehicle;
 using Dorvodor.Vehicle.Xvds;
 using System;
 
+namespace Dorvodor.Hds.Shell.Services;
+
 /// <summary>
 /// Holds per-vehicle identity (unit number, vehicle id, VIN) and data display options, with change
 /// events for the unit number and the VIN.

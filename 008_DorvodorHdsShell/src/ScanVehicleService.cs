@@ -4,6 +4,8 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;
 using Dorvodor.Rp1210Api;
 
+namespace Dorvodor.Hds.Shell.Services;
+
 /// <summary>
 /// Holds the state of a vehicle scan: the auto-identified items, the scan mode and state, and the
 /// VIN with its validity.

@@ -4,6 +4,8 @@ using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;
 
+namespace Dorvodor.Hds.Shell.Services;
+
 /// <summary>
 /// Service that generates the vehicle summary report.
 /// </summary>

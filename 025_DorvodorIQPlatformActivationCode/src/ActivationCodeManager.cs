@@ -83,7 +83,7 @@ namespace Dorvodor.IQ.Platform.ActivationCodeDecoder
                 StringBuilder description = new StringBuilder(256);
 
                 lastResult = NativeMethods.GetModuleDefinitionByMake(
-                    Encoding.UTF8.GetBytes(make),
+                    Encoding.UTF8.GetBytes(make + "\0"),
                     out moduleId,
                     description,
                     (short)description.Capacity,

@@ -192,7 +192,7 @@ namespace Dorvodor.UpdateService
             {
                 Thread.Sleep(2000);
                 Log.WriteError("Installer failed to verify before install.");
-                installer.Status = InstallerStatus.InstallFailure;
+                installer.Status = InstallerStatus.InstallFailed;
                 this.SendStatus(installer);
                 return false;
             }
@@ -252,12 +252,12 @@ namespace Dorvodor.UpdateService
             catch (Exception ex)
             {
                 Log.WriteError("Error installing '" + process.StartInfo.FileName + "'", ex);
-                installer.Status = InstallerStatus.InstallFailure;
+                installer.Status = InstallerStatus.InstallFailed;
                 installer.Error = ex;
                 this.SendStatus(installer);
             }
 
-            return installer.Status == InstallerStatus.Success;
+            return installer.Status == InstallerStatus.Installed;
         }
 
         private Boolean LaunchUserAgent()
@@ -401,11 +401,11 @@ namespace Dorvodor.UpdateService
                         {
                             if (installerProcess.ExitCode == 0)
                             {
-                                storedInstaller.Status = InstallerStatus.Success;
+                                storedInstaller.Status = InstallerStatus.Installed;
                             }
                             else
                             {
-                                storedInstaller.Status = InstallerStatus.InstallFailure;
+                                storedInstaller.Status = InstallerStatus.InstallFailed;
                             }
                             SendStatus(storedInstaller);
                             SaveInstallerToFile(storedInstaller, InstallerSettingsPath);
@@ -414,7 +414,7 @@ namespace Dorvodor.UpdateService
                 } catch (Exception e)
                 {
                     Log.WriteError("Could not get installer process by ID", e);
-                    storedInstaller.Status = InstallerStatus.Success;
+                    storedInstaller.Status = InstallerStatus.Installed;
                     SendStatus(storedInstaller);
                     SaveInstallerToFile(storedInstaller, InstallerSettingsPath);
                 }            
@@ -436,7 +436,7 @@ namespace Dorvodor.UpdateService
             }
             else
             {
-                this.installer.Status = InstallerStatus.UserAgentFailure;
+                this.installer.Status = InstallerStatus.NoUserAgent;
                 this.SendStatus(this.installer);
             }
         }
@@ -452,7 +452,7 @@ namespace Dorvodor.UpdateService
             }
             else
             {
-                e.Status = InstallerStatus.UserAgentFailure;
+                e.Status = InstallerStatus.NoUserAgent;
                 this.SendStatus(e);
             }
         }
@@ -470,12 +470,12 @@ namespace Dorvodor.UpdateService
             if (e.Cancelled == true)
             {
                 Log.WriteLine($"Download of '{this.installer.Url}' was canceled");
-                this.installer.Status = InstallerStatus.Cancelled;
+                this.installer.Status = InstallerStatus.DownloadCancelled;
             }
             else if (e.Error != null)
             {
                 Log.WriteError($"Download of '{this.installer.Url}' failed", e.Error);
-                this.installer.Status = InstallerStatus.DownloadFailure;
+                this.installer.Status = InstallerStatus.DownloadFailed;
                 this.installer.Error = e.Error;
 
                 if (File.Exists(this.installer.DownloadPath) == true)
@@ -486,7 +486,7 @@ namespace Dorvodor.UpdateService
             else
             {
                 Log.WriteLine($"Download of '{this.installer.Url}' completed");
-                this.installer.Status = InstallerStatus.InstallReady;
+                this.installer.Status = InstallerStatus.Downloaded;
             }
 
             this.SendStatus(this.installer);

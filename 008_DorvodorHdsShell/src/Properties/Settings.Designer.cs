@@ -10,7 +10,7 @@ namespace Dorvodor.Hds.Shell.Properties
 	[GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.11.0.0")]
 	internal sealed class Settings : ApplicationSettingsBase
 	{
-		public static Settings Instance
+		public static Settings Default
 		{
 			get
 			{
@@ -385,6 +385,28 @@ namespace Dorvodor.Hds.Shell.Properties
 			set
 			{
 				this[nameof(DeferredUpdateVersion)] = value;
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("0")]
+		[DebuggerNonUserCode]
+		public int DorvodorFleetVerificationGracePeriod
+		{
+			get
+			{
+				return (int)this[nameof(DorvodorFleetVerificationGracePeriod)];
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("0")]
+		[DebuggerNonUserCode]
+		public int TelnezoFleetVerificationGracePeriod
+		{
+			get
+			{
+				return (int)this[nameof(TelnezoFleetVerificationGracePeriod)];
 			}
 		}
 

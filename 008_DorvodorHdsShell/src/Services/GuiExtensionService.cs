@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
 using System.Threading;
-using Dorvodor.Hds.Shell.Views;
-using Dorvodor.Hds.Common.PluginSupport;
-using Dorvodor.Hds.Shell.Entities;
-using Dorvodor.Logger;
-using Dorvodor.Hds.Shell.Utilities;
+using System.Threading.Tasks;
+using System.Windows.Controls;
+using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Xvds;
 using Dorvodor.Hds.Common;
-using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Hds.DataLog;
-using Dorvodor.Hds.Shell.Models;
 
 namespace Dorvodor.Hds.Shell.Services
 {
@@ -61,6 +59,34 @@ namespace Dorvodor.Hds.Shell.Services
             /// Variable to track the plugin Ids
             /// </summary>
             private int _viewIndex = 0;
+
+            public Plugin(int tabId, Type type, IXvdsModule module, EventHandler<DisplayPluginViewEventArgs> onDisplay)
+            {
+                TabId = tabId;
+                _pluginObject = (IGuiExtensionPlugin)Activator.CreateInstance(type);
+                _pluginObject.Module = module;
+                _pluginObject.DisplayPluginView += onDisplay;
+                _pluginObject.DisplayPluginView += (s, e) => _viewIndex++;
+                _pluginIndex = IdTypeMap.Values.Distinct().ToList().IndexOf(type);
+            }
+
+            public Type Type => _pluginObject.GetType();
+
+            public IXvdsModule Module
+            {
+                get { return _pluginObject.Module; }
+                set { _pluginObject.Module = value; }
+            }
+
+            public void ParseMessage(string message)
+            {
+                _pluginObject.ParseMessage(message);
+            }
+
+            public void Dispose()
+            {
+                _pluginObject.Dispose();
+            }
         }
 
         /// <summary>
@@ -72,7 +98,73 @@ namespace Dorvodor.Hds.Shell.Services
             /// Path for the plugins
             /// </summary>
             private const string PluginPath = "Plugins";
+
+            /// <summary>
+            /// Loads each assembly of the plugin folder and maps the form ids of its plugin views to its IGuiExtensionPlugin class.
+            /// </summary>
+            public static void Load(string folder)
+            {
+                folder = folder ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PluginPath);
+                if (!Directory.Exists(folder))
+                {
+                    return;
+                }
+
+                foreach (var file in Directory.GetFiles(folder, "*.dll"))
+                {
+                    Type[] types;
+                    try
+                    {
+                        types = Assembly.LoadFrom(file).GetTypes();
+                    }
+                    catch (Exception e) when (e is BadImageFormatException || e is ReflectionTypeLoadException || e is FileLoadException)
+                    {
+                        continue;
+                    }
+
+                    var pluginType = types.FirstOrDefault(t => typeof(IGuiExtensionPlugin).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.Assembly.Location == file);
+                    if (pluginType == null)
+                    {
+                        continue;
+                    }
+
+                    foreach (var type in types)
+                    {
+                        foreach (var attribute in type.GetCustomAttributes(false).Where(a => a.GetType().Name == "PluginViewAttribute"))
+                        {
+                            IdTypeMap[Convert.ToInt32(attribute.GetType().GetProperty("FormId").GetValue(attribute))] = pluginType;
+                        }
+                    }
+                }
+            }
         }
+
+        public GuiExtensionService()
+            : this(null)
+        {
+        }
+
+        /// <summary>
+        /// Loads the plugins of the given folder (by default the Plugins folder beside the program).
+        /// </summary>
+        public GuiExtensionService(string pluginFolder)
+        {
+            GuiExtensionPluginProvider.Load(pluginFolder);
+        }
+
+        /// <summary>
+        /// Gets the plugin class that shows the given form id, or null.
+        /// </summary>
+        public static Type GetPluginType(int formId)
+        {
+            Type type;
+            return IdTypeMap.TryGetValue(formId, out type) ? type : null;
+        }
+
+        /// <summary>
+        /// The view the plugin last asked to show.
+        /// </summary>
+        private UserControl _currentView;
 
         /// <summary>
         /// The plugin that is currently loaded
@@ -161,6 +253,123 @@ namespace Dorvodor.Hds.Shell.Services
         public bool TestRunning
         {
             get { return _testRunning; }
+        }
+
+        public bool IsTestRunning => _testRunning;
+
+        /// <summary>
+        /// Runs the test datapoint on its module; its messages go to the plugin that shows the test's form.
+        /// </summary>
+        public bool RunTest(IXvdsDatapoint datapoint)
+        {
+            if (_testRunning && datapoint != _readWriteDatapoint)
+            {
+                return false;
+            }
+
+            TestStarting?.Invoke(this, EventArgs.Empty);
+            _readWriteDatapoint = datapoint;
+            _currentView = null;
+            datapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
+            datapoint.Module.GeneralMessageReceived += OnGeneralMessageReceived;
+            if (datapoint.Module.RunVehicleAppCommand(VehicleAppCommand.RunProcedureByVdsid, new StringBuilder(datapoint.Id.ToString())) != XvdsResult.Success)
+            {
+                datapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
+                return false;
+            }
+
+            _testRunning = true;
+            TestStarted?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
+        public void ExecuteTest(IXvdsDatapoint datapoint)
+        {
+            RunTest(datapoint);
+        }
+
+        /// <summary>
+        /// Runs the test after the given delay in milliseconds.
+        /// </summary>
+        public async void ExecuteTest(IXvdsDatapoint datapoint, int delay)
+        {
+            await Task.Delay(delay);
+            RunTest(datapoint);
+        }
+
+        public void AbortTest()
+        {
+            if (_testRunning)
+            {
+                _readWriteDatapoint.Module.SetAbortFlag(true);
+                EndTest();
+            }
+        }
+
+        public UserControl GetCurrentViewControl()
+        {
+            return _currentView;
+        }
+
+        /// <summary>
+        /// Routes a module message: a start-test message creates the plugin of its form id, an end-test message ends the test,
+        /// every message goes to the current plugin.
+        /// </summary>
+        internal void OnGeneralMessageReceived(object sender, GeneralMessageReceivedEventArgs e)
+        {
+            var fields = XvdsClient.SplitXvdsMessage(e.Message);
+            int command, formId;
+            if (fields.Length > 1 && int.TryParse(fields[0], out command) && command == (int)TestCommand.StartTest && int.TryParse(fields[1], out formId))
+            {
+                var type = GetPluginType(formId);
+                if (type != null && _currentPlugin?.Type != type)
+                {
+                    _currentPlugin?.Dispose();
+                    _currentPlugin = new Plugin(formId, type, e.Module ?? _readWriteDatapoint?.Module, OnDisplayPluginView);
+                }
+            }
+
+            if (_currentPlugin != null)
+            {
+                _currentPlugin.Module = e.Module ?? _currentPlugin.Module;
+                _currentPlugin.ParseMessage(e.Message);
+                e.Handled = true;
+            }
+
+            if (fields.Length > 0 && fields[0] == ((int)TestCommand.EndTest).ToString())
+            {
+                EndTest();
+            }
+        }
+
+        private void OnDisplayPluginView(object sender, DisplayPluginViewEventArgs e)
+        {
+            _currentView = e.View;
+            DisplayPlugin?.Invoke(this, e);
+        }
+
+        private void EndTest()
+        {
+            TestEnding?.Invoke(this, EventArgs.Empty);
+            if (_readWriteDatapoint != null)
+            {
+                _readWriteDatapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
+            }
+
+            _testRunning = false;
+            TestEnded?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Dispose()
+        {
+            if (_readWriteDatapoint != null)
+            {
+                _readWriteDatapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
+            }
+
+            _currentPlugin?.Dispose();
+            _currentPlugin = null;
+            _dataloggerHandle?.Dispose();
         }
     }
 }

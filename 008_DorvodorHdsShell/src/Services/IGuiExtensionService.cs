@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Controls;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Xvds;
 
@@ -29,11 +30,25 @@ namespace Dorvodor.Hds.Shell.Services
 
 		bool TestRunning { get; }
 
+		bool IsTestRunning { get; }
+
 		void AbortTest();
 
 		/// <summary>
 		/// Returns false when the test did not start.
 		/// </summary>
 		bool RunTest(IXvdsDatapoint datapoint);
+
+		void ExecuteTest(IXvdsDatapoint datapoint);
+
+		/// <summary>
+		/// Runs the test after the given delay in milliseconds.
+		/// </summary>
+		void ExecuteTest(IXvdsDatapoint datapoint, int delay);
+
+		/// <summary>
+		/// The view the running test's plugin last asked to show, or null.
+		/// </summary>
+		UserControl GetCurrentViewControl();
 	}
 }

@@ -1,11 +1,12 @@
+using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using Dorvodor.Hds.Shell.Models;
-using Dorvodor.Hds.Shell.Utilities;
-using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Logger;
-using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.ViewModel;
 
 namespace Dorvodor.Hds.Shell.Services
 {
@@ -14,6 +15,18 @@ namespace Dorvodor.Hds.Shell.Services
     /// </summary>
     internal class NavigationService : INavigationService
     {
+        /// <summary>
+        /// Messenger token under which the newly shown view model is sent.
+        /// </summary>
+        public const string ScreenChanged = "Screen Changed";
+
+        public NavigationService(IFaultService faultService)
+        {
+            _faultService = faultService;
+            _forwardStack = new ConcurrentStack<ViewModelBase>();
+            _backStack = new ConcurrentStack<FaultModel>();
+        }
+
         /// <summary>
         /// Fault Service object
         /// </summary>
@@ -96,6 +109,97 @@ namespace Dorvodor.Hds.Shell.Services
         public ViewModelBase CurrentlyDisplayedScreen
         {
             get { return _currentScreen; }
+        }
+
+        public bool IsHome => _currentScreen == null || _currentScreen is LandingViewModel;
+
+        public bool IsVehicleLookup => _currentScreen is VehicleLookupViewModel;
+
+        public T NavigateTo<T>() where T : ViewModelBase
+        {
+            var next = _forwardStack.OfType<T>().FirstOrDefault() ?? (T)Activator.CreateInstance(typeof(T));
+            if (next == _currentScreen)
+            {
+                return next;
+            }
+
+            if (_currentScreen != null)
+            {
+                _forwardStack.Push(_currentScreen);
+                if (_currentScreen is FaultBaseViewModel && _faultService.SelectedFaultModel != null)
+                {
+                    _backStack.Push(_faultService.SelectedFaultModel);
+                }
+            }
+
+            Show(next);
+            return next;
+        }
+
+        public ViewModelBase GetPreviousScreen()
+        {
+            ViewModelBase previous;
+            if (!_forwardStack.TryPop(out previous))
+            {
+                return null;
+            }
+
+            FaultModel fault;
+            if (previous is FaultBaseViewModel && _backStack.TryPop(out fault))
+            {
+                _faultService.SelectedFaultModel = fault;
+            }
+
+            Show(previous);
+            return previous;
+        }
+
+        public void ClearNavigationHistory()
+        {
+            _forwardStack.Clear();
+            IsBackButtonVisible = false;
+        }
+
+        public void ClearFaultStack()
+        {
+            _backStack.Clear();
+        }
+
+        public void StopNavigation(List<CommandViewModel> mainAndSubMenuCommands)
+        {
+            foreach (var command in mainAndSubMenuCommands.Concat(mainAndSubMenuCommands.Where(c => c.SubCommands != null).SelectMany(c => c.SubCommands)))
+            {
+                command.IsCurrentSelection = false;
+            }
+
+            Execute(_currentScreen, "ViewDeactivatedCommand");
+            _currentScreenHold = _currentScreen;
+            _lastScreen = _currentScreen;
+            _currentScreen = null;
+            ClearNavigationHistory();
+            ClearFaultStack();
+        }
+
+        /// <summary>
+        /// Deactivates the current screen, activates the next and announces it.
+        /// </summary>
+        private void Show(ViewModelBase next)
+        {
+            Execute(_currentScreen, "ViewDeactivatedCommand");
+            _lastScreen = _currentScreen;
+            _currentScreen = next;
+            IsBackButtonVisible = !_forwardStack.IsEmpty;
+            Execute(next, "ViewActivatedCommand");
+            Messenger.Default.Send(next, ScreenChanged);
+        }
+
+        private static void Execute(ViewModelBase viewModel, string commandName)
+        {
+            var command = viewModel?.GetType().GetProperty(commandName)?.GetValue(viewModel) as ICommand;
+            if (command != null && command.CanExecute(null))
+            {
+                command.Execute(null);
+            }
         }
     }
 }

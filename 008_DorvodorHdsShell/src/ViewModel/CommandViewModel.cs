@@ -19,6 +19,15 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private ICommand _command;
         private string _description;
         private Type _commandType;
+
+        public CommandViewModel(string description, ICommand command, Type commandType = null)
+        {
+            _description = description;
+            _command = command;
+            _commandType = commandType;
+            _isVisible = true;
+            _subCommands = new ObservableCollection<CommandViewModel>();
+        }
        
         public ObservableCollection<CommandViewModel> SubCommands
         {

@@ -53,7 +53,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // or null proceeds, and only an explicit false cancels.
                 if (recordingService.Recording)
                 {
-                    var vm = new CautionViewModel(StringResources.CAUTION, StringResources.TEST_WILL_NOT_BE_RECORDED);
+                    var vm = new CautionScreenViewModel(StringResources.CAUTION, StringResources.TEST_WILL_NOT_BE_RECORDED);
                     var result = new Caution(vm).ShowDialog();
                     if (result != false)
                         ExecuteTest(model);

@@ -12,7 +12,6 @@ using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.Xvds;
-using ServiceLocator = Dorvodor.Hds.Shell.ServiceLocator.ServiceLocator;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Playback
 {

@@ -8,7 +8,6 @@ using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using System.Windows.Data;
 using Dorvodor.IQ.Snapshot;
-using ServiceLocator = Dorvodor.Hds.Shell.ServiceLocator.ServiceLocator;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Playback
 {

@@ -5,7 +5,6 @@ using System.Reflection;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Shell.Services;
-using ServiceLocator = Dorvodor.Hds.Shell.ServiceLocator.ServiceLocator;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Settings
 {

@@ -4,7 +4,6 @@ using Microsoft.Win32;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Rp1210Api;
 using Dorvodor.Xvds;
-using ServiceLocator = Dorvodor.Hds.Shell.ServiceLocator.ServiceLocator;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Settings
 {

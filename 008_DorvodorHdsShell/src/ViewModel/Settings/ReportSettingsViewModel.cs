@@ -4,7 +4,6 @@ using System.Windows.Media;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Shell.Services;
-using ServiceLocator = Dorvodor.Hds.Shell.ServiceLocator.ServiceLocator;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Settings
 {

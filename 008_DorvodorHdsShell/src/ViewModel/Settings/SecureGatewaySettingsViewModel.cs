@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Renrizo.Sdk.DataServices;
 using Dorvodor.Hds.Shell.Extensions;
 using Dorvodor.Hds.Shell.Services;
-using ServiceLocator = Dorvodor.Hds.Shell.ServiceLocator.ServiceLocator;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Settings
 {

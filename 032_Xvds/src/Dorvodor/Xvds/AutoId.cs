@@ -161,7 +161,16 @@ namespace Dorvodor.Xvds
         public bool Scan(AutoIdScanMode scanMode)
         {
             // The service reports success as 1. Any other value counts as a failed scan.
-            return this.xvdsApi.Scan(_xvds.ScanDevType, (uint)scanMode) == 1;
+            bool scanned = this.xvdsApi.Scan(_xvds.ScanDevType, (uint)scanMode) == 1;
+            autoIdItems.Clear();
+            this.xvdsApi.WI_GetAutoIDListCount(out short count);
+            for (short index = 0; scanned && index < count; index++)
+            {
+                this.xvdsApi.WI_GetAutoIDListItemInfo(index, out AutoIdItem item);
+                autoIdItems.Add(item);
+            }
+
+            return scanned;
         }
 
         [System.Runtime.InteropServices.DllImport("Dorvodor.RegistrationClient.dll", EntryPoint = "VerifyRegistration", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
@@ -187,7 +196,7 @@ namespace Dorvodor.Xvds
             // The module information is packed into one uint for the service. A result other than
             // NoError becomes an XvdsException.
             var err = xvdsApi.Register(ref registerCount, 1, Language, Rp1210Name, _xvds.ToUInt());
-            if (err != XvdsResult.NoError)
+            if (err != XvdsResult.Success)
             {
                 throw XvdsException.FromXvdsResultCode(err, Resources.ExceptionMessage_Error_StartingXVDS);
             }

@@ -32,5 +32,7 @@ namespace Dorvodor.Xvds
         /// </summary>
         ValueWithUnits = Value | Units,
         AccessLevels = ReadAccessLevel | WriteAccessLevel,
+        Description = 262144,
+        All = 524287,
     }
 }

@@ -11,7 +11,7 @@ namespace Dorvodor.Xvds
             get { return settings; }
         }
 
-        internal static void LogCalibrationDatapoint(IXvdsDatapoint datapoint, IXvdsApi xvdsApi)
+        internal static void LogCalibrationDatapoint(IXvdsDatapoint datapoint, IDeviceApi xvdsApi)
         {
             if (datapoint == null)
             {
@@ -35,7 +35,7 @@ namespace Dorvodor.Xvds
             WriteToValidationLog(LogFileType.DataPoint, fileName, message);
         }
 
-        internal static void LogDatapoint(IXvdsDatapoint datapoint, IXvdsApi xvdsApi)
+        internal static void LogDatapoint(IXvdsDatapoint datapoint, IDeviceApi xvdsApi)
         {
             if (datapoint == null)
             {
@@ -164,6 +164,6 @@ namespace Dorvodor.Xvds
 
         private const string LogFileExtension = ".tab";
 
-        private static LogSettings settings = new LogSettings();
+        private static LogSettings settings = LogSettings.Instance;
     }
 }

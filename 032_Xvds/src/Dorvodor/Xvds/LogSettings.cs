@@ -6,6 +6,21 @@ namespace Dorvodor.Xvds
     public class LogSettings
     {
         /// <summary>
+        /// The settings the client and the .tab validation logs share.
+        /// </summary>
+        public static LogSettings Instance { get; } = new LogSettings();
+
+        /// <summary>
+        /// When true, each received datapoint is written to its module's .tab log.
+        /// </summary>
+        public bool LogDatapointPayload { get; set; }
+
+        /// <summary>
+        /// When true, each received fault code is written to its module's .tab log.
+        /// </summary>
+        public bool LogFaultCodePayload { get; set; }
+
+        /// <summary>
         /// Creates a new instance of the LogSettings class.
         /// </summary>
         public LogSettings()

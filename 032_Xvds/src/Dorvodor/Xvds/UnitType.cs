@@ -9,6 +9,7 @@ namespace Dorvodor.Xvds
         /// No explicit values are given, so Metric is 0 and also the default; reordering the
         /// members would change the stored numbers.
         /// </summary>
+        Invalid = -1,
         Metric,
         English,
         Alternate,

@@ -5,7 +5,7 @@ namespace Dorvodor.Xvds
   using System.Runtime.InteropServices;
   using System.Text;
 
-  internal class XvdsApi : IXvdsApi
+  internal class XvdsApi : IDeviceApi
   {
     public short WI_AutoIDGetAddressesForModuleID(short ModuleID, Protocol Protocol, short[] Addresses, ref short AddressLength)
     {

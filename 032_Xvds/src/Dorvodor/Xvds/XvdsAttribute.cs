@@ -154,6 +154,10 @@ namespace Dorvodor.Xvds
         /// Gets an unsigned integer datapoint that corresponds to the VDS identifier of the datapoint.
         /// </summary>
         /// <remarks>As specified by the <see cref="Udi"/> enumeration.</remarks>
-        Udi = 33 
+        Udi = 33,
+        EnglishValueMinimum = 34,
+        EnglishValueMaximum = 35,
+        MetricValueMinimum = 36,
+        MetricValueMaximum = 37 
     }
 }

@@ -198,7 +198,7 @@ namespace Dorvodor.Xvds
 			// Shifting VehicleId left by 16 keeps it apart from the low bits of the name hash. A
 			// null name adds 0, so two null-named categories on one module hash alike and also
 			// compare equal.
-			return module.VehicleId << 16 ^ (symbolicName == null ? 0 : symbolicName.GetHashCode());
+			return module.Handle << 16 ^ (symbolicName == null ? 0 : symbolicName.GetHashCode());
 		}
 
 		/// <summary>
@@ -209,7 +209,7 @@ namespace Dorvodor.Xvds
 		{
 			// Arguments go in the order Description, VehicleId, symbolicName, so the labels
 			// Module, Symbolic name and ID show those values in that order.
-			return String.Format("Category(Module={0}, Symbolic name={1}, ID={2})", Description, module.VehicleId, symbolicName);
+			return String.Format("Category(Module={0}, Symbolic name={1}, ID={2})", Description, module.Handle, symbolicName);
 		}
 
 		/// <summary>
@@ -256,7 +256,7 @@ namespace Dorvodor.Xvds
 			if(categoryIndex >= 0)
 			{
 				// Use symbolic name
-				result = HELPERS.QueryDatapointCount(api, module.VehicleId, vehicleIndex, categoryIndex, ref numberOfDatapoints);
+				result = DeviceApiFacade.QueryDatapointCount(api, module.Handle, vehicleIndex, categoryIndex, ref numberOfDatapoints);
 				// Any nonzero status yields an empty list rather than an exception.
 				if(result != 0)
 				{
@@ -266,7 +266,7 @@ namespace Dorvodor.Xvds
 				// Sized from the reported count; the next call may lower numberOfDatapoints to the
 				// number actually written.
 				datapointIds = new UInt32[numberOfDatapoints];
-				result = HELPERS.QueryEndpointIds(api, module.VehicleId, vehicleIndex, categoryIndex, datapointIds, ref numberOfDatapoints);
+				result = DeviceApiFacade.QueryEndpointIds(api, module.Handle, vehicleIndex, categoryIndex, datapointIds, ref numberOfDatapoints);
 			}
 			else if(datapointIds == null && categoryId >= 0)
 			{
@@ -274,11 +274,11 @@ namespace Dorvodor.Xvds
 				datapointIds = new UInt32[numberOfDatapoints];
 
 				// Query datapoint ids
-				result = HELPERS.QueryEndpointIds(api, module.VehicleId, vehicleIndex, categoryId, datapointIds, ref numberOfDatapoints, ref totalCount);
+				result = DeviceApiFacade.QueryEndpointIds(api, module.Handle, vehicleIndex, categoryId, datapointIds, ref numberOfDatapoints, ref totalCount);
 				// The first id query passes a zero-length buffer to learn the count. XVDS_NOMEM
 				// means numberOfDatapoints now holds the size to allocate. For example, a report
 				// of 12 yields a 12-slot array, and the same query is repeated.
-				if(result == (Int16)ErrorCodes.XVDS_NOMEM)
+				if(result == (Int16)XvdsResult.ErrorMemory)
 				{
 					// Buffer was too small, allocate with the reported count
 					datapointIds = new UInt32[numberOfDatapoints];
@@ -286,7 +286,7 @@ namespace Dorvodor.Xvds
 
 				// A failing status from this second query is not checked; the loop trusts
 				// numberOfDatapoints as written by the call.
-				result = HELPERS.QueryEndpointIds(api, module.VehicleId, vehicleIndex, categoryId, datapointIds, ref numberOfDatapoints, ref totalCount);
+				result = DeviceApiFacade.QueryEndpointIds(api, module.Handle, vehicleIndex, categoryId, datapointIds, ref numberOfDatapoints, ref totalCount);
 			}
 
 			// Loop through list of datapoints
@@ -296,7 +296,7 @@ namespace Dorvodor.Xvds
 				UInt32 identifier = datapointIds[index];
 
 				// Get enabled and visible status
-				result = HELPERS.GetStatus(api, module.VehicleId, identifier, ref visible, ref enabled);
+				result = DeviceApiFacade.GetStatus(api, module.Handle, identifier, ref visible, ref enabled);
 
 				// Check for filter request
 				if((visibleOnly && !visible) || (enabledOnly && !enabled))
@@ -313,7 +313,7 @@ namespace Dorvodor.Xvds
 				// Check for datapoint attribute request
 				if((attributes & DatapointAttributes.Description) != 0)
 				{
-					datapoint.RefreshDescription();
+					datapoint.UpdateDescriptions();
 				}
 
 				// Add the datapoint
@@ -324,7 +324,7 @@ namespace Dorvodor.Xvds
 				{
 					// Values are refreshed only for id-based categories (categoryIndex below
 					// zero), and only for enabled datapoints.
-					datapoint.RefreshValue();
+					datapoint.UpdateAttributes(DatapointAttributes.Value);
 				}
 			}
 
@@ -390,13 +390,13 @@ namespace Dorvodor.Xvds
 		public bool Select()
 		{
 			// Check status
-			Int16 result = HELPERS.SelectDatapointCategory(api, module.VehicleId, symbolicName);
+			Int16 result = DeviceApiFacade.SelectDatapointCategory(api, module.Handle, symbolicName);
 			// The module's active category changes only when XVDS reports success (0), so a failed
 			// select leaves it as it was.
 			if(result == 0)
 			{
 				// Notify module of change
-				module.UpdateActiveCategory(this);
+				((XvdsModule)module).UpdateActiveCategory(this);
 			}
 
 			// Select result

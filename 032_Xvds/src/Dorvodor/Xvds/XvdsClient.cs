@@ -19,7 +19,7 @@ namespace Dorvodor.Xvds
         /// A negative value means no power subscription is active. It is set by the native
         /// subscribe call and reset to -1 on a successful unsubscribe.
         /// </summary>
-        private short activePowerCallbackRegHandle;
+        private short activePowerCallbackRegHandle = -1;
         private string language;
 
         /// <summary>
@@ -46,16 +46,16 @@ namespace Dorvodor.Xvds
             // handlers are overwritten below so native events are routed into this client.
             this.callbacks = xvdsCallbacks ?? new XvdsCallbacks();
 
-            this.callbacks.ConnectionStatusCallbackHandler = new ConnectionStatusCallbackEventHandler(this.connectionStatusCallback);
-            this.callbacks.DataInputMessageCallbackHandler = new DataInputMessageCallbackEventHandler(this.dataInputMessageCallback);
-            this.callbacks.DatapointCallbackHandler = new DatapointCallbackEventHandler(this.datapointCallback);
-            this.callbacks.FaultCodeCallbackHandler = new FaultCodeCallbackEventHandler(this.faultCodeCallback);
-            this.callbacks.FaultInformationCallbackHandler = new FaultInformationCallbackEventHandler(this.faultInformationCallback);
-            this.callbacks.GaugeMessageCallbackHandler = new GaugeMessageCallbackEventHandler(this.gaugeMessageCallback);
-            this.callbacks.GeneralMessageCallbackHandler = new GeneralMessageCallbackEventHandler(this.generalMessageCallback);
-            this.callbacks.GenericDataInputMessageCallbackHandler = new GenericDataInputMessageCallbackEventHandler(this.genericDataInputMessageCallback);
-            this.callbacks.GenericMessageCallbackHandler = new GenericMessageCallbackEventHandler(this.genericMessageCallback);
-            this.callbacks.PowerNotificationCallbackHandler = new PowerNotificationCalllbackEventHandler(this.powerNotificationCallback);
+            this.callbacks.ConnectionStatusCallbackReceived += new ConnectionStatusCallbackEventHandler(this.connectionStatusCallback);
+            this.callbacks.DataInputMessageCallbackReceived += new DataInputMessageCallbackEventHandler(this.dataInputMessageCallback);
+            this.callbacks.DatapointCallbackReceived += new DatapointCallbackEventHandler(this.datapointCallback);
+            this.callbacks.FaultCodeCallbackReceived += new FaultCodeCallbackEventHandler(this.faultCodeCallback);
+            this.callbacks.FaultInformationCallbackReceived += new FaultInformationCallbackEventHandler(this.faultInformationCallback);
+            this.callbacks.GaugeMessageCallbackReceived += new GaugeMessageCallbackEventHandler(this.gaugeMessageCallback);
+            this.callbacks.GeneralMessageCallbackReceived += new GeneralMessageCallbackEventHandler(this.generalMessageCallback);
+            this.callbacks.GenericDataInputMessageCallbackReceived += new GenericDataInputMessageCallbackEventHandler(this.genericDataInputMessageCallback);
+            this.callbacks.GenericMessageCallbackReceived += new GenericMessageCallbackEventHandler(this.genericMessageCallback);
+            this.callbacks.PowerNotificationCallbackReceived += new PowerNotificationCalllbackEventHandler(this.powerNotificationCallback);
             this.language = language;
 
             this.moduleTable = new Dictionary<int, IXvdsModule>();
@@ -295,7 +295,7 @@ namespace Dorvodor.Xvds
         }
 
         /// <summary>
-        /// Only Visible modules are started. The table lock is held for the whole loop, so module
+        /// Only registered modules are started. The table lock is held for the whole loop, so module
         /// calls that touch the table from another thread wait until it ends.
         /// </summary>
         public void StartVehicleApplicationQueryThreads()
@@ -304,9 +304,9 @@ namespace Dorvodor.Xvds
             {
                 foreach (KeyValuePair<int, IXvdsModule> module in this.moduleTable)
                 {
-                    if (module.Value.Visible)
+                    if (module.Value.Registered)
                     {
-                        module.Value.StartVehicleApplicationQuery();
+                        module.Value.StartVehicleApplicationQueryThread();
                     }
                 }
             }
@@ -329,7 +329,7 @@ namespace Dorvodor.Xvds
         }
 
         /// <summary>
-        /// Like the query start, this acts only on Visible modules while holding the table lock.
+        /// Like the query start, this acts only on registered modules while holding the table lock.
         /// </summary>
         public void SubscribeFaultCodeGroups()
         {
@@ -337,7 +337,7 @@ namespace Dorvodor.Xvds
             {
                 foreach (KeyValuePair<int, IXvdsModule> module in this.moduleTable)
                 {
-                    if (module.Value.Visible)
+                    if (module.Value.Registered)
                     {
                         module.Value.SubscribeFaultCodeGroups();
                     }
@@ -351,7 +351,7 @@ namespace Dorvodor.Xvds
             {
                 foreach (KeyValuePair<int, IXvdsModule> module in this.moduleTable)
                 {
-                    if (module.Value.Visible)
+                    if (module.Value.Registered)
                     {
                         module.Value.UnsubscribeFaultCodeGroups();
                     }
@@ -375,14 +375,14 @@ namespace Dorvodor.Xvds
                 short result = this.Api.RegisterDataInputMessageCallback(this.callbacks.DataInputMessageCallback);
             }
 
-            if (null != this.callbacks.GenericDataInputMessageCallbackEventHandler)
+            if (null != this.callbacks.GenericDataInputMessageCallback)
             {
-                this.Api.SetGenericDataInputCallback(this.callbacks.GenericDataInputMessageCallbackEventHandler);
+                this.Api.SetGenericDataInputCallback(this.callbacks.GenericDataInputMessageCallback);
             }
 
-            if (null != this.callbacks.GenericMessageCallbackEventHandler)
+            if (null != this.callbacks.GenericMessageCallback)
             {
-                this.Api.SetGenericMessageCallback(this.callbacks.GenericMessageCallbackEventHandler);
+                this.Api.SetGenericMessageCallback(this.callbacks.GenericMessageCallback);
             }
         }
 
@@ -417,9 +417,9 @@ namespace Dorvodor.Xvds
                 this.Api.RegisterGaugeMessageCallback(this.callbacks.GaugeMessageCallback);
             }
 
-            if (null != this.callbacks.GeneralMessageCallbackEventHandler)
+            if (null != this.callbacks.GeneralMessageCallback)
             {
-                this.Api.RegisterGeneralMessageCallback(this.callbacks.GeneralMessageCallbackEventHandler);
+                this.Api.RegisterGeneralMessageCallback(this.callbacks.GeneralMessageCallback);
             }
         }
 
@@ -632,10 +632,10 @@ namespace Dorvodor.Xvds
 
                 // The module's own status is set before either event is raised, so handlers read
                 // the new value. The client-level event fires before the module-level one.
-                module.setConnectionStatus((ConnectionStatus)statusCode);
+                module.ConnectionStatus = (ConnectionStatus)statusCode;
                 ConnectionStatusReceivedEventArgs e = new ConnectionStatusReceivedEventArgs(module, (ConnectionStatus)statusCode);
                 this.OnConnectionStatusReceived(e);
-                module.onConnectionStatusReceived(e);
+                module.RaiseConnectionStatusReceived(e);
             }
             catch (Exception ex)
             {
@@ -656,7 +656,7 @@ namespace Dorvodor.Xvds
             // subscribers run before the module's own.
             DataInputMessageReceivedEventArgs e = new DataInputMessageReceivedEventArgs(module, title, message, type, max, min, data, reason);
             this.onDataInputMessageReceived(e);
-            module.onDataInputMessageReceived(e);
+            module.RaiseDataInputMessageReceived(e);
         }
 
         public void CallbackDatapointReceived(int moduleHandle, uint vdsid, uint timestamp, NotificationType reasonCode, string rawData, string englishData, string metricData, string alternateData)
@@ -697,7 +697,7 @@ namespace Dorvodor.Xvds
             e = datapoint.toDatapointReceivedEventArgs();
 
             this.onDatapointReceived(e);
-            module.onDatapointReceived(e);
+            module.RaiseDatapointReceived(e);
 
             if (LogSettings.Instance.LogDatapointPayload)
             {
@@ -785,7 +785,7 @@ namespace Dorvodor.Xvds
             FaultCodeReceivedEventArgs e = faultCode.toFaultCodeReceivedEventArgs();
 
             this.onFaultCodeReceived(e);
-            module.onFaultCodeReceived(e);
+            module.RaiseFaultCodeReceived(e);
 
             if (LogSettings.Instance.LogFaultCodePayload)
             {
@@ -812,7 +812,7 @@ namespace Dorvodor.Xvds
 
             FaultInformationReceivedEventArgs e = new FaultInformationReceivedEventArgs(module, headerText, faultText, freezeFrameAvailable, freezeFrameCategoryID, frameCategoryName);
             this.onFaultInformationReceived(e);
-            module.onFaultInformationReceived(e);
+            module.RaiseFaultInformationReceived(e);
         }
 
         public void CallbackGaugeMessageReceived(int moduleHandle, string title, string message, int rangeHigh, int rangeLow, int value, string units, int reason)
@@ -827,7 +827,7 @@ namespace Dorvodor.Xvds
             GaugeMessageReceivedEventArgs e = new GaugeMessageReceivedEventArgs(module, title, message, rangeHigh, rangeLow, value, units, reason);
 
             this.onGaugeMessageReceived(e);
-            module.onGaugeMessageReceived(e);
+            module.RaiseGaugeMessageReceived(e);
         }
 
         public void CallbackGeneralMessageReceived(int moduleHandle, string title, string message, short number, string choices, int reason)
@@ -841,7 +841,7 @@ namespace Dorvodor.Xvds
 
             GeneralMessageReceivedEventArgs e = new GeneralMessageReceivedEventArgs(module, title, message, number, choices, reason);
             this.onGeneralMessageReceived(e);
-            module.onGeneralMessageReceived(e);
+            module.RaiseGeneralMessageReceived(e);
         }
 
         public void CallbackGenericDataInputMessageReceived(
@@ -893,7 +893,7 @@ namespace Dorvodor.Xvds
         }
 
         /// <summary>
-        /// Only modules marked Visible are disposed. Fault-code groups are unsubscribed after the
+        /// Only registered modules are unregistered. Fault-code groups are unsubscribed after the
         /// modules are disposed. ClearCallbacks runs on both paths, including when disposing is
         /// false.
         /// </summary>
@@ -905,9 +905,9 @@ namespace Dorvodor.Xvds
                 {
                     foreach (KeyValuePair<int, IXvdsModule> kvp in this.moduleTable)
                     {
-                        if (kvp.Value.Visible)
+                        if (kvp.Value.Registered)
                         {
-                            kvp.Value.Dispose();
+                            kvp.Value.Unregister();
                         }
                     }
                 }

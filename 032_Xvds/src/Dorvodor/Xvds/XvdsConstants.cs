@@ -26,5 +26,15 @@ namespace Dorvodor.Xvds
 		/// Max buffer length used when marshalling string paramaters between managed and unmanaged code
 		/// </summary>
 		public const Int32 MaxStringParamLength = 1024;
+
+		/// <summary>
+		/// Buffer length for short replies of vehicle-app commands.
+		/// </summary>
+		public const Int32 XVDS_SMALL_BUFFER_SIZE = 256;
+
+		/// <summary>
+		/// Registration result telling that the registration has to be edited.
+		/// </summary>
+		public const Int32 XVDS_S_EDIT_REQUIRED = 100;
 	}
 }

@@ -10,7 +10,7 @@ namespace Dorvodor.Xvds
     /// <summary>
     /// Defines a single datum for a XVDS <see cref="XvdsDevice"/>
     /// </summary>
-    public class XvdsDatapoint : IXvdsDatapoint, INotifyPropertyChanged
+    public partial class XvdsDatapoint : IXvdsDatapoint, INotifyPropertyChanged
     {
         private readonly IXvdsModule module;
         private readonly IDeviceApi libraryInterface;
@@ -393,7 +393,7 @@ namespace Dorvodor.Xvds
             {
                 var value = this.Value;
                 // With a value type of NONE, the bare value is returned without a unit.
-                if (this.valueType == NotificationType.NONE) return value;
+                if (this.valueType == NotificationType.NewValue) return value;
 
                 if (this.IsValidValue)
                 {
@@ -485,7 +485,7 @@ namespace Dorvodor.Xvds
         /// <summary>
         /// Retrieves an <see cref="bool"/> indicating whether this <see cref="XvdsDatapoint"/> is subscribed.
         /// </summary>
-        public bool Subscribed => this.module.SubscriptionHolder.IsDatapointSubscribed(this);
+        public bool Subscribed => this.module.SubscribedDatapoints.Contains(this);
 
         /// <summary>
         /// Retrieves a <see cref="List{DatapointEnum}"/> of enumerated items for this <see cref="XvdsDatapoint"/>.
@@ -592,7 +592,7 @@ namespace Dorvodor.Xvds
             // datapoint id, so equal datapoints always hash alike. For example, device id 2 and id
             // 5 give (2 << 19) ^ 5 = 1048576 ^ 5 = 1048581. The shift is on an int, so high bits
             // of the device id are lost, and a datapoint without a module hashes to its id alone.
-            return (this.module == null) ? (int)this.id : (this.module.DeviceId << 19) ^ (int)this.id;
+            return (this.module == null) ? (int)this.id : (this.module.Handle << 19) ^ (int)this.id;
         }
 
         /// <summary>
@@ -618,12 +618,12 @@ namespace Dorvodor.Xvds
             // count holds the required size and the call is repeated once with that size.
             short count = 1;
             var ids = new int[count];
-            var code = this.libraryInterface.GetDatapointContainerIds(this.module.DeviceId, this.id, ids, ref count);
-            if (code == (short)CodeResult.BufferTooSmall)
+            var code = this.libraryInterface.GetDatapointContainerIds(this.module.Handle, this.id, ids, ref count);
+            if (code == (short)XvdsResult.ErrorBufferSize)
             {
                 // Too many categories for the buffer, reallocate with the reported count
                 ids = new int[count];
-                code = this.libraryInterface.GetDatapointContainerIds(this.module.DeviceId, this.id, ids, ref count);
+                code = this.libraryInterface.GetDatapointContainerIds(this.module.Handle, this.id, ids, ref count);
             }
 
             // Any nonzero result from either call, including a second too-small result, yields an
@@ -641,7 +641,7 @@ namespace Dorvodor.Xvds
             foreach (var containerId in ids)
             {
                 var con = this.module.GetCategoryById(containerId);
-                if (con != null && con.CategoryType == categoryType)
+                if (con != null && con.Type == categoryType)
                 {
                     result.Add(con);
                 }
@@ -692,12 +692,12 @@ namespace Dorvodor.Xvds
             var dataHolder = new StringBuilder(128);
             var length = 0;
 
-            if ((attributes & DatapointAttributes.ValueValue) == DatapointAttributes.ValueValue)
+            if ((attributes & DatapointAttributes.Value) == DatapointAttributes.Value)
             {
                 // Only Raw asks the library for raw data; every other unit type reads the native
                 // form of the value attribute.
-                var valueResult = (ReturnType)(unitType == UnitType.Raw ? ReturnType.Raw : ReturnType.Native);
-                if (this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.Value, valueResult, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                var valueResult = (ReturnType)(unitType == UnitType.Raw ? ReturnType.Raw : ReturnType.Formatted);
+                if (this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.Value, valueResult, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
                 {
                     var value = dataHolder.ToString();
                     // The value is stored in the slot for the unitType argument, which can differ
@@ -725,25 +725,25 @@ namespace Dorvodor.Xvds
             // Each block below runs only if its flag is set and the library call returns 0. On
             // failure the earlier value is kept, so a failed read never blanks a field.
             if ((attributes & DatapointAttributes.EnglishValue) == DatapointAttributes.EnglishValue &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.EnglishValue, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.EnglishValue, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.EnglishValue = dataHolder.ToString();
             }
 
             if ((attributes & DatapointAttributes.MetricValue) == DatapointAttributes.MetricValue &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.MetricValue, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.MetricValue, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.MetricValue = dataHolder.ToString();
             }
 
             if ((attributes & DatapointAttributes.AlternateValue) == DatapointAttributes.AlternateValue &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.AlternateValue, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.AltValue, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.AlternateValue = dataHolder.ToString();
             }
 
             if ((attributes & DatapointAttributes.Units) == DatapointAttributes.Units &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.Units, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.Unit, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 var unitsStr = dataHolder.ToString();
                 var unitsAsParsedBySapi = unitsStr;
@@ -777,8 +777,8 @@ namespace Dorvodor.Xvds
 
             // The per-system unit flags below apply the same placeholder rule as the Units block.
             // The native text is set first and the display unit is derived from it.
-            if ((attributes & DatapointAttributes.UnitsEnglish) == DatapointAttributes.UnitsEnglish &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.UnitsEnglish, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+            if ((attributes & DatapointAttributes.EnglishUnits) == DatapointAttributes.EnglishUnits &&
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.EnglishUnit, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.EnglishUnitsNative = dataHolder.ToString();
                 if (this.EnglishUnitsNative == "XXXX" || this.EnglishUnitsNative == "----")
@@ -791,8 +791,8 @@ namespace Dorvodor.Xvds
                 }
             }
 
-            if ((attributes & DatapointAttributes.UnitsMetric) == DatapointAttributes.UnitsMetric &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.UnitsMetric, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+            if ((attributes & DatapointAttributes.MetricUnits) == DatapointAttributes.MetricUnits &&
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.MetricUnit, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.MetricUnitsNative = dataHolder.ToString();
                 if (this.MetricUnitsNative == "XXXX" || this.MetricUnitsNative == "----")
@@ -805,8 +805,8 @@ namespace Dorvodor.Xvds
                 }
             }
 
-            if ((attributes & DatapointAttributes.UnitsAlternate) == DatapointAttributes.UnitsAlternate &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.UnitsAlternate, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+            if ((attributes & DatapointAttributes.AlternateUnits) == DatapointAttributes.AlternateUnits &&
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.AltUnit, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.AlternateUnitsNative = dataHolder.ToString();
                 if (this.AlternateUnitsNative == "XXXX" || this.AlternateUnitsNative == "----")
@@ -821,32 +821,32 @@ namespace Dorvodor.Xvds
 
             // Limits are written straight to the fields, so no change notification is raised for
             // them or for MinimumValue and MaximumValue.
-            if ((attributes & DatapointAttributes.EnglishValueMinimum) == DatapointAttributes.EnglishValueMinimum &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.EnglishValueMinimum, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+            if ((attributes & DatapointAttributes.MinEnglishValue) == DatapointAttributes.MinEnglishValue &&
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.EnglishValueMinimum, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.englishValueMinimum = dataHolder.ToString();
             }
 
-            if ((attributes & DatapointAttributes.EnglishValueMaximum) == DatapointAttributes.EnglishValueMaximum &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.EnglishValueMaximum, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+            if ((attributes & DatapointAttributes.MaxEnglishValue) == DatapointAttributes.MaxEnglishValue &&
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.EnglishValueMaximum, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.englishValueMaximum = dataHolder.ToString();
             }
 
-            if ((attributes & DatapointAttributes.MetricValueMinimum) == DatapointAttributes.MetricValueMinimum &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.MetricValueMinimum, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+            if ((attributes & DatapointAttributes.MinMetricValue) == DatapointAttributes.MinMetricValue &&
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.MetricValueMinimum, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.metricValueMinimum = dataHolder.ToString();
             }
 
-            if ((attributes & DatapointAttributes.MetricValueMaximum) == DatapointAttributes.MetricValueMaximum &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.MetricValueMaximum, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+            if ((attributes & DatapointAttributes.MaxMetricValue) == DatapointAttributes.MaxMetricValue &&
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.MetricValueMaximum, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.metricValueMaximum = dataHolder.ToString();
             }
 
             if ((attributes & DatapointAttributes.ReadAccessLevel) == DatapointAttributes.ReadAccessLevel &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.ReadAccessLevel, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.ReadAccessLevel, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 var readAccessLevel = dataHolder.ToString();
                 // Text that does not parse as an int leaves the earlier access level in place. All
@@ -859,7 +859,7 @@ namespace Dorvodor.Xvds
             }
 
             if ((attributes & DatapointAttributes.WriteAccessLevel) == DatapointAttributes.WriteAccessLevel &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.WriteAccessLevel, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.WriteAccessLevel, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 var writeAccessLevel = dataHolder.ToString();
                 try
@@ -870,13 +870,13 @@ namespace Dorvodor.Xvds
             }
 
             if ((attributes & DatapointAttributes.ReferenceUrl) == DatapointAttributes.ReferenceUrl &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.ReferenceUrl, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.ReferenceUrl, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.referenceUrl = dataHolder.ToString();
             }
 
             if ((attributes & DatapointAttributes.ReadOnly) == DatapointAttributes.ReadOnly &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.ReadOnly, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.ReadOnly, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 var isReadOnly = dataHolder.ToString();
                 // Any integer other than 0 means read-only. Only FormatException is caught here,
@@ -891,13 +891,13 @@ namespace Dorvodor.Xvds
             }
 
             if ((attributes & DatapointAttributes.OemTag) == DatapointAttributes.OemTag &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.OemTag, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.OemTag, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 this.OemTag = dataHolder.ToString();
             }
 
-            if ((attributes & DatapointAttributes.DatapointUdi) == DatapointAttributes.DatapointUdi &&
-                this.libraryInterface.GetValue(this.module.DeviceId, this.id, XvdsTime.Current, XvdsAttribute.UDI, ReturnType.Native, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
+            if ((attributes & DatapointAttributes.Udi) == DatapointAttributes.Udi &&
+                this.libraryInterface.GetValue(this.module.Handle, this.id, XvdsTime.CurrentTime, XvdsAttribute.Udi, ReturnType.Formatted, dataHolder, (short)dataHolder.Capacity, ref length) == 0)
             {
                 var strUdi = dataHolder.ToString();
                 // TryParse leaves the UDI unchanged when the text is not an int. The field is set
@@ -920,9 +920,9 @@ namespace Dorvodor.Xvds
             var shortDescriptionHolder = new StringBuilder(128);
             var alternateDescriptionHolder = new StringBuilder(128);
 
-            this.libraryInterface.GetDescription(this.module.DeviceId, this.id, DescriptionType.Short, shortDescriptionHolder, (short)shortDescriptionHolder.Capacity, ref strName, length);
-            this.libraryInterface.GetDescription(this.module.DeviceId, this.id, DescriptionType.Long, longDescriptionHolder, (short)longDescriptionHolder.Capacity, ref strName, length);
-            this.libraryInterface.GetDescription(this.module.DeviceId, this.id, DescriptionType.Alternate, alternateDescriptionHolder, (short)alternateDescriptionHolder.Capacity, ref strName, length);
+            this.libraryInterface.GetDescription(this.module.Handle, this.id, DescriptionType.Short, shortDescriptionHolder, (short)shortDescriptionHolder.Capacity, ref strName, length);
+            this.libraryInterface.GetDescription(this.module.Handle, this.id, DescriptionType.Long, longDescriptionHolder, (short)longDescriptionHolder.Capacity, ref strName, length);
+            this.libraryInterface.GetDescription(this.module.Handle, this.id, DescriptionType.Alternate, alternateDescriptionHolder, (short)alternateDescriptionHolder.Capacity, ref strName, length);
 
             this.name = strName;
             this.shortDescription = shortDescriptionHolder.ToString();
@@ -947,7 +947,7 @@ namespace Dorvodor.Xvds
             // before that point. It never keeps stale entries from an earlier update.
             this.enumerations.Clear();
 
-            if (this.libraryInterface.GetEnumerationsCount(this.module.DeviceId, this.id, ref count) != 0)
+            if (this.libraryInterface.GetEnumerationsCount(this.module.Handle, this.id, ref count) != 0)
             {
                 return;
             }
@@ -957,7 +957,7 @@ namespace Dorvodor.Xvds
 
             for (short i = 0; i < count; i++)
             {
-                if (this.libraryInterface.GetEnumerationValue(this.module.DeviceId, this.id, i, ref value) != 0)
+                if (this.libraryInterface.GetEnumerationValue(this.module.Handle, this.id, i, ref value) != 0)
                 {
                     return;
                 }
@@ -971,12 +971,12 @@ namespace Dorvodor.Xvds
                     // Each entry needs two successful calls, one for its data and one for its long
                     // description looked up by description id. Either failure stops the update
                     // with the entries gathered so far.
-                    if (this.libraryInterface.GetEnumeration(this.module.DeviceId, this.id, i, j, ref enumValue, ref enumDescValue, ref enumData, strValue) != 0)
+                    if (this.libraryInterface.GetEnumeration(this.module.Handle, this.id, i, j, ref enumValue, ref enumDescValue, ref enumData, strValue) != 0)
                     {
                         return;
                     }
 
-                    if (this.libraryInterface.GetDescription(this.module.DeviceId, enumDescValue, DescriptionType.Long, dataHolder, (short)dataHolder.Capacity) != 0)
+                    if (this.libraryInterface.GetDescription(this.module.Handle, enumDescValue, DescriptionType.Long, dataHolder, (short)dataHolder.Capacity) != 0)
                     {
                         return;
                     }

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Threading;
-using Dorvodor.Dav;
-using Dorvodor.Logging;
-using Dorvodor.Resources;
-using Dorvodor.Streams;
-using Dorvodor.Utilities;
 
 namespace Dorvodor.Xvds
 {
 	/// <summary>
 	/// Represents the definition of an enum or bit-style fault code.
 	/// </summary>
-	public class XvdsFaultCode : IXvdsFaultCode
+	public partial class XvdsFaultCode : IXvdsFaultCode
 	{
 		/// <summary>
 		/// Fault code definition constructor.
@@ -63,7 +58,7 @@ namespace Dorvodor.Xvds
 		{
 			get
 			{
-				return this.module.CanDisplayExtendedInfo(this.groupId);
+				return this.module.ExtendedFaultInfoGroups.Contains(this.groupId);
 			}
 		}
 
@@ -77,7 +72,7 @@ namespace Dorvodor.Xvds
 				// Each ComFlags bit allows clearing on the vehicle for one kind of code: the
 				// bit-fault flag for events and the enum-fault flag for non-events. With both bits
 				// set, every code qualifies.
-				XvdsParseFlags flags = (XvdsParseFlags)this.module.ComFlags;
+				XvdsParseFlags flags = (XvdsParseFlags)this.module.FaultClearingSupport;
 				XvdsParseFlags both = XvdsParseFlags.CanClearEnumFaultsOnVehicle | XvdsParseFlags.CanClearBitFaultsOnVehicle;
 
 				if ((flags & both) == both)
@@ -97,7 +92,7 @@ namespace Dorvodor.Xvds
 
 				// When neither clear flag is set, the answer is the opposite of whether the module
 				// allows individual codes to be auto-cleared.
-				return this.module.CanIndividualFaultCodesBeAutoCleared == false;
+				return (this.module.FaultClearingSupport & FaultClearingSupport.AllIndividual) == 0;
 			}
 		}
 
@@ -322,7 +317,7 @@ namespace Dorvodor.Xvds
 		{
 			get
 			{
-				return this.module.HasFaultClass(XvdsModuleEventClass.FaultClass, this.groupId);
+				return this.module.EventGroups.Contains(this.groupId);
 			}
 		}
 
@@ -501,13 +496,13 @@ namespace Dorvodor.Xvds
 
 			// The vehicle is cleared first. The code is removed from the module's collection only
 			// after the device reports success, so a failed clear leaves the list unchanged.
-			rc = this.xvdsApi.ClearFaultCode(this.Module.VdmId, (UInt32)this.groupId, (Int32)this.faultId, this.key);
+			rc = this.xvdsApi.ClearFaultCode(this.Module.Handle, (UInt32)this.groupId, (Int32)this.faultId, this.key);
 			if (rc != 0)
 			{
 				return false;
 			}
 
-			IList<IXvdsFaultCode> list = this.module.FaultCodeCollection;
+			IList<IXvdsFaultCode> list = this.module.FaultCodes;
 			bool locked = false;
 
 			try
@@ -517,7 +512,7 @@ namespace Dorvodor.Xvds
 				// faultId, groupId and key is removed.
 				Monitor.Enter(list, ref locked);
 
-				this.module.FaultCodeCollection.Remove(this);
+				this.module.FaultCodes.Remove(this);
 			}
 			finally
 			{
@@ -604,7 +599,7 @@ namespace Dorvodor.Xvds
 			StringBuilder descriptionSb = Utility.AllocateStringBuilder(stringMaxLength);
 			StringBuilder valueSb = Utility.AllocateStringBuilder(stringMaxLength);
 
-			rc = this.xvdsApi.GetFaultCodeAttributeCount(this.module.VdmId, this.vehicleIndex, this.componentIndex, this.faultGroupIndex, this.faultIndex, out count);
+			rc = this.xvdsApi.GetFaultCodeAttributeCount(this.module.Handle, this.vehicleIndex, this.componentIndex, this.faultGroupIndex, this.faultIndex, out count);
 			if (rc != 0)
 			{
 				// Any failing call ends the method at once. Fields set by earlier passes through
@@ -617,8 +612,8 @@ namespace Dorvodor.Xvds
 				short attributeId;
 				string attributeName;
 
-				rc = this.xvdsApi.GetFaultCodeAttributeDescription(this.module.VdmId, this.vehicleIndex, this.componentIndex, this.faultGroupIndex, this.faultIndex, i,
-					DescriptionType.Description, descriptionSb, (short)descriptionSb.Capacity, out attributeName, (short)stringMaxLength);
+				rc = this.xvdsApi.GetFaultCodeAttributeDescription(this.module.Handle, this.vehicleIndex, this.componentIndex, this.faultGroupIndex, this.faultIndex, i,
+					DescriptionType.Long, descriptionSb, (short)descriptionSb.Capacity, out attributeName, (short)stringMaxLength);
 				if (rc != 0)
 				{
 					return false;
@@ -626,13 +621,13 @@ namespace Dorvodor.Xvds
 
 				// The ID and value are looked up by groupId, faultId and key rather than by index,
 				// and each loop position i is used as the attribute ordinal.
-				rc = this.xvdsApi.GetFaultCodeAttributeId(this.module.VdmId, this.groupId, this.faultId, i, out attributeId);
+				rc = this.xvdsApi.GetFaultCodeAttributeId(this.module.Handle, this.groupId, this.faultId, i, out attributeId);
 				if (rc != 0)
 				{
 					return false;
 				}
 
-				rc = this.xvdsApi.GetFaultCodeAttributeValue(this.module.VdmId, this.groupId, this.faultId, DescriptionType.Short, attributeId, valueSb, this.key);
+				rc = this.xvdsApi.GetFaultCodeAttributeValue(this.module.Handle, this.groupId, this.faultId, DescriptionType.Short, attributeId, valueSb, this.key);
 				if (rc != 0)
 				{
 					return false;
@@ -797,7 +792,7 @@ namespace Dorvodor.Xvds
 			// datapoints at all.
 			this.associatedDatapoints.Clear();
 
-			short rc = this.xvdsApi.GetFaultCodeAssociatedDatapoints(this.module.VdmId, (UInt32)this.faultId, (short)dataId.Length, dataId, out count);
+			short rc = this.xvdsApi.GetFaultCodeAssociatedDatapoints(this.module.Handle, (UInt32)this.faultId, (short)dataId.Length, dataId, out count);
 			if (rc != 0)
 			{
 				return false;
@@ -805,14 +800,14 @@ namespace Dorvodor.Xvds
 
 			for (short i = 0; i < count; ++i)
 			{
-				XvdsDatapoint datapoint = XvdsObjectFactory.CreateXvdsDatapoint(this.module, this.xvdsApi, dataId[i]);
+				XvdsDatapoint datapoint = new XvdsDatapoint(this.module, this.xvdsApi, dataId[i]);
 
 				// Each datapoint is added to the list before its attributes are set and read. Its
 				// UpdateAttributes result is not checked, so a datapoint that fails to load still
 				// stays in the list.
 				this.associatedDatapoints.Add(datapoint);
-				datapoint.SetAttributes(DatapointAttributes.Associated);
-				datapoint.UpdateAttributes();
+				datapoint.UpdateDescriptions();
+				datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 			}
 
 			return true;
@@ -828,21 +823,21 @@ namespace Dorvodor.Xvds
 			XvdsResult status;
 			short maxBytes = 0;
 
-			status = XvdsResult.BufferTooSmall;
+			status = XvdsResult.ErrorBufferSize;
 			datapointName = Utility.AllocateStringBuilder(maxBytes);
 
 			// The first call uses a zero-length buffer so the API reports the size it needs in
 			// maxBytes. The loop then reallocates and retries until it gets any result other than
 			// BufferTooSmall. Any other failure returns null.
-			while (status == XvdsResult.BufferTooSmall)
+			while (status == XvdsResult.ErrorBufferSize)
 			{
-				status = (XvdsResult)this.xvdsApi.FaultCodeDefinition_GetCodeTips(this.Module.VdmId, this.groupId, this.faultId, datapointName, ref maxBytes);
+				status = (XvdsResult)this.xvdsApi.FaultCodeDefinition_GetCodeTips(this.Module.Handle, this.groupId, this.faultId, datapointName, ref maxBytes);
 				if (status == XvdsResult.Success)
 				{
 					return datapointName.ToString();
 				}
 
-				if (status == XvdsResult.BufferTooSmall)
+				if (status == XvdsResult.ErrorBufferSize)
 				{
 					datapointName = Utility.AllocateStringBuilder(maxBytes);
 				}
@@ -861,7 +856,7 @@ namespace Dorvodor.Xvds
 			// only its lowest bit, so any two IDs that differ only above bit 0 add the same term
 			// here. Equal codes still hash alike because every input is also one that Equals
 			// compares.
-			return (this.module.VdmId << 23) ^ (this.groupId << 19) ^ ((int)this.faultId << 31) ^ this.key;
+			return (this.module.Handle << 23) ^ (this.groupId << 19) ^ ((int)this.faultId << 31) ^ this.key;
 		}
 
 		/// <summary>
@@ -875,7 +870,7 @@ namespace Dorvodor.Xvds
 			short faultGroupIndex;
 			short faultIndex;
 
-			short rc = this.xvdsApi.GetFaultCodeIndex(this.module.VdmId, (UInt32)this.groupId, out vehicleIndex, out componentIndex, out faultGroupIndex);
+			short rc = this.xvdsApi.GetFaultCodeIndex(this.module.Handle, (UInt32)this.groupId, out vehicleIndex, out componentIndex, out faultGroupIndex);
 			if (rc != 0)
 			{
 				return false;
@@ -888,7 +883,7 @@ namespace Dorvodor.Xvds
 			this.faultGroupIndex = faultGroupIndex;
 
 			//	if we are in ABS Interface...those fault codes might not be defined.
-			rc = this.xvdsApi.IsFaultCodeDefined(this.module.VdmId, vehicleIndex, componentIndex, faultGroupIndex, this.faultId, out faultIndex);
+			rc = this.xvdsApi.IsFaultCodeDefined(this.module.Handle, vehicleIndex, componentIndex, faultGroupIndex, this.faultId, out faultIndex);
 			if (rc != 0)
 			{
 				this.isDefined = false;
@@ -906,7 +901,7 @@ namespace Dorvodor.Xvds
 		/// <returns><b>true</b> if a description is available; otherwise, <b>false</b>.</returns>
 		public bool GetBasicInformation()
 		{
-			this.description = GetInformation(DescriptionType.Description);
+			this.description = GetInformation(DescriptionType.Long);
 			// Each GetInformation call that succeeds overwrites the access levels and URL, so
 			// after this method they hold the values from the alternate-description call, unless
 			// that call failed.
@@ -944,7 +939,7 @@ namespace Dorvodor.Xvds
 			string url;
 
 			short rc = this.xvdsApi.FaultCodeDefinition_GetStringInformation(
-				 this.Module.VdmId, this.vehicleIndex, this.componentIndex, this.faultGroupIndex, this.faultIndex,
+				 this.Module.Handle, this.vehicleIndex, this.componentIndex, this.faultGroupIndex, this.faultIndex,
 				 descriptionType, result, (short)result.Capacity, out name, FaultDefs.InformationMaxLength,
 				 out timeInMilliseconds, out readLevel, out writeLevel, out url, (short)FaultDefs.InformationMaxLength);
 			// On failure the access levels and URL keep their earlier values, and the caller gets
@@ -971,7 +966,7 @@ namespace Dorvodor.Xvds
 
 			// The module writes a CSV record into name, based on the raw faultData bytes. The
 			// first field selects the record layout.
-			this.Module.UpdateUndefinedControllerVdsAppUnitInfo(VehicleAppCommand.GetFaultAttributes, name, data);
+			this.Module.RunVehicleAppCommand(VehicleAppCommand.GetUndefinedFaultData, name, data);
 
 			string[] attributes = Utility.GetCsvTokens(name.ToString());
 
@@ -1296,6 +1291,6 @@ namespace Dorvodor.Xvds
 		/// <summary>
 		/// A list of datapoints associated with this fault code.
 		/// </summary>
-		private List<IXvdsDatapoint> associatedDatapoints = XvdsObjectFactory.CreateXvdsDatapoints();
+		private List<IXvdsDatapoint> associatedDatapoints = new List<IXvdsDatapoint>();
 	}
 }

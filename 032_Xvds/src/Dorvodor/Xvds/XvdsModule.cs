@@ -14,7 +14,7 @@ namespace Dorvodor.Xvds
 
 #pragma warning disable IDE1006 // Naming rule violation: These words must not contain leading underscores
         private readonly AutoIdItem _autoIdItem;
-        private ConnectionStatus _connectionStatus = ConnectionStatus.NotConnected;
+        private ConnectionStatus _connectionStatus = ConnectionStatus.VehicleDisconnected;
         private readonly List<int> _eventGroups = new List<int>();
         private readonly List<int> _extendedFaultInfoGroups = new List<int>();
         private readonly List<FaultCodeGroup> _faultCodeGroups = new List<FaultCodeGroup>();
@@ -151,6 +151,11 @@ namespace Dorvodor.Xvds
 
         public IList<IXvdsDatapoint> SubscribedDatapoints => _subscribedDatapoints;
 
+        /// <summary>
+        /// The datapoints whose updates the client keeps: the subscribed ones.
+        /// </summary>
+        internal IList<IXvdsDatapoint> Datapoints => _subscribedDatapoints;
+
         public UnitType UnitType
         {
             get => _unitType;
@@ -233,13 +238,13 @@ namespace Dorvodor.Xvds
                 IsSelected = true
             };
             _handle = playbackModule.Handle;
-            _applicationLocation = playbackModule.Id;
+            _applicationLocation = playbackModule.ModuleId;
 
-            StringBuilder additionalInformation = new StringBuilder(XvdsConst.XVDS_SMALL_BUFFER_SIZE);
+            StringBuilder additionalInformation = new StringBuilder(XvdsConstants.XVDS_SMALL_BUFFER_SIZE);
             // This engine call needs the handle, which is why _handle is assigned above before it.
             // The reply is expected as "ecuId;protocol". For example, "12;J1939" gives an ECU id
             // of 12 and a protocol parsed from the second part.
-            _ = RunVehicleAppCommand(VehicleAppCommand.GetAdditionalInformation, additionalInformation);
+            _ = RunVehicleAppCommand(VehicleAppCommand.GetConnectionInfo, additionalInformation);
             if (additionalInformation != null)
             {
                 string[] additionalInfoParts = additionalInformation.ToString().Split(';');
@@ -258,7 +263,7 @@ namespace Dorvodor.Xvds
 
                     if (additionalInfoParts.Length > 1)
                     {
-                        _protocol = ProtocolUtil.ConvertToProtocol(additionalInfoParts[1]);
+                        _protocol = XvdsClient.GetProtocolFromString(additionalInfoParts[1]);
                     }
                 }
             }
@@ -266,12 +271,12 @@ namespace Dorvodor.Xvds
             using (AutoId autoId = new AutoId())
             {
                 autoId.Language = _xvdsClient.Language;
-                autoId.Open();
+                autoId.Register();
                 // The names depend on the protocol and ECU id parsed just above, so this lookup
                 // has to come after the parsing.
-                _name = autoId.GetLongName(_protocol, _moduleLocation);
-                _shortName = autoId.GetShortName(_protocol, _moduleLocation);
-                autoId.Close();
+                _name = autoId.GetLongEcuName(_protocol, _moduleLocation);
+                _shortName = autoId.GetShortEcuName(_protocol, _moduleLocation);
+                autoId.Unregister();
             }
 
             _language = _xvdsClient.Language;
@@ -327,7 +332,7 @@ namespace Dorvodor.Xvds
             int categoryId,
             XvdsCategoryType categoryType)
         {
-            return XvdsCategory.CreateCategory(
+            return new XvdsCategory(
                 this,
                 _xvdsClient.Api,
                 name,
@@ -393,7 +398,7 @@ namespace Dorvodor.Xvds
                         {
                             // A category id of -1 marks a category found by index rather than by
                             // id.
-                            IXvdsCategory category = new XvdsCategory(this, description.ToString(), symbolicName, vIdx, cIdx, -1, currCategoryType);
+                            IXvdsCategory category = new XvdsCategory(this, _xvdsClient.Api, description.ToString(), symbolicName, vIdx, cIdx, -1, currCategoryType);
                             categories.Add(category);
                         }
                     }
@@ -407,11 +412,11 @@ namespace Dorvodor.Xvds
         {
             string symbolicName = null;
             StringBuilder name = new StringBuilder(256);
-            XvdsCategoryType catType = XvdsCategoryType.ApplicationAvailable;
+            XvdsCategoryType catType = XvdsCategoryType.None;
             // The lookup always uses vehicle index 0. The id is narrowed to short, so ids outside
             // the short range wrap around.
             bool success = _xvdsClient.Api.GetCategoryById(_handle, 0, (short)categoryId, ref catType, DescriptionType.Long, name, (short)name.Capacity, ref symbolicName, 256) == 0;
-            return success ? XvdsCategory.CreateCategory(this, _xvdsClient.Api, name.ToString(), symbolicName, 0, -1, categoryId, catType) : null;
+            return success ? new XvdsCategory(this, _xvdsClient.Api, name.ToString(), symbolicName, 0, -1, categoryId, catType) : null;
         }
 
         public override int GetHashCode()
@@ -549,7 +554,7 @@ namespace Dorvodor.Xvds
 
             // The engine can report that the registration needs editing. In that case the edit's
             // result replaces the add result, and only that result decides success.
-            if (_registrationResult == XvdsConst.XVDS_S_EDIT_REQUIRED)
+            if (_registrationResult == XvdsConstants.XVDS_S_EDIT_REQUIRED)
             {
                 _registrationResult = _xvdsClient.Api.RegistrationEdit(ref handle, _applicationLocation, _language, _moduleLocation.ToString(CultureInfo.InvariantCulture), ShortName);
             }
@@ -569,7 +574,7 @@ namespace Dorvodor.Xvds
                 client.moduleTable.Add(_handle, this);
             }
 
-            _connectionStatus = ConnectionStatus.Connected;
+            _connectionStatus = ConnectionStatus.VehicleConnected;
             client.OnConnectionStatusReceived(new ConnectionStatusReceivedEventArgs(this, _connectionStatus));
 
             foreach (IXvdsModule module in Children)
@@ -645,9 +650,9 @@ namespace Dorvodor.Xvds
 
             // The event is raised only on a real change, so a repeated Unregister does not notify
             // again.
-            if (_connectionStatus != ConnectionStatus.NotConnected)
+            if (_connectionStatus != ConnectionStatus.VehicleDisconnected)
             {
-                _connectionStatus = ConnectionStatus.NotConnected;
+                _connectionStatus = ConnectionStatus.VehicleDisconnected;
                 ConnectionStatusReceivedEventArgs args = new ConnectionStatusReceivedEventArgs(
                     this,
                     _connectionStatus);
@@ -792,6 +797,29 @@ namespace Dorvodor.Xvds
             return result == 0;
         }
 
+        /// <summary>
+        /// A module opened from a recording counts as connected, like a registered one.
+        /// </summary>
+        internal void OnBeforeOpenModule(IXvdsPlaybackSession session)
+        {
+            _connectionStatus = ConnectionStatus.VehicleConnected;
+        }
+
+        internal void OnPlaybackModuleOpening()
+        {
+            Initialized = true;
+        }
+
+        internal void OnAfterOpenModule()
+        {
+            UpdateModuleInformation();
+        }
+
+        internal void UpdateActiveCategory(IXvdsCategory category)
+        {
+            _selectedCategory = category;
+        }
+
         public bool SendMessageResponse(short selection, string data)
         {
             if (_xvdsClient.Api.SendMessageResponse(_handle, selection, data) != 0)
@@ -814,7 +842,7 @@ namespace Dorvodor.Xvds
 
         public void StartVehicleApplicationQueryThread()
         {
-            _ = RunVehicleAppCommand(VehicleAppCommand.Query);
+            _ = RunVehicleAppCommand(VehicleAppCommand.RegistrationIsComplete);
             // The flag is set again after the command returns, because RunVehicleAppCommand clears
             // it. Nothing in this method clears it afterwards.
             _runningIoCommand = true;
@@ -861,7 +889,7 @@ namespace Dorvodor.Xvds
                 return true;
             }
 
-            if (_xvdsClient.Api.DatapointSubscribe(_handle, descriptions.ToArray(), (short)descriptions.Count, NotificationType.OnChange, false, notifyCurrentValue) != 0)
+            if (_xvdsClient.Api.DatapointSubscribe(_handle, descriptions.ToArray(), (short)descriptions.Count, NotificationType.ChangedValue, false, notifyCurrentValue) != 0)
             {
                 return false;
             }
@@ -977,7 +1005,7 @@ namespace Dorvodor.Xvds
                             _ = _xvdsClient.Api.SubscribeFaultCodeGroup(
                                 _handle,
                                 faultCodeUdi,
-                                NotificationType.OnChange,
+                                NotificationType.ChangedValue,
                                 false,
                                 ref faultGroupIndex);
                             FaultCodeGroup groupToRegister = new FaultCodeGroup(faultCodeUdi, faultGroupIndex);
@@ -1003,7 +1031,7 @@ namespace Dorvodor.Xvds
                 for (int i = _faultCodeGroups.Count - 1; i >= 0; i--)
                 {
                     FaultCodeGroup faultCodeGroup = _faultCodeGroups[i];
-                    if (_xvdsClient.Api.UnsubscribeFaultCodeGroup(faultCodeGroup.GroupIndex) == 0)
+                    if (_xvdsClient.Api.UnsubscribeFaultCodeGroup(faultCodeGroup.Cookie) == 0)
                     {
                         _faultCodeGroups.RemoveAt(i);
                     }
@@ -1021,23 +1049,23 @@ namespace Dorvodor.Xvds
             bool success = false;
             int capabilities = -1;
             StringBuilder applicationName = new StringBuilder(256);
-            StringBuilder buffer = new StringBuilder(XvdsConst.XVDS_SMALL_BUFFER_SIZE);
+            StringBuilder buffer = new StringBuilder(XvdsConstants.XVDS_SMALL_BUFFER_SIZE);
 
             // A positive capability mask takes precedence. Otherwise the module is asked only
             // whether a protocol-level clear of all faults is supported.
-            if (RunVehicleAppCommand(VehicleAppCommand.GetFaultClearingSupport, ref capabilities) == XvdsResult.Success && capabilities > 0)
+            if (RunVehicleAppCommand(VehicleAppCommand.GetFaultClearingCapabilities, ref capabilities) == XvdsResult.Success && capabilities > 0)
             {
                 _faultClearingSupport = (FaultClearingSupport)capabilities;
-                _canClearAllFaults = (_faultClearingSupport & FaultClearingSupport.ClearsAllFaultCodesGlobally) == FaultClearingSupport.ClearsAllFaultCodesGlobally;
+                _canClearAllFaults = (_faultClearingSupport & FaultClearingSupport.AllBatch) == FaultClearingSupport.AllBatch;
             }
             else
             {
-                _ = RunVehicleAppCommand(VehicleAppCommand.ProtocolModuleClearFaults, ref success);
+                _ = RunVehicleAppCommand(VehicleAppCommand.CanClearAllFaults, ref success);
                 _canClearAllFaults = success;
             }
 
             _extendedFaultInfoGroups.Clear();
-            _ = RunVehicleAppCommand(VehicleAppCommand.ExtendedFaultCodeCapabilityMap, buffer, null, ref success);
+            _ = RunVehicleAppCommand(VehicleAppCommand.GetExtendedInfoGroups, buffer, null, ref success);
             if (buffer != null)
             {
                 // The reply is a semicolon-separated list of ids. For example, "3;;7" yields 3 and
@@ -1056,9 +1084,9 @@ namespace Dorvodor.Xvds
             }
 
             // A fresh buffer is needed so the extended-fault reply does not leak into this one.
-            buffer = new StringBuilder(XvdsConst.XVDS_SMALL_BUFFER_SIZE);
+            buffer = new StringBuilder(XvdsConstants.XVDS_SMALL_BUFFER_SIZE);
             _eventGroups.Clear();
-            _ = RunVehicleAppCommand(VehicleAppCommand.EventCodeGroups, buffer, null, ref success);
+            _ = RunVehicleAppCommand(VehicleAppCommand.GetEventGroups, buffer, null, ref success);
             if (buffer != null)
             {
                 string[] keys = buffer.ToString().Split(';');
@@ -1077,7 +1105,7 @@ namespace Dorvodor.Xvds
 
             // This is reset because success still holds the result of the previous command.
             success = false;
-            _ = RunVehicleAppCommand(VehicleAppCommand.NeedsGuiSupport, ref success);
+            _ = RunVehicleAppCommand(VehicleAppCommand.DoesAppNeedGuiSupport, ref success);
             _needsGuiSupport = success;
 
             _ = _xvdsClient.Api.GetApplicationDescription(_handle, applicationName, (short)applicationName.Capacity, DescriptionType.Short);

@@ -77,12 +77,5 @@ namespace Dorvodor.Xvds
                 this._RecordedVdsIds = value;
             }
         }
-
-        public override string ToString()
-        {
-            // The text shows handle, module id and count in that order, which is the order of the
-            // format arguments.
-            return StringFormatter2.Format(StringTableLoader.LookupString(21633), (object)this._Handle, (object)this._ModuleId, (object)this._RecordedVdsIdCount);
-        }
     }
 }

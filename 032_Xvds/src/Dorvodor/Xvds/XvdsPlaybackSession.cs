@@ -1,4 +1,3 @@
-using Dorvodor.Vehicom.Xvds.Native;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -119,7 +118,7 @@ namespace Dorvodor.Xvds
             short type = 0;
             int value = 0;
             Bookmark bookmark;
-            result = Generated.XVDS_Recording_GetBookmarkCount(client.Handle, playbackId, ref count);
+            result = Generated.XVDS_Recording_GetBookmarkCount(client.Api, playbackId, ref count);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Recording_GetBookmarkCount");
@@ -127,7 +126,7 @@ namespace Dorvodor.Xvds
             index = 0;
             while (index < count)
             {
-                result = Generated.XVDS_Recording_GetBookmark(client.Handle, playbackId, index, ref type, ref value);
+                result = Generated.XVDS_Recording_GetBookmark(client.Api, playbackId, index, ref type, ref value);
                 if (result != 0)
                 {
                     throw new XvdsException(result, "XVDS_Recording_GetBookmark");
@@ -162,19 +161,19 @@ namespace Dorvodor.Xvds
             short result;
             // The callback is installed before the recording is opened, so position reports from
             // the first moment of playback are not missed.
-            result = Generated.XVDS_Playback_InstallStateCallback(client.Handle, statusCallback);
+            result = Generated.XVDS_Playback_InstallStateCallback(client.Api, statusCallback);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_InstallStateCallback");
             }
             // Fills recordingLength and playbackId. A nonzero playbackId is what marks the session
             // as loaded.
-            result = Generated.XVDS_Playback_Open(client.Handle, recordingPath, playbackLanguage, ref recordingLength, ref playbackId);
+            result = Generated.XVDS_Playback_Open(client.Api, recordingPath, playbackLanguage, ref recordingLength, ref playbackId);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_Open");
             }
-            result = Generated.XVDS_Playback_GetPlaybackModuleCount(client.Handle, playbackId, ref moduleCount);
+            result = Generated.XVDS_Playback_GetPlaybackModuleCount(client.Api, playbackId, ref moduleCount);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_GetPlaybackModuleCount");
@@ -187,7 +186,7 @@ namespace Dorvodor.Xvds
             while (index < moduleCount)
             {
                 info = default(XvdsPlaybackModuleInfo);
-                result = Generated.XVDS_Playback_GetPlaybackModule(client.Handle, playbackId, index, ref info);
+                result = Generated.XVDS_Playback_GetPlaybackModule(client.Api, playbackId, index, ref info);
                 if (result != 0)
                 {
                     throw new XvdsException(result, "XVDS_Playback_GetPlaybackModule");
@@ -197,12 +196,12 @@ namespace Dorvodor.Xvds
                 {
                     playbackModule = new XvdsPlaybackModule(info);
                     // A count of zero leaves VDSIDs unset rather than making an empty array.
-                    if (playbackModule.VDSIDsCount > 0)
+                    if (playbackModule.RecordedVdsIdCount > 0)
                     {
-                        playbackModule.VDSIDs = new int[playbackModule.VDSIDsCount];
+                        playbackModule.RecordedVdsIds = new int[playbackModule.RecordedVdsIdCount];
                         // Copies VDSIDsCount integers from the native pointer into a managed
                         // array. For example, a count of 3 copies 12 bytes.
-                        Marshal.Copy(info.RecordedVDSIDsPointer, playbackModule.VDSIDs, 0, playbackModule.VDSIDsCount);
+                        Marshal.Copy(info.RecordedVDSIDsPointer, playbackModule.RecordedVdsIds, 0, playbackModule.RecordedVdsIdCount);
                     }
                 }
                 catch (ArgumentNullException) { }
@@ -216,23 +215,23 @@ namespace Dorvodor.Xvds
                 // Runs even when the try block swallowed an ArgumentNullException, so
                 // playbackModule may be null here. A module already in the client table is not
                 // created again, so only the first session to open a module ID registers it.
-                if (!client.moduleTable.ContainsKey(playbackModule.ModuleID))
+                if (!client.moduleTable.ContainsKey(playbackModule.Handle))
                 {
-                    module = ModuleFactory.Create(client, playbackModule);
+                    module = new XvdsModule(client, playbackModule);
                     module.OnBeforeOpenModule(this);
                     // Adding to the table and calling OnPlaybackModuleOpening happen under the
                     // same lock that Unload takes, so other code holding that lock never sees a
                     // registered module that has not yet been told it is opening.
                     lock (client.moduleTable)
                     {
-                        client.moduleTable.Add(module.ModuleID, module);
+                        client.moduleTable.Add(module.Handle, module);
                         module.OnPlaybackModuleOpening();
                     }
                     module.OnAfterOpenModule();
                 }
                 index += 1;
             }
-            SetState(XvdsPlaybackState.Idle);
+            SetState(XvdsPlaybackState.Loaded);
         }
 
         /// <summary>
@@ -249,12 +248,12 @@ namespace Dorvodor.Xvds
             short result;
             // If closing or uninstalling fails, the exception leaves every field and the module
             // table as they were, and the session still counts as loaded.
-            result = Generated.XVDS_Playback_Close(client.Handle, playbackId);
+            result = Generated.XVDS_Playback_Close(client.Api, playbackId);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_Close");
             }
-            result = Generated.XVDS_Playback_UninstallStateCallback(client.Handle);
+            result = Generated.XVDS_Playback_UninstallStateCallback(client.Api);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_UninstallStateCallback");
@@ -265,9 +264,9 @@ namespace Dorvodor.Xvds
                 // session registered first.
                 foreach (XvdsPlaybackModule playbackModule in playbackModules)
                 {
-                    if (client.moduleTable.ContainsKey(playbackModule.ModuleID))
+                    if (client.moduleTable.ContainsKey(playbackModule.Handle))
                     {
-                        client.moduleTable.Remove(playbackModule.ModuleID);
+                        client.moduleTable.Remove(playbackModule.Handle);
                     }
                 }
             }
@@ -287,12 +286,12 @@ namespace Dorvodor.Xvds
         public void Pause()
         {
             EnsureLoaded();
-            short result = Generated.XVDS_Playback_Pause(client.Handle, playbackId);
+            short result = Generated.XVDS_Playback_Pause(client.Api, playbackId);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_Pause");
             }
-            SetState(XvdsPlaybackState.Idle);
+            SetState(XvdsPlaybackState.Paused);
         }
 
         /// <summary>
@@ -303,7 +302,7 @@ namespace Dorvodor.Xvds
             EnsureLoaded();
             // Positions reported during an earlier run are dropped each time playback starts.
             reportedPositions.Clear();
-            short result = Generated.XVDS_Playback_Play(client.Handle, playbackId);
+            short result = Generated.XVDS_Playback_Play(client.Api, playbackId);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_Play");
@@ -320,7 +319,7 @@ namespace Dorvodor.Xvds
             EnsureLoaded();
             // The state is left unchanged. The new position arrives through the status callback,
             // not from this call.
-            short result = Generated.XVDS_Playback_Step(client.Handle, playbackId, position);
+            short result = Generated.XVDS_Playback_Step(client.Api, playbackId, position);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_Step");
@@ -333,7 +332,7 @@ namespace Dorvodor.Xvds
         public void Stop()
         {
             EnsureLoaded();
-            short result = Generated.XVDS_Playback_Stop(client.Handle, playbackId);
+            short result = Generated.XVDS_Playback_Stop(client.Api, playbackId);
             if (result != 0)
             {
                 throw new XvdsException(result, "XVDS_Playback_Stop");

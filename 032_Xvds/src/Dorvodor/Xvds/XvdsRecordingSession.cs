@@ -231,7 +231,7 @@ namespace Dorvodor.Xvds
                 throw Error.AdapterError(result,
                     $"{nameof(NativeMethods.CreateRecordingSessionEx)} - {result}");
 
-            result = NativeMethods.SetRecordingTime(_xvds, _sessionID, XvdsTime.GPS, false);
+            result = NativeMethods.SetRecordingTime(_xvds, _sessionID, XvdsTime.CurrentTime, false);
 
             if (result != 0)
                 throw Error.AdapterError(result,

@@ -5,5 +5,6 @@ namespace DraveVia.UserAgent
     /// </summary>
     public partial class App : System.Windows.Application
     {
+        public static InstallerClient InstallerClient { get; } = new InstallerClient();
     }
 }

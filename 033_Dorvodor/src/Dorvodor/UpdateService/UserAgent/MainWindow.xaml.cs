@@ -7,6 +7,7 @@
  * instead.
  */
 using Dorvodor.UpdateService.Common;
+using DraveVia.UserAgent;
 using System;
 using System.Windows;
 using System.Windows.Media.Imaging;

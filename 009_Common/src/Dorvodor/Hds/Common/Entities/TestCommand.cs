@@ -9,6 +9,11 @@ namespace Dorvodor.Hds.Common.Entities
         /// Values start at 200 and go without gaps up to 218. 219 and 220 are unused, so don't
         /// reuse them without checking both ends.
         /// </summary>
+        /// <summary>
+        /// The reply that accepts a message: the caution dialog's "0" and the plugin version reply.
+        /// </summary>
+        OK = 0,
+
         MessageDraw = 200,
         StartTest = 201,
         EndTest = 202,
@@ -33,5 +38,125 @@ namespace Dorvodor.Hds.Common.Entities
         /// </summary>
         LoadPlugin = 221,
         UnloadPlugin = 222,
+
+        /// <summary>
+        /// The reply to a start-test message whose test attributes could not be read.
+        /// </summary>
+        FAIL_NO_PRECONDITIONS = UpdateFailure,
+
+        #region Host messages under the names the plugins use
+        MessageBox = MessageDraw,
+        RequestUserConfirmation = MessageDraw,
+        StartSpecialTest = StartTest,
+        StartSpecialTests = StartTest,
+        STARTTEST = StartTest,
+        StartTestCommand = StartTest,
+        StartTestRequested = StartTest,
+        VehToHds_StartTest = StartTest,
+        TestInit = StartTest,
+        StartCommandFromJ2497Tool = StartTest,
+        TestCommandStartProc = StartTest,
+        EndEngineTest = EndTest,
+        SENDMESSAGEFAILED = SendMessageError,
+        TestAppMessageError = SendMessageError,
+        HandleErrorMessage = SendMessageError,
+        TestUpdate = UpdateSuccess,
+        TESTUPDATESUCCESS = UpdateSuccess,
+        SuccessfulUpdate = UpdateSuccess,
+        SpecialTestUpdateSuccess = UpdateSuccess,
+        UpdateSucceeded = UpdateSuccess,
+        UpdateTestSuccessful = UpdateSuccess,
+        TestCommandSuccessfulUpdate = UpdateSuccess,
+        TestControlUpdateSuccess = UpdateSuccess,
+        VehToHds_GenericResponse_Success = UpdateSuccess,
+        TestComplete = UpdateSuccess,
+        Completed = UpdateSuccess,
+        QuitTest = UpdateSuccess,
+        ContinueActiveCommandSucceeded = UpdateSuccess,
+        ResetShiftAndAdaptsMonitorSucceeded = UpdateSuccess,
+        ResetHealthMonitorClutchesSucceeded = UpdateSuccess,
+        ResetInjectorCodeResponse = UpdateSuccess,
+        SETSTATUS = SetLabel,
+        TestIgnOff = SetLabel,
+        TestControlProcessID = SetLabel,
+        ShowTestMessage = SetLabel,
+        ProgressIndicator = SetLabel,
+        ExitMessage = ShowExitMessage,
+        Aborted = AbortTest,
+        ShowTestAbort = AbortTest,
+        STOP = StopTest,
+        TESTUPDATEFAILED = UpdateFailure,
+        FailureUpdate = UpdateFailure,
+        SpecialTestUpdateFailure = UpdateFailure,
+        UpdateTestFailure = UpdateFailure,
+        TestCommandRequestFailed = UpdateFailure,
+        TestControlUpdateFailure = UpdateFailure,
+        VehToHds_GenericResponse_Failure = UpdateFailure,
+        TestFailed = UpdateFailure,
+        QuitInputTest = UpdateFailure,
+        ContinueActiveCommandFailed = UpdateFailure,
+        ResetShiftAndAdaptsMonitorFailed = UpdateFailure,
+        ResetHealthMonitorClutchesFailed = UpdateFailure,
+        FailedResetInjectorCodeResponse = UpdateFailure,
+        SetCutoutFailed = UpdateFailure,
+        FailedRoutineStart = UpdateFailure,
+        #endregion
+
+        #region Replies for the user's buttons under the names the plugins use
+        TestStart = StartTestButtonClicked,
+        START = StartTestButtonClicked,
+        START_TEST = StartTestButtonClicked,
+        TESTING_BEGINNING = StartTestButtonClicked,
+        ProceduralTestStart = StartTestButtonClicked,
+        ProceduralTestStartCommand = StartTestButtonClicked,
+        StartPiTest = StartTestButtonClicked,
+        SendStartTest = StartTestButtonClicked,
+        STARTSPECIALTEST = StartTestButtonClicked,
+        START_TEST_RESPONSE = StartTestButtonClicked,
+        SpecialTestStartResponse = StartTestButtonClicked,
+        START_SPECIAL_TEST2 = StartTestButtonClicked,
+        EnumerateTestStart = StartTestButtonClicked,
+        TestControlOverrideStart = StartTestButtonClicked,
+        ExecuteTest = StartTestButtonClicked,
+        ExecuteSpecialTest = StartTestButtonClicked,
+        TestQuit = QuitTestButtonClicked,
+        QUIT = QuitTestButtonClicked,
+        TESTING_QUIT = QuitTestButtonClicked,
+        QuitSpecialTest = QuitTestButtonClicked,
+        TestPause = StopTest,
+        STOP_TEST = StopTest,
+        Stop = StopTest,
+        StopTestRequested = StopTest,
+        EnumerateTestStop = StopTest,
+        TestControlOverrideStop = StopTest,
+        TestStopped = StopTest,
+        ABORT_TEST = AbortTest,
+        sendAbortSpecialTest = AbortTest,
+        #endregion
+
+        #region Screen controls, by the numbers the plugins' own message switches give them
+        ProgressText = 103,
+        SetStatusBarMessage = ProgressText,
+        StartText = 105,
+        SetStartButtonText = StartText,
+        SETQUITTESTTEXT = StartText,
+        QuitText = 106,
+        SetCancelButtonText = QuitText,
+        SETQUITTESTBUTTON = QuitText,
+        StartTestEnabled = 107,
+        StartVisible = StartTestEnabled,
+        SETSTARTTESTENABLE = StartTestEnabled,
+        QuitTestEnabled = 108,
+        QuitVisible = QuitTestEnabled,
+        SETQUITTESTENABLE = QuitTestEnabled,
+        #endregion
+
+        #region Cydanor screen controls (the numbers of TestCommandCydanor)
+        ProgressTextAlternative = 470,
+        EnableSelection = 477,
+        TorqueInformationStatic = 481,
+        EnumRemove = 489,
+        MinMax = 490,
+        #endregion
     }
 }

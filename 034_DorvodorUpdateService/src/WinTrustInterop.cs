@@ -6,7 +6,7 @@ using System.Text;
 /// P/Invoke declarations and struct layouts for Authenticode signature checks through wintrust.dll,
 /// plus module path lookup through kernel32.
 /// </summary>
-internal static class WinTrustInterop
+internal static partial class WinTrustInterop
 {
     /// <summary>
     /// Returns zero when trust is verified; any other value is a failure status.

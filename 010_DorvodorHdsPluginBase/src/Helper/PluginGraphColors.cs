@@ -4,9 +4,9 @@
  */
 using System.Windows.Media;
 
-namespace Dorvodor.Hds.Plugins.Lmt.Helper
+namespace Dorvodor.Hds.Plugin.Base.Helper
 {
-    static class PluginGraphColors
+    public static class PluginGraphColors
     {
         public static Color[] ColorList
         {

@@ -1,9 +1,10 @@
 using GalaSoft.MvvmLight;
-using Dorvodor.Hds.Plugins.Lmt.Entities;
+using Dorvodor.Hds.Plugin.Base.Entities;
 using Dorvodor.Xvds;
 using System;
+using System.Linq;
 
-namespace Dorvodor.Hds.Plugins.Lmt.Model
+namespace Dorvodor.Hds.Plugin.Base.Model
 {
     /// <summary>
     /// Class to manage the display of each datapoint monitored during the condition 
@@ -14,6 +15,9 @@ namespace Dorvodor.Hds.Plugins.Lmt.Model
         private string datapointDescription;
         private string desiredValue;
         private double desiredValueDouble;
+        private string maximumValue;
+        private double maximumValueDouble;
+        private bool desiredIsNumber;
         private TriggerType triggerType;
 
         /// <summary>
@@ -22,7 +26,8 @@ namespace Dorvodor.Hds.Plugins.Lmt.Model
         /// <param name="datapoint">The datapoint to check</param>
         /// <param name="triggerType">What way to check for a match</param>
         /// <param name="desiredValue">What value to check against</param>
-        public ConditionalValueModel(IXvdsDatapoint datapoint, TriggerType triggerType, string desiredValue)
+        /// <param name="maximumValue">Upper end of an InRange check; when null the range is the desired value alone</param>
+        public ConditionalValueModel(IXvdsDatapoint datapoint, TriggerType triggerType, string desiredValue, string maximumValue = null)
         {
             Datapoint = datapoint;
             datapoint.UpdateDescriptions();
@@ -30,8 +35,10 @@ namespace Dorvodor.Hds.Plugins.Lmt.Model
             datapointDescription = datapoint.LongDescription;
             this.triggerType = triggerType;
 
-            if ((triggerType == TriggerType.Maximum || triggerType == TriggerType.Minimum)
-                && (double.TryParse(desiredValue, out desiredValueDouble) == false))
+            this.maximumValue = maximumValue ?? desiredValue;
+            desiredIsNumber = double.TryParse(desiredValue, out desiredValueDouble) & double.TryParse(this.maximumValue, out maximumValueDouble);
+            if ((triggerType == TriggerType.Maximum || triggerType == TriggerType.Minimum || triggerType == TriggerType.InRange)
+                && desiredIsNumber == false)
             {
                 throw new ArgumentException("CondiionalValueModel: desiredValue was not a double, but a min/max comparison was requested.");
             }
@@ -48,7 +55,8 @@ namespace Dorvodor.Hds.Plugins.Lmt.Model
             {
                 // "Wakeup is currently Active, expected value is Stopped".
                 return String.Format("{0} is currently {1}, expected a value {2} {3} {4}",
-                    datapointDescription, Datapoint.ValueWithUnit, GetTriggerTypeString(), desiredValue, Datapoint.Units);
+                    datapointDescription, Datapoint.ValueWithUnit, GetTriggerTypeString(),
+                    triggerType == TriggerType.InRange ? desiredValue + " and " + maximumValue : desiredValue, Datapoint.Units);
             }
         }
 
@@ -73,6 +81,49 @@ namespace Dorvodor.Hds.Plugins.Lmt.Model
         }
 
         /// <summary>
+        /// Takes in a condition on the same datapoint: a minimum and a maximum make one InRange
+        /// check, and a condition of the same kind replaces this one's value. Returns false when
+        /// the other condition is about something else, so the caller keeps both.
+        /// </summary>
+        public bool Update(ConditionalValueModel other)
+        {
+            if (other.Datapoint.Id != Datapoint.Id)
+            {
+                return false;
+            }
+
+            if (other.triggerType == triggerType)
+            {
+                desiredIsNumber = other.desiredIsNumber;
+                desiredValue = other.desiredValue;
+                desiredValueDouble = other.desiredValueDouble;
+                maximumValue = other.maximumValue;
+                maximumValueDouble = other.maximumValueDouble;
+            }
+            else if (triggerType == TriggerType.Minimum && other.triggerType == TriggerType.Maximum)
+            {
+                triggerType = TriggerType.InRange;
+                maximumValue = other.desiredValue;
+                maximumValueDouble = other.desiredValueDouble;
+            }
+            else if (triggerType == TriggerType.Maximum && other.triggerType == TriggerType.Minimum)
+            {
+                triggerType = TriggerType.InRange;
+                maximumValue = desiredValue;
+                maximumValueDouble = desiredValueDouble;
+                desiredValue = other.desiredValue;
+                desiredValueDouble = other.desiredValueDouble;
+            }
+            else
+            {
+                return false;
+            }
+
+            UpdateDatapoint(Datapoint);
+            return true;
+        }
+
+        /// <summary>
         /// Checks if the given datapoint currently matches the check rule, and returns the result.
         /// </summary>
         /// <returns>Whether the datapoint is inside the allowed check range</returns>
@@ -85,6 +136,11 @@ namespace Dorvodor.Hds.Plugins.Lmt.Model
             }
 
             double dpValue = 0;
+            if (triggerType == TriggerType.InRange)
+            {
+                return double.TryParse(datapoint.Value, out dpValue) && dpValue >= desiredValueDouble && dpValue <= maximumValueDouble;
+            }
+
             if (triggerType == TriggerType.Minimum || triggerType == TriggerType.Maximum)
             {
                 if (double.TryParse(datapoint.Value, out dpValue) == false)
@@ -98,13 +154,15 @@ namespace Dorvodor.Hds.Plugins.Lmt.Model
             }
             else
             {
-                if (double.TryParse(datapoint.Value, out dpValue))
+                if (desiredIsNumber && double.TryParse(datapoint.Value, out dpValue))
                 {
                     return (triggerType == TriggerType.Equal) ? (dpValue == desiredValueDouble) : (dpValue != desiredValueDouble);
                 }
                 else
                 {
-                    return (triggerType == TriggerType.Equal) ? (datapoint.Value == desiredValue) : (datapoint.Value != desiredValue);
+                    // "On | Active | True" accepts any one of the listed texts.
+                    bool matched = desiredValue.Split('|').Any(text => text.Trim() == datapoint.Value);
+                    return (triggerType == TriggerType.Equal) ? matched : !matched;
                 }
             }
         }
@@ -128,6 +186,10 @@ namespace Dorvodor.Hds.Plugins.Lmt.Model
                 case TriggerType.NotEqual:
                 {
                     return "not equal to";
+                }
+                case TriggerType.InRange:
+                {
+                    return "between";
                 }
                 default:
                 {

@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Threading;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.ViewModel.Settings;
+
+namespace Dorvodor.Hds.Shell.ViewModel
+{
+    /// <summary>
+    /// The main window's view model: the toolbar, the navigation menu, the screen shown, the view-first pages of
+    /// ShellViewController and the busy message; it receives the dialog and busy messages plugins send.
+    /// </summary>
+    public class MainViewModel : ViewModelBase
+    {
+        private readonly INavigationService navigationService;
+        private readonly IConnectionService connectionService;
+        private readonly List<CommandViewModel> vehicleCommands;
+        private readonly List<CommandViewModel> settingsCommands;
+        private ViewModelBase currentViewModel;
+        private FrameworkElement shellView;
+        private bool isBusy;
+        private string busyMessage;
+        private bool menuEnabled = true;
+        private bool navigationEnabled = true;
+        private RelayCommand backCommand;
+
+        public MainViewModel()
+        {
+            navigationService = ServiceLocator.GetService<INavigationService>();
+            connectionService = ServiceLocator.GetService<IConnectionService>();
+            MainToolbarViewModel = ViewModelLocator.ViewModel<MainToolbarViewModel>();
+            vehicleCommands = new List<CommandViewModel>
+            {
+                Menu<SummaryViewModel>(Strings.Summary),
+                Menu<FaultsViewModel>(Strings.Faults),
+                Menu<LiveDataViewModel>(Strings.LiveData),
+                Menu<LifeTripDataViewModel>(Strings.LifeTripData),
+                Menu<StatusIndicatorsViewModel>(Strings.StatusIndicators),
+                Menu<TestsViewModel>(Strings.Tests),
+                Menu<CalibrationsViewModel>(Strings.Calibrations),
+            };
+            settingsCommands = new List<CommandViewModel>
+            {
+                Menu<GeneralSettingsViewModel>(Strings.General),
+                Menu<ReportSettingsViewModel>(Strings.Reports),
+                Menu<VehicleHistorySettingsViewModel>(Strings.VehicleHistory),
+                Menu<RepairConnectSettingsViewModel>(Strings.RepairConnect),
+                Menu<SecureGatewaySettingsViewModel>(Strings.SecureGateway),
+                Menu<TroubleshootSettingsViewModel>(Strings.Troubleshoot),
+                Menu<AboutSettingsViewModel>(Strings.About),
+            };
+            MenuCommands = new ObservableCollection<CommandViewModel>();
+
+            MessengerInstance.Register<ViewModelBase>(this, NavigationService.ScreenChanged, vm => CurrentViewModel = vm);
+            MessengerInstance.Register<DialogMessage>(this, ShowDialogMessage);
+            MessengerInstance.Register<NotificationMessage<string>>(this, m =>
+            {
+                if (m.Notification == NotificationTokens.ShowBusyMessage)
+                {
+                    BusyMessage = m.Content;
+                    IsBusy = true;
+                }
+            });
+            MessengerInstance.Register<NotificationMessage>(this, OnNotification);
+            MessengerInstance.Register<MenuEnabledMessage>(this, m => MenuEnabled = m.MenuEnabled);
+            MessengerInstance.Register<NavigationEnabledMessage>(this, m => NavigationEnabled = m.Enabled);
+            connectionService.ConnectVehicleStateChanged += (s, e) => DispatcherHelper.CheckBeginInvokeOnUI(() => OnConnectVehicleStateChanged(e.State));
+            ShellViewController.ViewsChanged += (s, e) => ShellView = ShellViewController.GetEntriesOpen().LastOrDefault()?.View;
+        }
+
+        public MainToolbarViewModel MainToolbarViewModel { get; }
+
+        /// <summary>
+        /// The menu of the navigation bar: the vehicle pages while connected, the settings pages in settings.
+        /// </summary>
+        public ObservableCollection<CommandViewModel> MenuCommands { get; }
+
+        public ViewModelBase CurrentViewModel
+        {
+            get => currentViewModel;
+            set
+            {
+                if (Set(ref currentViewModel, value))
+                {
+                    foreach (var command in MenuCommands)
+                    {
+                        command.IsCurrentSelection = command.CommandType == value?.GetType();
+                    }
+
+                    RaisePropertyChanged(nameof(IsBackButtonVisible));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The top view of ShellViewController's view-first pages, shown over the screen.
+        /// </summary>
+        public FrameworkElement ShellView { get => shellView; private set => Set(ref shellView, value); }
+
+        public bool IsBusy { get => isBusy; set => Set(ref isBusy, value); }
+
+        public string BusyMessage { get => busyMessage; set => Set(ref busyMessage, value); }
+
+        public bool MenuEnabled { get => menuEnabled; set => Set(ref menuEnabled, value); }
+
+        public bool NavigationEnabled { get => navigationEnabled; set => Set(ref navigationEnabled, value); }
+
+        public bool IsBackButtonVisible => navigationService.IsBackButtonVisible;
+
+        public RelayCommand BackCommand => backCommand ?? (backCommand = new RelayCommand(() => navigationService.GetPreviousScreen()));
+
+        /// <summary>
+        /// Shows the landing screen with the vehicle menu when connected.
+        /// </summary>
+        public void ShowHome()
+        {
+            navigationService.ClearNavigationHistory();
+            ShowMenu(connectionService.ConnectVehicleState == ConnectVehicleState.Success ? vehicleCommands : new List<CommandViewModel>());
+            navigationService.NavigateTo<LandingViewModel>();
+        }
+
+        private void OnNotification(NotificationMessage message)
+        {
+            switch (message.Notification)
+            {
+                case NotificationTokens.HideBusyMessage:
+                    IsBusy = false;
+                    break;
+                case NotificationTokens.ShowHomeView:
+                case NotificationTokens.ShowLandingView:
+                    ShowHome();
+                    break;
+                case NotificationTokens.ShowSettingsView:
+                    ShowMenu(settingsCommands);
+                    navigationService.NavigateTo<GeneralSettingsViewModel>();
+                    break;
+                case NotificationTokens.ShowOemAppsView:
+                    navigationService.NavigateTo<OemAppsViewModel>();
+                    break;
+                case NotificationTokens.ShowPreviousView:
+                    navigationService.GetPreviousScreen();
+                    break;
+            }
+        }
+
+        private void OnConnectVehicleStateChanged(ConnectVehicleState state)
+        {
+            if (state == ConnectVehicleState.Success)
+            {
+                ShowMenu(vehicleCommands);
+                navigationService.NavigateTo<SummaryViewModel>();
+            }
+            else if (state == ConnectVehicleState.None || state == ConnectVehicleState.Failure)
+            {
+                navigationService.StopNavigation(vehicleCommands);
+                ShowHome();
+            }
+        }
+
+        private void ShowMenu(IEnumerable<CommandViewModel> commands)
+        {
+            MenuCommands.Clear();
+            foreach (var command in commands)
+            {
+                MenuCommands.Add(command);
+            }
+        }
+
+        private CommandViewModel Menu<T>(string description) where T : ViewModelBase
+        {
+            return new CommandViewModel(description, new RelayCommand(() => navigationService.NavigateTo<T>(), () => NavigationEnabled), typeof(T));
+        }
+
+        /// <summary>
+        /// Shows a plugin's or view model's dialog message on the UI thread and hands the answer to its callback.
+        /// </summary>
+        private static void ShowDialogMessage(DialogMessage message)
+        {
+            DispatcherHelper.UIDispatcher.Invoke(() =>
+            {
+                var owner = Application.Current?.MainWindow;
+                var result = owner != null
+                    ? MessageBox.Show(owner, message.Content, message.Caption ?? owner.Title, message.Button, message.Icon, message.DefaultResult, message.Options)
+                    : MessageBox.Show(message.Content, message.Caption ?? string.Empty, message.Button, message.Icon, message.DefaultResult, message.Options);
+                message.ProcessCallback(result);
+            });
+        }
+    }
+}

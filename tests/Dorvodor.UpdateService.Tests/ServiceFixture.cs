@@ -1,0 +1,134 @@
+using Dorvodor.Registration.Api;
+using Dorvodor.UpdateService.Common;
+using Microsoft.Win32;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using UpdateDownloads;
+
+namespace Dorvodor.UpdateService.Tests
+{
+    /// <summary>
+    /// Runs the service under mono-service from the build output, with the download stand-in, the stand-in msiexec on
+    /// its PATH and its temporary folder (InstallerSettings.xml) and registry in a folder of its own.
+    /// </summary>
+    public sealed class ServiceFixture : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "UpdateServiceTests-" + Guid.NewGuid().ToString("N"));
+        public readonly int Port = FreePort();
+        public readonly StringBuilder Log = new StringBuilder();
+        private readonly DownloadServer downloads;
+        private readonly Process service;
+
+        public ServiceFixture()
+        {
+            string served = Directory.CreateDirectory(Path.Combine(Folder, "served")).FullName;
+            File.WriteAllBytes(Path.Combine(served, "app.msi"), Msi(true, 100000));
+            File.WriteAllBytes(Path.Combine(served, "unsigned.msi"), Msi(false, 1000));
+            downloads = new DownloadServer(Port, served);
+            downloads.Start();
+
+            // The service and this process share the registry folder (ProxyLoader reads it).
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string stubs = Path.GetFullPath(Path.Combine(bin, "../../../../../stubs/UpdateService/path"));
+            var start = new ProcessStartInfo("mono-service", $"--no-daemon -l:\"{Folder}/service.lock\" -d:\"{bin}\" Dorvodor.UpdateService.exe")
+            {
+                UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = bin
+            };
+            start.EnvironmentVariables["TMPDIR"] = Folder;
+            start.EnvironmentVariables["PATH"] = stubs + ":" + Environment.GetEnvironmentVariable("PATH");
+            start.EnvironmentVariables["MSIEXEC_LOG"] = Path.Combine(Folder, "msiexec.log");
+            service = Process.Start(start);
+            service.OutputDataReceived += (s, e) => { lock (Log) Log.AppendLine(e.Data); };
+            service.ErrorDataReceived += (s, e) => { lock (Log) Log.AppendLine(e.Data); };
+            service.BeginOutputReadLine();
+            service.BeginErrorReadLine();
+        }
+
+        public string InstallerSettings => Path.Combine(Folder, "InstallerSettings.xml");
+
+        public string Url(string name, int port = 0) => $"http://127.0.0.1:{(port == 0 ? Port : port)}/{name}";
+
+        /// <summary>A connected client (027's InstallerClient) that collects each status it is sent.</summary>
+        internal InstallerClient Connect(BlockingCollection<Installer> statuses)
+        {
+            var client = new InstallerClient();
+            client.StatusChanged += (s, e) => statuses.Add(e);
+            for (int attempt = 0; client.Start(1000) == false; attempt++)
+            {
+                if (attempt == 20) throw new TimeoutException("The service did not open its pipe:\n" + Log);
+            }
+            return client;
+        }
+
+        public static Installer WaitFor(BlockingCollection<Installer> statuses, params InstallerStatus[] wanted)
+        {
+            Installer installer;
+            while (statuses.TryTake(out installer, 20000))
+            {
+                if (wanted.Contains(installer.Status)) return installer;
+            }
+            throw new TimeoutException("No status " + string.Join("/", wanted));
+        }
+
+        /// <summary>The program being updated (the stand-in client in its own process) asks for the install.</summary>
+        public string RequestInstall(string path, string arguments)
+        {
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            var start = new ProcessStartInfo("mono", $"\"{bin}DorvodorUpdateAgent.exe\" INSTALL App \"{path}\" \"{arguments}\"")
+            {
+                UseShellExecute = false, RedirectStandardOutput = true
+            };
+            using (Process requester = Process.Start(start))
+            {
+                string output = requester.StandardOutput.ReadToEnd();
+                requester.WaitForExit();
+                return output;
+            }
+        }
+
+        /// <summary>An installer database (compound file) with or without its \005DigitalSignature stream.</summary>
+        private static byte[] Msi(bool signed, int size)
+        {
+            var bytes = new byte[size];
+            new byte[] { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 }.CopyTo(bytes, 0);
+            if (signed) Encoding.Unicode.GetBytes("\u0005DigitalSignature").CopyTo(bytes, 1024);
+            return bytes;
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public void Dispose()
+        {
+            // The service started its user agents (DorvodorUpdateAgent.exe of this folder) in sessions of their own.
+            string agent = AppDomain.CurrentDomain.BaseDirectory + "DorvodorUpdateAgent.exe";
+            foreach (string proc in Directory.GetDirectories("/proc"))
+            {
+                try
+                {
+                    if (int.TryParse(Path.GetFileName(proc), out int id) && File.ReadAllText(proc + "/cmdline").Contains(agent + "\0") && File.ReadAllText(proc + "/cmdline").StartsWith("mono"))
+                        Process.GetProcessById(id).Kill();
+                }
+                catch (Exception) { }
+            }
+            if (!service.HasExited) service.Kill();
+            downloads.Stop();
+            Directory.Delete(Folder, true);
+        }
+    }
+}

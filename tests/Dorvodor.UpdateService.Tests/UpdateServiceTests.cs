@@ -1,0 +1,124 @@
+using Dorvodor.UpdateService.Common;
+using Microsoft.Win32;
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace Dorvodor.UpdateService.Tests
+{
+    /// <summary>
+    /// The update service started by mono-service, driven over its pipe by 027's InstallerClient.
+    /// </summary>
+    public class UpdateServiceTests : IClassFixture<ServiceFixture>
+    {
+        private readonly ServiceFixture service;
+
+        public UpdateServiceTests(ServiceFixture service)
+        {
+            this.service = service;
+        }
+
+        [Fact]
+        public void ClientAsksForTheStatus()
+        {
+            var statuses = new BlockingCollection<Installer>();
+            using (service.Connect(statuses))
+            {
+                Assert.True(statuses.TryTake(out Installer status, 10000));
+            }
+        }
+
+        [Fact]
+        public void DownloadReportsProgressToEveryClient()
+        {
+            var mine = new BlockingCollection<Installer>();
+            var other = new BlockingCollection<Installer>();
+            string target = Path.Combine(service.Folder, "download", "app.msi");
+            using (var client = service.Connect(mine))
+            using (service.Connect(other))
+            {
+                client.Download(new Installer("App", service.Url("app.msi")) { DownloadPath = target });
+
+                Installer progress = ServiceFixture.WaitFor(other, InstallerStatus.Downloading);
+                Assert.Equal(100000, ServiceFixture.WaitFor(mine, InstallerStatus.Downloading).DownloadSize);
+                Assert.Equal(InstallerStatus.Downloaded, ServiceFixture.WaitFor(mine, InstallerStatus.Downloaded, InstallerStatus.DownloadFailed, InstallerStatus.NoUserAgent).Status);
+                Assert.Equal(100000, new FileInfo(target).Length);
+            }
+        }
+
+        [Fact]
+        public void DownloadOfABadUrlIsReportedAsFailed()
+        {
+            var statuses = new BlockingCollection<Installer>();
+            using (var client = service.Connect(statuses))
+            {
+                client.Download(new Installer("App", service.Url("missing.msi")) { DownloadPath = Path.Combine(service.Folder, "download", "missing.msi") });
+
+                Installer failed = ServiceFixture.WaitFor(statuses, InstallerStatus.Downloaded, InstallerStatus.DownloadFailed, InstallerStatus.NoUserAgent);
+                Assert.Equal(InstallerStatus.DownloadFailed, failed.Status);
+                Assert.Contains("404", (string)failed.Error);
+                Assert.False(File.Exists(Path.Combine(service.Folder, "download", "missing.msi")));
+            }
+        }
+
+        [Fact]
+        public void DownloadGoesThroughAUsersProxyWhenTheUrlCantBeFetchedDirectly()
+        {
+            // A user whose Internet settings name the download stand-in as proxy; nothing listens on the URL's own port.
+            const string sid = "S-1-5-21-1000";
+            byte[] address = Encoding.ASCII.GetBytes("127.0.0.1:" + service.Port);
+            var settings = new byte[16 + address.Length + 4];
+            settings[8] = 0x2;
+            BitConverter.GetBytes(address.Length).CopyTo(settings, 12);
+            address.CopyTo(settings, 16);
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\ProfileList\" + sid).Close();
+            using (RegistryKey connections = Registry.Users.CreateSubKey(sid + @"\Software\Microsoft\Windows\CurrentVersion\Internet Settings\Connections"))
+            {
+                connections.SetValue("DefaultConnectionSettings", settings);
+            }
+
+            var statuses = new BlockingCollection<Installer>();
+            string target = Path.Combine(service.Folder, "proxied", "app.msi");
+            using (var client = service.Connect(statuses))
+            {
+                client.Download(new Installer("App", service.Url("app.msi", ServiceFixture.FreePort())) { DownloadPath = target });
+
+                Assert.Equal(InstallerStatus.Downloaded, ServiceFixture.WaitFor(statuses, InstallerStatus.Downloaded, InstallerStatus.DownloadFailed, InstallerStatus.NoUserAgent).Status);
+                Assert.Equal(100000, new FileInfo(target).Length);
+            }
+        }
+
+        [Fact]
+        public void InstallRunsTheMsiThroughMsiexecAndAReconnectingClientLearnsTheResult()
+        {
+            string package = Path.Combine(service.Folder, "install", "app.msi");
+            Directory.CreateDirectory(Path.GetDirectoryName(package));
+            File.Copy(Path.Combine(service.Folder, "served", "app.msi"), package);
+
+            string output = service.RequestInstall(package, "/i /qn");
+
+            Assert.Contains("Installing App", output);
+            var statuses = new BlockingCollection<Installer>();
+            using (service.Connect(statuses))
+            {
+                Assert.Equal(InstallerStatus.Installed, ServiceFixture.WaitFor(statuses, InstallerStatus.Installed, InstallerStatus.InstallFailed).Status);
+            }
+            Assert.Contains("/i /qn " + package, File.ReadAllText(Path.Combine(service.Folder, "msiexec.log")));
+            Assert.Contains("<Status>Installed</Status>", File.ReadAllText(service.InstallerSettings));
+        }
+
+        [Fact]
+        public void InstallerWithoutSignatureIsNotRun()
+        {
+            string package = Path.Combine(service.Folder, "served", "unsigned.msi");
+
+            string output = service.RequestInstall(package, "/i");
+
+            Assert.Contains("InstallFailed App", output);
+            Assert.False(File.Exists(Path.Combine(service.Folder, "msiexec.log")) && File.ReadAllText(Path.Combine(service.Folder, "msiexec.log")).Contains(package));
+        }
+    }
+}
