@@ -69,6 +69,17 @@ namespace Dorvodor.IQ.Snapshot
         }
 
         /// <summary>
+        /// The <see cref="SnapshotParameterDetail"/>s of this category: the datapoints the shell shows for it.
+        /// </summary>
+        public IEnumerable<SnapshotParameterDetail> Datapoints
+        {
+            get
+            {
+                return this.parameterDetails.Values;
+            }
+        }
+
+        /// <summary>
         /// Returns a String that represents the current Object.
         /// </summary>
         /// <returns>A String that represents the current Object</returns>

@@ -443,6 +443,10 @@ namespace Dorvodor.IQ.Snapshot
                     }
                 }
             }
+            catch (FormatException e)
+            {
+                throw new SnapshotException("The snapshot recording is damaged.", e);
+            }
             finally
             {
                 if (fileReader != null)

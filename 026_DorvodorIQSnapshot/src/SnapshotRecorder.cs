@@ -27,12 +27,12 @@ namespace Dorvodor.IQ.Snapshot
         public int MaxRecordingLength { get; set; }
         public int MaxRecordingSize { get; set; }
         public List<SnapshotModule> Modules { get { return this.modules; } }
-        public bool Recording { get; private set; }
+        public bool IsRecording { get; private set; }
         public int RecordingLength
         {
             get
             {
-                if(this.Recording)
+                if(this.IsRecording)
                 {
                     return (Environment.TickCount - this.startTicks);
                 }
@@ -48,6 +48,7 @@ namespace Dorvodor.IQ.Snapshot
             {
                 writer.WriteHeader(this.Header);
                 writer.WriteModules(this.Modules.ToArray());
+                writer.WriteCategories(this.Modules);
                 writer.WriteParameterDetails(this.Modules.ToArray());
                 writer.WriteStartOfData();
                 foreach(SnapshotParameter parameter in this.preTriggerParameters)
@@ -62,7 +63,7 @@ namespace Dorvodor.IQ.Snapshot
         }
         public void Start(SnapshotRecordingStartedReason reason)
         {
-            if(this.Recording)
+            if(this.IsRecording)
             {
                 throw new SnapshotException("Recording has already been started");
             }
@@ -99,7 +100,7 @@ namespace Dorvodor.IQ.Snapshot
                     }
                 }
                 this.preTriggerParameters.Clear();
-                this.Recording = true;
+                this.IsRecording = true;
                 this.startTicks = Environment.TickCount;
                 this.timer = new Timer(new TimerCallback(this.TimerCallback), null, 0, TimerResolution);
             }
@@ -117,7 +118,7 @@ namespace Dorvodor.IQ.Snapshot
         }
         public void Stop(SnapshotRecordingStoppedReason reason)
         {
-            if(!this.Recording && !this.RecordingPreTrigger)
+            if(!this.IsRecording && !this.RecordingPreTrigger)
             {
                 return;
             }
@@ -127,18 +128,18 @@ namespace Dorvodor.IQ.Snapshot
                 this.RecordingPreTrigger = false;
                 this.endTicks = Environment.TickCount;
             }
-            else if(this.Recording)
+            else if(this.IsRecording)
             {
                 this.timer.Dispose();
                 this.endTicks = Environment.TickCount;
                 this.writer.Dispose();
-                this.Recording = false;
+                this.IsRecording = false;
             }
             this.OnRecordingStopped(new SnapshotRecordingStoppedEventArgs(reason));
         }
         public void RecordBookmark(SnapshotBookmark bookmark)
         {
-            if(!this.Recording)
+            if(!this.IsRecording)
             {
                 throw new SnapshotException("The recording has not been started.");
             }
@@ -157,7 +158,7 @@ namespace Dorvodor.IQ.Snapshot
         }
         public void RecordFault(SnapshotFault fault)
         {
-            if(!this.Recording)
+            if(!this.IsRecording)
             {
                 throw new SnapshotException("The recording has not been started.");
             }
@@ -182,7 +183,7 @@ namespace Dorvodor.IQ.Snapshot
         }
         public void RecordParameter(SnapshotParameter parameter)
         {
-            if(!this.Recording && !this.RecordingPreTrigger)
+            if(!this.IsRecording && !this.RecordingPreTrigger)
             {
                 throw new SnapshotException("The recording has not been started.");
             }

@@ -12,12 +12,13 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using UpdateDownloads;
+using Xunit;
 
 namespace Dorvodor.UpdateService.Tests
 {
     /// <summary>
     /// Runs the service under mono-service from the build output, with the download stand-in, the stand-in msiexec on
-    /// its PATH and its temporary folder (InstallerSettings.xml) and registry in a folder of its own.
+    /// its PATH and its registry in a folder of its own. Its pipe and InstallerSettings.xml are in the temporary folder.
     /// </summary>
     public sealed class ServiceFixture : IDisposable
     {
@@ -29,6 +30,7 @@ namespace Dorvodor.UpdateService.Tests
 
         public ServiceFixture()
         {
+            File.Delete(InstallerSettings);
             string served = Directory.CreateDirectory(Path.Combine(Folder, "served")).FullName;
             File.WriteAllBytes(Path.Combine(served, "app.msi"), Msi(true, 100000));
             File.WriteAllBytes(Path.Combine(served, "unsigned.msi"), Msi(false, 1000));
@@ -43,7 +45,6 @@ namespace Dorvodor.UpdateService.Tests
             {
                 UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = bin
             };
-            start.EnvironmentVariables["TMPDIR"] = Folder;
             start.EnvironmentVariables["PATH"] = stubs + ":" + Environment.GetEnvironmentVariable("PATH");
             start.EnvironmentVariables["MSIEXEC_LOG"] = Path.Combine(Folder, "msiexec.log");
             service = Process.Start(start);
@@ -53,12 +54,12 @@ namespace Dorvodor.UpdateService.Tests
             service.BeginErrorReadLine();
         }
 
-        public string InstallerSettings => Path.Combine(Folder, "InstallerSettings.xml");
+        public string InstallerSettings => Path.Combine(Path.GetTempPath(), "InstallerSettings.xml");
 
         public string Url(string name, int port = 0) => $"http://127.0.0.1:{(port == 0 ? Port : port)}/{name}";
 
-        /// <summary>A connected client (027's InstallerClient) that collects each status it is sent.</summary>
-        internal InstallerClient Connect(BlockingCollection<Installer> statuses)
+        /// <summary>A connected client (027's InstallerClient) that collects each status it is sent after the answer to its STATUS.</summary>
+        internal InstallerClient Connect(BlockingCollection<Installer> statuses, out Installer answer)
         {
             var client = new InstallerClient();
             client.StatusChanged += (s, e) => statuses.Add(e);
@@ -66,30 +67,32 @@ namespace Dorvodor.UpdateService.Tests
             {
                 if (attempt == 20) throw new TimeoutException("The service did not open its pipe:\n" + Log);
             }
+            Assert.True(statuses.TryTake(out answer, 10000), "No answer to STATUS");
             return client;
         }
 
-        public static Installer WaitFor(BlockingCollection<Installer> statuses, params InstallerStatus[] wanted)
+        public Installer WaitFor(BlockingCollection<Installer> statuses, Predicate<Installer> wanted)
         {
-            Installer installer;
-            while (statuses.TryTake(out installer, 20000))
+            while (statuses.TryTake(out Installer installer, 20000))
             {
-                if (wanted.Contains(installer.Status)) return installer;
+                if (wanted(installer)) return installer;
             }
-            throw new TimeoutException("No status " + string.Join("/", wanted));
+            throw new TimeoutException("No such status:\n" + Log);
         }
 
         /// <summary>The program being updated (the stand-in client in its own process) asks for the install.</summary>
         public string RequestInstall(string path, string arguments)
         {
+            // This process's clients must be gone: the service closes every client but the user agent for the install.
+            Thread.Sleep(1000);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            var start = new ProcessStartInfo("mono", $"\"{bin}DorvodorUpdateAgent.exe\" INSTALL App \"{path}\" \"{arguments}\"")
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "DorvodorUpdateAgent.exe")}\" INSTALL App \"{path}\" \"{arguments}\"")
             {
-                UseShellExecute = false, RedirectStandardOutput = true
+                UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
             };
             using (Process requester = Process.Start(start))
             {
-                string output = requester.StandardOutput.ReadToEnd();
+                string output = requester.StandardOutput.ReadToEnd() + requester.StandardError.ReadToEnd();
                 requester.WaitForExit();
                 return output;
             }
@@ -116,7 +119,7 @@ namespace Dorvodor.UpdateService.Tests
         public void Dispose()
         {
             // The service started its user agents (DorvodorUpdateAgent.exe of this folder) in sessions of their own.
-            string agent = AppDomain.CurrentDomain.BaseDirectory + "DorvodorUpdateAgent.exe";
+            string agent = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DorvodorUpdateAgent.exe");
             foreach (string proc in Directory.GetDirectories("/proc"))
             {
                 try
@@ -129,6 +132,7 @@ namespace Dorvodor.UpdateService.Tests
             if (!service.HasExited) service.Kill();
             downloads.Stop();
             Directory.Delete(Folder, true);
+            File.Delete(InstallerSettings);
         }
     }
 }

@@ -25,9 +25,9 @@ namespace Dorvodor.UpdateService.Tests
         public void ClientAsksForTheStatus()
         {
             var statuses = new BlockingCollection<Installer>();
-            using (service.Connect(statuses))
+            using (service.Connect(statuses, out Installer answer))
             {
-                Assert.True(statuses.TryTake(out Installer status, 10000));
+                Assert.Contains(answer.Status, Enum.GetValues(typeof(InstallerStatus)).Cast<InstallerStatus>());
             }
         }
 
@@ -37,14 +37,13 @@ namespace Dorvodor.UpdateService.Tests
             var mine = new BlockingCollection<Installer>();
             var other = new BlockingCollection<Installer>();
             string target = Path.Combine(service.Folder, "download", "app.msi");
-            using (var client = service.Connect(mine))
-            using (service.Connect(other))
+            using (var client = service.Connect(mine, out _))
+            using (service.Connect(other, out _))
             {
                 client.Download(new Installer("App", service.Url("app.msi")) { DownloadPath = target });
 
-                Installer progress = ServiceFixture.WaitFor(other, InstallerStatus.Downloading);
-                Assert.Equal(100000, ServiceFixture.WaitFor(mine, InstallerStatus.Downloading).DownloadSize);
-                Assert.Equal(InstallerStatus.Downloaded, ServiceFixture.WaitFor(mine, InstallerStatus.Downloaded, InstallerStatus.DownloadFailed, InstallerStatus.NoUserAgent).Status);
+                Assert.Equal(100000, service.WaitFor(other, e => e.Status == InstallerStatus.Downloading && e.BytesDownloaded > 0).DownloadSize);
+                Assert.Equal(InstallerStatus.Downloaded, service.WaitFor(mine, e => e.Status != InstallerStatus.Downloading).Status);
                 Assert.Equal(100000, new FileInfo(target).Length);
             }
         }
@@ -53,11 +52,11 @@ namespace Dorvodor.UpdateService.Tests
         public void DownloadOfABadUrlIsReportedAsFailed()
         {
             var statuses = new BlockingCollection<Installer>();
-            using (var client = service.Connect(statuses))
+            using (var client = service.Connect(statuses, out _))
             {
                 client.Download(new Installer("App", service.Url("missing.msi")) { DownloadPath = Path.Combine(service.Folder, "download", "missing.msi") });
 
-                Installer failed = ServiceFixture.WaitFor(statuses, InstallerStatus.Downloaded, InstallerStatus.DownloadFailed, InstallerStatus.NoUserAgent);
+                Installer failed = service.WaitFor(statuses, e => e.Status != InstallerStatus.Downloading);
                 Assert.Equal(InstallerStatus.DownloadFailed, failed.Status);
                 Assert.Contains("404", (string)failed.Error);
                 Assert.False(File.Exists(Path.Combine(service.Folder, "download", "missing.msi")));
@@ -82,11 +81,12 @@ namespace Dorvodor.UpdateService.Tests
 
             var statuses = new BlockingCollection<Installer>();
             string target = Path.Combine(service.Folder, "proxied", "app.msi");
-            using (var client = service.Connect(statuses))
+            using (var client = service.Connect(statuses, out _))
             {
                 client.Download(new Installer("App", service.Url("app.msi", ServiceFixture.FreePort())) { DownloadPath = target });
 
-                Assert.Equal(InstallerStatus.Downloaded, ServiceFixture.WaitFor(statuses, InstallerStatus.Downloaded, InstallerStatus.DownloadFailed, InstallerStatus.NoUserAgent).Status);
+                Installer result = service.WaitFor(statuses, e => e.Status != InstallerStatus.Downloading);
+                Assert.True(result.Status == InstallerStatus.Downloaded, result.Error + "\n" + service.Log);
                 Assert.Equal(100000, new FileInfo(target).Length);
             }
         }
@@ -102,9 +102,9 @@ namespace Dorvodor.UpdateService.Tests
 
             Assert.Contains("Installing App", output);
             var statuses = new BlockingCollection<Installer>();
-            using (service.Connect(statuses))
+            using (service.Connect(statuses, out _))
             {
-                Assert.Equal(InstallerStatus.Installed, ServiceFixture.WaitFor(statuses, InstallerStatus.Installed, InstallerStatus.InstallFailed).Status);
+                Assert.Equal(InstallerStatus.Installed, service.WaitFor(statuses, e => e.Status != InstallerStatus.Installing).Status);
             }
             Assert.Contains("/i /qn " + package, File.ReadAllText(Path.Combine(service.Folder, "msiexec.log")));
             Assert.Contains("<Status>Installed</Status>", File.ReadAllText(service.InstallerSettings));

@@ -9,6 +9,12 @@ namespace Dorvodor.Hds.Shell.Models
 		private bool isSelected;
 		private AutoIdItem autoIdItem;
 
+		public AutoIdItemModel(AutoIdItem autoIdItem)
+		{
+			this.autoIdItem = autoIdItem;
+			this.isSelected = true;
+		}
+
 		#region Public Properties
 
 		public AutoIdItem AutoIdItem

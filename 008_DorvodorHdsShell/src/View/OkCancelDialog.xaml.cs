@@ -3,13 +3,15 @@ using System.Windows.Controls;
 
 namespace Dorvodor.Hds.Shell.View
 {
-    public class OkCancelDialog : Window
+    /// <summary>
+    /// A dialog with OK and Cancel under the content its caller puts in Body; OK closes it with true.
+    /// </summary>
+    public partial class OkCancelDialog : Window
     {
-        internal System.Windows.Controls.Button OKButton;
-        internal System.Windows.Controls.Button CancelButton;
-        /// <summary>
-        /// Set once the XAML has been loaded, so the content loads only once.
-        /// </summary>
-        private bool _contentLoaded;
+        public OkCancelDialog()
+        {
+            InitializeComponent();
+            OKButton.Click += (s, e) => DialogResult = true;
+        }
     }
 }

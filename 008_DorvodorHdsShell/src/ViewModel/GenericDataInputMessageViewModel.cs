@@ -2,7 +2,9 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Entities;
 using System.Collections.ObjectModel;
+using System.Windows;
 using System.Windows.Input;
+using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -14,6 +16,20 @@ namespace Dorvodor.Hds.Shell.ViewModel
     {
         #region Constructor
         public GenericDataInputMessageViewModel() { }
+
+        /// <summary>
+        /// Takes the message, the password character and the starting response of an xVDS data input request.
+        /// </summary>
+        public GenericDataInputMessageViewModel(GenericDataInputMessageReceivedEventArgs e)
+        {
+            this.Message = e.Message;
+            this.BufferSize = e.BufferSize;
+            this.PasswordCharacter = e.PasswordCharacter;
+            this.ShowPassword = e.PasswordCharacter != '\0';
+            this.ShowText = !this.ShowPassword;
+            this.ResponseMessage = e.ResponseMessage;
+            this.Result = e.Result;
+        }
 
         #endregion
 
@@ -68,7 +84,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// <summary>
         /// Three-state close flag: null leaves the window open.
         /// </summary>
-        public bool? IsCloseWindow { get; set; }
+        public bool? IsCloseWindow { get => isCloseWindow; set => Set(ref isCloseWindow, value); }
 
         public ObservableCollection<EnumItem> Selections { get; private set; }
 
@@ -78,8 +94,23 @@ namespace Dorvodor.Hds.Shell.ViewModel
         #endregion
 
         #region Commands
-        public ICommand CancelCommand { get; }
-        public ICommand OkCommand { get; }
+        public ICommand CancelCommand => cancelCommand ?? (cancelCommand = new RelayCommand(() =>
+        {
+            this.Result = (int)MessageBoxResult.Cancel;
+            this.IsCloseWindow = false;
+        }));
+
+        /// <summary>
+        /// Answers with the typed password, the chosen selection or the typed text, cut to the buffer size.
+        /// </summary>
+        public ICommand OkCommand => okCommand ?? (okCommand = new RelayCommand(() =>
+        {
+            var response = this.ShowPassword ? this.Password : this.ShowSelections ? this.SelectedItem?.Id : this.ResponseMessage;
+            response = response ?? string.Empty;
+            this.ResponseMessage = this.BufferSize > 0 && response.Length > this.BufferSize ? response.Substring(0, this.BufferSize) : response;
+            this.Result = (int)MessageBoxResult.OK;
+            this.IsCloseWindow = true;
+        }));
         #endregion
         #region Private fields
         /// <summary>

@@ -38,6 +38,14 @@ namespace Dorvodor.Hds.Shell.ViewModel
             get { return this.openLinksExternally; }
             set { this.openLinksExternally = value; }
         }
+
+        /// <summary>
+        /// The HTML as shown: its body refuses the browser's context menu.
+        /// </summary>
+        public string DisplayHtml
+        {
+            get { return this.html?.Replace("<body", oncontextmenu); }
+        }
         #endregion
     }
 }

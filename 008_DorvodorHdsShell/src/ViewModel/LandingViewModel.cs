@@ -1,5 +1,7 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Threading;
+using System.Linq;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.Utilities;
@@ -75,85 +77,245 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private IList<IDeviceInfo> devices = null;
         private IList<IVendorInfo> vendors = null;
 
-        public ICommand ConnectCommand { get; }
+        public LandingViewModel()
+        {
+            connectionService = ServiceLocator.GetService<IConnectionService>();
+            moduleService = ServiceLocator.GetService<IModuleService>();
+            settings = ServiceLocator.GetService<ISettingsService>();
+            rp1210Service = ServiceLocator.GetService<IRp1210Service>();
+            appConfigReaderWriter = ServiceLocator.GetService<IAppConfigReaderWriter>();
+            scanVehicleService = ServiceLocator.GetService<IScanVehicleService>();
+            repairConnectService = ServiceLocator.GetService<IRepairConnectService>();
+            vehicleHistoryReportService = ServiceLocator.GetService<IVehicleSummaryReportService>();
+            autoIdItems = new ObservableCollection<AutoIdItemModel>();
+            LmtSelectionListCrumbs = new ObservableCollection<LmtSelectionListModel>();
 
-        public ICommand ComponentCheckedStateChangedCommand { get; }
+            scanVehicleService.ScanVehicleStateChanged += (s, e) => DispatcherHelper.CheckBeginInvokeOnUI(() => OnScanVehicleStateChanged(e.State));
+            connectionService.ConnectVehicleStateChanged += (s, e) => DispatcherHelper.CheckBeginInvokeOnUI(() => OnConnectVehicleStateChanged(e.State));
+        }
 
-        public ICommand ViewActivatedCommand { get; }
+        /// <summary>
+        /// Connects to the vehicle's checked components.
+        /// </summary>
+        public ICommand ConnectCommand => connectCommand ?? (connectCommand = new RelayCommand(Connect, () => IsReadyForScanning && !scanning));
+
+        public ICommand ComponentCheckedStateChangedCommand => componentCheckedStateChangedCommand ?? (componentCheckedStateChangedCommand = new RelayCommand(UpdateSelectAllComponents));
+
+        public ICommand ViewActivatedCommand => viewActivatedCommand ?? (viewActivatedCommand = new RelayCommand(LoadVendors));
 
         /// <summary>
         /// Callback the view can assign; it is null until set, so any invocation must allow for no
         /// handler.
         /// </summary>
-        public Action ScanFailedAction { get; set; } = null;
+        public Action ScanFailedAction { get => scanFailedAction; set => scanFailedAction = value; }
 
         /// <summary>
         /// Nullable so a tri-state "select all" box can show a mixed state when only some
         /// components are checked.
         /// </summary>
-        public bool? SelectAllComponents { get; set; } = null;
+        public bool? SelectAllComponents
+        {
+            get
+            {
+                var selected = autoIdItems.Count(i => i.IsSelected);
+                return selected == 0 ? false : selected == autoIdItems.Count ? (bool?)true : null;
+            }
+            set
+            {
+                foreach (var item in autoIdItems)
+                {
+                    item.IsSelected = value == true;
+                }
+
+                UpdateSelectAllComponents();
+            }
+        }
 
         /// <summary>
         /// Get-only here; readiness derives from connection and selection state, not from the view.
         /// </summary>
-        public bool IsReadyForScanning { get; }
+        public bool IsReadyForScanning => isReadyForScanning == true && autoIdItems.Any(i => i.IsSelected);
 
-        public bool CanUserSelectModules { get; }
+        public bool CanUserSelectModules => autoIdItems.Count > 0 && !scanning && Disconnected;
 
-        public ICommand DemoModeCommand { get; }
+        /// <summary>
+        /// Scans in demo mode, without an adapter.
+        /// </summary>
+        public ICommand DemoModeCommand => demoModeCommand ?? (demoModeCommand = new RelayCommand(() => Scan(AutoIdScanMode.Demo), () => !scanning && Disconnected));
 
-        public ICommand ScanCommand { get; }
+        /// <summary>
+        /// Scans the vehicle through the selected adapter device for its components.
+        /// </summary>
+        public ICommand ScanCommand => scanCommand ?? (scanCommand = new RelayCommand(() => Scan(ShowLmtSelections ? AutoIdScanMode.Lmt : AutoIdScanMode.Auto), () => IsDeviceSelected && !scanning && Disconnected));
 
-        public ObservableCollection<AutoIdItemModel> AutoIdItems { get; private set; }
+        public ObservableCollection<AutoIdItemModel> AutoIdItems { get => autoIdItems; private set => Set(ref autoIdItems, value); }
 
-        public List<LmtSelectionListModel> LmtSelectionLists { get; private set; }
+        public List<LmtSelectionListModel> LmtSelectionLists { get => lmtSelectionLists; private set => Set(ref lmtSelectionLists, value); }
 
-        public LmtSelectionListModel LmtLastSelectedList { get; }
+        public LmtSelectionListModel LmtLastSelectedList => lmtSelectionLists?.LastOrDefault();
 
         public ObservableCollection<LmtSelectionListModel> LmtSelectionListCrumbs { get; }
 
-        public LmtSelectionListModel LmtSelectedCrumb { get; set; }
+        public LmtSelectionListModel LmtSelectedCrumb { get => lmtSelectedCrumb; set => Set(ref lmtSelectedCrumb, value); }
 
         /// <summary>
         /// Connected and Disconnected are separate get-only flags so the view can bind each
         /// directly without a converter.
         /// </summary>
-        public bool Connected { get; }
+        public bool Connected => connectionService.ConnectVehicleState == ConnectVehicleState.Success;
 
-        public bool Disconnected { get; }
+        public bool Disconnected => !Connected;
 
-        public bool Scanning { get; }
+        public bool Scanning => scanning;
 
         /// <summary>
         /// Devices and Vendors are replaced only inside this class; SelectedDevice and
         /// SelectedVendor are expected to come from these lists.
         /// </summary>
-        public IList<IDeviceInfo> Devices { get; private set; }
+        public IList<IDeviceInfo> Devices { get => devices; private set => Set(ref devices, value); }
 
-        public IList<IVendorInfo> Vendors { get; private set; }
+        public IList<IVendorInfo> Vendors { get => vendors; private set => Set(ref vendors, value); }
 
-        public IVendorInfo SelectedVendor { get; set; }
+        public IVendorInfo SelectedVendor
+        {
+            get => selectedVendor;
+            set
+            {
+                if (Set(ref selectedVendor, value))
+                {
+                    Devices = value?.Devices ?? new IDeviceInfo[0];
+                    SelectedDevice = Devices.FirstOrDefault(d => d.DeviceId == appConfigReaderWriter.GetDeviceId(value?.Implementation, "J1939")) ?? Devices.FirstOrDefault();
+                }
+            }
+        }
 
-        public ICommand LoadLastLmtVehicleCommand { get; }
+        public ICommand LoadLastLmtVehicleCommand => loadlastScanningVehicleCommand;
 
-        public ICommand ResetLmtSelectionsCommand { get; }
+        public ICommand ResetLmtSelectionsCommand => resetLmtSelectionslCommand ?? (resetLmtSelectionslCommand = new RelayCommand(() =>
+        {
+            LmtSelectionListCrumbs.Clear();
+            LmtSelectedCrumb = null;
+            lmtLastSelectedItem = null;
+        }));
 
-        public bool IsLmtModuleOrVehicleSelected { get; }
+        public bool IsLmtModuleOrVehicleSelected => lmtLastSelectedItem != null;
 
-        public bool IsLmtModuleSelected { get; }
+        public bool IsLmtModuleSelected => lmtLastSelectedItem is ILmtConfigModule;
 
-        public bool ShowLmtSelections { get; set; }
-        public bool ShowHdSelections { get; set; }
+        public bool ShowLmtSelections { get => showLmtSelections; set => Set(ref showLmtSelections, value); }
+        public bool ShowHdSelections { get => showHdSelections; set => Set(ref showHdSelections, value); }
 
-        public bool IsDeviceSelected { get; }
+        public bool IsDeviceSelected => selectedVendor != null && selectedDevice != null;
 
-        public IDeviceInfo SelectedDevice { get; set; }
+        public IDeviceInfo SelectedDevice
+        {
+            get => selectedDevice;
+            set
+            {
+                if (Set(ref selectedDevice, value))
+                {
+                    RaisePropertyChanged(nameof(IsDeviceSelected));
+                }
+            }
+        }
 
         /// <summary>
         /// Starts false so no busy indicator shows until work begins; only this class may set it.
         /// </summary>
-        public bool ShowBusyIndicator { get; private set; } = false;
+        public bool ShowBusyIndicator { get => showBusyIndicator; private set => Set(ref showBusyIndicator, value); }
 
-        public string StatusText { get; private set; }
+        public string StatusText { get => statusText; private set => Set(ref statusText, value); }
+
+        /// <summary>
+        /// Lists the installed adapters and selects the default one.
+        /// </summary>
+        private void LoadVendors()
+        {
+            Vendors = rp1210Service.ReadAllVendorInfo();
+            var implementation = appConfigReaderWriter.GetDefaultImplementation();
+            SelectedVendor = Vendors.FirstOrDefault(v => v.Implementation == implementation) ?? Vendors.FirstOrDefault();
+            StatusText = Vendors.Count == 0 ? Strings.NoRP1210AdaptersInstalled : string.Empty;
+        }
+
+        private void Scan(AutoIdScanMode mode)
+        {
+            if (mode != AutoIdScanMode.Demo)
+            {
+                appConfigReaderWriter.SetDefaultImplementation(selectedVendor.Implementation);
+                appConfigReaderWriter.SetDeviceIds(selectedVendor.Implementation, selectedVendor.Protocols, selectedDevice);
+                StatusText = Strings.ConnectingToVCI;
+                if (!rp1210Service.GetVciStatus(selectedVendor, selectedDevice))
+                {
+                    StatusText = Strings.UnableConnectToVCI;
+                    return;
+                }
+
+                scanVehicleService.Rp1210Implementation = selectedVendor.Implementation;
+                connectionService.Rp1210Implementation = selectedVendor.Implementation;
+            }
+
+            AutoIdItems.Clear();
+            isReadyForScanning = null;
+            SetScanning(true, Strings.ScanningVehicle);
+            scanVehicleService.BeginScan(mode);
+        }
+
+        private void OnScanVehicleStateChanged(ScanVehicleState state)
+        {
+            if (state == ScanVehicleState.Scanning)
+            {
+                return;
+            }
+
+            isReadyForScanning = state == ScanVehicleState.Success;
+            if (state == ScanVehicleState.Success)
+            {
+                foreach (var item in scanVehicleService.SortAutoIdItems(scanVehicleService.AutoIdItems))
+                {
+                    AutoIdItems.Add(new AutoIdItemModel(item));
+                }
+            }
+
+            SetScanning(false, state == ScanVehicleState.Success ? Strings.VehicleScanPassed : Strings.VehicleScanFailed);
+            UpdateSelectAllComponents();
+            if (state == ScanVehicleState.Failure)
+            {
+                ScanFailedAction?.Invoke();
+            }
+        }
+
+        private void Connect()
+        {
+            SetScanning(true, Strings.RegisteringModule);
+            connectionService.BeginConnect(AutoIdItems.Where(i => i.IsSelected).Select(i => i.AutoIdItem).ToList());
+        }
+
+        private void OnConnectVehicleStateChanged(ConnectVehicleState state)
+        {
+            if (state == ConnectVehicleState.Success || state == ConnectVehicleState.Failure || state == ConnectVehicleState.None)
+            {
+                SetScanning(false, state == ConnectVehicleState.Failure ? Strings.UnableConnectToVCI : string.Empty);
+            }
+
+            RaisePropertyChanged(nameof(Connected));
+            RaisePropertyChanged(nameof(Disconnected));
+            RaisePropertyChanged(nameof(CanUserSelectModules));
+        }
+
+        private void SetScanning(bool value, string status)
+        {
+            scanning = value;
+            ShowBusyIndicator = value;
+            StatusText = status;
+            RaisePropertyChanged(nameof(Scanning));
+            RaisePropertyChanged(nameof(CanUserSelectModules));
+        }
+
+        private void UpdateSelectAllComponents()
+        {
+            RaisePropertyChanged(nameof(SelectAllComponents));
+            RaisePropertyChanged(nameof(IsReadyForScanning));
+            RaisePropertyChanged(nameof(CanUserSelectModules));
+        }
     }
 }

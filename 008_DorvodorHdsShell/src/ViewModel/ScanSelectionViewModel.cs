@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Shell.View;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows.Input;
 
 namespace Dorvodor.Hds.Shell.ViewModel
@@ -26,17 +26,33 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// <summary>
         /// Gets the ShowHdSelectionsCommand
         /// </summary>
-        public ICommand ShowHdSelectionsCommand { get; }
+        public ICommand ShowHdSelectionsCommand => showHdSelectionsCommand ?? (showHdSelectionsCommand = new RelayCommand(() => ShowSelections(false)));
 
         /// <summary>
         /// Gets the ShowLmtSelectionsCommand
         /// </summary>
-        public ICommand ShowLmtSelectionsCommand { get; }
+        public ICommand ShowLmtSelectionsCommand => showLmtSelectionsCommand ?? (showLmtSelectionsCommand = new RelayCommand(() => ShowSelections(true)));
 
         /// <summary>
         /// Gets whether owner information is valid.
         /// </summary>
-        public bool OwnerInfoValid { get; }
+        public bool OwnerInfoValid => settings.OwnerInfoValid;
         #endregion
+
+        public ScanSelectionViewModel()
+        {
+            navigationService = ServiceLocator.GetService<INavigationService>();
+            settings = ServiceLocator.GetService<ISettingsService>();
+        }
+
+        /// <summary>
+        /// Goes to the landing screen with the heavy-duty or the light/medium (LMT) selections.
+        /// </summary>
+        private void ShowSelections(bool lmt)
+        {
+            var landing = navigationService.NavigateTo<LandingViewModel>();
+            landing.ShowLmtSelections = lmt;
+            landing.ShowHdSelections = !lmt;
+        }
     }
 }

@@ -31,6 +31,32 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         #endregion
 
+        #region Methods
+
+        /// <summary>
+        /// Gets the one live instance of a view model shared through the container, creating it on first use.
+        /// </summary>
+        public static T ViewModel<T>() where T : class
+        {
+            if (!GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.IsRegistered<T>())
+            {
+                GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.Register<T>();
+            }
+
+            return GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<T>();
+        }
+
+        /// <summary>
+        /// Gets the editing panel the shown screen is: the calibration panel while calibrations are shown.
+        /// </summary>
+        public static int GetPanelType()
+        {
+            var screen = ServiceLocator.GetService<Services.INavigationService>().CurrentlyDisplayedScreen;
+            return (int)(screen is CalibrationsViewModel ? Entities.EditPanelType.CalibrationPanel : Entities.EditPanelType.None);
+        }
+
+        #endregion
+
         #region Properties
 
         public static MainViewModel MainViewModel => new MainViewModel();

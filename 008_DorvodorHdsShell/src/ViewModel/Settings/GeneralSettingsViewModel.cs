@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Win32;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Rp1210Api;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Settings
@@ -52,9 +51,9 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// These have getters only and are assigned only in the constructor, so they are fixed for
         /// the lifetime of the view model.
         /// </summary>
-        public bool SupportsChangingStartup { get; }
+        public bool SupportsChangingStartup { get; } = true;
 
-        public bool SupportsToggleUnitNumberCollection { get; }
+        public bool SupportsToggleUnitNumberCollection { get; } = true;
 
         private RelayCommand viewActivatedCommand;
 
@@ -74,6 +73,12 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewActivated()
         {
+            this.UnitNumberCollectionEnabled = this.settingsService.UnitNumberCollectionEnabled;
+            this.UnitsOfMeasurement = this.settingsService.UseMetricUnits ? UnitType.Metric : UnitType.English;
+            using (var key = Registry.CurrentUser.OpenSubKey(StartupKey))
+            {
+                this.StartWithWindows = key?.GetValue(StartupEntryName) != null;
+            }
         }
 
         private RelayCommand viewDeactivatedCommand;
@@ -94,6 +99,20 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewDeactivated()
         {
+            this.settingsService.UnitNumberCollectionEnabled = this.UnitNumberCollectionEnabled;
+            this.settingsService.UseMetricUnits = this.UnitsOfMeasurement == UnitType.Metric;
+            this.settingsService.Save();
+            using (var key = Registry.CurrentUser.CreateSubKey(StartupKey))
+            {
+                if (this.StartWithWindows)
+                {
+                    key.SetValue(StartupEntryName, "\"" + System.Reflection.Assembly.GetEntryAssembly().Location + "\"");
+                }
+                else
+                {
+                    key.DeleteValue(StartupEntryName, false);
+                }
+            }
         }
 
         /// <summary>

@@ -56,6 +56,20 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewActivated()
         {
+            var s = this.settingsService;
+            this.UploadToOnCommand = s.UploadToOnCommand;
+            this.CompanyLogo = s.CompanyLogo;
+            this.CompanyName = s.CompanyName;
+            this.CompanyAccountNumber = s.CompanyAccountNumber;
+            this.CompanyLocationCode = s.CompanyLocationCode;
+            this.CompanyAddress = s.CompanyAddress;
+            this.CompanyCity = s.CompanyCity;
+            this.CompanyState = s.CompanyState;
+            this.CompanyZip = s.CompanyZip;
+            this.CompanyCountry = s.CompanyCountry;
+            this.CompanyPhone = s.CompanyPhone;
+            this.CompanyWebsite = s.CompanyWebsite;
+            this.RaisePropertyChanged(string.Empty);
         }
 
         private RelayCommand viewDeactivatedCommand;
@@ -76,6 +90,20 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewDeactivated()
         {
+            var s = this.settingsService;
+            s.UploadToOnCommand = this.UploadToOnCommand;
+            s.CompanyLogo = this.CompanyLogo;
+            s.CompanyName = this.CompanyName;
+            s.CompanyAccountNumber = this.CompanyAccountNumber;
+            s.CompanyLocationCode = this.CompanyLocationCode;
+            s.CompanyAddress = this.CompanyAddress;
+            s.CompanyCity = this.CompanyCity;
+            s.CompanyState = this.CompanyState;
+            s.CompanyZip = this.CompanyZip;
+            s.CompanyCountry = this.CompanyCountry;
+            s.CompanyPhone = this.CompanyPhone;
+            s.CompanyWebsite = this.CompanyWebsite;
+            s.Save();
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
+using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Settings
 {
@@ -39,6 +40,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewActivated()
         {
+            this.IsScanVehicleLoggingEnabled = LogSettings.Instance.LogDatapointPayload;
         }
 
         private RelayCommand viewDeactivatedCommand;
@@ -80,6 +82,17 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
                     this.RaisePropertyChanged();
                 }
             }
+        }
+
+        /// <summary>
+        /// Turns the logging of each datapoint and fault code the vehicle scan receives on or off.
+        /// </summary>
+        private void ToggleVehicleScanLogging()
+        {
+            var enable = !this.IsScanVehicleLoggingEnabled;
+            LogSettings.Instance.LogDatapointPayload = enable;
+            LogSettings.Instance.LogFaultCodePayload = enable;
+            this.IsScanVehicleLoggingEnabled = enable;
         }
     }
 }

@@ -1,0 +1,11 @@
+namespace Dorvodor.Hds.Shell.Entities
+{
+    /// <summary>
+    /// The editing panel the main window shows.
+    /// </summary>
+    public enum EditPanelType
+    {
+        None,
+        CalibrationPanel
+    }
+}
