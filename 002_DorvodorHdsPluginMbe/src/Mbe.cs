@@ -33,7 +33,7 @@ namespace Dorvodor.Hds.Plugin.Mbe
                     break;
 
                 case "OilTempAbove150F":
-                    AddPrecondition( Udi.OilTemperature, TriggerType.GreaterThan, "150", "65" );
+                    AddPrecondition( Udi.EngineOilTemperature, TriggerType.GreaterThan, "150", "65" );
                     break;
 
                 case "VehicleNotMoving":

@@ -12,7 +12,7 @@ namespace Dorvodor.Hds.Plugin.Cynono
             CacheViewsByAssembly(Assembly.GetExecutingAssembly());
         }
 
-        private void SetPreconditions(string preconditions)
+        protected override void SetPrecondition(string preconditions)
         {
             var conditions = preconditions.Split(';');
             foreach (var condition in conditions)

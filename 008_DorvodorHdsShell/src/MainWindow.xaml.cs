@@ -7,7 +7,7 @@ namespace Dorvodor.Hds.Shell
 /// Holds the main view model and the open find and diagram views, so they can be reached again
 /// while open.
 /// </summary>
-public class MainWindow : GenericWindow
+public partial class MainWindow : GenericWindow
     {
         #region fields
 
@@ -17,6 +17,13 @@ public class MainWindow : GenericWindow
         #endregion
 
 
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            Vm = ViewModelLocator.ViewModel<MainViewModel>();
+            DataContext = Vm;
+        }
 
         #region Properties
 

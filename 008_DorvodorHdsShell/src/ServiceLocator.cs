@@ -6,6 +6,8 @@ using Dorvodor.Hds.Shell.Services.Ralvomex;
 using Dorvodor.Xvds;
 using GalaSoft.MvvmLight.Ioc;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Dorvodor.Hds.Shell.Tests")]
+
 namespace Dorvodor.Hds.Shell
 {
     /// <summary>

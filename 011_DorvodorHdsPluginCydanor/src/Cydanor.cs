@@ -44,7 +44,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor
                 }
                 else if (xvdsDatapoint.Units.ToUpper() == "KPH" || xvdsDatapoint.Units.ToUpper() == "MPH")
                 {
-                    if (Module.UnitType == UnitType.SAE)
+                    if (Module.UnitType == UnitType.English)
                         vsThreshold = 5;
                     else
                         vsThreshold = 8.45;

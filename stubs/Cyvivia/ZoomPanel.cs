@@ -1,5 +1,6 @@
 // Stands in for the Cyvivia.Controls.ZoomPanel control (assembly Cyvivia.Controls.ZoomPanel) that the
-// shell's diagram windows (SvgView, LocatorView) show their diagrams in: only the members they use.
+// shell's diagram windows (SvgView, LocatorView) show their diagrams in: the members they use, and ZoomFactor
+// for their zoom buttons.
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -19,7 +20,7 @@ namespace Cyvivia.Common
 namespace Cyvivia.Controls
 {
     /// <summary>
-    /// Shows its content scaled by a zoom factor that the mouse wheel changes (with MouseWheelKeys
+    /// Shows its content scaled by ZoomFactor, which the mouse wheel also changes (with MouseWheelKeys
     /// held) within MinimumZoomFactor and MaximumZoomFactor, about the relative point ImageSpot.
     /// </summary>
     public class ZoomPanel : ContentControl
@@ -34,6 +35,13 @@ namespace Cyvivia.Controls
         public double MinimumZoomFactor { get; set; } = 0.1;
 
         public double MaximumZoomFactor { get; set; } = 10;
+
+        /// <summary>The content's scale, kept within MinimumZoomFactor and MaximumZoomFactor.</summary>
+        public double ZoomFactor
+        {
+            get => _zoom.ScaleX;
+            set => _zoom.ScaleX = _zoom.ScaleY = Math.Max(MinimumZoomFactor, Math.Min(MaximumZoomFactor, value));
+        }
 
         public Cyvivia.Common.ModifierKeys MouseWheelKeys { get; set; }
 
@@ -59,8 +67,7 @@ namespace Cyvivia.Controls
             if (Keyboard.Modifiers != (System.Windows.Input.ModifierKeys)MouseWheelKeys)
                 return;
 
-            var factor = Math.Max(MinimumZoomFactor, Math.Min(MaximumZoomFactor, _zoom.ScaleX * (e.Delta > 0 ? 1.25 : 0.8)));
-            _zoom.ScaleX = _zoom.ScaleY = factor;
+            ZoomFactor *= e.Delta > 0 ? 1.25 : 0.8;
             e.Handled = true;
         }
     }

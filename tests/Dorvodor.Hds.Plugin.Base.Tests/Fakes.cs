@@ -1,14 +1,11 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Threading;
 using CommonServiceLocator;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
 using Dorvodor.Xvds;
 using GalaSoft.MvvmLight.Ioc;
-using GalaSoft.MvvmLight.Threading;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -16,6 +13,8 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
 {
     class TestViewModel : PluginViewModelBase
     {
+        static TestViewModel() => Host.Register();
+
         public List<string[]> Received = new List<string[]>();
         public override void ParseMessage(string[] fields) => Received.Add(fields);
         public void Populate(int categoryId) => PopulateAssociatedParameters(categoryId);
@@ -48,30 +47,11 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
     {
         public static FakeQuickListService QuickList = new FakeQuickListService();
 
-        static Host()
+        public static void Register()
         {
             SimpleIoc.Default.Register<IDatapointService>(() => new FakeDatapointService());
             SimpleIoc.Default.Register<IQuickListService>(() => QuickList);
             ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
-        }
-
-        /// <summary>
-        /// UI work runs at once on the test thread; with offThread it is queued to a dispatcher
-        /// that never runs, which keeps WPF's CommandManager (absent under Mono) from being called.
-        /// </summary>
-        public static void UiThread(bool offThread = false)
-        {
-            DispatcherHelper.Reset();
-            if (offThread)
-            {
-                var t = new Thread(DispatcherHelper.Initialize);
-                t.Start();
-                t.Join();
-            }
-            else
-            {
-                DispatcherHelper.Initialize();
-            }
         }
     }
 }

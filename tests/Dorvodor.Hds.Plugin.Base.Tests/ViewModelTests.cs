@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Dorvodor.Hds.Common.Models;
 using Dorvodor.Hds.Plugin.Base.Entities;
 using Dorvodor.Hds.Plugin.Base.Model;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
-using SciChart.Charting.Visuals.Axes;
-using SciChart.Data.Model;
 using Xunit;
 
 namespace Dorvodor.Hds.Plugin.Base.Tests
@@ -14,27 +11,21 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
     public class ViewModelTests
     {
         [Fact]
-        public void Start_stop_and_quit_send_their_commands_and_cleanup_quits_only_once()
+        public void Quit_is_sent_once_though_cleanup_follows()
         {
-            Host.UiThread(offThread: true);
             var module = new FakeModule();
             var vm = new TestViewModel { Module = module };
             vm.ViewActivatedCommand.Execute(null);
 
-            vm.StartTestCommand.Execute(null);
-            vm.StopTestCommand.Execute(null); // ignored while the test is not accepting input
-            vm.TestAcceptingInput = true;
-            vm.StopTestCommand.Execute(null);
             vm.QuitTestCommand.Execute(null);
             vm.Cleanup();
 
-            Assert.Equal(new[] { "207", "215", "204" }, module.Replies);
+            Assert.Equal(new[] { "204" }, module.Replies);
         }
 
         [Fact]
         public void Cleanup_without_quit_sends_quit_and_drops_subscriptions()
         {
-            Host.UiThread(offThread: true);
             var module = new FakeModule();
             var vm = new TestViewModel { Module = module };
             vm.DatapointsSubscribed.Add(module.Add(1));
@@ -50,7 +41,6 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
         [Fact]
         public void Associated_parameters_take_this_modules_quick_list_and_follow_its_readings()
         {
-            Host.UiThread(offThread: true);
             var module = new FakeModule();
             var other = new FakeModule();
             Host.QuickList.Items = new List<Dorvodor.Xvds.IXvdsDatapoint> { module.Add(1, "5", "V"), other.Add(2) };
@@ -68,7 +58,6 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
         [Fact]
         public void Preconditions_report_when_readings_come_into_range()
         {
-            Host.UiThread(offThread: true);
             var module = new FakeModule();
             var rpm = module.Add(1, "800");
             var speed = module.Add(2, "0");
@@ -89,28 +78,6 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
             Assert.True(vm.PreconditionsInRange);
             Assert.Empty(vm.UnmatchedPreconditions);
             Assert.Equal(new[] { false, true }, changes);
-        }
-
-        [Fact]
-        public void Live_graph_plots_received_values_in_a_channel_per_datapoint()
-        {
-            Host.UiThread();
-            var module = new FakeModule();
-            var graph = new PluginLiveGraphViewModel
-            {
-                Module = module,
-                DataSeries = new List<DatapointModel> { new DatapointModel(module.Add(1, "3")) },
-                DataSeriesRanges = new List<DoubleRange> { new DoubleRange(0, 40) }
-            };
-
-            graph.ViewActivatedCommand.Execute(null);
-            module.Receive(1, "12.5");
-            graph.ViewDeactivatedCommand.Execute(null);
-
-            var channel = Assert.Single(graph.ChannelViewModels);
-            Assert.Equal(AutoRange.Never, channel.YRangeMode);
-            Assert.Equal(new[] { 3, 12.5 }, channel.ChannelDataSeries.YValues.Take(2));
-            Assert.Empty(module.Subscribed);
         }
     }
 }

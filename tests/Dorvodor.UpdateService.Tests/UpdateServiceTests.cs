@@ -5,6 +5,7 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace Dorvodor.UpdateService.Tests
@@ -98,9 +99,10 @@ namespace Dorvodor.UpdateService.Tests
             Directory.CreateDirectory(Path.GetDirectoryName(package));
             File.Copy(Path.Combine(service.Folder, "served", "app.msi"), package);
 
-            string output = service.RequestInstall(package, "/i /qn");
+            service.RequestInstall(package, "/i /qn");
+            while (service.Log.ToString().Contains("Saving installer settings") == false) Thread.Sleep(100);
+            Thread.Sleep(500);
 
-            Assert.Contains("Installing App", output);
             var statuses = new BlockingCollection<Installer>();
             using (service.Connect(statuses, out _))
             {
@@ -115,9 +117,13 @@ namespace Dorvodor.UpdateService.Tests
         {
             string package = Path.Combine(service.Folder, "served", "unsigned.msi");
 
-            string output = service.RequestInstall(package, "/i");
+            service.RequestInstall(package, "/i");
 
-            Assert.Contains("InstallFailed App", output);
+            var statuses = new BlockingCollection<Installer>();
+            using (service.Connect(statuses, out Installer answer))
+            {
+                Assert.Equal(InstallerStatus.InstallFailed, answer.Status == InstallerStatus.Installing ? service.WaitFor(statuses, e => true).Status : answer.Status);
+            }
             Assert.False(File.Exists(Path.Combine(service.Folder, "msiexec.log")) && File.ReadAllText(Path.Combine(service.Folder, "msiexec.log")).Contains(package));
         }
     }

@@ -18,6 +18,8 @@ namespace Dorvodor.Hds.Plugin.Mbe.Model
 
         public string Index { get; set; }
 
-        public string Compression { get; set; }
+        private string compression;
+
+        public string Compression { get => compression; set => Set(ref compression, value); }
     }
 }

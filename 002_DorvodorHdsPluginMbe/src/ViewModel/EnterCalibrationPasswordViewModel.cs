@@ -328,7 +328,7 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
             // The ASK part is always sent, even as "ASK=§" when no level is pending.
             sb2.Append('§');
 
-            string tx = $"{(short)TestCommand.ACK}§";
+            string tx = $"{(short)TestCommand.StartTestButtonClicked}§";
             tx += sb2.ToString();
             tx += sb1.ToString();
             _ = Module.SendMessageResponse(0, tx);

@@ -119,7 +119,7 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
             // Status 702 shows the message text from fields[2] and clears the entry field.
             if (int.Parse(fields[1]) == 702)
             {
-                _ = Messenger.Default.Send(new DialogMessage(fields[2], null)
+                Messenger.Default.Send(new DialogMessage(fields[2], null)
                 {
                     Button = System.Windows.MessageBoxButton.OK,
                     Icon = System.Windows.MessageBoxImage.Asterisk
@@ -165,7 +165,7 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
             // An unknown code shows an error dialog and sends nothing, leaving Start unchanged.
             if (codeId == -1)
             {
-                _ = Messenger.Default.Send(new DialogMessage($"{Resources.InvalidClassificationCode}", null)
+                Messenger.Default.Send(new DialogMessage($"{Resources.InvalidClassificationCode}", null)
                 {
                     Button = System.Windows.MessageBoxButton.OK,
                     Icon = System.Windows.MessageBoxImage.Hand
@@ -175,7 +175,7 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
 
             // Sends the ACK code, then the id between separators; code 45 gives the ACK code, then
             // "§1§".
-            string tx = $"{(short)TestCommand.ACK}§";
+            string tx = $"{(short)TestCommand.StartTestButtonClicked}§";
             tx += codeId.ToString() + "§";
             _ = Module.SendMessageResponse(0, tx);
             StartTestEnabled = false;

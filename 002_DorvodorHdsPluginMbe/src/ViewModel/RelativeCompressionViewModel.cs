@@ -174,7 +174,7 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
 
                 var injector = Injectors.FirstOrDefault( o => o.Datapoint.Id == e.Datapoint.Id );
 
-                if ( !(injector is null) && !injector.Compression.Equals(Resources.NoValue))
+                if ( !(injector is null) && injector.Compression.Equals(Resources.NoValue))
                 {
                     injector.Compression = e.Datapoint.ValueWithUnit;
                 }

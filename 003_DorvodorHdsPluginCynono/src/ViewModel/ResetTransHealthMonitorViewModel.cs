@@ -10,13 +10,11 @@ using System;
 using System.Collections.ObjectModel;
 using GalaSoft.MvvmLight;
 using Dorvodor.Hds.Common.Entities;
-using Dorvodor.Hds.Common.ViewModel;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
 using Dorvodor.Hds.Plugin.Generic.Model;
 using Dorvodor.VehicleHistory.Data;
 using CommonServiceLocator;
 using Dorvodor.Xvds;
-using Dorvodor.Hds.Common.Plugin.DatapointManager;
 using Dorvodor.Hds.Plugin.Cynono.Entities;
 using Dorvodor.Hds.Plugin.Cynono.Properties;
 
@@ -131,7 +129,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
             requestedClutch = e;
             // Sends the command number and the clutch joined by §. For clutch 3 the payload is the
             // command number, then §, then 3.
-            Module.SendMessageResponse(0, $"{(int)TestCommand.ResetHealthMonitorClutches}§{requestedClutch:d}");
+            Module.SendMessageResponse(0, $"{(int)TestCommand.StartTestButtonClicked}§{requestedClutch:d}");
             // The record is created on the first request only, so later resets append to the same
             // record.
             if (testResult == null)

@@ -15,7 +15,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Common.Plugin.DatapointManager;
 using Dorvodor.Hds.Plugin.Cynono.Model;
 using Dorvodor.Hds.Plugin.Cynono.Properties;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
@@ -123,7 +122,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
             resetting = true;
             // The payload is the command, §, the selected index and a closing §. Selecting
             // FastAdapts sends index 1.
-            Module.SendMessageResponse(0, $"{(int)TestCommand.ResetShiftAndAdaptsMonitor}§{AvailableResets.IndexOf(SelectedReset):d}§");
+            Module.SendMessageResponse(0, $"{(int)TestCommand.StartTestButtonClicked}§{AvailableResets.IndexOf(SelectedReset):d}§");
             // Created on the first reset only, so all resets in this session share one record.
             if (testResult == null)
             {

@@ -153,6 +153,12 @@ namespace Dorvodor.Hds.Plugin.MirabexAir.Entities
     /// <summary>
     /// A failing test status for a wheel
     /// </summary>
-    Failed = 2
+    Failed = 2,
+
+    /// <summary>
+    /// The names the sensor orientation test gives the two results.
+    /// </summary>
+    WheelIsSpinning = Passed,
+    WrongWheelIsSpinning = Failed
   }
 }

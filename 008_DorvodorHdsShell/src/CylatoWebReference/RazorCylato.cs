@@ -6,13 +6,7 @@ namespace Dorvodor.Hds.Shell.CylatoWebReference {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
     public delegate void CylatoCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
-    public delegate void GetSTAuthDetailsCompletedEventHandler(object sender, GetSTAuthDetailsCompletedEventArgs e);
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
-    public delegate void SaveSummaryReportCompletedEventHandler(object sender, SaveSummaryReportCompletedEventArgs e);
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
-    public delegate void TrialDaysRemainingCompletedEventHandler(object sender, TrialDaysRemainingCompletedEventArgs e);
+
+
+
 }

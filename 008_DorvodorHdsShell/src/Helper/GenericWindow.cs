@@ -1,11 +1,7 @@
 namespace Dorvodor.Hds.Shell.Helper
 {
     using GalaSoft.MvvmLight.Messaging;
-    using Dorvodor.Hds.Common.Contracts;
-    using Dorvodor.Hds.Common.Messages;
-    using Dorvodor.Hds.Common.ViewModel;
     using Dorvodor.Hds.Shell.Models;
-    using Dorvodor.Hds.Shell.Views;
     using System.Windows;
     using System.Windows.Automation.Peers;
     using System.Windows.Controls;

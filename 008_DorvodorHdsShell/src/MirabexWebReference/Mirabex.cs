@@ -6,10 +6,6 @@ namespace Dorvodor.Hds.Shell.MirabexWebReference {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
     public delegate void MirabexCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
-    public delegate void releaseProductKeyCompletedEventHandler(object sender, releaseProductKeyCompletedEventArgs e);
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.8.3761.0")]
-    public delegate void getProductKeyStatusCompletedEventHandler(object sender, getProductKeyStatusCompletedEventArgs e);
+
+
 }

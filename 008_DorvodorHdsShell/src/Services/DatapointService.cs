@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Dorvodor.Hds.Shell.Properties;
+using Dorvodor.Hds.Common.Services;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.Services

@@ -67,7 +67,6 @@ namespace Dorvodor.Hds.Shell.Services
                 _pluginObject.Module = module;
                 _pluginObject.DisplayPluginView += onDisplay;
                 _pluginObject.DisplayPluginView += (s, e) => _viewIndex++;
-                _pluginIndex = IdTypeMap.Values.Distinct().ToList().IndexOf(type);
             }
 
             public Type Type => _pluginObject.GetType();
@@ -92,7 +91,7 @@ namespace Dorvodor.Hds.Shell.Services
         /// <summary>
         /// Static class that gets the installed plugins
         /// </summary>
-        private static class GuiExtensionPluginProvider
+        internal static class GuiExtensionPluginProvider
         {
             /// <summary>
             /// Path for the plugins
@@ -100,11 +99,20 @@ namespace Dorvodor.Hds.Shell.Services
             private const string PluginPath = "Plugins";
 
             /// <summary>
+            /// The plugin class that shows each form id.
+            /// </summary>
+            private static readonly Dictionary<int, Type> FormPlugins = new Dictionary<int, Type>();
+
+            public static void Load()
+            {
+                Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PluginPath));
+            }
+
+            /// <summary>
             /// Loads each assembly of the plugin folder and maps the form ids of its plugin views to its IGuiExtensionPlugin class.
             /// </summary>
             public static void Load(string folder)
             {
-                folder = folder ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, PluginPath);
                 if (!Directory.Exists(folder))
                 {
                     return;
@@ -122,7 +130,7 @@ namespace Dorvodor.Hds.Shell.Services
                         continue;
                     }
 
-                    var pluginType = types.FirstOrDefault(t => typeof(IGuiExtensionPlugin).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.Assembly.Location == file);
+                    var pluginType = types.FirstOrDefault(t => typeof(IGuiExtensionPlugin).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract);
                     if (pluginType == null)
                     {
                         continue;
@@ -132,39 +140,39 @@ namespace Dorvodor.Hds.Shell.Services
                     {
                         foreach (var attribute in type.GetCustomAttributes(false).Where(a => a.GetType().Name == "PluginViewAttribute"))
                         {
-                            IdTypeMap[Convert.ToInt32(attribute.GetType().GetProperty("FormId").GetValue(attribute))] = pluginType;
+                            FormPlugins[Convert.ToInt32(attribute.GetType().GetProperty("FormId").GetValue(attribute))] = pluginType;
                         }
                     }
                 }
             }
+
+            /// <summary>
+            /// Gets the plugin class that shows the given form id, or null.
+            /// </summary>
+            public static Type GetPluginType(int formId)
+            {
+                Type type;
+                return FormPlugins.TryGetValue(formId, out type) ? type : null;
+            }
         }
 
+        /// <summary>
+        /// Loads the plugins of the Plugins folder beside the program.
+        /// </summary>
         public GuiExtensionService()
-            : this(null)
         {
+            GuiExtensionPluginProvider.Load();
         }
 
         /// <summary>
-        /// Loads the plugins of the given folder (by default the Plugins folder beside the program).
+        /// The view (a UserControl) the plugin last asked to show.
         /// </summary>
-        public GuiExtensionService(string pluginFolder)
-        {
-            GuiExtensionPluginProvider.Load(pluginFolder);
-        }
+        private object _currentView;
 
         /// <summary>
-        /// Gets the plugin class that shows the given form id, or null.
+        /// Makes the end of a test happen once when the plugin's end message and the module's return race.
         /// </summary>
-        public static Type GetPluginType(int formId)
-        {
-            Type type;
-            return IdTypeMap.TryGetValue(formId, out type) ? type : null;
-        }
-
-        /// <summary>
-        /// The view the plugin last asked to show.
-        /// </summary>
-        private UserControl _currentView;
+        private readonly object _testLock = new object();
 
         /// <summary>
         /// The plugin that is currently loaded
@@ -258,28 +266,33 @@ namespace Dorvodor.Hds.Shell.Services
         public bool IsTestRunning => _testRunning;
 
         /// <summary>
-        /// Runs the test datapoint on its module; its messages go to the plugin that shows the test's form.
+        /// Starts the test datapoint on its module; while it runs, the module's messages go to the plugin that shows
+        /// the test's form. The test ends with the plugin's end-test message, an abort, or when the module's command returns.
         /// </summary>
         public bool RunTest(IXvdsDatapoint datapoint)
         {
-            if (_testRunning && datapoint != _readWriteDatapoint)
+            if (_testRunning)
             {
-                return false;
+                return datapoint == _readWriteDatapoint;
             }
 
             TestStarting?.Invoke(this, EventArgs.Empty);
             _readWriteDatapoint = datapoint;
             _currentView = null;
-            datapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
-            datapoint.Module.GeneralMessageReceived += OnGeneralMessageReceived;
-            if (datapoint.Module.RunVehicleAppCommand(VehicleAppCommand.RunProcedureByVdsid, new StringBuilder(datapoint.Id.ToString())) != XvdsResult.Success)
-            {
-                datapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
-                return false;
-            }
-
             _testRunning = true;
+            datapoint.Module.GeneralMessageReceived += OnGeneralMessageReceived;
             TestStarted?.Invoke(this, EventArgs.Empty);
+            Task.Run(() =>
+            {
+                try
+                {
+                    datapoint.Module.RunVehicleAppCommand(VehicleAppCommand.RunProcedureByVdsid, new StringBuilder(datapoint.Id.ToString()));
+                }
+                finally
+                {
+                    EndTest();
+                }
+            });
             return true;
         }
 
@@ -302,26 +315,25 @@ namespace Dorvodor.Hds.Shell.Services
             if (_testRunning)
             {
                 _readWriteDatapoint.Module.SetAbortFlag(true);
-                EndTest();
             }
         }
 
         public UserControl GetCurrentViewControl()
         {
-            return _currentView;
+            return _currentView as UserControl;
         }
 
         /// <summary>
         /// Routes a module message: a start-test message creates the plugin of its form id, an end-test message ends the test,
         /// every message goes to the current plugin.
         /// </summary>
-        internal void OnGeneralMessageReceived(object sender, GeneralMessageReceivedEventArgs e)
+        private void OnGeneralMessageReceived(object sender, GeneralMessageReceivedEventArgs e)
         {
             var fields = XvdsClient.SplitXvdsMessage(e.Message);
             int command, formId;
             if (fields.Length > 1 && int.TryParse(fields[0], out command) && command == (int)TestCommand.StartTest && int.TryParse(fields[1], out formId))
             {
-                var type = GetPluginType(formId);
+                var type = GuiExtensionPluginProvider.GetPluginType(formId);
                 if (type != null && _currentPlugin?.Type != type)
                 {
                     _currentPlugin?.Dispose();
@@ -350,13 +362,22 @@ namespace Dorvodor.Hds.Shell.Services
 
         private void EndTest()
         {
+            lock (_testLock)
+            {
+                if (!_testRunning)
+                {
+                    return;
+                }
+
+                _testRunning = false;
+            }
+
             TestEnding?.Invoke(this, EventArgs.Empty);
             if (_readWriteDatapoint != null)
             {
                 _readWriteDatapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
             }
 
-            _testRunning = false;
             TestEnded?.Invoke(this, EventArgs.Empty);
         }
 

@@ -73,6 +73,16 @@ namespace Dorvodor.Hds.Shell.Services
 
 		void Save();
 
+		/// <summary>
+		/// Whether reports can be posted to OnCommand with the connected tool.
+		/// </summary>
+		bool IsOnCommandSupported();
+
+		/// <summary>
+		/// Whether the report settings show the Dalnemex owner information.
+		/// </summary>
+		bool ShowDalnemexOwnerInformation();
+
 		void DisableVehicleHistorySharing();
 	}
 }

@@ -4,35 +4,18 @@ using GalaSoft.MvvmLight.Threading;
 using System.Linq;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Shell.Utilities;
 using Dorvodor.Rp1210Api;
 using Dorvodor.Xvds;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using Constants = Dorvodor.Hds.Shell.Constants.Constants;
-using Dorvodor.Hds.Shell.Services.LMT;
 using Dorvodor.Hds.Shell.Models;
 using System.Windows;
 using Dorvodor.Hds.Shell;
-using Dorvodor.Hds.Shell.Constants;
-using Dorvodor.Hds.Shell.HdsException;
-using Dorvodor.Hds.Common.Logging;
-using Dorvodor.Hds.Shell.Models.LMT;
-using Dorvodor.Hds.Shell.Models.Vehicle;
-using Dorvodor.Hds.Shell.UnitNumber;
-using Dorvodor.Hds.Shell.Services.VehicleHistory;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
-using Dorvodor.VehicleHistory.Data.Models;
-using Dorvodor.VehicleHistory.Data.Services;
 using Dorvodor.Vehicle;
-using Dorvodor.Vehicle.Lmt;
-using Dorvodor.Vehicle.Smart;
-using Dorvodor.Vehicle.Xml;
-using Dorvodor.Hds.Shell.ViewModel.Sps;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Shell.Services.About;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -59,6 +42,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private bool? isReadyForScanning = null;
         private bool showLmtSelections = false;
         private bool showHdSelections = false;
+        private bool showBusyIndicator = false;
         private string statusText = string.Empty;
         private IDeviceInfo selectedDevice = null;
         private IVendorInfo selectedVendor = null;

@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
 using Dorvodor.Hds.Shell.Entities;
-using Dorvodor.Hds.Shell.Properties;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud;
@@ -97,7 +96,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public ICommand VehicleHistoryCommand => _vehicleHistoryCommand ?? (_vehicleHistoryCommand = new RelayCommand(() => _navigationService.NavigateTo<VehicleHistoryVehicleViewModel>()));
         public ICommand ShowOemAppsCommand => _showOemAppsCommand ?? (_showOemAppsCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowOemAppsView))));
         public ICommand ShowRepairConnectCommand => _showRepairConnectCommand ?? (_showRepairConnectCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowRepairConnectView))));
-        public ICommand ShowTechKnowNewsCommand => _showTechKnowNewsCommand ?? (_showTechKnowNewsCommand = new RelayCommand(() => Process.Start(Settings.Default.TechKnowNewsUrl)));
+        public ICommand ShowTechKnowNewsCommand => _showTechKnowNewsCommand ?? (_showTechKnowNewsCommand = new RelayCommand(() => Process.Start(Properties.Settings.Default.TechKnowNewsUrl)));
         public ICommand ShowLogNotesCommand => _showLogNotesCommand ?? (_showLogNotesCommand = new RelayCommand(() => _navigationService.NavigateTo<LogNotesViewModel>()));
         public ICommand StartRecordingCommand => _startRecordingCommand ?? (_startRecordingCommand = new RelayCommand(() => _recordingService.StartRecording()));
         public ICommand StopRecordingCommand => _stopRecordingCommand ?? (_stopRecordingCommand = new RelayCommand(() => _recordingService.StopRecording()));
@@ -122,7 +121,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public bool VehicleHistoryCloudAvailable { get => _vehicleHistoryCloudAvailable; set => Set(ref _vehicleHistoryCloudAvailable, value); }
         public bool IsStartPlaybackButtonVisible => !_connected && _playbackService.IsStopped;
         public string PlaybackElapsedTime => TimeSpan.FromMilliseconds(Math.Max(0, _playbackService.CurrentTimestamp - _playbackService.StartTimestamp)).ToString(@"hh\:mm\:ss");
-        public bool ShowTechKnowNews => !string.IsNullOrEmpty(Settings.Default.TechKnowNewsUrl);
+        public bool ShowTechKnowNews => !string.IsNullOrEmpty(Properties.Settings.Default.TechKnowNewsUrl);
         public bool ShowLogNotes => _connected;
         public string RecordingElapsedTime { get => _recordingElapsedTime; set => Set(ref _recordingElapsedTime, value); }
         public bool IsRepairConnectSupported => _connected;

@@ -9,13 +9,16 @@ using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.View.Dialogs;
+using Dorvodor.Xvds;
 using Dorvodor.Hds.Shell.ViewModel.Settings;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
     /// <summary>
     /// The main window's view model: the toolbar, the navigation menu, the screen shown, the view-first pages of
-    /// ShellViewController and the busy message; it receives the dialog and busy messages plugins send.
+    /// ShellViewController and the busy message; it receives the dialog and busy messages plugins send and the
+    /// message and data input requests of xVDS.
     /// </summary>
     public class MainViewModel : ViewModelBase
     {
@@ -72,6 +75,16 @@ namespace Dorvodor.Hds.Shell.ViewModel
             MessengerInstance.Register<MenuEnabledMessage>(this, m => MenuEnabled = m.MenuEnabled);
             MessengerInstance.Register<NavigationEnabledMessage>(this, m => NavigationEnabled = m.Enabled);
             connectionService.ConnectVehicleStateChanged += (s, e) => DispatcherHelper.CheckBeginInvokeOnUI(() => OnConnectVehicleStateChanged(e.State));
+            var xvdsClient = ServiceLocator.GetService<IXvdsClient>();
+            xvdsClient.GenericMessageReceived += (s, e) => DispatcherHelper.UIDispatcher.Invoke(() =>
+                e.Result = (int)MessageBox.Show(e.Message, Strings.Information, (MessageBoxButton)e.Buttons, (MessageBoxImage)e.Icon));
+            xvdsClient.GenericDataInputMessageReceived += (s, e) => DispatcherHelper.UIDispatcher.Invoke(() =>
+            {
+                var input = new GenericDataInputMessageViewModel(e);
+                DialogService.Show(input, nameof(GenericDataInputMessageView));
+                e.Result = input.Result;
+                e.ResponseMessage = input.ResponseMessage;
+            });
             ShellViewController.ViewsChanged += (s, e) => ShellView = ShellViewController.GetEntriesOpen().LastOrDefault()?.View;
         }
 

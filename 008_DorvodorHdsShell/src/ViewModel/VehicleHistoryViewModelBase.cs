@@ -131,7 +131,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             var convertedEndDate = ConvertFilterDate(EndDate, _endSelected);
 
 #if !FINAL
-            App.LogWriter.GetInstance().Write("VehicleHistoryViewModel.GetSessionListAsync()", LogWriter.RPT_TAG);
+            App.LogWriter.GetInstance().Write("VehicleHistoryViewModel.GetSessionListAsync()", App.LogWriter.RPT_TAG);
 #endif
 
             if (vehicleHistoryStorageService.LoadVehicleSummaryGroups(filter, filterBy, convertedStartDate, convertedEndDate) == false)

@@ -3,15 +3,11 @@ using System.Linq;
 using System.Windows;
 using Microsoft.Win32;
 using Dorvodor.Hds.Common;
-using Dorvodor.Hds.Common.Comparer;
-using Dorvodor.Hds.Common.Model;
-using Dorvodor.Hds.Shell.Channels;
 using Dorvodor.Hds.Shell.ViewModel.Faults;
 using Dorvodor.Hds.Shell.ViewModel.Settings;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.Vehicle;
 using Dorvodor.VehicleHistory.Data;
-using Connection = Dorvodor.Hds.Common.Connection;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {

@@ -52,7 +52,11 @@ namespace Dorvodor.Hds.Plugin.Cydanor.Entities
         /// <summary>
         /// Sets the minimum and maximum torque values for the retarder.
         /// </summary>
-        SetTorqueMinMax = 490
+        SetTorqueMinMax = 490,
+        /// <summary>
+        /// The host's lock of the selection list (114): zero lets the user edit the selection.
+        /// </summary>
+        EditSelection = 114
     }
 
     /// <summary>
@@ -63,7 +67,36 @@ namespace Dorvodor.Hds.Plugin.Cydanor.Entities
         /// <summary>
         /// Reads the current physical vehicle configuration.
         /// </summary>
-        ReadCurrentConfiguration = 1000
+        ReadCurrentConfiguration = 1000,
+        /// <summary>
+        /// Writes the edited configuration to the ECU; its number stands nowhere else, so it follows ReadCurrentConfiguration.
+        /// </summary>
+        SendDataToECM = 1001
+    }
+
+    /// <summary>
+    /// The first field of the host's messages to the TPMS screen.
+    /// </summary>
+    public enum HdsMessageResponseCode
+    {
+        StartTests = (int)Dorvodor.Hds.Common.Entities.TestCommand.StartTest,
+        /// <summary>
+        /// The configuration was written (the host's update success).
+        /// </summary>
+        ECMUpdate = (int)Dorvodor.Hds.Common.Entities.TestCommand.UpdateSuccess,
+        OperationFailed = (int)Dorvodor.Hds.Common.Entities.TestCommand.UpdateFailure,
+        /// <summary>
+        /// The reply to the custom command of the same number.
+        /// </summary>
+        ReadCurrentConfiguration = (int)TpmsCustomCommands.ReadCurrentConfiguration
+    }
+
+    /// <summary>
+    /// The selection passed with a reply to the host: a custom command carries its own command number in the data.
+    /// </summary>
+    public enum MessageResponseType
+    {
+        CustomCommand = 1
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
+using Dorvodor.Hds.Plugin.Cydanor.Entities;
 using Dorvodor.VehicleHistory.Data;
 using System;
 using System.Collections.Generic;
@@ -158,7 +159,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                 {
                     switch (cmd)
                     {
-                        case (int)TestCommand.DatapointSetup:
+                        case (int)TestCommand.StartTest:
                             // Field 0 is Named Datapoint Index, but the field may contain a datapoint as well (Optional).
                             // Bypass the index.
                             offset++;
@@ -242,7 +243,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                     }
                     break;
 
-                case TestCommand.EditSelection:
+                case (TestCommand)TestCommandCydanor.EditSelection:
                     EnableSelection = int.Parse(data[0]) == 0;
                     break;
 
@@ -348,7 +349,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                 testInProgress = true;
                 string value = GenerateStartString(output);
 
-                Module.SendMessageResponse((short)TestCommand.Start, value);
+                Module.SendMessageResponse((short)TestCommand.START, value);
             }
         }
 
@@ -382,7 +383,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
 
             string[] byteArray = GetByteValueArray();
 
-            return string.Format("{0:d}§{1}§{2}§{3}§", (int)TestCommand.StartData, stringArray[selectedEnumId], byteArray[selectedEnumId], this.Duration);
+            return string.Format("{0:d}§{1}§{2}§{3}§", (int)TestCommand.SendStartTest, stringArray[selectedEnumId], byteArray[selectedEnumId], this.Duration);
         }
 
         /// <summary>

@@ -162,7 +162,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                     {
                         // Start Header Read command. This is the only command that should be passed to this plugin on start, as it will make subsequent calls to send commands to the plugin.
                         #region TestCommand.SendStartHeaderRead
-                        case TestCommand.SendStartHeaderRead:
+                        case TestCommand.StartTest:
                             fieldIndex += 2;
                             uint dataPointNum = uint.Parse(fields[2]);
                             Datapoint = Module.CreateDatapoint(dataPointNum);
@@ -192,7 +192,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
 
                         // Footer Display command
                         #region TestCommand.SendFooterDisplay
-                        case TestCommand.SendFooterDisplay:
+                        case TestCommand.ShowExitMessage:
                             if (fieldIndex + 2 >= fields.Length) break;
 
                             displayOnExit = (int.Parse(fields[fieldIndex++]) == 0) ? false : true;

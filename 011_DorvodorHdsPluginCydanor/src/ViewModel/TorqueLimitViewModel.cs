@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
+using Dorvodor.Hds.Plugin.Cydanor.Entities;
 using Dorvodor.VehicleHistory.Data;
 using System;
 using System.Collections.ObjectModel;
@@ -213,7 +214,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                 {
                     switch (cmd)
                     {
-                        case (int)TestCommand.DatapointSetup:
+                        case (int)TestCommand.StartTest:
                             // Named Datapoint Index
                             offset += 2;
                             UInt32 datapoint = UInt32.Parse(fields[2]);
@@ -331,7 +332,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
 
                     break;
 
-                case TestCommand.HalfControlsInvisible:
+                case (TestCommand)TestCommandCydanor.BroadcastStateInvisible:
                     if (int.Parse(data[0]) != 0)
                     {
                         PopulateSelections(commLinkOnySelectionList);
@@ -350,7 +351,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                     }
                     break;
 
-                case TestCommand.ThirdControlsInvisible:
+                case (TestCommand)TestCommandCydanor.CommLinkInvisible:
                     if (int.Parse(data[0]) != 0)
                     {
                         PopulateSelections(broadcastOnlySelectionList);
@@ -380,7 +381,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                     this.TorqueInformation = data[0];
                     break;
 
-                case TestCommand.EditSelection:
+                case (TestCommand)TestCommandCydanor.EditSelection:
                     this.EnableSelection = int.Parse(data[0]) == 0;
                     break;
 
@@ -406,9 +407,9 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
 
                 int selectedPin = (int)Math.Floor(output / 2.0);
                 int selectedPinStatus = 1 - (output % 2);
-                string value = string.Format("{0:d}§{1}§{2}§{3}§", (int)TestCommand.StartData, selectedPin, selectedPinStatus, this.TorqueValue);
+                string value = string.Format("{0:d}§{1}§{2}§{3}§", (int)TestCommand.SendStartTest, selectedPin, selectedPinStatus, this.TorqueValue);
 
-                Module.SendMessageResponse((short)TestCommand.Start, value);
+                Module.SendMessageResponse((short)TestCommand.START, value);
             }
         }
 

@@ -317,7 +317,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
 
             ShowBusyMessage(string.Format(Resources.WritingECU));
 
-            string responseStr = string.Format(CultureInfo.CurrentCulture, "{0:d}§", TestCommand.SendDataToECM);
+            string responseStr = string.Format(CultureInfo.CurrentCulture, "{0:d}§", TpmsCustomCommands.SendDataToECM);
             responseStr += string.Format(CultureInfo.CurrentCulture, "{0}§", Axles.Count - 1);
             foreach (TpmsAxleModel axle in Axles.Where((a) => a.AxleEnabled))
             {

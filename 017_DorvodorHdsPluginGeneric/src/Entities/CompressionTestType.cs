@@ -10,5 +10,6 @@ namespace Dorvodor.Hds.Plugin.Generic.Entities
         CylinderBalancing,
         CylinderCompression,
         PaccarCylinderContribution,
+        FordMisfire,
     }
 }

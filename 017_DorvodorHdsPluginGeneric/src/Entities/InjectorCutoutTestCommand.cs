@@ -10,6 +10,7 @@ namespace Dorvodor.Hds.Plugin.Generic.Entities
         SetInjectorHeaderLabel = 402,
         SetStaticPreconditionValue = 403,
         AllowMultiInjectorCutout = 404,
-        SetFixedCutoutTime = 405
+        SetFixedCutoutTime = 405,
+        DisableAutomaticCutout = 406
     }
 }

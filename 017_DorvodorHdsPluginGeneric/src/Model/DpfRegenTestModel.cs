@@ -31,7 +31,7 @@ namespace Dorvodor.Hds.Plugin.Generic.Model
             {
                 // Fields are joined and terminated with '§'; if no start message has been parsed,
                 // the datapoint id segment is empty.
-                return $"{(ushort)TestCommand.RESET_DEFAULT_VALUE}§{System.Convert.ToInt16(true)}§{stepDatapoint?.Id}§{0}§{0}§{-1}§";
+                return $"{(ushort)TestCommand.StartTestButtonClicked}§{System.Convert.ToInt16(true)}§{stepDatapoint?.Id}§{0}§{0}§{-1}§";
             }
         }
 

@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using Dorvodor.Hds.Common.Resources;
 using System;
 using System.Windows.Input;
 using System.Windows.Media;

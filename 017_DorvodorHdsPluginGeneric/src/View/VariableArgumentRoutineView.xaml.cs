@@ -1,6 +1,7 @@
 using System.Windows.Controls;
 
 using Dorvodor.Hds.Plugin.Base.Entities;
+using Dorvodor.Hds.Plugin.Generic.ViewModel;
 
 namespace Dorvodor.Hds.Plugin.Generic.View
 {
@@ -13,6 +14,14 @@ namespace Dorvodor.Hds.Plugin.Generic.View
 		public VariableArgumentRoutineView()
 		{
 			this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// An argument's choice changed: the view model starts the routines that run on selection.
+		/// </summary>
+		private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			(this.DataContext as VariableArgumentRoutineViewModel)?.SendCommandAfterSelectionChanged();
 		}
 	}
 }

@@ -246,7 +246,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         case (int)TestCommand.UpdateFailure:
                             HandleUpdateFailure(fields, ref fieldIndex);
                             break;
-                        case (int)TestCommand.SetLabelExtended:
+                        case (int)ExtendedTestCommand.SetLabelExtended:
                             HandleSetLableExtendedCommand(fields, ref fieldIndex);
                             break;
                         case (int)TestCommand.SetLabel:

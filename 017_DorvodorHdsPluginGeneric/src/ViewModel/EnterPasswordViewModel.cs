@@ -293,7 +293,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         /// </summary>
         protected override void OnSendQuitMessage()
         {
-            var output = string.Format("{0:d}§", (int)TestCommand.UserCancel);
+            var output = string.Format("{0:d}§", (int)TestCommand.QuitTestButtonClicked);
 
             for (int i = 0; i < PasswordEntries.Count; i++)
             {
@@ -358,7 +358,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             passwords.Append('§');
 
-            string message = string.Format("{0:d}§", (int)TestCommand.Ackn);
+            string message = string.Format("{0:d}§", (int)TestCommand.StartTestButtonClicked);
                 message += passwords.ToString();
                 message += cradle.ToString();
 

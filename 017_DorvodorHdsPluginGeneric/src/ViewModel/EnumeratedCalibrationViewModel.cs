@@ -280,7 +280,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             this.MessengerInstance.Send(new NotificationMessage<string>(Dorvodor.Hds.Plugin.Base.Properties.Resources.UpdatingParameterValue, "Show Busy Message"));
             // Reply layout: the Ackn number, the calibration datapoint's Id and the chosen item's
             // Id, each followed by §.
-            this.Module.SendMessageResponse(0, $"{(int)TestCommand.Ackn:d}§{this.Datapoint.Id}§{this.SelectedEnum.Id}§");
+            this.Module.SendMessageResponse(0, $"{(int)TestCommand.StartTestButtonClicked:d}§{this.Datapoint.Id}§{this.SelectedEnum.Id}§");
         }
     }
 }

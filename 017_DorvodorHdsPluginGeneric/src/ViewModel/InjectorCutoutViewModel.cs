@@ -329,7 +329,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // Set to -1 before sending so the reply is reported as "enabled all" and
             // SetCutInjector clears every cut flag.
             injectorBeingTested = -1;
-            string responseMessage = $"{(int)TestCommand.EnableAll:d}";
+            string responseMessage = $"{(int)TestCommand.StartTestButtonClicked:d}";
             Module.SendMessageResponse(0, responseMessage);
 
             if(autoCutout)
@@ -345,7 +345,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // The message carries the injector number and a flag that is 1 when the injector is
             // currently enabled and 0 when it is cut, asking for the opposite state. This request
             // never waits for a reply.
-            string responseMessage = $"{(int)TestCommand.EnableAll:d}§{injectorNum:d}§{(currentState == false ? 1 : 0):d}";
+            string responseMessage = $"{(int)TestCommand.StartTestButtonClicked:d}§{injectorNum:d}§{(currentState == false ? 1 : 0):d}";
             Module.SendMessageResponse(0, responseMessage);
         }
 
@@ -357,7 +357,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             injectorBeingTested = injectorNum;
             // The message is the opcode followed by the injector number. The vehicle answers with
             // CutInjector or SetCutoutFailed, and either reply releases the worker's wait below.
-            string responseMessage =  $"{(int)TestCommand.EnableAll:d}§{injectorNum:d}";
+            string responseMessage =  $"{(int)TestCommand.StartTestButtonClicked:d}§{injectorNum:d}";
             Module.SendMessageResponse(0, responseMessage);
 
             if(autoCutout)
@@ -365,6 +365,36 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 //If automatic cutout mode => Wait for vehicle response
                 vehicleAppResponseReceived.WaitOne();
             }
+        }
+
+        /// <summary>
+        /// Start message: [2] test datapoint id, [3] injector count, [4] associated-parameter
+        /// category, whose datapoints are the values collected while each injector is cut.
+        /// </summary>
+        private void HandleStartTestCommand(string[] fields)
+        {
+            Datapoint = Module.CreateDatapoint(uint.Parse(fields[2]));
+            Datapoint.UpdateDescriptions();
+            int count = int.Parse(fields[3]);
+            Injectors = new ObservableCollection<InjectorModel>();
+            for (int i = 0; i < count; ++i)
+            {
+                var injector = new InjectorModel(CanCutInjector, i, (i + 1).ToString());
+                injector.InjectorCutRequested += InjectorModel_InjectorCutRequested;
+                Injectors.Add(injector);
+            }
+            RaisePropertyChanged(() => Injectors);
+            if (int.TryParse(fields[4], out int categoryId))
+            {
+                PopulateAssociatedParameters(categoryId);
+            }
+            foreach (IXvdsDatapoint dp in DatapointsSubscribed)
+            {
+                AutoCutoutResults.Add(new AutoCutoutResultListModel(dp, count));
+            }
+            Module.DatapointReceived += Module_DatapointReceived;
+            Module.SubscribeDatapoints(DatapointsSubscribed);
+            SetupStaticPrecondition();
         }
 
         /// <summary>
@@ -404,7 +434,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                                 // further opcodes.
                                 index = 5;
                                 break;
-                            case TestCommand.CutInjector:
+                            case TestCommand.UpdateSuccess:
                                 vehicleAppResponseReceived.Set();
                                 // In multi-cutout mode the reply flips the flag of the injector
                                 // that was asked for and leaves the others alone. In single mode

@@ -160,7 +160,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         // specifier has no effect on a bool.
                         string response = string.Format(
                             "{0:d}§{1:d}§{2:s}§{3:d}§",
-                            TestCommand.PerformSpecialTest, // Command
+                            TestCommand.StartTestButtonClicked, // Command
                             lamp.VdsidECU,                  // VDS id
                             result,                         // New value
                             isBackToDefault);               // Back to the original value

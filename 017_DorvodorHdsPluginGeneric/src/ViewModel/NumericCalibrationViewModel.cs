@@ -381,7 +381,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         Messenger.Default.Send<NotificationMessage<string>>( new NotificationMessage<string>( global::Dorvodor.Hds.Plugin.Base.Properties.Resources.UpdatingParameterValue, "Show Busy Message" ) );
         // The value is sent as "<SendData code>§<value>§". In hex mode the hex text has already
         // been converted to a decimal number.
-        this.Module.SendMessageResponse( (short)0, string.Format( "{0:d}§{1}§", (object)TestCommand.SendData, (object)this.valueEcu ) );
+        this.Module.SendMessageResponse( (short)0, string.Format( "{0:d}§{1}§", (object)TestCommand.StartTestButtonClicked, (object)this.valueEcu ) );
       }
     }
 

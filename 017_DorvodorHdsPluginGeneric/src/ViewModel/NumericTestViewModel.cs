@@ -23,7 +23,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
   /// </summary>
   public class NumericTestViewModel : PluginViewModelBase
   {
-    private TestCommand pendingCommand = TestCommand.InitiateTest;
+    private TestCommand pendingCommand = TestCommand.StartTestButtonClicked;
     private List<string> ticks = new List<string>();
     private int lastSelectedTick;
     private IXvdsDatapoint currentValueDatapoint;
@@ -122,7 +122,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
               if (this.isTestStoppable)
               {
-                if (this.pendingCommand == TestCommand.InitiateTest)
+                if (this.pendingCommand == TestCommand.StartTestButtonClicked)
                 {
                   this.ProgressText = Properties.Resources.TestIsActiveUsePlusMinus;
                   this.StopTestVisible = true;
@@ -199,7 +199,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
     /// </summary>
     protected override void OnStart()
     {
-      this.pendingCommand = TestCommand.InitiateTest;
+      this.pendingCommand = TestCommand.StartTestButtonClicked;
 
       if (!ValidateEntry.ValiateAgainstMinMax(this.EnteredValue, this.MinimumValue, this.MaximumValue))
       {
@@ -208,7 +208,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       else
       {
         this.TestAcceptingInput = false;
-        this.Module.SendMessageResponse( ( short ) 0, string.Format( "{0:d}§{1}", ( object ) TestCommand.SendData, ( object ) this.EnteredValue ) );
+        this.Module.SendMessageResponse( ( short ) 0, string.Format( "{0:d}§{1}", ( object ) TestCommand.StartTestButtonClicked, ( object ) this.EnteredValue ) );
         // One result object collects every start and value change in this session, and Cleanup
         // saves it once.
         if (this.testResult == null)

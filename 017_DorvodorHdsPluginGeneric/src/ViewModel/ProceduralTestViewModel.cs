@@ -285,7 +285,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             }
             // After the local state is updated, the module is told to end the test with a reset.
             Module.SendMessageResponse(0,
-                                       $"{(int)TestCommand.ProceduralTestEndWithReset:d}§");
+                                       $"{(int)TestCommand.EndTest:d}§");
         }
  
         protected override void OnQuit()

@@ -401,7 +401,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
                 // Answers with the end-special-test command and changes no local state.
                 case 210:
-                    this.Module.SendMessageResponse((short)ResultCode.Successful, string.Format("{0:d}", TestCommand.EndSpecialTest));
+                    this.Module.SendMessageResponse((short)ResultCode.Successful, string.Format("{0:d}", TestCommand.EndTest));
                     break;
             }
         }
@@ -534,7 +534,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 this.cylinderDatapoints.AddRange(
                     categoryDatapoints.Where(dp => dp.LongDescription.StartsWith("Fueling Offset Ratio")).ToList());
                 this.UpdateGraphAttributes(this.testType, this.cylinderDatapoints.Count, "1-2-3-4-5-6");
-                this.engineRpmDatapoint = this.Module.GetDatapoint(xvdsId: Udi.EngineSpeed);
+                this.engineRpmDatapoint = this.Module.GetDatapoint(Udi.EngineSpeed);
                 // The engine-speed datapoint is optional; when the module has none, no speed is
                 // shown and no cranking is ever detected.
                 if (this.engineRpmDatapoint != null)
@@ -568,7 +568,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 }
 
                 this.DatapointsSubscribed.AddRange(this.cylinderDatapoints);
-                this.engineRpmDatapoint = this.Module.GetDatapoint(xvdsId: Udi.EngineSpeed);
+                this.engineRpmDatapoint = this.Module.GetDatapoint(Udi.EngineSpeed);
                 if (this.engineRpmDatapoint != null)
                 {
                     if (!this.engineRpmDatapoint.Subscribed)
@@ -614,7 +614,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                     this.DatapointsSubscribed.AddRange(this.cylinderDatapoints);
                     this.DatapointsSubscribed.Add(this.injectorStatusDatapoint);
                 }
-                this.engineRpmDatapoint = this.Module.GetDatapoint(xvdsId: Udi.EngineSpeed);
+                this.engineRpmDatapoint = this.Module.GetDatapoint(Udi.EngineSpeed);
                 if (this.engineRpmDatapoint != null)
                 {
                     if (!this.engineRpmDatapoint.Subscribed)
@@ -768,7 +768,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // Clearing the pending cut makes the next success reply report that all injectors are
             // enabled.
             this.cylinderToCut = -1;
-            this.Module.SendMessageResponse((short)ResultCode.Successful, string.Format("{0:d}", TestCommand.UpdateSpecialTest));
+            this.Module.SendMessageResponse((short)ResultCode.Successful, string.Format("{0:d}", TestCommand.StartTestButtonClicked));
         }
 
         private void RequestCutInjector(int injectorNum)
@@ -776,7 +776,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             this.cylinderToCut = injectorNum;
             // The host gets the zero-based cylinder number, not the button index: with firing
             // order 1-5-3-6-2-4, button 1 maps to cylinder 5 and 4 is sent.
-            this.Module.SendMessageResponse((short)ResultCode.Successful, string.Format("{0:d}§{1:d}", TestCommand.UpdateSpecialTest, this.cylindersInFiringOrder[injectorNum] - 1));
+            this.Module.SendMessageResponse((short)ResultCode.Successful, string.Format("{0:d}§{1:d}", TestCommand.StartTestButtonClicked, this.cylindersInFiringOrder[injectorNum] - 1));
         }
 
         private void InjectorModel_InjectorCutRequested(object sender, int index)
@@ -954,7 +954,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         this.compressionTestThread = new Thread(this.Thread_PerformCountdown);
                         this.compressionTestThread.Start();
 
-                        string output = string.Format("{0:d}", TestCommand.UpdateSpecialTest);
+                        string output = string.Format("{0:d}", TestCommand.StartTestButtonClicked);
                         this.Module.SendMessageResponse((short)ResultCode.Successful, output);
                     }
                     else

@@ -302,7 +302,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             Messenger.Default.Send(new NotificationMessage<string>(Dorvodor.Hds.Plugin.Base.Properties.Resources.UpdatingParameterValue, "Show Busy Message"));
 
             //send the new value to the driver, which handles writing it to the vehicle
-            this.Module.SendMessageResponse(0, string.Format("{0:d}§{1}§", TestCommand.SetStringValue, this.NewValue));
+            this.Module.SendMessageResponse(0, string.Format("{0:d}§{1}§", TestCommand.StartTestButtonClicked, this.NewValue));
         }
 
         /// <summary>

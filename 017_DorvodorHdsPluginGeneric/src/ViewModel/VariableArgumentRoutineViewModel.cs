@@ -821,7 +821,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 // Builds "TestEnd§args§". {0:d} writes the enum's number, so a saved argument of
                 // "1" is sent as the TestEnd number followed by "§1§".
                 this.Module.SendMessageResponse(0, string.Format("{0:d}§{1:s}§",
-                                                                 TestCommand.TestEnd,
+                                                                 TestCommand.StopTest,
                                                                  string.Join("§", args)));
             }
         }
@@ -1774,7 +1774,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                     string testArgs = string.Join("§", Arguments.Select(arg => arg.Value));
 
                     this.Module.SendMessageResponse(0, string.Format("{0:d}§{1:s}§",
-                                                                     TestCommand.TestEnd,
+                                                                     TestCommand.StopTest,
                                                                      testArgs));
                 }
                 else if (testId == VariableArgumentTestId.QuickAftDosingSystemTest)
@@ -1784,7 +1784,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 else
                 {
                     Module.SendMessageResponse(0, string.Format("{0:d}§",
-                                                                TestCommand.TestEnd));
+                                                                TestCommand.StopTest));
                 }
 
                 // Routines with a status are confirmed by polling. Status-less ones only get start
@@ -2062,13 +2062,13 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                     string testArgs = string.Join("§", Arguments.Select(arg => arg.Value));
 
                     Module.SendMessageResponse(0, string.Format("{0:d}§{1:s}§",
-                                                                TestCommand.TestEnd,
+                                                                TestCommand.StopTest,
                                                                 testArgs));
                 }
                 else
                 {
                     Module.SendMessageResponse(0, string.Format("{0:d}§",
-                                                                TestCommand.TestEnd));
+                                                                TestCommand.StopTest));
                 }
 
                 // FanOverride and AFTFillTest confirm their end through a TestUpdate reply rather

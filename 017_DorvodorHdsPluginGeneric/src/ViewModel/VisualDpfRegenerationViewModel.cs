@@ -465,15 +465,15 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             handleAbortButton = true;
             QuitTestEnabled = false;
           }
-          Module.SendMessageResponse((short) TestCommand.SuccessfulEvent,String.Empty);
+          Module.SendMessageResponse((short) TestCommand.OK,String.Empty);
           break;
         case SrtMessageCommand.PauseTest:
           StartTestEnabled = fields[1].Equals("1");
-          Module.SendMessageResponse((short) TestCommand.SuccessfulEvent, String.Empty);
+          Module.SendMessageResponse((short) TestCommand.OK, String.Empty);
           break;
         case SrtMessageCommand.SetStatus:
           ProgressText = fields[1];
-          Module.SendMessageResponse((short) TestCommand.SuccessfulEvent, String.Empty);
+          Module.SendMessageResponse((short) TestCommand.OK, String.Empty);
           break;
         case SrtMessageCommand.ClearStatus:
         case SrtMessageCommand.RequestOptions:
@@ -499,7 +499,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           short testCommandUpdate;
 
           Int16.TryParse(fields[2], out testCommandUpdate);
-          if(testCommandUpdate == (short) TestCommand.FailEvent)
+          if(testCommandUpdate == (short) TestFailureType.FailEvent)
           {
             testResultsDescription += Resources.TestStopped + Environment.NewLine;
           }
@@ -693,12 +693,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
       if(regenTestModel != null)
       {
-        Module.SendMessageResponse((short) TestCommand.SuccessfulEvent,regenTestModel.StartTestCommand);
+        Module.SendMessageResponse((short) TestCommand.OK,regenTestModel.StartTestCommand);
       }
       else
       {
-        Module.SendMessageResponse((short) TestCommand.SuccessfulEvent,
-                                   string.Format("{0:d}", (int) TestCommand.WakeUp));
+        Module.SendMessageResponse((short) TestCommand.OK,
+                                   string.Format("{0:d}", (int) TestCommand.StartTestButtonClicked));
       }
     }
 
@@ -716,8 +716,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         return;
       }
 
-      Module.SendMessageResponse((short) TestCommand.SuccessfulEvent,
-                                 string.Format("{0:d}", (int) TestCommand.ReceivedStopEventMessage));
+      Module.SendMessageResponse((short) TestCommand.OK,
+                                 string.Format("{0:d}", (int) TestCommand.StopTest));
       testResultsDescription += Resources.TestStopped + Environment.NewLine;
       if(statusDatapoint != null)
       {

@@ -35,11 +35,14 @@ namespace Dorvodor.Xvds
         public static bool IsRecordingEmulating(this IDeviceApi api)
         {
             var value = new StringBuilder(16);
-            return api.WI_GetDictionaryValue("RecordingEmulation", value, out short size) == 0 && value.ToString() == "1";
+            short size = (short)value.Capacity;
+            return api.WI_GetDictionaryValue("RecordingEmulation", value, out size) == 0 && value.ToString() == "1";
         }
         public static short GetDictionaryValue(this IDeviceApi api, string key, StringBuilder value, ref short size)
         {
-            short result = api.WI_GetDictionaryValue(key, value, out short length);
+            // The engine reads the buffer size from the size it writes back.
+            short length = size;
+            short result = api.WI_GetDictionaryValue(key, value, out length);
             size = length;
             return result;
         }
@@ -213,7 +216,8 @@ namespace Dorvodor.Xvds
         public static short FaultCodeDefinition_GetStringInformation(this IDeviceApi api, int handle, short vehicleIndex, short componentIndex, short groupIndex, short faultIndex, DescriptionType type, StringBuilder description, short length, out string name, int nameLength, out long binNumber, out int readLevel, out int writeLevel, out string url, short urlLength) => api.WI_GetFaultCodeBinExtendedInfo(handle, vehicleIndex, componentIndex, groupIndex, faultIndex, type, description, length, out name, nameLength, out binNumber, out readLevel, out writeLevel, out url, urlLength);
         public static short FaultCodeDefinition_GetCodeTips(this IDeviceApi api, int handle, int groupId, long faultId, StringBuilder tips, ref short size)
         {
-            short result = api.WI_GetFaultCodeTips(handle, groupId, faultId, tips, out short needed);
+            short needed = size;
+            short result = api.WI_GetFaultCodeTips(handle, groupId, faultId, tips, out needed);
             size = needed;
             return result;
         }

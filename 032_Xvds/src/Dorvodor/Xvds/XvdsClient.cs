@@ -43,7 +43,7 @@ namespace Dorvodor.Xvds
 
             this.Api = xvdsApi;
             // When no callbacks object is passed, a default one is created. Either way, its
-            // handlers are overwritten below so native events are routed into this client.
+            // events get this client's handlers below so native events are routed into this client.
             this.callbacks = xvdsCallbacks ?? new XvdsCallbacks();
 
             this.callbacks.ConnectionStatusCallbackReceived += new ConnectionStatusCallbackEventHandler(this.connectionStatusCallback);
@@ -903,7 +903,7 @@ namespace Dorvodor.Xvds
             {
                 lock (this.moduleTable)
                 {
-                    foreach (KeyValuePair<int, IXvdsModule> kvp in this.moduleTable)
+                    foreach (KeyValuePair<int, IXvdsModule> kvp in this.moduleTable.ToList())
                     {
                         if (kvp.Value.Registered)
                         {

@@ -1,0 +1,64 @@
+using System.Windows;
+using GalaSoft.MvvmLight.Ioc;
+using GalaSoft.MvvmLight.Threading;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.View;
+using Dorvodor.Hds.Shell.View.Dialogs;
+using Dorvodor.Hds.Shell.ViewModel;
+
+namespace Dorvodor.Hds.Shell
+{
+    /// <summary>
+    /// The shell's start: the one container with every service, the dialogs, then the main window on the landing screen.
+    /// </summary>
+    public partial class App : Application
+    {
+        /// <summary>
+        /// The shell's one container.
+        /// </summary>
+        public static SimpleIoc SimpleIoc => SimpleIoc.Default;
+
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            DispatcherHelper.Initialize();
+            ServiceLocator.RegisterServices();
+            DialogService.Register(nameof(Caution), () => new Caution());
+            DialogService.Register(nameof(OkCancelDialog), () => new OkCancelDialog());
+            DialogService.Register(nameof(HyperlinkMessageView), () => new HyperlinkMessageView());
+            DialogService.Register(nameof(HtmlMessageBoxView), () => new HtmlMessageBoxView());
+            DialogService.Register(nameof(GenericDataInputMessageView), () => new GenericDataInputMessageView());
+
+            var mainWindow = new MainWindow();
+            MainWindow = mainWindow;
+            mainWindow.Show();
+            mainWindow.Vm.ShowHome();
+        }
+
+        protected override void OnExit(ExitEventArgs e)
+        {
+            SimpleIoc.GetInstance<IGuiExtensionService>().Dispose();
+            base.OnExit(e);
+        }
+
+        /// <summary>
+        /// Writes tagged lines to the shell's log.
+        /// </summary>
+        public class LogWriter
+        {
+            public const string RPT_TAG = "RPT";
+
+            private static readonly LogWriter Instance = new LogWriter();
+
+            public static LogWriter GetInstance()
+            {
+                return Instance;
+            }
+
+            public void Write(string message, string tag)
+            {
+                ServiceLocator.GetService<ILogService>().WriteLine("{0}: {1}", tag, message);
+            }
+        }
+    }
+}
