@@ -276,16 +276,16 @@ namespace Dorvodor.Hds.Plugin.Base
             switch (precondition)
             {
                 case "KOEO":
-                    AddPrecondition(Udi.RpmEngine, TriggerType.Equal, "0");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.Equal, "0");
                     break;
                 case "KOER":
-                    AddPrecondition(Udi.RpmEngine, TriggerType.Minimum, "100");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.Minimum, "100");
                     break;
                 case "CoolantTempHi":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "160", "71");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "160", "71");
                     break;
                 case "WOT":
-                    AddPrecondition(Udi.PterAccelPedalPosnPct, TriggerType.Equal, Resources.FullPedal);
+                    AddPrecondition(Udi.AcceleratorPedalPosition, TriggerType.Equal, Resources.FullPedal);
                     break;
                 case "VehicleSpdZero":
                 case "VehicleStopped":
@@ -298,79 +298,79 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition(Udi.BrakeSwitch, TriggerType.Equal, Resources.Released);
                     break;
                 case "BatteryGreater10.5":
-                    AddPrecondition(Udi.SystemVoltage, TriggerType.Minimum, "10.5");
+                    AddPrecondition(Udi.BatteryVolts, TriggerType.Minimum, "10.5");
                     break;
                 case "BatteryVoltGreater10":
-                    AddPrecondition(Udi.SystemVoltage, TriggerType.Minimum, "10");
+                    AddPrecondition(Udi.BatteryVolts, TriggerType.Minimum, "10");
                     break;
                 case "SystemVoltageHi":
-                    AddPrecondition(Udi.SystemVoltage, TriggerType.Minimum, "9");
+                    AddPrecondition(Udi.BatteryVolts, TriggerType.Minimum, "9");
                     break;
                 case "RPMbelow400":
                 case "EngineRPMLess400":
-                    AddPrecondition(Udi.RpmEngine, TriggerType.Maximum, "400");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.Maximum, "400");
                     break;
                 case "ParkBrakeApplied":
-                    AddPrecondition(Udi.ParkBrakeSw, TriggerType.Equal, Resources.ParkBrakeApplied);
+                    AddPrecondition(Udi.ParkingBrakeSwitch, TriggerType.Equal, Resources.ParkBrakeApplied);
                     break;
                 case "ParkBrakeAppliedEPA13":
-                    AddPrecondition(Udi.ParkBrakeSw, TriggerType.NotEqual, Resources.ParkBrakeNotApplied);
+                    AddPrecondition(Udi.ParkingBrakeSwitch, TriggerType.NotEqual, Resources.ParkBrakeNotApplied);
                     break;
                 case "CylinderBalancing":
-                    AddPrecondition(Udi.PterAccelPedalPosnPct, TriggerType.Equal, "0");
-                    AddPrecondition(Udi.RpmEngine, TriggerType.Minimum, "400");
-                    AddPrecondition(Udi.TransDriveState, TriggerType.Equal, Resources.TransmissionInNeutralPosition);
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "95", "35");
+                    AddPrecondition(Udi.AcceleratorPedalPosition, TriggerType.Equal, "0");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.Minimum, "400");
+                    AddPrecondition(Udi.TransmissionCurrentRange, TriggerType.Equal, Resources.TransmissionInNeutralPosition);
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "95", "35");
                     break;
                 case "CylinderBalancingWOTrans":
-                    AddPrecondition(Udi.PterAccelPedalPosnPct, TriggerType.Equal, "0");
-                    AddPrecondition(Udi.RpmEngine, TriggerType.Minimum, "400");
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "95", "35");
+                    AddPrecondition(Udi.AcceleratorPedalPosition, TriggerType.Equal, "0");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.Minimum, "400");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "95", "35");
                     break;
                 case "CrankOrKoeo":
-                    AddPrecondition(Udi.RpmEngine, TriggerType.Maximum, "300");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.Maximum, "300");
                     break;
                 case "ECTAbove41F":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "41", "5");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "41", "5");
                     break;
                 case "ECTAbove50F":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "50", "10");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "50", "10");
                     break;
                 case "ECTAbove140F":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "140", "60");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "140", "60");
                     break;
                 case "ECTAbove68F":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "68", "20");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "68", "20");
                     break;
                 case "ECTAbove77F":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "77", "25");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "77", "25");
                     break;
                 case "ECTAboveNegative58F":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Minimum, "-58", "-50");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "-58", "-50");
                     break;
                 case "ECTBelow248F":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Maximum, "248", "120");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Maximum, "248", "120");
                     break;
                 case "ECTBelow212F":
-                    AddPrecondition(Udi.EngineCoolantTemp, TriggerType.Maximum, "212", "100");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Maximum, "212", "100");
                     break;
                 case "FuelTempAbove68F":
                     AddPrecondition((int)Udi.EngineFuel1Temp, TriggerType.Minimum, "68", "20");
                     break;
                 case "AccPedalZero":
-                    AddPrecondition(Udi.PterAccelPedalPosnPct, TriggerType.Equal, "0");
+                    AddPrecondition(Udi.AcceleratorPedalPosition, TriggerType.Equal, "0");
                     break;
                 case "AmTemAbv32F":
                     AddPrecondition((int)Udi.AmbientAirTemp, TriggerType.Minimum, "32", "0");
                     break;
                 case "TankLvlAbv10":
-                    AddPrecondition((int)Udi.TankLevel3, TriggerType.Minimum, "10");
+                    AddPrecondition((int)Udi.DefTankLevel, TriggerType.Minimum, "10");
                     break;
                 case "VehicleSpeedLess5mph":
                 {
                     double value = 0;
                     // A module without this datapoint adds no speed preconditions for this name.
-                    IXvdsDatapoint dp = Module.GetDatapoint(Udi.WheelBasedVehicleSpeed);
+                    IXvdsDatapoint dp = Module.GetDatapoint(Udi.VehicleSpeed);
                     if (dp == null)
                     {
                         break;
@@ -387,7 +387,7 @@ namespace Dorvodor.Hds.Plugin.Base
                     }
                     else if (units == "KPH" || units == "MPH")
                     {
-                        if (Module.UnitType == UnitType.Customary)
+                        if (Module.UnitType == UnitType.English)
                         {
                             value = 5;
                         }
@@ -399,14 +399,14 @@ namespace Dorvodor.Hds.Plugin.Base
 
                     // The same limit is applied to both speed datapoints, formatted with the
                     // current culture by ToString.
-                    AddPrecondition(Udi.WheelBasedVehicleSpeed, TriggerType.Maximum, value.ToString());
+                    AddPrecondition(Udi.VehicleSpeed, TriggerType.Maximum, value.ToString());
                     AddPrecondition(Udi.WheelSpeedGearSlctd, TriggerType.Maximum, value.ToString());
                     break;
                 }
 
                 case "VehicleSpeedLess2dot7kph":
                 {
-                    IXvdsDatapoint dp = Module.GetDatapoint(Udi.WheelBasedVehicleSpeed);
+                    IXvdsDatapoint dp = Module.GetDatapoint(Udi.VehicleSpeed);
                     if (dp == null)
                     {
                         break;
@@ -417,14 +417,14 @@ namespace Dorvodor.Hds.Plugin.Base
 
                     if (units == "RPM")
                     {
-                        AddPrecondition(Udi.WheelBasedVehicleSpeed, TriggerType.Maximum, "15");
+                        AddPrecondition(Udi.VehicleSpeed, TriggerType.Maximum, "15");
                         AddPrecondition(Udi.WheelSpeedGearSlctd, TriggerType.Maximum, "15");
                     }
                     else if (units == "KPH" || units == "MPH")
                     {
                         // Both datapoints get a maximum of 1 under Customary units and 2.7 under
                         // any other setting.
-                        AddPrecondition(Udi.WheelBasedVehicleSpeed, TriggerType.Maximum, "1", "2.7");
+                        AddPrecondition(Udi.VehicleSpeed, TriggerType.Maximum, "1", "2.7");
                         AddPrecondition(Udi.WheelSpeedGearSlctd, TriggerType.Maximum, "1", "2.7");
                     }
 
@@ -438,25 +438,25 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition((int)Udi.AmbientAirTemp, TriggerType.Minimum, "-58", "-50");
                     break;
                 case "DefTankLevelAbove25":
-                    AddPrecondition(Udi.TankLevel3, TriggerType.Minimum, "25");
+                    AddPrecondition(Udi.DefTankLevel, TriggerType.Minimum, "25");
                     break;
                 case "DefTankLevelAbove10":
-                    AddPrecondition(Udi.TankLevel3, TriggerType.Minimum, "10");
+                    AddPrecondition(Udi.DefTankLevel, TriggerType.Minimum, "10");
                     break;
                 case "DefTankTempAbove21F":
-                    AddPrecondition((int)Udi.TankTemp3, TriggerType.Minimum, "21", "-6");
+                    AddPrecondition((int)Udi.DefTankTemp, TriggerType.Minimum, "21", "-6");
                     break;
                 case "DefTankTempAbove32":
-                    AddPrecondition((int)Udi.TankTemp3, TriggerType.Minimum, "32", "0");
+                    AddPrecondition((int)Udi.DefTankTemp, TriggerType.Minimum, "32", "0");
                     break;
                 case "DefTankTempBelow125":
-                    AddPrecondition((int)Udi.TankTemp3, TriggerType.Maximum, "125", "52");
+                    AddPrecondition((int)Udi.DefTankTemp, TriggerType.Maximum, "125", "52");
                     break;
                 case "DefTempAbove14F":
                     AddPrecondition((int)Udi.SCRDEFTemperature, TriggerType.Minimum, "14", "-10");
                     break;
                 case "ParkNeutral":
-                    AddPrecondition(Udi.TransDriveState, TriggerType.Equal, Resources.ParkNeutral);
+                    AddPrecondition(Udi.TransmissionCurrentRange, TriggerType.Equal, Resources.ParkNeutral);
                     break;
                 case "CruiseControlEnabled":
                     AddPrecondition((int)Udi.CrzCntrActivState, TriggerType.Equal, Resources.Enabled);
@@ -477,10 +477,10 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition((int)Udi.OverrideGov2PTO, TriggerType.Equal, Resources.Disabled);
                     break;
                 case "ParkBrakeEngaged":
-                    AddPrecondition(Udi.ParkBrakeSw, TriggerType.Equal, Resources.Engaged);
+                    AddPrecondition(Udi.ParkingBrakeSwitch, TriggerType.Equal, Resources.Engaged);
                     break;
                 case "AccelPedalReleased":
-                    AddPrecondition(Udi.PterAccelPedalPosnPct, TriggerType.Equal, "0");
+                    AddPrecondition(Udi.AcceleratorPedalPosition, TriggerType.Equal, "0");
                     break;
                 case "AccelPedalPosRel":
                     AddPrecondition((int)Udi.PterAccelMp1ShFrPos, TriggerType.Equal, "Released");
@@ -489,7 +489,7 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition((int)Udi.ClutchSwitch, TriggerType.Equal, Resources.Released);
                     break;
                 case "TransmissionInNeutral":
-                    AddPrecondition(Udi.TransDriveState, TriggerType.Equal, Resources.Neutral);
+                    AddPrecondition(Udi.TransmissionCurrentRange, TriggerType.Equal, Resources.Neutral);
                     break;
                 case "AftHydrocarbonDosingProhibited":
                     AddPrecondition((int)Udi.PterDoserForbiddenStatus, TriggerType.Equal, Resources.False);
@@ -501,34 +501,34 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition((int)Udi.EngineOperatingState, TriggerType.Equal, Resources.Stationary);
                     break;
                 case "BrakePedalReleased":
-                    AddPrecondition((int)Udi.PterServiceBrakeSt, TriggerType.Equal, Resources.Released);
+                    AddPrecondition((int)Udi.BrakeSwitch, TriggerType.Equal, Resources.Released);
                     break;
                 case "DpfRegenInhibitSwitchPositionNotActive":
-                    AddPrecondition((int)Udi.PterRegenInhibitStatus, TriggerType.Equal, Resources.NotActive);
+                    AddPrecondition((int)Udi.DpfRegenerationInhibitSwitch, TriggerType.Equal, Resources.NotActive);
                     break;
                 case "ScrPumpStateInitialising":
                     AddPrecondition((int)Udi.PterSCRPumpState, TriggerType.Equal, Resources.Initialising);
                     break;
                 case "OilTempAbove36F":
-                    AddPrecondition(Udi.EngineOilTemp1, TriggerType.Minimum, "36", "2");
+                    AddPrecondition(Udi.EngineOilTemperature, TriggerType.Minimum, "36", "2");
                     break;
                 case "OilTempAbove77F":
-                    AddPrecondition(Udi.EngineOilTemp1, TriggerType.Minimum, "77", "25");
+                    AddPrecondition(Udi.EngineOilTemperature, TriggerType.Minimum, "77", "25");
                     break;
                 case "FuelZero":
-                    AddPrecondition(Udi.FuelFlowRate, TriggerType.Equal, "0");
+                    AddPrecondition(Udi.FuelRate, TriggerType.Equal, "0");
                     break;
                 case "BatteryA11":
-                    AddPrecondition(Udi.BatteryPotential1, TriggerType.Minimum, "11");
+                    AddPrecondition(Udi.BatteryVolts, TriggerType.Minimum, "11");
                     break;
                 case "BatteryB16":
-                    AddPrecondition(Udi.BatteryPotential1, TriggerType.Maximum, "16");
+                    AddPrecondition(Udi.BatteryVolts, TriggerType.Maximum, "16");
                     break;
                 case "ECTAN58F":
-                    AddPrecondition((int)Udi.ECTECT1, TriggerType.Minimum, "-58", "-50");
+                    AddPrecondition((int)Udi.EngineCoolantTemperature, TriggerType.Minimum, "-58", "-50");
                     break;
                 case "ECTB212F":
-                    AddPrecondition((int)Udi.ECTECT1, TriggerType.Maximum, "212", "100");
+                    AddPrecondition((int)Udi.EngineCoolantTemperature, TriggerType.Maximum, "212", "100");
                     break;
                 case "AmbientTempAN58F":
                     AddPrecondition((int)Udi.ShroudAAT, TriggerType.Minimum, "-58", "-50");
@@ -574,7 +574,7 @@ namespace Dorvodor.Hds.Plugin.Base
             {
                 dp.UpdateDescriptions();
                 dp.UpdateAttributes(DatapointAttributes.DisplayUnits);
-                var model = new ConditionalValueModel(dp, trigger, Module.UnitType == UnitType.Customary ? englishValue : metricValue);
+                var model = new ConditionalValueModel(dp, trigger, Module.UnitType == UnitType.English ? englishValue : metricValue);
                 preconditions.Add(model);
                 return model;
             }

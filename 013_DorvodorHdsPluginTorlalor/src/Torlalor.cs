@@ -57,16 +57,16 @@ namespace Dorvodor.Hds.Plugin.Torlalor
             switch (precondition)
             {
                 case "KOER":
-                    AddPrecondition(Udi.EngineRpm, TriggerType.LessThanOrEqual, "400");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.LessThanOrEqual, "400");
                     break;
                 case "VehicleStopped":
                     AddPrecondition(Udi.VehicleSpeed, TriggerType.Equals, "0");
                     break;
                 case "BatteryGreater10.5":
-                    AddPrecondition(Udi.BatteryVoltage, TriggerType.LessThanOrEqual, "10.5");
+                    AddPrecondition(Udi.BatteryVolts, TriggerType.LessThanOrEqual, "10.5");
                     break;
                 case "EngineRPMLess400":
-                    AddPrecondition(Udi.EngineRpm, TriggerType.GreaterThanOrEqual, "400");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.GreaterThanOrEqual, "400");
                     break;
                 case "CruiseControlEnabled":
                     // Resources binds through the using directive to the base library's class, the
@@ -77,7 +77,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor
                 case "ECTAbove160F":
                     // The limit is passed twice: 160, and 71.1, which is 160 converted from
                     // Fahrenheit to Celsius ((160 − 32) × 5 / 9 ≈ 71.1).
-                    AddPrecondition(Udi.CoolantTemperature, TriggerType.LessThanOrEqual, "160", "71.1");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.LessThanOrEqual, "160", "71.1");
                     break;
                 case "BrakeOff":
                     AddPrecondition(Udi.BrakeSwitch, TriggerType.Equals, Dorvodor.Hds.Plugin.Base.Properties.Resources.Released);

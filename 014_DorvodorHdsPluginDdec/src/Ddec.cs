@@ -1,5 +1,6 @@
 using System.Reflection;
 using Dorvodor.Hds.Plugin.Base;
+using Dorvodor.Hds.Plugin.Ddec.Entities;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Plugin.Ddec
@@ -29,11 +30,11 @@ namespace Dorvodor.Hds.Plugin.Ddec
                     break;
 
                 case "EngineStateIdle":
-                    AddPrecondition(Udi.EngineState, Base.Entities.TriggerType.Equal, "Engine Idle");
+                    AddPrecondition(Udi.EngineOperatingState, Base.Entities.TriggerType.Equal, "Engine Idle");
                     break;
 
                 case "EngineStateTorqueDemand":
-                    AddPrecondition(Udi.EngineState, Base.Entities.TriggerType.Equal, "Torque Demand");
+                    AddPrecondition(Udi.EngineOperatingState, Base.Entities.TriggerType.Equal, "Torque Demand");
                     break;
 
                 case "KOER":
@@ -43,36 +44,36 @@ namespace Dorvodor.Hds.Plugin.Ddec
                 // The fourth argument is passed only for temperature triggers, alongside the
                 // threshold.
                 case "FuelTempAbove50":
-                    AddPrecondition(Udi.FuelTemp, Base.Entities.TriggerType.Greater, "50", "10");
+                    AddPrecondition((int)DDEC6_Udi.FuelTemperature, Base.Entities.TriggerType.Greater, "50", "10");
                     break;
 
                 case "VehCheckStatusPositive":
-                    AddPrecondition(Udi.VehicleCheckStatus, Base.Entities.TriggerType.Equal, "True");
+                    AddPrecondition((int)DDEC6_Udi.VehCheckStatusPositive, Base.Entities.TriggerType.Equal, "True");
                     break;
 
                 case "CoolantTempAbove122":
-                    AddPrecondition(Udi.CoolantTemp, Base.Entities.TriggerType.Greater, "122", "50");
+                    AddPrecondition(Udi.EngineCoolantTemperature, Base.Entities.TriggerType.Greater, "122", "50");
                     break;
 
                 case "CoolantTempAbove160":
-                    AddPrecondition(Udi.CoolantTemp, Base.Entities.TriggerType.Greater, "160", "71");
+                    AddPrecondition(Udi.EngineCoolantTemperature, Base.Entities.TriggerType.Greater, "160", "71");
                     break;
 
                 case "CoolantTempAbove176":
-                    AddPrecondition(Udi.CoolantTemp, Base.Entities.TriggerType.Greater, "176", "80");
+                    AddPrecondition(Udi.EngineCoolantTemperature, Base.Entities.TriggerType.Greater, "176", "80");
                     break;
 
                 case "AirCoolerOutletTempAbove61":
-                    AddPrecondition(Udi.AirCoolerOutletTemp, Base.Entities.TriggerType.Greater, "61", "16");
+                    AddPrecondition((int)DDEC6_Udi.AirCoolerOutletTemp, Base.Entities.TriggerType.Greater, "61", "16");
                     break;
 
                 // The leak count must equal 10 exactly; neither fewer nor more satisfy it.
                 case "LeakCount10":
-                    AddPrecondition(Udi.NumberOfEGRLeakStatesDuringStatusTest, Base.Entities.TriggerType.Equal, "10");
+                    AddPrecondition((int)DDEC6_Udi.LeakCounter, Base.Entities.TriggerType.Equal, "10");
                     break;
 
                 case "SRA3StatusCode":
-                    AddPrecondition(Udi.EGRSmartRemoteActuator3StatusCode, Base.Entities.TriggerType.Equal, "Ok");
+                    AddPrecondition((int)DDEC6_Udi.SRA3StatusCode, Base.Entities.TriggerType.Equal, "Ok");
                     break;
             }
         }

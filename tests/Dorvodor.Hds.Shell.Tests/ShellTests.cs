@@ -12,10 +12,10 @@ using Xunit;
 
 namespace Dorvodor.Hds.Shell.Tests
 {
-    /// <summary>The shell's start: its one container, navigation and plugin loader, as App sets them up.</summary>
-    public class ShellTests
+    /// <summary>The shell's start: its one container and navigation, as App sets them up.</summary>
+    public class StartTests
     {
-        static ShellTests()
+        static StartTests()
         {
             SimpleIoc.Default.Reset();
             ServiceLocator.RegisterServices();
@@ -61,6 +61,11 @@ namespace Dorvodor.Hds.Shell.Tests
             Messenger.Default.Unregister(this);
         }
 
+    }
+
+    /// <summary>The plugin loader and the screens whose logic runs without WPF.</summary>
+    public class ScreenTests
+    {
         [Fact]
         public void PluginLoaderMapsTheFormsOfAPluginInTheFolder()
         {

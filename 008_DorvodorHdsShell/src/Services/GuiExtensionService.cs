@@ -66,7 +66,6 @@ namespace Dorvodor.Hds.Shell.Services
                 _pluginObject = (IGuiExtensionPlugin)Activator.CreateInstance(type);
                 _pluginObject.Module = module;
                 _pluginObject.DisplayPluginView += onDisplay;
-                _pluginObject.DisplayPluginView += (s, e) => _viewIndex++;
             }
 
             public Type Type => _pluginObject.GetType();

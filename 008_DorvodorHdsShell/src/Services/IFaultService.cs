@@ -5,7 +5,7 @@ using GalaSoft.MvvmLight.Command;
 using Renrizo.Sdk.DataServices;
 using Renrizo.Sdk.DataServices.RepairConnect.Models;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Shell.Models;
+using FaultModel = Dorvodor.Hds.Shell.Models.FaultModel;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.Services

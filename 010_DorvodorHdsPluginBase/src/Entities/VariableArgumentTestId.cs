@@ -39,6 +39,9 @@ namespace Dorvodor.Hds.Plugin.Base.Entities
         AFTNOxSensorTest = 63,
         EfcActuatorOverride = 66,
 
+        // The name the generic plugin uses for the same test.
+        StarterLockout = StarterLockoutRelayDriverOverride,
+
 
     }
 }

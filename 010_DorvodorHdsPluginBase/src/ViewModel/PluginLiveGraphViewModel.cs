@@ -354,7 +354,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
         {
             if (datapoint.Enumerations.Count > 0)
             {
-                datapoint.UpdateAttributes(DatapointAttributes.RawValue, UnitType.None);
+                datapoint.UpdateAttributes(DatapointAttributes.RawValue, UnitType.Raw);
                 if (int.TryParse(datapoint.RawValue?.Replace(",", string.Empty), System.Globalization.NumberStyles.HexNumber, null, out int rawValue))
                 {
                     var enumeration = datapoint.Enumerations.SingleOrDefault(o => o.Value == rawValue);

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Common.Extensions;
 using Dorvodor.Hds.Common.Models;
 using Dorvodor.Hds.Plugin.Base.Entities;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
@@ -12,7 +11,6 @@ using Dorvodor.Hds.Plugin.Ddec.Entities;
 using Dorvodor.Hds.Plugin.Ddec.Model;
 using Dorvodor.VehicleHistory.Data;
 using Dorvodor.Xvds;
-using Module = Dorvodor.Hds.Plugin.Base.Module;
 
 namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
 {

@@ -85,7 +85,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
             railPressureVdsId = UInt32.Parse(subString[index++]);
 
             MinimumFuelTemperature = subString[index++] + " " + tempUnit;
-            MaximumFuelTemperature = String.Format("{0} {1}", subscribedDps[index++], tempUnit);
+            MaximumFuelTemperature = String.Format("{0} {1}", subString[index++], tempUnit);
 
             StartElapsedTimeCheck();
             UpdateTimerValue();

@@ -55,6 +55,7 @@ namespace Dorvodor.Hds.Common.Entities
         VehToHds_StartTest = StartTest,
         TestInit = StartTest,
         StartCommandFromJ2497Tool = StartTest,
+        Start = StartTest,
         TestCommandStartProc = StartTest,
         EndEngineTest = EndTest,
         SENDMESSAGEFAILED = SendMessageError,
@@ -76,6 +77,7 @@ namespace Dorvodor.Hds.Common.Entities
         ResetShiftAndAdaptsMonitorSucceeded = UpdateSuccess,
         ResetHealthMonitorClutchesSucceeded = UpdateSuccess,
         ResetInjectorCodeResponse = UpdateSuccess,
+        TestResult = UpdateSuccess,
         SETSTATUS = SetLabel,
         TestIgnOff = SetLabel,
         TestControlProcessID = SetLabel,
@@ -100,6 +102,7 @@ namespace Dorvodor.Hds.Common.Entities
         FailedResetInjectorCodeResponse = UpdateFailure,
         SetCutoutFailed = UpdateFailure,
         FailedRoutineStart = UpdateFailure,
+        UpdateFailed = UpdateFailure,
         #endregion
 
         #region Replies for the user's buttons under the names the plugins use

@@ -33,6 +33,10 @@ namespace Dorvodor.Hds.Common.Models
         /// </summary>
         public uint Id => datapoint?.Id ?? 0;
 
+        public int Udi => datapoint?.Udi ?? 0;
+
+        public string EnglishValue => datapoint?.EnglishValue;
+
         public string Description
         {
             get { return description; }
@@ -50,9 +54,18 @@ namespace Dorvodor.Hds.Common.Models
         /// </summary>
         public virtual void UpdateDatapoint(IXvdsDatapoint datapoint)
         {
-            Datapoint = datapoint;
             Description = datapoint.LongDescription;
+            UpdateDatapointValue(datapoint);
+        }
+
+        /// <summary>
+        /// Takes the datapoint's latest value only, keeping the description.
+        /// </summary>
+        public void UpdateDatapointValue(IXvdsDatapoint datapoint)
+        {
+            Datapoint = datapoint;
             ValueWithUnit = datapoint.ValueWithUnit;
+            RaisePropertyChanged(nameof(EnglishValue));
         }
     }
 }

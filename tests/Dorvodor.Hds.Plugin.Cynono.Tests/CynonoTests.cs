@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Dorvodor.Hds.Common.Entities;
+using Dorvodor.Hds.Plugin.Base.ViewModel;
+using Dorvodor.Hds.Plugin.Cynono.Properties;
+using Dorvodor.Hds.Plugin.Cynono.ViewModel;
+using Dorvodor.Hds.Plugin.Tests;
+using Xunit;
+
+namespace Dorvodor.Hds.Plugin.Cynono.Tests
+{
+    // Not under Mono (WPF types): the shift adapts monitor (304) shows message boxes from its message parsing, the
+    // clutch resets (307) are buttons with WPF brushes, and Start of the Gen5 outputs turns input off, which the base
+    // view model announces to WPF's CommandManager.
+    public class CynonoTests
+    {
+        public CynonoTests() => Shell.Start();
+
+        static string[] Message(string text) => text.Split('§');
+
+        [Fact]
+        public void IO_functions_grid_shows_each_function_in_its_columns_and_follows_the_readings()
+        {
+            var module = new FakeModule();
+            var vm = new IOFunctionsViewModel { Module = module };
+            vm.ParseMessage(Message("201§303§100§GEN5§1;2;3;4;5;6"));
+            module.Receive(4, "Yes");
+            vm.QuitTestCommand.Execute(null);
+
+            Assert.Equal(Resources.Description, vm.DescriptionHeader);
+            Assert.Equal(new[] { Resources.Enabled, Resources.Available, Resources.State }, vm.InputOutputFunctions.Select(f => f.Header));
+            Assert.Equal(new uint[] { 1, 2 }, vm.FunctionDescriptions.Select(f => f.Id));
+            Assert.Equal("Yes ", vm.InputOutputFunctions[1].DatapointModels[1].ValueWithUnit);
+            Assert.Equal(6, module.Subscribed.Count);
+            Assert.Equal("Datapoint 100", Shell.LastTestResult.TestDescription);
+        }
+
+        [Fact]
+        public void Outputs_gen5_offers_the_known_outputs_and_shows_the_current_status()
+        {
+            var module = new FakeModule();
+            module[21].Value = "130";
+            module[22].Value = "999";
+            module[31].Value = "Active";
+            // The view model is internal to the plugin: its view creates it.
+            var type = typeof(IOFunctionsViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Cynono.ViewModel.OutputsGen5ViewModel");
+            var vm = (PluginViewModelBase)Activator.CreateInstance(type);
+            vm.Module = module;
+            vm.ParseMessage(Message("201§306§100§0§0§2§21§22§1§31"));
+
+            var tests = (IEnumerable<EnumItem>)type.GetProperty("AvailableTests").GetValue(vm);
+            Assert.Equal(new[] { "130: Datapoint 21" }, tests.Select(t => t.Value));
+            Assert.Equal("21", ((EnumItem)type.GetProperty("SelectedTest").GetValue(vm)).Id);
+            Assert.Equal(Resources.CurrentStatusOn, vm.ProgressText);
+            Assert.Equal(Resources.OffUpperCase, vm.StartText);
+        }
+    }
+}
