@@ -23,35 +23,35 @@ namespace Dorvodor.Hds.Plugin.Cynono
                         AddPrecondition(Udi.VehicleSpeed, TriggerType.LessThan, "60");
                         break;
                     case "KOEO":
-                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.Equals, "0");
+                        AddPrecondition(Udi.EngineSpeed, TriggerType.Equals, "0");
                         break;
                     case "KOER":
-                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.GreaterThan, "400");
+                        AddPrecondition(Udi.EngineSpeed, TriggerType.GreaterThan, "400");
                         break;
                     case "VehicleStopped":
                         AddPrecondition(Udi.VehicleSpeed, TriggerType.Equals, "0");
                         break;
                     case "BatteryGreater10.5":
-                        AddPrecondition(Udi.ModuleBatteryVoltage, TriggerType.GreaterThan, "10.5");
+                        AddPrecondition(Udi.BatteryVolts, TriggerType.GreaterThan, "10.5");
                         break;
                     case "EngineRPMLess400":
-                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.LessThan, "400");
+                        AddPrecondition(Udi.EngineSpeed, TriggerType.LessThan, "400");
                         break;
                     case "EngineRPMLess6000":
-                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.LessThan, "6000");
+                        AddPrecondition(Udi.EngineSpeed, TriggerType.LessThan, "6000");
                         break;
                     case "EngineRPMLess1500":
-                        AddPrecondition(Udi.EngineRpmCommunityMessage, TriggerType.LessThan, "1500");
+                        AddPrecondition(Udi.EngineSpeed, TriggerType.LessThan, "1500");
                         break;
                     case "SelectedGearDrive":
-                        AddPrecondition(Udi.ActSelectedGear, TriggerType.Equals, "Drive");
+                        AddPrecondition(Udi.GearSelected, TriggerType.Equals, "Drive");
                         break;
                     case "SelectedGearReverse":
                         // ActSelectedGear was missing for Gen 1. For some reason, 3306 is usable for Gen 1.
-                        AddPrecondition(Udi._3306_1, TriggerType.Equals, "Reverse");
+                        AddPrecondition(3306, TriggerType.Equals, "Reverse");
                         break;
                     case "SelectedGearFifth":
-                        AddPrecondition(Udi.ActSelectedGear, TriggerType.Equals, "Fifth");
+                        AddPrecondition(Udi.GearSelected, TriggerType.Equals, "Fifth");
                         break;
                 }
             }

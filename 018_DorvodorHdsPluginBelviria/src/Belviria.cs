@@ -33,19 +33,19 @@ namespace Dorvodor.Hds.Plugin.Belviria
             switch (precondition)
             {
                 case "KOEO":
-                    AddPrecondition(Udi.EngineRpm, TriggerType.LowerLimit, "0");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.LowerLimit, "0");
                     break;
                 case "KOER":
-                    AddPrecondition(Udi.EngineRpm, TriggerType.Equal, "400");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.Equal, "400");
                     break;
                 case "VehicleStopped":
                     AddPrecondition(Udi.VehicleSpeed, TriggerType.LowerLimit, "0");
                     break;
                 case "BatteryGreater10.5":
-                    AddPrecondition(Udi.Vbat, TriggerType.Equal, "10.5");
+                    AddPrecondition(Udi.BatteryVolts, TriggerType.Equal, "10.5");
                     break;
                 case "EngineRPMLess400":
-                    AddPrecondition(Udi.EngineRpm, TriggerType.UpperLimit, "400");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.UpperLimit, "400");
                     break;
             }
         }

@@ -23,24 +23,24 @@ namespace Dorvodor.Hds.Plugin.RenroZa
             switch (precondition)
             {
                 case "KOEO":
-                    AddPrecondition(Udi.RPM, TriggerType.AllowEqual, "0");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.AllowEqual, "0");
                     break;
 
                 case "KOER":
-                    AddPrecondition(Udi.RPM, TriggerType.AllowLow, "400");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.AllowLow, "400");
                     break;
 
                 case "LowIdle":
-                    AddPrecondition(Udi.RPM, TriggerType.AllowLow, "100");
-                    AddPrecondition(Udi.RPM, TriggerType.AllowHigh, "750");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.AllowLow, "100");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.AllowHigh, "750");
                     break;
 
                 case "ECTA160":
-                    AddPrecondition(Udi.ECT, TriggerType.AllowLow, "160", "71");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.AllowLow, "160", "71");
                     break;
 
                 case "ParkBrakeSet":
-                    AddPrecondition(Udi.SwitchStatus, TriggerType.AllowEqual, "Set");
+                    AddPrecondition(Udi.ParkingBrakeSwitch, TriggerType.AllowEqual, "Set");
                     break;
             }
         }

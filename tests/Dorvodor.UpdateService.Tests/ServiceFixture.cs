@@ -68,16 +68,19 @@ namespace Dorvodor.UpdateService.Tests
                 if (attempt == 20) throw new TimeoutException("The service did not open its pipe:\n" + Log);
             }
             Assert.True(statuses.TryTake(out answer, 10000), "No answer to STATUS");
+            File.AppendAllText("/tmp/pt/answers.txt", answer.Status + "\n");
             return client;
         }
 
         public Installer WaitFor(BlockingCollection<Installer> statuses, Predicate<Installer> wanted)
         {
+            var seen = new StringBuilder();
             while (statuses.TryTake(out Installer installer, 20000))
             {
                 if (wanted(installer)) return installer;
+                seen.Append(installer.Status + " ");
             }
-            throw new TimeoutException("No such status:\n" + Log);
+            throw new TimeoutException("No such status after " + seen + ":\n" + Log);
         }
 
         /// <summary>The program being updated (the stand-in client in its own process) asks for the install.</summary>

@@ -79,6 +79,21 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.Entities
         /// <summary>
         /// Numeric value message
         /// </summary>
-        MessageNumeric = 113
+        MessageNumeric = 113,
+
+        /// <summary>
+        /// The host's start test message (header 201).
+        /// </summary>
+        MessageResponseStartTestCommand = (int)Common.Entities.TestCommand.StartTest,
+
+        /// <summary>
+        /// The host's test completed message (header 206).
+        /// </summary>
+        MessageResponseTestCompleted = (int)Common.Entities.TestCommand.UpdateSuccess,
+
+        /// <summary>
+        /// Stops the test when no rating map can be chosen.
+        /// </summary>
+        MessageTestStop = (int)Common.Entities.TestCommand.StopTest
     }
 }

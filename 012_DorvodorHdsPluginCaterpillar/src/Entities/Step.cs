@@ -28,6 +28,16 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.Entities
         /// <summary>
         ///  Maximum step down
         /// </summary>
-        MaxDown = 004
+        MaxDown = 004,
+
+        /// <summary>
+        /// At the maximum: only a step down is left
+        /// </summary>
+        StepDownDisabled = MaxUp,
+
+        /// <summary>
+        /// At the minimum: only a step up is left
+        /// </summary>
+        StepUpDisabled = MaxDown
     }
 }

@@ -300,7 +300,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
         {
             index++;
             this.Datapoint = this.Module.CreateDatapoint(uint.Parse(fields[index++]));
-            this.Datapoint.UpdateAttributes(DatapointAttributes.Displayable | DatapointAttributes.Subscribable);
+            this.Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             this.Datapoint.UpdateDescriptions();
             this.totalNumMaps = int.Parse(fields[index++]);
             this.TotalRatingNumber = this.totalNumMaps.ToString();
@@ -349,13 +349,13 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
                 for (int i = 0; i < NumberOfComponents; i++)
                 {
                     IXvdsDatapoint XD = this.Module.CreateDatapoint(Convert.ToUInt32(fields[index++]));
-                    XD.UpdateAttributes(DatapointAttributes.Displayable | DatapointAttributes.Subscribable);
+                    XD.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                     XD.UpdateDescriptions();
                     this.displayedDatapoints.Add(XD);
                 }
 
                 this.notDisplayedRatingNumberDP = this.Module.CreateDatapoint(Convert.ToUInt32(fields[index++]));
-                this.notDisplayedRatingNumberDP.UpdateAttributes(DatapointAttributes.Displayable | DatapointAttributes.Subscribable);
+                this.notDisplayedRatingNumberDP.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 this.notDisplayedRatingNumberDP.UpdateDescriptions();
 
                 if (int.TryParse(this.notDisplayedRatingNumberDP.Value, out this.setMap))
@@ -420,7 +420,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
         private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
         {
             IXvdsDatapoint dp = e.Datapoint;
-            dp.UpdateAttributes(DatapointAttributes.Subscribable);
+            dp.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             foreach (var datapoint in this.displayedDatapoints)
             {
                 if (datapoint.Id == e.Datapoint.Id)
@@ -483,7 +483,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             this.Module.SendMessageResponse(0, msg);
             if (this.testResult == null)
             {
-                this.testResult = new VehicleHistoryTestResult(this.Datapoint.LongDescription);
+                this.testResult = new VehicleHistoryTestResult(this.Datapoint.LongDescription, null);
             }
 
             this.testResultsDescription += Properties.Resources.StartTestRating + this.SelectedMap.Value;

@@ -252,7 +252,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 
             if (this.testResult == null)
             {
-                this.testResult = new VehicleHistoryTestResult(this.Datapoint.LongDescription);
+                this.testResult = new VehicleHistoryTestResult(this.Datapoint.LongDescription, null);
             }
         }
 

@@ -168,7 +168,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 					var unitId = uint.Parse(fields[fieldIndex++]);
 
 					Datapoint = Module.CreateDatapoint(unitId);
-					Datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.ContentTypeAttribute);
+					Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 					Datapoint.UpdateDescriptions();
 
 					DatapointsSubscribed.Add(Datapoint);
@@ -340,7 +340,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 			SolenoidPanelEnabled = true;
 
 			if (testResult == null)
-				testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+				testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
 
 			base.OnStart();
 		}

@@ -135,7 +135,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 			index++; // Count from decision point text is always 0.
 
 			Datapoint = Module.CreateDatapoint(uint.Parse(fields[index++]));
-			Datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.ContentTypeAttribute);
+			Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 			Datapoint.UpdateDescriptions();
 
 			Title = Datapoint.LongDescription;
@@ -147,7 +147,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 			ShowParameters = false;
 
 			if (testResult == null)
-				testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+				testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
 		}
 
 		private void HandleUpdateSuccessCommand(ref int index, string[] fields)
@@ -169,7 +169,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 				var dp = Module.CreateDatapoint(datapointCookie);
 				if (dp.Id != 0 && dp.Id < 0x0F000000)
 				{
-					dp.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.ContentTypeAttribute);
+					dp.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 					dp.UpdateDescriptions();
 					Parameters.Add(new UnprogrammableParameterModel(dp.LongDescription, dp.ValueWithUnit, dp.Id.ToString(), false));
 				}

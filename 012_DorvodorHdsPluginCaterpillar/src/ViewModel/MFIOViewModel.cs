@@ -75,7 +75,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             index++; // This is the count from the decision point text, which is always 2 for this one.
 
             Datapoint = Module.CreateDatapoint(uint.Parse(fields[index++]));
-            Datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.ContentTypeAttribute);
+            Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             Datapoint.UpdateDescriptions();
 
             ProgressText = Datapoint.ValueWithUnit;
@@ -84,7 +84,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             if (Convert.ToBoolean(short.Parse(fields[index++])))
             {
                 datapointTattleTale = Module.CreateDatapoint(uint.Parse(fields[index++]));
-                datapointTattleTale.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.ContentTypeAttribute);
+                datapointTattleTale.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 datapointTattleTale.UpdateDescriptions();
                 TattleTaleText = datapointTattleTale.LongDescription;
                 TattleTaleValue = datapointTattleTale.Value;
@@ -99,7 +99,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
         protected override void OnStart()
         {
             if (testResult == null)
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
 
             base.OnStart();
         }

@@ -83,7 +83,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
                 var value = Convert.ToUInt32(fields[index++]);
                 var dataPoint = Module.CreateDatapoint(value);
                 dataPoint.UpdateDescriptions();
-                dataPoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.ContentTypeAttribute);
+                dataPoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 subscribedDatapoints.Add(dataPoint);
             }
 
@@ -114,12 +114,12 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             Module.SubscribeDatapoints(subscribedDatapoints);
 
             if (testResult == null)
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
         }
 
         private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
         {
-            e.Datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.ContentTypeAttribute);
+            e.Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             for (int iIndex = 0; iIndex < NumberDatapoints; iIndex++)
             {
                 if (e.Datapoint.Id == subscribedDatapoints[iIndex].Id)

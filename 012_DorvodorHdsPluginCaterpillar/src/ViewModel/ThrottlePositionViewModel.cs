@@ -363,7 +363,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 			// HandleStartTestCommand.
 			if (this.testResult == null)
 			{
-				this.testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+				this.testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
 			}
 		}
 

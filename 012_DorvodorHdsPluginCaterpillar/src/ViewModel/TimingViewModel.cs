@@ -538,7 +538,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 			// description.
 			if (this.testResult == null)
 			{
-				this.testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+				this.testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
 			}
 		}
 

@@ -137,7 +137,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
             // Every received datapoint gets fresh descriptions and value text, but only the status
             // datapoint changes the buttons.
             e.Datapoint.UpdateDescriptions();
-            e.Datapoint.UpdateAttributes(DatapointAttributes.ValueText);
+            e.Datapoint.UpdateAttributes(DatapointAttributes.Value);
 
             if (statusDatapoint != null && e.Datapoint.Id == statusDatapoint.Id)
                 UpdateView();
@@ -147,7 +147,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
         {
             if (statusDatapoint != null)
             {
-                statusDatapoint.UpdateAttributes(DatapointAttributes.ValueText | DatapointAttributes.Value);
+                statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 StatusValue = statusDatapoint.ValueWithUnit;
 
                 // Active: the Start button acts as Stop, and Quit is disabled until the run ends.
@@ -245,7 +245,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
                 return null;
 
             var result = Module.GetCategoryById(categoryId);
-            return result.GetDatapoints(DatapointAttributes.ValueText | DatapointAttributes.Value).ToArray();
+            return result.GetDatapoints(DatapointAttributes.ValueWithUnits).ToArray();
         }
 
         private bool IsActive()
@@ -359,7 +359,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
             // Starts only when there is something to record and no recording is already running.
             if (recordingService.Datapoints?.Count > 0)
                 if (!recordingService.IsRecording)
-                    recordingService.StartRecording(StartRecordingReason.TestStart);
+                    recordingService.StartRecording(StartRecordingReason.Test);
         }
 
         private void StopRecording()

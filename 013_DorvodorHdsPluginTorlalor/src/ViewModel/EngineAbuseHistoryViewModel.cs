@@ -128,7 +128,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
             // This throws if field 2 did not resolve to a datapoint, because Datapoint is used
             // here without the null check from earlier. A result holding only the description is
             // recorded as soon as the screen starts.
-            VehicleHistoryTestResult testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+            VehicleHistoryTestResult testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             CommonServiceLocator.ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>().AddTestResult(testResult);
         }
 

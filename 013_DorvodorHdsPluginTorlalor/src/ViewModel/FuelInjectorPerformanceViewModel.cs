@@ -117,7 +117,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
             // to testResultDescription, and Cleanup stores them once.
             if (testResult == null)
             {
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
 
             testResultDescription += Base.Properties.Resources.TestStarted + System.Environment.NewLine;
@@ -414,7 +414,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
                 {
                     switch ((TestCommand)fieldVal)
                     {
-                        case TestCommand.TestStart:
+                        case TestCommand.StartTest:
                             HandleStartTestMessage(fields, ref i);
                             break;
                         case TestCommand.RoutineActiveMessage:

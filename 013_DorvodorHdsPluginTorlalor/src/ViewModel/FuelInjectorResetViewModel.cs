@@ -116,7 +116,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
             // success and failure lines into it before clearing them for the new round.
             if (testResult == null)
             {
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
             else
             {

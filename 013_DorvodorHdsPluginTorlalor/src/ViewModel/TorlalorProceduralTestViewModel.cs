@@ -625,7 +625,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
         {
             // Null when the module has no such datapoint; the engine state then falls back to the
             // first non-status parameter.
-            IXvdsDatapoint memeDp = Module.GetDatapoint(MiscpuMemeDPId);
+            IXvdsDatapoint memeDp = Module.GetDatapoint((int)MiscpuMemeDPId);
 
             if (ParameterList.Datapoints != null)
             {

@@ -180,11 +180,11 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
             IXvdsDatapoint pin = records[index].Pin.Datapoint;
             IXvdsDatapoint state = records[index].State.Datapoint; ;
 
-            pin.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
+            pin.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
 
             if (state != null)
             {
-                state.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
+                state.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
             }
 
             // The pin's value names the function wired to the output, and it decides whether input
@@ -239,8 +239,8 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
             var listDatapointsPins = Module.GetCategoryById(categoryIdForPins).GetDatapoints().ToList();
             var listDatapointsState = Module.GetCategoryById(categoryIdForState).GetDatapoints().ToList();
 
-            listDatapointsPins.ForEach(datapoint => datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit));
-            listDatapointsState.ForEach(datapoint => datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit));
+            listDatapointsPins.ForEach(datapoint => datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units));
+            listDatapointsState.ForEach(datapoint => datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units));
 
             Enumerable.Range(0, listDatapointsPins.Count).ToList().ForEach((index) =>
                 {

@@ -92,8 +92,8 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
         /// </summary>
         public void PopulateDatapoints()
         {
-            var pinDatapoints = Module.GetCategoryById((int)pinCategoryId).GetDatapoints(DatapointAttributes.BuildSubscription).ToList();
-            var stateDatapoints = Module.GetCategoryById((int)stateCategoryId).GetDatapoints(DatapointAttributes.BuildSubscription).ToList();
+            var pinDatapoints = Module.GetCategoryById((int)pinCategoryId).GetDatapoints(DatapointAttributes.ValueWithUnits).ToList();
+            var stateDatapoints = Module.GetCategoryById((int)stateCategoryId).GetDatapoints(DatapointAttributes.ValueWithUnits).ToList();
 
             for (int i = 0; i < pinDatapoints.Count; i++)
             {
@@ -154,7 +154,7 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
         public override void Cleanup()
         {
             // Throws if no 201 message set Datapoint before cleanup.
-            testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+            testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
 
             // The result is saved before unsubscribing, every time the view model is cleaned up.
             CommonServiceLocator.ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>().AddTestResult(testResult);

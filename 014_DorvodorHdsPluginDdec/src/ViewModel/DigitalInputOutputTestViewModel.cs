@@ -260,8 +260,8 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
         {
             IXvdsDatapoint pin = records[index].Pin.Datapoint;
             IXvdsDatapoint state = records[index].State.Datapoint;
-            pin.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
-            state.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
+            pin.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
+            state.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
             Function = pin.ValueWithUnit;
             ActualValue = state.ValueWithUnit;
             // Start stays disabled until an Open or Ground choice is made by the checkbox setters.
@@ -295,9 +295,9 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
             GetCategoryForPinAndState(out int categoryIdForPins, out int categoryIdForState);
 
             var listDatapointsPins = Module.GetCategoryById(categoryIdForPins).GetDatapoints().ToList();
-            listDatapointsPins.ForEach(datapoint => datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit));
+            listDatapointsPins.ForEach(datapoint => datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units));
             var listDatapointsState = Module.GetCategoryById(categoryIdForState).GetDatapoints().ToList();
-            listDatapointsState.ForEach(datapoint => datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit));
+            listDatapointsState.ForEach(datapoint => datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units));
             // Pairs are made by position, so the state category needs at least as many datapoints
             // as the pin category.
             Enumerable.Range(0, listDatapointsPins.Count).ToList().ForEach((index) =>

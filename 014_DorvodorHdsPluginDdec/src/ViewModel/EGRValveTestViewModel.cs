@@ -52,7 +52,7 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
                             egrValveStatus = Module.CreateDatapoint(uint.Parse(fields[i++]));
                             if (egrValveStatus != null)
                             {
-                                egrValveStatus.UpdateAttributes(DatapointAttributes.BuildSubscription);
+                                egrValveStatus.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                                 egrValveStatus.UpdateDescriptions();
                                 DatapointsSubscribed.Add(egrValveStatus);
                                 // The first value is appended now and each later reading is

@@ -116,9 +116,9 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
                 return;
             }
             dp.UpdateAttributes(
-                Xvds.DatapointAttributes.MAX_VAL |
-                Xvds.DatapointAttributes.MIN_VAL |
-                Xvds.DatapointAttributes.UNITS
+                Xvds.DatapointAttributes.MaxEnglishValue | Xvds.DatapointAttributes.MaxMetricValue |
+                Xvds.DatapointAttributes.MinEnglishValue | Xvds.DatapointAttributes.MinMetricValue |
+                Xvds.DatapointAttributes.Units
             );
             double highEnd;
             if (!Double.TryParse(dp.MaximumValue, out highEnd))

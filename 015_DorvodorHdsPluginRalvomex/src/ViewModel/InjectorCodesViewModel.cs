@@ -535,7 +535,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
                             var ii = 0;
                             foreach (var datapoint in datapointModels)
                             {
-                                datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
+                                datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
                                 this.InjectorCodes[ii].Isc = datapoint.ValueWithUnit;
                                 this.iscDatapoints.Add(datapoint);
                                 ii++;
@@ -554,7 +554,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
                             var ii = 0;
                             foreach (var datapoint in datapointModels)
                             {
-                                datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
+                                datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
                                 this.InjectorCodes[ii].Pir = datapoint.ValueWithUnit;
                                 this.pirDatapoints.Add(datapoint);
                                 ii++;
@@ -634,7 +634,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
             // Isc
             foreach (var da in this.iscDatapoints)
             {
-                da.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
+                da.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
                 this.InjectorCodes[injectorIndex].Isc = da.ValueWithUnit;
                 injectorIndex++;
             }
@@ -643,7 +643,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
             injectorIndex = 0;
             foreach(var da in this.pirDatapoints)
             {
-                da.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
+                da.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
                 this.InjectorCodes[injectorIndex].Pir = da.ValueWithUnit;
                 injectorIndex++;
             }

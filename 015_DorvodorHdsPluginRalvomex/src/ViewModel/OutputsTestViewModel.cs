@@ -113,7 +113,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
 					if (this.selectedTest != null)
 					{
 						this.datapointCheck = false;
-						this.selectedTest.Datapoint.UpdateAttributes(DatapointAttributes.Available | DatapointAttributes.Current);
+						this.selectedTest.Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 						this.ProgressTextCheck();
 						this.selectedTest.Datapoint.Subscribe();
 					}
@@ -269,7 +269,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
 				|| testId == RalvomexTestId.ActivateDigitalOutputPins;
 
             this.StartTestEnabled = false;
-            foreach (var datapoint in category.GetDatapoints(DatapointAttributes.Available | DatapointAttributes.Current))
+            foreach (var datapoint in category.GetDatapoints(DatapointAttributes.ValueWithUnits))
 			{
                 datapoint.UpdateDescriptions();
                 this.AvailableTests.Add(new DatapointModel(datapoint));

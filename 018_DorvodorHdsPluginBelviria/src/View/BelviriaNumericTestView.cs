@@ -1,6 +1,6 @@
 /*
- * An empty user control that the PluginView attribute binds to FormId.PartNumeric; its constructor
- * does nothing but load its markup.
+ * The numeric test's user control, which the PluginView attribute binds to FormId.PartNumeric; its
+ * constructor does nothing but load its markup.
  */
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Plugin.Base.Entities;
@@ -23,7 +23,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.View
         /// </summary>
         public BelviriaNumericTestView()
         {
-            // Loads the paired XAML, which declares no elements, so the view stays blank.
+            // Loads the paired XAML, which creates the view model as its DataContext.
             InitializeComponent();
         }
         #endregion

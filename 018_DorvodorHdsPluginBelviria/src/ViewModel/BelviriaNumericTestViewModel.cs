@@ -377,9 +377,9 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
             if (Datapoint != null)
             {
                 Datapoint.UpdateDescriptions();
-                Datapoint.UpdateAttributes(DatapointAttributes.GroupDescription 
-                    | DatapointAttributes.Description 
-                    | DatapointAttributes.MinimumAndMaximumValue);
+                Datapoint.UpdateAttributes(DatapointAttributes.Description
+                    | DatapointAttributes.MinEnglishValue | DatapointAttributes.MaxEnglishValue
+                    | DatapointAttributes.MinMetricValue | DatapointAttributes.MaxMetricValue);
 
                 // Limits and units are plain auto-properties, so change notifications for them and
                 // for UnitsNotEmpty are raised by hand.
@@ -723,7 +723,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
             // repeated starts don't restart it.
             if (recordingService.Datapoints?.Count > 0 && !recordingService.IsRecording)
             {
-                recordingService.StartRecording(StartRecordingReason.TestInProgress);
+                recordingService.StartRecording(StartRecordingReason.Test);
             }
         }
 

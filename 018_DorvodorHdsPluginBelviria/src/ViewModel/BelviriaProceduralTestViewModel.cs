@@ -428,7 +428,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
             // Starts only if there are datapoints to record and no recording is already running.
             if (recordingService.Datapoints?.Count > 0 && !recordingService.IsRecording)
             {
-                recordingService.StartRecording(StartRecordingReason.TestInProgress);
+                recordingService.StartRecording(StartRecordingReason.Test);
             }
         }
 

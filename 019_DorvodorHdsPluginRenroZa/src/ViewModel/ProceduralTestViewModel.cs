@@ -254,7 +254,7 @@ namespace Dorvodor.Hds.Plugin.RenroZa.ViewModel
             // Module_DatapointReceived then does nothing.
             if (categoryId != 0)
                 statusDatapoint = Module.GetCategoryById(categoryId)?
-                    .GetDatapoints(DatapointAttributes.Order | DatapointAttributes.Value | DatapointAttributes.Unit, true, true)
+                    .GetDatapoints(DatapointAttributes.ValueWithUnits, true, true)
                     .FirstOrDefault(x => x.LongDescription == Datapoint.LongDescription + " Status");
 
             // From here on, every datapoint the module reports reaches Module_DatapointReceived,
@@ -272,7 +272,7 @@ namespace Dorvodor.Hds.Plugin.RenroZa.ViewModel
                 {
                     // The event only identifies the datapoint that changed, so the value is
                     // refreshed before its text is checked.
-                    statusDatapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Unit);
+                    statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 
                     // Completion is recognised by substring in the value text, covering both a
                     // finished test and a time-expiry abort; any other value is shown as progress

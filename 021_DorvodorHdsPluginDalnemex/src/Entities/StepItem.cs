@@ -44,7 +44,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Entities
         {
             Status = StepStatus.Pending;
             this.datapoint = datapoint;
-            Datapoint.UpdateAttributes(DatapointAttributes.LongDescription | DatapointAttributes.Enumerations);
+            Datapoint.UpdateAttributes(DatapointAttributes.Description);
             Datapoint.UpdateDescriptions();
             DisplayType = DisplayType.None;
             PreconditionValues = new List<ConditionalValueModel>();
@@ -65,7 +65,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Entities
             {
                 if (!overrideValue)
                 {
-                    Datapoint.UpdateAttributes(DatapointAttributes.ValueMap);
+                    Datapoint.UpdateAttributes(DatapointAttributes.Value);
 
                     int iVal;
                     if (Int32.TryParse(Datapoint.Value, out iVal))

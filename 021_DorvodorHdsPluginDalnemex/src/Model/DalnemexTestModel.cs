@@ -183,7 +183,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Model
             ScreenId = int.Parse(fields[i++]);
             var testDatapointId = uint.Parse(fields[i++]);
             MainTestDatapoint = module.CreateDatapoint(testDatapointId);
-            MainTestDatapoint.UpdateAttributes(DatapointAttributes.LongDescription | DatapointAttributes.Enumerations);
+            MainTestDatapoint.UpdateAttributes(DatapointAttributes.Description);
             MainTestDatapoint.UpdateDescriptions();
 
 
@@ -228,7 +228,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Model
             for (var i = 0; i < numberOfSteps; i++)
             {
                 var step = new StepItem(associatedModule.CreateDatapoint(Convert.ToUInt32(fields[fieldsIndex++], CultureInfo.InvariantCulture)));
-                step.Datapoint.UpdateAttributes(DatapointAttributes.LongDescription | DatapointAttributes.Enumerations);
+                step.Datapoint.UpdateAttributes(DatapointAttributes.Description);
                 step.Datapoint.UpdateDescriptions();
 
                 //Pull preconditions for this step
@@ -254,7 +254,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Model
             {
                 var precondtionId = Convert.ToUInt32(fields[fieldsIndex++], CultureInfo.InvariantCulture);
                 var precondition = associatedModule.CreateDatapoint(precondtionId);
-                precondition.UpdateAttributes(DatapointAttributes.LongDescription | DatapointAttributes.Enumerations);
+                precondition.UpdateAttributes(DatapointAttributes.Description);
                 precondition.UpdateDescriptions();
                 // NumberStyles.None allows only plain digits, so a sign or a space in this field
                 // throws FormatException.
@@ -272,7 +272,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Model
             {
                 var dpId = Convert.ToUInt32(fields[fieldsIndex++], CultureInfo.InvariantCulture);
                 var dp = associatedModule.CreateDatapoint(dpId);
-                dp.UpdateAttributes(DatapointAttributes.LongDescription | DatapointAttributes.Enumerations);
+                dp.UpdateAttributes(DatapointAttributes.Description);
                 dp.UpdateDescriptions();
                 step.SupportDatapoints.Add(dp);
             }

@@ -1,5 +1,5 @@
 /*
- * A WPF user control tagged with FormId.RelativeCompression through PluginView, with CS1591, the
+ * A WPF user control tagged with FormId.DalnemexRelativeCompressionTest through PluginView, with CS1591, the
  * missing-XML-documentation warning, silenced for the whole file.
  */
 #pragma warning disable CS1591
@@ -11,7 +11,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.View {
     /// <summary>
     /// Interaction logic for RelativeCompressionView
     /// </summary>
-    [PluginView(FormId.RelativeCompression)]
+    [PluginView(FormId.DalnemexRelativeCompressionTest)]
     public partial class RelativeCompressionView : System.Windows.Controls.UserControl {
         
         /// <summary>

@@ -458,14 +458,14 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             foreach (IXvdsDatapoint datapoint in datapointsFromInit)
             {
                 datapoint.UpdateDescriptions();
-                datapoint.UpdateAttributes(DatapointAttributes.Live | DatapointAttributes.ChangeEvents);
+                datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 supportDatapointList.Add(datapoint);
             }
 
             foreach (IXvdsDatapoint datapoint in dalnemexTestData.Step.SupportDatapoints)
             {
                 datapoint.UpdateDescriptions();
-                datapoint.UpdateAttributes(DatapointAttributes.Live | DatapointAttributes.ChangeEvents);
+                datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 supportDatapointList.Add(datapoint);
             }
 
@@ -479,7 +479,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 foreach (var datapoint in supportDatapointList)
                 {
                     datapoint.UpdateDescriptions();
-                    datapoint.UpdateAttributes(DatapointAttributes.Live | DatapointAttributes.ChangeEvents | DatapointAttributes.AllowZeroPolling);
+                    datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 }
                 // A new DatapointModel wraps each datapoint, so the grid is rebuilt for each step
                 // rather than updated in place.
@@ -513,7 +513,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             subscriptionList.Except(Module.SubscribedDatapoints).ToList().ForEach(o =>
             {
                 subscribeList.Add(o);
-                o.UpdateAttributes(DatapointAttributes.Live | DatapointAttributes.ChangeEvents);
+                o.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             });
 
             // Checks both the pending list and the module's list so that the status datapoint is
@@ -663,7 +663,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
         /// </summary>
         private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
         {
-            e.Datapoint.UpdateAttributes(DatapointAttributes.Live | DatapointAttributes.ChangeEvents);
+            e.Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 
             // Only ids are compared, so a different object instance for the same status datapoint
             // still counts.
@@ -809,7 +809,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                         UnsubscribeAssosicatedDPs(true);
                         dalnemexTestData.MoveToNextStep();
                         dalnemexTestData.Step.Status = StepStatus.Pending;
-                        dalnemexTestData.MainTestDatapoint.UpdateAttributes(DatapointAttributes.Live | DatapointAttributes.ChangeEvents);
+                        dalnemexTestData.MainTestDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                         dalnemexTestData.MainTestDatapoint.UpdateDescriptions();
                         SetupPreconditionService();
                         CreateDPListAndRedraw();
