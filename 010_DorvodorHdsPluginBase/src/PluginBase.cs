@@ -376,7 +376,7 @@ namespace Dorvodor.Hds.Plugin.Base
                         break;
                     }
 
-                    dp.UpdateAttributes(DatapointAttributes.DisplayUnits);
+                    dp.UpdateAttributes(DatapointAttributes.Units);
                     // The limit depends on the datapoint's display units; with units other than
                     // RPM, KPH or MPH, value stays 0, so both limits become a maximum of zero.
                     string units = dp.Units.ToUpper();
@@ -412,7 +412,7 @@ namespace Dorvodor.Hds.Plugin.Base
                         break;
                     }
 
-                    dp.UpdateAttributes(DatapointAttributes.DisplayUnits);
+                    dp.UpdateAttributes(DatapointAttributes.Units);
                     string units = dp.Units.ToUpper();
 
                     if (units == "RPM")
@@ -573,7 +573,7 @@ namespace Dorvodor.Hds.Plugin.Base
             if (dp != null)
             {
                 dp.UpdateDescriptions();
-                dp.UpdateAttributes(DatapointAttributes.DisplayUnits);
+                dp.UpdateAttributes(DatapointAttributes.Units);
                 var model = new ConditionalValueModel(dp, trigger, Module.UnitType == UnitType.English ? englishValue : metricValue);
                 preconditions.Add(model);
                 return model;

@@ -12,13 +12,12 @@ using System.Windows;
 using System.Windows.Controls;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Controls;
-using Dorvodor.Hds.Common.Services.BitCommerce;
-using Dorvodor.Hds.Diagnostics;
 using Dorvodor.Hds.Plugin.Base;
 using Dorvodor.Hds.Plugin.Base.Entities;
-using Dorvodor.Hds.Plugin.Lmt.Model;
+using Dorvodor.Hds.Plugin.Lmt.Entities;
 using Dorvodor.Hds.Plugin.Lmt.Properties;
 using Dorvodor.Hds.Plugin.Lmt.View;
+using Dorvodor.Xvds;
 using Dorvodor.Hds.Plugin.Lmt.ViewModel;
 
 namespace Dorvodor.Hds.Plugin.Lmt

@@ -307,7 +307,6 @@ namespace Dorvodor.UpdateService
                     uaLaunchSuccess = this.eventServerConnected.WaitOne(DownloadTimeout);
                     if (uaLaunchSuccess)
                     {
-                        this.eventServerConnected.Reset();
                         Log.WriteLine("User agent connected to pipe server");
                     }
                     else

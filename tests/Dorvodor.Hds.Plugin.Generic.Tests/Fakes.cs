@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
-using System.Threading;
+using System.IO;
 using CommonServiceLocator;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.VehicleHistory.Data;
@@ -27,6 +27,8 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         public Func<string, object[], object> On = (name, args) => null;
         public Fake() : base(typeof(T)) => Object = (T)GetTransparentProxy();
         public T Object { get; }
+
+        public object[] Last(string name) => Calls.Last(c => c.Name == name).Args;
 
         public void Raise(string evt, object e) => (Props[evt] as Delegate)?.DynamicInvoke(Object, e);
 
@@ -59,7 +61,18 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             Module.On = (name, args) =>
                 name == "CreateDatapoint" ? Dp((uint)args[0]) :
                 name == "GetDatapoint" ? (Datapoints.TryGetValue(Convert.ToUInt32(args[0]), out var dp) ? dp.Object : null) :
+                name == "GetCategoryById" && Categories.TryGetValue((int)args[0], out var category) ? category :
                 name == "SendMessageResponse" || name.EndsWith("Datapoints") ? (object)true : null;
+        }
+
+        public readonly Dictionary<int, IXvdsCategory> Categories = new Dictionary<int, IXvdsCategory>();
+
+        /// <summary>A category whose datapoints are the given ones, whatever attributes are asked.</summary>
+        public void Category(int id, params uint[] ids)
+        {
+            var category = new Fake<IXvdsCategory>();
+            category.On = (name, args) => name == "GetDatapoints" ? ids.Select(i => Dp(i)).ToList() : null;
+            Categories[id] = category.Object;
         }
 
         public IXvdsDatapoint Dp(uint id, string value = "0", string units = "")
@@ -68,13 +81,18 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             {
                 dp = Datapoints[id] = new Fake<IXvdsDatapoint>();
                 dp.Props["Id"] = id; dp.Props["LongDescription"] = "Datapoint " + id; dp.Props["Module"] = Module.Object;
-                dp.Props["Value"] = value; dp.Props["Units"] = units; dp.Props["ValueWithUnit"] = value + " " + units;
-                dp.Props["RawValue"] = value; dp.Props["EnglishValue"] = value; dp.Props["MetricValue"] = value;
+                dp.Props["Units"] = units;
+                Set(id, value);
             }
             return dp.Object;
         }
 
-        public void Set(uint id, string value) => Datapoints[id].Props["Value"] = Datapoints[id].Props["RawValue"] = Datapoints[id].Props["EnglishValue"] = value;
+        public void Set(uint id, string value)
+        {
+            var p = Datapoints[id].Props;
+            p["Value"] = p["RawValue"] = p["EnglishValue"] = p["MetricValue"] = value;
+            p["ValueWithUnit"] = (value + " " + p["Units"]).Trim();
+        }
 
         public void Receive(uint id, string value) { Set(id, value); Module.Raise("DatapointReceived", new DatapointReceivedEventArgs(Dp(id))); }
 
@@ -82,16 +100,16 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
     }
 
     /// <summary>
-    /// The host's services, and a UI dispatcher on its own thread: the view models' UI work runs
-    /// there in order, and Ui.Flush waits for it. WPF's command manager does not run under Mono, so
-    /// the dispatcher drops what fails there.
+    /// The host's services, and the view models' UI thread, which is the test's own. The base view
+    /// model tells WPF's command manager of each change of its input and button flags, which has
+    /// no PresentationCore to run in under Mono: Flag sets such a flag as the view finds it, so the
+    /// view model's own setting of it is no change.
     /// </summary>
     static class Ui
     {
         public static readonly Fake<IVehicleHistoryStorage> History = new Fake<IVehicleHistoryStorage>();
         public static readonly Fake<IVehicleHistoryStorageService> HistoryService = new Fake<IVehicleHistoryStorageService>();
         public static readonly Fake<IRecordingService> Recording = new Fake<IRecordingService>();
-        public static readonly List<Exception> Dropped = new List<Exception>();
 
         static Ui()
         {
@@ -101,30 +119,26 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             SimpleIoc.Default.Register(() => new Fake<IDatapointService>().Object);
             SimpleIoc.Default.Register(() => new Fake<IQuickListService>().Object);
             ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
-            var ready = new ManualResetEvent(false);
-            var dispatcher = Type.GetType("System.Windows.Threading.Dispatcher, WindowsBase, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35");
-            var thread = new Thread(() =>
-            {
-                DispatcherHelper.Initialize();
-                var unhandled = dispatcher.GetEvent("UnhandledException");
-                unhandled.AddEventHandler(UiDispatcher, Delegate.CreateDelegate(unhandled.EventHandlerType, typeof(Ui).GetMethod(nameof(Drop), BindingFlags.NonPublic | BindingFlags.Static)));
-                ready.Set();
-                dispatcher.GetMethod("Run").Invoke(null, null);
-            }) { IsBackground = true };
-            thread.Start();
-            ready.WaitOne();
         }
 
-        static object UiDispatcher => typeof(DispatcherHelper).GetProperty("UIDispatcher").GetValue(null);
-
-        static void Drop(object sender, EventArgs e)
+        public static void Init()
         {
-            Dropped.Add((Exception)e.GetType().GetProperty("Exception").GetValue(e));
-            e.GetType().GetProperty("Handled").SetValue(e, true);
+            DispatcherHelper.Reset();
+            DispatcherHelper.Initialize();
+            History.Calls.Clear();
+            HistoryService.Calls.Clear();
         }
 
-        public static void Flush() => UiDispatcher.GetType().GetMethod("Invoke", new[] { typeof(Delegate), typeof(object[]) }).Invoke(UiDispatcher, new object[] { new Action(() => { }), new object[0] });
+        public static void Flag(Action set)
+        {
+            try { set(); } catch (FileNotFoundException e) when (e.Message.Contains("PresentationCore")) { }
+        }
 
-        public static void Init() { }
+        /// <summary>Runs a protected handler of the view model, as its command would.</summary>
+        public static void Call(object vm, string method, params object[] args)
+        {
+            try { vm.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, args); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+        }
     }
 }

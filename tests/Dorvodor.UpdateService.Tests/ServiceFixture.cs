@@ -68,7 +68,6 @@ namespace Dorvodor.UpdateService.Tests
                 if (attempt == 20) throw new TimeoutException("The service did not open its pipe:\n" + Log);
             }
             Assert.True(statuses.TryTake(out answer, 10000), "No answer to STATUS");
-            File.AppendAllText("/tmp/pt/answers.txt", answer.Status + "\n");
             return client;
         }
 

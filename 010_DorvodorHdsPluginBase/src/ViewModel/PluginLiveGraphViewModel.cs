@@ -207,7 +207,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
 
                 // request update.
                 // invoked only once so there shouldnt be any performance issues
-                dp.Datapoint.UpdateAttributes(DatapointAttributes.RawValue | DatapointAttributes.Value);
+                dp.Datapoint.UpdateAttributes(DatapointAttributes.Value);
 
                 this.AppendDataSeriesValue(tickCount, dp.Datapoint, pluginLiveDataChannelViewModel.ChannelDataSeries);
             }
@@ -354,7 +354,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
         {
             if (datapoint.Enumerations.Count > 0)
             {
-                datapoint.UpdateAttributes(DatapointAttributes.RawValue, UnitType.Raw);
+                datapoint.UpdateAttributes(DatapointAttributes.Value, UnitType.Raw);
                 if (int.TryParse(datapoint.RawValue?.Replace(",", string.Empty), System.Globalization.NumberStyles.HexNumber, null, out int rawValue))
                 {
                     var enumeration = datapoint.Enumerations.SingleOrDefault(o => o.Value == rawValue);

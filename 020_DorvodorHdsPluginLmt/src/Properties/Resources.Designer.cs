@@ -210,6 +210,12 @@ namespace Dorvodor.Hds.Plugin.Lmt.Properties {
             }
         }
 
+        public static string TestCannotContinue {
+            get {
+                return ResourceManager.GetString("TestCannotContinue", resourceCulture);
+            }
+        }
+
         public static string EngineStopped {
             get {
                 return ResourceManager.GetString("EngineStopped", resourceCulture);

@@ -450,7 +450,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             {
                 // The null-conditional makes a null list count as empty, so no recording starts
                 // without datapoints.
-                recordingService.StartRecording(StartRecordingReason.ManuallyRequested);
+                recordingService.StartRecording(StartRecordingReason.User);
             }
         }
 

@@ -19,6 +19,10 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 {
    public class InjectorBalanceViewModel : PluginViewModelBase
     {
+       // Host message numbers this screen switches on.
+       private const short TESTINIT = (short)TestCommand.StartTest, UPDATESUCCESS = (short)TestCommand.UpdateSuccess,
+           UPDATEFAILURE = (short)TestCommand.UpdateFailure, USERPROMPT = (short)TestCommand.SendMessageError;
+
        public class InjectorBalanceModel : ObservableObject
         {
            private string description;
@@ -145,7 +149,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                     break;
                 case 1:
                     progressText = Resources.InjBalString1;
-                    Module.SendMessageResponse((short) TestCommand.StartRPM, "0");
+                    Module.SendMessageResponse((short) TestCommand.OK, "0");
                     break;
                 case 2:
                     progressText = Resources.InjBalString2;
@@ -190,7 +194,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             }
             else if (StartText.Equals(BaseResources.Start)) testResultsDescription += Environment.NewLine;
 
-            Module.SendMessageResponse((short)TestCommand.StartRPM, string.Format("{0:d}§{1:d}", TestCommand.StartInjectorBalance,
+            Module.SendMessageResponse((short)TestCommand.OK, string.Format("{0:d}§{1:d}", TestCommand.StartInjectorBalance,
                                                                                   Injectors.First(inj=>inj.Selected).Index));
         }
 

@@ -17,12 +17,11 @@ using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Threading;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Common.MVVM.Commands;
+using Dorvodor.Hds.Plugin.Lmt.Entities;
 using Dorvodor.Hds.Plugin.Base.Properties;
 using Dorvodor.VehicleHistory.Data;
 using Dorvodor.Xvds;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
-using Dorvodor.Hds.Common.Define;
 
 namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 {
@@ -259,7 +258,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                         else
                         {
                             // Somehow we don't get unit for some datapoints, so fill them in
-                            currentValueDatapoint.UpdateAttributes(DatapointAttributes.Description | DatapointAttributes.Unit);
+                            currentValueDatapoint.UpdateAttributes(DatapointAttributes.Description | DatapointAttributes.Units);
                             CurrentValue = currentValueDatapoint.ValueWithUnit;
                         }
 
@@ -308,7 +307,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                         this.currentValueDatapoint = Module.CreateDatapoint(datapointId);
                         this.currentValueDatapoint.UpdateDescriptions();
                         // Somehow we don't get unit for some datapoints, so fill them in
-                        this.currentValueDatapoint.UpdateAttributes(DatapointAttributes.Description | DatapointAttributes.Unit);
+                        this.currentValueDatapoint.UpdateAttributes(DatapointAttributes.Description | DatapointAttributes.Units);
                         CurrentValue = currentValueDatapoint.ValueWithUnit;
                         this.currentValueDatapoint.Subscribe();
 
@@ -562,7 +561,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             // test result.
             if (this.testResult == null)
             {
-                this.testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                this.testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
         }
 

@@ -2,7 +2,7 @@
  * Drives a bidirectional control test in which each item, such as each cylinder injector, gets its
  * own button. A StartTest message from the module builds the buttons and their enum values,
  * subscribes the result datapoints and hooks Module_DatapointReceived. A click sends
- * GoToNextInSequence with that button's enum value and locks input until an UpdateSuccess,
+ * ExecuteTest with that button's enum value and locks input until an UpdateSuccess,
  * UpdateFailure or SendMessageError reply unlocks it. Replies and datapoint readings are appended
  * to one running description, which Cleanup stores as a vehicle history test result if at least
  * one button was pressed.
@@ -339,9 +339,9 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             }
 
             this.currentItem = index;
-            // Example: clicking the third button sends GoToNextInSequence, the test datapoint id
+            // Example: clicking the third button sends ExecuteTest, the test datapoint id
             // as a decimal number, and enumValues[2], separated by §.
-            var message = $"{(int)TestCommand.GoToNextInSequence}§{Datapoint.Id:d}§{enumValues[index]}";
+            var message = $"{(int)TestCommand.ExecuteTest}§{Datapoint.Id:d}§{enumValues[index]}";
             Module.SendMessageResponse((short)0, message);
         }
 

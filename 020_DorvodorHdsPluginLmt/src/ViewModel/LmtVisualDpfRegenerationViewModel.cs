@@ -29,6 +29,7 @@ using Dorvodor.Xvds;
 namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 {
     using Properties = Dorvodor.Hds.Plugin.Base.Properties;
+    using MessageType = Dorvodor.Hds.Plugin.Lmt.Entities.MessageType;
 
     /// <summary>
     /// OnStart and the fallback image path read Datapoint.LongDescription, which this class sets
@@ -423,7 +424,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 
             // The message is appended without a trailing newline, so the next log entry continues
             // on the same line.
-            testResultsDescription += Properties.Resources.TestCannotContinue + Environment.NewLine + message;
+            testResultsDescription += Dorvodor.Hds.Plugin.Lmt.Properties.Resources.TestCannotContinue + Environment.NewLine + message;
             StopRecording();
         }
 
@@ -453,7 +454,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             testResultsDescription += Datapoint.LongDescription + " " + Properties.Resources.Started + Environment.NewLine;
             StartRecording();
             // READY is sent as its decimal value after recording has been requested.
-            Module.SendMessageResponse((short)MessageType.MessageResponse, ((int)TestCommand.READY).ToString("d"));
+            Module.SendMessageResponse((short)MessageType.MessageResponse, ((int)TestCommand.START_TEST).ToString("d"));
         }
 
         /// <summary>
@@ -511,7 +512,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 
             if (statusDatapoint != null)
             {
-                statusDatapoint.UpdateAttributes(DatapointAttributes.SupportedStates | DatapointAttributes.CurrentState);
+                statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 // A value of "N/A" shows the start prompt instead of a status reading.
                 ProgressText = statusDatapoint.Value == "N/A" ? Properties.Resources.PressStartToBegin : Properties.Resources.RegenerationStatus + statusDatapoint.Value;
             }
@@ -679,7 +680,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             {
                 // Attributes and descriptions are refreshed before the model is built, so the
                 // model starts with current states and text.
-                datapoint.UpdateAttributes(DatapointAttributes.SupportedStates | DatapointAttributes.CurrentState | DatapointAttributes.StateFlags);
+                datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 datapoint.UpdateDescriptions();
 
                 var model = new DatapointModel(datapoint);
@@ -830,7 +831,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         /// </summary>
         private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
         {
-            if (Module.ConnectionStatus == ConnectionStatus.Disconnected)
+            if (Module.ConnectionStatus == ConnectionStatus.VehicleDisconnected)
             {
                 return;
             }
@@ -841,7 +842,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             if (e.Datapoint == statusDatapoint)
             {
                 // Refreshes the state attributes so Value shows the current state text.
-                statusDatapoint.UpdateAttributes(DatapointAttributes.SupportedStates | DatapointAttributes.CurrentState);
+                statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 ProgressText = Properties.Resources.RegenerationStatus + e.Datapoint.Value;
             }
             else
@@ -860,7 +861,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         {
             if (recordingService.Datapoints?.Count > 0 && !recordingService.IsRecording)
             {
-                recordingService.StartRecording(StartRecordingReason.RecorderActivated);
+                recordingService.StartRecording(StartRecordingReason.Test);
             }
         }
 

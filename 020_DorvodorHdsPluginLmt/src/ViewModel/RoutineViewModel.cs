@@ -632,7 +632,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                 double increment = (endValue - startValue) / (numTicks - 1);
                 bool foundValue = false;
 
-                Datapoint.UpdateAttributes(DatapointAttributes.References);
+                Datapoint.UpdateAttributes(DatapointAttributes.ReferenceUrl);
                 if (Datapoint != null)
                 {
                     foreach (string reference in Datapoint.ReferenceUrl.Split(new char[] { '§' }))
@@ -982,7 +982,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             Datapoint = Module.CreateDatapoint(udi);
             Datapoint.UpdateAttributes(DatapointAttributes.Value);
             Datapoint.UpdateDescriptions();
-            Datapoint.UpdateAttributes(DatapointAttributes.References);
+            Datapoint.UpdateAttributes(DatapointAttributes.ReferenceUrl);
             
             if (Datapoint.ReferenceUrl != null)
             {
@@ -1018,7 +1018,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             }
 
             //Check if this routine is a Ford or any other OEM that has calibrations
-            if (Datapoint.GetContainerCategories(XvdsCategoryType.Calibration).Count() > 0)
+            if (Datapoint.GetContainerCategories(XvdsCategoryType.Programmable).Count() > 0)
             {
                 IsInCalibrationsTab = true;
             }

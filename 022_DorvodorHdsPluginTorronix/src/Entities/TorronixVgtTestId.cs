@@ -18,6 +18,10 @@ namespace Dorvodor.Hds.Plugin.Torronix.Entities
         /// <summary>
         /// Vgt calibration uds.
         /// </summary>
-        VgtCalibrationUds = 3
+        VgtCalibrationUds = 3,
+
+        VgtCalibrationK2Uds = 4,
+
+        VgtCalibrationLoadUds = 5
     }
 }

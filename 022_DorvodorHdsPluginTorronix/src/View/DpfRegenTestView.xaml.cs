@@ -3,7 +3,6 @@
  * and attaches no view model, so any DataContext must come from elsewhere.
  */
 using Dorvodor.Hds.Plugin.Base.Entities;
-using Dorvodor.Hds.Plugin.Torronix.Helper;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,5 +1,5 @@
 /*
- * Logged aftertreatment data screen, also registered under FORM_VOL_TABLE_VIEW, that loads its
+ * Logged aftertreatment data screen of the aftertreatment service test, that loads its
  * layout and gives it a new TorronixAFTSystemLoggedDataViewModel.
  */
 using Dorvodor.Hds.Plugin.Base.Entities;
@@ -7,7 +7,7 @@ using Dorvodor.Hds.Plugin.Torronix.ViewModel;
 
 namespace Dorvodor.Hds.Plugin.Torronix.View
 {
-    [PluginView(FormId.FORM_VOL_TABLE_VIEW)]
+    [PluginView(FormId.TorronixAFTServiceRegenTest)]
     public partial class TorronixAFTSystemLoggedData
     {
         #region Public Methods

@@ -8,8 +8,10 @@
 using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Models;
+using Dorvodor.Hds.Plugin.Base.ViewModel;
 using Dorvodor.Hds.Plugin.Torronix.Model;
 using Dorvodor.VehicleHistory.Data;
+using Dorvodor.Xvds;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -69,7 +71,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             Datapoint.UpdateDescriptions();
             var category = int.Parse(fields[3]);
             var data = Module.GetCategoryById(category);
-            var points = data.GetDatapoints(DatapointAttributes.ValueAndUnit);
+            var points = data.GetDatapoints(DatapointAttributes.ValueWithUnits);
             DatapointsSubscribed.AddRange(points);
             recordDatapoints = points.Select(o => new DatapointModel(o)).ToList();
 
@@ -118,7 +120,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             // upon cleanup (if user presses Quit), create an empty result if none exists
             if (testResult == null)
             {
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
              
                 var storage = CommonServiceLocator.ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>();
                 storage.AddTestResult(testResult);

@@ -17,7 +17,6 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
     using GalaSoft.MvvmLight.CommandWpf;
     using GalaSoft.MvvmLight.Messaging;
     using global::Dorvodor.Hds.Common.Entities;
-    using global::Dorvodor.Hds.Common.Helpers;
     using global::Dorvodor.Hds.Common.Models;
     using global::Dorvodor.Hds.Plugin.Base.ViewModel;
     using global::Dorvodor.Xvds;
@@ -130,7 +129,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
                 switch (command)
                 {
                     // Accepted, but it changes no state and sends no Continue reply.
-                    case (short)TestCommand.EnableQuitTest:
+                    case (short)TestCommand.QuitTestEnabled:
                         break;
                     case (short)TestCommand.StartSpecialTest:
                         HandleStartSpecialTestMessage(fields);
@@ -149,21 +148,21 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
                         // start is hidden and disabled; any other text does the opposite.
                         AbortTestVisible = fields[1] == Plugin.Base.Properties.Resources.Abort;
                         StartTestVisible = StartTestEnabled = fields[1] != Plugin.Base.Properties.Resources.Abort;
-                        Module.SendMessageResponse((short)TestCommand.Continue, string.Empty);
+                        Module.SendMessageResponse((short)TestCommand.OK, string.Empty);
                         break;
                     case (short)TestCommand.AutoStart:
                         // Only replies with Continue.
-                        Module.SendMessageResponse((short)TestCommand.Continue, string.Empty);
+                        Module.SendMessageResponse((short)TestCommand.OK, string.Empty);
                         break;
                     case (short)TestCommand.ShowTestMessage:
                         ProgressText = fields[1];
-                        Module.SendMessageResponse((short)TestCommand.Continue, string.Empty);
+                        Module.SendMessageResponse((short)TestCommand.OK, string.Empty);
                         break;
-                    case (short)TestCommand.EnableStartTest:
+                    case (short)TestCommand.StartTestEnabled:
                         // Only the exact text "1" enables start; "0", "true" or anything else
                         // disables it.
                         StartTestEnabled = fields[1].Equals("1");
-                        Module.SendMessageResponse((short)TestCommand.Continue, string.Empty);
+                        Module.SendMessageResponse((short)TestCommand.OK, string.Empty);
                         break;
                 }
             }
@@ -234,7 +233,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             {
                 // Codes 1 to 14 get a Continue reply; codes of 15 or more and negative codes only
                 // update the text and the quit button.
-                Module.SendMessageResponse((short)TestCommand.Continue, string.Empty);
+                Module.SendMessageResponse((short)TestCommand.OK, string.Empty);
             }
         }
 
@@ -251,9 +250,9 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             }
             else if (resultDatapoint != null && result == (int)TestResult.TimeOut)
             {
-                // UpdateAttributes is called with Enumerated and Valid before Value is read, and
+                // UpdateAttributes is called with Value before Value is read, and
                 // that value is appended after the failure label and a space.
-                resultDatapoint.UpdateAttributes(DatapointAttributes.Enumerated | DatapointAttributes.Valid);
+                resultDatapoint.UpdateAttributes(DatapointAttributes.Value);
                 content = Plugin.Base.Properties.Resources.TestFailedWithColon + " " + resultDatapoint.Value;
             }
             else
@@ -311,7 +310,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             ProgressText = GetTestInProgressInformation();
             // The payload is the decimal value of TestCommand.StartTest (the d format writes the
             // enum's number), a § separator and 0.
-            Module.SendMessageResponse((short)TestCommand.Continue, string.Format("{0:d}§{1}", TestCommand.StartTest, 0));
+            Module.SendMessageResponse((short)TestCommand.OK, string.Format("{0:d}§{1}", TestCommand.StartTest, 0));
         }
 
         private void OnAbort()

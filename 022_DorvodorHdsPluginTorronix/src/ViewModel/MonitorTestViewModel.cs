@@ -628,7 +628,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             {
                 IXvdsCategory category = Module.GetCategoryById(int.Parse(fields[fieldIndex]));
 
-                foreach (IXvdsDatapoint d in category.GetDatapoints(DatapointAttributes.Metric | DatapointAttributes.Reset))
+                foreach (IXvdsDatapoint d in category.GetDatapoints(DatapointAttributes.ValueWithUnits))
                 {
                     d.UpdateDescriptions();
                     yield return d;
@@ -645,8 +645,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
                     if (d != null)
                     {
-                        d.UpdateAttributes(DatapointAttributes.Metric | DatapointAttributes.OBD | DatapointAttributes.Request |
-                             DatapointAttributes.Reset | DatapointAttributes.Snapshot);
+                        d.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                         d.UpdateDescriptions();
                         yield return d;
                     }
@@ -677,7 +676,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             // nothing starts, Cleanup's IsRecording check skips the recording branch.
             if (recordingService.Datapoints?.Count > 0 && !recordingService.IsRecording)
             {
-                this.recordingService.StartRecording(StartRecordingReason.TestPlayback);
+                this.recordingService.StartRecording(StartRecordingReason.Test);
             }
         }
 

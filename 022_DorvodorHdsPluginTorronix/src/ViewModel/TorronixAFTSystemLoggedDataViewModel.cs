@@ -17,7 +17,6 @@ using Dorvodor.Hds.Common.Models;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Plugin.Base.Properties;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
-using Dorvodor.Hds.Plugin.Base.ViewModel.Messages;
 using Dorvodor.VehicleHistory.Data;
 using Dorvodor.Xvds;
 
@@ -349,7 +348,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
                 // append associated datapoints after
                 var category = Module.GetCategoryById(associatedCategoryId);
                 // An unknown category gives null here, which leaves the list empty.
-                var catDatapoints = category?.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Descriptions | DatapointAttributes.Type, true, true);
+                var catDatapoints = category?.GetDatapoints(DatapointAttributes.Value | DatapointAttributes.Description, true, true);
 
                 if (catDatapoints != null && catDatapoints.Count > 0)
                 {
@@ -364,7 +363,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             foreach (var datapoint in datapoints)
             {
                 datapoint.UpdateDescriptions();
-                datapoint.UpdateAttributes(DatapointAttributes.Units | DatapointAttributes.Value | DatapointAttributes.Descriptions);
+                datapoint.UpdateAttributes(DatapointAttributes.Units | DatapointAttributes.Value | DatapointAttributes.Description);
             }
 
             // The base class's subscription list is shared by all six tables and grows with each
@@ -470,8 +469,8 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             }
             else if (resultDatapoint != null && (result == 94 || testId == ProceduralTestId.DPFRegeneration))
             {
-                resultDatapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Descriptions);
-                resultMessage = Datapoint.LongDescription + " " + Torronix.Properties.Resources.FailedWithColon + " " + resultDatapoint.Value;
+                resultDatapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Description);
+                resultMessage = Datapoint.LongDescription + " " + Plugin.Torronix.Properties.Resources.FailedWithColon + " " + resultDatapoint.Value;
             }
             else if (testId != ProceduralTestId.DPFRegeneration)
             {

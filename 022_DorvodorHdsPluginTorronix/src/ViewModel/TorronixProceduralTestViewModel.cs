@@ -11,6 +11,7 @@
 using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Models;
+using Dorvodor.Hds.Plugin.Base.ViewModel;
 using Dorvodor.Hds.Plugin.Torronix.Model;
 using Dorvodor.VehicleHistory.Data;
 using Dorvodor.Xvds;
@@ -286,7 +287,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             } // if no message from the module, make one (for DPF regen and CEV)
             else if (resultDatapoint != null && (actionId == 94 || testId == ProceduralTestId.DPFRegeneration))
             {
-                resultDatapoint.UpdateAttributes(DatapointAttributes.ValueAndUnit);
+                resultDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 message = $"{Datapoint.LongDescription} {Properties.Resources.FailedWithColon} {resultDatapoint.Value}";
             }
             else if (testId != ProceduralTestId.DPFRegeneration)
@@ -402,7 +403,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             // Looks up the results category by a case-insensitive match of its description; if no
             // category matches, the list stays empty and no dialog is shown.
             List<IXvdsDatapoint> results = new List<IXvdsDatapoint>();
-            var categories = Module.GetCategories(XvdsCategoryType.ParamSpecificTestData, true);
+            var categories = Module.GetCategories(XvdsCategoryType.Tests, true);
             var cat = Properties.Resources.NOxConversionTestResultsCategoryName;
             foreach (var category in categories)
             {
@@ -430,7 +431,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             {
                 // get info for display
                 point.UpdateDescriptions();
-                point.UpdateAttributes(DatapointAttributes.ValueAndUnit);
+                point.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             }
 
             // Needs at least 13 datapoints in the category, and each row has its own fixed run of
@@ -612,7 +613,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             // Created only once, so later starts add to the same record.
             if (testResult == null)
             {
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
 
             testResultsDescription += Base.Properties.Resources.TestStarted + Environment.NewLine;

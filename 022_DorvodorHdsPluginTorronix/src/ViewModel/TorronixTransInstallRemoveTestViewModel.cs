@@ -14,7 +14,6 @@ using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Plugin.Base.Properties;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
-using Dorvodor.Hds.Plugin.Base.ViewModel.Messages;
 using Dorvodor.VehicleHistory.Data;
 
 namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
@@ -176,7 +175,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
                     // The next field is the extended code, followed by one value field. An unknown
                     // code uses only the code field.
-                    case TestCommand.ExtendedCommand:
+                    case TestCommand.SetLabel:
                         switch (int.Parse(fields[i++]))
                         {
                             case ExtendedTestCommand.SetStartButtonLabel:

@@ -20,6 +20,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
     using Dorvodor.Hds.Common.Entities;
     using Dorvodor.Hds.Common.Models;
     using Dorvodor.Hds.Common.Services;
+    using Dorvodor.Hds.Plugin.Base.ViewModel;
     using Dorvodor.Xvds;
 
     /// <summary>Serves as the basis upon which all LMT test plugins are built.</summary>
@@ -269,7 +270,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
             // Input is blocked until the vehicle's reply reaches ParseMessage; the d format sends
             // the enum as its integer value.
             TestAcceptingInput = false;
-            Module.SendMessageResponse(0, $"{TestCommand.ContinueRequested:d}");
+            Module.SendMessageResponse(0, $"{TestCommand.TestStart:d}");
             StartTestButtonClicked?.Invoke(this, EventArgs.Empty);
         }
 
@@ -289,16 +290,16 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
                 return;
             }
 
-            // Fetches the category's datapoints with the READ and CATEGORIES attributes, then
-            // refreshes each one's descriptions, units and read attribute before display.
+            // Fetches the category's datapoints with their values and descriptions, then
+            // refreshes each one's descriptions, value and units before display.
             var datapoints = Module.GetCategoryById(associatedCatId).GetDatapoints(
-                DatapointAttributes.READ | DatapointAttributes.CATEGORIES,
+                DatapointAttributes.Value | DatapointAttributes.Description,
                 true,
                 true);
             foreach (var datapoint in datapoints)
             {
                 datapoint.UpdateDescriptions();
-                datapoint.UpdateAttributes(DatapointAttributes.READ | DatapointAttributes.UNIT);
+                datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             }
             // Added to the subscription list so OnViewActivated subscribes them and Cleanup later
             // unsubscribes them.

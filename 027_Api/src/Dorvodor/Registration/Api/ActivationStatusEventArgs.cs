@@ -6,6 +6,11 @@ namespace Dorvodor.Registration.Api
     {
         private readonly ActivationStatus status;
 
+        public ActivationStatusEventArgs(ActivationStatus status)
+        {
+            Status = status;
+        }
+
         public ActivationStatus Status { get; }
     }
 }

@@ -28,5 +28,53 @@ namespace Dorvodor.Registration.Api
         public string DownloadFileName { get => this.downloadFileName; set => this.downloadFileName = value; }
         public string DownloadFolderPath { get => this.downloadFolderPath; set => this.downloadFolderPath = value; }
         public string DownloadFullPath => Path.Combine(this.downloadFolderPath, this.downloadFileName);
+
+        public Download()
+        {
+            this.downloadDoneLock = new object();
+        }
+
+        /// <summary>
+        /// Starts downloading DownloadUri to DownloadFullPath; the outcome comes as DownloadSucceeded or DownloadFailed.
+        /// </summary>
+        public void Start()
+        {
+            lock (this.downloadDoneLock)
+            {
+                Directory.CreateDirectory(this.downloadFolderPath);
+                this.webClient = new WebClient();
+                this.webClient.DownloadProgressChanged += (s, e) => this.DownloadProgressChanged?.Invoke(this, e);
+                this.webClient.DownloadFileCompleted += this.WebClient_DownloadFileCompleted;
+                this.webClient.DownloadFileAsync(this.downloadUri, this.DownloadFullPath);
+            }
+        }
+
+        public void Cancel() => this.webClient?.CancelAsync();
+
+        private void WebClient_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
+        {
+            lock (this.downloadDoneLock)
+            {
+                this.downloadUri = null;
+            }
+
+            if (e.Error != null || e.Cancelled)
+            {
+                this.DownloadFailed?.Invoke(this, new StringEventArgs(e.Error?.Message ?? "Download cancelled."));
+            }
+            else
+            {
+                this.DownloadSucceeded?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public void Dispose()
+        {
+            if (!this.isDisposed)
+            {
+                this.isDisposed = true;
+                this.webClient?.Dispose();
+            }
+        }
     }
 }

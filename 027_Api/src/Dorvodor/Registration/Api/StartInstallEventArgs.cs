@@ -8,6 +8,12 @@ namespace Dorvodor.Registration.Api
 
         private string message;
 
+        public StartInstallEventArgs(bool startedSuccessfully, string message)
+        {
+            StartedSuccessfully = startedSuccessfully;
+            Message = message;
+        }
+
         public bool StartedSuccessfully { get; private set; }
 
         public string Message { get; private set; }

@@ -8,6 +8,11 @@ namespace Dorvodor.Registration.Api
 
         private string message;
 
+        public StringEventArgs(string message)
+        {
+            Message = message;
+        }
+
         public bool StartedSuccessfully { get; }
 
         public string Message { get; private set; }

@@ -9,12 +9,18 @@ namespace Dorvodor.Registration.Api
 
         private List<Installer> installers;
 
+        public UpdateResults(UpdateResultCode resultCode, List<Installer> installers)
+        {
+            ResultCode = resultCode;
+            Installers = installers ?? new List<Installer>();
+        }
+
         public UpdateResultCode ResultCode { get; private set; }
 
         public List<Installer> Installers { get; private set; }
 
-        public Installer Upgrade { get; }
+        public Installer Upgrade => Installers.Find(i => i.IsUpgrade);
 
-        public Installer Update { get; }
+        public Installer Update => Installers.Find(i => !i.IsUpgrade);
     }
 }

@@ -6,6 +6,12 @@ namespace Dorvodor.Registration.Api
 
         private bool remindLater;
 
+        public UpgradeAvailableResponse(bool doNotShowAgain, bool remindLater)
+        {
+            DoNotShowAgain = doNotShowAgain;
+            RemindLater = remindLater;
+        }
+
         public bool DoNotShowAgain { get; private set; }
 
         public bool RemindLater { get; private set; }

@@ -1,5 +1,5 @@
 using System.Drawing;
-using Dorvodor.Registration.API;
+using Dorvodor.Registration.Api;
 
 namespace Dorvodor.Registration.Gui
 {

@@ -1,10 +1,10 @@
 using System.Windows.Forms;
-using Dorvodor.Registration.API;
+using Dorvodor.Registration.Api;
 
 namespace Dorvodor.Registration.Gui
 {
     partial class FormCheckForUpdates
     {
-        private UpdateResult.UpdateResultCode _result;
+        private UpdateResultCode _result;
     }
 }

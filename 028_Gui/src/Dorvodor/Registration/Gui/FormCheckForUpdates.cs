@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Dorvodor.Registration.API;
+using Dorvodor.Registration.Api;
 
 namespace Dorvodor.Registration.Gui
 {

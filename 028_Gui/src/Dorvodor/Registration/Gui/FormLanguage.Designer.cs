@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-using Dorvodor.Registration.API;
+using Dorvodor.Registration.Api;
 
 namespace Dorvodor.Registration.Gui
 {

@@ -3,7 +3,7 @@ using System.Drawing.Printing;
 using System.Text;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Dorvodor.Registration.API;
+using Dorvodor.Registration.Api;
 
 namespace Dorvodor.Registration.Gui
 {

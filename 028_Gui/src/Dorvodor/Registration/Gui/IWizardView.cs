@@ -1,4 +1,4 @@
-using Dorvodor.Registration.API;
+using Dorvodor.Registration.Api;
 
 namespace Dorvodor.Registration.Gui
 {

@@ -12,6 +12,17 @@ namespace Dorvodor.Registration.Gui
         protected readonly IWizardView _parent;
         protected PictureBox _logoPictureBox;
 
+        public WizardView()
+        {
+        }
+
+        public WizardView(IWizardView parent)
+        {
+            _parent = parent;
+        }
+
+        public IWizardView GetParentView() => _parent;
+
         [DllImport("user32.dll")]
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool SetForegroundWindow(IntPtr hWnd);

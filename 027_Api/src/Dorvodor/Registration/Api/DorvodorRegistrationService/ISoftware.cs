@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.ServiceModel;
+using Dorvodor.Hds.Shell.SoftwareServiceReference;
 namespace Dorvodor.Registration.Api.DorvodorRegistrationService
 {
     [GeneratedCode("System.ServiceModel", "4.0.0.0")]

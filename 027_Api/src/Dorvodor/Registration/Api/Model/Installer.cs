@@ -25,6 +25,19 @@ namespace Dorvodor.Registration.Api.Model
 
         #region Constructors
 
+        public Installer(string name, Uri sourceLocation, Version version, bool isUpgrade, string commandLine = null, string message = null, Uri marketingPage = null)
+        {
+            Name = name;
+            SourceLocation = sourceLocation;
+            FileName = System.IO.Path.GetFileName(sourceLocation.LocalPath);
+            _version = version;
+            _isUpgrade = isUpgrade;
+            _commandLine = commandLine;
+            _message = message;
+            _marketingPage = marketingPage;
+            Location = Location.Server;
+        }
+
         #endregion Constructors
 
         #region Properties

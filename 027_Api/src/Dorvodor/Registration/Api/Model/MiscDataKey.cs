@@ -1,8 +1,6 @@
 using Dorvodor.Registration.Api.Model.Serializable;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Json;
-using Dorvodor.RegistrationDLL;
-using OSInterop;
 using Microsoft.Win32;
 using System.Security.Cryptography;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using OSInterop;
 using Dorvodor.Registration.Api.Model.Serializable;
 using System.Security;
 

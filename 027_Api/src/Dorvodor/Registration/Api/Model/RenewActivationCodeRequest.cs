@@ -1,6 +1,5 @@
 using Dorvodor.Registration.Api.Model.Serializable;
 using System.Xml.Serialization;
-using Dorvodor.RegistrationDLL;
 using System.Security;
 using System.Runtime.Serialization.Json;
 using System.Runtime.Serialization;

@@ -1,4 +1,3 @@
-using Dorvodor.RegistrationDLL;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

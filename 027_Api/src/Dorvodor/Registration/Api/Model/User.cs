@@ -1,6 +1,5 @@
 using Dorvodor.Registration.Api.Model.Serializable;
 using System.Xml.Serialization;
-using Dorvodor.RegistrationDLL;
 using System.Security;
 using System.Security.Cryptography;
 using System.Runtime.Serialization.Json;

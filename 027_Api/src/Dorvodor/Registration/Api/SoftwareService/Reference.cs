@@ -37,9 +37,9 @@ namespace Dorvodor.Registration.Api.SoftwareService {
         /// <remarks/>
         public event GetHelpMenuItemsCompletedEventHandler GetHelpMenuItemsCompleted;
 
-        public string Url { get; set; }
+        public new string Url { get => base.Url; set => base.Url = value; }
 
-        public bool UseDefaultCredentials { get; set; }
+        public new bool UseDefaultCredentials { get => base.UseDefaultCredentials; set => base.UseDefaultCredentials = value; }
     }
 
     /// <remarks/>

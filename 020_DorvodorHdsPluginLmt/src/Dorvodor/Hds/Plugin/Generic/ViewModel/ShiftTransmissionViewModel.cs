@@ -11,16 +11,12 @@ using System;
 using System.Collections.ObjectModel;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Entities;
-using Dorvodor.Hds.Common.Services.BitCommerce;
-using Dorvodor.Hds.Common.Services.BitCommerce.Contracts;
-using Dorvodor.Hds.Diagnostics;
 using Dorvodor.Hds.Plugin.Base;
 using Dorvodor.Hds.Plugin.Base.Entities;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
+using Dorvodor.Hds.Plugin.Lmt.Entities;
 using Dorvodor.Hds.Plugin.Lmt.Model;
-using Dorvodor.Hds.Services;
 using Dorvodor.Hds.Plugin.Lmt.Properties;
-using Dorvodor.Hds.Plugin.Base.Services.BitCommerce;
 using Dorvodor.VehicleHistory.Data;
 using Dorvodor.Xvds;
 using GalaSoft.MvvmLight.Command;
@@ -111,7 +107,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             // The current gear is requested on the bus at once, and its value, which must parse as
             // an integer from 1 to 6, picks the starting tile.
-            currentGearDatapoint.UpdateAttributes(DatapointAttributes.BusRequestNow);
+            currentGearDatapoint.UpdateAttributes(DatapointAttributes.Value);
             ChangeSelectedGear(int.Parse(currentGearDatapoint.Value));
         }
 

@@ -1,0 +1,69 @@
+using System;
+using System.Linq;
+using Dorvodor.Hds.Plugin.Base.ViewModel;
+using Dorvodor.Hds.Plugin.Dalnemex.Entities;
+using Dorvodor.Hds.Plugin.Dalnemex.Model;
+using Dorvodor.Hds.Plugin.Tests;
+using Xunit;
+using Resources = Dorvodor.Hds.Plugin.Dalnemex.Properties.Resources;
+
+namespace Dorvodor.Hds.Plugin.Dalnemex.Tests
+{
+    // Not under Mono: the selection view model disables Start while it is built, and Start of the guided test
+    // (also the relative compression view's) disables it and may raise the warning dialog: the base view model
+    // announces Start's state to WPF's CommandManager through the UI dispatcher, neither of which runs there. The
+    // guided test's step updates read PluginBase's precondition view model, whose class holds WPF controls.
+    public class DalnemexTests
+    {
+        public DalnemexTests() => Services.Start();
+
+        static string[] Message(string text) => text.Split('§');
+
+        [Fact]
+        public void Test_model_reads_steps_warnings_timing_and_selections_from_the_start_message_and_walks_the_steps()
+        {
+            var module = new CategoryModule { Categories = { [7] = new uint[] { 130, 131 } } };
+            var model = new DalnemexTestModel();
+            model.ParseFromStartMessage(module, Message(
+                "201§254§100§2§110§1§120§1§50§1§111§1§112§0§0§2§Manual end: hold the button§2§1§9§True§1§30§True§0§15§5§Delay§Wait§Seconds§7"));
+
+            Assert.Equal(254, model.ScreenId);
+            Assert.Equal(120u, model.Step.PreconditionValues.Single().Datapoint.Id);
+            Assert.Equal(new uint[] { 111 }, model.Step.SupportDatapoints.Select(dp => dp.Id));
+            Assert.Equal(DisplayType.List, model.Step.DisplayType);
+            Assert.Equal(new[] { Resources.MafCalibrationCaution }, model.HtmlStreams);
+            Assert.Equal(TimeSpan.FromSeconds(90), model.CountDownTime);
+            Assert.Equal((0, 15, 5, Resources.DelayColon, "Seconds"), (model.DelaySetup.Minimum, model.DelaySetup.Maximum,
+                model.DelaySetup.Default, model.DelaySetup.Label, model.DelaySetup.Units));
+            Assert.Equal(new uint[] { 130, 131 }, model.Selections.Select(dp => dp.Id));
+
+            model.SelectionData = 40;
+            Assert.Equal("207§1§110§0§130§40§", model.StartTestCommand);
+            Assert.Equal(StepStatus.Pending, model.Step.Status);
+            module.Receive(110, "1");
+            model.Step.Update();
+            Assert.Equal(StepStatus.Running, model.Step.Status);
+
+            Assert.True(model.MoveToNextStep());
+            Assert.Equal(DisplayType.Graph, model.Step.DisplayType);
+            Assert.False(model.MoreStepsLeft || model.MoveToNextStep());
+            Assert.Equal(112u, model.Step.Datapoint.Id);
+        }
+
+        [Fact]
+        public void Guided_test_offers_the_delay_and_the_skip_of_its_first_step_and_subscribes_that_step()
+        {
+            var module = new FakeModule();
+            var vm = (PluginViewModelBase)Activator.CreateInstance(   // internal to the plugin, as its views create it
+                typeof(Resources).Assembly.GetType("Dorvodor.Hds.Plugin.Dalnemex.ViewModel.SimpleTestViewModel"), true);
+            vm.Module = module;
+            vm.ParseMessage(Message("201§254§100§2§110§0§1§111§0§112§0§0§0§§0§False§0§0§True§0§15§5§Delay§Wait§Seconds§0"));
+
+            Assert.Equal($" {Resources.SelectDelayNotes} {Resources.SkipStandardTestNote}", vm.ProgressText);
+            Assert.Equal("0 - 15 Seconds", vm.GetType().GetProperty("NumericRange").GetValue(vm));
+            Assert.Equal("5", vm.GetType().GetProperty("NumericValue").GetValue(vm));
+            Assert.Equal(new uint[] { 111 }, vm.ParameterList.Datapoints.Select(dp => dp.Datapoint.Id));
+            Assert.Equal(new uint[] { 111, 110 }, module.Subscribed.Select(dp => dp.Id));
+        }
+    }
+}

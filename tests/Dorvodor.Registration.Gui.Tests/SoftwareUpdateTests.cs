@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Dorvodor.Registration.Api;
+using Dorvodor.Registration.Gui.Forms;
+using Xunit;
+
+namespace Dorvodor.Registration.Gui.Tests
+{
+    public class SoftwareUpdateTests : IClassFixture<Display>
+    {
+        private readonly Display display;
+
+        public SoftwareUpdateTests(Display display)
+        {
+            this.display = display;
+            SoftwareUpdateAccess.Instance.Initialize(1, new Version(1, 0), display.Server.Prefix + "Software.asmx");
+        }
+
+        private static Button Button(Form form, string text) => form.Controls.OfType<Button>().Single(b => b.Text == text);
+
+        [Fact]
+        public void UpdateSoftware_WithoutTheUpdateService_SavesTheUpdateLocally()
+        {
+            string saved = Path.Combine(display.Folder, "saved", "DorvodorHds-1.1.exe");
+            using (var form = new FormUpdateSoftware { AskUpgrade = (u, f) => new UpgradeAvailableResponse(false, true), AskSaveFileName = name => saved })
+            {
+                var presenter = new SoftwareUpdatePresenter(form);
+                presenter.CheckForUpdates(false);
+
+                Assert.Contains("Version 1.1.0.0 is available.", form.MessageText);
+                Assert.Same(presenter.Results.Update, presenter.ToInstall);
+
+                Button(form, "Update").PerformClick();
+
+                Assert.True(Display.PumpUntil(() => form.MessageText.StartsWith("The update has been saved")), form.MessageText);
+                Assert.Equal("installer 1.1", File.ReadAllText(saved));
+                Assert.True(Button(form, "OK").Visible);
+            }
+        }
+
+        [Fact]
+        public void UpgradeAvailable_UpgradeNowRemindLaterAndDoNotShowAgain()
+        {
+            string[] answers = { "Upgrade now", "Remind me later", "Don't show again" };
+            var timer = new Timer { Interval = 200 };
+            int answered = 0;
+            timer.Tick += (s, e) =>
+            {
+                FormUpgradeAvailable dialog = Application.OpenForms.OfType<FormUpgradeAvailable>().FirstOrDefault();
+                if (dialog != null && answered < answers.Length)
+                {
+                    Button(dialog, answers[answered++]).PerformClick();
+                }
+            };
+            timer.Start();
+
+            using (var form = new FormUpdateSoftware())
+            {
+                var presenter = new SoftwareUpdatePresenter(form);
+                presenter.CheckForUpdates(true);
+                Assert.Same(presenter.Results.Upgrade, presenter.ToInstall);
+
+                presenter.CheckForUpdates(true);
+                Assert.Same(presenter.Results.Update, presenter.ToInstall);
+                Assert.Null(SoftwareUpdateAccess.Instance.CheckForUpdates(false).Upgrade);
+
+                presenter.CheckForUpdates(true);
+                Assert.Equal(2, SoftwareUpdateAccess.Instance.DoNotShowUpgradeMajorVersion);
+                form.CloseView();
+            }
+            timer.Dispose();
+
+            using (var dialog = new FormUpgradeAvailable { DoNotShowAgainEnabled = false })
+            {
+                dialog.Show();
+                Assert.False(Button(dialog, "Don't show again").Enabled);
+            }
+        }
+
+        [Fact]
+        public void CheckForUpdates_WithoutTheServer_TellsItCouldNotConnect()
+        {
+            SoftwareUpdateAccess.Instance.Initialize(1, new Version(1, 0), "http://127.0.0.1:1/Software.asmx");
+            using (var form = new FormUpdateSoftware())
+            {
+                new SoftwareUpdatePresenter(form).CheckForUpdates(false);
+
+                Assert.Equal("The update server could not be reached.", form.MessageText);
+                Assert.True(Button(form, "OK").Visible);
+                Assert.False(Button(form, "Update").Visible);
+            }
+        }
+    }
+}
