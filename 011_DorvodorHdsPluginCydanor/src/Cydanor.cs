@@ -37,7 +37,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor
                 IXvdsDatapoint xvdsDatapoint = Module.GetDatapoint((Udi) Udi.VehicleSpeed);
                 if (xvdsDatapoint == null) return;
 
-                xvdsDatapoint.UpdateAttributes(DatapointAttributes.AttributeRanges);
+                xvdsDatapoint.UpdateAttributes(DatapointAttributes.Units);
                 if (xvdsDatapoint.Units.ToUpper() == "RPM")
                 {
                     vsThreshold = 15;

@@ -21,6 +21,7 @@ namespace Dorvodor.UpdateService
         private Boolean running = false;
         private List<Server> servers;
         private ManualResetEvent eventServerConnected;
+        private readonly ManualResetEvent eventUserAgentConnected = new ManualResetEvent(false);
         private DorvodorWebClient webClient;
 
         private Installer installer;
@@ -163,7 +164,7 @@ namespace Dorvodor.UpdateService
             this.SendStatus(installer);
             Log.WriteLine("Told Application we are about to install.");
 
-            foreach(var server in servers)
+            foreach(var server in servers.ToArray())
             {
                 Log.WriteLine("Waiting for Server's client to close.");
                 if (server.Client != null && server.Client.ProcessName.Equals(UserAgentProcessName) == false && server.Client.HasExited == false)
@@ -273,6 +274,7 @@ namespace Dorvodor.UpdateService
                 if(File.Exists(uaPath))
                 {
                     Log.WriteLine("Trying to start user agent: " + uaPath);
+                    this.eventUserAgentConnected.Reset();
                     ApplicationLoader.PROCESS_INFORMATION procInfo;
                     if (ApplicationLoader.StartProcessAndBypassUAC(uaPath, out procInfo))
                     {
@@ -304,7 +306,7 @@ namespace Dorvodor.UpdateService
                 if (uaLaunchSuccess)
                 {
                     Log.WriteLine("Waiting for user agent to connect to pipe server...");
-                    uaLaunchSuccess = this.eventServerConnected.WaitOne(DownloadTimeout);
+                    uaLaunchSuccess = this.eventUserAgentConnected.WaitOne(DownloadTimeout);
                     if (uaLaunchSuccess)
                     {
                         Log.WriteLine("User agent connected to pipe server");
@@ -510,6 +512,7 @@ namespace Dorvodor.UpdateService
             }
             Log.WriteLine("Server Connected now. " + msg);
             this.eventServerConnected.Set();
+            this.eventUserAgentConnected.Set();
             this.CheckIfResumingInstallation();
         }
 

@@ -138,5 +138,28 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
 
             Assert.Equal(new[] { "207§ASK=2;§1=1234§" }, car.Replies);
         }
+
+        [Fact]
+        public void Calibrations_send_nothing_for_values_the_vehicle_would_refuse()
+        {
+            var module1450 = new Vehicle(1450);
+            module1450.Dp(7);
+            var text = new StringCalibrationViewModel { Module = module1450.Module.Object };
+            text.ParseMessage("201§x§7§0§0§8".Split('§'));
+            text.NewValue = "SHORT";
+            Ui.Call(text, "OnStart");
+            var number = new NumericCalibrationViewModel { Module = car.Module.Object };
+            car.Dp(5, "1");
+            number.ParseMessage("201§x§5§0§0§10§20".Split('§'));
+            number.Value = "12a";
+            Ui.Call(number, "OnStart");
+            var password = new PasswordCalibrationViewModel { Module = car.Module.Object };
+            password.UpdatePasswordCommand.Execute(null);
+
+            Assert.Equal(Base.Properties.Resources.IncorrectMessageLength, text.ErrorMessage);
+            Assert.Equal(Base.Properties.Resources.IncorrectFormat, number.ErrorMessage);
+            Assert.Equal(Properties.Resources.PasswordCannotBeEmpty, password.ErrorMessage);
+            Assert.Empty(module1450.Replies.Concat(car.Replies));
+        }
     }
 }

@@ -86,6 +86,22 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Variable_argument_routine_starts_and_takes_its_shutdown_time_from_the_vehicle()
+        {
+            car.Dp(40);
+            car.Dp(81, "00:10:00");
+            car.Datapoints[81].Props["LongDescription"] = "Regeneration test time";
+            car.Category(80, 81);
+            var vm = new VariableArgumentRoutineViewModel { Module = car.Module.Object };
+            vm.ParseMessage($"201§x§40§80§{(int)Base.Entities.VariableArgumentTestId.ParkRegen}§0".Split('§'));
+            Ui.Flag(() => vm.TestAcceptingInput = false);
+            Ui.Call(vm, "OnStart");
+
+            Assert.Equal(new[] { "207" }, car.Replies);
+            Assert.Equal(599, Ui.Call(vm, "GetAutoShutdownThreadRunTime"));
+        }
+
+        [Fact]
         public void Aft_history_lists_each_record_and_follows_its_readings()
         {
             car.Dp(1);

@@ -80,7 +80,7 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             if (!Datapoints.TryGetValue(id, out var dp))
             {
                 dp = Datapoints[id] = new Fake<IXvdsDatapoint>();
-                dp.Props["Id"] = id; dp.Props["LongDescription"] = "Datapoint " + id; dp.Props["Module"] = Module.Object;
+                dp.Props["Id"] = id; dp.Props["Udi"] = (int)id; dp.Props["LongDescription"] = "Datapoint " + id; dp.Props["Module"] = Module.Object;
                 dp.Props["Units"] = units;
                 Set(id, value);
             }
@@ -135,10 +135,10 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         /// <summary>Runs a protected handler of the view model, as its command would.</summary>
-        public static void Call(object vm, string method, params object[] args)
+        public static object Call(object vm, string method, params object[] args)
         {
-            try { vm.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, args); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            try { return vm.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, args); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); return null; }
         }
     }
 }

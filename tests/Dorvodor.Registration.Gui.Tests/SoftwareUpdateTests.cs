@@ -41,17 +41,20 @@ namespace Dorvodor.Registration.Gui.Tests
         }
 
         [Fact]
-        public void UpgradeAvailable_UpgradeNowRemindLaterAndDoNotShowAgain()
+        public void UpgradeAvailable_UpgradeNowDoNotShowAgainAndRemindLater()
         {
-            string[] answers = { "Upgrade now", "Remind me later", "Don't show again" };
-            var timer = new Timer { Interval = 200 };
+            string[] answers = { "Upgrade now", "Don't show again", "Remind me later" };
+            var enabled = new bool[answers.Length];
             int answered = 0;
+            var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
                 FormUpgradeAvailable dialog = Application.OpenForms.OfType<FormUpgradeAvailable>().FirstOrDefault();
-                if (dialog != null && answered < answers.Length)
+                if (dialog != null)
                 {
-                    Button(dialog, answers[answered++]).PerformClick();
+                    Button button = Button(dialog, answers[answered]);
+                    enabled[answered++] = Button(dialog, "Don't show again").Enabled;
+                    if (button.Enabled) button.PerformClick(); else dialog.Close();
                 }
             };
             timer.Start();
@@ -62,21 +65,17 @@ namespace Dorvodor.Registration.Gui.Tests
                 presenter.CheckForUpdates(true);
                 Assert.Same(presenter.Results.Upgrade, presenter.ToInstall);
 
-                presenter.CheckForUpdates(true);
+                presenter.CheckForUpdates(false);
                 Assert.Same(presenter.Results.Update, presenter.ToInstall);
                 Assert.Null(SoftwareUpdateAccess.Instance.CheckForUpdates(false).Upgrade);
 
                 presenter.CheckForUpdates(true);
-                Assert.Equal(2, SoftwareUpdateAccess.Instance.DoNotShowUpgradeMajorVersion);
+                Assert.True(SoftwareUpdateAccess.Instance.RemindUpgradeLater);
                 form.CloseView();
             }
             timer.Dispose();
 
-            using (var dialog = new FormUpgradeAvailable { DoNotShowAgainEnabled = false })
-            {
-                dialog.Show();
-                Assert.False(Button(dialog, "Don't show again").Enabled);
-            }
+            Assert.Equal(new[] { false, true, false }, enabled); // "don't show again" only on a check of its own
         }
 
         [Fact]

@@ -1,12 +1,9 @@
 using Dorvodor.Registration.Api;
 using Dorvodor.UpdateService.Common;
-using Microsoft.Win32;
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -24,7 +21,7 @@ namespace Dorvodor.UpdateService.Tests
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "UpdateServiceTests-" + Guid.NewGuid().ToString("N"));
         public readonly int Port = FreePort();
-        public readonly StringBuilder Log = new StringBuilder();
+        private readonly StringBuilder log = new StringBuilder();
         private readonly DownloadServer downloads;
         private readonly Process service;
 
@@ -48,15 +45,17 @@ namespace Dorvodor.UpdateService.Tests
             start.EnvironmentVariables["PATH"] = stubs + ":" + Environment.GetEnvironmentVariable("PATH");
             start.EnvironmentVariables["MSIEXEC_LOG"] = Path.Combine(Folder, "msiexec.log");
             service = Process.Start(start);
-            service.OutputDataReceived += (s, e) => { lock (Log) Log.AppendLine(e.Data); };
-            service.ErrorDataReceived += (s, e) => { lock (Log) Log.AppendLine(e.Data); };
+            service.OutputDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
+            service.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
             service.BeginOutputReadLine();
             service.BeginErrorReadLine();
         }
 
+        public string Log { get { lock (log) return log.ToString(); } }
+
         public string InstallerSettings => Path.Combine(Path.GetTempPath(), "InstallerSettings.xml");
 
-        public string Url(string name, int port = 0) => $"http://127.0.0.1:{(port == 0 ? Port : port)}/{name}";
+        public string Url(string name) => $"http://127.0.0.1:{Port}/{name}";
 
         /// <summary>A connected client (027's InstallerClient) that collects each status it is sent after the answer to its STATUS.</summary>
         internal InstallerClient Connect(BlockingCollection<Installer> statuses, out Installer answer)
@@ -83,20 +82,16 @@ namespace Dorvodor.UpdateService.Tests
         }
 
         /// <summary>The program being updated (the stand-in client in its own process) asks for the install.</summary>
-        public string RequestInstall(string path, string arguments)
+        public void RequestInstall(string path, string arguments)
         {
-            // This process's clients must be gone: the service closes every client but the user agent for the install.
+            // This process's clients must be gone: the service closes every client but the user agent for the install
+            // (under Mono, the user agent too: processes run by mono are all named mono-sgen there).
             Thread.Sleep(1000);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "DorvodorUpdateAgent.exe")}\" INSTALL App \"{path}\" \"{arguments}\"")
-            {
-                UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
-            };
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "DorvodorUpdateAgent.exe")}\" INSTALL App \"{path}\" \"{arguments}\"") { UseShellExecute = false };
             using (Process requester = Process.Start(start))
             {
-                string output = requester.StandardOutput.ReadToEnd() + requester.StandardError.ReadToEnd();
                 requester.WaitForExit();
-                return output;
             }
         }
 
@@ -109,7 +104,7 @@ namespace Dorvodor.UpdateService.Tests
             return bytes;
         }
 
-        public static int FreePort()
+        private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();

@@ -67,7 +67,7 @@ namespace Dorvodor.UpdateService.Tests
         [Fact]
         public void DownloadGoesThroughAUsersProxyWhenTheUrlCantBeFetchedDirectly()
         {
-            // A user whose Internet settings name the download stand-in as proxy; nothing listens on the URL's own port.
+            // A user whose Internet settings name the download stand-in as proxy; the URL's host doesn't resolve.
             const string sid = "S-1-5-21-1000";
             byte[] address = Encoding.ASCII.GetBytes("127.0.0.1:" + service.Port);
             var settings = new byte[16 + address.Length + 4];
@@ -84,7 +84,7 @@ namespace Dorvodor.UpdateService.Tests
             string target = Path.Combine(service.Folder, "proxied", "app.msi");
             using (var client = service.Connect(statuses, out _))
             {
-                client.Download(new Installer("App", service.Url("app.msi", ServiceFixture.FreePort())) { DownloadPath = target });
+                client.Download(new Installer("App", "http://updates.invalid/app.msi") { DownloadPath = target });
 
                 Installer result = service.WaitFor(statuses, e => e.Status != InstallerStatus.Downloading);
                 Assert.True(result.Status == InstallerStatus.Downloaded, result.Error + "\n" + service.Log);
@@ -100,7 +100,7 @@ namespace Dorvodor.UpdateService.Tests
             File.Copy(Path.Combine(service.Folder, "served", "app.msi"), package);
 
             service.RequestInstall(package, "/i /qn");
-            while (service.Log.ToString().Contains("Saving installer settings") == false) Thread.Sleep(100);
+            while (service.Log.Contains("Saving installer settings") == false) Thread.Sleep(100);
             Thread.Sleep(500);
 
             var statuses = new BlockingCollection<Installer>();
@@ -118,6 +118,7 @@ namespace Dorvodor.UpdateService.Tests
             string package = Path.Combine(service.Folder, "served", "unsigned.msi");
 
             service.RequestInstall(package, "/i");
+            while (service.Log.Contains("Installer failed to verify") == false) Thread.Sleep(100);
 
             var statuses = new BlockingCollection<Installer>();
             using (service.Connect(statuses, out Installer answer))

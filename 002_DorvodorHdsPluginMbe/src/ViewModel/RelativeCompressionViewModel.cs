@@ -92,7 +92,7 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
         private void HandleStartSpecialTestMessage( string[] fields )
         {
             Datapoint = Module.CreateDatapoint( uint.Parse( fields[ 2 ] ) );
-            Datapoint.UpdateAttributes( DatapointAttributes.Enabled );
+            Datapoint.UpdateAttributes( DatapointAttributes.Value );
             Datapoint.UpdateDescriptions();
 
             for ( var i = 0; i < 6; i++ )

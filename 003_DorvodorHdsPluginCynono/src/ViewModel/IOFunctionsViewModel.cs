@@ -103,7 +103,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
                 {
                     var dp = datapoints[datapointsInEachColumn * col + i];
                     dp.UpdateDescriptions();
-                    dp.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.FullValue);
+                    dp.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
                     model.DatapointModels.Add(new DatapointModel(dp));
                 }
 

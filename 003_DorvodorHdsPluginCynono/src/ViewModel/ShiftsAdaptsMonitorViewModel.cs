@@ -209,7 +209,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
                     uint datapointId = Convert.ToUInt32(data[dataIndex++], System.Globalization.CultureInfo.InvariantCulture);
                     var datapoint = Module.CreateDatapoint(datapointId);
                     // Each value is requested in its string form.
-                    datapoint.UpdateAttributes(DatapointAttributes.StringValue);
+                    datapoint.UpdateAttributes(DatapointAttributes.Value);
                     datapoint.UpdateDescriptions();
                     // Added to the shared list, which is subscribed once after both tables are
                     // built.
@@ -238,7 +238,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
                 {
                     uint datapointId = Convert.ToUInt32(data[dataIndex++], System.Globalization.CultureInfo.InvariantCulture);
                     var datapoint = Module.CreateDatapoint(datapointId);
-                    datapoint.UpdateAttributes(DatapointAttributes.StringValue);
+                    datapoint.UpdateAttributes(DatapointAttributes.Value);
                     datapoint.UpdateDescriptions();
                     DatapointsSubscribed.Add(datapoint);
                     recordModel.DatapointModels.Add(new DatapointModel(datapoint));

@@ -703,7 +703,7 @@ namespace Dorvodor.Hds.Plugin.MirabexAir.ViewModel
         IXvdsDatapoint dataPoint = Module.CreateDatapoint(uint.Parse(fields[++index]));
         dataPoint.UpdateDescriptions();
 
-        dataPoint.UpdateAttributes((DatapointAttributes.Synchronous | DatapointAttributes.Asynchronous));
+        dataPoint.UpdateAttributes((DatapointAttributes.Value | DatapointAttributes.Units));
         this.wheelDatapoints.Add(dataPoint);
         this.wheelsZeroed.Add(dataPoint.Id, true);
       }
@@ -715,7 +715,7 @@ namespace Dorvodor.Hds.Plugin.MirabexAir.ViewModel
       var vinDP = Module.GetDatapoint((Udi)IdentificationUdi);
       if (vinDP != null)
       {
-        vinDP.UpdateAttributes(DatapointAttributes.Synchronous);
+        vinDP.UpdateAttributes(DatapointAttributes.Value);
         if (vinDP.Value == Resources.IABS)
         {
           this.isTcsIII = true;
@@ -947,7 +947,7 @@ namespace Dorvodor.Hds.Plugin.MirabexAir.ViewModel
       // and 61 to the fourth. A UDI outside 59 to 62 gets no port, so no wheel ever monitors it.
       foreach (IXvdsDatapoint dp in datapoints)
       {
-        dp.UpdateAttributes(DatapointAttributes.ResolutionVdsPid);
+        dp.UpdateAttributes(DatapointAttributes.Udi);
         if (dp.Udi == 59)
         {
           if (this.isTcsIII)
@@ -1329,7 +1329,7 @@ namespace Dorvodor.Hds.Plugin.MirabexAir.ViewModel
       bool result = false;
       // Attributes and descriptions are refreshed so that Units and EnglishValue reflect this
       // report before they are compared.
-      e.Datapoint.UpdateAttributes(DatapointAttributes.Synchronous | DatapointAttributes.Asynchronous | (DatapointAttributes)0x1000);
+      e.Datapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units | (DatapointAttributes)0x1000);
       e.Datapoint.UpdateDescriptions();
       if (e.Datapoint.Units.ToUpper() == Resources.RpmUpperCase)
       {

@@ -75,7 +75,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                         i++;
                         var udi = UInt32.Parse(fields[i++]);
                         Datapoint = Module.CreateDatapoint(udi);
-                        Datapoint.UpdateAttributes(Xvds.DatapointAttributes.RequiredAttributes);
+                        Datapoint.UpdateAttributes(Xvds.DatapointAttributes.All);
                         Datapoint.UpdateDescriptions();
 
                         var assocnumber = int.Parse(fields[i++]);

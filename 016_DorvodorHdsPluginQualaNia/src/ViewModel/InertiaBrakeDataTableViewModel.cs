@@ -112,7 +112,7 @@ namespace Dorvodor.Hds.Plugin.QualaNia.ViewModel
             if (testResult == null &&
                 Datapoint != null)
             {
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
         }
 

@@ -165,7 +165,7 @@ namespace Dorvodor.Hds.Plugin.Generic.Model
                     {
                         // Refreshes the datapoint's ValueWithUnit before copying it, so a step
                         // with no samples shows the current reading in all three cells.
-                        Datapoint.UpdateAttributes(Dorvodor.Xvds.DatapointAttributes.ValueWithUnit);
+                        Datapoint.UpdateAttributes(Dorvodor.Xvds.DatapointAttributes.ValueWithUnits);
                         curr.Minimum = curr.Maximum = curr.Average = Datapoint.ValueWithUnit;
                     }
                     else

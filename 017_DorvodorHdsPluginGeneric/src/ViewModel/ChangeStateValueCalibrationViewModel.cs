@@ -282,7 +282,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             if (!string.IsNullOrEmpty(EnteredValue) && numericCalDatapoint != null)
             {
                 // Unit attributes are refreshed so the unit strings appended below are current.
-                numericCalDatapoint.UpdateAttributes(Xvds.DatapointAttributes.InputWithUnits);
+                numericCalDatapoint.UpdateAttributes(Xvds.DatapointAttributes.EnglishValue | Xvds.DatapointAttributes.MetricValue);
                 // When both unit systems use the same unit, both strings get the numeric part.
                 // Otherwise only the string for Module.UnitType gets it, and the other keeps just
                 // the state. For example, "Enable" with EnteredValue "30" and units "min" becomes
@@ -380,7 +380,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // The datapoint is subscribed and its value and strings are refreshed before the list
             // is built, because the preselection below compares against ValueWithUnit.
             Module.SubscribeDatapoints(new List<IXvdsDatapoint>() { Datapoint });
-            Datapoint.UpdateAttributes(Xvds.DatapointAttributes.Value | Xvds.DatapointAttributes.Strings);
+            Datapoint.UpdateAttributes(Xvds.DatapointAttributes.Value | Xvds.DatapointAttributes.Units);
 
             Enums = new ObservableCollection<EnumItem>();
             for (int i = 0; i < enumCalibrationValues; i++)
@@ -428,8 +428,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 ValueEntryEnabled = true;
                 Module.SubscribeDatapoints(new List<IXvdsDatapoint>() { numericCalDatapoint });
                 numericCalDatapoint.UpdateDescriptions();
-                numericCalDatapoint.UpdateAttributes(Xvds.DatapointAttributes.InputWithUnits | Xvds.DatapointAttributes.TimeStamp | Xvds.DatapointAttributes.LongDescriptions);
-                numericCalDatapoint.UpdateAttributes(Xvds.DatapointAttributes.Value | Xvds.DatapointAttributes.Strings);
+                numericCalDatapoint.UpdateAttributes(Xvds.DatapointAttributes.EnglishValue | Xvds.DatapointAttributes.MetricValue | Xvds.DatapointAttributes.EnglishUnits | Xvds.DatapointAttributes.MetricUnits);
+                numericCalDatapoint.UpdateAttributes(Xvds.DatapointAttributes.Value | Xvds.DatapointAttributes.Units);
 
                 // Bounds are kept as strings. CheckBounds parses them only when a value is sent.
                 strMinValue = fields[++fieldIndex];
@@ -459,7 +459,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             try
             {
-                e.Datapoint.UpdateAttributes(Xvds.DatapointAttributes.Value | Xvds.DatapointAttributes.Strings);
+                e.Datapoint.UpdateAttributes(Xvds.DatapointAttributes.Value | Xvds.DatapointAttributes.Units);
                 // Every arriving datapoint is refreshed, but only the numeric one updates the
                 // displayed value.
                 if (e.Datapoint.Id == numericCalDatapoint.Id)

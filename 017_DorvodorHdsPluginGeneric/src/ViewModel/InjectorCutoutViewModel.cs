@@ -534,7 +534,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                                 // Replaces the default warm-up threshold and applies the same unit
                                 // conversion as SetupStaticPrecondition.
                                 desiredPreconVal = double.Parse(fields[index++]);
-                                if (Module.UnitType == UnitType.Standard)
+                                if (Module.UnitType == UnitType.Metric)
                                 {
                                     desiredPreconVal = (desiredPreconVal - 32) / 1.8;
                                 }
@@ -601,7 +601,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             }
             // This conversion also runs when neither datapoint was found, and then it applies to
             // whatever value desiredPreconVal already held.
-            if (Module.UnitType == UnitType.Standard)
+            if (Module.UnitType == UnitType.Metric)
             {
                 desiredPreconVal = (desiredPreconVal - 32) / 1.8;
             }

@@ -317,7 +317,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // is replaced on each save.
             if (testResult == null)
             {
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
         }
 
@@ -810,7 +810,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         {
             if ((recordingService.Datapoints?.Count > 0) && !recordingService.IsRecording)
             {
-                recordingService.StartRecording(StartRecordingReason.RollDown);
+                recordingService.StartRecording(StartRecordingReason.Test);
             }
         }
 

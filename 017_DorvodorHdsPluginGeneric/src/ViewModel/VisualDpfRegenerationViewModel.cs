@@ -682,7 +682,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       // each save adds the accumulated description to it.
       if(testResult == null)
       {
-        testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+        testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
       }
 
       if(statusDatapoint == null)
@@ -745,7 +745,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
     {
       if(recordingService.Datapoints?.Count > 0 && !recordingService.IsRecording)
       {
-        recordingService.StartRecording(StartRecordingReason.AutomaticTestStart);
+        recordingService.StartRecording(StartRecordingReason.Test);
       }
     }
 
@@ -1093,7 +1093,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
     /// </summary>
     private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
     {
-      if(Module.ConnectionStatus == ConnectionStatus.Offline)
+      if(Module.ConnectionStatus == ConnectionStatus.VehicleDisconnected)
       {
         return;
       }

@@ -397,7 +397,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
                 CurrentValue = Datapoint.Value;
 
                 // ??= keeps the first result object if a later 201 message arrives.
-                testResult ??= new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult ??= new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
 
             // Live readings for the test datapoint update CurrentValue through

@@ -115,7 +115,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
                 GetAssociatedParameters();
 
                 // ??= keeps the first result object if a later 201 message arrives.
-                testResult ??= new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult ??= new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
         }
 

@@ -406,7 +406,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                 }
             }
 
-            SendTestMessage(TestCommand.CommandDatapointOptionChange, cylControl.Index, cylControl.Selected ? 1 : 0);
+            SendTestMessage(TestCommand.ExecuteTest, cylControl.Index, cylControl.Selected ? 1 : 0);
         }
 
         /// <summary>
@@ -427,7 +427,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 
                 RaisePropertyChanged(() => Cylinders);
 
-                SendTestMessage(TestCommand.CommandDatapointOptionChange, 99, 1);
+                SendTestMessage(TestCommand.ExecuteTest, 99, 1);
             }
             else if (ActivateSystemText == Plugin.Base.Properties.Resources.Off)          // Pressing "Deactivate"; undo gray out
             {
@@ -440,7 +440,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 
                 RaisePropertyChanged(() => Cylinders);
 
-                SendTestMessage(TestCommand.CommandDatapointOptionChange, 99, 0);
+                SendTestMessage(TestCommand.ExecuteTest, 99, 0);
             }
 
             testedDatapoint = Datapoint;
@@ -466,7 +466,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 
             RaisePropertyChanged(() => Cylinders);
 
-            Module.SendMessageResponse(CommandMsgConstants.cmd_none, string.Format("{0:d}", (int)TestCommand.CommandCleanupTest));
+            Module.SendMessageResponse(CommandMsgConstants.cmd_none, string.Format("{0:d}", (int)TestCommand.STOP_TEST));
         }
 
         /// <summary>

@@ -194,7 +194,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             }
             else if (StartText.Equals(BaseResources.Start)) testResultsDescription += Environment.NewLine;
 
-            Module.SendMessageResponse((short)TestCommand.OK, string.Format("{0:d}§{1:d}", TestCommand.StartInjectorBalance,
+            Module.SendMessageResponse((short)TestCommand.OK, string.Format("{0:d}§{1:d}", TestCommand.ExecuteTest,
                                                                                   Injectors.First(inj=>inj.Selected).Index));
         }
 

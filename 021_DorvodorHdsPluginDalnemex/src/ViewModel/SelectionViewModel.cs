@@ -632,7 +632,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 dalnemexTestData.SelectionData = CycleVisible ? SelectedCycle == null ? 0 : int.Parse(SelectedCycle.Id) : int.Parse(NumericValue);
                 if (testResult == null)
                 {
-                    testResult = new VehicleHistoryTestResult(dalnemexTestData.MainTestDatapoint.LongDescription);
+                    testResult = new VehicleHistoryTestResult(dalnemexTestData.MainTestDatapoint.LongDescription, null);
                 }
                 testResultsDescription = testResultsDescription + Environment.NewLine + Base.Properties.Resources.TestStarted + Environment.NewLine;
                 // Records the chosen actuator, command or value, delay and current prompt before

@@ -150,7 +150,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
                         StartTestVisible = StartTestEnabled = fields[1] != Plugin.Base.Properties.Resources.Abort;
                         Module.SendMessageResponse((short)TestCommand.OK, string.Empty);
                         break;
-                    case (short)TestCommand.AutoStart:
+                    case (short)TestCommand.START:
                         // Only replies with Continue.
                         Module.SendMessageResponse((short)TestCommand.OK, string.Empty);
                         break;

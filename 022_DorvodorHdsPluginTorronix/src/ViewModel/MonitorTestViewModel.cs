@@ -596,7 +596,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
                 // Tells the module to go ahead with the oil pressure test; abort is shown and
                 // start is disabled while the engine is cranked.
-                Module.SendMessageResponse(0, $"{(int)TestCommand.TestCommandRequestPass}§0");
+                Module.SendMessageResponse(0, $"{(int)TestCommand.START_TEST}§0");
                 AbortTestVisible = true;
                 StartTestEnabled = false;
                 OnHidePreconditions();

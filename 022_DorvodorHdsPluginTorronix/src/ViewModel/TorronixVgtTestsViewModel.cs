@@ -360,9 +360,9 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel {
             // Quitting stays blocked until the device reports success or failure for this step.
             QuitTestEnabled = false;
 
-            // The "d" format writes each enum as its number, so the reply is the InputTestResult
+            // The "d" format writes each enum as its number, so the reply is the ExecuteTest
             // code, a § separator and the button index, for example ending in §3 for button 3.
-            string data = string.Format("{0:d}§{1:d}", TestCommand.InputTestResult, buttonIndex);
+            string data = string.Format("{0:d}§{1:d}", TestCommand.ExecuteTest, buttonIndex);
             Module.SendMessageResponse((short)0, data);
         }
 

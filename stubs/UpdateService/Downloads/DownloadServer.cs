@@ -1,7 +1,8 @@
 // Stands in for the download server of the installers that the update service (034) fetches by URL.
-// Start: `mono UpdateDownloads.exe PORT FOLDER`, listening on http://127.0.0.1:PORT/.
+// Start: `mono UpdateDownloads.exe PORT FOLDER`, listening on http://*:PORT/ (use http://127.0.0.1:PORT/).
 // GET /NAME sends FOLDER/NAME with its Content-Length, in pieces so the client sees progress; a missing file gets 404.
-// A request through it as a proxy (absolute URL to any port of 127.0.0.1) is served the same way.
+// It also serves as a user's proxy: a request for an absolute URL of any host is served the same way by its file name
+// (the host must be another than 127.0.0.1, as requests to the loopback address skip the proxy).
 using System;
 using System.IO;
 using System.Net;
@@ -17,7 +18,7 @@ namespace UpdateDownloads
         public DownloadServer(int port, string folder)
         {
             this.folder = folder;
-            this.listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            this.listener.Prefixes.Add("http://*:" + port + "/");
         }
 
         public static void Main(string[] args)

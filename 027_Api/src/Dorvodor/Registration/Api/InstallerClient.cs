@@ -1,3 +1,5 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Dorvodor.UpdateService.Tests")]
+
 namespace Dorvodor.Registration.Api
 {
     using System;

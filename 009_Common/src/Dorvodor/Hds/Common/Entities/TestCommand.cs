@@ -6,14 +6,14 @@ namespace Dorvodor.Hds.Common.Entities
     public enum TestCommand
     {
         /// <summary>
-        /// Values start at 200 and go without gaps up to 218. 219 and 220 are unused, so don't
-        /// reuse them without checking both ends.
-        /// </summary>
-        /// <summary>
         /// The reply that accepts a message: the caution dialog's "0" and the plugin version reply.
         /// </summary>
         OK = 0,
 
+        /// <summary>
+        /// Values start at 200 and go without gaps up to 218. 219 and 220 are unused, so don't
+        /// reuse them without checking both ends.
+        /// </summary>
         MessageDraw = 200,
         StartTest = 201,
         EndTest = 202,
