@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Dorvodor.Hds.Common.Models;
+using DatapointModel = Dorvodor.Hds.Shell.Models.DatapointModel;
 using Dorvodor.Hds.Shell.Models;
 
 /// <summary>

@@ -6,13 +6,9 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 
-using CountlySDK;
-using CountlySDK.Entities;
 
-using Dorvodor.Hds.Common.Constants;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Common.Helpers;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Repositories;
@@ -20,9 +16,7 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.Services.Countly;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
 using Dorvodor.Rp1210Api;
-using Dorvodor.Utilities;
 using Dorvodor.Vehicle;
-using Dorvodor.Vehicle.Xvds;
 using Dorvodor.Xvds;
 
 using GalaSoft.MvvmLight.Views;

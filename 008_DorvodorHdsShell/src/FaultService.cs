@@ -1,16 +1,16 @@
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Common.Packages;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.IQ.Platform;
 using Dorvodor.Vehicle;
-using Dorvodor.Vehicle.Xvds;
 using Dorvodor.Xvds;
 using System;
 using System.Collections.Generic;
 using Renrizo.Sdk.DataServices;
 using Renrizo.Sdk.DataServices.RepairConnect.Models;
 using SystemTypes = Renrizo.Sdk.DataServices.SystemTypes;
+using FaultModel = Dorvodor.Hds.Shell.Models.FaultModel;
+using System.Linq;
 
 namespace Dorvodor.Hds.Shell.Services;
 
@@ -135,4 +135,27 @@ class FaultService : IFaultService
         private set { faultDescription = value; }
     }
     #endregion
+
+    public List<Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component> CurrentComponentCollection =>
+        components?.Select(c => new Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component { Name = c.Component }).ToList();
+
+    public Protocol GetSelectedFaultProtocol()
+    {
+        return faultModel.Module.Protocol;
+    }
+
+    public int GetSelectedFaultSourceAddress()
+    {
+        return int.Parse(faultModel.FaultCode.ReportingEcuSourceAddress.Value);
+    }
+
+    public void SetSelectedRepairConnectComponent(ComponentModel component)
+    {
+        if (repairConnectService != null)
+        {
+            repairConnectService.Component = component;
+        }
+
+        repairConnectSelectedComponentChanged?.Invoke(this, EventArgs.Empty);
+    }
 }

@@ -1,25 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
-using Dorvodor.Hds.Shell.ViewModels;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Shell.VehicleHistorySync;
-using Dorvodor.Hds.Shell.Utility;
 using Dorvodor.Xvds;
-using Renrizo.Sdk.DataServices.enumerations;
-using Dorvodor.Hds.Shell.Views.ContentWindows;
-using Dorvodor.Hds.Shell.UpdatePatchTool.Software;
 using Dorvodor.Hds.Shell.SoftwareServiceReference;
-using Dorvodor.Hds.VehicleHistoryApi.Client.Api;
-using Dorvodor.Hds.VehicleHistoryApi.Client.Client;
-using Dorvodor.Hds.VehicleHistoryApi.Client.Model;
-using Dorvodor.Hds.Common.Utility;
-using Dorvodor.Hds.Shell.JsonConverters;
 using Dorvodor.Hds.Shell.Services;
 using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Shell.VehicleInfo.Sync;
-using Dorvodor.Hds.Shell.JsonConverters.SoapApiWrapper;
 
 /// <summary>
 /// Settings held in memory and exposed through ISettingsService. Saved is the change signal other
@@ -128,4 +116,25 @@ internal class FileSettings : ISettingsService
     /// Get-only. It is separate from UnitNumberCollectionEnabled, which is the settable switch.
     /// </summary>
     public bool CollectUnitNumber { get; }
+
+    public void Save()
+    {
+        Saved?.Invoke(this, EventArgs.Empty);
+    }
+
+    public bool IsOnCommandSupported()
+    {
+        return CollectOemReportData;
+    }
+
+    public bool ShowDalnemexOwnerInformation()
+    {
+        return OwnerInfoValid;
+    }
+
+    public void DisableVehicleHistorySharing()
+    {
+        SharingOption = SharingOption.NoSharing;
+        Save();
+    }
 }

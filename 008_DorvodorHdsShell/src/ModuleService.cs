@@ -1,11 +1,7 @@
-using Dorvodor.Hds.Common.Constants;
-using Dorvodor.Hds.Common.Extensions;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Common.Packages;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;
 using Dorvodor.Vehicle;
-using Dorvodor.Vehicle.Xvds;
 using System;
 
 namespace Dorvodor.Hds.Shell.Services;

@@ -3,7 +3,6 @@ using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Properties;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.IQ.Platform.Registration;
 
 class CylatoFleetService : IFleetService {
     /// <summary>

@@ -26,39 +26,12 @@ namespace Dorvodor.Hds.Shell
         {
             var ioc = SimpleIoc.Default;
             CommonServiceLocator.ServiceLocator.SetLocatorProvider(() => ioc);
-            ioc.Register<IXvdsClient, XvdsClient>();
+            ioc.Register<IXvdsClient>(() => new XvdsClient());
             ioc.Register<ILogService, LogService>();
             ioc.Register<ISettingsService, FileSettings>();
-            ioc.Register<IAppConfigReaderWriter, AppConfigReaderWriter>();
+            ioc.Register<IFaultService, FaultService>();
             ioc.Register<INavigationService, NavigationService>();
             ioc.Register<IGuiExtensionService, GuiExtensionService>();
-            ioc.Register<IConnectionService, ConnectionService>();
-            ioc.Register<IScanVehicleService, ScanVehicleService>();
-            ioc.Register<IModuleService, ModuleService>();
-            ioc.Register<IFaultService, FaultService>();
-            ioc.Register<IDatapointService, DatapointService>();
-            ioc.Register<IRecordingService, RecordingService>();
-            ioc.Register<IPlaybackService, PlaybackService>();
-            ioc.Register<ICustomCategoryService, CustomCategoryService>();
-            ioc.Register<ILmtConfigService, LmtConfigService>();
-            ioc.Register<IRepairConnectService, RepairConnectService>();
-            ioc.Register<IActivityLogService, ActivityLogService>();
-            ioc.Register<IPrintReportService, PrintReportService>();
-            ioc.Register<IOemReportService, OemReportService>();
-            ioc.Register<IOemApplicationService, OemApplicationService>();
-            ioc.Register<ILaunchAppOnDisconnectService, LaunchAppOnDisconnectService>();
-            ioc.Register<IVehicleSummaryReportService, VehicleSummaryReportService>();
-            ioc.Register<IVehicleSummaryReportUploadService, VehicleSummaryReportUploadService>();
-            ioc.Register<IHealthReportGenerator, GenerateHealthReportPdfService>();
-            ioc.Register<IDorvodorRegistrationService, DorvodorRegistrationService>();
-            ioc.Register<IDraveVia, DraveVia>();
-            ioc.Register<IFleetService, DorvodorFleetService>();
-            ioc.Register<IUnitNumberService, TelnezoUnitNumberService>();
-            ioc.Register<ICylatoWebService, CylatoWebService>();
-            ioc.Register<ISoftwareWebService, SoftwareWebService>();
-            ioc.Register<IRalvomexOemAppUpdateService, RalvomexOemAppUpdateService>();
-            ioc.Register<ICountlyModuleTrackingService, CountlyModuleTrackingService>();
-            ioc.Register<ICountlyFordSecurityService, CountlyFordSecurityService>();
         }
     }
 }

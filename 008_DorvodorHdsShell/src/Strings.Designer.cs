@@ -24,6 +24,18 @@ namespace Dorvodor.Hds.Shell {
             }
         }
         
+        public static string Fault_Window_Instructions_Not_Available_Message {
+            get {
+                return ResourceManager.GetString("Fault_Window_Instructions_Not_Available_Message", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Fault_Window_Loading_Data {
+            get {
+                return ResourceManager.GetString("Fault_Window_Loading_Data", Strings.InstanceHolder117);
+            }
+        }
+        
         public static string About {
             get {
                 return ResourceManager.GetString("About", Strings.InstanceHolder117);

@@ -9,9 +9,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Dorvodor.Hds.Shell.VehicleHistorySync;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
-using Dorvodor.Hds.VehicleHistoryApi.Client.Model;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
-using Dorvodor.Hds.Common.Logging;
 using Dorvodor.Hds.Shell.Services;
 
 internal class VehicleHistoryConnectionService(ISettingsService settings, IVehicleHistoryHttpClient vehicleHistoryHttpClient)

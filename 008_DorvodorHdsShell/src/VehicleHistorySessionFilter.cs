@@ -5,7 +5,6 @@
  * FilteredVehicleHistorySessions, and a blank search puts the full list back. Sessions recorded
  * after construction only appear in a new instance.
  */
-using Renrizo.Sdk.DataServices.GVDB;
 using Newtonsoft.Json;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Entities;

@@ -2,6 +2,13 @@ namespace Dorvodor.VehicleHistory.Data
 {
 	public class VehicleHistoryPaths
 	{
+		private static readonly VehicleHistoryPaths Instance = new VehicleHistoryPaths();
+
+		public static VehicleHistoryPaths GetInstance()
+		{
+			return Instance;
+		}
+
 		public string IndexFileName { get; set; }
 		public string SessionFiles { get; set; }
 		public string VehicleReports { get; set; }

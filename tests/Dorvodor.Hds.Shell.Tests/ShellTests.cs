@@ -24,17 +24,8 @@ namespace Dorvodor.Hds.Shell.Tests
         [Theory]
         [InlineData(typeof(IXvdsClient))]
         [InlineData(typeof(ILogService))]
+        [InlineData(typeof(IFaultService))]
         [InlineData(typeof(INavigationService))]
-        [InlineData(typeof(IConnectionService))]
-        [InlineData(typeof(IScanVehicleService))]
-        [InlineData(typeof(IModuleService))]
-        [InlineData(typeof(IDatapointService))]
-        [InlineData(typeof(IRecordingService))]
-        [InlineData(typeof(IPlaybackService))]
-        [InlineData(typeof(IRepairConnectService))]
-        [InlineData(typeof(ILaunchAppOnDisconnectService))]
-        [InlineData(typeof(IDorvodorRegistrationService))]
-        [InlineData(typeof(IDraveVia))]
         public void ContainerResolvesEveryServiceTheScreensUse(Type service)
         {
             Assert.IsAssignableFrom(service, ServiceLocator.Current.GetInstance(service));

@@ -5,16 +5,16 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
+using Xunit;
 
 namespace Dorvodor.Registration.Gui.Tests
 {
     /// <summary>
-    /// An X display for the WinForms dialogs: the one in DISPLAY (e.g. under xvfb-run -a), else an Xvfb of its own;
-    /// and the registration and software-update stand-in on a free port of 127.0.0.1.
+    /// An X display for the WinForms dialogs: the one in DISPLAY (e.g. under xvfb-run -a), else an Xvfb of its own that
+    /// ends with the test process (its last client); and the registration and software-update stand-in on a free port of 127.0.0.1.
     /// </summary>
     public sealed class Display : IDisposable
     {
-        private readonly Process xvfb;
 
         public RegistrationServer.RegistrationServer Server { get; }
 
@@ -24,7 +24,7 @@ namespace Dorvodor.Registration.Gui.Tests
         {
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
             {
-                xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -nolisten tcp -screen 0 1024x768x24") { UseShellExecute = false, RedirectStandardOutput = true });
+                Process xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -terminate -nolisten tcp -screen 0 1024x768x24") { UseShellExecute = false, RedirectStandardOutput = true });
                 Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine().Trim());
             }
 
@@ -50,14 +50,11 @@ namespace Dorvodor.Registration.Gui.Tests
             return condition();
         }
 
-        public void Dispose()
-        {
-            Server.Dispose();
-            if (xvfb != null)
-            {
-                xvfb.Kill();
-                xvfb.Dispose();
-            }
-        }
+        public void Dispose() => Server.Dispose();
+    }
+
+    [CollectionDefinition("Display")]
+    public class DisplayCollection : ICollectionFixture<Display>
+    {
     }
 }

@@ -8,7 +8,8 @@ using Xunit;
 
 namespace Dorvodor.Registration.Gui.Tests
 {
-    public class SoftwareUpdateTests : IClassFixture<Display>
+    [Collection("Display")]
+    public class SoftwareUpdateTests
     {
         private readonly Display display;
 

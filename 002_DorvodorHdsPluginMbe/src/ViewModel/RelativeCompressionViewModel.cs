@@ -110,7 +110,7 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
 
             if ( testResult == null )
             {
-                testResult = new VehicleHistoryTestResult( Datapoint.LongDescription );
+                testResult = new VehicleHistoryTestResult( Datapoint.LongDescription, null );
             }
         }
 

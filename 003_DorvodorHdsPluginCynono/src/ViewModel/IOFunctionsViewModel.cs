@@ -157,7 +157,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
 
         protected override void OnQuit()
         {
-            var testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+            var testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>().AddTestResult(testResult);
             base.OnQuit();
         }

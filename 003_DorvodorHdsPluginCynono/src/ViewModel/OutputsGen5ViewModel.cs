@@ -301,7 +301,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
             string item;
             item = $"207§{GetSelectedItemId(SelectedTest.Value)}§{desiredState:d}§";
             Module.SendMessageResponse(0, item);
-            testResult ??= new VehicleHistoryTestResult(Datapoint.LongDescription);
+            testResult ??= new VehicleHistoryTestResult(Datapoint.LongDescription, null);
         }
 
         protected override void OnQuit()

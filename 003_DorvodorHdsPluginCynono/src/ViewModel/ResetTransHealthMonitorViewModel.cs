@@ -134,7 +134,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
             // record.
             if (testResult == null)
             {
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
         }
 

@@ -126,7 +126,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
             // Created on the first reset only, so all resets in this session share one record.
             if (testResult == null)
             {
-                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription);
+                testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
             }
         }
 

@@ -1,4 +1,3 @@
-using Dorvodor.Hds.Core.Entities;
 
 namespace Dorvodor.Hds.Shell.Entities
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Shell.Helpers;
 using Dorvodor.Hds.Shell.Properties;
 using Dorvodor.IQ.Platform;
 using Dorvodor.IQ.Snapshot;

@@ -4,11 +4,11 @@ using System.Windows.Media;
 using Renrizo.RepairConnect.Sdk.ServiceProxy.Models;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.Xvds;
+using Renrizo.Sdk.DataServices.RepairConnect.Models;
 using GalaSoft.MvvmLight;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Properties;
 using Dorvodor.Hds.Shell.UIElements;
-using Dorvodor.Hds.Shell.Utilities;
 
 namespace Dorvodor.Hds.Shell.Models
 {
@@ -95,6 +95,11 @@ namespace Dorvodor.Hds.Shell.Models
         /// Event listener
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
+
+        private void RaisePropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
 
         /// <summary>
         /// Holds the SAE or J1939 related fault value.

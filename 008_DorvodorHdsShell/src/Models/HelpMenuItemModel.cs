@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 using GalaSoft.MvvmLight.Ioc;
-using Dorvodor.Hds.Shell.Services.Interface;
 
 namespace Dorvodor.Hds.Shell.Models
 {

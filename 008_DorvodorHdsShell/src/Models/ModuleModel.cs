@@ -6,8 +6,6 @@ using System.Web;
 using GalaSoft.MvvmLight;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Shell.ViewModels;
-using Dorvodor.Hds.Shell.Helpers;
 
 namespace Dorvodor.Hds.Shell.Models
 {

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Common.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -3,7 +3,6 @@ namespace Dorvodor.Hds.Shell.Models
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.CommandWpf;
     using Dorvodor.Hds.Common.Models;
-    using Dorvodor.Hds.Common.Xvds;
     using System;
     using System.Collections.Generic;
     using System.Windows.Input;

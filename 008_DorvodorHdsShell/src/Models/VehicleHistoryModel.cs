@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Input;
-using Dorvodor.Hds.Shell.DB;
 
 namespace Dorvodor.Hds.Shell.Models
 {

@@ -1,4 +1,3 @@
-using Dorvodor.Hds.Core.Entities;
 using Dorvodor.Xvds;
 using System.Xml;
 

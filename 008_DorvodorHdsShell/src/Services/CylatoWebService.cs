@@ -2,8 +2,6 @@ using Dorvodor.Hds.Shell.CylatoWebReference;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Xvds;
 using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Logger;
-using Dorvodor.Hds.Shell.UIElements;
 
 namespace Dorvodor.Hds.Shell.Services
 {

@@ -1,11 +1,5 @@
 using Microsoft.Win32;
-using Dorvodor.IQ.Platform.UpdateEngine.Onlineupdates;
-using Dorvodor.IQ.Platform.UpdateEngine.OnlineUpdates;
-using Dorvodor.IQ.Platform.UpdateEngine.Updates;
-using Dorvodor.Logger;
-using Dorvodor.Registration.API;
 using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Registration.Controllers;
 
 namespace Dorvodor.Hds.Shell.Services
 {

@@ -2,7 +2,6 @@
  * Defines the message tokens for available and required updates.
  */
 using Dorvodor.IQ.Platform;
-using Dorvodor.RegistrationDLL;
 using System.Windows;
 
 namespace Dorvodor.Hds.Shell.Services

@@ -1,5 +1,3 @@
-using Dorvodor.Registration.API;
-using Dorvodor.Hds.Shell.Utilities;
 
 namespace Dorvodor.Hds.Shell.Services
 {

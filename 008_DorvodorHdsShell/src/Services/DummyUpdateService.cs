@@ -1,13 +1,5 @@
 using System;
 using Microsoft.Win32;
-using Dorvodor.Hds.Shell.Utilities;
-using Dorvodor.IQ.Platform.UpdateEngine.Models;
-using Dorvodor.IQ.Platform.UpdateEngine.Onlineupdates;
-using Dorvodor.IQ.Platform.UpdateEngine.OnlineUpdates;
-using Dorvodor.IQ.Platform.UpdateEngine.Requirements;
-using Dorvodor.IQ.Platform.UpdateEngine.Updates;
-using Dorvodor.Registration.API;
-using Dorvodor.Registration.Controllers;
 
 namespace Dorvodor.Hds.Shell.Services
 {

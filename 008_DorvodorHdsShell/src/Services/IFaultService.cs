@@ -31,6 +31,8 @@ namespace Dorvodor.Hds.Shell.Services
 
 		FaultModel SelectedFaultModel { get; set; }
 
+		List<Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component> CurrentComponentCollection { get; }
+
 		string FaultDetails { get; }
 
 		string FaultDescription { get; }

@@ -17,6 +17,8 @@ namespace Dorvodor.Hds.Shell.Services
 	{
 		ComponentModel Component { get; set; }
 
+		bool Connected { get; }
+
 		RepairConnectFault RepairConnectFault { get; set; }
 
 		IdentifiedM1Vehicle IdentifiedM1VehicleDetails { get; set; }

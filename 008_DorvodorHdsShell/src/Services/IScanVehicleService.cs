@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
 using System.Timers;
 using Dorvodor.Hds.Shell.Entities;
-using Dorvodor.RegistrationDLL;
 using Dorvodor.Rp1210Api;
 using Dorvodor.Xvds;
 

@@ -1,7 +1,8 @@
 /*
  * Holds the product label and time format for the ILogService implementation.
  */
-using Dorvodor.IQ.Snapshot;
+using System;
+using System.Diagnostics;
 
 namespace Dorvodor.Hds.Shell.Services
 {
@@ -16,5 +17,30 @@ namespace Dorvodor.Hds.Shell.Services
 		private const string newTimeString = "hh:mm:ss.fff";
 
 		#endregion Fields
+
+		public void WriteError(Exception exception)
+		{
+			WriteLine("ERROR: " + exception);
+		}
+
+		public void WriteError(string message, Exception exception)
+		{
+			WriteLine("ERROR: " + message + " " + exception);
+		}
+
+		public void WriteWarning(string message, Exception exception)
+		{
+			WriteLine("WARNING: " + message + " " + exception);
+		}
+
+		public void WriteLine(string message)
+		{
+			Trace.WriteLine(DateTime.Now.ToString(newTimeString) + " " + productString + ": " + message);
+		}
+
+		public void WriteLine(string format, params object[] args)
+		{
+			WriteLine(string.Format(format, args));
+		}
 	}
 }

@@ -113,7 +113,7 @@ namespace Dorvodor.Hds.Shell.Services
 
         public bool IsHome => _currentScreen == null || _currentScreen is LandingViewModel;
 
-        public bool IsVehicleLookup => _currentScreen is VehicleLookupViewModel;
+        public bool IsVehicleLookup => _currentScreen?.GetType().Name == "VehicleLookupViewModel";
 
         public T NavigateTo<T>() where T : ViewModelBase
         {

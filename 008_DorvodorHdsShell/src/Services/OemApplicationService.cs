@@ -4,10 +4,8 @@ using System.Windows.Media;
 using Dorvodor.Xvds;
 using System.Drawing;
 using System.Windows;
-using Dorvodor.Cmd.Util;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Logger;
 using Rectangle = System.Windows.Shapes.Rectangle;
 
 namespace Dorvodor.Hds.Shell.Services

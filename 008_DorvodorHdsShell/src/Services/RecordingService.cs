@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Timers;
 using Dorvodor.Hds.Common.Entities;
-using Dorvodor.Hds.Common.Extensions;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.Rp1210Api;

@@ -2,7 +2,6 @@ using System;
 using System.ServiceModel;
 using Renrizo.RepairConnect.Sdk.ServiceProxy;
 using Renrizo.RepairConnect.Sdk.ServiceProxy.Models;
-using Dorvodor.Hds.Shell.Exceptions;
 using Dorvodor.Xvds;
 using Vehicle = Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Vehicle;
 using System.Net.Security;

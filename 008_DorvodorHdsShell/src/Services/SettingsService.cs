@@ -1,18 +1,11 @@
 using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Logger;
-using Dorvodor.Util;
 using System.Windows.Media;
-using Dorvodor.Quickfire;
-using Dorvodor.Hds.Common.GlobalSettings;
-using Dorvodor.Hds.Shell.Common;
 using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Hds.Shell.Utilities;
 using Dorvodor.Hds.Common;
 using static Dorvodor.Hds.Shell.Properties.Settings;
 using static Dorvodor.Hds.Shell.Utilities.UIUtility;
-using Dorvodor.Hds.Common.VehicleLocateDownload;
 using System;
 
 namespace Dorvodor.Hds.Shell.Services

@@ -1,5 +1,4 @@
 using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Util;
 
 namespace Dorvodor.Hds.Shell.Services
 {

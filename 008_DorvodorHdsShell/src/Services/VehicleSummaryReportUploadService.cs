@@ -1,8 +1,6 @@
 using System.IO;
 using System.Threading;
 using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Logger;
-using Dorvodor.Utilities;
 
 namespace Dorvodor.Hds.Shell.Services
 {

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Forms.Integration;
 using System.Windows.Interop;
 using Microsoft.Reporting.WinForms;
-using Dorvodor.Hds.Common.Helpers;
 using Dorvodor.Hds.Shell.ViewModel;
 
 namespace Dorvodor.Hds.Shell.UserControls

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using Microsoft.Reporting.WinForms;
 using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Hds.Shell.UserControls.Partials;
 
 namespace Dorvodor.Hds.Shell.UserControls
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Dorvodor.Hds.Common.Aspects;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Models.VehicleHistory;

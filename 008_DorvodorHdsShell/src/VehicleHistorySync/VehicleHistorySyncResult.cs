@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dorvodor.Hds.Common.Logging;
 using Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage;
 
 namespace Dorvodor.Hds.Shell.VehicleHistorySync

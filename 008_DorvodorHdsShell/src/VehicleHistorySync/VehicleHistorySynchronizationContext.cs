@@ -1,4 +1,3 @@
-using Dorvodor.Hds.Common.Logging;
 
 namespace Dorvodor.Hds.Shell.VehicleHistorySync
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Dorvodor.Hds.Shell.DataDefinitions;
 using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.Helper.Layouts;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Xvds;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Dorvodor.Hds.Shell.Helper;
 using Dorvodor.Hds.Shell.Models;
-using Dorvodor.Hds.Shell.ViewModels;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.View

@@ -1,8 +1,4 @@
-using Dorvodor.Hds.Core.Entities;
-using Dorvodor.Hds.Core.Layouts;
 using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.Identifiers;
-using Dorvodor.Hds.Shell.Messenger;
 using Dorvodor.Hds.Shell.ViewModel;
 using Dorvodor.IQ.Platform;
 using System.Windows.Controls;

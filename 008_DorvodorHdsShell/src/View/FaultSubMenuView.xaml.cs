@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using Dorvodor.Hds.Shell.DataDefinitions;
-using Dorvodor.Hds.Shell.ViewModels;
 
 namespace Dorvodor.Hds.Shell.View
 {

@@ -1,7 +1,5 @@
 using System.Windows.Controls;
-using Dorvodor.Hds.Shell.DataDefinitions;
 using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.ViewModels;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.View

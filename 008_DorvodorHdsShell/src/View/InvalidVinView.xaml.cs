@@ -1,4 +1,3 @@
-using Dorvodor.Hds.Shell.Controls;
 using Dorvodor.Hds.Shell.Helper;
 using Dorvodor.Hds.Shell.ViewModel;
 using System.Windows;

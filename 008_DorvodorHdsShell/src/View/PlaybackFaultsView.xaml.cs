@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using Dorvodor.Hds.Shell.Helper;
 using Dorvodor.Hds.Shell.Models;
-using Dorvodor.Hds.Shell.ViewModels;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.View

@@ -1,9 +1,7 @@
 using System.Windows.Controls;
 using Abt.Controls.SciChart.Model.DataSeries;
 using Abt.Controls.SciChart.Visuals.RenderableSeries;
-using Dorvodor.Hds.Shell.DataDefinitions;
 using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.ViewModels;
 
 namespace Dorvodor.Hds.Shell.View
 {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Dorvodor.Hds.Shell.Helper.SpecsAndLayouts;
 using Dorvodor.Hds.Shell.Models;
-using Dorvodor.Hds.Shell.ViewModels;
 using Dorvodor.Hds.Common;
 
 namespace Dorvodor.Hds.Shell.View

@@ -1,14 +1,9 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Common.Constants;
 using Dorvodor.Hds.Common.Entities;
-using Dorvodor.Hds.Common.Events;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Entities;
-using Dorvodor.Hds.Shell.Events;
 using Dorvodor.Hds.Shell.Models;
-using Dorvodor.Hds.Shell.Models.Navigation;
-using Dorvodor.Hds.Shell.Resources;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.View.Dialogs;
 using Dorvodor.Xvds;

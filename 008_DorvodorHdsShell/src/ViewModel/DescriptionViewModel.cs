@@ -1,6 +1,5 @@
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Resources.Localization;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {

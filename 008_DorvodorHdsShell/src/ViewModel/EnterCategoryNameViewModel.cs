@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Shell.Services;
 using System.Windows.Input;
-using Dorvodor.Hds.Shell.Messenger;
 using Dorvodor.Hds.Shell.Models;
 
 namespace Dorvodor.Hds.Shell.ViewModel

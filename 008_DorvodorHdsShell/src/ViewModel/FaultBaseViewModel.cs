@@ -3,12 +3,10 @@ using System.ComponentModel;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Renrizo.RepairConnect.Sdk.ServiceProxy;
-using Renrizo.RepairConnect.Sdk.ServiceProxy.Enumerations;
 using Renrizo.RepairConnect.Sdk.ServiceProxy.Models;
 using Dorvodor.Hds.Common.Models;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Resources.Localization;
-using Dorvodor.Hds.Shell.ViewModel.Interfaces;
+using Dorvodor.Hds.Shell.Models;
 using Component = Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component;
 
 namespace Dorvodor.Hds.Shell.ViewModel

@@ -4,9 +4,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
 {
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.CommandWpf;
-    using Dorvodor.Hds.Common.Extensions;
     using Dorvodor.Hds.Shell.Entities;
-    using Dorvodor.Hds.Shell.Events;
     using Dorvodor.Hds.Shell.Models;
     using Dorvodor.Hds.Shell.Repositories;
     using Dorvodor.Hds.Shell.Services;
@@ -24,7 +22,6 @@ namespace Dorvodor.Hds.Shell.ViewModel
     using System.Runtime.CompilerServices;
     using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud;
     using Dorvodor.Hds.VehicleHistoryApi.Client;
-    using Dorvodor.Hds.VehicleHistoryApi.Client.Models;
     using System.Windows;
 
     public partial class FaultsViewModel : ViewModelBase

@@ -1,20 +1,16 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Models;
+using DatapointModel = Dorvodor.Hds.Shell.Models.DatapointModel;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Shell.Services.LMT;
-using Dorvodor.Hds.Shell.Utilities;
 using Dorvodor.Xvds;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Dorvodor.Registration.Api;
-using Dorvodor.VehicleHistory.Utils;
-using Dorvodor.VehicleHistory.Data.Event;
-using Dorvodor.Hds.Shell.Constants;
 using System.Windows;
 using System.Windows.Threading;
 

@@ -2,8 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Models.VehicleHistory;
-using Dorvodor.VehicleHistory.Data.Dal;
-using Dorvodor.VehicleHistory.Data.Models;
 using System.Collections.ObjectModel;
 
 

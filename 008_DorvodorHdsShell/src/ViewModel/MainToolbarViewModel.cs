@@ -93,11 +93,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public ICommand HomeCommand => _homeCommand ?? (_homeCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowHomeView))));
         public ICommand DisconnectCommand => _disconnectCommand ?? (_disconnectCommand = new RelayCommand(() => _connectionService.BeginDisconnect(), () => Connected && !_guiExtensionService.TestRunning));
         public ICommand ShowSettingsCommand => _showSettingsCommand ?? (_showSettingsCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowSettingsView))));
-        public ICommand VehicleHistoryCommand => _vehicleHistoryCommand ?? (_vehicleHistoryCommand = new RelayCommand(() => _navigationService.NavigateTo<VehicleHistoryVehicleViewModel>()));
         public ICommand ShowOemAppsCommand => _showOemAppsCommand ?? (_showOemAppsCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowOemAppsView))));
         public ICommand ShowRepairConnectCommand => _showRepairConnectCommand ?? (_showRepairConnectCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowRepairConnectView))));
         public ICommand ShowTechKnowNewsCommand => _showTechKnowNewsCommand ?? (_showTechKnowNewsCommand = new RelayCommand(() => Process.Start(Properties.Settings.Default.TechKnowNewsUrl)));
-        public ICommand ShowLogNotesCommand => _showLogNotesCommand ?? (_showLogNotesCommand = new RelayCommand(() => _navigationService.NavigateTo<LogNotesViewModel>()));
         public ICommand StartRecordingCommand => _startRecordingCommand ?? (_startRecordingCommand = new RelayCommand(() => _recordingService.StartRecording()));
         public ICommand StopRecordingCommand => _stopRecordingCommand ?? (_stopRecordingCommand = new RelayCommand(() => _recordingService.StopRecording()));
         public ICommand PausePlaybackCommand => _pausePlaybackCommand ?? (_pausePlaybackCommand = new RelayCommand(() => _playbackService.Pause()));

@@ -41,23 +41,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
             MainToolbarViewModel = ViewModelLocator.ViewModel<MainToolbarViewModel>();
             vehicleCommands = new List<CommandViewModel>
             {
-                Menu<SummaryViewModel>(Strings.Summary),
-                Menu<FaultsViewModel>(Strings.Faults),
-                Menu<LiveDataViewModel>(Strings.LiveData),
-                Menu<LifeTripDataViewModel>(Strings.LifeTripData),
-                Menu<StatusIndicatorsViewModel>(Strings.StatusIndicators),
-                Menu<TestsViewModel>(Strings.Tests),
-                Menu<CalibrationsViewModel>(Strings.Calibrations),
             };
             settingsCommands = new List<CommandViewModel>
             {
                 Menu<GeneralSettingsViewModel>(Strings.General),
                 Menu<ReportSettingsViewModel>(Strings.Reports),
-                Menu<VehicleHistorySettingsViewModel>(Strings.VehicleHistory),
                 Menu<RepairConnectSettingsViewModel>(Strings.RepairConnect),
-                Menu<SecureGatewaySettingsViewModel>(Strings.SecureGateway),
                 Menu<TroubleshootSettingsViewModel>(Strings.Troubleshoot),
-                Menu<AboutSettingsViewModel>(Strings.About),
             };
             MenuCommands = new ObservableCollection<CommandViewModel>();
 
@@ -154,9 +144,6 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     ShowMenu(settingsCommands);
                     navigationService.NavigateTo<GeneralSettingsViewModel>();
                     break;
-                case NotificationTokens.ShowOemAppsView:
-                    navigationService.NavigateTo<OemAppsViewModel>();
-                    break;
                 case NotificationTokens.ShowPreviousView:
                     navigationService.GetPreviousScreen();
                     break;
@@ -168,7 +155,6 @@ namespace Dorvodor.Hds.Shell.ViewModel
             if (state == ConnectVehicleState.Success)
             {
                 ShowMenu(vehicleCommands);
-                navigationService.NavigateTo<SummaryViewModel>();
             }
             else if (state == ConnectVehicleState.None || state == ConnectVehicleState.Failure)
             {

@@ -1,9 +1,5 @@
-using Dorvodor.Hds.Common.Entities.Exceptions;
-using Dorvodor.Hds.Common.ViewModel;
 using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.UserDefaults;
 using Dorvodor.Xvds;
-using Dorvodor.Xvds.Exceptions;
 using System.Windows.Input;
 
 namespace Dorvodor.Hds.Shell.ViewModel

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Common.Extensions;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;

@@ -6,10 +6,8 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Common.Extensions;
 using System.Windows.Controls;
 using Dorvodor.Hds.Common;
-using Dorvodor.Hds.Common.Enums;
 using Dorvodor.IQ.Platform;
 using Application = System.Windows.Application;
 

@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Shell.Messenger;
 using Dorvodor.Hds.Shell.Models.Ralvomex;
 using Dorvodor.Hds.Shell.Services.Ralvomex;
 using System.Collections.ObjectModel;

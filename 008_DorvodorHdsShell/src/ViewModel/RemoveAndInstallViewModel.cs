@@ -1,8 +1,6 @@
 using Renrizo.RepairConnect.Sdk.ServiceProxy;
-using Dorvodor.Hds.Shell.Helpers;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Resources.Localization;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {

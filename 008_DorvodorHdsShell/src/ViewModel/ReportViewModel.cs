@@ -1,8 +1,6 @@
 using Microsoft.Reporting.WinForms;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Entities;
-using Dorvodor.Hds.Common.Enums;
-using Dorvodor.Hds.Common.Extensions;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;

@@ -3,7 +3,6 @@ using System.Windows;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Resources.Localization;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Vehicle;

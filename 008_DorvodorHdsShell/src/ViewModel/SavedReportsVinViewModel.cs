@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Resources.Localization;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using System.Collections.ObjectModel;

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Common.Extensions;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.View;
 using Dorvodor.HdsCore;

@@ -1,5 +1,4 @@
 using Dorvodor.IQ.Snapshot;
-using Dorvodor.IQ.Snapshot.Models;
 using Dorvodor.Xvds;
 using Constants = Dorvodor.Hds.Shell.Resources.Constants;
 

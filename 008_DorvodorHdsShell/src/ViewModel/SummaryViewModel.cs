@@ -6,17 +6,14 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using Dorvodor.Hds.Common;
-using Dorvodor.Hds.Common.Enums;
 using Dorvodor.Hds.Common.Models;
+using DatapointModel = Dorvodor.Hds.Shell.Models.DatapointModel;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Common.Extensions;
-using Dorvodor.RP1210;
-using Dorvodor.Xvds.Extensions;
 using Enum = Dorvodor.Xvds.Enum;
 
 namespace Dorvodor.Hds.Shell.ViewModel

@@ -1,11 +1,7 @@
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Core.Api.Xml;
-using Dorvodor.Core.Util;
-using Dorvodor.Hds.Common.Helpers;
 using Dorvodor.Hds.Common.Models;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Resources.Localization;
 using CoreUtility = Dorvodor.Hds.Common.Helpers.CoreUtility;
 using GalaSoft.MvvmLight;
 

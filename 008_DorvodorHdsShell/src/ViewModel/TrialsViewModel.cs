@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Shell.Util;
 using System.Windows;
 using System.Windows.Input;
 

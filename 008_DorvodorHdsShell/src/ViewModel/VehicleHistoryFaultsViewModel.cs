@@ -7,7 +7,6 @@ using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Dorvodor.Hds.Shell.Entities;
-using Dorvodor.Hds.Shell.Resources;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Services;
-using Dorvodor.Hds.Shell.Resources;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
 

@@ -6,17 +6,13 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using Dorvodor.Hds.Common.Entities;
-using Dorvodor.Hds.Common.Extensions;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models.VehicleHistory;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Common.Convertors;
-using Dorvodor.Xvds.Extensions;
 using Enum = System.Enum;
 using Dorvodor.Hds.Common;
-using Unit_Conversion_Utility;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {

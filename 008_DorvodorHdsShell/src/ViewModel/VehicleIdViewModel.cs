@@ -1,19 +1,13 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Common.Logging;
 using Dorvodor.Hds.Shell.Services;
-using Dorvodor.Hds.Shell.UnitNumber;
 using Dorvodor.Hds.Common.Services;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Dorvodor.Hds.Shell.Models;
-using Dorvodor.Hds.Shell.ViewModel.VehicleHistory;
 using Dorvodor.Vehicle;
-using Dorvodor.Vehicle.Smart;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Shell.Xdoc;
 using Dorvodor.Hds.Common;
-using Dorvodor.Hds.Shell.Services.VehicleHistory;
 using Dorvodor.VehicleHistory.Data;
 
 

@@ -10,12 +10,9 @@ using Renrizo.Sdk.DataServices.RepairConnect.Entities;
 using Renrizo.Sdk.DataServices.RepairConnect.Models;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Models;
-using Dorvodor.Hds.Shell.Channels;
 using Dorvodor.Hds.Shell.Entities;
-using Dorvodor.Hds.Shell.Providers;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.View;
-using Dorvodor.Hds.Shell.View.Reports;
 using Dorvodor.Vehicle;
 using Validator = Dorvodor.Vehicle.Validator;
 

@@ -1,5 +1,4 @@
 using System;
-using DetroitDiesel.FleetManagement;
 using Dorvodor.Vehicle;
 
 namespace Dorvodor.Hds.Shell.Entities.DdecReports

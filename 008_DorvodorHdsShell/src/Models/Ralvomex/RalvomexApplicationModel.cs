@@ -5,7 +5,6 @@ namespace Dorvodor.Hds.Shell.Models.Ralvomex {
     using GalaSoft.MvvmLight.CommandWpf;
     using Newtonsoft.Json;
     using Dorvodor.Hds.Shell.Entities.Ralvomex;
-    using Dorvodor.Hds.Shell.ViewModels.Ralvomex;
 
     /// <summary>
     /// Representation of an individual Ralvomex application including version information.

@@ -2,11 +2,8 @@
  * Static holder of the Countly server address, app key, app version and an initialization flag.
  * Because it is static, one flag and one version are shared by the whole process.
  */
-using CountlySDK;
-using CountlySDK.Entities;
 using Dorvodor.Hds.Shell.MainWindow.UserSettings;
 using Dorvodor.Hds.Shell.Models;
-using Dorvodor.Hds.Shell.Utilities.AppCrash;
 using Dorvodor.Hds.Shell.VehicleHistorySync;
 using System.Windows;
 using System.Windows.Controls;

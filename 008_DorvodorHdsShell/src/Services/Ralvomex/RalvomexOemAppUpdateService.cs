@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Threading;
 using System.Threading;
-using Dorvodor.Core.Util;
 using Dorvodor.Hds.Shell.Models.Ralvomex;
-using Dorvodor.Hds.Resources.Localization;
 using Dorvodor.Core.Pipes;
-using Dorvodor.Hds.Shell.Extensions;
 
 
 namespace Dorvodor.Hds.Shell.Services.Ralvomex

@@ -1,4 +1,3 @@
-using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud.EntryFiles;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using System;
-using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud.EntryFiles;
 
 namespace Dorvodor.Hds.Shell.VehicleHistorySync.Cloud
 {

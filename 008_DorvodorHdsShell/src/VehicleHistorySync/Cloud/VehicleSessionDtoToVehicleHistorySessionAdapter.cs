@@ -1,4 +1,3 @@
-using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud.DataBuilders.ActivityLogEntryBuilders;
 using Dorvodor.VehicleHistory.Data;
 using System.Collections.Generic;
 

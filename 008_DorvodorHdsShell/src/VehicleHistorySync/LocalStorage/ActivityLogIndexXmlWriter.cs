@@ -2,7 +2,6 @@ using System.Xml.Serialization;
 using log4net;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.VehicleHistory.Data;
-using Dorvodor.Hds.Common.Extensions;
 using Newtonsoft.Json;
 using Tasks = System.Threading.Tasks;
 using System.Runtime.Serialization.Formatters;

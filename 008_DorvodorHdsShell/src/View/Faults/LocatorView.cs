@@ -2,11 +2,9 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Cyvivia.Controls;
-using Cyvivia.Reporting;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Win32;
 using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.Services.SVGServicesNamespace;
 
 namespace Dorvodor.Hds.Shell.View.Faults
 {

@@ -1,9 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using Renrizo.Sdk.Hds;
 using mshtml;
 using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.Services.HDSServices;
 
 namespace Dorvodor.Hds.Shell.View.Faults
 {

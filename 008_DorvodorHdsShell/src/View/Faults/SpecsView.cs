@@ -1,8 +1,5 @@
-using Cyvivia.Interfaces;
-using Renrizo.Sdk.Hds;
 using mshtml;
 using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.Services.HDSServices;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;

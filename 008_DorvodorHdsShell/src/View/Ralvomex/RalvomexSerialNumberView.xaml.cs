@@ -1,6 +1,5 @@
 using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Shell.Helper.Ralvomex;
 using Dorvodor.Hds.Shell.Models.Ralvomex;
 using Dorvodor.Hds.Shell.Services.Ralvomex;
 

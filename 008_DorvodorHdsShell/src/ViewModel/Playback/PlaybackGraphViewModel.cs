@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Charting.Visuals.Axes;
-using SciChart.Charting.Model.ChartSeries;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Dorvodor.Hds.Shell.Services;

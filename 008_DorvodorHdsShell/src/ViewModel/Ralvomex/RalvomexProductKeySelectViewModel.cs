@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Hds.Resources.Localization;
 using Dorvodor.Hds.Shell.Models.Ralvomex;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Ralvomex

@@ -3,8 +3,6 @@ using System.Windows;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Dorvodor.Core.Api.Xml;
-using Dorvodor.Hds.Resources.Localization;
 using Dorvodor.Hds.Shell.Models;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Ralvomex

@@ -2,8 +2,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 
-using Dorvodor.Hds.Shell.Event;
-using Dorvodor.Hds.Shell.Extensions;
 using Dorvodor.Hds.Shell.Services;
 
 using System.Windows;

@@ -3,7 +3,6 @@ using System.Windows;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Renrizo.Sdk.DataServices;
-using Dorvodor.Hds.Shell.Extensions;
 using Dorvodor.Hds.Shell.Services;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Settings

@@ -60,5 +60,50 @@ namespace Dorvodor.Registration.Gui
         private FlowLayoutPanel _flowLayoutPanel12;
         private FlowLayoutPanel _flowLayoutPanel13;
         private FlowLayoutPanel _flowLayoutPanel14;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                components?.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// The title (_label1), the owner's fields _textBox1.._textBox10 each under its label, the country list and the arrows.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this._label1 = new Label { Text = "Owner information", AutoSize = true, Location = new System.Drawing.Point(12, 12) };
+            this._label25 = new Label { Text = "Country *", AutoSize = true, Location = new System.Drawing.Point(12, 40) };
+            this._countryBindingSource = new BindingSource(this.components) { DataSource = _countrySelection.AllCountries };
+            this._countryComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new System.Drawing.Point(160, 36), Width = 220, DisplayMember = "Key", ValueMember = "Value", DataSource = this._countryBindingSource };
+            var labels = new[] { "Company name *", "Contact name *", "Address *", "Address 2", "City *", "State or region", "Postal code *", "Phone", "Email *", "Confirm email *" };
+            var boxes = new[] { this._textBox1 = new TextBox(), this._textBox2 = new TextBox(), this._textBox3 = new TextBox(), this._textBox4 = new TextBox(), this._textBox5 = new TextBox(), this._textBox6 = new TextBox(), this._textBox7 = new TextBox(), this._textBox8 = new TextBox(), this._textBox9 = new TextBox(), this._textBox10 = new TextBox() };
+            var fieldLabels = new[] { this._label2 = new Label(), this._label3 = new Label(), this._label4 = new Label(), this._label5 = new Label(), this._label6 = new Label(), this._label7 = new Label(), this._label8 = new Label(), this._label9 = new Label(), this._label10 = new Label(), this._label11 = new Label() };
+            for (int i = 0; i < boxes.Length; i++)
+            {
+                fieldLabels[i].Text = labels[i];
+                fieldLabels[i].AutoSize = true;
+                fieldLabels[i].Location = new System.Drawing.Point(12, 72 + i * 28);
+                boxes[i].Location = new System.Drawing.Point(160, 68 + i * 28);
+                boxes[i].Width = 220;
+                boxes[i].MaxLength = 50;
+                boxes[i].TextChanged += this.Field_Changed;
+                this.Controls.Add(fieldLabels[i]);
+                this.Controls.Add(boxes[i]);
+            }
+            this._label12 = new Label { Location = new System.Drawing.Point(12, 352), Size = new System.Drawing.Size(368, 20) };
+            this._backArrow = new BackArrow { Location = new System.Drawing.Point(12, 380) };
+            this._nextArrow = new NextArrow { Location = new System.Drawing.Point(356, 380) };
+            this._countryComboBox.SelectedIndexChanged += this.Field_Changed;
+            this._backArrow.Click += (s, e) => this.DialogResult = DialogResult.Retry;
+            this._nextArrow.Click += this.NextArrow_Click;
+            this.Controls.AddRange(new Control[] { this._label1, this._label25, this._countryComboBox, this._label12, this._backArrow, this._nextArrow });
+            this.ClientSize = new System.Drawing.Size(392, 416);
+            this.Text = "Owner Information";
+        }
     }
 }

@@ -39,5 +39,61 @@ namespace Dorvodor.Registration.Gui
         }
 
         #endregion
+
+        public FormProductKey()
+        {
+            _codeEntryHelper = _codeEntryHelper ?? new CodeEntryHelper();
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Spreads a key typed or pasted into any box over the three boxes; Next is enabled once the key is complete and
+        /// well formed, a key of other characters is refused.
+        /// </summary>
+        private void ProductKeyTextBox_TextChanged(object sender, System.EventArgs e)
+        {
+            if (_spreading)
+            {
+                return;
+            }
+
+            _spreading = true;
+            bool wellFormed = _codeEntryHelper.SetCode(ProductKey);
+            if (wellFormed)
+            {
+                _productKeyTextBox1.Text = _codeEntryHelper.CodeSections[0];
+                _productKeyTextBox2.Text = _codeEntryHelper.CodeSections[1];
+                _productKeyTextBox3.Text = _codeEntryHelper.CodeSections[2];
+            }
+            _spreading = false;
+
+            _label3.Text = wellFormed ? string.Empty : "A product key holds letters and digits only, in three groups of six.";
+            _button1.Enabled = wellFormed && _codeEntryHelper.IsComplete;
+        }
+
+        /// <summary>
+        /// Registers the product with the key; the answer of the registration is shown, Next leads on only on success.
+        /// </summary>
+        private void Button1_Click(object sender, System.EventArgs e)
+        {
+            Api.Model.Product product = RegistrationAccess.Product;
+            if (product != null)
+            {
+                product.Key = _codeEntryHelper.Code;
+            }
+
+            RegistrationAccess.RegisterProduct();
+            RegistrationAccess.RegistrationResult result = RegistrationAccess.RegistrationResultProperty;
+            if (result == RegistrationAccess.RegistrationResult.Success)
+            {
+                DialogResult = DialogResult.OK;
+            }
+            else
+            {
+                _label3.Text = "The product key was not accepted (" + result + ").";
+            }
+        }
+
+        private bool _spreading;
     }
 }

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Dorvodor.Registration.Gui
 {
-    internal partial class FormUpdateSoftware: Form
+    public partial class FormUpdateSoftware: Form
     {
         private System.ComponentModel.IContainer components;
         private Button _button1;

@@ -9,7 +9,7 @@ namespace Dorvodor.Registration.Gui
     /// Launcher form for updating software to the newer version.
     /// If update fails for some reason:- user will be asked to save file locally.
     /// </summary>
-    internal partial class FormUpdateSoftware : Form, ISoftwareUpdateView
+    public partial class FormUpdateSoftware : Form, ISoftwareUpdateView
     {
         #region Instance Fields
 
