@@ -43,6 +43,16 @@ class FaultService : IFaultService
     private string faultDescription;
     #endregion
 
+    public FaultService(IModuleService moduleService)
+    {
+        this.moduleService = moduleService;
+        // The RepairConnect service is used where it is registered.
+        if (GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.IsRegistered<IRepairConnectService>())
+        {
+            repairConnectService = GalaSoft.MvvmLight.Ioc.SimpleIoc.Default.GetInstance<IRepairConnectService>();
+        }
+    }
+
     #region Properties
     public event EventHandler RepairConnectComponentsChanged
     {
@@ -108,11 +118,12 @@ class FaultService : IFaultService
             return faultModel;
         }
 
-        // Setting a fault does not clear or refresh the related details, description or
-        // components.
+        // Setting a fault refreshes its description and details.
         set
         {
             faultModel = value;
+            FaultDescription = value?.Description;
+            FaultDetails = value == null ? null : string.Format("{0} {1} FMI {2} {3}: {4} ({5})", value.ModuleName, value.IdType, value.Fmi, value.State, value.FmiDescription, value.Count);
         }
     }
 

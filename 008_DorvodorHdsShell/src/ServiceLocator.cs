@@ -1,4 +1,5 @@
 using CommonServiceLocator;
+using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.Services.Countly;
@@ -28,10 +29,22 @@ namespace Dorvodor.Hds.Shell
             CommonServiceLocator.ServiceLocator.SetLocatorProvider(() => ioc);
             ioc.Register<IXvdsClient>(() => new XvdsClient());
             ioc.Register<ILogService, LogService>();
-            ioc.Register<ISettingsService, FileSettings>();
-            ioc.Register<IFaultService, FaultService>();
+            ioc.Register<ISettingsService>(() => new FileSettings());
+            ioc.Register<IGlobalUserSettings>(() => new GlobalUserSettings());
+            ioc.Register<IAutoId>(() => new AutoId());
             ioc.Register<INavigationService, NavigationService>();
             ioc.Register<IGuiExtensionService, GuiExtensionService>();
+            ioc.Register<IConnectionService, ConnectionService>();
+            ioc.Register<IScanVehicleService, ScanVehicleService>();
+            ioc.Register<IModuleService, ModuleService>();
+            ioc.Register<IFaultService, FaultService>();
+            ioc.Register<IDatapointService, DatapointService>();
+            ioc.Register<IRecordingService, RecordingService>();
+            ioc.Register<IPlaybackService, PlaybackService>();
+            ioc.Register<IRp1210Service, Rp1210Service>();
+            ioc.Register<IAccessLevelService, AccessLevelService>();
+            ioc.Register<IQuickListService, QuickListService>();
+            ioc.Register<IVehicleHistoryStorageService, VehicleHistoryStorageService>();
         }
     }
 }

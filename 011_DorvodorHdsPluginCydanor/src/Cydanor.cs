@@ -29,7 +29,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor
             if (precondition == "VehicleNotMoving")
             {
                 AddPrecondition( (Udi) Udi.VehicleSpeed, TriggerType.InRange, "0.0", "0.0");
-                AddPrecondition( (Udi) Udi.VehicleSpeed2, TriggerType.InRange, "0.0", "0.0" );
+                AddPrecondition( (Udi) Udi.WheelSpeedGearSlctd, TriggerType.InRange, "0.0", "0.0" );
             }
             else if (precondition == "VehicleSpeedLess5mph")
             {
@@ -50,7 +50,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor
                         vsThreshold = 8.45;
                 }
                 AddPrecondition( (Udi) Udi.VehicleSpeed, TriggerType.GreaterThan, vsThreshold.ToString());
-                AddPrecondition( (Udi) Udi.VehicleSpeed2, TriggerType.GreaterThan, vsThreshold.ToString());
+                AddPrecondition( (Udi) Udi.WheelSpeedGearSlctd, TriggerType.GreaterThan, vsThreshold.ToString());
             }
         }
     }

@@ -13,12 +13,12 @@ using Xunit;
 namespace Dorvodor.Hds.Shell.Tests
 {
     /// <summary>The shell's start: its one container and navigation, as App sets them up.</summary>
+    [Collection("Shell")]
     public class StartTests
     {
         static StartTests()
         {
-            SimpleIoc.Default.Reset();
-            ServiceLocator.RegisterServices();
+            TestContainer.Setup();
         }
 
         [Theory]
@@ -26,6 +26,12 @@ namespace Dorvodor.Hds.Shell.Tests
         [InlineData(typeof(ILogService))]
         [InlineData(typeof(IFaultService))]
         [InlineData(typeof(INavigationService))]
+        [InlineData(typeof(IScanVehicleService))]
+        [InlineData(typeof(IConnectionService))]
+        [InlineData(typeof(IRecordingService))]
+        [InlineData(typeof(IPlaybackService))]
+        [InlineData(typeof(IRp1210Service))]
+        [InlineData(typeof(IVehicleHistoryStorageService))]
         public void ContainerResolvesEveryServiceTheScreensUse(Type service)
         {
             Assert.IsAssignableFrom(service, ServiceLocator.Current.GetInstance(service));

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -28,6 +29,10 @@ namespace Dorvodor.Registration.Gui.Tests
                 Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine().Trim());
             }
 
+            using (var timer = new System.Windows.Forms.Timer())
+            {
+                timer.Start(); // Mono opens the display here; when a control opens it first, it fails to
+            }
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -49,6 +54,30 @@ namespace Dorvodor.Registration.Gui.Tests
             }
             return condition();
         }
+
+        /// <summary>Hands each modal form that opens (the topmost) once to the answer, until disposed.</summary>
+        public static IDisposable Answer(Action<Form> answer)
+        {
+            var seen = new System.Collections.Generic.HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (top != null && seen.Add(top)) top.BeginInvoke(answer, top); // not in the tick: a dialog the answer opens runs its own loop
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>The controls of a form, nested ones too.</summary>
+        public static System.Collections.Generic.IEnumerable<T> All<T>(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All<Control>(c))).OfType<T>();
+
+        public static T One<T>(Control control, string text) where T : Control => All<T>(control).Single(c => c.Text == text);
+
+        /// <summary>Clicks a control that has no PerformClick (the arrows).</summary>
+        public static void Click(Control control) =>
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
 
         public void Dispose() => Server.Dispose();
     }

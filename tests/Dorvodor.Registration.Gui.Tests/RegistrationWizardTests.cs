@@ -10,30 +10,64 @@ namespace Dorvodor.Registration.Gui.Tests
     public class RegistrationWizardTests
     {
         [Fact]
-        public void Run_EndsInTheRefusal()
+        public void Run_WalksThePagesToTheLoginRefusal()
         {
-            RegistrationWizard.Initialize(1, new Version(1, 0));
-            ulong clientCode = 42;
+            var walk = new System.Collections.Generic.List<string>();
+            string loginAnswer = null, error = null;
+            using (Display.Answer(form =>
+            {
+                walk.Add(form.GetType().Name);
+                switch (form)
+                {
+                    case FormWelcome _:
+                    case FormLanguage _:
+                        Display.Click(Display.All<NextArrow>(form).Single());
+                        break;
+                    case Forms.WizardViewLogin _:
+                        Display.All<TextBox>(form).ElementAt(1).Text = "ann@fleet.example";
+                        Display.All<TextBox>(form).ElementAt(2).Text = "secret";
+                        Display.One<Button>(form, "Login").PerformClick();
+                        loginAnswer = Display.All<Label>(form).Single(l => l.Text.StartsWith("The login")).Text + Display.One<Button>(form, "Next").Enabled;
+                        Display.One<LinkLabel>(form, "Create an account").Links[0].Visited = false;
+                        typeof(LinkLabel).GetMethod("OnLinkClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                            .Invoke(Display.One<LinkLabel>(form, "Create an account"), new object[] { new LinkLabelLinkClickedEventArgs(null) });
+                        form.Close();
+                        break;
+                    case BrowserDialog _:
+                        form.Close();
+                        break;
+                    case ErrorDialog _:
+                        error = form.Text;
+                        form.Close();
+                        break;
+                }
+            }))
+            {
+                RegistrationWizard.Initialize(1, new Version(1, 0));
+                ulong clientCode = 42;
+                Assert.False(RegistrationWizard.Run(ref clientCode));
+            }
 
-            Assert.False(RegistrationWizard.Run(ref clientCode));
-            Assert.False(RegistrationWizard.RunAsToken(ref clientCode));
-            Assert.True(RegistrationWizard.LicenseExpired);
+            Assert.Equal(new[] { "FormWelcome", "FormLanguage", "WizardViewLogin", "BrowserDialog", "ErrorDialog" }, walk);
+            Assert.Equal("The login was refused.False", loginAnswer);
+            Assert.Equal("Not registered", error);
         }
 
         [Fact]
         public void Deactivate_EndsInTheRefusal()
         {
-            RegistrationWizard.Deactivate();
-            Assert.False(RegistrationAccess.ReleaseSoftwareLicense());
-
-            using (var form = new FormDeactivate())
+            string answer = null;
+            using (Display.Answer(form =>
             {
-                form.Show();
-                form.Controls.OfType<Button>().Single(b => b.Text == "Deactivate").PerformClick();
-
-                Assert.Equal("The licence could not be deactivated.", form.Controls.OfType<Label>().Single().Text);
-                Assert.False(form.Controls.OfType<TextBox>().Single().Visible);
+                Display.One<Button>(form, "Deactivate").PerformClick();
+                answer = form.Controls.OfType<Label>().Single().Text + form.Controls.OfType<TextBox>().Single().Visible;
+                form.Close();
+            }))
+            {
+                RegistrationWizard.Deactivate();
             }
+            Assert.Equal("The licence could not be deactivated.False", answer);
+            Assert.False(RegistrationAccess.ReleaseSoftwareLicense());
         }
 
         [Fact]

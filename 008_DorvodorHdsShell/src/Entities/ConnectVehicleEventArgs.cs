@@ -15,6 +15,8 @@ namespace Dorvodor.Hds.Shell.Entities
         /// <summary>
         /// Gets the connect vehicle state.
         /// </summary>
+        public ConnectVehicleEventArgs(ConnectVehicleState state, IList<IXvdsModule> modules = null) { State = state; Modules = modules; }
+
         public ConnectVehicleState State { get { return this.state; } private set { this.state = value; } }
 
         /// <summary>

@@ -12,6 +12,8 @@ namespace Dorvodor.Hds.Shell.Entities
         /// <summary>
         /// Gets the current time.
         /// </summary>
+        public PlaybackTimerEventArgs(int currentTime) { this.currentTime = currentTime; }
+
         public int CurrentTime { get { return this.currentTime; } }
     }
 }

@@ -15,6 +15,8 @@ namespace Dorvodor.Hds.Shell.Entities
         /// <summary>
         /// Gets the scan vehicle state.
         /// </summary>
+        public ScanVehicleEventArgs(ScanVehicleState state, IList<IXvdsModule> modules = null) { State = state; Modules = modules; }
+
         public ScanVehicleState State { get { return this.state; } private set { this.state = value; } }
 
         /// <summary>

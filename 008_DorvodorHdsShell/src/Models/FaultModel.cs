@@ -96,6 +96,25 @@ namespace Dorvodor.Hds.Shell.Models
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>
+        /// A fault as the module reports it; oem names the manufacturer group it belongs to, if any.
+        /// </summary>
+        public FaultModel(IXvdsFaultCode faultCode, string oem)
+        {
+            _faultCode = faultCode;
+            _oem = oem;
+            Module = faultCode.Module;
+            ModuleName = Module?.Name;
+            IdType = faultCode.IdType.Value;
+            Id = faultCode.Id.Value;
+            _fmi = faultCode.Fmi.Value;
+            _description = faultCode.Description;
+            _fmiDescription = faultCode.FmiDescription.Value;
+            _count = faultCode.Occurrences.Value;
+            _isActive = faultCode.IsActive;
+            IsPid = faultCode.IsPid;
+        }
+
         private void RaisePropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

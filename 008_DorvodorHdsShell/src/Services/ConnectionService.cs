@@ -1,17 +1,10 @@
 using System;
-using System.Diagnostics.Eventing;
-using System.IO.Ports;
+using System.Collections.Generic;
 using System.Linq;
-using Dorvodor.Hds.Shell.Properties;
-using Dorvodor.Logger;
+using System.Threading.Tasks;
 using Dorvodor.Xvds;
-using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Shell.Common;
-using Dorvodor.Hds.Shell.Utilities;
 using Dorvodor.Hds.Common;
-using Dorvodor.Hds.Common.GlobalSettings;
 using Dorvodor.Hds.Shell.Entities;
-using static Dorvodor.Hds.Shell.Properties.Settings;
 
 namespace Dorvodor.Hds.Shell.Services
 {
@@ -131,6 +124,102 @@ namespace Dorvodor.Hds.Shell.Services
         {
             get { return _Rp1210Implementation; }
             set { _Rp1210Implementation = value; }
+        }
+
+        public ConnectionService(IXvdsClient xvdsClient, IModuleService moduleService, ISettingsService settingsService, IGlobalUserSettings globalUserSettings)
+        {
+            _xvdsClient = xvdsClient;
+            _moduleService = moduleService;
+            _settingsService = settingsService;
+            _globalUserSettings = globalUserSettings;
+            SessionId = Guid.NewGuid();
+            ConnectionType = ConnectionType.Disconnected;
+        }
+
+        public ConnectVehicleState ConnectVehicleState { get; private set; }
+
+        public void BeginConnect(IList<AutoIdItem> autoIdItems)
+        {
+            Task.Run(() => Connect(autoIdItems));
+        }
+
+        /// <summary>
+        /// Registers a module for each item; when some fail, asks whether to go on with the others.
+        /// </summary>
+        internal void Connect(IList<AutoIdItem> autoIdItems)
+        {
+            SetConnectionType(ConnectionType.Connecting);
+            SetState(ConnectVehicleState.RegisteringModules, null);
+            var failed = new List<IXvdsModule>();
+            foreach (AutoIdItem item in autoIdItems)
+            {
+                IXvdsModule module = _xvdsClient.CreateModule(item);
+                module.Rp1210Name = Rp1210Implementation;
+                if (!module.Register())
+                {
+                    failed.Add(module);
+                    continue;
+                }
+
+                module.UpdateModuleInformation();
+                module.UnitType = _settingsService?.UseMetricUnits == true ? UnitType.Metric : UnitType.English;
+                ModuleInitialized?.Invoke(this, module);
+            }
+
+            if (failed.Count > 0)
+            {
+                ModulesFailedToLoad?.Invoke(failed);
+                bool proceed = ProceedWithFailedModules?.Invoke(failed) ?? false;
+                if (!proceed || failed.Count == autoIdItems.Count)
+                {
+                    Disconnect();
+                    SetState(ConnectVehicleState.Failure, failed);
+                    return;
+                }
+            }
+
+            (_xvdsClient as XvdsClient)?.SetPostRegistrationCallbacks();
+            _xvdsClient.StartVehicleApplicationQueryThreads();
+            _moduleService.Vin = _moduleService.GetVin();
+            SetConnectionType(ConnectionType.Connected);
+            SetState(ConnectVehicleState.Success, _xvdsClient.Modules);
+        }
+
+        public void BeginDisconnect()
+        {
+            Task.Run(() =>
+            {
+                Disconnect();
+                SetState(ConnectVehicleState.None, null);
+            });
+        }
+
+        private void Disconnect()
+        {
+            SetConnectionType(ConnectionType.Disconnecting);
+            foreach (IXvdsModule module in _xvdsClient.Modules.ToList())
+            {
+                module.UnsubscribeDatapoints();
+                module.Unregister();
+            }
+
+            _moduleService.Vin = null;
+            SetConnectionType(ConnectionType.Disconnected);
+        }
+
+        private void SetConnectionType(ConnectionType connectionType)
+        {
+            if (ConnectionType != connectionType)
+            {
+                ConnectionType = connectionType;
+                ConnectionTypeChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        private void SetState(ConnectVehicleState state, IList<IXvdsModule> modules)
+        {
+            ConnectVehicleState = state;
+            ConnectVehicleStateChanged?.Invoke(this, new ConnectVehicleEventArgs(state, modules));
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 namespace Dorvodor.Hds.Shell.Services {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.Timers;
     using Dorvodor.Hds.Shell.Entities;
     using Dorvodor.IQ.Snapshot;
@@ -80,9 +81,9 @@ namespace Dorvodor.Hds.Shell.Services {
             remove { _playbackStartedHandler -= value; }
         }
 
-        public bool IsPlaying { get; }
-        public bool IsPaused { get; }
-        public bool IsStopped { get; }
+        public bool IsPlaying => _snapshotPlayer?.PlaybackState == SnapshotPlayerState.Playing;
+        public bool IsPaused => _snapshotPlayer?.PlaybackState == SnapshotPlayerState.Paused;
+        public bool IsStopped => _snapshotPlayer == null || _snapshotPlayer.PlaybackState == SnapshotPlayerState.Stopped;
 
         public int StartTimestamp { get { return _startTimestamp; } }
         public int EndTimestamp { get { return _endTimestamp; } }
@@ -115,5 +116,90 @@ namespace Dorvodor.Hds.Shell.Services {
 
 
         public int ResumeTimestamp { get; private set; }
+
+        public PlaybackService() {
+            _playbackTimer = new Timer(1000);
+            _playbackTimer.Elapsed += (s, e) => {
+                CurrentTimestamp = _snapshotPlayer.CurrentTimestamp;
+                _playbackTimerTickHandler?.Invoke(this, new PlaybackTimerEventArgs(CurrentTimestamp - _startTimestamp));
+                if (_snapshotPlayer.EndOfRecording) {
+                    Stop();
+                }
+            };
+        }
+
+        /// <summary>
+        /// Loads the recording and plays it from its start.
+        /// </summary>
+        public void Start(string recordingFile) {
+            Stop();
+            _snapshotReader = new SnapshotReader();
+            _snapshotReader.Load(recordingFile);
+            _snapshotPlayer = new SnapshotPlayer(_snapshotReader);
+            _snapshotPlayer.PlaybackStateChanged += (s, e) => _playbackStateChangedHandler?.Invoke(this, EventArgs.Empty);
+            _snapshotPlayer.SnapshotFaultReceived += (s, e) => _faultReceivedHandler?.Invoke(this, e);
+            _snapshotPlayer.SnapshotParameterReceived += (s, e) => _parameterReceivedHandler?.Invoke(this, e);
+            _snapshotPlayer.SnapshotBookmarkReceived += (s, e) => _bookmarkReceivedHandler?.Invoke(this, e);
+            _startTimestamp = _snapshotReader.StartTimestamp;
+            _endTimestamp = _startTimestamp + _snapshotReader.RecordingLength;
+            _resumeTimestamp = _startTimestamp;
+            CurrentTimestamp = _startTimestamp;
+            _snapshotPlayer.Start();
+            _playbackTimer.Start();
+            _playbackStartedHandler?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Stop() {
+            _playbackTimer.Stop();
+            _snapshotPlayer?.Stop();
+        }
+
+        public void Pause() {
+            _snapshotPlayer.Pause();
+            _playbackTimer.Stop();
+            ResumeTimestamp = _resumeTimestamp = CurrentTimestamp = _snapshotPlayer.CurrentTimestamp;
+        }
+
+        public void Resume() {
+            _snapshotPlayer.Resume();
+            _playbackTimer.Start();
+        }
+
+        public void Restart() {
+            _snapshotPlayer.Stop();
+            CurrentTimestamp = _startTimestamp;
+            _snapshotPlayer.Start(_startTimestamp);
+            _playbackTimer.Start();
+        }
+
+        /// <summary>
+        /// Moves playback by the change (ms), within the recording, and sends the faults and parameters standing at the new time.
+        /// </summary>
+        public void ChangeCurrentTimestamp(int timestampChange) {
+            int timestamp = Math.Max(_startTimestamp, Math.Min(_endTimestamp, CurrentTimestamp + timestampChange));
+            bool playing = IsPlaying;
+            if (playing) {
+                _snapshotPlayer.Pause();
+            }
+
+            _snapshotPlayer.CurrentTimestamp = timestamp;
+            CurrentTimestamp = ResumeTimestamp = _resumeTimestamp = timestamp;
+            _faultsReceivedDueToTimestampChangedHandler?.Invoke(this, GetFaults(timestamp));
+            _parameterReceivedDueToTimestampChangedHandler?.Invoke(this, _snapshotReader.ParameterDetails.Select(d => GetParameter(d, timestamp)).Where(p => p != null).ToList());
+            if (playing) {
+                _snapshotPlayer.Resume();
+            }
+        }
+
+        public List<SnapshotFault> GetFaults(int timestamp) {
+            return Faults.Where(f => f.Timestamp <= timestamp).ToList();
+        }
+
+        /// <summary>
+        /// The parameter's last value at or before the time.
+        /// </summary>
+        public SnapshotParameter GetParameter(SnapshotParameterDetail parameterDetail, int timestamp) {
+            return Parameters.LastOrDefault(p => p.ParameterDetail.Id == parameterDetail.Id && p.ParameterDetail.Module.Id == parameterDetail.Module.Id && p.Timestamp <= timestamp);
+        }
     }
 }

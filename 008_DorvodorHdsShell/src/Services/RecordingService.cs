@@ -4,9 +4,10 @@ using System.Timers;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.IQ.Snapshot;
-using Dorvodor.Rp1210Api;
+using System.IO;
+using System.Linq;
+using Dorvodor.Hds.Common;
 using Dorvodor.Xvds;
-using Dorvodor.Vehicle;
 
 namespace Dorvodor.Hds.Shell.Services
 {
@@ -41,6 +42,100 @@ namespace Dorvodor.Hds.Shell.Services
         private IList<IXvdsDatapoint> datapoints;
 
         private StartRecordingReason startRecordingReason;
+
+        private readonly Dictionary<Tuple<IXvdsModule, uint>, SnapshotParameterDetail> recordedDetails = new Dictionary<Tuple<IXvdsModule, uint>, SnapshotParameterDetail>();
+        #endregion
+
+        #region Constructor
+        public RecordingService(IXvdsClient xvdsClient, IModuleService moduleService, IDatapointService datapointService)
+        {
+            this.xvdsClient = xvdsClient;
+            this.moduleService = moduleService;
+            this.datapointService = datapointService;
+            snapshotRecorder = new SnapshotRecorder();
+            timerTicker = new Timer(1000);
+            timerTicker.Elapsed += (s, e) =>
+            {
+                elapsedSeconds = ElapsedTime + 1;
+                elapsedTimeChanged?.Invoke(this, EventArgs.Empty);
+            };
+            xvdsClient.DatapointReceived += OnDatapointReceived;
+        }
+        #endregion
+
+        #region Methods
+        public string GetRecordingFileName()
+        {
+            return snapshotRecorder.RecordingName;
+        }
+
+        /// <summary>
+        /// Records the given datapoints, or Datapoints when none are given, to a new file named after the VIN and time.
+        /// </summary>
+        public void StartRecording(StartRecordingReason reason = StartRecordingReason.User, IList<IXvdsDatapoint> datapoints = null)
+        {
+            if (IsRecording)
+            {
+                return;
+            }
+
+            StartRecordingReason = reason;
+            datapoints = datapoints ?? Datapoints;
+            var folder = Path.Combine(Paths.CommonApplicationData, "Recordings");
+            Directory.CreateDirectory(folder);
+            snapshotRecorder.RecordingName = Path.Combine(folder, string.Format("{0}_{1:yyyyMMdd_HHmmss}.snapshot", moduleService.Vin, DateTime.Now));
+            snapshotRecorder.Header = new SnapshotHeader(Path.GetFileNameWithoutExtension(snapshotRecorder.RecordingName), moduleService.Vin ?? string.Empty);
+            snapshotRecorder.Modules.Clear();
+            recordedDetails.Clear();
+            foreach (var group in datapoints.GroupBy(d => d.Module))
+            {
+                var module = group.Key;
+                var snapshotModule = new SnapshotModule(snapshotRecorder.Modules.Count + 1, module.ModuleId, module.EcuId, module.Name, module.ShortName, module.ApplicationName, module.Protocol.ToString());
+                snapshotRecorder.Modules.Add(snapshotModule);
+                foreach (var datapoint in group)
+                {
+                    var detail = new SnapshotParameterDetail(snapshotModule, (int)datapoint.Id)
+                    {
+                        Description = datapoint.LongDescription,
+                        EnglishUnits = datapoint.EnglishUnits,
+                        MetricUnits = datapoint.MetricUnits
+                    };
+                    snapshotModule.ParameterDetails[detail.Id] = detail;
+                    recordedDetails[Tuple.Create(module, datapoint.Id)] = detail;
+                }
+            }
+
+            snapshotRecorder.Start();
+            datapointService.SubscribeRecordingDatapoints(datapoints);
+            elapsedSeconds = 0;
+            timerTicker.Start();
+            recordingStarted?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void StopRecording()
+        {
+            if (!IsRecording)
+            {
+                return;
+            }
+
+            timerTicker.Stop();
+            datapointService.UnsubscribeRecordingDatapoints();
+            snapshotRecorder.Stop();
+            recordingStopped?.Invoke(this, EventArgs.Empty);
+        }
+
+        private void OnDatapointReceived(object sender, DatapointReceivedEventArgs e)
+        {
+            if (IsRecording && recordedDetails.TryGetValue(Tuple.Create(e.Datapoint.Module, e.Datapoint.Id), out var detail))
+            {
+                snapshotRecorder.RecordParameter(new SnapshotParameter(detail, snapshotRecorder.RecordingLength)
+                {
+                    EnglishValue = e.Datapoint.EnglishValue,
+                    MetricValue = e.Datapoint.MetricValue
+                });
+            }
+        }
         #endregion
 
         #region Properties
@@ -50,7 +145,7 @@ namespace Dorvodor.Hds.Shell.Services
             {
                 // Falls back to the shared datapoint list until a list is assigned here; assigning
                 // null restores the fallback.
-                return datapoints ?? datapointService.Datapoints;
+                return datapoints ?? ((DatapointService)datapointService).Datapoints;
             }
 
             set

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Dorvodor.Hds.Shell.Utilities;
 using Dorvodor.Xvds;
-using Dorvodor.Hds.Shell.Properties;
 using Dorvodor.Hds.Shell.Entities;
-using Dorvodor.Xvds.Entities.AutoId;
-using Dorvodor.Logger;
+using System.Linq;
+using System.Threading.Tasks;
 
 namespace Dorvodor.Hds.Shell.Services
 {
@@ -95,5 +93,70 @@ namespace Dorvodor.Hds.Shell.Services
         /// Defines if the Vin is a valid Vin
         ///</summary>
         public bool VinIsValid { get; private set; }
+
+        public ScanVehicleService(IAutoId xvdsAutoId, IConnectionService connectionService)
+        {
+            _xvdsAutoId = xvdsAutoId;
+            _connectionService = connectionService;
+            AutoIdItems = new List<AutoIdItem>();
+        }
+
+        public void BeginScan()
+        {
+            BeginScan(AutoIdScanMode.Auto);
+        }
+
+        public void BeginScan(AutoIdScanMode scanMode)
+        {
+            Task.Run(() => Scan(scanMode));
+        }
+
+        public void Scan()
+        {
+            Scan(AutoIdScanMode.Auto);
+        }
+
+        /// <summary>
+        /// Scans the vehicle through the adapter chosen in Rp1210Implementation, then reads the VIN.
+        /// </summary>
+        public void Scan(AutoIdScanMode scanMode)
+        {
+            ScanMode = scanMode;
+            SetState(ScanVehicleState.Scanning);
+            try
+            {
+                _xvdsAutoId.Rp1210Name = Rp1210Implementation;
+                if (!_xvdsAutoId.Scan(scanMode))
+                {
+                    SetState(ScanVehicleState.Failure);
+                    return;
+                }
+
+                AutoIdItems = _xvdsAutoId.AutoIdItems.ToList();
+                _vinAutoIdItems = AutoIdItems.Where(i => !string.IsNullOrEmpty(i.Vin)).ToList();
+                _uniqueIdBasedAutoIdItems = AutoIdItems.GroupBy(i => i.Id).Select(g => g.First()).ToList();
+                Vin = _xvdsAutoId.GetVin(out bool isValid);
+                VinIsValid = isValid;
+                SetState(AutoIdItems.Count > 0 ? ScanVehicleState.Success : ScanVehicleState.Failure);
+            }
+            catch (Exception)
+            {
+                SetState(ScanVehicleState.Failure);
+            }
+        }
+
+        /// <summary>
+        /// Required modules first, then by protocol and ECU id.
+        /// </summary>
+        public List<AutoIdItem> SortAutoIdItems(List<AutoIdItem> autoIdItems)
+        {
+            return autoIdItems.OrderByDescending(i => i.IsRequired).ThenBy(i => i.ProtocolType).ThenBy(i => i.EcuId).ToList();
+        }
+
+        private void SetState(ScanVehicleState state)
+        {
+            ScanState = state;
+            ScanVehicleStateChanged?.Invoke(this, new ScanVehicleEventArgs(state));
+        }
     }
 }

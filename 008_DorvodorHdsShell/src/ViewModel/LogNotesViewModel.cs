@@ -3,6 +3,8 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Models.VehicleHistory;
 using System.Collections.ObjectModel;
+using System.Linq;
+using Dorvodor.VehicleHistory.Data.Entries;
 
 
 namespace Dorvodor.Hds.Shell.ViewModel
@@ -32,6 +34,35 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// Set raises PropertyChanged only on an actual change, so the bound text box is not
         /// refreshed with identical text.
         /// </summary>
+        public LogNotesViewModel()
+        {
+            vehicleHistoryStorageService = ServiceLocator.GetService<IVehicleHistoryStorageService>();
+            CurrentSessionLogNotes = currentSessionLogNotes = new ObservableCollection<VehicleHistoryLogNoteModel>();
+            LoadWindowCommand = loadWindowCommand = new RelayCommand(LoadLogNotes);
+            SaveCommand = saveCommand = new RelayCommand(SaveLogNote, () => !string.IsNullOrWhiteSpace(TextLogNotes));
+            CancelCommand = cancelCommand = new RelayCommand(() => CloseWindow = true);
+        }
+
+        /// <summary>
+        /// Lists the notes of the current session.
+        /// </summary>
+        private void LoadLogNotes()
+        {
+            currentSessionLogNotes.Clear();
+            foreach (var entry in vehicleHistoryStorageService.GetCurrentSession().Entries.OfType<VehicleHistoryLogNoteEntry>())
+            {
+                currentSessionLogNotes.Add(new VehicleHistoryLogNoteModel(entry));
+            }
+        }
+
+        private void SaveLogNote()
+        {
+            vehicleHistoryStorageService.AddLogNote(TextLogNotes);
+            TextLogNotes = string.Empty;
+            LoadLogNotes();
+            CloseWindow = true;
+        }
+
         public string TextLogNotes
         {
             get

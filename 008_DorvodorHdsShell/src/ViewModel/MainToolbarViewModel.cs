@@ -96,6 +96,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public ICommand ShowOemAppsCommand => _showOemAppsCommand ?? (_showOemAppsCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowOemAppsView))));
         public ICommand ShowRepairConnectCommand => _showRepairConnectCommand ?? (_showRepairConnectCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowRepairConnectView))));
         public ICommand ShowTechKnowNewsCommand => _showTechKnowNewsCommand ?? (_showTechKnowNewsCommand = new RelayCommand(() => Process.Start(Properties.Settings.Default.TechKnowNewsUrl)));
+        public ICommand ShowLogNotesCommand => _showLogNotesCommand ?? (_showLogNotesCommand = new RelayCommand(() => _navigationService.NavigateTo<LogNotesViewModel>()));
         public ICommand StartRecordingCommand => _startRecordingCommand ?? (_startRecordingCommand = new RelayCommand(() => _recordingService.StartRecording()));
         public ICommand StopRecordingCommand => _stopRecordingCommand ?? (_stopRecordingCommand = new RelayCommand(() => _recordingService.StopRecording()));
         public ICommand PausePlaybackCommand => _pausePlaybackCommand ?? (_pausePlaybackCommand = new RelayCommand(() => _playbackService.Pause()));

@@ -42,6 +42,39 @@ namespace Dorvodor.Hds.Plugin.Base.Entities
         // The name the generic plugin uses for the same test.
         StarterLockout = StarterLockoutRelayDriverOverride,
 
+        // The names the generic plugin's variable-argument routine uses. The joined ones follow the
+        // older version of that view model (intake-air heater override; a DEF leak test with its
+        // retry-limit message; the install/calibration, hysteresis and pass/fail tests whose quit
+        // button the routine locks as one range); the rest stand nowhere else and follow the list.
+        QuickAftDosingSystemTest = IntakeAirHeaterOverrideTest,
+        DefLeakTest = AftDefSystemLeak,
+        AftFillComplete = VgtElectronicActuatorInstallAndCalibration,
+        ServiceHystTest = VgtHysteresis,
+        DeviceOutsideReset = DpfRestrictionTest,
+        IntrusiveAftDosingSystemTest = 67,
+        DigitalInternalDpf = 68,
+        FlowAssistFilterCleaningTest = 69,
+        AirPressureReleaseValveTest = 70,
+        MPGaugeTest = 71,
+        AFTFillTest = 72,
+        ForcedDeFouling = 73,
+        DocClean = 74,
+        MalfunctionIndicatorLampGreenLampFlash = 75,
+        CurrentCheck = 76,
+        NoxValidityCheckTest = 77,
+        SecurityStartReset = 78,
+        SecurityStartResetNormalMode = 79,
+        HystBasedSystemTestPerformed = 80,
+        VehicleVIN = 81,
+        ParkRegen = 82,
+        BlockHeaterTest = 83,
+        CoolingSystemPerformanceRoutine = 84,
+        MpTmTestIdleRpmButton = 85,
+        MpTmTestCustAccelButton = 86,
+        ActiveRegenDeviceTest = 87,
+        ForcedParkRegen = 88,
+        RegenRequest = 89,
+
 
     }
 }

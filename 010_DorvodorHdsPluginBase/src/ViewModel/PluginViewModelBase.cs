@@ -345,7 +345,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
                 IXvdsCategory associatedCategory = this.Module.GetCategoryById(associatedCategoryId);
 
                 IList<IXvdsDatapoint> associatedCategoryParams = associatedCategory?.GetDatapoints(
-                    DatapointAttributes.Readable | DatapointAttributes.Writable | DatapointAttributes.Displayable, true, true);
+                    DatapointAttributes.AccessLevels | DatapointAttributes.ValueWithUnits, true, true);
 
                 if (associatedCategoryParams != null && associatedCategoryParams.Count > 0)
                 {
@@ -359,7 +359,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
                 param.UpdateDescriptions();
 
                 // Ensure that visibility flag is set
-                param.UpdateAttributes(DatapointAttributes.Readable | DatapointAttributes.Writable | DatapointAttributes.Visible);
+                param.UpdateAttributes(DatapointAttributes.AccessLevels);
             }
 
             this.DatapointsSubscribed.AddRange(associatedParams);
@@ -385,7 +385,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
             }
 
             IList<IXvdsDatapoint> xvdsCategoryParams = associatedCategory.GetDatapoints(
-                DatapointAttributes.Readable | DatapointAttributes.Writable | DatapointAttributes.Displayable, true, true);
+                DatapointAttributes.AccessLevels | DatapointAttributes.ValueWithUnits, true, true);
             
             if (xvdsCategoryParams == null)
             {

@@ -44,7 +44,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
                     // and then update all the Values to ensure that they are correct at the beginning
                     foreach (ConditionalValueModel precondition in value)
                     {
-                        precondition.Datapoint.UpdateAttributes(DatapointAttributes.Readable | DatapointAttributes.Writable);
+                        precondition.Datapoint.UpdateAttributes(DatapointAttributes.AccessLevels);
                         precondition.UpdateDatapoint(precondition.Datapoint);
                     }
 

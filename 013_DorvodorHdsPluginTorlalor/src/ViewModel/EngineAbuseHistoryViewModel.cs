@@ -56,7 +56,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
         public override void ParseMessage(string[] fields)
         {
             // Message 201 - Starts module
-            if (short.TryParse(fields[0], out short firstField) && firstField == (short)TestCommand.TestStart)
+            if (short.TryParse(fields[0], out short firstField) && firstField == (short)TestCommand.StartTest)
             {
                 HandleStartTestMessage(fields);
             }

@@ -88,7 +88,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // fields[3] is the category whose streamed datapoints make up the history table.
             var id = int.Parse(fields[3]);
             this.DatapointsSubscribed.AddRange(
-                this.Module.GetCategoryById(id).GetDatapoints(DatapointAttributes.Stream));
+                this.Module.GetCategoryById(id).GetDatapoints(DatapointAttributes.ValueWithUnits));
 
             // Wrapper models are built once here, and live updates are matched against them by
             // datapoint id.

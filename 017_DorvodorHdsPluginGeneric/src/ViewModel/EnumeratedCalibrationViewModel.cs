@@ -99,7 +99,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             this.Datapoint?.UpdateDescriptions();
             if (this.showTattletale && this.tattletaleDatapoint != null)
             {
-                this.tattletaleDatapoint.UpdateAttributes(DatapointAttributes.Readable);
+                this.tattletaleDatapoint.UpdateAttributes(DatapointAttributes.ReadAccessLevel);
                 this.tattletaleDatapoint.UpdateDescriptions();
                 this.TattletaleDescription = this.tattletaleDatapoint.LongDescription;
                 this.TattletaleValue = this.tattletaleDatapoint.ValueWithUnit;
@@ -131,7 +131,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         // PopulateAssociatedParameters, and fields[4] is the count of list items.
                         var ecuId = Convert.ToUInt32(fields[++index], CultureInfo.InvariantCulture);
                         this.Datapoint = this.Module.CreateDatapoint(ecuId);
-                        this.Datapoint.UpdateAttributes(DatapointAttributes.Readable);
+                        this.Datapoint.UpdateAttributes(DatapointAttributes.ReadAccessLevel);
                         this.Datapoint.UpdateDescriptions();
                         this.CalibrationName = this.Datapoint.LongDescription;
                         if (!string.IsNullOrEmpty(fields[++index]) && int.TryParse(fields[index], out var dotIndex))
@@ -212,7 +212,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
                             this.UpdateView();
-                            this.Datapoint.UpdateAttributes(DatapointAttributes.Readable);
+                            this.Datapoint.UpdateAttributes(DatapointAttributes.ReadAccessLevel);
                             // Relies on a start message having run first, since changeParameter
                             // and Datapoint are created there; the recorded new value is the
                             // selected item's Value, while OnStart sent its Id.

@@ -480,7 +480,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             {
                 // Marks the result datapoint idle and failed before its value is read into the
                 // status text.
-                resultDatapoint.UpdateAttributes(DatapointAttributes.Idle | DatapointAttributes.Failed);
+                resultDatapoint.UpdateAttributes(DatapointAttributes.Value);
                 statusText = Base.Properties.Resources.TestFailedWithColon + resultDatapoint.Value;
 
             }

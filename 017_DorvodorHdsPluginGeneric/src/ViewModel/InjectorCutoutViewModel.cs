@@ -705,7 +705,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             {
                 // Refreshes the value before comparing it, so the check uses a current reading. A
                 // value that does not parse is treated as meeting the threshold.
-                staticPrecondition.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.RawValue);
+                staticPrecondition.UpdateAttributes(DatapointAttributes.Value);
                 staticPrecondition.UpdateDescriptions();
 
                 // Example: a threshold of 54.4 and a reading of 40 show the warning. Only OK

@@ -141,7 +141,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         // read now with the status recorded when the test started.
                         bool isBackToDefault = IsBackToDefault(lamp);
                         var vdsIDstatus = this.Module.CreateDatapoint(lamp.VdsidStatus);
-                        vdsIDstatus.UpdateAttributes(DatapointAttributes.StaleValue | DatapointAttributes.EnumValue);
+                        vdsIDstatus.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                         string currentStatus = vdsIDstatus.ValueWithUnit;
                         // The last enum entry whose text is not a prefix of the current status
                         // wins. With two entries "0"/ON and "1"/OFF and a status of "ON", the
@@ -185,7 +185,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         private bool IsBackToDefault(Lamp lamp)
         {
             var vdsIDstatus = this.Module.CreateDatapoint(lamp.VdsidStatus);
-            vdsIDstatus.UpdateAttributes(DatapointAttributes.StaleValue | DatapointAttributes.EnumValue);
+            vdsIDstatus.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             // The status is compared with the value recorded at start, using exact and
             // case-sensitive string equality. A mismatch means the lamp has left its default, so
             // true is returned and the next command asks to go back.
@@ -304,7 +304,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 description.UpdateDescriptions();
                 newLamp.Description = description.LongDescription;
                 var status = this.Module.CreateDatapoint(newLamp.VdsidStatus);
-                status.UpdateAttributes(DatapointAttributes.StaleValue | DatapointAttributes.EnumValue);
+                status.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                 // The reading taken here becomes the default that IsBackToDefault compares against
                 // for the rest of the session.
                 lampsDefaultStatus.Add(status.ValueWithUnit);
@@ -330,7 +330,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // Assumes the lamp clicked most recently is the one that was updated. A success
             // message that comes before any click refreshes lamp 0.
             var status = this.Module.CreateDatapoint(Lamps.ElementAt(indexLampUnderTest).VdsidStatus);
-            status.UpdateAttributes(DatapointAttributes.StaleValue | DatapointAttributes.EnumValue);
+            status.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             this.SetLampStatusAndLampImage(this.indexLampUnderTest, status.ValueWithUnit);
             testResultsDescription += Lamps.ElementAt(indexLampUnderTest).Description + ": " + status.ValueWithUnit + Environment.NewLine;
             return fieldCtr + 1;
@@ -466,7 +466,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         {
             // Every datapoint received from the module is refreshed here, including ones that
             // belong to no lamp.
-            e.Datapoint.UpdateAttributes(DatapointAttributes.StaleValue | DatapointAttributes.EnumValue);
+            e.Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
             if (this.Lamps.Count > 0)
             {
                 foreach (var lamp in this.Lamps)

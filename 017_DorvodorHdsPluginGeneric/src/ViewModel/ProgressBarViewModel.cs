@@ -269,7 +269,7 @@ public class ProgressBarViewModel : PluginViewModelBase
                     var loggingCategory = Module.GetCategoryById(loggingCategoryId);
                     // Takes the category datapoints whose value and units are valid and whose
                     // change was detected.
-                    var loggingDatapoints = loggingCategory?.GetDatapoints(DatapointAttributes.ValueValid | DatapointAttributes.UnitsValid | DatapointAttributes.ChangeDetected, true, true);
+                    var loggingDatapoints = loggingCategory?.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
                     if (loggingDatapoints != null && loggingDatapoints.Count > 0)
                     {
                         includeRecordingInTestResult = true;

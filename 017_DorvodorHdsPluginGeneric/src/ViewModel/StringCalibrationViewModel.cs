@@ -281,7 +281,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // other datapoints from overwriting CurrentValue.
             if (e.Datapoint.Id == this.Datapoint.Id)
             {
-                e.Datapoint.UpdateAttributes(DatapointAttributes.ReadValue);
+                e.Datapoint.UpdateAttributes(DatapointAttributes.Value);
                 this.CurrentValue = e.Datapoint.Value;
             }
         }

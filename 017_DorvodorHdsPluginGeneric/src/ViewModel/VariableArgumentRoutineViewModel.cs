@@ -295,7 +295,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
         {
             e.Datapoint.UpdateDescriptions();
-            e.Datapoint.UpdateAttributes(DatapointAttributes.Text);
+            e.Datapoint.UpdateAttributes(DatapointAttributes.Value);
 
             // Only a change to the status datapoint re-evaluates the control states. Other
             // datapoints just refresh their text.
@@ -604,7 +604,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
                 // Refreshes the text attribute first, so the active and inactive checks compare
                 // against current text.
-                statusDatapoint.UpdateAttributes(DatapointAttributes.Text);
+                statusDatapoint.UpdateAttributes(DatapointAttributes.Value);
                 if (IsActive())
                 {
                     testStarted = true;
@@ -1023,7 +1023,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                     {
                         // Value is refreshed before it is read, so the run time reflects the
                         // module's current setting.
-                        testTimeDatapoint.UpdateAttributes(DatapointAttributes.Text | DatapointAttributes.Value);
+                        testTimeDatapoint.UpdateAttributes(DatapointAttributes.Value);
                         string runTime = testTimeDatapoint.Value;
 
                         if (runTime.Contains(":"))
@@ -1875,7 +1875,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             int retry = 0;
             do
             {
-                statusDatapoint.UpdateAttributes(DatapointAttributes.Text | DatapointAttributes.Value);
+                statusDatapoint.UpdateAttributes(DatapointAttributes.Value);
                 if (IsTestInitiated())
                 {
                     testInitiated = true;
@@ -1885,7 +1885,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 System.Threading.Thread.Sleep(100);
             } while (retry++ < 20); // Number of times THIS PG waits for Status Datapoint to change to "Active"
 
-            statusDatapoint.UpdateAttributes(DatapointAttributes.Text | DatapointAttributes.Value);
+            statusDatapoint.UpdateAttributes(DatapointAttributes.Value);
             // CurrentCheck never shows a start failure. For other tests a failure is logged and
             // left on screen for 1.5 s before UpdateView replaces it, and a running recording is
             // saved with the result.
@@ -1931,7 +1931,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             {
                 if (statusDatapoint != null)
                 {
-                    statusDatapoint.UpdateAttributes(DatapointAttributes.Text | DatapointAttributes.Value);
+                    statusDatapoint.UpdateAttributes(DatapointAttributes.Value);
                 }
                 if (IsInactive())
                 {
@@ -1943,7 +1943,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             if (statusDatapoint != null)
             {
-                statusDatapoint.UpdateAttributes(DatapointAttributes.Text | DatapointAttributes.Value);
+                statusDatapoint.UpdateAttributes(DatapointAttributes.Value);
             }
 
             if (IsInactive())

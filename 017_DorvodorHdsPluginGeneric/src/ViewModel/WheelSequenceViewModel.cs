@@ -108,7 +108,7 @@ public class WheelSequenceViewModel : PluginViewModelBase
                     var assocDid = uint.Parse(fields[offset++]);
                     var associatedDatapoint = Module.CreateDatapoint(assocDid);
                     associatedDatapoint.UpdateDescriptions();
-                    associatedDatapoint.UpdateAttributes(DatapointAttributes.ValueValid | DatapointAttributes.UnitsValid);
+                    associatedDatapoint.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
                     associations.Add(new WheelSequenceDatapointModel(associatedDatapoint));
                 }
                 if (count > 0)
@@ -138,7 +138,7 @@ public class WheelSequenceViewModel : PluginViewModelBase
     {
         var wheelIsSpinning = false;
 
-        e.Datapoint.UpdateAttributes(DatapointAttributes.UnitsValid | DatapointAttributes.EnglishValueValid | DatapointAttributes.MetricValueValid);
+        e.Datapoint.UpdateAttributes(DatapointAttributes.Units | DatapointAttributes.EnglishValue | DatapointAttributes.MetricValue);
 
         // Units other than RPM, KPH or MPH, or values that fail to parse, leave the wheel counted
         // as not spinning. For example, an RPM reading of 30 passes the 28 threshold, while 28

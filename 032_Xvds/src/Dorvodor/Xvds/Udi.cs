@@ -319,6 +319,25 @@ namespace Dorvodor.Xvds
         DpfRegeneration = 20000,
         CylinderCutout = 20001,
         FanOverride = 20002,
-        DefDoserAirSolenoidClick = 20003
+        DefDoserAirSolenoidClick = 20003,
+
+        /// <summary>
+        /// Named by the plugin preconditions; the code gives no number for them, so they follow the range above.
+        /// </summary>
+        EngineFuel1Temp = 20004,
+        AmbientAirTemp = 20005,
+        WheelSpeedGearSlctd = 20006,
+        SCRDEFTemperature = 20007,
+        CrzCntrActivState = 20008,
+        PowertakeoffGov1State = 20009,
+        ModeSelectGov1PTO = 20010,
+        OverrideGov1PTO = 20011,
+        OverrideGov2PTO = 20012,
+        PterAccelMp1ShFrPos = 20013,
+        PterDoserForbiddenStatus = 20014,
+        PterSCRPumpState = 20015,
+        ShroudAAT = 20016,
+        VehicleMotionDisplay = 20017,
+        CcRmAccelEnableSw = 20018
     }
 }

@@ -281,7 +281,7 @@ namespace Dorvodor.Registration.Gui
 	{
 		public override string Message { get; }
 	}
-	public static class RegistrationWizard
+	public static partial class RegistrationWizard
 	{
 		internal class RegistrationEventArgs : EventArgs
 		{
@@ -332,6 +332,7 @@ namespace Dorvodor.Registration.Gui
 
 		public static bool Run(ref ulong clientcode)
 		{
+			ShowPages();
 			object[] args = new object[] { clientcode };
 			bool result = (bool)CallDispatcher.Invoke(1250226, null, null, args);
 			clientcode = (ulong)args[0];
@@ -345,6 +346,7 @@ namespace Dorvodor.Registration.Gui
 
 		public static bool RunAsToken(ref ulong clientcode)
 		{
+			ShowPages();
 			object[] args = new object[] { clientcode };
 			bool result = (bool)CallDispatcher.Invoke(1252956, null, null, args);
 			clientcode = (ulong)args[0];
@@ -358,12 +360,14 @@ namespace Dorvodor.Registration.Gui
 
 		public static void CheckForUpdates(bool forceRecheck = false, bool mustBeRegistered = false)
 		{
+			ShowCheckForUpdates(forceRecheck, mustBeRegistered);
 			object[] args = new object[] { forceRecheck, mustBeRegistered };
 			CallDispatcher.Invoke(1252342, null, null, args);
 		}
 
 		public static void Deactivate()
 		{
+			ShowDeactivation();
 			CallDispatcher.Invoke(1252197, null, null, null);
 		}
 

@@ -53,7 +53,35 @@ namespace Dorvodor.Registration.Gui
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, int[] lParam);
 
+        public FormRegistrationInfo(string prompt)
+        {
+            _printPrompt = new StringBuilder(prompt);
+            _printDocument = new PrintDocument();
+            _printDocument.PrintPage += PrintDocument_PrintPage;
+            InitializeComponent();
+            _logoPictureBox.Image = DeactivationWizard.LogoImage;
+            _textBox1.Text = prompt;
+        }
+
         #region Methods
+
+        /// <summary>
+        /// Prints the logo, then the registration information below it.
+        /// </summary>
+        private void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            _pageLogoL = e.MarginBounds.Left;
+            _pageLogoY = e.MarginBounds.Top;
+            _nextPageY = _pageLogoY;
+            if (_logoPictureBox.Image != null)
+            {
+                float width = e.MarginBounds.Width / 4f;
+                e.Graphics.DrawImage(_logoPictureBox.Image, _pageLogoL, _pageLogoY, width, width / LOGO_RATIO);
+                _nextPageY += width / LOGO_RATIO + 12;
+            }
+            e.Graphics.DrawString(_printPrompt.ToString(), _textBox1.Font, System.Drawing.Brushes.Black, new System.Drawing.RectangleF(_pageLogoL, _nextPageY, e.MarginBounds.Width, e.MarginBounds.Bottom - _nextPageY));
+            e.HasMorePages = false;
+        }
 
         /// <summary>
         /// Prints the activation code.

@@ -4,5 +4,10 @@ namespace Dorvodor.Registration.Gui
 {
     internal partial class FormSuccess : WizardView
     {
+        public FormSuccess(string message)
+        {
+            InitializeComponent();
+            _message.Text = message;
+        }
     }
 }

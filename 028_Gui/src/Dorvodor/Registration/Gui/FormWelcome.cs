@@ -5,5 +5,9 @@ namespace Dorvodor.Registration.Gui
 {
     internal partial class FormWelcome : WizardView
     {
+        public FormWelcome()
+        {
+            InitializeComponent();
+        }
     }
 }

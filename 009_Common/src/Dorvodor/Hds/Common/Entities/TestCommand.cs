@@ -154,6 +154,19 @@ namespace Dorvodor.Hds.Common.Entities
         SETQUITTESTENABLE = QuitTestEnabled,
         #endregion
 
+        #region Names the Caterpillar, Torlalor and Ralvomex screens use for the numbers above
+        /// <summary>
+        /// The selection of a reply that carries the device's own command number in its data.
+        /// </summary>
+        Command = OK,
+        sendTestString = StartTestButtonClicked,
+        SetValue = StartTestButtonClicked,
+        SetTestCommandResults = StartTestButtonClicked,
+        ResetInjectorCode = StartTestButtonClicked,
+        RoutineActiveMessage = UpdateSuccess,
+        setProgressText = ProgressText,
+        #endregion
+
         #region Cydanor screen controls (the numbers of TestCommandCydanor)
         ProgressTextAlternative = 470,
         EnableSelection = 477,

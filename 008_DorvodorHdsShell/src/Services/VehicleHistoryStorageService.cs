@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Dorvodor.Hds.Common;
+using Dorvodor.Hds.Common.Services;
+using Dorvodor.VehicleHistory.Data;
+using Dorvodor.Xvds;
+
+namespace Dorvodor.Hds.Shell.Services
+{
+    /// <summary>
+    /// Vehicle history of the connected vehicle, kept by 031's VehicleHistoryStorage: one session per VIN,
+    /// created on the first entry.
+    /// </summary>
+    internal class VehicleHistoryStorageService : IVehicleHistoryStorageService
+    {
+        private readonly IVehicleHistoryStorage storage;
+        private readonly IModuleService moduleService;
+        private readonly IXvdsClient xvdsClient;
+        private string sessionVin;
+
+        public VehicleHistoryStorageService(IModuleService moduleService, IXvdsClient xvdsClient)
+        {
+            this.moduleService = moduleService;
+            this.xvdsClient = xvdsClient;
+            var paths = VehicleHistoryPaths.GetInstance();
+            var folder = Path.Combine(Paths.CommonApplicationData, "VehicleHistory");
+            paths.IndexFileName = paths.IndexFileName ?? Path.Combine(folder, "ActivityLogIndex.xml");
+            paths.SessionFiles = paths.SessionFiles ?? Path.Combine(folder, "Sessions");
+            paths.VehicleReports = paths.VehicleReports ?? Path.Combine(folder, "Reports");
+            paths.VehicleRecordings = paths.VehicleRecordings ?? Path.Combine(folder, "Recordings");
+            Directory.CreateDirectory(paths.SessionFiles);
+            storage = new VehicleHistoryStorage(paths);
+        }
+
+        public event EventHandler ActivityLogIndexFileChanged;
+        public event EventHandler LogNoteAdded;
+        public event EventHandler RecordingAdded;
+        public event EventHandler ComponentAdded;
+        public event EventHandler ClearFaultsAdded;
+        public event EventHandler ScannedFaultsAdded;
+        public event EventHandler FaultAdded;
+
+        public List<VehicleHistorySessionSummary> VehicleHistorySessionSummaries => storage.VehicleHistorySessionSummaries;
+
+        public bool ViewingCurrentSession { get; set; }
+
+        public VehicleHistorySession GetCurrentSession()
+        {
+            EnsureSession();
+            return storage.GetCurrentSession();
+        }
+
+        public void AddLogNote(string logContent)
+        {
+            EnsureSession();
+            storage.AddLogNote(logContent);
+            Raise(LogNoteAdded);
+        }
+
+        public void UpdateLogNote(VehicleHistoryLogNote logNote)
+        {
+            storage.UpdateLogNote(logNote);
+            Raise(LogNoteAdded);
+        }
+
+        /// <summary>
+        /// A new session for the vehicle now connected, with its modules as components.
+        /// </summary>
+        public void CreateSession()
+        {
+            sessionVin = moduleService.Vin ?? string.Empty;
+            storage.CreateSession(sessionVin, moduleService.UnitNumber, null, GetComponents());
+            Raise(ComponentAdded);
+        }
+
+        public void AddFullReportData(string filename)
+        {
+            EnsureSession();
+            storage.AddFullReportData(filename);
+            Raise(ActivityLogIndexFileChanged);
+        }
+
+        public void DeleteSession(string sessionId)
+        {
+            storage.DeleteSession(sessionId, out _);
+            Raise(ActivityLogIndexFileChanged);
+        }
+
+        public void DeleteAllSessions(string vin)
+        {
+            storage.DeleteAllSessionsByVin(vin, out _);
+            Raise(ActivityLogIndexFileChanged);
+        }
+
+        public VehicleHistorySession GetSession(string sessionId)
+        {
+            var summary = VehicleHistorySessionSummaries.FirstOrDefault(s => s.SessionId == sessionId);
+            return summary == null ? null : storage.GetSession(summary.Filename);
+        }
+
+        public void AddStartRecording()
+        {
+            EnsureSession();
+            storage.AddStartRecording();
+        }
+
+        public void AddStopRecording(string recordingFileName, TimeSpan duration)
+        {
+            EnsureSession();
+            storage.AddStopRecording(recordingFileName, duration);
+            Raise(RecordingAdded);
+        }
+
+        public void AddTestResult(VehicleHistoryTestResult vehicleHistoryTest)
+        {
+            EnsureSession();
+            storage.AddTestResult(vehicleHistoryTest);
+            Raise(ActivityLogIndexFileChanged);
+        }
+
+        public void AddClearFaults()
+        {
+            EnsureSession();
+            storage.AddClearFaults(GetComponents());
+            Raise(ClearFaultsAdded);
+        }
+
+        public void RebuildActivityLogIndexFile()
+        {
+            storage.RebuildIndexFile();
+            Raise(ActivityLogIndexFileChanged);
+        }
+
+        public void AddLifeTripData(IEnumerable<VehicleHistoryComponent> components)
+        {
+            EnsureSession();
+            storage.AddLifeTripData(components);
+            Raise(ActivityLogIndexFileChanged);
+        }
+
+        public void LoadSummaries() => storage.LoadSummaries();
+
+        public void AddChangeParameter(VehicleHistoryChangeParameter param)
+        {
+            EnsureSession();
+            storage.AddChangeParameter(param);
+            Raise(ActivityLogIndexFileChanged);
+        }
+
+        /// <summary>
+        /// Starts a session when there is none yet or the VIN changed.
+        /// </summary>
+        private void EnsureSession()
+        {
+            if (sessionVin == null || sessionVin != (moduleService.Vin ?? string.Empty))
+            {
+                CreateSession();
+            }
+        }
+
+        private List<VehicleHistoryComponent> GetComponents()
+        {
+            return xvdsClient.Modules.Select(m => new VehicleHistoryComponent(moduleService.GetModuleDescription(m))).ToList();
+        }
+
+        private void Raise(EventHandler handler) => handler?.Invoke(this, EventArgs.Empty);
+    }
+}

@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Dorvodor.Hds.Common;
+using Dorvodor.Hds.Common.Entities;
+using Dorvodor.Hds.Common.Services;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.IQ.Snapshot;
+using Dorvodor.Xvds;
+using GalaSoft.MvvmLight.Ioc;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    /// <summary>
+    /// The one container as App sets it up, once per run: the engine allows one client. FileSettings holds a WPF
+    /// image, which Mono cannot load, so settings resolve to none here.
+    /// </summary>
+    public static class TestContainer
+    {
+        private static readonly object Gate = new object();
+        private static bool done;
+
+        public static void Setup()
+        {
+            lock (Gate)
+            {
+                if (done) return;
+                Paths.CommonApplicationData = Path.Combine(Path.GetTempPath(), "hds-" + Guid.NewGuid().ToString("N"));
+                SimpleIoc.Default.Reset();
+                ServiceLocator.RegisterServices();
+                SimpleIoc.Default.Unregister<ISettingsService>();
+                SimpleIoc.Default.Register<ISettingsService>(() => null);
+                done = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The vehicle services as the container joins them, on the engine stand-in (stubs/GuiApi):
+    /// scan, connect, modules, live data, recording and playback, faults, history.
+    /// </summary>
+    [Collection("Shell")]
+    public class VehicleServiceTests : IDisposable
+    {
+        static VehicleServiceTests()
+        {
+            TestContainer.Setup();
+        }
+
+        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
+        private readonly IModuleService modules = ServiceLocator.GetService<IModuleService>();
+        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
+
+        public void Dispose()
+        {
+            if (client.Modules.Count > 0)
+            {
+                var done = new ManualResetEventSlim();
+                ConnectVehicleEventHandler handler = (s, e) => done.Set();
+                connection.ConnectVehicleStateChanged += handler;
+                connection.BeginDisconnect();
+                Assert.True(done.Wait(5000));
+                connection.ConnectVehicleStateChanged -= handler;
+            }
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
+            Assert.True(condition());
+        }
+
+        private List<AutoIdItem> Scan()
+        {
+            var scan = ServiceLocator.GetService<IScanVehicleService>();
+            var states = new List<ScanVehicleState>();
+            ScanVehicleEventHandler handler = (s, e) => states.Add(e.State);
+            scan.ScanVehicleStateChanged += handler;
+            scan.Scan(AutoIdScanMode.Auto);
+            scan.ScanVehicleStateChanged -= handler;
+            Assert.Equal("Scanning,Success", string.Join(",", states));
+            return scan.SortAutoIdItems(scan.AutoIdItems);
+        }
+
+        private void Connect()
+        {
+            var items = Scan();
+            var initialized = new List<IXvdsModule>();
+            EventHandler<IXvdsModule> handler = (s, m) => initialized.Add(m);
+            connection.ModuleInitialized += handler;
+            ((ConnectionService)connection).Connect(items);
+            connection.ModuleInitialized -= handler;
+            Assert.Equal(items.Count, initialized.Count);
+            Assert.Equal(ConnectVehicleState.Success, connection.ConnectVehicleState);
+            WaitFor(() => client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected));
+        }
+
+        [Fact]
+        public void ScanFindsTheVehicleAndConnectAndDisconnectRegisterItsModules()
+        {
+            var scan = ServiceLocator.GetService<IScanVehicleService>();
+            var items = Scan();
+            Assert.Equal("1DRVD0R5XKA123456", scan.Vin);
+            Assert.True(scan.VinIsValid);
+            Assert.Equal(3, items.Count);
+
+            Connect();
+            Assert.Equal(ConnectionType.Connected, connection.ConnectionType);
+            Assert.Equal("1DRVD0R5XKA123456", modules.Vin);
+
+            var states = new List<ConnectVehicleState>();
+            connection.ConnectVehicleStateChanged += (s, e) => states.Add(e.State);
+            connection.BeginDisconnect();
+            WaitFor(() => states.Contains(ConnectVehicleState.None));
+            Assert.Empty(client.Modules);
+            Assert.Null(modules.Vin);
+        }
+
+        [Fact]
+        public void ModuleServiceClassifiesModulesAndListsTheirData()
+        {
+            Connect();
+            IXvdsModule engine = modules.GetEngineModule();
+            Assert.Equal("ENG", engine.ShortName);
+            Assert.True(modules.IsTransmission(Protocol.J1939, 3) && modules.IsAbs(Protocol.J1939, 11) && modules.IsEmission(Protocol.J1939, 61));
+            Assert.False(modules.IsEngine(Protocol.J1708, 0));
+            Assert.Contains(modules.GetRecordableDatapoints(engine), d => d.Id == 101);
+            Assert.NotEmpty(modules.GetCalibrationCategories());
+            Assert.Equal("KA123456", modules.GetVehicleId(modules.Vin));
+        }
+
+        [Fact]
+        public void RecordingOfLiveDataPlaysBackWithSeek()
+        {
+            LogSettings.Instance.LogDatapointPayload = false;
+            Connect();
+            IXvdsModule engine = modules.GetEngineModule();
+            var datapoints = ServiceLocator.GetService<IDatapointService>();
+            var recording = ServiceLocator.GetService<IRecordingService>();
+            IXvdsDatapoint speed = engine.GetDatapoint(Udi.EngineSpeed);
+            speed.UpdateAttributes(DatapointAttributes.All);
+            datapoints.SubscribeDatapoint(speed);
+            Assert.Same(speed, recording.Datapoints.Single());
+
+            recording.StartRecording();
+            Assert.True(recording.IsRecording, "recording");
+            Thread.Sleep(1500);
+            recording.StopRecording();
+            Assert.True(speed.Subscribed, "shown"); // still shown on screen
+            datapoints.UnsubscribeDatapoints(engine);
+            Assert.False(speed.Subscribed, "unsubscribed");
+
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            List<SnapshotParameter> atSeek = null;
+            playback.ParameterReceivedDueToTimestampChanged += (s, p) => atSeek = p;
+            playback.Start(recording.GetRecordingFileName());
+            Assert.True(playback.IsPlaying, "playing");
+            Assert.True(playback.Parameters.Count > 1, "parameters");
+            playback.Pause();
+            Assert.True(playback.IsPaused);
+            playback.ChangeCurrentTimestamp(100000);
+            Assert.Equal(playback.EndTimestamp, playback.CurrentTimestamp);
+            Assert.Same(playback.Parameters.Last(), atSeek.Single());
+            Assert.Null(playback.GetParameter(atSeek[0].ParameterDetail, playback.StartTimestamp - 1));
+            playback.Stop();
+            Assert.True(playback.IsStopped);
+        }
+
+        [Fact]
+        public void SelectedFaultGivesItsDescriptionAndProtocol()
+        {
+            Connect();
+            IXvdsModule engine = modules.GetEngineModule();
+            client.SubscribeFaultCodeGroups();
+            WaitFor(() => engine.FaultCodes.Count > 0);
+            var faults = ServiceLocator.GetService<IFaultService>();
+            IXvdsFaultCode code = engine.FaultCodes.First();
+            faults.SelectedFaultModel = new FaultModel(code, null);
+            Assert.Equal(code.Description, faults.FaultDescription);
+            Assert.Equal(Protocol.J1939, faults.GetSelectedFaultProtocol());
+            client.UnsubscribeFaultCodeGroups();
+        }
+
+        [Fact]
+        public void VehicleHistoryKeepsASessionPerVehicle()
+        {
+            var history = ServiceLocator.GetService<IVehicleHistoryStorageService>();
+            int notes = 0;
+            history.LogNoteAdded += (s, e) => notes++;
+            modules.Vin = "1DRVD0R5XKA123456";
+            history.AddLogNote("Checked the coolant level");
+            VehicleHistorySessionCheck(history, "1DRVD0R5XKA123456");
+            modules.Vin = "1DRVD0R5XKA654321";
+            history.AddLogNote("Second truck");
+            VehicleHistorySessionCheck(history, "1DRVD0R5XKA654321");
+            Assert.Equal(2, notes);
+            modules.Vin = null;
+        }
+
+        [Fact]
+        public void LogNotesScreenSavesANoteToTheSessionAndListsIt()
+        {
+            modules.Vin = "1DRVD0R5XKA777777";
+            var notes = new ViewModel.LogNotesViewModel();
+            Assert.False(notes.SaveCommand.CanExecute(null));
+            notes.TextLogNotes = "Replaced the fan clutch";
+            notes.SaveCommand.Execute(null);
+            Assert.Equal("Replaced the fan clutch", notes.CurrentSessionLogNotes.Single().LogNote);
+            Assert.True(notes.CloseWindow);
+            modules.Vin = null;
+        }
+
+        private static void VehicleHistorySessionCheck(IVehicleHistoryStorageService history, string vin)
+        {
+            var session = history.GetCurrentSession();
+            Assert.Equal(vin, session.Vin);
+            history.LoadSummaries();
+            Assert.Equal(vin, history.GetSession(session.SessionId).Vin);
+        }
+
+        [Fact]
+        public void QuickListAndAccessLevelKeepTheirLimits()
+        {
+            var quickList = ServiceLocator.GetService<IQuickListService>();
+            var access = ServiceLocator.GetService<IAccessLevelService>();
+            Assert.True(access.IsAccessible(AccessLevel.Basic));
+            Assert.False(access.IsAccessible(AccessLevel.Pro));
+
+            Connect();
+            var datapoints = modules.GetRecordableDatapoints();
+            foreach (var datapoint in datapoints.Take(quickList.MaxCount + 1))
+            {
+                quickList.Add(datapoint);
+            }
+
+            Assert.Equal(Math.Min(datapoints.Count, quickList.MaxCount), quickList.Count);
+            Assert.False(quickList.Add(datapoints[0]));
+            quickList.Clear();
+        }
+
+        [Fact]
+        public void Rp1210AdaptersAreReadFromTheirIniFiles()
+        {
+            string folder = Path.Combine(Paths.CommonApplicationData, "windows");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "RP121032.ini"), "[RP1210Support]\nAPIImplementations=DRVLINK,MISSING\n");
+            File.WriteAllText(Path.Combine(folder, "DRVLINK.ini"), "[VendorInformation]\nName=Drive Link\nDevices=1\nProtocols=1\n[DeviceInformation1]\nDeviceID=1\nDeviceName=USB\nDeviceDescription=Drive Link USB\n[ProtocolInformation1]\nProtocolString=J1939\nDevices=1\n");
+            var service = new Rp1210Service(folder);
+
+            var vendor = service.ReadAllVendorInfo().Single();
+            Assert.Equal("Drive Link", vendor.Name);
+            Assert.Equal(new short[] { 1 }, vendor.Protocols.Single().DeviceIds);
+            Assert.False(service.GetVciStatus(vendor, vendor.Devices[0]));
+            File.WriteAllText(Path.Combine(folder, "DRVLINK.dll"), "");
+            Assert.True(service.GetVciStatus(vendor, vendor.Devices[0]));
+        }
+    }
+}
