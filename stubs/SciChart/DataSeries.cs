@@ -39,6 +39,15 @@ namespace SciChart.Data.Model
     }
 }
 
+namespace SciChart.Data.Numerics
+{
+    /// <summary>How a series thins its points before drawing; stored only, as nothing is drawn.</summary>
+    public enum ResamplingMode
+    {
+        None
+    }
+}
+
 namespace SciChart.Charting.Model.DataSeries
 {
     public interface IDataSeries

@@ -66,5 +66,7 @@ namespace SciChart.Charting.Visuals.RenderableSeries
         public IDataSeries DataSeries { get; set; }
         public Color Stroke { get; set; }
         public int StrokeThickness { get; set; } = 1;
+        public bool AntiAliasing { get; set; }
+        public SciChart.Data.Numerics.ResamplingMode ResamplingMode { get; set; }
     }
 }

@@ -110,5 +110,21 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             Assert.Equal("Step one", vm.ProgressText);
             Assert.Equal(new uint[] { 41, 42 }, Ui.Recording.Object.Datapoints.Select(d => d.Id));
         }
+        [Fact]
+        public void Visual_dpf_regeneration_shows_the_def_spray_once_the_vehicle_reports_dosing()
+        {
+            car.Dp(1);
+            car.Dp((uint)Dorvodor.Xvds.Udi.DpfSootLoad, "40", "%");
+            car.Dp((uint)Dorvodor.Xvds.Udi.DefPump1DutyCycle, "0", "%");
+            car.Dp((uint)Dorvodor.Xvds.Udi.DefPressure, "50", "psi");
+            var vm = new VisualDpfRegenerationViewModel { Module = car.Module.Object };
+            Ui.Flag(() => vm.ParseMessage("201§x§1§0".Split('§')));
+            Assert.False(vm.ShowDefSprayImage);
+
+            car.Receive((uint)Dorvodor.Xvds.Udi.DefPump1DutyCycle, "30");
+
+            Assert.True(vm.ShowDefSprayImage);
+            Assert.Equal("40 %", vm.DpfSootLoad.ValueWithUnit);
+        }
     }
 }

@@ -491,7 +491,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       TestAcceptingInput = true;
       if(resultsDatapoint != null)
       {
-        resultsDatapoint.UpdateAttributes(DatapointAttributes.Various);
+        resultsDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
         ProgressText = Resources.RegenerationStatus + resultsDatapoint.Value;
         updateProgressText = false;
         if(fields.Length > 3)
@@ -807,7 +807,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                                                               d.Udi == 3503);
       if(statusDatapoint != null)
       {
-        statusDatapoint.UpdateAttributes(DatapointAttributes.Various);
+        statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
         ProgressText = statusDatapoint.Value != "N/A"
                          ? Resources.RegenerationStatus + statusDatapoint.Value
                          : Resources.PressStartToBegin;
@@ -916,7 +916,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
     {
       if(DpfSootLoad != null)
       {
-        DpfSootLoad.Datapoint.UpdateAttributes(DatapointAttributes.Various);
+        DpfSootLoad.Datapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
         float dpfSootLoadValue;
         if(float.TryParse(DpfSootLoad.Datapoint.Value, out dpfSootLoadValue))
         {
@@ -950,43 +950,43 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
     {
       foreach(IXvdsDatapoint dp in DatapointsSubscribed)
       {
-        dp.UpdateAttributes(DatapointAttributes.Various | DatapointAttributes.EnglishValue);
+        dp.UpdateAttributes(DatapointAttributes.ValueWithUnits | DatapointAttributes.EnglishValue);
         dp.UpdateDescriptions();
 
         DatapointModel model = new DatapointModel(dp);
         switch((Udi) dp.Udi)
         {
-          case Udi.ExhaustGasTemperature:
+          case Udi.ExhaustGasTemp:
             ExhaustGasTemp = model;
             break;
-          case Udi.DpfIntakeTemperature:
+          case Udi.Aftertreatment1DpfIntakeTemperature:
             DpfIntakeTemp = model;
             break;
-          case Udi.DpfOutletTemperature:
+          case Udi.DpfOutletTemp:
             DpfOutletTemp = model;
             break;
-          case Udi.DpfSootLoadCalculationPercent:
+          case Udi.DpfSootLoad:
             DpfSootLoad = model;
             break;
-          case Udi.DocIntakeTemperature:
+          case Udi.DocIntakeTemp:
             DocIntakeTemperature = model;
             break;
-          case Udi.DocOutletTemperature:
+          case Udi.DocOutletTemp:
             DocOutletTemperature = model;
             break;
-          case Udi.ScrIntakeTemperature:
+          case Udi.ScrIntakeTemp:
             ScrIntakeTemperature = model;
             ScrSystemSupported = true;
             break;
-          case Udi.ScrOutletTemperature:
-            // The SCR outlet reading also needs its duration and current units, and the model is
+          case Udi.ScrOutletTemp:
+            // The SCR outlet reading also needs its value and units, and the model is
             // refreshed at once so the first value shown includes them.
-            dp.UpdateAttributes(DatapointAttributes.Duration | DatapointAttributes.CurrentUnits);
+            dp.UpdateAttributes(DatapointAttributes.Value | DatapointAttributes.Units);
                     model.UpdateDatapointValue(dp);
             ScrOutletTemperature = model;
             ScrSystemSupported = true;
             break;
-          case Udi.DpfDifferentialPressure:
+          case Udi.Aftertreatment1DpfDifferentialPressure:
             DpfDifferentialPressure = model;
             break;
           case Udi.DpfOutletPressure:
@@ -995,7 +995,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           case Udi.DefTankLevel:
             DefTankLevel = model;
             break;
-          case Udi.DefTankTemperature:
+          case Udi.DefTankTemp:
             DefTankTemperature = model;
             ScrSystemSupported = true;
             break;
@@ -1023,20 +1023,20 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           case Udi.DefPressure:
             DefPressure = model;
             break;
-          case Udi.IntakeNOx:
+          case Udi.IntakeNox:
             // The IntakeNOx UDI fills OutletNOx and the OutletNOx UDI fills IntakeNOx. The diagram
             // bindings depend on this pairing, so keep the two cases together if either one is
             // changed.
             OutletNOx = model;
             break;
-          case Udi.OutletNOx:
+          case Udi.OutletNox:
             IntakeNOx = model;
             break;
           case Udi.AftFuelPressure:
             AftFuelPressure = model;
             AftInjectorSupported = true;
             break;
-          case Udi.AftFuelInjectorStatus:
+          case Udi.AftInjectorStatus:
             AftFuelInjectorStatus = model;
             AftInjectorSupported = true;
             break;
@@ -1055,7 +1055,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           case Udi.EngineCoolantTemperature:
             EngineCoolantTemperature = model;
             break;
-          case Udi.FuelFlowRate:
+          case Udi.FuelRate:
             FuelFlowRate = model;
             break;
           case Udi.DefPump1DutyCycle:
@@ -1073,7 +1073,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // one handled later in the subscription order decides.
             ShowLineHeater4 = false;
             break;
-          case Udi.ScrInletNoxSensor1:
+          case Udi.ScrInletNox:
             ScrInletNOx = model;
             break;
           case Udi.AdsPumpSpeed:
@@ -1100,7 +1100,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
       if(e.Datapoint == statusDatapoint)
       {
-        statusDatapoint.UpdateAttributes(DatapointAttributes.Various);
+        statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
         ProgressText = Resources.RegenerationStatus + e.Datapoint.Value;
         UpdateView();
       }
@@ -1247,21 +1247,21 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
     {
       dpfUdiList = new[]
                          {
-                           (int) Udi.DpfSwitchSuspend, (int) Udi.ExhaustGasTemperature, (int) Udi.DpfIntakeTemperature,
-                           (int) Udi.DpfOutletTemperature, (int) Udi.DocIntakeTemperature, (int) Udi.ScrIntakeTemperature,
-                           (int) Udi.ScrOutletTemperature, (int) Udi.DocOutletTemperature,
-                           (int) Udi.DpfSootLoadCalculationPercent, (int) Udi.DpfDifferentialPressure, (int) Udi.DpfOutletPressure,
-                           (int) Udi.DefTankLevel, (int) Udi.DefTankTemperature, (int) Udi.DefQuality,
+                           (int) Udi.DpfSwitchSuspend, (int) Udi.ExhaustGasTemp, (int) Udi.Aftertreatment1DpfIntakeTemperature,
+                           (int) Udi.DpfOutletTemp, (int) Udi.DocIntakeTemp, (int) Udi.ScrIntakeTemp,
+                           (int) Udi.ScrOutletTemp, (int) Udi.DocOutletTemp,
+                           (int) Udi.DpfSootLoad, (int) Udi.Aftertreatment1DpfDifferentialPressure, (int) Udi.DpfOutletPressure,
+                           (int) Udi.DefTankLevel, (int) Udi.DefTankTemp, (int) Udi.DefQuality,
                            (int) Udi.DefLineHeater1Status, (int) Udi.DefLineHeater2Status, (int) Udi.DefLineHeater3Status,
-                           (int) Udi.DefTankCoolantValveCommandedPosition, (int) Udi.AftFuelInjectorStatus,
-                           (int) Udi.DefDosingValveCommandedPosition, (int) Udi.DefPressure, (int) Udi.IntakeNOx,
-                           (int) Udi.OutletNOx, (int) Udi.NetDiscreteInlet1, (int) Udi.NetDiscreteInlet2, (int) Udi.AftFuelPressure,
+                           (int) Udi.DefTankCoolantValveCommandedPosition, (int) Udi.AftInjectorStatus,
+                           (int) Udi.DefDosingValveCommandedPosition, (int) Udi.DefPressure, (int) Udi.IntakeNox,
+                           (int) Udi.OutletNox, (int) Udi.NetDiscreteInlet1, (int) Udi.NetDiscreteInlet2, (int) Udi.AftFuelPressure,
                            (int) Udi.DefRevertingValvePosition, (int) Udi.AftFuelShutoffValveStatus, (int) Udi.DefConcentration,
                            (int) Udi.DefDosingUnitState,
-                           (int) Udi.EngineCoolantTemperature, (int) Udi.SuspendedRegenerationStatus, (int) Udi.FuelFlowRate,
+                           (int) Udi.EngineCoolantTemperature, (int) Udi.SuspendedRegenerationStatus, (int) Udi.FuelRate,
                            (int) Udi.DefPump1DutyCycle,
                            (int) Udi.DefLineHeater4Status, (int) Udi.DefLineHeater5Status, (int) Udi.DocInletPressure,
-                           (int) Udi.DpfInletPressure, (int) Udi.DefAirPressure, (int) Udi.ScrInletNoxSensor1,
+                           (int) Udi.DpfInletPressure, (int) Udi.DefAirPressure, (int) Udi.ScrInletNox,
                            (int) Udi.AdsPumpSpeed
                          };
     }
@@ -1388,7 +1388,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       int testStatusCheck = 0;
       do
       {
-        statusDatapoint.UpdateAttributes(DatapointAttributes.Various);
+        statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
         if(IsActive())
         {
           testStarted = true;
@@ -1400,7 +1400,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
       // Reads the status once more after the loop, so a change that lands on the last sleep still
       // counts.
-      statusDatapoint.UpdateAttributes(DatapointAttributes.Various);
+      statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 
       if(!IsActive())
       {
@@ -1439,7 +1439,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       int testStatusCheck = 0;
       do
       {
-        statusDatapoint.UpdateAttributes(DatapointAttributes.Various);
+        statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
         if(IsInactive())
         {
           break;
@@ -1448,7 +1448,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         Thread.Sleep(200);
       } while(testStatusCheck++ < 65);
 
-      statusDatapoint.UpdateAttributes(DatapointAttributes.Various);
+      statusDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
 
       if(!IsInactive())
       {

@@ -338,6 +338,12 @@ namespace Dorvodor.Xvds
         PterSCRPumpState = 20015,
         ShroudAAT = 20016,
         VehicleMotionDisplay = 20017,
-        CcRmAccelEnableSw = 20018
+        CcRmAccelEnableSw = 20018,
+        DpfHydrocarbonSwitchStatus = 20019,
+        SuspendedRegenerationStatus = 20020,
+        DpfSwitchSuspend = 20021,
+        NetDiscreteInlet1 = 20022,
+        NetDiscreteInlet2 = 20023,
+        DefConcentration = 20024
     }
 }
