@@ -7,6 +7,8 @@ using Xunit;
 
 namespace Dorvodor.Hds.Plugin.Generic.Tests
 {
+    // Not under Mono: relative compression, whose constructor colours its chart lines with WPF's Colors and
+    // the chart stand-in's series keep that Color, both from PresentationCore.
     public class EngineTestTests
     {
         readonly Vehicle car = new Vehicle();
@@ -131,20 +133,6 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             Assert.Equal("DOC", Assert.Single(vm.MaintenanceLog).AftMaintenanceComponent.ValueWithUnit);
             Assert.Equal("207§2§", car.Replies.First());
             Assert.StartsWith("DOC ", ((VehicleHistoryTestResult)Ui.History.Last("AddTestResult")[0]).ResultDescription);
-        }
-        [Fact]
-        public void Relative_compression_charts_each_cylinder_as_a_percentage_of_the_mean()
-        {
-            car.Dp(1);
-            foreach (var (id, value) in new[] { (10u, "90"), (11u, "110"), (12u, "100") }) { car.Dp(id, value); car.Datapoints[id].Props["IsValidValue"] = true; }
-            car.Module.Props["AutoIdItem"] = new Dorvodor.Xvds.AutoIdItem();
-            var vm = new RelativeCompressionViewModel { Module = car.Module.Object };
-            vm.ParseMessage("201§x§1§0§10;11;12§1-3-2".Split('§'));
-            Ui.Call(vm, "UpdateChartValues");
-
-            var frame = (SciChart.Charting.Model.DataSeries.IXyDataSeries<double, double>)vm.DataSeries[5].DataSeries;
-            Assert.Equal(new[] { 95d, 90, 100, 100, 95 }, frame.YValues);
-            Assert.Equal(new[] { "", "1", "3", "2", "" }, frame.XValues.Select(x => vm.XAxis.LabelProvider.FormatLabel(x)));
         }
     }
 }

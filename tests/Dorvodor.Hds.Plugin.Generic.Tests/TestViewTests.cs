@@ -110,21 +110,23 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             Assert.Equal("Step one", vm.ProgressText);
             Assert.Equal(new uint[] { 41, 42 }, Ui.Recording.Object.Datapoints.Select(d => d.Id));
         }
+
         [Fact]
-        public void Visual_dpf_regeneration_shows_the_def_spray_once_the_vehicle_reports_dosing()
+        public void Visual_dpf_regeneration_waits_for_the_button_press_then_completes_and_stops_recording()
         {
-            car.Dp(1);
-            car.Dp((uint)Dorvodor.Xvds.Udi.DpfSootLoad, "40", "%");
-            car.Dp((uint)Dorvodor.Xvds.Udi.DefPump1DutyCycle, "0", "%");
-            car.Dp((uint)Dorvodor.Xvds.Udi.DefPressure, "50", "psi");
-            var vm = new VisualDpfRegenerationViewModel { Module = car.Module.Object };
-            Ui.Flag(() => vm.ParseMessage("201§x§1§0".Split('§')));
-            Assert.False(vm.ShowDefSprayImage);
+            // The start message is not handled here: it reads PluginBase's precondition view model, whose class holds WPF controls.
+            var vm = new VisualDpfRegenerationViewModel { Module = new Vehicle(1475).Module.Object };
+            Ui.Flag(() => vm.QuitTestEnabled = false);
+            vm.ParseMessage("206§x§3".Split('§'));
+            Assert.Equal((BaseResources.RegenPressButton, true), (vm.ProgressText, vm.StopTestVisible));
 
-            car.Receive((uint)Dorvodor.Xvds.Udi.DefPump1DutyCycle, "30");
+            Ui.Recording.Props["IsRecording"] = true;
+            Ui.Flag(() => vm.StartTestVisible = true);
+            vm.ParseMessage("206§x§0".Split('§'));
+            Ui.Recording.Props.Remove("IsRecording");
 
-            Assert.True(vm.ShowDefSprayImage);
-            Assert.Equal("40 %", vm.DpfSootLoad.ValueWithUnit);
+            Assert.Equal(BaseResources.TestCompleted, vm.ProgressText);
+            Assert.Contains(Ui.Recording.Calls, c => c.Name == "StopRecording");
         }
     }
 }
