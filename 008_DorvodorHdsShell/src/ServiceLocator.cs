@@ -45,6 +45,12 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<IAccessLevelService, AccessLevelService>();
             ioc.Register<IQuickListService, QuickListService>();
             ioc.Register<IVehicleHistoryStorageService, VehicleHistoryStorageService>();
+            ioc.Register<IDorvodorRegistrationService, DorvodorRegistrationService>();
+            ioc.Register<IDraveVia, DraveVia>();
+            ioc.Register<IActivationCodeManagerService, ActivationCodeManagerService>();
+            ioc.Register<IFleetService>(() => new DorvodorFleetService());
+            ioc.Register<ICylatoWebService>(() => new CylatoWebService());
+            ioc.Register<IMirabexWebService>(() => new MirabexWebService());
         }
     }
 }

@@ -16,8 +16,8 @@ namespace Dorvodor.Hds.Shell.CylatoWebReference {
         
         private bool useDefaultCredentialsSetExplicitly;
         
-        public new string Url { get; set; }
-        public new bool UseDefaultCredentials { get; set; }
+        public new string Url { get => base.Url; set => base.Url = value; }
+        public new bool UseDefaultCredentials { get => base.UseDefaultCredentials; set => base.UseDefaultCredentials = value; }
         public event CylatoCompletedEventHandler CylatoCompleted;
         
         public event GetSTAuthDetailsCompletedEventHandler GetSTAuthDetailsCompleted;
@@ -66,8 +66,12 @@ namespace Dorvodor.Hds.Shell.CylatoWebReference {
         
         private object[] results;
         
+        internal GetSTAuthDetailsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
         public AuthValues Result {
-            get;
+            get => (AuthValues)this.results[0];
         }
     }
     
@@ -83,8 +87,12 @@ namespace Dorvodor.Hds.Shell.CylatoWebReference {
         
         private object[] results;
         
+        internal SaveSummaryReportCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
         public string Result {
-            get;
+            get => (string)this.results[0];
         }
     }
     
@@ -100,8 +108,12 @@ namespace Dorvodor.Hds.Shell.CylatoWebReference {
         
         private object[] results;
         
+        internal TrialDaysRemainingCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
         public int Result {
-            get;
+            get => (int)this.results[0];
         }
     }
 }

@@ -14,8 +14,8 @@ namespace Dorvodor.Hds.Shell.MirabexWebReference {
         
         private bool useDefaultCredentialsSetExplicitly;
         
-        public new string Url { get; set; }
-        public new bool UseDefaultCredentials { get; set; }
+        public new string Url { get => base.Url; set => base.Url = value; }
+        public new bool UseDefaultCredentials { get => base.UseDefaultCredentials; set => base.UseDefaultCredentials = value; }
         public event MirabexCompletedEventHandler MirabexCompleted;
         
         public event getProductKeyStatusCompletedEventHandler getProductKeyStatusCompleted;
@@ -71,8 +71,12 @@ namespace Dorvodor.Hds.Shell.MirabexWebReference {
         
         private object[] results;
         
+        internal getProductKeyStatusCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
         public status Result {
-            get;
+            get => (status)this.results[0];
         }
     }
     
@@ -88,8 +92,12 @@ namespace Dorvodor.Hds.Shell.MirabexWebReference {
         
         private object[] results;
         
+        internal releaseProductKeyCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
         public bool Result {
-            get;
+            get => (bool)this.results[0];
         }
     }
 }

@@ -410,6 +410,58 @@ namespace Dorvodor.Hds.Shell.Properties
 			}
 		}
 
+		[UserScopedSetting]
+		[DefaultSettingValue("0001-01-01T00:00:00")]
+		[DebuggerNonUserCode]
+		public DateTime DorvodorFleetLastVerified
+		{
+			get
+			{
+				return (DateTime)this[nameof(DorvodorFleetLastVerified)];
+			}
+			set
+			{
+				this[nameof(DorvodorFleetLastVerified)] = value;
+			}
+		}
+
+		[UserScopedSetting]
+		[DefaultSettingValue("0001-01-01T00:00:00")]
+		[DebuggerNonUserCode]
+		public DateTime TelnezoFleetLastVerified
+		{
+			get
+			{
+				return (DateTime)this[nameof(TelnezoFleetLastVerified)];
+			}
+			set
+			{
+				this[nameof(TelnezoFleetLastVerified)] = value;
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://cylato.vendor.example/etechws/service.asmx")]
+		[DebuggerNonUserCode]
+		public string CylatoWebServiceUrl
+		{
+			get
+			{
+				return (string)this[nameof(CylatoWebServiceUrl)];
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://mirabex.vendor.example/wabcows/service.asmx")]
+		[DebuggerNonUserCode]
+		public string MirabexWebServiceUrl
+		{
+			get
+			{
+				return (string)this[nameof(MirabexWebServiceUrl)];
+			}
+		}
+
 		private static Settings defaultInstance = (Settings)SettingsBase.Synchronized(new Settings());
 	}
 }

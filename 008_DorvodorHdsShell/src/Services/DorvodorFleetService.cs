@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Properties;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -19,5 +21,17 @@ namespace Dorvodor.Hds.Shell.Services
         {
             get { return Settings.Default.DorvodorFleetVerificationGracePeriod; }
         }
+
+        private readonly string verificationUrl;
+
+        public DorvodorFleetService(string verificationUrl = VerificationUrl)
+        {
+            this.verificationUrl = verificationUrl;
+        }
+
+        public bool VerifyMachine() => VerifyMachineAsync().GetAwaiter().GetResult();
+
+        public Task<bool> VerifyMachineAsync() => FleetVerification.VerifyAsync(verificationUrl, VerificationGracePeriod,
+            () => Settings.Default.DorvodorFleetLastVerified, date => { Settings.Default.DorvodorFleetLastVerified = date; Settings.Default.Save(); });
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Defines the message tokens for available and required updates.
  */
-using Dorvodor.IQ.Platform;
+using Dorvodor.Registration.Gui;
 using System.Windows;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -18,5 +18,13 @@ namespace Dorvodor.Hds.Shell.Services
 		public const string UpdateRequiredMessageToken = "UpdateRequiredMessage";
 
 		#endregion Properties
+
+		/// <summary>
+		/// The update check of the registration GUI (028), with its dialogs.
+		/// </summary>
+		public void ShowCheckForUpdatesDialog(bool forceRecheck, bool mustBeRegistered)
+		{
+			RegistrationWizard.CheckForUpdates(forceRecheck, mustBeRegistered);
+		}
 	}
 }

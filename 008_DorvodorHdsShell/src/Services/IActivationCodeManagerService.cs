@@ -6,6 +6,11 @@ namespace Dorvodor.Hds.Shell.Services
 	public interface IActivationCodeManagerService
 	{
 		/// <summary>
+		/// Whether an installed application is activated; repair-information features depend on it.
+		/// </summary>
+		bool Activated { get; }
+
+		/// <summary>
 		/// Product ids are shorts.
 		/// </summary>
 		bool CreateModuleDefinition(short productId, VehicleApplication application);

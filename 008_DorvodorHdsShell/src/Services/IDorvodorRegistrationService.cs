@@ -26,6 +26,8 @@ namespace Dorvodor.Hds.Shell.Services
 
 		bool CheckRegistration { get; }
 
+		string RegId { get; }
+
 		void Initialize(int applicationId, Version version);
 
 		/// <summary>

@@ -1,4 +1,3 @@
-using Dorvodor.Xvds;
 using Dorvodor.Hds.Shell.MirabexWebReference;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -6,5 +5,7 @@ namespace Dorvodor.Hds.Shell.Services
   public interface IMirabexWebService
   {
     bool ReleaseProductKey(string productKey);
+
+    status GetProductKeyStatus(string productKey);
   }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Properties;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -18,5 +20,17 @@ namespace Dorvodor.Hds.Shell.Services
         {
             get { return Settings.Default.TelnezoFleetVerificationGracePeriod; }
         }
+
+        private readonly string verificationUrl;
+
+        public TelnezoFleetService(string verificationUrl = VerificationUrl)
+        {
+            this.verificationUrl = verificationUrl;
+        }
+
+        public bool VerifyMachine() => VerifyMachineAsync().GetAwaiter().GetResult();
+
+        public Task<bool> VerifyMachineAsync() => FleetVerification.VerifyAsync(verificationUrl, VerificationGracePeriod,
+            () => Settings.Default.TelnezoFleetLastVerified, date => { Settings.Default.TelnezoFleetLastVerified = date; Settings.Default.Save(); });
     }
 }

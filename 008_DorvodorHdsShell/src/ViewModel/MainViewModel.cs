@@ -48,6 +48,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 Menu<ReportSettingsViewModel>(Strings.Reports),
                 Menu<RepairConnectSettingsViewModel>(Strings.RepairConnect),
                 Menu<TroubleshootSettingsViewModel>(Strings.Troubleshoot),
+                Menu<AboutSettingsViewModel>(Strings.About),
             };
             MenuCommands = new ObservableCollection<CommandViewModel>();
 

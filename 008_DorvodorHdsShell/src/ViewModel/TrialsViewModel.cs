@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Services;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 
@@ -22,6 +23,47 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private TrialViewResult _result;
         private bool _connectingToServer;
         #endregion
+
+        public TrialsViewModel(ICylatoWebService cylatoWebService)
+        {
+            _cylatoWebService = cylatoWebService;
+            _quitCommand = new RelayCommand(() => Close(TrialViewResult.None));
+            _registerCommand = new RelayCommand(() => Close(TrialViewResult.Register));
+            _tryCommand = new RelayCommand(() => Close(TrialViewResult.Try), () => _trialDaysRemaining > 0);
+            _viewActivatedCommand = new RelayCommand(async () => await LoadTrialDaysAsync());
+        }
+
+        /// <summary>
+        /// Asks the server for this machine's trial days; none when it can't be reached.
+        /// </summary>
+        internal async Task LoadTrialDaysAsync()
+        {
+            ConnectingToServer = true;
+            _trialDaysRemaining = await Task.Run(() => _cylatoWebService.GetTrialDaysRemaining());
+            ConnectingToServer = false;
+            RaisePropertyChanged(nameof(Message));
+            RaisePropertyChanged(nameof(Title));
+            RaisePropertyChanged(nameof(TrialStatus));
+        }
+
+        private void Close(TrialViewResult result)
+        {
+            _result = result;
+            IsCloseWindow = true;
+        }
+
+        /// <summary>
+        /// The trial days left, or why there are none.
+        /// </summary>
+        public string TrialStatus
+        {
+            get
+            {
+                if (_trialDaysRemaining == null) return Strings.TrialRequiresInternetConnection;
+                if (_trialDaysRemaining <= 0) return Strings.TrialExpired;
+                return _trialDaysRemaining == 1 ? Strings.TrialOneDayRemaining : string.Format(Strings.TrialDaysRemaining, _trialDaysRemaining);
+            }
+        }
 
         #region Properties
         public bool ConnectingToServer

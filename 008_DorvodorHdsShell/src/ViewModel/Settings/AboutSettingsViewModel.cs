@@ -60,6 +60,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewActivated()
         {
+            LoadLicense();
         }
 
         private RelayCommand viewDeactivatedCommand;
@@ -193,9 +194,9 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         {
             get
             {
-                // The key length comes from the generator, so input limits stay in step with the
-                // keys it produces.
-                return ProductKeyGenerator.LengthProductKey;
+                // The key length comes from the registration API's product, so input limits stay in
+                // step with the keys it takes.
+                return Dorvodor.Registration.Api.Model.Product.KeyLength;
             }
         }
 
@@ -566,7 +567,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         private void CheckForUpdates()
         {
             // Delegates the whole update check to the update service.
-            this.draveVia.CheckForUpdates();
+            this.draveVia.ShowCheckForUpdatesDialog(true, false);
         }
 
         public AboutSettingsViewModel()

@@ -1,0 +1,36 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Dorvodor.Hds.Shell.Helper;
+
+namespace Dorvodor.Hds.Shell.Services
+{
+    /// <summary>
+    /// The fleet seat check of this machine (its id from Helper/MachineID) against a verification URL: the seat holds when
+    /// the server accepts it; when the server can't be reached, the last accepted check holds for the grace period (days).
+    /// </summary>
+    internal static class FleetVerification
+    {
+        public static async Task<bool> VerifyAsync(string url, int gracePeriodDays, Func<DateTime> lastVerified, Action<DateTime> setLastVerified)
+        {
+            try
+            {
+                using (var client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) })
+                using (var response = await client.PostAsync(url, new FormUrlEncodedContent(new[] { new System.Collections.Generic.KeyValuePair<string, string>("machine_id", MachineId.GetMachineId()) })).ConfigureAwait(false))
+                {
+                    if (response.StatusCode != HttpStatusCode.OK)
+                    {
+                        return false;
+                    }
+                    setLastVerified(DateTime.UtcNow);
+                    return true;
+                }
+            }
+            catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
+            {
+                return (DateTime.UtcNow - lastVerified()).TotalDays <= gracePeriodDays;
+            }
+        }
+    }
+}
