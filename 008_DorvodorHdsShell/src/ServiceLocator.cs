@@ -48,7 +48,7 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<IDorvodorRegistrationService, DorvodorRegistrationService>();
             ioc.Register<IDraveVia, DraveVia>();
             ioc.Register<IActivationCodeManagerService, ActivationCodeManagerService>();
-            ioc.Register<IFleetService>(() => new DorvodorFleetService());
+            ioc.Register<IFleetService>(() => new DorvodorFleetService(ioc.GetInstance<ISettingsService>()));
             ioc.Register<ICylatoWebService>(() => new CylatoWebService());
             ioc.Register<IMirabexWebService>(() => new MirabexWebService());
         }

@@ -125,8 +125,9 @@ namespace Dorvodor.Hds.Shell.Tests
         [Fact]
         public void FleetSeatIsNotVerifiedWhenTheServerCantBeReachedAndNoGraceIsLeft()
         {
-            Assert.False(new DorvodorFleetService(FreePrefix() + "validate_standard.php").VerifyMachine());
-            Assert.False(new TelnezoFleetService(FreePrefix() + "validate_lease.php").VerifyMachineAsync().Result);
+            var settings = ServiceLocator.GetService<ISettingsService>();
+            Assert.False(new DorvodorFleetService(settings, FreePrefix() + "validate_standard.php").VerifyMachine());
+            Assert.False(new TelnezoFleetService(settings, FreePrefix() + "validate_lease.php").VerifyMachineAsync().Result);
         }
 
         [Fact]

@@ -51,6 +51,17 @@ namespace Dorvodor.Registration.Api.Tests
         }
 
         [Fact]
+        public void SoftwareSoap_ServesTheHelpMenuAndTakesTheInstallReport()
+        {
+            var access = new SoftwareUpdateAccess();
+            access.Initialize(1, new Version(1, 1, 0, 0), standIn.Server.Prefix + "Software.asmx");
+
+            Assert.Equal("User guide", Assert.Single(access.GetHelpMenuItems()).Description);
+            Assert.True(access.NotifyInstall("KEY", "TOOL"));
+            Assert.Contains("KEY TOOL 1.1.0.0", standIn.Server.InstallsReported);
+        }
+
+        [Fact]
         public void LicenceCheck_AnswersARefusal()
         {
             RegistrationAccess.Initialize(1, new Version(1, 0));

@@ -410,36 +410,6 @@ namespace Dorvodor.Hds.Shell.Properties
 			}
 		}
 
-		[UserScopedSetting]
-		[DefaultSettingValue("0001-01-01T00:00:00")]
-		[DebuggerNonUserCode]
-		public DateTime DorvodorFleetLastVerified
-		{
-			get
-			{
-				return (DateTime)this[nameof(DorvodorFleetLastVerified)];
-			}
-			set
-			{
-				this[nameof(DorvodorFleetLastVerified)] = value;
-			}
-		}
-
-		[UserScopedSetting]
-		[DefaultSettingValue("0001-01-01T00:00:00")]
-		[DebuggerNonUserCode]
-		public DateTime TelnezoFleetLastVerified
-		{
-			get
-			{
-				return (DateTime)this[nameof(TelnezoFleetLastVerified)];
-			}
-			set
-			{
-				this[nameof(TelnezoFleetLastVerified)] = value;
-			}
-		}
-
 		[ApplicationScopedSetting]
 		[DefaultSettingValue("https://cylato.vendor.example/etechws/service.asmx")]
 		[DebuggerNonUserCode]

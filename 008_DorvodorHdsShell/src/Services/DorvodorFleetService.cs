@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Properties;
 
@@ -22,16 +21,17 @@ namespace Dorvodor.Hds.Shell.Services
             get { return Settings.Default.DorvodorFleetVerificationGracePeriod; }
         }
 
+        private readonly ISettingsService settings;
         private readonly string verificationUrl;
 
-        public DorvodorFleetService(string verificationUrl = VerificationUrl)
+        public DorvodorFleetService(ISettingsService settings, string verificationUrl = VerificationUrl)
         {
+            this.settings = settings;
             this.verificationUrl = verificationUrl;
         }
 
         public bool VerifyMachine() => VerifyMachineAsync().GetAwaiter().GetResult();
 
-        public Task<bool> VerifyMachineAsync() => FleetVerification.VerifyAsync(verificationUrl, VerificationGracePeriod,
-            () => Settings.Default.DorvodorFleetLastVerified, date => { Settings.Default.DorvodorFleetLastVerified = date; Settings.Default.Save(); });
+        public Task<bool> VerifyMachineAsync() => FleetVerification.VerifyAsync(verificationUrl, VerificationGracePeriod, settings);
     }
 }

@@ -8,11 +8,11 @@ namespace Dorvodor.Hds.Shell.Services
 {
     /// <summary>
     /// The fleet seat check of this machine (its id from Helper/MachineID) against a verification URL: the seat holds when
-    /// the server accepts it; when the server can't be reached, the last accepted check holds for the grace period (days).
+    /// the server accepts it; when the server can't be reached, the last accepted check (FleetVerifiedTimestamp) holds for the grace period (days).
     /// </summary>
     internal static class FleetVerification
     {
-        public static async Task<bool> VerifyAsync(string url, int gracePeriodDays, Func<DateTime> lastVerified, Action<DateTime> setLastVerified)
+        public static async Task<bool> VerifyAsync(string url, int gracePeriodDays, ISettingsService settings)
         {
             try
             {
@@ -23,13 +23,14 @@ namespace Dorvodor.Hds.Shell.Services
                     {
                         return false;
                     }
-                    setLastVerified(DateTime.UtcNow);
+                    settings.FleetVerifiedTimestamp = DateTime.UtcNow;
+                    settings.Save();
                     return true;
                 }
             }
             catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
             {
-                return (DateTime.UtcNow - lastVerified()).TotalDays <= gracePeriodDays;
+                return gracePeriodDays > 0 && (DateTime.UtcNow - settings.FleetVerifiedTimestamp).TotalDays <= gracePeriodDays;
             }
         }
     }

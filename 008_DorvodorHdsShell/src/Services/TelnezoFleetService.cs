@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Properties;
 
@@ -21,16 +20,17 @@ namespace Dorvodor.Hds.Shell.Services
             get { return Settings.Default.TelnezoFleetVerificationGracePeriod; }
         }
 
+        private readonly ISettingsService settings;
         private readonly string verificationUrl;
 
-        public TelnezoFleetService(string verificationUrl = VerificationUrl)
+        public TelnezoFleetService(ISettingsService settings, string verificationUrl = VerificationUrl)
         {
+            this.settings = settings;
             this.verificationUrl = verificationUrl;
         }
 
         public bool VerifyMachine() => VerifyMachineAsync().GetAwaiter().GetResult();
 
-        public Task<bool> VerifyMachineAsync() => FleetVerification.VerifyAsync(verificationUrl, VerificationGracePeriod,
-            () => Settings.Default.TelnezoFleetLastVerified, date => { Settings.Default.TelnezoFleetLastVerified = date; Settings.Default.Save(); });
+        public Task<bool> VerifyMachineAsync() => FleetVerification.VerifyAsync(verificationUrl, VerificationGracePeriod, settings);
     }
 }

@@ -112,5 +112,41 @@ namespace Dorvodor.Registration.Api
             this.installing = true;
             Update.Instance.StartInstall();
         }
+
+        /// <summary>
+        /// The help menu entries the update service offers for this application; none when it can't be reached.
+        /// </summary>
+        public HelpMenuItem[] GetHelpMenuItems()
+        {
+            try
+            {
+                using (var software = new Software { Url = this.Url })
+                {
+                    return software.GetHelpMenuItems(this.AppId) ?? new HelpMenuItem[0];
+                }
+            }
+            catch (WebException)
+            {
+                return new HelpMenuItem[0];
+            }
+        }
+
+        /// <summary>
+        /// Reports the install of this version of the product (its key and tool) to the update service.
+        /// </summary>
+        public bool NotifyInstall(string productKey, string toolId)
+        {
+            try
+            {
+                using (var software = new Software { Url = this.Url })
+                {
+                    return software.NotifyInstall(productKey, toolId, this.Version.ToString());
+                }
+            }
+            catch (WebException)
+            {
+                return false;
+            }
+        }
     }
 }
