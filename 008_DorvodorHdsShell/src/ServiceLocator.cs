@@ -45,6 +45,15 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<IAccessLevelService, AccessLevelService>();
             ioc.Register<IQuickListService, QuickListService>();
             ioc.Register<IVehicleHistoryStorageService, VehicleHistoryStorageService>();
+            ioc.Register<IAppConfigReaderWriter, AppConfigReaderWriter>();
+            ioc.Register<ILmtConfigService, LmtConfigService>();
+            ioc.Register<IOemApplicationService, OemApplicationService>();
+            ioc.Register<ILaunchAppOnDisconnectService, LaunchAppOnDisconnectService>();
+            ioc.Register<IWindowWatcher, ForegroundWindowWatcher>();
+            ioc.Register<ICountlyFordSecurityService, CountlyFordSecurityService>();
+            ioc.Register<IRalvomexConfigurationService, RalvomexConfigurationService>();
+            ioc.Register<IRalvomexOemAppUpdateService, RalvomexOemAppUpdateService>();
+            DialogService.Register(nameof(View.OemAppGroupView), () => new View.OemAppGroupView());
         }
     }
 }

@@ -7,6 +7,32 @@ using System.Xml.Serialization;
 
 namespace Dorvodor.Hds.Shell.Models
 {
+    /// <summary>
+    /// The OEM launcher configuration file: the groups shown as buttons, the applications and the
+    /// manufacturers whose modules they serve.
+    /// </summary>
+    [XmlRoot("OEMLauncherConfiguration")]
+    public class OEMLauncherConfiguration
+    {
+        [XmlArrayItem("Group")]
+        public OEMLauncherConfigurationGroup[] Groups { get; set; }
+
+        [XmlArrayItem("Application")]
+        public OEMLauncherConfigurationApplication[] Applications { get; set; }
+
+        [XmlArrayItem("Manufacturer")]
+        public OEMLauncherConfigurationManufacturer[] Manufacturers { get; set; }
+    }
+
+    public class OEMLauncherConfigurationGroup
+    {
+        public ushort GroupId { get; set; }
+
+        public string Name { get; set; }
+
+        public string IconPath { get; set; }
+    }
+
     public class OEMLauncherConfigurationApplication
     {
         public ushort ApplicationId { get; set; }
@@ -18,6 +44,13 @@ namespace Dorvodor.Hds.Shell.Models
         public string ExePath { get; set; }
 
         public bool DisconnectOnLaunch { get; set; }
+
+        public string Name { get; set; }
+
+        public string Arguments { get; set; }
+
+        [XmlArrayItem("ManufacturerId")]
+        public byte[] ManufacturerIds { get; set; }
 
         [XmlIgnore]
         public bool IsInstalled => !string.IsNullOrEmpty(ExePath) && File.Exists(ExePath);

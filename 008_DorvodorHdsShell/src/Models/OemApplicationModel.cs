@@ -78,6 +78,32 @@ namespace Dorvodor.Hds.Shell.Models
 
         #endregion Properties
 
+        public OemApplicationModel(OEMLauncherConfigurationApplication application, ImageSource icon, List<OemManufacturerModel> manufacturers)
+        {
+            this.application = application;
+            this.icon = icon;
+            this.manufacturers = manufacturers;
+            name = application.Name ?? Path.GetFileNameWithoutExtension(application.ExePath ?? string.Empty);
+            executable = new Execution(application.ExePath, application.Arguments);
+            executeAppCommand = new RelayCommand(() => ExecuteApplication?.Invoke(this, EventArgs.Empty));
+        }
+
+        /// <summary>
+        /// Starts the application: batch files through the command processor, scripts through the script host.
+        /// </summary>
+        public System.Diagnostics.Process Launch()
+        {
+            if (!executable.IsExecutable)
+            {
+                return null;
+            }
+            var start = executable.IsBatch ? new System.Diagnostics.ProcessStartInfo("cmd.exe", "/c \"" + executable.ExePath + "\" " + executable.Argument)
+                : executable.IsScript ? new System.Diagnostics.ProcessStartInfo("wscript.exe", "\"" + executable.ExePath + "\" " + executable.Argument)
+                : new System.Diagnostics.ProcessStartInfo(executable.ExePath, executable.Argument ?? string.Empty);
+            start.WorkingDirectory = Path.GetDirectoryName(executable.ExePath);
+            return System.Diagnostics.Process.Start(start);
+        }
+
         #region Public Types
 
         #region Execution Class
@@ -126,6 +152,12 @@ namespace Dorvodor.Hds.Shell.Models
             public bool ValidateLocal { get { return validateLocal; } }
 
             #endregion Properties
+
+            public Execution(string exePath, string argument)
+            {
+                validBatchFilePath = exePath;
+                Argument = argument;
+            }
         }
 
         #endregion Execution Class

@@ -71,5 +71,32 @@ namespace Dorvodor.Hds.Shell.Models
         public RelayCommand<object> ExecuteAppCommand => executeAppCommand;
 
         #endregion Properties
+
+        /// <summary>
+        /// A group of one application runs it; a group of several asks to show them.
+        /// </summary>
+        public OemGroupModel(int groupId, string name, string subGroup, ImageSource icon, IEnumerable<OemApplicationModel> applications)
+        {
+            this.groupId = groupId;
+            this.name = name;
+            this.subGroup = subGroup;
+            this.icon = icon;
+            oemApplicationList = applications.ToList();
+            foreach (var application in oemApplicationList)
+            {
+                application.ExecuteApplication += (s, e) => ExecuteApplication?.Invoke(this, (OemApplicationModel)s);
+            }
+            executeAppCommand = new RelayCommand<object>(o =>
+            {
+                if (IsSingleApp)
+                {
+                    ExecuteApplication?.Invoke(this, oemApplicationList[0]);
+                }
+                else
+                {
+                    ShowApplications?.Invoke(this, EventArgs.Empty);
+                }
+            }, o => IsNonEmpty);
+        }
     }
 }

@@ -42,5 +42,10 @@ namespace Dorvodor.Hds.Shell.Models
             set { Set(nameof(HasInactiveFaults), ref hasInactveFaults, value); }
         }
         #endregion Properties
+
+        public OemManufacturerModel(OEMLauncherConfigurationManufacturer manufacturer)
+        {
+            this.manufacturer = manufacturer;
+        }
     }
 }

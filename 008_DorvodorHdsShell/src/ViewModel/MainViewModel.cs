@@ -144,6 +144,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     ShowMenu(settingsCommands);
                     navigationService.NavigateTo<GeneralSettingsViewModel>();
                     break;
+                case NotificationTokens.ShowOemAppsView:
+                    navigationService.NavigateTo<OemAppsViewModel>();
+                    break;
                 case NotificationTokens.ShowPreviousView:
                     navigationService.GetPreviousScreen();
                     break;

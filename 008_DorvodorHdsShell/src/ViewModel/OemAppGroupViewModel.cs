@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
+using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;
@@ -50,6 +51,37 @@ namespace Dorvodor.Hds.Shell.ViewModel
             // Subscribes in the constructor, so connectivity changes arrive whether or not the
             // view is active.
             MessengerInstance.Register<EventArgs<bool>>(this, NotificationMessageTokenStrings.ChangeConnectivity, OnChangeConnectivityStatus);
+        }
+
+        /// <summary>
+        /// Lists the group's applications by sub-group and runs the one chosen.
+        /// </summary>
+        private void ViewActivated()
+        {
+            if (_connectedToVehicle == null)
+            {
+                _connectedToVehicle = _connectionService.ConnectVehicleState == ConnectVehicleState.Success;
+            }
+            OemGroupedApplicationModel = OemGroupModel.OemApplicationList.GroupBy(a => a.SubGroup ?? string.Empty).ToList();
+            RaisePropertyChanged(nameof(OemGroupedApplicationModel));
+            OemGroupModel.ExecuteApplication += OnExecuteApplication;
+        }
+
+        private void ViewDeactivated()
+        {
+            OemGroupModel.ExecuteApplication -= OnExecuteApplication;
+        }
+
+        private void OnExecuteApplication(object sender, OemApplicationModel application)
+        {
+            OemAppsViewModel.Launch(application, _connectionService, _launchApplicationService);
+            DialogResult = true;
+            RaisePropertyChanged(nameof(DialogResult));
+        }
+
+        private void OnChangeConnectivityStatus(EventArgs<bool> e)
+        {
+            _connectedToVehicle = e.Value;
         }
     }
 }

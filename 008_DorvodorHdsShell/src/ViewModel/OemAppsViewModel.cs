@@ -1,4 +1,8 @@
+using System;
 using System.Collections.ObjectModel;
+using System.Linq;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.View;
 using System.Windows;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Shell.Models;
@@ -48,6 +52,76 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
             ViewActivatedCommand = new RelayCommand(ViewActivated);
             ViewDeactivatedCommand = new RelayCommand(ViewDeactivated);
+        }
+
+        /// <summary>
+        /// Lists every group with an installed application, and apart those that serve the connected vehicle.
+        /// </summary>
+        private void ViewActivated()
+        {
+            ConnectedToVehicle = _connectionService.ConnectVehicleState == ConnectVehicleState.Success;
+            if (ConnectedToVehicle)
+            {
+                _oemApplicationService.Refresh();
+            }
+            ViewDeactivated();
+            foreach (var group in _oemApplicationService.OemGroups.Where(g => g.IsNonEmpty))
+            {
+                group.ExecuteApplication += OnExecuteApplication;
+                group.ShowApplications += OnShowApplications;
+                AllOemGroups.Add(group);
+                if (ConnectedToVehicle && group.OemApplicationList.Any(a => a.AppliesToConnectedVehicle))
+                {
+                    VehicleOemGroups.Add(group);
+                }
+            }
+            RaisePropertyChanged(nameof(ConnectedToVehicle));
+        }
+
+        private void ViewDeactivated()
+        {
+            foreach (var group in AllOemGroups)
+            {
+                group.ExecuteApplication -= OnExecuteApplication;
+                group.ShowApplications -= OnShowApplications;
+            }
+            AllOemGroups.Clear();
+            VehicleOemGroups.Clear();
+        }
+
+        private void OnExecuteApplication(object sender, OemApplicationModel application)
+        {
+            Launch(application, _connectionService, _launchApplicationService);
+        }
+
+        private void OnShowApplications(object sender, EventArgs e)
+        {
+            DialogService.Show(new OemAppGroupViewModel { OemGroupModel = (OemGroupModel)sender }, nameof(OemAppGroupView));
+        }
+
+        /// <summary>
+        /// An application that needs the vehicle adapter waits for the disconnect; any other starts now.
+        /// </summary>
+        internal static void Launch(OemApplicationModel application, IConnectionService connectionService, ILaunchAppOnDisconnectService launchApplicationService)
+        {
+            if (application.DisconnectOnLaunch && connectionService.ConnectVehicleState != ConnectVehicleState.None)
+            {
+                launchApplicationService.Application = application;
+                connectionService.BeginDisconnect();
+                return;
+            }
+            System.Diagnostics.Process process = null;
+            try
+            {
+                process = application.Launch();
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+            }
+            if (process == null)
+            {
+                MessageService.ShowWhiteQueryModalWindow(Strings.OemApplicationFailureMessage, application.Name, nameof(View.Dialogs.Caution), null);
+            }
         }
     }
 }

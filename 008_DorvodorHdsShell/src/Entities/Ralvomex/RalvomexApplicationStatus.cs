@@ -15,5 +15,7 @@ namespace Dorvodor.Hds.Shell.Entities.Ralvomex
     InstallFailed     = (1 << 6),
     DownloadCancelled = (1 << 7),
     DownloadFailed    = (1 << 8),
+    Current           = Installed,
+    UpdateAvailable   = Installed | Update,
   }
 }

@@ -81,7 +81,7 @@ namespace Dorvodor.Hds.Shell.Models.Ralvomex {
         public DateTime LicenseExpirationDate { get; set; }
 
         [JsonIgnore]
-        public ImageSource Logo { get; }
+        public ImageSource Logo { get { return LogoSerialized == null ? null : System.Windows.Media.Imaging.BitmapFrame.Create(new System.IO.MemoryStream(LogoSerialized)); } }
 
         public byte[] LogoSerialized { get; set; }
 
@@ -111,25 +111,25 @@ namespace Dorvodor.Hds.Shell.Models.Ralvomex {
         /// </summary>
         public bool IsUpdate { get { return this.Status == RalvomexApplicationStatus.UpdateAvailable; } }
 
-        public string ExpirationText { get; }
-        public bool ActionRequired { get; }
-        public string ActionText { get; }
+        public string ExpirationText { get { return this.LicenseExpirationDate == default(DateTime) ? string.Empty : this.LicenseExpirationDate.ToShortDateString(); } }
+        public bool ActionRequired { get { return this.RegistrationKeyMissing || this.IsUpdate; } }
+        public string ActionText { get { return this.IsUpdate ? Dorvodor.Hds.Shell.Strings.InstallUpdate : this.RegistrationKeyMissing ? Dorvodor.Hds.Shell.Strings.ProductKeyHeader : string.Empty; } }
 
         /// <summary>
         /// Gets a number value indicating the progress to be displayed.
         /// Percentage value between 0 and 100.
         /// </summary>
-        public int ProgressPercentage { get; }
+        public int ProgressPercentage { get { return this.BytesTotal > 0 ? (int)(100L * this.BytesReceived / this.BytesTotal) : 0; } }
 
         /// <summary>
         /// Gets a value indicating whether a progress bar should be shown.
         /// </summary>
-        public bool ShowProgress { get; }
+        public bool ShowProgress { get { return this.IsDownloading || this.IsInstalling; } }
 
         /// <summary>
         /// Gets a string value indicating the progress to be displayed.
         /// </summary>
-        public string ProgressText { get; }
+        public string ProgressText { get { return this.IsDownloading ? Dorvodor.Hds.Shell.Strings.DownloadingUpdate + " " + this.ProgressPercentage + "%" : this.IsInstalling ? Dorvodor.Hds.Shell.Strings.StartingInstall : string.Empty; } }
 
         /// <summary>
         /// Gets or sets the bytes received for this application.

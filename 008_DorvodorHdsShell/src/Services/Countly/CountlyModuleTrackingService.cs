@@ -2,6 +2,10 @@
  * Tracks module data for analytics, using readonly activation-code manager and log service
  * dependencies.
  */
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CountlySDK;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.IQ.Platform.ActivationCodeDecoder;
 
@@ -15,5 +19,35 @@ namespace Dorvodor.Hds.Shell.Services.Countly
 		private readonly ILogService logService;
 
 		#endregion fields
+
+		public CountlyModuleTrackingService(IActivationCodeManagerService activationCodeManagerService, ILogService logService)
+		{
+			this.activationCodeManagerService = activationCodeManagerService;
+			this.logService = logService;
+		}
+
+		/// <summary>
+		/// Records each connected module under the event of its application's make; makes not listed are not tracked.
+		/// </summary>
+		public async Task TrackAllModuleDataAsync(IEnumerable<ModuleModel> modules)
+		{
+			var applications = activationCodeManagerService.GetInstalledApplications();
+			foreach (var module in modules.Where(m => m.Module != null).ToList())
+			{
+				var application = applications.FirstOrDefault(a => a.ModuleId == module.Module.ModuleId);
+				if (application?.Make == null || !CountlyModuleManufacturerEvents.Events.TryGetValue(application.Make, out var key))
+				{
+					continue;
+				}
+				var segmentation = new Segmentation();
+				segmentation.Add("Manufacturer", application.Make);
+				segmentation.Add("Module", module.Name);
+				segmentation.Add("Version", application.Version?.ToString());
+				if (!await CountlyService.RecordEvent(key, segmentation))
+				{
+					logService.WriteLine("Analytics event {0} for {1} not sent", key, module.Name);
+				}
+			}
+		}
 	}
 }

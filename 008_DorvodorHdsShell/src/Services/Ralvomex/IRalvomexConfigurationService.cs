@@ -9,5 +9,6 @@ namespace Dorvodor.Hds.Shell.Services.Ralvomex
     RalvomexConfig Config { get; }
     void Load();
     void Save();
+    bool IsRalvomexConfig();
   }
 }

@@ -1,0 +1,23 @@
+namespace Dorvodor.Hds.Shell
+{
+    /// <summary>
+    /// Tokens of the messages sent through the messenger with a value.
+    /// </summary>
+    public static partial class NotificationMessageTokenStrings
+    {
+        public const string ChangeConnectivity = "Change Connectivity";
+    }
+
+    /// <summary>
+    /// An event's one value.
+    /// </summary>
+    public partial class EventArgs<T> : System.EventArgs
+    {
+        public EventArgs(T value)
+        {
+            Value = value;
+        }
+
+        public T Value { get; }
+    }
+}
