@@ -25,5 +25,44 @@ namespace Dorvodor.Hds.Shell.Behaviors
 		/// </summary>
 		public static readonly DependencyProperty CancelClosingProperty =
 			DependencyProperty.RegisterAttached("CancelClosing", typeof(bool), typeof(WindowCloseBehavior), new PropertyMetadata(false));
+
+		public static ICommand GetClosed(Window window) => (ICommand)window.GetValue(ClosedProperty);
+
+		public static void SetClosed(Window window, ICommand value) => window.SetValue(ClosedProperty, value);
+
+		public static ICommand GetClosing(Window window) => (ICommand)window.GetValue(ClosingProperty);
+
+		public static void SetClosing(Window window, ICommand value) => window.SetValue(ClosingProperty, value);
+
+		public static bool GetCancelClosing(Window window) => (bool)window.GetValue(CancelClosingProperty);
+
+		public static void SetCancelClosing(Window window, bool value) => window.SetValue(CancelClosingProperty, value);
+
+		private static void ClosedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			if (d is Window window && e.OldValue == null)
+			{
+				window.Closed += (s, a) => GetClosed(window)?.Execute(null);
+			}
+		}
+
+		/// <summary>
+		/// Runs the command with the closing arguments, so it can cancel; CancelClosing set on the window cancels too.
+		/// </summary>
+		private static void ClosingChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			if (d is Window window && e.OldValue == null)
+			{
+				window.Closing += (s, a) =>
+				{
+					var command = GetClosing(window);
+					if (command != null && command.CanExecute(a))
+					{
+						command.Execute(a);
+					}
+					a.Cancel |= GetCancelClosing(window);
+				};
+			}
+		}
 	}
 }

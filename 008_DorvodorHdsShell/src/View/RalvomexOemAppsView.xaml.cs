@@ -1,13 +1,18 @@
 using System.Windows;
-using System.Windows.Controls;
-using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Shell.Helper;
-using Dorvodor.Hds.Shell.Models.Ralvomex;
-using Dorvodor.Hds.Shell.Services.Ralvomex;
+using Dorvodor.Hds.Shell.ViewModel;
 
 namespace Dorvodor.Hds.Shell.View
 {
-  public partial class RalvomexOemAppsView
+  public partial class RalvomexOemAppsView : Window
   {
+    public RalvomexOemAppsView()
+    {
+      InitializeComponent();
+      Loaded += (s, e) => ViewModel.LoadWindowCommand.Execute(null);
+      Activated += (s, e) => ViewModel.WindowActivatedCommand.Execute(null);
+      Deactivated += (s, e) => ViewModel.WindowDeactivatedCommand.Execute(null);
+    }
+
+    private RalvomexOemAppsViewModel ViewModel => (RalvomexOemAppsViewModel)DataContext;
   }
 }

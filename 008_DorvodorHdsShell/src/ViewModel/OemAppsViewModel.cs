@@ -52,7 +52,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
             ViewActivatedCommand = new RelayCommand(ViewActivated);
             ViewDeactivatedCommand = new RelayCommand(ViewDeactivated);
+            ShowRalvomexAppsCommand = new RelayCommand(() => DialogService.Show(new RalvomexOemAppsViewModel(), nameof(View.RalvomexOemAppsView)));
         }
+
+        public RelayCommand ShowRalvomexAppsCommand { get; }
 
         /// <summary>
         /// Lists every group with an installed application, and apart those that serve the connected vehicle.

@@ -2,7 +2,12 @@ using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Shell.Models.Ralvomex;
 using Dorvodor.Hds.Shell.Services.Ralvomex;
+using System;
 using System.Collections.ObjectModel;
+using System.Linq;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.View.Ralvomex;
+using Dorvodor.Hds.Shell.ViewModel.Ralvomex;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -129,5 +134,118 @@ namespace Dorvodor.Hds.Shell.ViewModel
             }
         }
         #endregion Properties
+
+        public RalvomexOemAppsViewModel()
+            : this(ServiceLocator.GetService<IRalvomexOemAppUpdateService>(), ServiceLocator.GetService<IRalvomexConfigurationService>())
+        {
+        }
+
+        public RalvomexOemAppsViewModel(IRalvomexOemAppUpdateService ralvomexOemAppUpdateService, IRalvomexConfigurationService ralvomexConfigurationService)
+        {
+            _ralvomexOemAppUpdateService = ralvomexOemAppUpdateService;
+            _ralvomexConfigurationService = ralvomexConfigurationService;
+            _availableOemApps = new ObservableCollection<RalvomexApplicationModel>();
+            _loadWindowCommand = new RelayCommand(LoadWindow);
+            _closeWindowCommand = new RelayCommand(() => IsCloseWindow = true);
+            _windowActivatedCommand = new RelayCommand(WindowActivated);
+            _windowDeactivatedCommand = new RelayCommand(WindowDeactivated);
+            _updateKeyPoolCommand = new RelayCommand(UpdateKeyPool);
+        }
+
+        /// <summary>
+        /// A machine not yet set up for Ralvomex asks for its serial number and the SSO sign-in that gives its suite;
+        /// then the update agent is started.
+        /// </summary>
+        private void LoadWindow()
+        {
+            WindowTitle = Strings.CheckForUpdates;
+            _ralvomexConfigurationService.Load();
+            if (!_ralvomexConfigurationService.IsRalvomexConfig())
+            {
+                var serialNumber = new RalvomexSerialNumberViewModel { SerialNumber = _ralvomexConfigurationService.Config.UserEnteredSerialNumber };
+                if (DialogService.Show(serialNumber, nameof(RalvomexSerialNumberView)) != true || serialNumber.SerialNumber == null)
+                {
+                    IsCloseWindow = true;
+                    return;
+                }
+                _ralvomexConfigurationService.Config.UserEnteredSerialNumber = serialNumber.SerialNumber;
+                _ralvomexConfigurationService.Save();
+                DialogService.Show(new RalvomexSsoAuthorizationViewModel(_ralvomexOemAppUpdateService, _ralvomexConfigurationService,
+                    ServiceLocator.GetService<IMirabexWebService>(), ServiceLocator.GetService<ILogService>()), nameof(RalvomexSsoAuthorizationView));
+            }
+            _ralvomexOemAppUpdateService.Start();
+            ShowApps();
+        }
+
+        private void WindowActivated()
+        {
+            _ralvomexOemAppUpdateService.CheckForUpdatesCompleted += OnCheckForUpdatesCompleted;
+            _ralvomexOemAppUpdateService.AppStatusUpdated += OnAppStatusUpdated;
+            CheckingForUpdates = _ralvomexOemAppUpdateService.Connected;
+            CheckingForUpdatesStatus = CheckingForUpdates ? Strings.CheckingForUpdates : Strings.UnableToCheckForUpdates;
+            _ralvomexOemAppUpdateService.CheckForUpdates();
+        }
+
+        private void WindowDeactivated()
+        {
+            _ralvomexOemAppUpdateService.CheckForUpdatesCompleted -= OnCheckForUpdatesCompleted;
+            _ralvomexOemAppUpdateService.AppStatusUpdated -= OnAppStatusUpdated;
+        }
+
+        private void OnCheckForUpdatesCompleted(object sender, EventArgs e)
+        {
+            OnUiThread(() =>
+            {
+                ShowApps();
+                CheckingForUpdates = false;
+                CheckingForUpdatesStatus = UpdatesAvailable ? Strings.UpdateAvailableMessage : Strings.NoUpdatesAvailable;
+            });
+        }
+
+        private void OnAppStatusUpdated(object sender, RalvomexApplicationModel app)
+        {
+            _platformUpdated |= app.ParentApp == null && app.Status == Entities.Ralvomex.RalvomexApplicationStatus.Current;
+            OnUiThread(ShowApps);
+        }
+
+        private void ShowApps()
+        {
+            _availableOemApps.Clear();
+            foreach (var app in _ralvomexOemAppUpdateService.AvailableApps)
+            {
+                _availableOemApps.Add(app);
+            }
+            UpdatesAvailable = _ralvomexOemAppUpdateService.NumberOfUpdates > 0;
+        }
+
+        /// <summary>
+        /// Offers the licence keys of each application that still needs its product key and keeps the key chosen.
+        /// </summary>
+        private void UpdateKeyPool()
+        {
+            foreach (var app in _availableOemApps.Where(a => a.RegistrationKeyMissing).ToList())
+            {
+                var license = _ralvomexConfigurationService.Config.Licenses?.FirstOrDefault(l => l.ProductNumber == app.Id);
+                if (license != null)
+                {
+                    DialogService.Show(new RalvomexProductKeySelectViewModel(license, key => app.RegistrationKey = key), nameof(RalvomexProductKeySelectView));
+                }
+            }
+            _ralvomexConfigurationService.Save();
+            ShowApps();
+        }
+
+        private static void OnUiThread(Action action)
+        {
+            var dispatcher = System.Windows.Application.Current?.Dispatcher;
+            if (dispatcher == null)
+            {
+                action();
+            }
+            else
+            {
+                dispatcher.Invoke(action);
+            }
+        }
     }
 }

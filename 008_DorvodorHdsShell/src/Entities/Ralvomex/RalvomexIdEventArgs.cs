@@ -6,5 +6,13 @@ namespace Dorvodor.Hds.Shell.Entities.Ralvomex
     {
         public string SerialNumber { get; private set; }
         public string SuiteId { get; private set; }
+
+        /// <summary>
+        /// The id the SSO portal gives the signed-in user is the suite of the Ralvomex licences.
+        /// </summary>
+        public RalvomexIdEventArgs(string suiteId)
+        {
+            SuiteId = suiteId;
+        }
     }
 }

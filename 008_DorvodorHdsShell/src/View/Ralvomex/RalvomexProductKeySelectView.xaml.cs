@@ -6,5 +6,9 @@ namespace Dorvodor.Hds.Shell.View.Ralvomex
 {
   public partial class RalvomexProductKeySelectView : Window
   {
+    public RalvomexProductKeySelectView()
+    {
+      InitializeComponent();
+    }
   }
 }

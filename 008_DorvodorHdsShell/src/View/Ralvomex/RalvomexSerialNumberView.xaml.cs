@@ -7,5 +7,9 @@ namespace Dorvodor.Hds.Shell.View.Ralvomex
 {
   public partial class RalvomexSerialNumberView : Window
   {
+    public RalvomexSerialNumberView()
+    {
+      InitializeComponent();
+    }
   }
 }

@@ -114,5 +114,34 @@ namespace Dorvodor.Hds.Shell.ViewModel.Ralvomex
             get { return _license; }
             set { _license = value; }
         }
+
+        /// <summary>
+        /// Offers the licence's keys to copy into the external registration window; the callback receives the key copied.
+        /// </summary>
+        public RalvomexProductKeySelectViewModel(RalvomexLicense license, Action<string> productKeyCallback)
+        {
+            _license = license;
+            ProductKeyCallback = productKeyCallback;
+            _copyProductKey1Command = new RelayCommand(() => CopyProductKey(_license.ProductKey), () => !string.IsNullOrEmpty(_license?.ProductKey));
+            _copyProductKey2Command = new RelayCommand(() => CopyProductKey(_license.ProductKey2), () => !string.IsNullOrEmpty(_license?.ProductKey2));
+        }
+
+        private void CopyProductKey(string productKey)
+        {
+            try
+            {
+                Clipboard.SetText(productKey);
+            }
+            catch (System.Runtime.InteropServices.ExternalException)
+            {
+            }
+            ProductKeyCallback?.Invoke(productKey);
+        }
+
+        private void CloseWindowCommandExecute()
+        {
+            IsCloseWindow = true;
+            RaisePropertyChanged(nameof(IsCloseWindow));
+        }
     }
 }

@@ -59,5 +59,33 @@ namespace Dorvodor.Hds.Shell.ViewModel.Ralvomex
                 return _okCommand; 
             }
         }
+
+        public string ErrorText { get; private set; }
+
+        /// <summary>
+        /// A serial number is required to close with OK.
+        /// </summary>
+        private void OkCommandExecute()
+        {
+            SerialNumber = SerialNumber?.Trim();
+            if (string.IsNullOrEmpty(SerialNumber))
+            {
+                ErrorText = Strings.SerialNumberInvalid;
+                RaisePropertyChanged(nameof(ErrorText));
+                return;
+            }
+            IsCloseWindow = true;
+        }
+
+        /// <summary>
+        /// Closing the window other than by OK cancels the entry.
+        /// </summary>
+        private void ClosingWindowCommandExecute(CancelEventArgs e)
+        {
+            if (IsCloseWindow != true)
+            {
+                SerialNumber = null;
+            }
+        }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using Dorvodor.Hds.Common;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
@@ -64,6 +66,40 @@ namespace Dorvodor.Hds.Shell.ViewModel.Ralvomex
         /// Gets the Sso Dialog Window HTML Header Label
         /// </summary>
         public string HeaderText { get { return GetConfigValue("headertext"); } }
+
+        public RalvomexSsoAuthorizationViewModel(IRalvomexOemAppUpdateService ralvomexOemAppUpdateService, IRalvomexConfigurationService ralvomexConfigurationService, IMirabexWebService mirabexWebService, ILogService logService)
+        {
+            this.ralvomexOemAppUpdateService = ralvomexOemAppUpdateService;
+            this.ralvomexConfigurationService = ralvomexConfigurationService;
+            this.mirabexWebService = mirabexWebService;
+            this.logService = logService;
+            _loadWindowCommand = new RelayCommand(() =>
+            {
+                _ralvomexSsoClientConfig = RalvomexSsoClientConfig.Load(Path.Combine(Paths.CommonApplicationData, "RalvomexSsoClientConfig.xml"));
+                RaisePropertyChanged(nameof(Title));
+                RaisePropertyChanged(nameof(HeaderText));
+            });
+            IdRetrieved += OnIdRetrieved;
+        }
+
+        /// <summary>
+        /// Keeps the suite the signed-in user belongs to, then starts the application updates and closes.
+        /// </summary>
+        private void OnIdRetrieved(object sender, RalvomexIdEventArgs e)
+        {
+            logService.WriteLine("Ralvomex suite {0} retrieved", e.SuiteId);
+            ralvomexConfigurationService.Config.SuiteId = e.SuiteId;
+            ralvomexConfigurationService.Save();
+            ralvomexOemAppUpdateService.Start();
+            IsCloseWindow = true;
+        }
+
+        private string GetConfigValue(string key)
+        {
+            string value = null;
+            _ralvomexSsoClientConfig?.Settings.TryGetValue(key, out value);
+            return value ?? string.Empty;
+        }
 
         /// <summary>
         /// Callback to fire the IdRetrieved event with the user's ID read from the document.
