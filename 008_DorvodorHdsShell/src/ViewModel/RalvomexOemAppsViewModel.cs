@@ -150,7 +150,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
             _windowActivatedCommand = new RelayCommand(WindowActivated);
             _windowDeactivatedCommand = new RelayCommand(WindowDeactivated);
             _updateKeyPoolCommand = new RelayCommand(UpdateKeyPool);
+            _uiContext = System.Threading.SynchronizationContext.Current;
         }
+
+        private readonly System.Threading.SynchronizationContext _uiContext;
 
         /// <summary>
         /// A machine not yet set up for Ralvomex asks for its serial number and the SSO sign-in that gives its suite;
@@ -160,21 +163,27 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             WindowTitle = Strings.CheckForUpdates;
             _ralvomexConfigurationService.Load();
-            if (!_ralvomexConfigurationService.IsRalvomexConfig())
+            if (!_ralvomexConfigurationService.IsRalvomexConfig() && !AskForSerialNumberAndSuite())
             {
-                var serialNumber = new RalvomexSerialNumberViewModel { SerialNumber = _ralvomexConfigurationService.Config.UserEnteredSerialNumber };
-                if (DialogService.Show(serialNumber, nameof(RalvomexSerialNumberView)) != true || serialNumber.SerialNumber == null)
-                {
-                    IsCloseWindow = true;
-                    return;
-                }
-                _ralvomexConfigurationService.Config.UserEnteredSerialNumber = serialNumber.SerialNumber;
-                _ralvomexConfigurationService.Save();
-                DialogService.Show(new RalvomexSsoAuthorizationViewModel(_ralvomexOemAppUpdateService, _ralvomexConfigurationService,
-                    ServiceLocator.GetService<IMirabexWebService>(), ServiceLocator.GetService<ILogService>()), nameof(RalvomexSsoAuthorizationView));
+                IsCloseWindow = true;
+                return;
             }
             _ralvomexOemAppUpdateService.Start();
             ShowApps();
+        }
+
+        private bool AskForSerialNumberAndSuite()
+        {
+            var serialNumber = new RalvomexSerialNumberViewModel { SerialNumber = _ralvomexConfigurationService.Config.UserEnteredSerialNumber };
+            if (DialogService.Show(serialNumber, nameof(RalvomexSerialNumberView)) != true || serialNumber.SerialNumber == null)
+            {
+                return false;
+            }
+            _ralvomexConfigurationService.Config.UserEnteredSerialNumber = serialNumber.SerialNumber;
+            _ralvomexConfigurationService.Save();
+            DialogService.Show(new RalvomexSsoAuthorizationViewModel(_ralvomexOemAppUpdateService, _ralvomexConfigurationService,
+                ServiceLocator.GetService<IMirabexWebService>(), ServiceLocator.GetService<ILogService>()), nameof(RalvomexSsoAuthorizationView));
+            return true;
         }
 
         private void WindowActivated()
@@ -235,16 +244,18 @@ namespace Dorvodor.Hds.Shell.ViewModel
             ShowApps();
         }
 
-        private static void OnUiThread(Action action)
+        /// <summary>
+        /// The update service answers on its own threads; the list is changed on the thread that made the window.
+        /// </summary>
+        private void OnUiThread(Action action)
         {
-            var dispatcher = System.Windows.Application.Current?.Dispatcher;
-            if (dispatcher == null)
+            if (_uiContext == null)
             {
                 action();
             }
             else
             {
-                dispatcher.Invoke(action);
+                _uiContext.Send(_ => action(), null);
             }
         }
     }

@@ -162,7 +162,19 @@ namespace Dorvodor.Hds.Shell.Services.Ralvomex
         /// </summary>
         private void OnPipeMessageReceived(object sender, PipeEventArgs e)
         {
-            var parts = e.Message.Split(new[] { '|' }, 2);
+            try
+            {
+                Answer(e.Message);
+            }
+            catch (Exception ex)
+            {
+                logService.WriteError("Ralvomex OEM application update agent message not understood: " + e.Message, ex);
+            }
+        }
+
+        private void Answer(string message)
+        {
+            var parts = message.Split(new[] { '|' }, 2);
             switch (parts[0])
             {
                 case APPLICATION_COUNT_COMMAND:
