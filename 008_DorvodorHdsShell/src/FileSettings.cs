@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using System.Windows.Media.Imaging;
 using System.Collections.Generic;
 using System.Windows.Media;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
@@ -65,7 +69,7 @@ internal class FileSettings : ISettingsService
     /// Get-only auto-property, so it can be assigned only in a constructor. It is kept apart from
     /// CompanyLogo, which holds the decoded image.
     /// </summary>
-    public byte[] CompanyLogoBytes { get; }
+    public byte[] CompanyLogoBytes => CompanyLogo is BitmapSource bitmap ? Encode(bitmap) : null;
 
     public string CompanyAddress { get; set; }
 
@@ -84,7 +88,7 @@ internal class FileSettings : ISettingsService
     /// <summary>
     /// Get-only like the other computed flags below, so callers cannot set it directly.
     /// </summary>
-    public bool OwnerInfoValid { get; }
+    public bool OwnerInfoValid => new[] { CompanyName, CompanyAddress, CompanyCity, CompanyState, CompanyZip, CompanyPhone }.All(v => !string.IsNullOrWhiteSpace(v));
 
     public bool UseMetricUnits { get; set; }
 
@@ -104,22 +108,95 @@ internal class FileSettings : ISettingsService
 
     public string DomainGuid { get; set; }
 
-    public bool IsSharingEnabled { get; }
+    public bool IsSharingEnabled => SharingOption == SharingOption.Global || SharingOption == SharingOption.Domain || SharingOption == SharingOption.User;
 
     public bool UploadToOnCommand { get; set; }
 
-    public bool CollectOemReportData { get; }
+    public bool CollectOemReportData => Dorvodor.Hds.Shell.Properties.Settings.Default.CollectOemReportData;
 
     public bool UnitNumberCollectionEnabled { get; set; }
 
     /// <summary>
     /// Get-only. It is separate from UnitNumberCollectionEnabled, which is the settable switch.
     /// </summary>
-    public bool CollectUnitNumber { get; }
+    public bool CollectUnitNumber => UnitNumberCollectionEnabled;
 
+    /// <summary>
+    /// Writes the shop's details to the settings file and the user's choices to the user settings.
+    /// </summary>
     public void Save()
     {
+        _settings = new Dictionary<string, object>
+        {
+            { CompanyNameElement, CompanyName }, { CompanyAccountNumberElement, CompanyAccountNumber }, { CompanyLocationCodeElement, CompanyLocationCode },
+            { CompanyAddressElement, CompanyAddress }, { CompanyCityElement, CompanyCity }, { CompanyStateElement, CompanyState },
+            { CompanyZipElement, CompanyZip }, { CompanyCountryElement, CompanyCountry }, { CompanyPhoneElement, CompanyPhone },
+            { CompanyWebsiteElement, CompanyWebsite }, { CompanyLogoElement, CompanyLogoBytes == null ? null : Convert.ToBase64String(CompanyLogoBytes) },
+            { FleetVerifiedTimestampElement, FleetVerifiedTimestamp.ToString("o") }
+        };
+        Directory.CreateDirectory(Path.GetDirectoryName(_fileName));
+        new XElement("Settings", _settings.Where(s => s.Value != null).Select(s => new XElement(s.Key, s.Value))).Save(_fileName);
+
+        var user = Dorvodor.Hds.Shell.Properties.Settings.Default;
+        user.UseMetricUnits = UseMetricUnits;
+        user.LastLmtVehicleSelected = LastLmtVehicleSelected;
+        user.LastReportedInstalledOemApps = LastReportedInstalledOemApps;
+        user.SharingOption = SharingOption.ToString();
+        user.UserGuid = UserGuid;
+        user.DomainGuid = DomainGuid;
+        user.UploadToOnCommand = UploadToOnCommand;
+        user.UnitNumberCollectionEnabled = UnitNumberCollectionEnabled;
+        user.Save();
         Saved?.Invoke(this, EventArgs.Empty);
+    }
+
+    private readonly string _fileName;
+
+    public FileSettings() : this(Path.Combine(Paths.CommonApplicationData, settingsFile))
+    {
+    }
+
+    /// <summary>
+    /// Reads the shop's details from the settings file, where there is one, and the user's choices from the user settings.
+    /// </summary>
+    internal FileSettings(string fileName)
+    {
+        _fileName = fileName;
+        _settings = File.Exists(fileName) ? XElement.Load(fileName).Elements().ToDictionary(e => e.Name.LocalName, e => (object)e.Value) : new Dictionary<string, object>();
+        Func<string, string> read = key => _settings.TryGetValue(key, out var value) ? (string)value : null;
+        CompanyName = read(CompanyNameElement);
+        CompanyAccountNumber = read(CompanyAccountNumberElement);
+        CompanyLocationCode = read(CompanyLocationCodeElement);
+        CompanyAddress = read(CompanyAddressElement);
+        CompanyCity = read(CompanyCityElement);
+        CompanyState = read(CompanyStateElement);
+        CompanyZip = read(CompanyZipElement);
+        CompanyCountry = read(CompanyCountryElement);
+        CompanyPhone = read(CompanyPhoneElement);
+        CompanyWebsite = read(CompanyWebsiteElement);
+        CompanyLogo = read(CompanyLogoElement) == null ? null : BitmapFrame.Create(new MemoryStream(Convert.FromBase64String(read(CompanyLogoElement))));
+        FleetVerifiedTimestamp = read(FleetVerifiedTimestampElement) == null ? DateTime.MinValue : DateTime.Parse(read(FleetVerifiedTimestampElement), null, System.Globalization.DateTimeStyles.RoundtripKind);
+
+        var user = Dorvodor.Hds.Shell.Properties.Settings.Default;
+        UseMetricUnits = user.UseMetricUnits;
+        LastLmtVehicleSelected = user.LastLmtVehicleSelected;
+        LastReportedInstalledOemApps = user.LastReportedInstalledOemApps;
+        SharingOption = Enum.TryParse(user.SharingOption, out SharingOption sharing) ? sharing : SharingOption.None;
+        UserGuid = user.UserGuid;
+        DomainGuid = user.DomainGuid;
+        UploadToOnCommand = user.UploadToOnCommand;
+        UnitNumberCollectionEnabled = user.UnitNumberCollectionEnabled;
+    }
+
+    private static byte[] Encode(BitmapSource bitmap)
+    {
+        var encoder = new PngBitmapEncoder();
+        encoder.Frames.Add(BitmapFrame.Create(bitmap));
+        using (var stream = new MemoryStream())
+        {
+            encoder.Save(stream);
+            return stream.ToArray();
+        }
     }
 
     public bool IsOnCommandSupported()
