@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Dorvodor.Hds.Common.Models;
-using DatapointModel = Dorvodor.Hds.Shell.Models.DatapointModel;
+using DatapointModel = Dorvodor.Hds.Common.Models.DatapointModel;
 using Dorvodor.Hds.Shell.Models;
 
 /// <summary>

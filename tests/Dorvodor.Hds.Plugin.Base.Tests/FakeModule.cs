@@ -38,6 +38,7 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
     /// <summary>A module that keeps its datapoints by id and records every reply and subscription.</summary>
     class FakeModule : IXvdsModule
     {
+        public ModuleDescriptor ModuleDescriptor => new ModuleDescriptor(EcuId, ModuleId); public IList<IXvdsFaultCode> Faults => null; public IList<IXvdsFaultCode> InactiveFaults => null;
         public Dictionary<uint, FakeDatapoint> Datapoints = new Dictionary<uint, FakeDatapoint>();
         public List<string> Replies = new List<string>();
         public List<IXvdsDatapoint> Subscribed = new List<IXvdsDatapoint>();

@@ -30,6 +30,7 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
         public void UnsubscribeRecordingDatapoints() { }
         public void SubscribeDatapoint(IXvdsDatapoint datapoint) { }
         public void UnsubscribeDatapoint(IXvdsDatapoint datapoint) { }
+        public IList<IXvdsDatapoint> Datapoints => null;
     }
 
     class FakeQuickListService : IQuickListService

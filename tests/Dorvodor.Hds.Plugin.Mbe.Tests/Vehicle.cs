@@ -48,6 +48,7 @@ namespace Dorvodor.Hds.Plugin.Tests
     /// <summary>The module of the vehicle: keeps its datapoints by id and records the plugin's replies.</summary>
     public class FakeModule : IXvdsModule
     {
+        public ModuleDescriptor ModuleDescriptor => new ModuleDescriptor(EcuId, ModuleId); public IList<IXvdsFaultCode> Faults => null; public IList<IXvdsFaultCode> InactiveFaults => null;
         public Dictionary<uint, FakeDatapoint> Datapoints = new Dictionary<uint, FakeDatapoint>();
         public List<string> Replies = new List<string>();
         public List<short> Selections = new List<short>();

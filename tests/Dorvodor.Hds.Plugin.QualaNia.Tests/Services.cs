@@ -28,6 +28,7 @@ namespace Dorvodor.Hds.Plugin.Tests
             public IList<IXvdsDatapoint> GetDatapoints(DatapointAttributes attributes, bool visibleOnly, bool enabledOnly) => datapoints;
             public IList<IXvdsDatapoint> GetDatapoints(DatapointAttributes attributes) => datapoints;
             public IList<IXvdsDatapoint> GetDatapoints() => datapoints;
+            public string Name => null; public IList<IXvdsDatapoint> Datapoints => datapoints; public IList<IXvdsCategory> Calibrations => null;
         }
     }
 
@@ -72,6 +73,7 @@ namespace Dorvodor.Hds.Plugin.Tests
             public void UnsubscribeDatapoint(IXvdsDatapoint datapoint) => datapoint.Unsubscribe();
             public void SubscribeRecordingDatapoints(IList<IXvdsDatapoint> datapoints) => Recorder.Datapoints = datapoints;
             public void UnsubscribeRecordingDatapoints() => Recorder.Datapoints = null;
+            public IList<IXvdsDatapoint> Datapoints => null;
         }
     }
 

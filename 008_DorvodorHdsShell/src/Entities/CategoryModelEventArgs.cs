@@ -9,6 +9,7 @@ namespace Dorvodor.Hds.Shell.Entities
     public class CategoryModelEventArgs : EventArgs
     {
         private CategoryModel category;
+        public CategoryModelEventArgs(CategoryModel category) { this.Category = category; }
         public CategoryModel Category { get { return this.category; } private set { this.category = value; } }
     }
 }

@@ -49,6 +49,43 @@ namespace Dorvodor.Hds.Shell.Models
 		private readonly SnapshotCategory snapshotCategory;
 		#endregion
 
+		#region Constructors
+
+		public CategoryModel(IXvdsCategory category) : this(category, null)
+		{
+		}
+
+		/// <summary>
+		/// A live category; its rows hand record-selection changes to the handler.
+		/// </summary>
+		public CategoryModel(IXvdsCategory category, Action<DatapointModel, bool> datapointRecordSelectHandler)
+		{
+			this.xvdsCategory = category;
+			this.categoryName = category.Name;
+			this.datapointRecordSelectHandler = datapointRecordSelectHandler;
+		}
+
+		/// <summary>
+		/// A recorded category of a snapshot.
+		/// </summary>
+		public CategoryModel(SnapshotCategory category, Action<DatapointModel, bool> datapointRecordSelectHandler)
+		{
+			this.snapshotCategory = category;
+			this.categoryName = category.Description;
+			this.datapointRecordSelectHandler = datapointRecordSelectHandler;
+		}
+
+		/// <summary>
+		/// A category of the user's own, whose rows the caller sets.
+		/// </summary>
+		public CategoryModel(string categoryName)
+		{
+			this.categoryName = categoryName;
+			this.datapoints = new ObservableCollection<DatapointModel>();
+		}
+
+		#endregion
+
 		#region Public Properties
 
 		/// <summary>
@@ -93,7 +130,7 @@ namespace Dorvodor.Hds.Shell.Models
 					.Select(category =>
 					{
 						var testModel = new TestModel();
-						testModel.TestName = category.Name;
+						testModel.Name = category.Name;
 						testModel.TestCategory = new CategoryModel(category);
 						return testModel;
 					}).ToList();
@@ -191,6 +228,24 @@ namespace Dorvodor.Hds.Shell.Models
 			get { return this.datapointWritesEnabled; }
 			set { this.datapointWritesEnabled = value; }
 		}
+
+		/// <summary>
+		/// Gets or sets whether the category is offered (false when filtered out).
+		/// </summary>
+		public bool IsVisible { get; set; } = true;
 		#endregion
+
+		/// <summary>
+		/// Selects or clears every datapoint of the category for graphing.
+		/// </summary>
+		private void ToggleGraphSelection()
+		{
+			IsCategorySelectedForGraphing = !IsCategorySelectedForGraphing;
+			foreach (var datapoint in Datapoints)
+			{
+				datapoint.IsSelectedForGraph = IsCategorySelectedForGraphing;
+			}
+			RaisePropertyChanged(nameof(IsCategorySelectedForGraphing));
+		}
 	}
 }

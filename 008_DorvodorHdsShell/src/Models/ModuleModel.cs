@@ -62,6 +62,26 @@ namespace Dorvodor.Hds.Shell.Models
 		#endregion
 
 		/// <summary>
+		/// Wraps a live module; selected tells whether it starts chosen (e.g. for a report).
+		/// </summary>
+		public ModuleModel(IXvdsModule module, bool selected)
+		{
+			this.module = module;
+			this.selected = selected;
+			this.initialized = module.Initialized;
+			this.description = module.Name;
+		}
+
+		/// <summary>
+		/// Wraps a recorded module of a snapshot.
+		/// </summary>
+		public ModuleModel(SnapshotModule snapshotModule)
+		{
+			this.snapshotModule = snapshotModule;
+			this.description = snapshotModule.Name;
+		}
+
+		/// <summary>
 		/// Gets the XVDS module that this ModuleModel is wrapping (will be null if this is a snapshot module).
 		/// </summary>
 		public IXvdsModule Module
@@ -131,7 +151,7 @@ namespace Dorvodor.Hds.Shell.Models
 				return this.module != null
 					? this.module.ModuleDescriptor.UniqueId
 					: this.snapshotModule != null
-					? this.snapshotModule.Descriptor.UniqueId
+					? new ModuleDescriptor(this.snapshotModule.EcuId, this.snapshotModule.ModuleId).UniqueId
 					: null;
 			}
 		}

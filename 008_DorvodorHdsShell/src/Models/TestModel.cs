@@ -59,6 +59,16 @@ namespace Dorvodor.Hds.Shell.Models
         }
 
         public ICommand ShowInfoTextCommand => _showInfoTextCommand;
+
+        /// <summary>
+        /// Gets or sets the test's name (the test datapoint's name).
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Gets or sets the category of calibrations this test stands for.
+        /// </summary>
+        public CategoryModel TestCategory { get; set; }
         #endregion Properties
     }
 }

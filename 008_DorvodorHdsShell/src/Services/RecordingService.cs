@@ -145,7 +145,7 @@ namespace Dorvodor.Hds.Shell.Services
             {
                 // Falls back to the shared datapoint list until a list is assigned here; assigning
                 // null restores the fallback.
-                return datapoints ?? ((DatapointService)datapointService).Datapoints;
+                return datapoints ?? datapointService.Datapoints;
             }
 
             set

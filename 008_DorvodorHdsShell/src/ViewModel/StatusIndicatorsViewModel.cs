@@ -2,7 +2,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Models;
-using DatapointModel = Dorvodor.Hds.Shell.Models.DatapointModel;
+using DatapointModel = Dorvodor.Hds.Common.Models.DatapointModel;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;

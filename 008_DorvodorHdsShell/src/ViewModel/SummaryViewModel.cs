@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Threading;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Models;
-using DatapointModel = Dorvodor.Hds.Shell.Models.DatapointModel;
+using DatapointModel = Dorvodor.Hds.Common.Models.DatapointModel;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;

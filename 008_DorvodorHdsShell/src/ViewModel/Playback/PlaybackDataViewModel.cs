@@ -6,7 +6,7 @@ using System.Text;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Models;
-using DatapointModel = Dorvodor.Hds.Shell.Models.DatapointModel;
+using DatapointModel = Dorvodor.Hds.Common.Models.DatapointModel;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;

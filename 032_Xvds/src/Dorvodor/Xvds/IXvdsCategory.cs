@@ -17,5 +17,11 @@ namespace Dorvodor.Xvds
         IList<IXvdsDatapoint> GetDatapoints(DatapointAttributes attributes);
         IList<IXvdsDatapoint> GetDatapoints();
         bool Select();
+        /// <summary>The category's name: its long description.</summary>
+        string Name { get; }
+        /// <summary>All datapoints of the category, with their descriptions.</summary>
+        IList<IXvdsDatapoint> Datapoints { get; }
+        /// <summary>The module's programmable (calibration) categories.</summary>
+        IList<IXvdsCategory> Calibrations { get; }
     }
 }

@@ -33,5 +33,7 @@ namespace Dorvodor.Xvds
         void StartVehicleApplicationQueryThreads();
         void SubscribeFaultCodeGroups();
         void UnsubscribeFaultCodeGroups();
+        /// <summary>The test datapoints of every module's test categories.</summary>
+        IList<IXvdsDatapoint> Tests { get; }
     }
 }

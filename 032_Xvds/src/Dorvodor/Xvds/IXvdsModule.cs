@@ -130,5 +130,11 @@ namespace Dorvodor.Xvds
         void UnsubscribeFaultCodeGroups();
         void UpdateModuleInformation();
         #endregion
+        /// <summary>Identifies the module apart from its session handle.</summary>
+        ModuleDescriptor ModuleDescriptor { get; }
+        /// <summary>The module's active fault codes.</summary>
+        IList<IXvdsFaultCode> Faults { get; }
+        /// <summary>The module's inactive fault codes.</summary>
+        IList<IXvdsFaultCode> InactiveFaults { get; }
     }
 }

@@ -402,5 +402,11 @@ namespace Dorvodor.Xvds
 			// Select result
 			return result == 0;
 		}
+
+		public string Name => Description;
+
+		public IList<IXvdsDatapoint> Datapoints => GetDatapoints();
+
+		public IList<IXvdsCategory> Calibrations => module.GetCategories(XvdsCategoryType.Programmable);
 	}
 }

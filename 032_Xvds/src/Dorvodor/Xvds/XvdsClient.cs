@@ -918,5 +918,7 @@ namespace Dorvodor.Xvds
 
             this.ClearCallbacks();
         }
+
+        public IList<IXvdsDatapoint> Tests => Modules.SelectMany(m => m.GetCategories(XvdsCategoryType.Tests).SelectMany(c => c.Datapoints)).ToList();
     }
 }

@@ -1245,5 +1245,11 @@ namespace Dorvodor.Xvds
             return !(module1 == module2);
         }
         #endregion
+
+        public ModuleDescriptor ModuleDescriptor => new ModuleDescriptor(EcuId, ModuleId);
+
+        public IList<IXvdsFaultCode> Faults => FaultCodes.Where(f => f.IsActive).ToList();
+
+        public IList<IXvdsFaultCode> InactiveFaults => FaultCodes.Where(f => !f.IsActive).ToList();
     }
 }

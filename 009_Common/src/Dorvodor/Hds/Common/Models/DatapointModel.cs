@@ -1,4 +1,6 @@
+using System;
 using GalaSoft.MvvmLight;
+using Dorvodor.IQ.Snapshot;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Common.Models
@@ -67,5 +69,72 @@ namespace Dorvodor.Hds.Common.Models
             ValueWithUnit = datapoint.ValueWithUnit;
             RaisePropertyChanged(nameof(EnglishValue));
         }
+
+        private readonly Action<DatapointModel, bool> recordSelectHandler;
+        private bool isSelected;
+        private bool isSelectedForGraph;
+
+        /// <summary>
+        /// A live row of a module's category; the handler hears each change of its record selection.
+        /// </summary>
+        public DatapointModel(IXvdsDatapoint datapoint, Action<DatapointModel, bool> recordSelectHandler) : this(datapoint)
+        {
+            this.recordSelectHandler = recordSelectHandler;
+            Module = datapoint.Module;
+        }
+
+        /// <summary>
+        /// A recorded row of a snapshot's category.
+        /// </summary>
+        public DatapointModel(SnapshotParameterDetail snapshotParameterDetail, Action<DatapointModel, bool> recordSelectHandler)
+        {
+            this.recordSelectHandler = recordSelectHandler;
+            SnapshotParameterDetail = snapshotParameterDetail;
+            SnapshotModule = snapshotParameterDetail.Module;
+            Description = snapshotParameterDetail.Description;
+        }
+
+        public string CustomDescription { get; set; }
+
+        public string CustomValue { get; set; }
+
+        public int CustomUdi { get; set; }
+
+        public SnapshotParameterDetail SnapshotParameterDetail { get; set; }
+
+        public string Value => datapoint?.Value;
+
+        public bool IsReadOnly => datapoint?.IsReadOnly ?? true;
+
+        public bool IsRecordable { get; set; }
+
+        /// <summary>
+        /// Whether the row is selected for recording; each change goes to the record-select handler.
+        /// </summary>
+        public bool IsSelected
+        {
+            get { return isSelected; }
+            set
+            {
+                if (Set(ref isSelected, value))
+                {
+                    recordSelectHandler?.Invoke(this, value);
+                }
+            }
+        }
+
+        public bool IsSelectedForGraph
+        {
+            get { return isSelectedForGraph; }
+            set { Set(ref isSelectedForGraph, value); }
+        }
+
+        public int EcuId => Module?.EcuId ?? SnapshotModule?.EcuId ?? 0;
+
+        public IXvdsModule Module { get; set; }
+
+        public SnapshotModule SnapshotModule { get; set; }
+
+        public string ModuleShortName => Module?.ShortName ?? SnapshotModule?.ShortName;
     }
 }

@@ -58,5 +58,10 @@ namespace Dorvodor.Hds.Common.Services
         /// </summary>
         /// <param name="module">The module in use by the calling plugin.</param>
         void UnsubscribeDatapoints(IXvdsModule module);
+
+        /// <summary>
+        /// The datapoints subscribed for display.
+        /// </summary>
+        IList<IXvdsDatapoint> Datapoints { get; }
     }
 }
