@@ -51,6 +51,7 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<ILaunchAppOnDisconnectService, LaunchAppOnDisconnectService>();
             ioc.Register<IWindowWatcher, ForegroundWindowWatcher>();
             ioc.Register<ICountlyFordSecurityService, CountlyFordSecurityService>();
+            ioc.Register<ICountlyModuleTrackingService, CountlyModuleTrackingService>();
             ioc.Register<IRalvomexConfigurationService, RalvomexConfigurationService>();
             ioc.Register<IRalvomexOemAppUpdateService, RalvomexOemAppUpdateService>();
             DialogService.Register(nameof(View.OemAppGroupView), () => new View.OemAppGroupView());
