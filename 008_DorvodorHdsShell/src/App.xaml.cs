@@ -28,6 +28,11 @@ namespace Dorvodor.Hds.Shell
             DialogService.Register(nameof(HyperlinkMessageView), () => new HyperlinkMessageView());
             DialogService.Register(nameof(HtmlMessageBoxView), () => new HtmlMessageBoxView());
             DialogService.Register(nameof(GenericDataInputMessageView), () => new GenericDataInputMessageView());
+            DialogService.Register(nameof(View.OemAppGroupView), () => new View.OemAppGroupView());
+            DialogService.Register(nameof(View.RalvomexOemAppsView), () => new View.RalvomexOemAppsView());
+            DialogService.Register(nameof(View.Ralvomex.RalvomexSerialNumberView), () => new View.Ralvomex.RalvomexSerialNumberView());
+            DialogService.Register(nameof(View.Ralvomex.RalvomexProductKeySelectView), () => new View.Ralvomex.RalvomexProductKeySelectView());
+            DialogService.Register(nameof(View.Ralvomex.RalvomexSsoAuthorizationView), () => new View.Ralvomex.RalvomexSsoAuthorizationView());
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;

@@ -54,11 +54,7 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<ICountlyModuleTrackingService, CountlyModuleTrackingService>();
             ioc.Register<IRalvomexConfigurationService, RalvomexConfigurationService>();
             ioc.Register<IRalvomexOemAppUpdateService, RalvomexOemAppUpdateService>();
-            DialogService.Register(nameof(View.OemAppGroupView), () => new View.OemAppGroupView());
-            DialogService.Register(nameof(View.RalvomexOemAppsView), () => new View.RalvomexOemAppsView());
-            DialogService.Register(nameof(View.Ralvomex.RalvomexSerialNumberView), () => new View.Ralvomex.RalvomexSerialNumberView());
-            DialogService.Register(nameof(View.Ralvomex.RalvomexProductKeySelectView), () => new View.Ralvomex.RalvomexProductKeySelectView());
-            DialogService.Register(nameof(View.Ralvomex.RalvomexSsoAuthorizationView), () => new View.Ralvomex.RalvomexSsoAuthorizationView());
+            ioc.Register<IRalvomexOemAppDiscoveryService, RalvomexOemAppDiscoveryService>();
         }
     }
 }

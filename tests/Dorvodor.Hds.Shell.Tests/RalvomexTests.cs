@@ -119,11 +119,42 @@ namespace Dorvodor.Hds.Shell.Tests
             public void Stop() { }
         }
 
+        private class Discovery : IRalvomexOemAppDiscoveryService
+        {
+            public System.Threading.Tasks.Task DiscoverAsync() => System.Threading.Tasks.Task.CompletedTask;
+        }
+
+        [Fact]
+        public void DiscoveryAddsTheOrganizationsApplicationsAndReportsThoseInstalled()
+        {
+            var catalogue = Path.GetTempFileName();
+            File.WriteAllText(catalogue, "<Catalogue><App OrgId=\"O1\" ProductNumber=\"A1\" AppName=\"Suite\" AppVersion=\"2.0\" />" +
+                "<App OrgId=\"O1\" ProductNumber=\"A2\" AppName=\"Tool\" AppVersion=\"1.0\" ParentProductNumber=\"A1\" RegRequired=\"true\" /></Catalogue>");
+            var prefix = "http://127.0.0.1:" + new Random().Next(20000, 40000) + "/";
+            using (var server = new RalvomexTssServer.RalvomexTssServer(prefix, catalogue))
+            {
+                server.Start();
+                var config = Configured();
+                config.Config.OrgId = "O1";
+                var updates = new Updates();
+                updates.AvailableApps.Add(new RalvomexApplicationModel { Id = "A1", Version = "1.0", Status = RalvomexApplicationStatus.UpdateAvailable });
+
+                new RalvomexOemAppDiscoveryService(config, updates, new Log(), prefix + "TSS.svc", () => "PC-1").DiscoverAsync().Wait();
+
+                Assert.Equal("SN-1 S1", server.Computers["PC-1"]);
+                var tool = updates.AvailableApps[1];
+                Assert.Equal("A2", tool.Id);
+                Assert.Same(updates.AvailableApps[0], tool.ParentApp);
+                Assert.True(tool.RegistrationKeyMissing);
+                Assert.Equal(new[] { "A1=1.0" }, server.Installed["PC-1"]);
+            }
+        }
+
         [Fact]
         public void OemAppsWindowShowsTheCheckedApplications()
         {
             var updates = new Updates();
-            var viewModel = new RalvomexOemAppsViewModel(updates, Configured());
+            var viewModel = new RalvomexOemAppsViewModel(updates, Configured(), new Discovery());
 
             viewModel.LoadWindowCommand.Execute(null);
             viewModel.WindowActivatedCommand.Execute(null);

@@ -8,7 +8,7 @@ namespace Dorvodor.Hds.Shell.Services {
         public LmtConfigService() : this(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LmtConfig.xml")) {
         }
 
-        public LmtConfigService(string fileName) {
+        internal LmtConfigService(string fileName) {
             FileName = fileName;
         }
 

@@ -136,14 +136,15 @@ namespace Dorvodor.Hds.Shell.ViewModel
         #endregion Properties
 
         public RalvomexOemAppsViewModel()
-            : this(ServiceLocator.GetService<IRalvomexOemAppUpdateService>(), ServiceLocator.GetService<IRalvomexConfigurationService>())
+            : this(ServiceLocator.GetService<IRalvomexOemAppUpdateService>(), ServiceLocator.GetService<IRalvomexConfigurationService>(), ServiceLocator.GetService<IRalvomexOemAppDiscoveryService>())
         {
         }
 
-        public RalvomexOemAppsViewModel(IRalvomexOemAppUpdateService ralvomexOemAppUpdateService, IRalvomexConfigurationService ralvomexConfigurationService)
+        public RalvomexOemAppsViewModel(IRalvomexOemAppUpdateService ralvomexOemAppUpdateService, IRalvomexConfigurationService ralvomexConfigurationService, IRalvomexOemAppDiscoveryService ralvomexOemAppDiscoveryService)
         {
             _ralvomexOemAppUpdateService = ralvomexOemAppUpdateService;
             _ralvomexConfigurationService = ralvomexConfigurationService;
+            _ralvomexOemAppDiscoveryService = ralvomexOemAppDiscoveryService;
             _availableOemApps = new ObservableCollection<RalvomexApplicationModel>();
             _loadWindowCommand = new RelayCommand(LoadWindow);
             _closeWindowCommand = new RelayCommand(() => IsCloseWindow = true);
@@ -201,8 +202,14 @@ namespace Dorvodor.Hds.Shell.ViewModel
             _ralvomexOemAppUpdateService.AppStatusUpdated -= OnAppStatusUpdated;
         }
 
-        private void OnCheckForUpdatesCompleted(object sender, EventArgs e)
+        private readonly IRalvomexOemAppDiscoveryService _ralvomexOemAppDiscoveryService;
+
+        /// <summary>
+        /// After the agent's check, the organization's applications not yet installed are added from the discovery.
+        /// </summary>
+        private async void OnCheckForUpdatesCompleted(object sender, EventArgs e)
         {
+            await _ralvomexOemAppDiscoveryService.DiscoverAsync();
             OnUiThread(() =>
             {
                 ShowApps();

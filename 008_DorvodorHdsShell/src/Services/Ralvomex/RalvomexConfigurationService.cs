@@ -17,7 +17,7 @@ namespace Dorvodor.Hds.Shell.Services.Ralvomex
         {
         }
 
-        public RalvomexConfigurationService(string fileName)
+        internal RalvomexConfigurationService(string fileName)
         {
             FileName = fileName;
             Config = new RalvomexConfig();

@@ -61,7 +61,7 @@ namespace Dorvodor.Hds.Shell.Services.Ralvomex
         {
         }
 
-        public RalvomexOemAppUpdateService(IRalvomexConfigurationService ralvomexConfigurationService, IOemApplicationService oemApplicationService, ILogService logService, string pipeName)
+        internal RalvomexOemAppUpdateService(IRalvomexConfigurationService ralvomexConfigurationService, IOemApplicationService oemApplicationService, ILogService logService, string pipeName)
         {
             this.ralvomexConfigurationService = ralvomexConfigurationService;
             this.oemApplicationService = oemApplicationService;
