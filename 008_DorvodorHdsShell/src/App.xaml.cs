@@ -33,6 +33,8 @@ namespace Dorvodor.Hds.Shell
             DialogService.Register(nameof(View.Ralvomex.RalvomexSerialNumberView), () => new View.Ralvomex.RalvomexSerialNumberView());
             DialogService.Register(nameof(View.Ralvomex.RalvomexProductKeySelectView), () => new View.Ralvomex.RalvomexProductKeySelectView());
             DialogService.Register(nameof(View.Ralvomex.RalvomexSsoAuthorizationView), () => new View.Ralvomex.RalvomexSsoAuthorizationView());
+            var oemLauncherConfiguration = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "OEMLauncherConfiguration.xml");
+            if (System.IO.File.Exists(oemLauncherConfiguration)) SimpleIoc.GetInstance<IOemApplicationService>().LoadApplicationConfiguration(oemLauncherConfiguration);
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;
