@@ -51,6 +51,16 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<IFleetService>(() => new DorvodorFleetService(ioc.GetInstance<ISettingsService>()));
             ioc.Register<ICylatoWebService>(() => new CylatoWebService());
             ioc.Register<IMirabexWebService>(() => new MirabexWebService());
+            ioc.Register<IAppConfigReaderWriter, AppConfigReaderWriter>();
+            ioc.Register<ILmtConfigService, LmtConfigService>();
+            ioc.Register<IOemApplicationService, OemApplicationService>();
+            ioc.Register<ILaunchAppOnDisconnectService, LaunchAppOnDisconnectService>();
+            ioc.Register<IWindowWatcher, ForegroundWindowWatcher>();
+            ioc.Register<ICountlyFordSecurityService, CountlyFordSecurityService>();
+            ioc.Register<ICountlyModuleTrackingService, CountlyModuleTrackingService>();
+            ioc.Register<IRalvomexConfigurationService, RalvomexConfigurationService>();
+            ioc.Register<IRalvomexOemAppUpdateService, RalvomexOemAppUpdateService>();
+            ioc.Register<IRalvomexOemAppDiscoveryService, RalvomexOemAppDiscoveryService>();
         }
     }
 }
