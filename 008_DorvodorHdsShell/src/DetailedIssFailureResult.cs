@@ -9,6 +9,11 @@ internal class DetailedIssFailureResult : IssFailureResult
     /// </summary>
     private string retryDelay;
 
+    public DetailedIssFailureResult(Renrizo.Sdk.DataServices.IM1Response response, Renrizo.Sdk.DataServices.AuthLink.IssHttpStatusCode statusCode, string errorCode, string errorDescription, string requestId)
+        : base(response, statusCode, errorCode, errorDescription, requestId)
+    {
+    }
+
     public string RetryDelay
     {
         get { return retryDelay; }

@@ -1,3 +1,4 @@
+using Renrizo.Sdk.DataServices;
 using Renrizo.Sdk.DataServices.AuthLink;
 using Dorvodor.Hds.Shell.Entities;
 
@@ -11,6 +12,14 @@ internal class IssFailureResult : M1Result
     private readonly string m_issErrorCode;
     private readonly string m_issErrorDescription;
     private readonly string m_issRequestId;
+
+    public IssFailureResult(IM1Response response, IssHttpStatusCode statusCode, string errorCode, string errorDescription, string requestId) : base(response)
+    {
+        m_issHttpStatusCode = statusCode;
+        m_issErrorCode = errorCode;
+        m_issErrorDescription = errorDescription;
+        m_issRequestId = requestId;
+    }
 
     /// <summary>
     /// Gets the HTTP status code from the API server.

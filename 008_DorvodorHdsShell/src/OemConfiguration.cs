@@ -10,6 +10,15 @@ internal class OemConfiguration
     private readonly string clientSecret;
     private readonly string oemId;
 
+    public OemConfiguration(string baseUrl, string apiKey, string clientId, string clientSecret, string oemId)
+    {
+        this.baseUrl = baseUrl;
+        this.apiKey = apiKey;
+        this.clientId = clientId;
+        this.clientSecret = clientSecret;
+        this.oemId = oemId;
+    }
+
     public string OemId { get { return this.oemId; } }
 
     public string BaseUrl { get { return this.baseUrl; } }

@@ -45,6 +45,15 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<IAccessLevelService, AccessLevelService>();
             ioc.Register<IQuickListService, QuickListService>();
             ioc.Register<IVehicleHistoryStorageService, VehicleHistoryStorageService>();
+            ioc.Register<IM1SettingsService, M1SettingsService>();
+            ioc.Register<IM1AuthService, M1AuthService>();
+            ioc.Register<IRepairConnectService, RepairConnectService>();
+            ioc.Register<IAuthLinkService, AuthLinkService>();
+            var repairConnectLookups = new System.Lazy<RepairConnectBase>(() => new RepairConnectBase(ioc.GetInstance<IM1SettingsService>()));
+            ioc.Register<IRepairConnectJ1708>(() => repairConnectLookups.Value);
+            ioc.Register<IRepairConnectJ1939>(() => repairConnectLookups.Value);
+            ioc.Register<IRepairConnectObd2>(() => repairConnectLookups.Value);
+            ioc.Register<IRepairConnectOem>(() => repairConnectLookups.Value);
         }
     }
 }

@@ -279,7 +279,7 @@ namespace RepairInfo
             string device, buffer, idToken = (string)link["IdToken"] ?? "";
             if (op == "authentication.v1")
             {
-                if (!RestData.Devices.TryGetValue((string)request["serial_number"] ?? "", out device) || device != account)
+                if (!(RestData.Devices.TryGetValue((string)request["serial_number"] ?? "", out device) || Instances.TryGetValue((string)request["serial_number"] ?? "", out device)) || device != account)
                     IssReply(ctx, 401, new { errorCode = "ISS-401", errorDesc = "Unauthorized", message = "Unknown device" });
                 else
                 {

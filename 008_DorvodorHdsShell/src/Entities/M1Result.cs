@@ -14,6 +14,13 @@ namespace Dorvodor.Hds.Shell.Entities
         private IM1Response _response;
         #endregion Fields
 
+        public M1Result() { }
+
+        public M1Result(IM1Response response)
+        {
+            _response = response;
+        }
+
         #region Properties
         public string Description
         {

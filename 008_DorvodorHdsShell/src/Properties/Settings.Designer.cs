@@ -410,6 +410,39 @@ namespace Dorvodor.Hds.Shell.Properties
 			}
 		}
 
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("")]
+		[DebuggerNonUserCode]
+		public string M1NativeAccessId
+		{
+			get
+			{
+				return (string)this[nameof(M1NativeAccessId)];
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("")]
+		[DebuggerNonUserCode]
+		public string M1NativeAccessSecret
+		{
+			get
+			{
+				return (string)this[nameof(M1NativeAccessSecret)];
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://repairconnect.renrizo.com/")]
+		[DebuggerNonUserCode]
+		public string RepairConnectServiceUrl
+		{
+			get
+			{
+				return (string)this[nameof(RepairConnectServiceUrl)];
+			}
+		}
+
 		private static Settings defaultInstance = (Settings)SettingsBase.Synchronized(new Settings());
 	}
 }
