@@ -2789,5 +2789,35 @@ namespace Dorvodor.Hds.Shell {
                 return ResourceManager.GetString("Zone", Strings.InstanceHolder117);
             }
         }
+        
+        public static string Description_Window_Description_Not_Available_Message {
+            get {
+                return ResourceManager.GetString("Description_Window_Description_Not_Available_Message", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Description_Window_Invalid_RepairConnect_Message {
+            get {
+                return ResourceManager.GetString("Description_Window_Invalid_RepairConnect_Message", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Diagnostics_Window_Invalid_RepairConnect_Message {
+            get {
+                return ResourceManager.GetString("Diagnostics_Window_Invalid_RepairConnect_Message", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Specs_Window_Invalid_RepairConnect_Message {
+            get {
+                return ResourceManager.GetString("Specs_Window_Invalid_RepairConnect_Message", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Remove_And_Install_Window_Invalid_RepairConnect_Message {
+            get {
+                return ResourceManager.GetString("Remove_And_Install_Window_Invalid_RepairConnect_Message", Strings.InstanceHolder117);
+            }
+        }
     }
 }

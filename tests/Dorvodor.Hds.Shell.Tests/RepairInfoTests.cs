@@ -2,9 +2,12 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Properties;
 using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.Hds.Shell.ViewModel.Settings;
 using Renrizo.Sdk.DataServices;
 using Renrizo.Sdk.DataServices.AuthLink;
 using Renrizo.Sdk.DataServices.RepairConnect.Models;
@@ -123,6 +126,50 @@ namespace Dorvodor.Hds.Shell.Tests
             var unknownOem = new TaskCompletionSource<M1Response<IssInitiateResponse>>();
             link.InitiateAuthLink("tech01", "pass01", "0x99", "DV123456", r => unknownOem.SetResult(r));
             Assert.Equal(IssHttpStatusCode.AccessDenied, unknownOem.Task.Result.Data.LinkData.LinkResponseStatusCode);
+        }
+    }
+
+    /// <summary>
+    /// The repair-information screens' view-model logic through the real services on the stand-in.
+    /// </summary>
+    [Collection("Shell")]
+    public class RepairInfoScreenTests
+    {
+        [Fact]
+        public void FaultPagesShowTheRepairContentOrTheirOwnText()
+        {
+            var rc = RepairInfoStandIn.RepairConnectWithVehicle();
+            rc.RepairConnectFault = RepairConnectFault.GetJ1939Fault(0, 190, 2);
+            ServiceLocator.GetService<IFaultService>().RepairConnectComponents = rc.GetComponents(rc.RepairConnectFault).ToList();
+
+            var description = new DescriptionViewModel();
+            description.LoadDescription();
+            Assert.Contains("Engine Speed - Data Erratic", description.Description);
+            var removeAndInstall = new RemoveAndInstallViewModel();
+            removeAndInstall.LoadDescription();
+            Assert.Equal("Engine Speed Sensor", removeAndInstall.SelectedComponent.Name);
+            Assert.Contains("torque to 10 Nm", removeAndInstall.Description);
+            var specs = new SpecsViewModel();
+            specs.LoadDescription();
+            Assert.False(specs.IsRepairConnectDescriptionAvailable);
+            Assert.Equal(Strings.Specs_Window_Invalid_RepairConnect_Message, specs.Description);
+        }
+
+        [Fact]
+        public void SettingsPagesSignInToM1AndTestTheGatewayLogin()
+        {
+            _ = RepairInfoStandIn.Url;
+            var repair = new RepairConnectSettingsViewModel { RepairConnectUsername = "tech", RepairConnectPassword = "wrench42" };
+            repair.TestRepairConnectLogin();
+            Assert.Equal(string.Empty, repair.TestRepairConnectLoginStatusMessage);
+
+            var gateway = new SecureGatewaySettingsViewModel { SecureGatewayUsername = "tech", SecureGatewayPassword = "wrench42" };
+            var done = new ManualResetEventSlim();
+            gateway.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(gateway.TestingRenrizoProfileManagerLogin) && !gateway.TestingRenrizoProfileManagerLogin) done.Set(); };
+            gateway.TestRenrizoProfileManagerLogin();
+            Assert.True(done.Wait(10000));
+            Assert.Equal(string.Empty, gateway.TestRenrizoProfileManagerLoginStatusMessage);
+            Assert.StartsWith("INS-", gateway.SecureGatewayInstanceNumber);
         }
     }
 }

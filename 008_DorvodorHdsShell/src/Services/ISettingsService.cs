@@ -84,5 +84,7 @@ namespace Dorvodor.Hds.Shell.Services
 		bool ShowDalnemexOwnerInformation();
 
 		void DisableVehicleHistorySharing();
+
+		bool RepairConnectMarketingMessageAcknowledged { get; set; }
 	}
 }

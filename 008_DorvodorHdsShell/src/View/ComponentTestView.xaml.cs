@@ -3,7 +3,24 @@ using Dorvodor.Hds.Shell.Helper;
 
 namespace Dorvodor.Hds.Shell.View
 {
-  public partial class ComponentTestView
+  /// <summary>
+  /// A fault information page: the repair content of the selected component in a browser, printable.
+  /// </summary>
+  public partial class ComponentTestView : System.Windows.Controls.UserControl
   {
+    public ComponentTestView()
+    {
+      InitializeComponent();
+    }
+
+    private void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
+    {
+      (DataContext as Dorvodor.Hds.Shell.ViewModel.FaultBaseViewModel)?.ViewActivatedCommand.Execute(null);
+    }
+
+    private void OnPrint(object sender, System.Windows.RoutedEventArgs e)
+    {
+      Browser.InvokeScript("execScript", "window.print()", "JavaScript");
+    }
   }
 }

@@ -1,6 +1,23 @@
 namespace Dorvodor.Hds.Shell.View
 {
-  public partial class DiagnosticsView
+  /// <summary>
+  /// A fault information page: the repair content of the selected component in a browser, printable.
+  /// </summary>
+  public partial class DiagnosticsView : System.Windows.Controls.UserControl
   {
+    public DiagnosticsView()
+    {
+      InitializeComponent();
+    }
+
+    private void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
+    {
+      (DataContext as Dorvodor.Hds.Shell.ViewModel.FaultBaseViewModel)?.ViewActivatedCommand.Execute(null);
+    }
+
+    private void OnPrint(object sender, System.Windows.RoutedEventArgs e)
+    {
+      Browser.InvokeScript("execScript", "window.print()", "JavaScript");
+    }
   }
 }

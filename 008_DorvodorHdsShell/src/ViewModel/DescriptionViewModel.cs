@@ -7,6 +7,21 @@ namespace Dorvodor.Hds.Shell.ViewModel
     {
         private readonly ISettingsService settingsService;
 
+        public DescriptionViewModel()
+        {
+            settingsService = ServiceLocator.GetService<ISettingsService>();
+        }
+
+        /// <summary>
+        /// The repair service's description of the selected fault; the fault's pages do not depend on the component.
+        /// </summary>
+        public override string GetDescription(Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component component)
+        {
+            return RepairConnectService.RepairConnectFault == null ? null : RepairConnectService.GetDescription(RepairConnectService.RepairConnectFault, out _);
+        }
+
+        public override string GetCustomDescription() => FaultService.FaultDescription;
+
         public bool ShowRepairConnectMarketingMessage
         {
             get { return !this.settingsService.RepairConnectMarketingMessageAcknowledged || string.IsNullOrEmpty(DataLoadingMessage); }

@@ -8,6 +8,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
     {
         IRepairConnectService _repairConnectService;
 
+        public override string GetDescription(Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component component)
+        {
+            return RepairConnectService.RepairConnectFault == null ? null : RepairConnectService.GetTestingStepsForFault(RepairConnectService.RepairConnectFault);
+        }
+
+        public override string GetCustomDescription() => ViewSpecificInstructionsNotAvailableMessage;
+
         public override string ViewSpecificInstructionsNotAvailableMessage
         {
             get { return Strings.Diagnostics_Window_Invalid_RepairConnect_Message; }

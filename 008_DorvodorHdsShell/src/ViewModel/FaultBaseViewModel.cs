@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
@@ -50,7 +52,47 @@ namespace Dorvodor.Hds.Shell.ViewModel
             set
             {
                 selectedComponent = value;
+                if (value != null)
+                    LoadDescription();
             }
+        }
+
+        protected FaultBaseViewModel()
+        {
+            RepairConnectService = ServiceLocator.GetService<IRepairConnectService>();
+            ModuleService = ServiceLocator.GetService<IModuleService>();
+            FaultService = ServiceLocator.GetService<IFaultService>();
+            repairConnectServiceNotConnectedMessage = Strings.RepairConnectServiceNotConnectedError;
+            viewActivatedCommand = new RelayCommand(LoadDescription);
+            viewDeactivatedCommand = new RelayCommand(() => IsDataLoading = false);
+        }
+
+        /// <summary>
+        /// Shows the page's repair content for the selected component (the first one when none is chosen); where the
+        /// repair service has none, the page's own text.
+        /// </summary>
+        public void LoadDescription()
+        {
+            currentFault = FaultService.SelectedFaultModel;
+            selectedComponent = selectedComponent ?? ComponentCollection?.FirstOrDefault();
+            IsDataLoading = true;
+            string description = null;
+            try
+            {
+                description = GetDescription(selectedComponent);
+            }
+            catch (Exception e)
+            {
+                ServiceLocator.GetService<ILogService>().WriteError("Repair content could not be loaded", e);
+            }
+            IsRepairConnectServiceConnectedInLastCall = RepairConnectService.Connected;
+            IsRepairConnectDescriptionAvailable = !string.IsNullOrEmpty(description);
+            Description = IsRepairConnectDescriptionAvailable ? description : GetCustomDescription();
+            IsDataLoading = false;
+            RaisePropertyChanged(nameof(SelectedComponent));
+            RaisePropertyChanged(nameof(Description));
+            RaisePropertyChanged(nameof(IsRepairConnectDescriptionAvailable));
+            RaisePropertyChanged(nameof(IsRepairConnectServiceConnectedInLastCall));
         }
 
         public abstract string GetDescription(Component component);

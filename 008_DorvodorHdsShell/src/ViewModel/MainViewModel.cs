@@ -47,6 +47,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 Menu<GeneralSettingsViewModel>(Strings.General),
                 Menu<ReportSettingsViewModel>(Strings.Reports),
                 Menu<RepairConnectSettingsViewModel>(Strings.RepairConnect),
+                Menu<SecureGatewaySettingsViewModel>(Strings.SecureGateway),
                 Menu<TroubleshootSettingsViewModel>(Strings.Troubleshoot),
             };
             MenuCommands = new ObservableCollection<CommandViewModel>();

@@ -8,6 +8,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
     {
         private IRepairConnectService _repairConnectService;
 
+        public override string GetDescription(Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component component) => component == null ? null : RepairConnectService.GetRemoveAndInstall(component.Name);
+
+        public override string GetCustomDescription() => ViewSpecificInstructionsNotAvailableMessage;
+
         public override string ViewSpecificInstructionsNotAvailableMessage
         {
             get { return Strings.Remove_And_Install_Window_Invalid_RepairConnect_Message; }

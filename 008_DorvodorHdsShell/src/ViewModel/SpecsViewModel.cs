@@ -1,4 +1,5 @@
 using Renrizo.RepairConnect.Sdk.ServiceProxy;
+using Component = Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 
@@ -6,6 +7,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
 {
     public partial class SpecsViewModel : FaultBaseViewModel
     {
+        public override string GetDescription(Component component) => component == null ? null : RepairConnectService.GetSpecifications(component.Name);
+
+        public override string GetCustomDescription() => ViewSpecificInstructionsNotAvailableMessage;
+
         public override string ViewSpecificInstructionsNotAvailableMessage
         {
             get { return Strings.Specs_Window_Invalid_RepairConnect_Message; }

@@ -24,5 +24,47 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
 
         public bool TestingRepairConnectLogin { get; set; }
         public string TestRepairConnectLoginStatusMessage { get; set; }
+
+        public RepairConnectSettingsViewModel()
+        {
+            settingsService = ServiceLocator.GetService<IM1SettingsService>();
+            authService = ServiceLocator.GetService<IM1AuthService>();
+            logService = ServiceLocator.GetService<ILogService>();
+            RepairConnectHeadingName = Strings.RepairConnect;
+            TestRepairConnectLoginCommand = new RelayCommand(TestRepairConnectLogin, () => !TestingRepairConnectLogin);
+            ViewActivatedCommand = new RelayCommand(() =>
+            {
+                RepairConnectUsername = settingsService.SecureGatewayUsername;
+                RepairConnectPassword = settingsService.SecureGatewayPassword;
+                RaisePropertyChanged(nameof(RepairConnectUsername));
+                RaisePropertyChanged(nameof(RepairConnectPassword));
+            });
+            ViewDeactivatedCommand = new RelayCommand(SaveCredentials);
+        }
+
+        private void SaveCredentials()
+        {
+            settingsService.SecureGatewayUsername = RepairConnectUsername;
+            settingsService.SecureGatewayPassword = RepairConnectPassword;
+            settingsService.Save();
+        }
+
+        /// <summary>
+        /// Saves the credentials and signs this installation in to M1 (provisioning it on first use); the status
+        /// message tells the outcome.
+        /// </summary>
+        public void TestRepairConnectLogin()
+        {
+            SaveCredentials();
+            TestingRepairConnectLogin = true;
+            TestRepairConnectLoginStatusMessage = Strings.ConnectingWithRepairConnect;
+            RaisePropertyChanged(nameof(TestRepairConnectLoginStatusMessage));
+            var result = authService.AppAuthenticate();
+            if (!result.Success)
+                logService.WriteLine("M1 sign-in failed: {0} {1}", result.Response?.StatusCode, result.Response?.ErrorData?.Error);
+            TestRepairConnectLoginStatusMessage = result.Success ? string.Empty : Strings.RepairConnectServiceNotConnectedError;
+            TestingRepairConnectLogin = false;
+            RaisePropertyChanged(nameof(TestRepairConnectLoginStatusMessage));
+        }
     }
 }

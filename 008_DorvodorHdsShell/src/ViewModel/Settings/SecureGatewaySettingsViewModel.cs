@@ -16,6 +16,37 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
 
         private readonly IM1SettingsService m1SettingsService;
 
+        private readonly IAuthLinkService authLinkService;
+
+        private RelayCommand testRenrizoProfileManagerLoginCommand;
+
+        /// <summary>
+        /// Gets the command that tests the secure gateway sign-in (authentication through AuthLink) with the entered credentials.
+        /// </summary>
+        public RelayCommand TestRenrizoProfileManagerLoginCommand
+        {
+            get
+            {
+                return testRenrizoProfileManagerLoginCommand ?? (testRenrizoProfileManagerLoginCommand = new RelayCommand(TestRenrizoProfileManagerLogin, () => !TestingRenrizoProfileManagerLogin));
+            }
+        }
+
+        /// <summary>
+        /// Saves the credentials, then authenticates; the status message is empty on success, else the failure and its reason.
+        /// </summary>
+        public void TestRenrizoProfileManagerLogin()
+        {
+            ViewDeactivated();
+            TestingRenrizoProfileManagerLogin = true;
+            TestRenrizoProfileManagerLoginStatusMessage = Strings.CheckingRenrizoProfileManagerLogin;
+            authLinkService.RequestAuthState(SecureGatewayUsername, SecureGatewayPassword, result =>
+            {
+                TestRenrizoProfileManagerLoginStatusMessage = result.Success ? string.Empty : Strings.FcaGatewayIssAuthenticationFailed + " " + (result.IssErrorDescription ?? result.StatusCode.ToString());
+                TestingRenrizoProfileManagerLogin = false;
+                RaisePropertyChanged(nameof(SecureGatewayInstanceNumber));
+            });
+        }
+
         private RelayCommand viewActivatedCommand;
 
         /// <summary>
@@ -34,6 +65,10 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewActivated()
         {
+            SecureGatewayUsername = m1SettingsService.SecureGatewayUsername;
+            SecureGatewayPassword = m1SettingsService.SecureGatewayPassword;
+            RaisePropertyChanged(nameof(SecureGatewayUsername));
+            RaisePropertyChanged(nameof(SecureGatewayPassword));
         }
 
         private RelayCommand viewDeactivatedCommand;
@@ -54,6 +89,9 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewDeactivated()
         {
+            m1SettingsService.SecureGatewayUsername = SecureGatewayUsername;
+            m1SettingsService.SecureGatewayPassword = SecureGatewayPassword;
+            m1SettingsService.Save();
         }
 
         private RelayCommand showSetupInstructionsCommand;
@@ -162,6 +200,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         public SecureGatewaySettingsViewModel()
         {
             this.m1SettingsService = ServiceLocator.Current.GetInstance<IM1SettingsService>();
+            this.authLinkService = ServiceLocator.Current.GetInstance<IAuthLinkService>();
         }
     }
 }
