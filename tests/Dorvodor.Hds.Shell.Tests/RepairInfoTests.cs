@@ -8,6 +8,8 @@ using Dorvodor.Hds.Shell.Properties;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.ViewModel;
 using Dorvodor.Hds.Shell.ViewModel.Settings;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.ViewModel.Faults;
 using Renrizo.Sdk.DataServices;
 using Renrizo.Sdk.DataServices.AuthLink;
 using Renrizo.Sdk.DataServices.RepairConnect.Models;
@@ -153,6 +155,39 @@ namespace Dorvodor.Hds.Shell.Tests
             specs.LoadDescription();
             Assert.False(specs.IsRepairConnectDescriptionAvailable);
             Assert.Equal(Strings.Specs_Window_Invalid_RepairConnect_Message, specs.Description);
+        }
+
+        [Fact]
+        public void DiagramsLoadByKindAndFetchTheirPictures()
+        {
+            var rc = RepairInfoStandIn.RepairConnectWithVehicle();
+            rc.RepairConnectFault = RepairConnectFault.GetJ1939Fault(0, 190, 2);
+            ServiceLocator.GetService<IFaultService>().RepairConnectComponents = rc.GetComponents(rc.RepairConnectFault).ToList();
+            var diagrams = new DiagramsViewModel();
+            diagrams.LoadDescription();
+            for (int i = 0; i < 100 && (diagrams.LoadingLocators || diagrams.LoadingConnectors || diagrams.LoadingSubcircuitDiagrams); i++) Thread.Sleep(50);
+            var locator = diagrams.LocatorModels.Single();
+            Assert.Equal(DiagramType.Locator, locator.DiagramType);
+            Assert.Equal("Engine Speed Sensor", locator.DiagramName);
+            Assert.True(diagrams.NoConnectorsAvailable);
+            diagrams.ShowImage(locator);
+            Assert.Equal(new byte[] { 0xFF, 0xD8 }, ((byte[])locator.DiagramImage).Take(2));
+            Assert.Null(locator.SvgBytes);
+        }
+
+        [Fact]
+        public void ProtocolSelectionListsTheVehiclesProtocolsAndKeepsThePick()
+        {
+            RepairInfoStandIn.RepairConnectWithVehicle();
+            var selection = new ProtocolSelectionViewModel();
+            selection.LoadProtocols();
+            Assert.Equal(new[] { "J1939", "J1708", "OBD2", "OEM" }, selection.Protocols.Select(p => p.DisplayableValue));
+            Assert.Null(selection.SelectedProtocol);
+            selection.SelectedProtocol = selection.Protocols[1];
+            selection.Ok();
+            Assert.True(selection.IsCloseWindow);
+            selection.LoadProtocols();
+            Assert.Equal("J1708", selection.SelectedProtocol.DisplayableValue);
         }
 
         [Fact]

@@ -1,5 +1,7 @@
 using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Collections.Generic;
+using System.Linq;
 using System.Collections.ObjectModel;
 using Dorvodor.Hds.Shell.Services;
 using Renrizo.Sdk.DataServices.RepairConnect.Models;
@@ -92,6 +94,52 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// </summary>
         public ICommand ClosingWindowCommand { get; }
         #endregion
+
+        public ProtocolSelectionViewModel()
+        {
+            repairConnectService = ServiceLocator.GetService<IRepairConnectService>();
+            faultService = ServiceLocator.GetService<IFaultService>();
+            PreviousSelectedProtocol = new List<string>();
+            Protocols = new ObservableCollection<DtcSelectorModel>();
+            ViewActivatedCommand = new RelayCommand(LoadProtocols);
+            ViewDeactivatedCommand = new RelayCommand(() => Protocols.Clear());
+            OkCommand = new RelayCommand(Ok, () => SelectedProtocol != null);
+            CancelCommand = new RelayCommand(() => CloseWindow(false));
+            ClosingWindowCommand = new RelayCommand(() => IsCloseWindow = IsCloseWindow ?? false);
+        }
+
+        /// <summary>
+        /// Lists the repair service's fault-code protocols for the identified vehicle and selects the one picked before,
+        /// if it is among them.
+        /// </summary>
+        public void LoadProtocols()
+        {
+            Protocols.Clear();
+            var vehicle = repairConnectService.IdentifiedM1VehicleDetails;
+            if (vehicle != null)
+                foreach (var protocol in repairConnectService.GetDtcSelectorProtocols(vehicle.M1VehicleId))
+                    Protocols.Add(protocol);
+            SelectedProtocol = Protocols.FirstOrDefault(p => PreviousSelectedProtocol.Contains(p.Name));
+            NoDataText = Protocols.Count == 0 ? Strings.VehicleProtocolSelectionNoProtocolText : string.Empty;
+            RaisePropertyChanged(nameof(SelectedProtocol));
+            RaisePropertyChanged(nameof(NoDataText));
+        }
+
+        /// <summary>
+        /// Keeps the chosen protocol for the next time and closes with a positive result.
+        /// </summary>
+        public void Ok()
+        {
+            PreviousSelectedProtocol.Remove(SelectedProtocol.Name);
+            PreviousSelectedProtocol.Insert(0, SelectedProtocol.Name);
+            CloseWindow(true);
+        }
+
+        private void CloseWindow(bool result)
+        {
+            IsCloseWindow = result;
+            RaisePropertyChanged(nameof(IsCloseWindow));
+        }
 
         #region Data Bindable Properties
         /// <summary>

@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
+using Renrizo.Sdk.DataServices.RepairConnect.Helpers;
 using GalaSoft.MvvmLight.CommandWpf;
 using Renrizo.Sdk.DataServices;
 using Dorvodor.Hds.Common.Models;
@@ -45,6 +49,85 @@ namespace Dorvodor.Hds.Shell.ViewModel.Faults
         private bool noConnectorsAvailable;
         private bool noSubcircuitDiagramsAvailable;
         private bool noSystemDiagramsAvailable;
+
+        public DiagramsViewModel()
+        {
+            connectionService = ServiceLocator.GetService<IConnectionService>();
+            LocatorModels = new ObservableCollection<DiagramModel>();
+            ConnectorModels = new ObservableCollection<DiagramModel>();
+            SubcircuitDiagramModels = new ObservableCollection<DiagramModel>();
+            SystemDiagramModels = new ObservableCollection<DiagramModel>();
+            ShowImageCommand = new RelayCommand<object>(ShowImage);
+        }
+
+        /// <summary>
+        /// Starts loading the component's locator, connector and subcircuit diagrams and the fault system's wiring
+        /// diagrams, each list on its own worker; the page itself has no text of its own.
+        /// </summary>
+        public override string GetDescription(Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component component)
+        {
+            fault = FaultService.SelectedFaultModel;
+            faultKey = RepairConnectService.RepairConnectFault?.DtcTerm + "|" + component?.Name;
+            var system = FaultService.SelectedFaultRepairConnectSystem;
+            if (component != null)
+            {
+                locatorWorker = Load(DiagramType.Locator, component.Name, () => RepairConnectService.GetLocator(component.Name), LocatorModels, v => LoadingLocators = v, v => NoLocatorsAvailable = v);
+                connectorWorker = Load(DiagramType.Connector, component.Name, () => RepairConnectService.GetConnector(component.Name), ConnectorModels, v => LoadingConnectors = v, v => NoConnectorsAvailable = v);
+                subcircuitWorker = Load(DiagramType.Subcircuit, component.Name, () => RepairConnectService.GetSubcircuitWiringDiagrams(component.Name), SubcircuitDiagramModels, v => LoadingSubcircuitDiagrams = v, v => NoSubcircuitDiagramsAvailable = v);
+            }
+            // The system diagrams follow the vehicle and the fault's system only, so they are kept while those stay the same.
+            if (system.HasValue && !(lastDiagramsLoaded && system == lastSystemType && faultKey == lastFaultKey && connectionService.ConnectionType == lastConnectionType && SystemDiagramModels.Count > 0))
+            {
+                lastDiagramsLoaded = false;
+                systemWorker = Load(DiagramType.System, system.Value.ToString(), () => RepairConnectService.GetSystemWiringDiagrams(system.Value), SystemDiagramModels, v => LoadingSystemDiagrams = v, v =>
+                {
+                    NoSystemDiagramsAvailable = v;
+                    lastDiagramsLoaded = true;
+                });
+                lastSystemType = system;
+                lastFaultKey = faultKey;
+                lastConnectionType = connectionService.ConnectionType;
+            }
+            else if (!system.HasValue)
+                NoSystemDiagramsAvailable = true;
+            return null;
+        }
+
+        public override string GetCustomDescription() => string.Empty;
+
+        private BackgroundWorker Load(DiagramType type, string name, Func<string> content, ObservableCollection<DiagramModel> models, Action<bool> loading, Action<bool> noneAvailable)
+        {
+            var worker = new BackgroundWorker();
+            worker.DoWork += (s, e) => e.Result = HtmlImageHelper.GetImageEntriesWithCaptions(content() ?? string.Empty);
+            worker.RunWorkerCompleted += (s, e) =>
+            {
+                models.Clear();
+                if (e.Error == null)
+                    foreach (var entry in (List<ImageEntry>)e.Result)
+                        models.Add(new DiagramModel { DiagramName = entry.Caption ?? name, FaultDescription = FaultService.FaultDescription, DiagramType = type, ImageEntry = entry });
+                noneAvailable(models.Count == 0);
+                loading(false);
+            };
+            loading(true);
+            worker.RunWorkerAsync();
+            return worker;
+        }
+
+        /// <summary>
+        /// Fetches the diagram's image once: SVG diagrams keep their bytes in SvgBytes, the others in DiagramImage.
+        /// </summary>
+        public void ShowImage(object item)
+        {
+            var diagram = item as DiagramModel;
+            if (diagram == null || diagram.IsImageLoaded)
+                return;
+            var bytes = RepairConnectService.GetImage(diagram.ImageEntry, out ImageType type);
+            if (type == ImageType.Svg)
+                diagram.SvgBytes = bytes;
+            else
+                diagram.DiagramImage = bytes;
+            diagram.IsImageLoaded = bytes != null;
+        }
 
         public bool LoadingLocators
         {
