@@ -43,6 +43,87 @@ class AuthLinkViewModel:ViewModelBase
     private ModuleConnectionContext linkState;
     #endregion
 
+    public AuthLinkViewModel()
+    {
+        authLinkService = (IAuthLinkService)Dorvodor.Hds.Shell.ServiceLocator.Current.GetInstance(typeof(IAuthLinkService));
+        m1SettingsService = Dorvodor.Hds.Shell.ServiceLocator.GetService<IM1SettingsService>();
+        LoadWindowCommand = loadWindowCommand = new RelayCommand(LoadWindow);
+        TryAgainCommand = tryAgainCommand = new RelayCommand(LoadWindow);
+        ContinueCommand = continueCommand = new RelayCommand(Continue);
+        CancelCommand = cancelCommand = new RelayCommand(Cancel);
+    }
+
+    private readonly IM1SettingsService m1SettingsService;
+
+    /// <summary>
+    /// Initiates the gateway session for the module's OEM with the stored secure gateway credentials; Continue is
+    /// offered once the gateway answers, Try Again when it refuses.
+    /// </summary>
+    public void LoadWindow()
+    {
+        isCancelled = false;
+        Show(Dorvodor.Hds.Shell.Strings.FcaGatewayInitiating, null, cancel: true);
+        authLinkService.InitiateAuthLink(m1SettingsService.SecureGatewayUsername, m1SettingsService.SecureGatewayPassword, LinkState.Configuration.OemId, m1SettingsService.InstanceNumber, response =>
+        {
+            if (isCancelled)
+                return;
+            var link = response.Data?.LinkData;
+            if (link?.LinkResponseStatusCode == IssHttpStatusCode.Success)
+            {
+                issInitiateResponse = response;
+                redirectUrl = link.LinkResponseContent.OemBuffer;
+                Show(Dorvodor.Hds.Shell.Strings.FcaGatewayStartingSession, null, cancel: true, @continue: true);
+            }
+            else
+                Show(Dorvodor.Hds.Shell.Strings.FcaGatewayAuthorizationDenied, link?.LinkResponseContent?.ErrorDescription, cancel: true, tryAgain: true);
+        });
+    }
+
+    /// <summary>
+    /// Has the gateway sign the session's challenge; on success the window closes and the connection goes on.
+    /// </summary>
+    public void Continue()
+    {
+        Show(Dorvodor.Hds.Shell.Strings.FcaGatewaySigningChallenge, null, cancel: true);
+        authLinkService.SignAuthLink(m1SettingsService.SecureGatewayUsername, m1SettingsService.SecureGatewayPassword, redirectUrl, response =>
+        {
+            if (isCancelled)
+                return;
+            var link = response.Data?.LinkData;
+            if (link?.LinkResponseStatusCode == IssHttpStatusCode.Success && !string.IsNullOrEmpty(link.LinkResponseContent.ChallengeResponse))
+            {
+                Show(Dorvodor.Hds.Shell.Strings.FcaGatewayUnlocked, null);
+                LinkState.Completed?.Invoke();
+                Close(true);
+            }
+            else
+                Show(Dorvodor.Hds.Shell.Strings.FcaGatewayErrorObtainingSignedChallenge, link?.LinkResponseContent?.ErrorDescription, cancel: true, tryAgain: true);
+        });
+    }
+
+    public void Cancel()
+    {
+        isCancelled = true;
+        Close(false);
+    }
+
+    private void Close(bool result)
+    {
+        CloseWindow = result;
+        RaisePropertyChanged(nameof(CloseWindow));
+    }
+
+    private void Show(string status, string detail, bool cancel = false, bool @continue = false, bool tryAgain = false)
+    {
+        Status = status;
+        StatusDetail = detail;
+        CancelVisible = cancel;
+        ContinueVisible = @continue;
+        TryAgainVisible = tryAgain;
+        foreach (var name in new[] { nameof(Status), nameof(StatusDetail), nameof(CancelVisible), nameof(ContinueVisible), nameof(TryAgainVisible) })
+            RaisePropertyChanged(name);
+    }
+
     #region Public Properties
     /// <summary>
     /// Gets the CancelCommand

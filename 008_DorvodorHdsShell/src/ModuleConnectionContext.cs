@@ -11,6 +11,13 @@ internal class ModuleConnectionContext
     private readonly OemConfiguration configuration;
     private readonly IXvdsModule module;
 
+    public ModuleConnectionContext(IXvdsModule module, OemConfiguration configuration, Action completed)
+    {
+        this.module = module;
+        this.configuration = configuration;
+        this.completed = completed;
+    }
+
     public Action Completed { get { return this.completed; } }
 
     public OemConfiguration Configuration { get { return this.configuration; } }

@@ -191,6 +191,26 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void AuthLinkWindowInitiatesThenSignsAndGoesOn()
+        {
+            _ = RepairInfoStandIn.Url;
+            var completed = new ManualResetEventSlim();
+            var window = new AuthLinkViewModel { LinkState = new ModuleConnectionContext(null, new OemConfiguration(null, null, null, null, "0x1A"), completed.Set) };
+            window.LoadWindow();
+            for (int i = 0; i < 100 && !window.ContinueVisible; i++) Thread.Sleep(50);
+            Assert.True(window.ContinueVisible);
+            window.Continue();
+            Assert.True(completed.Wait(10000));
+            Assert.Equal(true, window.CloseWindow);
+
+            var refused = new AuthLinkViewModel { LinkState = new ModuleConnectionContext(null, new OemConfiguration(null, null, null, null, "0x99"), () => { }) };
+            refused.LoadWindow();
+            for (int i = 0; i < 100 && !refused.TryAgainVisible; i++) Thread.Sleep(50);
+            Assert.Equal(Strings.FcaGatewayAuthorizationDenied, refused.Status);
+            Assert.False(refused.ContinueVisible);
+        }
+
+        [Fact]
         public void SettingsPagesSignInToM1AndTestTheGatewayLogin()
         {
             _ = RepairInfoStandIn.Url;
