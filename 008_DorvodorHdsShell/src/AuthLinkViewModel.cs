@@ -93,8 +93,8 @@ class AuthLinkViewModel:ViewModelBase
             if (link?.LinkResponseStatusCode == IssHttpStatusCode.Success && !string.IsNullOrEmpty(link.LinkResponseContent.ChallengeResponse))
             {
                 Show(Dorvodor.Hds.Shell.Strings.FcaGatewayUnlocked, null);
-                LinkState.Completed?.Invoke();
                 Close(true);
+                LinkState.Completed?.Invoke();
             }
             else
                 Show(Dorvodor.Hds.Shell.Strings.FcaGatewayErrorObtainingSignedChallenge, link?.LinkResponseContent?.ErrorDescription, cancel: true, tryAgain: true);
