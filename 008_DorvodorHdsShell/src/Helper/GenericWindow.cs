@@ -12,6 +12,20 @@ namespace Dorvodor.Hds.Shell.Helper
     /// </summary>
     public abstract class GenericWindow : Window
     {
+        protected GenericWindow()
+        {
+        }
+
+        /// <summary>
+        /// A window with its own help topic.
+        /// </summary>
+        protected GenericWindow(Technician.User.Notifier.GenericWindow.HelpEVIT helpTopic)
+        {
+            HelpTopic = helpTopic;
+        }
+
+        public Technician.User.Notifier.GenericWindow.HelpEVIT? HelpTopic { get; }
+
         private bool showAdorner;
         public bool ShowAdorner
         {

@@ -26,6 +26,12 @@ namespace Dorvodor.Hds.Shell.View
     {
       var diagram = (DiagramModel)((FrameworkElement)sender).DataContext;
       Vm.ShowImageCommand.Execute(diagram);
+      if (diagram.DiagramType == Entities.DiagramType.Locator && diagram.DiagramImage != null)
+      {
+        var locator = new LocatorModel { LocatorName = diagram.DiagramName, Caption = diagram.ImageEntry.Caption, FaultDescription = diagram.FaultDescription, LocatorImage = diagram.DiagramImage, ImageEntry = diagram.ImageEntry, IsImageLoaded = true, DiagramType = diagram.DiagramType };
+        new Faults.LocatorView(new ViewModel.LocatorViewModel { Locator = locator }) { Owner = Window.GetWindow(this) }.Show();
+        return;
+      }
       Title.Text = diagram.DiagramName;
       Svg.Visibility = diagram.SvgBytes != null ? Visibility.Visible : Visibility.Collapsed;
       Zoom.Visibility = diagram.SvgBytes != null ? Visibility.Collapsed : Visibility.Visible;

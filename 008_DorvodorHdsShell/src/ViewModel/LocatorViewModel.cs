@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Models;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
-using CoreUtility = Dorvodor.Hds.Common.Helpers.CoreUtility;
 using GalaSoft.MvvmLight;
 
 namespace Dorvodor.Hds.Shell.ViewModel
