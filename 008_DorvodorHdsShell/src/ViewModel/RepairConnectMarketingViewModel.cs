@@ -25,6 +25,22 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         #endregion
 
+        /// <summary>
+        /// Shows the marketing page installed beside the program; links it holds open in the user's browser.
+        /// </summary>
+        public RepairConnectMarketingViewModel()
+        {
+            this.uri = new Uri(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, FILE_NAME));
+            this.uriChangeCommand = new RelayCommand<NavigatingCancelEventArgs>(e =>
+            {
+                if (e.Uri != null && !e.Uri.IsFile)
+                {
+                    e.Cancel = true;
+                    System.Diagnostics.Process.Start(e.Uri.AbsoluteUri);
+                }
+            });
+        }
+
         #region Properties
 
         /// <summary>

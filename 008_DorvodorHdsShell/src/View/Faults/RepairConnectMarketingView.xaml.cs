@@ -5,5 +5,14 @@ namespace Dorvodor.Hds.Shell.View.Faults
 {
     public partial class RepairConnectMarketingView : BaseView
     {
+        public RepairConnectMarketingView()
+        {
+            InitializeComponent();
+        }
+
+        private void OnNavigating(object sender, System.Windows.Navigation.NavigatingCancelEventArgs e)
+        {
+            (DataContext as Dorvodor.Hds.Shell.ViewModel.RepairConnectMarketingViewModel)?.WebBrowserNavigatingCommand.Execute(e);
+        }
     }
 }
