@@ -79,6 +79,26 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void ProvisioningWithAWrongApplicationSecretIsRefusedAndStoresNothing()
+        {
+            var settings = new M1SettingsService { ActivationId = null, InstanceNumber = null };
+            Settings.Default["M1NativeAccessSecret"] = "wrong-secret";
+            try
+            {
+                var auth = new M1AuthService(settings);
+                var result = auth.AppAuthenticate();
+                Assert.False(result.Success);
+                Assert.True(result.Response.IsUnauthorized);
+                Assert.Null(auth.AccessToken);
+                Assert.Null(settings.InstanceNumber);
+            }
+            finally
+            {
+                Settings.Default["M1NativeAccessSecret"] = "app-secret-0001";
+            }
+        }
+
+        [Fact]
         public void VinDecodesAndFaultPagesComeForTheIdentifiedVehicle()
         {
             var rc = RepairInfoStandIn.RepairConnectWithVehicle();
