@@ -418,6 +418,13 @@ namespace Dorvodor.Hds.Shell.Properties
 			get
 			{
 				return (string)this[nameof(CylatoWebServiceUrl)];
+		[DefaultSettingValue("")]
+		[DebuggerNonUserCode]
+		public string M1NativeAccessId
+		{
+			get
+			{
+				return (string)this[nameof(M1NativeAccessId)];
 			}
 		}
 
@@ -429,6 +436,24 @@ namespace Dorvodor.Hds.Shell.Properties
 			get
 			{
 				return (string)this[nameof(MirabexWebServiceUrl)];
+		[DefaultSettingValue("")]
+		[DebuggerNonUserCode]
+		public string M1NativeAccessSecret
+		{
+			get
+			{
+				return (string)this[nameof(M1NativeAccessSecret)];
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://repairconnect.renrizo.com/")]
+		[DebuggerNonUserCode]
+		public string RepairConnectServiceUrl
+		{
+			get
+			{
+				return (string)this[nameof(RepairConnectServiceUrl)];
 			}
 		}
 
