@@ -45,6 +45,9 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<IAccessLevelService, AccessLevelService>();
             ioc.Register<IQuickListService, QuickListService>();
             ioc.Register<IVehicleHistoryStorageService, VehicleHistoryStorageService>();
+            ioc.Register<IActivityLogService, ActivityLogService>();
+            ioc.Register<Repositories.IUnitNumberRepository>(() => new Repositories.UnitNumberRepository(System.IO.Path.Combine(Paths.CommonApplicationData, "UnitNumbers.dat"), System.Text.Encoding.UTF8.GetBytes(System.Environment.MachineName)));
+            ioc.Register<IUnitNumberService, TelnezoUnitNumberService>();
         }
     }
 }

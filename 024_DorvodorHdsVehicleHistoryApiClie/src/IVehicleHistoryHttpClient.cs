@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using Dorvodor.Hds.VehicleHistoryApi.Client.Model;
 
 namespace Dorvodor.Hds.VehicleHistoryApi.Client
 {
@@ -14,5 +15,8 @@ namespace Dorvodor.Hds.VehicleHistoryApi.Client
 		Task<string> SendHttpDeleteForAsync(string relativeUrl);
 		string SendHttpGetForSwagger(string relativeUrl);
 		Task<string> GetApiVersion();
+		bool IsAuthorized { get; }
+		Task<PingResponse> PingWithResponseCode();
+		Task<string> DownloadEncrypted(DownloadEncryptedParameters parameters);
 	}
 }

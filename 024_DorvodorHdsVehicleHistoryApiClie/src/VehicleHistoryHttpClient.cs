@@ -1,10 +1,13 @@
 using Newtonsoft.Json;
 using Dorvodor.Hds.VehicleHistoryApi.Client.Exceptions;
+using Dorvodor.Hds.VehicleHistoryApi.Client.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.IO;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -29,6 +32,21 @@ namespace Dorvodor.Hds.VehicleHistoryApi.Client
 			serviceBaseUrl = url;
 			this.requestMetadata = requestMetadata;   
 		}
+
+		/// <summary>
+		/// A client for the service an HttpClient is set up for (its BaseAddress).
+		/// </summary>
+		public VehicleHistoryHttpClient(HttpClient httpClient, RequestMetadata requestMetadata = null)
+			: this(httpClient.BaseAddress.ToString().TrimEnd('/'), requestMetadata)
+		{
+		}
+
+		/// <summary>
+		/// A registration token is set, and the service has not refused it since.
+		/// </summary>
+		public bool IsAuthorized => !string.IsNullOrEmpty(requestMetadata?.RegistrationToken) && !refused;
+
+		private bool refused;
 
 		public void SetRequestMetadata(RequestMetadata newRequestMetadata)
 		{
@@ -106,6 +124,38 @@ namespace Dorvodor.Hds.VehicleHistoryApi.Client
 			}
 		}
 
+		public async Task<PingResponse> PingWithResponseCode()
+		{
+			using (client = CreateHttpClient())
+			{
+				var responseMessage = await client.GetAsync(new Uri(serviceBaseUrl + "/ping"));
+				return new PingResponse
+				{
+					Response = await responseMessage.Content.ReadAsStringAsync(),
+					StatusCode = responseMessage.StatusCode,
+					Succeeded = responseMessage.IsSuccessStatusCode
+				};
+			}
+		}
+
+		/// <summary>
+		/// Posts encrypted data, presenting the client certificate when its file is there, and gives the reply as text.
+		/// </summary>
+		public async Task<string> DownloadEncrypted(DownloadEncryptedParameters parameters)
+		{
+			var handler = new HttpClientHandler { Proxy = WebRequest.DefaultWebProxy };
+			if (File.Exists(parameters.CertificatePath))
+				handler.ClientCertificates.Add(new X509Certificate2(parameters.CertificatePath));
+			var url = Uri.TryCreate(parameters.Url, UriKind.Absolute, out var absolute) ? absolute : new Uri(serviceBaseUrl + "/" + parameters.Url);
+			using (var httpClient = new HttpClient(handler))
+			{
+				if (requestMetadata != null)
+					httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + requestMetadata.RegistrationToken);
+				var response = await httpClient.PostAsync(url, new StringContent(parameters.EncryptedData, Encoding.UTF8, parameters.ContentType));
+				return await HandleResponse<string>(response);
+			}
+		}
+
 		public async Task<bool> IsHttpPostSuccessfulAsync<T>(T element, string relativeUrl)
 		{
 			var response = await PerformHttpPostAsync(element, relativeUrl);
@@ -153,6 +203,7 @@ namespace Dorvodor.Hds.VehicleHistoryApi.Client
 					throw new UnprocessableEntityException(response.Content.ReadAsStringAsync().Result);
 
 				case HttpStatusCode.Unauthorized:
+					refused = true;
 					throw new UnauthorizedCallException();
 
 				case HttpStatusCode.OK:

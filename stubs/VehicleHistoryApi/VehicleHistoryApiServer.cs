@@ -1,7 +1,7 @@
 // Stands in for the vehicle-history API server that Dorvodor.Hds.VehicleHistoryApi.Client (024) calls.
 // Start: `mono VehicleHistoryApi.exe PORT [TOKEN]`, listening on http://127.0.0.1:PORT/.
 // Keeps in memory, apart per DomainGuid header, what is posted or put under each path and serves it back:
-// JSON objects as application/json, other bodies as files (application/octet-stream, named by Content-Disposition).
+// JSON objects as application/json, plain text as text/plain, other bodies as files (application/octet-stream, named by Content-Disposition).
 // GET /ping gives the api-supported-versions header; GET /swagger/v1/swagger.json lists the stored paths.
 // Given a TOKEN, a request without "Bearer TOKEN" gets 401; an unhandled fault gives 500.
 using System;
@@ -153,12 +153,13 @@ namespace VehicleHistoryApi
             {
                 request.InputStream.CopyTo(body);
                 var isJson = (request.ContentType ?? "").StartsWith("application/json");
+                var isText = (request.ContentType ?? "").StartsWith("text/plain");
                 var disposition = request.Headers["Content-Disposition"];
                 return new Resource
                 {
                     Body = body.ToArray(),
-                    ContentType = isJson ? "application/json" : "application/octet-stream",
-                    FileName = isJson || disposition == null ? null : new ContentDisposition(disposition).FileName
+                    ContentType = isJson ? "application/json" : isText ? "text/plain" : "application/octet-stream",
+                    FileName = isJson || isText || disposition == null ? null : new ContentDisposition(disposition).FileName
                 };
             }
         }

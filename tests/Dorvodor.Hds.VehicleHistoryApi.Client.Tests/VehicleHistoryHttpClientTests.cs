@@ -121,5 +121,18 @@ namespace Dorvodor.Hds.VehicleHistoryApi.Client.Tests
             var unexpected = await Assert.ThrowsAsync<ApiUnexpectedResponseException>(() => client.SendHttpDeleteForAsync(NewPath()));
             Assert.Equal(HttpStatusCode.NotFound, unexpected.ResponseStatusCode);
         }
+
+        [Fact]
+        public async Task SharedHttpClientPingsPostsEncryptedTextAndLosesAuthorizationOn401()
+        {
+            var client = new VehicleHistoryHttpClient(new System.Net.Http.HttpClient { BaseAddress = new Uri(Url) }, new RequestMetadata(Token));
+            Assert.True((await client.PingWithResponseCode()).Succeeded);
+            var reply = await client.DownloadEncrypted(new Model.DownloadEncryptedParameters(NewPath(), "missing.pfx", "text/plain", "c2VjcmV0"));
+            Assert.Equal("c2VjcmV0", reply);
+            Assert.True(client.IsAuthorized);
+            client.SetRequestMetadata(new RequestMetadata("wrong"));
+            await Assert.ThrowsAsync<UnauthorizedCallException>(() => client.SendHttpPostAsync(new Session(), NewPath()));
+            Assert.False(client.IsAuthorized);
+        }
     }
 }

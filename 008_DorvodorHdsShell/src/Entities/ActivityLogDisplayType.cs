@@ -5,5 +5,6 @@ namespace Dorvodor.Hds.Shell.Entities
     Components   = 0,
     Faults       = 1,
     LifeTripData = 2,
+    None         = 3,
   }
 }

@@ -32,5 +32,14 @@ namespace Dorvodor.Hds.Shell.Models
         public bool ScannedComponentsAvailable { get; } = false;
 
         public ActivityLogEntry() { }
+
+        public ActivityLogEntry(string action, string componentsDetail, string faultListDescription)
+        {
+            Action = action;
+            ComponentsDetail = componentsDetail;
+            FaultListDescription = faultListDescription;
+            FaultsAvailable = !string.IsNullOrEmpty(faultListDescription);
+            ScannedComponentsAvailable = !string.IsNullOrEmpty(componentsDetail);
+        }
     }
 }
