@@ -33,6 +33,7 @@ namespace Dorvodor.Hds.Shell
             MainWindow = mainWindow;
             mainWindow.Show();
             mainWindow.Vm.ShowHome();
+            VehicleHistorySync.VehicleHistorySyncService.Instance.Start();
         }
 
         protected override void OnExit(ExitEventArgs e)

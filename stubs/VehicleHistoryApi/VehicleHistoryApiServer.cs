@@ -2,6 +2,7 @@
 // Start: `mono VehicleHistoryApi.exe PORT [TOKEN]`, listening on http://127.0.0.1:PORT/.
 // Keeps in memory, apart per DomainGuid header, what is posted or put under each path and serves it back:
 // JSON objects as application/json, plain text as text/plain, other bodies as files (application/octet-stream, named by Content-Disposition).
+// GET /api/vehiclesessions/search?vin=START&unitNumber=UNIT lists the stored sessions that match.
 // GET /ping gives the api-supported-versions header; GET /swagger/v1/swagger.json lists the stored paths.
 // Given a TOKEN, a request without "Bearer TOKEN" gets 401; an unhandled fault gives 500.
 using System;
@@ -96,6 +97,17 @@ namespace VehicleHistoryApi
                     Reply(response, 200, "application/json", new JObject(new JProperty("swagger", "2.0"),
                         new JProperty("info", new JObject(new JProperty("title", "Vehicle History API"), new JProperty("version", ApiVersion))),
                         new JProperty("paths", paths)).ToString());
+                    return;
+                case "GET" when path == "api/vehiclesessions/search":
+                    // The sessions stored under api/vehiclesessions/ID whose Vin starts with ?vin= and whose
+                    // UnitNumber is ?unitNumber= (each when given).
+                    var vin = request.QueryString["vin"];
+                    var unitNumber = request.QueryString["unitNumber"];
+                    var found = store.Where(p => p.Key.StartsWith(domain + "api/vehiclesessions/") && p.Key.Count(c => c == '/') == 3 && p.Value.ContentType == "application/json")
+                        .Select(p => JObject.Parse(Encoding.UTF8.GetString(p.Value.Body)))
+                        .Where(o => (vin == null || ((string)o["Vin"] ?? "").StartsWith(vin, StringComparison.OrdinalIgnoreCase))
+                                 && (unitNumber == null || (string)o["UnitNumber"] == unitNumber));
+                    Reply(response, 200, "application/json", new JArray(found).ToString());
                     return;
                 case "GET":
                 case "DELETE":

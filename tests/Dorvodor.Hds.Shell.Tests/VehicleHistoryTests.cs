@@ -1,9 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Repositories;
 using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.VehicleHistorySync;
+using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud;
+using Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage;
+using Dorvodor.Hds.VehicleHistoryApi.Client;
+using Dorvodor.VehicleHistory.Data;
+using VehicleHistoryApi;
 using Xunit;
 
 namespace Dorvodor.Hds.Shell.Tests
@@ -54,6 +61,68 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.Equal(UnitNumberStatus.Empty, service.GetStatus(" "));
             Assert.Equal(UnitNumberStatus.TooLong, service.GetStatus(new string('A', 21)));
             Assert.Equal(UnitNumberStatus.InvalidCharacters, service.GetStatus("TRK#12"));
+        }
+
+        const string Token = "registration-token";
+
+        static string StartCloud()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            new VehicleHistoryApiServer(port, Token).Start();
+            return "http://127.0.0.1:" + port;
+        }
+
+        static (VehicleHistorySynchronizationSession, string) Sync(IVehicleHistoryCloud cloud)
+        {
+            var report = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".log");
+            var writer = new SyncFailuresFileWriter(report);
+            var sync = new VehicleHistorySync.VehicleHistorySync(ServiceLocator.GetService<IVehicleHistoryLocalStorage>(), cloud, 2, 3);
+            return (new VehicleHistorySynchronizationSession(sync, new SyncFailuresReportingConfiguration(new[] { writer }, new[] { writer }, new[] { writer })), report);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task SyncUploadsUnsyncedSessionsWithTheirFilesAndCloudFindsThem()
+        {
+            var log = ServiceLocator.GetService<IActivityLogService>();
+            log.CreateActivityLogForCurrentSession();
+            log.AddLogNote("synced note");
+            var recording = Path.Combine(VehicleHistoryPaths.GetInstance().VehicleRecordings, Guid.NewGuid() + ".rec");
+            Directory.CreateDirectory(Path.GetDirectoryName(recording));
+            File.WriteAllBytes(recording, new byte[] { 4, 2 });
+            log.AddStopRecording(Path.GetFileName(recording), TimeSpan.FromSeconds(3));
+            var storage = ServiceLocator.GetService<IVehicleHistoryStorageService>();
+            var current = storage.GetCurrentSession();
+            var cloud = new VehicleHistoryCloud(new VehicleHistoryHttpClient(StartCloud(), new RequestMetadata(Token)));
+
+            var (session, _) = Sync(cloud);
+            await session.RunAsync();
+
+            Assert.Equal(0, session.Result);
+            Assert.Empty(await cloud.ComputeUnsyncedDeltaAsync(new[] { current.SessionId }));
+            var found = (await cloud.GetSessionsByVinAsync(current.Vin)).Single(s => s.Session == current.SessionId);
+            Assert.Equal(1, found.NotesCount);
+            Assert.Equal(1, found.RecordingsCount);
+            var stop = (await cloud.GetSessionAsync(current.SessionId)).StopRecordingEntries.Single();
+            var file = await cloud.DownloadStopRecordingFileAsync(current.SessionId, stop.ActivityLogEntryId);
+            Assert.Equal(new byte[] { 4, 2 }, file.Contents);
+            Assert.Contains(await cloud.SearchVinsAsync(current.Vin), v => v.Vin == current.Vin);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task SyncReportsCloudUnavailableAndRefusedRegistration()
+        {
+            ServiceLocator.GetService<IActivityLogService>().AddLogNote("not synced");
+            var (offline, report) = Sync(new VehicleHistoryCloud(new VehicleHistoryHttpClient("http://127.0.0.1:1")));
+            await offline.RunAsync();
+            Assert.Equal(1, offline.Result);
+            Assert.Contains("Vehicle History cloud not available", File.ReadAllText(report));
+
+            var (refused, _) = Sync(new VehicleHistoryCloud(new VehicleHistoryHttpClient(StartCloud(), new RequestMetadata("wrong"))));
+            await refused.RunAsync();
+            Assert.Equal(2, refused.Result);
         }
     }
 }

@@ -410,6 +410,28 @@ namespace Dorvodor.Hds.Shell.Properties
 			}
 		}
 
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://vehiclehistory.vendor.example")]
+		[DebuggerNonUserCode]
+		public string VehicleHistoryApiUrl
+		{
+			get
+			{
+				return (string)this[nameof(VehicleHistoryApiUrl)];
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("Certificates\\")]
+		[DebuggerNonUserCode]
+		public string SessionSharingSSLCertificatePath
+		{
+			get
+			{
+				return (string)this[nameof(SessionSharingSSLCertificatePath)];
+			}
+		}
+
 		private static Settings defaultInstance = (Settings)SettingsBase.Synchronized(new Settings());
 	}
 }

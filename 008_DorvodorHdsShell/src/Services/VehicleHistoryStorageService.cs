@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Services;
+using Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage;
+using Dorvodor.Hds.VehicleHistoryApi.Client;
 using Dorvodor.VehicleHistory.Data;
 using Dorvodor.Xvds;
 
@@ -13,7 +15,7 @@ namespace Dorvodor.Hds.Shell.Services
     /// Vehicle history of the connected vehicle, kept by 031's VehicleHistoryStorage: one session per VIN,
     /// created on the first entry.
     /// </summary>
-    internal class VehicleHistoryStorageService : IVehicleHistoryStorageService
+    internal class VehicleHistoryStorageService : IVehicleHistoryStorageService, IVehicleHistoryLocalStorage, IVehicleHistoryFilesLocalStorage
     {
         private readonly IVehicleHistoryStorage storage;
         private readonly IModuleService moduleService;
@@ -166,5 +168,62 @@ namespace Dorvodor.Hds.Shell.Services
         }
 
         private void Raise(EventHandler handler) => handler?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>
+        /// The local store the cloud sync reads: there once the index file is.
+        /// </summary>
+        public bool Exists => File.Exists(storage.GetActivityLogIndexFilePath());
+
+        public List<VehicleHistorySessionSummary> ReadVehicleHistorySessionSummaries()
+        {
+            storage.LoadSummaries();
+            return VehicleHistorySessionSummaries;
+        }
+
+        /// <summary>
+        /// Every session file; one that can't be read is marked read-failed, one that reads as nonsense corrupt.
+        /// </summary>
+        public VehicleHistorySessionReadResult ReadVehicleHistorySessions()
+        {
+            var result = new VehicleHistorySessionReadResult();
+            foreach (var summary in ReadVehicleHistorySessionSummaries().ToList())
+            {
+                try
+                {
+                    result.Sessions.Add(storage.GetSession(summary.Filename));
+                }
+                catch (IOException ex)
+                {
+                    storage.MarkReadFailed(summary.SessionId);
+                    result.Failures.Add(new VehicleHistorySessionReadFailure(summary, VehicleHistorySessionReadFailureType.FileRead, ex));
+                }
+                catch (Exception ex)
+                {
+                    storage.MarkCorrupt(summary.SessionId);
+                    result.Failures.Add(new VehicleHistorySessionReadFailure(summary, VehicleHistorySessionReadFailureType.CorruptFile, ex));
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Report files are in the reports folder, everything else (recordings) in the recordings folder.
+        /// </summary>
+        public string GetFileFullPath(string fileName)
+        {
+            var paths = VehicleHistoryPaths.GetInstance();
+            var report = Path.Combine(paths.VehicleReports, fileName);
+            return File.Exists(report) ? report : Path.Combine(paths.VehicleRecordings, fileName);
+        }
+
+        public bool FileExists(string fileName) => File.Exists(GetFileFullPath(fileName));
+
+        public async System.Threading.Tasks.Task SaveAsync(VehicleHistoryFile vehicleHistoryFile)
+        {
+            var path = GetFileFullPath(vehicleHistoryFile.FileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            using (var file = File.Create(path))
+                await file.WriteAsync(vehicleHistoryFile.Contents, 0, vehicleHistoryFile.Contents.Length);
+        }
     }
 }

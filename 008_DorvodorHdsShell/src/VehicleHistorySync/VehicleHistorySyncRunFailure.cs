@@ -18,14 +18,22 @@ namespace Dorvodor.Hds.Shell.VehicleHistorySync
 			}
 		}
 
+		public string Message
+		{
+			get
+			{
+				return reasonMessages[reason];
+			}
+		}
+
 		private const string LocalStorageNotFoundMessage = "local storage not found";
 
 		private const string CloudNotAvailableMessage = "Vehicle History cloud not available";
 
 		private static readonly Dictionary<SyncRunFailureReason, string> reasonMessages = new Dictionary<SyncRunFailureReason, string>
 		{
-			{ SyncRunFailureReason.LocalStorageNotFound, LocalStorageNotFoundMessage },
-			{ SyncRunFailureReason.CloudNotAvailable, CloudNotAvailableMessage }
+			{ SyncRunFailureReason.LocalStorageDoesNotExist, LocalStorageNotFoundMessage },
+			{ SyncRunFailureReason.CloudIsNotAvailable, CloudNotAvailableMessage }
 		};
 
 		private readonly SyncRunFailureReason reason;

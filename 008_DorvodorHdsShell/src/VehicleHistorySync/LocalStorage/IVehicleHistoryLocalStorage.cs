@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
 using Dorvodor.VehicleHistory.Data;
@@ -21,5 +22,28 @@ namespace Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage
     public enum VehicleHistorySessionReadFailureType
     {
         FileRead, CorruptFile
+    }
+
+    /// <summary>
+    /// A session file that could not be used, with why.
+    /// </summary>
+    public class VehicleHistorySessionReadFailure
+    {
+        public VehicleHistorySessionReadFailure(VehicleHistorySessionSummary summary, VehicleHistorySessionReadFailureType type, Exception exception)
+        {
+            Summary = summary;
+            Type = type;
+            Exception = exception;
+        }
+
+        public VehicleHistorySessionSummary Summary { get; }
+        public VehicleHistorySessionReadFailureType Type { get; }
+        public Exception Exception { get; }
+    }
+
+    public class VehicleHistorySessionReadResult
+    {
+        public List<VehicleHistorySession> Sessions { get; } = new List<VehicleHistorySession>();
+        public List<VehicleHistorySessionReadFailure> Failures { get; } = new List<VehicleHistorySessionReadFailure>();
     }
 }
