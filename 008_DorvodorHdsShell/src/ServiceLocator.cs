@@ -49,6 +49,8 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<Repositories.IUnitNumberRepository>(() => new Repositories.UnitNumberRepository(System.IO.Path.Combine(Paths.CommonApplicationData, "UnitNumbers.dat"), System.Text.Encoding.UTF8.GetBytes(System.Environment.MachineName)));
             ioc.Register<IUnitNumberService, TelnezoUnitNumberService>();
             ioc.Register<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>(() => new VehicleHistoryApi.Client.VehicleHistoryHttpClient(Properties.Settings.Default.VehicleHistoryApiUrl));
+            ioc.Register<VehicleHistorySync.Sharing.ISharingApiCloud>(() => new VehicleHistorySync.Sharing.SharingApiCloud((VehicleHistoryApi.Client.VehicleHistoryHttpClient)ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
+            ioc.Register(() => new VehicleHistoryConnectionService(ioc.GetInstance<ISettingsService>(), ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
             ioc.Register<VehicleHistorySync.Cloud.IVehicleHistoryCloud>(() => new VehicleHistorySync.Cloud.VehicleHistoryCloud(ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
             ioc.Register<VehicleHistorySync.LocalStorage.IVehicleHistoryLocalStorage>(() => (VehicleHistoryStorageService)ioc.GetInstance<IVehicleHistoryStorageService>());
             ioc.Register<VehicleHistorySync.LocalStorage.IVehicleHistoryFilesLocalStorage>(() => (VehicleHistoryStorageService)ioc.GetInstance<IVehicleHistoryStorageService>());

@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Dorvodor.Hds.Shell.VehicleHistorySync;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
+using Dorvodor.Hds.VehicleHistoryApi.Client.Model;
 using Dorvodor.Hds.Shell.Services;
 
 internal class VehicleHistoryConnectionService(ISettingsService settings, IVehicleHistoryHttpClient vehicleHistoryHttpClient)
@@ -25,7 +26,7 @@ internal class VehicleHistoryConnectionService(ISettingsService settings, IVehic
                 return GuidForTokenExchangeResult.TryingToRetrieveSharedVisibilityCode;
         }
 
-        string str = await _vehicleHistoryHttpClient.DownloadEncrypted(new DownloadEncryptedParameters(VehicleHistorySharingConfig.GetURLForCustomerExchangeGuids, settings.SessionSharingSSLCertificatePath + VehicleHistorySharingConfig.PathForEncryptedData(), "text/plain", encryptedTokenExchangeGuid));
+        string str = await _vehicleHistoryHttpClient.DownloadEncrypted(new DownloadEncryptedParameters(VehicleHistorySharingConfig.GetURLForCustomerExchangeGuids, Dorvodor.Hds.Shell.Properties.Settings.Default.SessionSharingSSLCertificatePath + VehicleHistorySharingConfig.PathForEncryptedData(), "text/plain", encryptedTokenExchangeGuid));
         // The sentinels are compared exactly, including case, and are checked before parsing
         // because they are not JSON.
         if (str == "NOENTRY") return GuidForTokenExchangeResult.VehicleCodeNotFound;
@@ -51,7 +52,7 @@ internal class VehicleHistoryConnectionService(ISettingsService settings, IVehic
         }
         catch (Exception ex)
         {
-            LoggingService.Exception(ex);
+            Dorvodor.Hds.Shell.ServiceLocator.GetService<ILogService>().WriteError(ex);
         }
         return false;
     }

@@ -3,6 +3,9 @@
 // Keeps in memory, apart per DomainGuid header, what is posted or put under each path and serves it back:
 // JSON objects as application/json, plain text as text/plain, other bodies as files (application/octet-stream, named by Content-Disposition).
 // GET /api/vehiclesessions/search?vin=START&unitNumber=UNIT lists the stored sessions that match.
+// POST /api/emailsharingoption/register {Email} sends a secret code (SentCodes, console); POST .../validate
+// {Email, SecretCode} with the right code gives {ownerGuid, domainGuid}, else 422.
+// POST /api/customerexchangeguids (text: base64 of a registered e-mail) gives {Guid}, NOENTRY or NORECORDS.
 // GET /ping gives the api-supported-versions header; GET /swagger/v1/swagger.json lists the stored paths.
 // Given a TOKEN, a request without "Bearer TOKEN" gets 401; an unhandled fault gives 500.
 using System;
@@ -35,6 +38,12 @@ namespace VehicleHistoryApi
         }
 
         public NameValueCollection LastRequestHeaders { get; private set; }
+
+        /// <summary>
+        /// The secret code last sent (by the stand-in's "mail": this list and the console) to each registered e-mail.
+        /// </summary>
+        public Dictionary<string, string> SentCodes { get; } = new Dictionary<string, string>();
+        readonly Random random = new Random();
 
         public static void Main(string[] args)
         {
@@ -98,6 +107,42 @@ namespace VehicleHistoryApi
                         new JProperty("info", new JObject(new JProperty("title", "Vehicle History API"), new JProperty("version", ApiVersion))),
                         new JProperty("paths", paths)).ToString());
                     return;
+                case "POST" when path == "api/emailsharingoption/register":
+                    var registration = JObject.Parse(Encoding.UTF8.GetString(Read(request).Body));
+                    var email = (string)registration["Email"] ?? "";
+                    if (!email.Contains("@"))
+                    {
+                        Reply(response, 422, "application/json", new JObject(new JProperty("code", 1060), new JProperty("message", "E-mail is invalid")).ToString());
+                        return;
+                    }
+                    SentCodes[email] = random.Next(100000, 1000000).ToString();
+                    Console.WriteLine("secret code for " + email + ": " + SentCodes[email]);
+                    Reply(response, 200, "application/json", new JObject(new JProperty("message", "Secret code sent")).ToString());
+                    return;
+                case "POST" when path == "api/emailsharingoption/validate":
+                    // A right code gives the owner guid of the e-mail and the guid of its domain (the part after @).
+                    var validation = JObject.Parse(Encoding.UTF8.GetString(Read(request).Body));
+                    var address = (string)validation["Email"] ?? "";
+                    if (!SentCodes.TryGetValue(address, out var code) || code != (string)validation["SecretCode"])
+                    {
+                        Reply(response, 422, "application/json", new JObject(new JProperty("code", 1030), new JProperty("message", "Secret code is incorrect")).ToString());
+                        return;
+                    }
+                    Reply(response, 200, "application/json", new JObject(new JProperty("ownerGuid", NameGuid(address)), new JProperty("domainGuid", NameGuid(address.Substring(address.IndexOf('@') + 1)))).ToString());
+                    return;
+                case "POST" when path == "api/customerexchangeguids":
+                    // The stand-in's exchange code is the base64 of a registered e-mail (no real encryption): it gives
+                    // that e-mail's owner guid, NOENTRY for any other code, NORECORDS while no session is stored.
+                    var exchange = Encoding.UTF8.GetString(Read(request).Body);
+                    string owner = null;
+                    try { owner = Encoding.UTF8.GetString(Convert.FromBase64String(exchange)); } catch (FormatException) { }
+                    if (!store.Keys.Any(k => k.StartsWith(domain + "api/vehiclesessions/")))
+                        Reply(response, 200, "text/plain", "NORECORDS");
+                    else if (owner == null || !SentCodes.ContainsKey(owner))
+                        Reply(response, 200, "text/plain", "NOENTRY");
+                    else
+                        Reply(response, 200, "text/plain", new JObject(new JProperty("Guid", NameGuid(owner))).ToString());
+                    return;
                 case "GET" when path == "api/vehiclesessions/search":
                     // The sessions stored under api/vehiclesessions/ID whose Vin starts with ?vin= and whose
                     // UnitNumber is ?unitNumber= (each when given).
@@ -158,6 +203,9 @@ namespace VehicleHistoryApi
                     return;
             }
         }
+
+        static string NameGuid(string name) =>
+            new Guid(System.Security.Cryptography.MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(name.ToLowerInvariant()))).ToString();
 
         static Resource Read(HttpListenerRequest request)
         {

@@ -8,6 +8,8 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.VehicleHistorySync;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud;
 using Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage;
+using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
+using Dorvodor.Hds.Shell.ViewModel;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
 using Dorvodor.VehicleHistory.Data;
 using VehicleHistoryApi;
@@ -123,6 +125,53 @@ namespace Dorvodor.Hds.Shell.Tests
             var (refused, _) = Sync(new VehicleHistoryCloud(new VehicleHistoryHttpClient(StartCloud(), new RequestMetadata("wrong"))));
             await refused.RunAsync();
             Assert.Equal(2, refused.Result);
+        }
+
+        [Fact]
+        public void ActivityLogScreenListsTheSessionAndShowsFaultsInPlace()
+        {
+            var log = ServiceLocator.GetService<IActivityLogService>();
+            log.CreateActivityLogForCurrentSession();
+            log.AddLogNote("first");
+            log.AddClearFaults();
+            log.Initialize();
+            var vm = new ActivityLogViewModel { VehicleHistoryModel = log.VehicleHistoryModels.Last() };
+            vm.ViewActivatedCommand.Execute(null);
+            var note = vm.ActivityLogItems.Single(e => e.ActivityLogType == ActivityLogType.LogNote);
+            Assert.Equal("first", note.LogNote);
+            Assert.Equal(ActivityLogType.ClearFaults, vm.ActivityLogItems.Last().ActivityLogType);
+            Assert.False(vm.ShowReportCommand.CanExecute(note));
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task SharingRegistersVerifiesTheEmailAndExchangesTheTokenGuid()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new VehicleHistoryApiServer(port);
+            server.Start();
+            var client = new VehicleHistoryHttpClient("http://127.0.0.1:" + port);
+            var sharing = new VehicleHistorySharingOptionsViewModel(new SharingApiCloud(client)) { SharingOption = SharingOption.Domain, EmailAddress = "tech@fleet.example" };
+            Assert.False(new VehicleHistorySharingOptionsViewModel(null) { EmailAddress = "tech" }.RegisterEmailAddressCommand.CanExecute(null));
+
+            sharing.RegisterEmailAddressCommand.Execute(null);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => sharing.EmailAddressSubmitted, 5000));
+            sharing.SecretCode = "000000";
+            sharing.VerifySecretCodeCommand.Execute(null);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => sharing.SecretCodeMessage != null, 5000));
+            Assert.False(sharing.SharingOptionWasSet);
+            sharing.SecretCode = server.SentCodes["tech@fleet.example"];
+            sharing.VerifySecretCodeCommand.Execute(null);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => sharing.SharingOptionWasSet, 5000));
+
+            var exchange = new TelnezoSharingGuid(null, new VehicleHistoryConnectionService(null, client));
+            Assert.Same(GuidForTokenExchangeResult.NoSyncedSessionsAreAvailable, await exchange.ExchangeAsync("x"));
+            await client.SendHttpPostAsync(new VehicleSessionDto { SessionIdentifier = "s1" }, "api/vehiclesessions/s1");
+            Assert.Same(GuidForTokenExchangeResult.VehicleCodeNotFound, await exchange.ExchangeAsync("eA=="));
+            await exchange.ExchangeAsync(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("tech@fleet.example")));
+            Assert.Equal(sharing.UserGuid, exchange.GuidForTokenExchange.ToString());
         }
     }
 }

@@ -30,5 +30,6 @@ namespace Dorvodor.Hds.Shell.Models
         public string ModelYear { get; }
         public string Make { get; }
         public int Count { get; set; }
+        public bool IsArchived { get; set; }
     }
 }

@@ -36,6 +36,8 @@ namespace Dorvodor.Hds.Shell.Services
 
 		bool IsStopped { get; }
 
+		Models.VehicleHistoryModel VehicleHistoryRecord { get; set; }
+
 		/// <summary>
 		/// Timestamps are ints; CurrentTimestamp lies between StartTimestamp and EndTimestamp.
 		/// </summary>

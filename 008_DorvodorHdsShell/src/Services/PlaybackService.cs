@@ -81,6 +81,8 @@ namespace Dorvodor.Hds.Shell.Services {
             remove { _playbackStartedHandler -= value; }
         }
 
+        public Models.VehicleHistoryModel VehicleHistoryRecord { get; set; }
+
         public bool IsPlaying => _snapshotPlayer?.PlaybackState == SnapshotPlayerState.Playing;
         public bool IsPaused => _snapshotPlayer?.PlaybackState == SnapshotPlayerState.Paused;
         public bool IsStopped => _snapshotPlayer == null || _snapshotPlayer.PlaybackState == SnapshotPlayerState.Stopped;

@@ -5,6 +5,11 @@ using Dorvodor.Hds.Shell.Helper;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.VehicleHistory.Data;
 using System.Windows;
 using System.Windows.Input;
 
@@ -25,6 +30,53 @@ namespace Dorvodor.Hds.Shell.ViewModel
         #endregion
 
         private IPlaybackService _playbackService;
+
+        public ActivityLogViewModel()
+        {
+            _activityLogService = ServiceLocator.GetService<IActivityLogService>();
+            _connectionService = ServiceLocator.GetService<IConnectionService>();
+            _playbackService = ServiceLocator.GetService<IPlaybackService>();
+            _viewActivatedCommand = new RelayCommand(ViewActivated);
+            _showReportCommand = new RelayCommand<ActivityLogEntry>(e => Open(VehicleHistoryPaths.GetInstance().VehicleReports, e.VehicleReportFileName), e => e?.ShowReport == true);
+            _showRecordingCommand = new RelayCommand<ActivityLogEntry>(ShowRecording, e => e?.ShowRecording == true);
+            _showFaultsCommand = new RelayCommand<ActivityLogEntry>(e => Show(e, ActivityLogDisplayType.Faults), e => e?.FaultsAvailable == true);
+            _showComponentsCommand = new RelayCommand<ActivityLogEntry>(e => Show(e, ActivityLogDisplayType.Components), e => e?.ScannedComponentsAvailable == true);
+            _showTripDataCommand = new RelayCommand<ActivityLogEntry>(e => Show(e, ActivityLogDisplayType.LifeTripData), e => e?.ShowTripData == true);
+        }
+
+        public string VIN => _vehicleHistoryModel?.Vin;
+
+        /// <summary>
+        /// The entries of the chosen session, as they were logged.
+        /// </summary>
+        private void ViewActivated()
+        {
+            _activityLogService.ViewingCurrentSessionData = false;
+            var log = _vehicleHistoryModel == null ? null : _activityLogService.GetActivityLogForSession(_vehicleHistoryModel.Session);
+            ActivityLogItems = log?.LogEntries.ToList() ?? new List<ActivityLogEntry>();
+        }
+
+        /// <summary>
+        /// Plays a recording back from the recordings folder.
+        /// </summary>
+        private void ShowRecording(ActivityLogEntry entry)
+        {
+            _playbackService.Start(Path.Combine(VehicleHistoryPaths.GetInstance().VehicleRecordings ?? "", entry.RecordingFileName));
+        }
+
+        /// <summary>
+        /// Shows the entry's faults, components or trip data in its row (again: hides them).
+        /// </summary>
+        private void Show(ActivityLogEntry entry, ActivityLogDisplayType type)
+        {
+            entry.DisplayType = entry.DisplayType == type ? ActivityLogDisplayType.None : type;
+            ActivityLogItems = ActivityLogItems.ToList();
+        }
+
+        private static void Open(string folder, string fileName)
+        {
+            Process.Start(Path.IsPathRooted(fileName) ? fileName : Path.Combine(folder ?? "", fileName));
+        }
 
         #region Getters/Setters
         public ICommand ViewActivatedCommand

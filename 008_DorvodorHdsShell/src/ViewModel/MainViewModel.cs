@@ -46,6 +46,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             {
                 Menu<GeneralSettingsViewModel>(Strings.General),
                 Menu<ReportSettingsViewModel>(Strings.Reports),
+                Menu<VehicleHistorySettingsViewModel>(Strings.VehicleHistory),
                 Menu<RepairConnectSettingsViewModel>(Strings.RepairConnect),
                 Menu<TroubleshootSettingsViewModel>(Strings.Troubleshoot),
             };

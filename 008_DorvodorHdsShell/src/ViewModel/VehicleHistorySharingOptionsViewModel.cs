@@ -55,45 +55,61 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public string UserGuid { get; private set; }
         public string DomainGuid { get; private set; }
 
+        public VehicleHistorySharingOptionsViewModel() : this(ServiceLocator.GetService<ISharingApiCloud>())
+        {
+        }
+
+        internal VehicleHistorySharingOptionsViewModel(ISharingApiCloud sharingApiCloud)
+        {
+            _sharingApiCloud = sharingApiCloud;
+            EmailAddressHint = ValidEmailExample;
+            SharingWindowTitle = Strings.RegisterSharingOption;
+            RegisterEmailAddressCommand = new RelayCommand(ShareEmailAddress, () => new EmailAddress(EmailAddress).IsValid && !RegisteringEmail);
+            VerifySecretCodeCommand = new RelayCommand(VerifySecretCode, () => EmailAddressSubmitted && !string.IsNullOrWhiteSpace(SecretCode) && !ValidatingSecretCode);
+            SetSharingOptionCommand = new RelayCommand<SharingOption>(option => SharingOption = option);
+            ViewActivatedCommand = new RelayCommand(() => { EmailAddressSubmitted = false; SecretCode = SecretCodeMessage = RegisterEmailMessage = null; RaisePropertyChanged(string.Empty); });
+        }
+
         private async void ShareEmailAddress()
         {
             // Raised before the await so the view can show progress; it is cleared after the
             // response whatever the status.
             RegisteringEmail = true;
-            var response = await _sharingApiCloud.RegisterEmailAddressAsync(EmailAddress);
+            var response = await _sharingApiCloud.RegisterEmail(EmailAddress, (int)SharingOption);
 
             RegisteringEmail = false;
-            // Only an HTTP Created response counts as a submitted address; any other status leaves
+            // Only a successful registration counts as a submitted address; anything else leaves
             // the user on the e-mail step.
-            EmailAddressSubmitted = response.StatusCode == VehicleHistoryHttpStatusCode.Created;
+            EmailAddressSubmitted = response.OperationResult == OperationResult.Success;
 
             RegisterEmailMessageIsError = !EmailAddressSubmitted;
             // On failure the server's error text is shown; on success a fixed "code sent" message
             // is shown instead.
-            RegisterEmailMessage = RegisterEmailMessageIsError ? response.ErrorMessage : Strings.SECRET_CODE_SENT;
+            RegisterEmailMessage = RegisterEmailMessageIsError ? response.Message : Strings.VehicleHistorySecretCodeSent;
+            RaisePropertyChanged(string.Empty);
         }
 
         private async void VerifySecretCode()
         {
             ValidatingSecretCode = true;
-            var response = await _sharingApiCloud.SetIsEmailVerifiedAsync(this.EmailAddress, this.SecretCode);
+            var response = await _sharingApiCloud.ValidateEmail(this.EmailAddress, this.SecretCode, (int)SharingOption);
 
             ValidatingSecretCode = false;
-            // Only Accepted completes verification. The user and domain GUIDs are stored before
+            // Only success completes verification. The user and domain GUIDs are stored before
             // the window is asked to close, so the caller can read them afterwards.
-            if (response.StatusCode == VehicleHistoryHttpStatusCode.Accepted)
+            if (response.OperationResult == OperationResult.Success)
             {
                 SharingOptionWasSet = true;
-                UserGuid = response.Entity.UserGuid;
-                DomainGuid = response.Entity.DomainGuid;
+                UserGuid = response.UserGuid;
+                DomainGuid = response.DomainGuid;
                 IsCloseWindow = true;
             }
             else
             {
-                // On any other status the message comes from the response entity, so the entity is
-                // expected to be present even when verification fails.
-                SecretCodeMessage = response.Entity.StatusMessage;
+                // On any other result the message comes from the response.
+                SecretCodeMessage = response.Message;
             }
+            RaisePropertyChanged(string.Empty);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Services;
 
@@ -10,5 +11,25 @@ namespace Dorvodor.Hds.Shell.VehicleHistorySync.Sharing
     {
         private readonly ISettingsService settings;
         private readonly VehicleHistoryConnectionService cloud;
+
+        internal VehicleHistorySharingGuid(ISettingsService settings, VehicleHistoryConnectionService cloud)
+        {
+            this.settings = settings;
+            this.cloud = cloud;
+        }
+
+        /// <summary>
+        /// Exchanges the code and, when it is known, shares the vehicle history under the GUID it gives (the domain GUID).
+        /// </summary>
+        public async Task<GuidForTokenExchangeResult> ApplyAsync(string encryptedTokenExchangeGuid)
+        {
+            var result = await cloud.GuidForTokenExchange(encryptedTokenExchangeGuid);
+            if (result.Data != null)
+            {
+                settings.DomainGuid = result.Data.Guid.ToString();
+                settings.Save();
+            }
+            return result;
+        }
     }
 }

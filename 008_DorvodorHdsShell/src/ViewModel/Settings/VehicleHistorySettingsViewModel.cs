@@ -44,6 +44,8 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         /// </summary>
         private void ViewActivated()
         {
+            SharingOption = settingsService.SharingOption;
+            SharingOptionDescription = Describe(SharingOption);
         }
 
         private RelayCommand viewDeactivatedCommand;
@@ -111,6 +113,41 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         public VehicleHistorySettingsViewModel()
         {
             this.settingsService = ServiceLocator.Current.GetInstance<ISettingsService>();
+        }
+
+        /// <summary>
+        /// Registers an e-mail for the chosen sharing option in the sharing dialog.
+        /// </summary>
+        private void RegisterSharingOption()
+        {
+            var sharing = new ViewModel.VehicleHistorySharingOptionsViewModel { SharingOption = SharingOption };
+            DialogService.Show(sharing, "VehicleHistorySharingOptionsView");
+            ApplySharingOption(sharing);
+        }
+
+        /// <summary>
+        /// A verified registration becomes the sharing option, with the user and domain GUIDs it gave.
+        /// </summary>
+        internal void ApplySharingOption(ViewModel.VehicleHistorySharingOptionsViewModel sharing)
+        {
+            if (!sharing.SharingOptionWasSet)
+                return;
+            settingsService.SharingOption = sharing.SharingOption;
+            settingsService.UserGuid = sharing.UserGuid;
+            settingsService.DomainGuid = sharing.DomainGuid;
+            settingsService.Save();
+            ViewActivated();
+        }
+
+        private static string Describe(SharingOption option)
+        {
+            switch (option)
+            {
+                case SharingOption.Global: return Strings.SharingOptionGlobal;
+                case SharingOption.Domain: return Strings.SharingOptionDomain;
+                case SharingOption.User: return Strings.SharingOptionUser;
+                default: return Strings.SharingOptionNoSharing;
+            }
         }
     }
 }
