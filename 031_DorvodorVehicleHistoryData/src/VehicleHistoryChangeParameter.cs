@@ -9,5 +9,11 @@ namespace Dorvodor.VehicleHistory.Data
 		public string MetricNewValue { get; set; }
 		public string EnglishUnits { get; set; }
 		public string MetricUnits { get; set; }
+
+		public string ChangeParameterDescription => Description;
+
+		public string ChangeParameterOldValueWithUnit => (EnglishOldValue + " " + EnglishUnits).Trim();
+
+		public string ChangeParameterNewValueWithUnit => (EnglishNewValue + " " + EnglishUnits).Trim();
 	}
 }

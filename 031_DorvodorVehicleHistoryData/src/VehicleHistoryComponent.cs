@@ -18,6 +18,10 @@ namespace Dorvodor.VehicleHistory.Data
 		public List<VehicleHistoryDatapoint> Datapoints { get; set; }
 		public List<string> ComponentDetails { get; set; }
 
+		public string Name => Description;
+
+		public VehicleHistoryComponentSummary Summary => GetComponentSummary();
+
 		public VehicleHistoryComponentSummary GetComponentSummary()
 		{
 			return new VehicleHistoryComponentSummary

@@ -16,6 +16,7 @@ namespace Dorvodor.VehicleHistory.Data
 		public string PlatformInfo { get; set; }
 		public List<string> Components { get; set; }
 		public List<VehicleHistoryComponentSummary> ComponentsSummaries { get; set; }
+		public bool IsFromCloud { get; set; }
 
 		public override string ToString()
 		{

@@ -2,6 +2,7 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
 {
     using Dorvodor.VehicleHistory.Data;
     using System.Collections.Generic;
+    using System.Linq;
 
     /// <summary>
     /// Wraps a recorded component with its trip data and faults.
@@ -32,6 +33,14 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         /// Get-only auto-property, so it can only be assigned in a constructor.
         /// </summary>
         public List<string> ComponentDetails { get; }
+
+        public VehicleHistoryComponentModel(VehicleHistoryComponent vehicleHistoryComponent)
+        {
+            _vehicleHistoryComponent = vehicleHistoryComponent;
+            _tripData = vehicleHistoryComponent.Datapoints.Select(d => new VehicleHistoryDatapointModel(d)).ToList();
+            _faults = vehicleHistoryComponent.Faults.Select(f => new VehicleHistoryFaultModel(f)).ToList();
+            ComponentDetails = vehicleHistoryComponent.ComponentDetails;
+        }
 
         #endregion Properties
     }

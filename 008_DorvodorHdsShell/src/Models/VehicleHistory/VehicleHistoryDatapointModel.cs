@@ -16,6 +16,12 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
 
         #endregion Fields
 
+        public VehicleHistoryDatapointModel(VehicleHistoryDatapoint vehicleHistoryDatapoint)
+        {
+            _vehicleHistoryDatapoint = vehicleHistoryDatapoint;
+            _valueWithUnit = (EnglishValue + " " + EnglishUnits).Trim();
+        }
+
         #region Properties
         public string Description => _vehicleHistoryDatapoint.Description;
         public string EnglishValue => _vehicleHistoryDatapoint.EnglishValue;

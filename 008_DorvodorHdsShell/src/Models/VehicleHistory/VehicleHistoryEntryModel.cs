@@ -38,6 +38,35 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         private bool _showChangeParameter;
         #endregion Fields
 
+        /// <summary>
+        /// The texts, lists and view flags of one stored entry, by its kind.
+        /// </summary>
+        public VehicleHistoryEntryModel(Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryEntry entry, string vehicleVin, bool isCurrentSession)
+        {
+            _creationDateTime = entry.CreationDate;
+            _entryId = entry.EntryId;
+            _vehicleVin = vehicleVin;
+            _isCurrentSession = isCurrentSession;
+            _entryType = entry.GetType();
+            _action = _entryType.Name.Replace("VehicleHistory", "").Replace("Entry", "");
+            switch (entry)
+            {
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryLogNoteEntry n: _logNote = n.LogNote; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryDetectedComponentsEntry d: _components = d.Components; _showComponents = true; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryScannedComponentsEntry s: _components = s.Components; _moduleFaults = s.ModuleFaults; _showComponents = _showFaults = true; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryClearFaultsEntry c: _moduleFaults = c.ModuleFaults; _showFaults = true; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryReceivedFaultsEntry r: _moduleFaults = r.ModuleFaults; _showFaults = true; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryFullReportEntry f: _report = f.Report; _showReport = true; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryStopRecordingEntry s: _recording = s.Recording; _showRecording = true; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryLifeTripDataEntry t: _tripData = t.TripData; _showTripData = true; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryChangeParameterEntry p: _changeParameter = p.ChangeParameter; _showChangeParameter = true; break;
+                case Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryTestResultEntry t:
+                    _testDescription = t.TestResult?.TestDescription; _resultDescription = t.TestResult?.ResultDescription;
+                    _recording = t.TestResult?.Recording; _report = t.TestResult?.Report; _showRecording = _recording != null; _showReport = _report != null;
+                    break;
+            }
+        }
+
         #region Properties
 
         /// <summary>
@@ -191,7 +220,7 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         /// <summary>
         /// Throws when the entry holds no recording.
         /// </summary>
-        public string RecordingDuration => _recording.Duration;
+        public string RecordingDuration => _recording.Duration.ToString(@"hh\:mm\:ss");
 
         public string ChangeParameterOldValueWithUnit => _changeParameter.ChangeParameterOldValueWithUnit;
 

@@ -37,9 +37,18 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         public string ReportingEcuProtocol => _vehicleHistoryFault.ReportingEcuProtocol;
         public string ReportingEcuSourceAddress => _vehicleHistoryFault.ReportingEcuSourceAddress;
         /// <summary>
-        /// The brush comes from the stored fault itself, not from this view layer.
+        /// Active faults show red, the others orange.
         /// </summary>
-        public SolidColorBrush StatusColor => _vehicleHistoryFault.StatusColor;
+        public SolidColorBrush StatusColor => _vehicleHistoryFault.IsActive ? Brushes.Red : Brushes.Orange;
+
+        public VehicleHistoryFaultModel(VehicleHistoryFault vehicleHistoryFault)
+        {
+            _vehicleHistoryFault = vehicleHistoryFault;
+        }
+
+        public string Name => Id;
+
+        public int Occurrences => int.TryParse(Count, out var count) ? count : 0;
         #endregion Properties
     }
 }

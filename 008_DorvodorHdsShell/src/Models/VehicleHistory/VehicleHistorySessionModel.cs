@@ -3,6 +3,7 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
     using GalaSoft.MvvmLight;
     using Dorvodor.VehicleHistory.Data;
     using System;
+    using System.Linq;
 
     /// <summary>
     /// Wraps one stored session together with its entry models.
@@ -15,6 +16,13 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         private readonly VehicleHistoryEntryModel[] _entries;
 
         #endregion Fields
+
+        public VehicleHistorySessionModel(VehicleHistorySession session, bool isCurrentSession)
+        {
+            _session = session;
+            _entries = (session.Entries ?? new Dorvodor.VehicleHistory.Data.Entries.VehicleHistoryEntry[0])
+                .Select(e => new VehicleHistoryEntryModel(e, session.Vin, isCurrentSession)).ToArray();
+        }
 
         #region Properties
 

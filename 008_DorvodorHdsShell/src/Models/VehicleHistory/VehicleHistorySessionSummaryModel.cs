@@ -21,6 +21,12 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
 
         #endregion Fields
 
+        public VehicleHistorySessionSummaryModel(VehicleHistorySessionSummary sessionSummary, SessionPresence sessionPresence)
+        {
+            _sessionSummary = sessionSummary;
+            _sessionPresence = sessionPresence;
+        }
+
         #region Properties
 
         public bool IsFromCloud => _sessionSummary.IsFromCloud;
@@ -39,29 +45,29 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         /// Both places give the upload-and-download text, local only gives the upload text, and any
         /// other value falls through to the download-from-server text.
         /// </summary>
-        public string SourceImageHint { get { return (SessionPresence == SessionPresence.SessionInSourceAndTarget ? "Session available for upload and download" : SessionPresence == SessionPresence.SessionInTargetOnly ? "Session available for upload" : "Session available for download from DORVODOR Vehicle History Sharing Server"); } }
+        public string SourceImageHint { get { return (SessionPresence == SessionPresence.CloudAndLocal ? "Session available for upload and download" : SessionPresence == SessionPresence.LocalStorage ? "Session available for upload" : "Session available for download from DORVODOR Vehicle History Sharing Server"); } }
 
         /// <summary>
         /// Uses the same three-way mapping as the hint text above, so keep the two in step.
         /// </summary>
-        public string SourceImagePath { get { return (SessionPresence == SessionPresence.SessionInSourceAndTarget ? SynchronizationStatusImage.CloudExistsOnCloud : SessionPresence == SessionPresence.SessionInTargetOnly ? SynchronizationStatusImage.CloudExistsOnlyLocal : SynchronizationStatusImage.CloudDoNotExistsOnCloud); } }
+        public string SourceImagePath { get { return (SessionPresence == SessionPresence.CloudAndLocal ? SynchronizationStatusImage.CloudExistsOnCloud : SessionPresence == SessionPresence.LocalStorage ? SynchronizationStatusImage.CloudExistsOnlyLocal : SynchronizationStatusImage.CloudDoNotExistsOnCloud); } }
         public int LogNoteCount => _sessionSummary.LogNoteCount;
 
         public string LogNoteCountText => $"Session contains {LogNoteCount} log note(s).";
         public string RecordingCountText => $"Session contains {this._sessionSummary.RecordingCount} recordings";
-        public string ReportCountText => $"Session contains {this._sessionSummary.ReplayCount} reports";
+        public string ReportCountText => $"Session contains {this._sessionSummary.ReportCount} reports";
         public string Filename => _sessionSummary.Filename;
         public string Vin => _sessionSummary.Vin;
         public string UnitNumber => _sessionSummary.UnitNumber;
-        public DateTime CreationDate => _sessionSummary.SessionCreationDateTime;
-        public string Session => _sessionSummary.Session;
-        public List<string> Components => _sessionSummary.ScannedComponents;
-        public bool IsVinValid => _sessionSummary.VinIsValid();
+        public DateTime CreationDate => _sessionSummary.CreationDate;
+        public string Session => _sessionSummary.SessionId;
+        public List<string> Components => _sessionSummary.Components;
+        public bool IsVinValid => new Dorvodor.Vehicle.Vin(Vin).IsValid;
         /// <summary>
-        /// These read the vehicle info decoded from the VIN and throw if that info is null.
+        /// These read the vehicle info decoded from the VIN.
         /// </summary>
-        public string ModelYear => _sessionSummary.VinVehicleInfo.ModelYear;
-        public string Make => _sessionSummary.VinVehicleInfo.Make;
+        public string ModelYear => new Dorvodor.Vehicle.Vin(Vin).GetModelYear();
+        public string Make => new Dorvodor.Vehicle.Vin(Vin).GetManufacturer();
 
         #endregion Properties
 
@@ -77,5 +83,15 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// Marks of where a session is kept, shown beside it.
+    /// </summary>
+    public class SynchronizationStatusImage
+    {
+        public const string CloudExistsOnCloud = "cloud and local";
+        public const string CloudExistsOnlyLocal = "local only";
+        public const string CloudDoNotExistsOnCloud = "cloud only";
     }
 }
