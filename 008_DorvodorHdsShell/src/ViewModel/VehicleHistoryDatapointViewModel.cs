@@ -2,6 +2,8 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Dorvodor.Hds.Shell.Models.VehicleHistory;
 using Dorvodor.Hds.Shell.Services;
+using System.Collections.Generic;
+using System.Linq;
 using System.Collections.ObjectModel;
 
 namespace Dorvodor.Hds.Shell.ViewModel
@@ -22,6 +24,34 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private readonly ObservableCollection<VehicleHistoryComponentModel> componentViewModels;
         private string headerText;
         #endregion
+
+        public VehicleHistoryDatapointViewModel()
+        {
+            settings = ServiceLocator.GetService<ISettingsService>();
+            componentViewModels = new ObservableCollection<VehicleHistoryComponentModel>();
+            ViewActivatedCommand = viewActivatedCommand = new RelayCommand(ShowUnits);
+        }
+
+        /// <summary>
+        /// The life and trip data of a vehicle's components.
+        /// </summary>
+        public void Show(string vin, List<VehicleHistoryComponentModel> components)
+        {
+            HeaderText = vin;
+            componentViewModels.Clear();
+            components.ForEach(componentViewModels.Add);
+            ShowUnits();
+        }
+
+        /// <summary>
+        /// Each value with its unit, metric when the settings say so.
+        /// </summary>
+        private void ShowUnits()
+        {
+            var metric = settings?.UseMetricUnits == true;
+            foreach (var datapoint in componentViewModels.SelectMany(c => c.TripData))
+                datapoint.ValueWithUnit = ((metric ? datapoint.MetricValue : datapoint.EnglishValue) + " " + (metric ? datapoint.MetricUnits : datapoint.EnglishUnits)).Trim();
+        }
 
         #region Commands
         /// <summary>

@@ -6,7 +6,9 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.Models.VehicleHistory;
 using Dorvodor.VehicleHistory.Data;
 using System.Collections.Generic;
-using Microsoft.Reporting.WinForms;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -92,5 +94,56 @@ namespace Dorvodor.Hds.Shell.ViewModel
         VehicleHistorySession currentSession;
         private VehicleHistorySessionSummaryModel sessionModel;
         private List<VehicleHistoryEntryModel> entryModels;
+
+        public VehicleHistorySessionViewModel()
+        {
+            storage = ServiceLocator.GetService<IVehicleHistoryStorageService>();
+            playback = ServiceLocator.GetService<IPlaybackService>();
+            connectionService = ServiceLocator.GetService<IConnectionService>();
+            PageHeader = Strings.VehicleHistory;
+            ViewActivatedCommand = viewActivatedCommand = new RelayCommand(LoadSession);
+            ViewDeactivatedCommand = viewDeactivatedCommand = new RelayCommand(() => storage.ViewingCurrentSession = false);
+            PrintSessionReportCommand = printSessionReportCommand = new RelayCommand(PrintSessionReport, () => EntryModels != null);
+            ShowReportCommand = showReportCommand = new RelayCommand<VehicleHistoryEntryModel>(e => Process.Start(FullPath(VehicleHistoryPaths.GetInstance().VehicleReports, e.Report.FileName)), e => e?.Report != null);
+            ShowRecordingCommand = showRecordingCommand = new RelayCommand<VehicleHistoryEntryModel>(e => playback.Start(FullPath(VehicleHistoryPaths.GetInstance().VehicleRecordings, e.Recording.FileName)), e => e?.Recording != null);
+            ShowFaultsCommand = showFaultsCommand = new RelayCommand<VehicleHistoryEntryModel>(e =>
+                ServiceLocator.GetService<INavigationService>().NavigateTo<VehicleHistoryComponentsViewModel>().ComponentModels = Models(e.ModuleFaults), e => e?.FaultsAvailable == true);
+            ShowComponentsCommand = showComponentsCommand = new RelayCommand<VehicleHistoryEntryModel>(e =>
+                ServiceLocator.GetService<INavigationService>().NavigateTo<VehicleHistoryComponentsViewModel>().ComponentModels = Models(e.Components), e => e?.ScannedComponentsAvailable == true);
+            ShowTripDataCommand = showTripDataCommand = new RelayCommand<VehicleHistoryEntryModel>(e =>
+                ServiceLocator.GetService<INavigationService>().NavigateTo<VehicleHistoryDatapointViewModel>().Show(e.VehicleVin, Models(e.TripData)), e => e?.TripData != null);
+        }
+
+        /// <summary>
+        /// The chosen session's entries, as they were logged.
+        /// </summary>
+        private void LoadSession()
+        {
+            if (VehicleHistorySessionSummaryModel == null)
+                return;
+            currentSession = storage.GetSession(VehicleHistorySessionSummaryModel.Session);
+            // The current session is the newest one while a vehicle is connected.
+            var isCurrent = storage.ViewingCurrentSession = connectionService.ConnectVehicleState == Dorvodor.Hds.Shell.Entities.ConnectVehicleState.Success
+                && currentSession?.SessionId == storage.VehicleHistorySessionSummaries.LastOrDefault()?.SessionId;
+            EntryModels = entryModels = currentSession == null ? new List<VehicleHistoryEntryModel>() : new VehicleHistorySessionModel(currentSession, isCurrent).Entries.ToList();
+            RaisePropertyChanged(nameof(EntryModels));
+        }
+
+        /// <summary>
+        /// The session as text: one line per entry, written beside the reports and opened.
+        /// </summary>
+        private void PrintSessionReport()
+        {
+            var file = Path.Combine(VehicleHistoryPaths.GetInstance().VehicleReports, "Session-" + currentSession.SessionId + ".txt");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllLines(file, new[] { currentSession.Vin + " " + currentSession.CreationDateTime }.Concat(EntryModels.Select(e =>
+                e.CreationDateTime + " " + e.Action + " " + e.LogNote + e.ComponentsDetail + " " + e.FaultListDescription + " " + e.Report?.FileName + e.Recording?.FileName)));
+            Process.Start(file);
+        }
+
+        private static List<VehicleHistoryComponentModel> Models(List<VehicleHistoryComponent> components) =>
+            (components ?? new List<VehicleHistoryComponent>()).Select(c => new VehicleHistoryComponentModel(c)).ToList();
+
+        private static string FullPath(string folder, string fileName) => Path.IsPathRooted(fileName) ? fileName : Path.Combine(folder ?? "", fileName);
     }
 }
