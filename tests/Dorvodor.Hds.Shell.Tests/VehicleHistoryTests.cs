@@ -10,6 +10,8 @@ using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud;
 using Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Sharing;
 using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.Hds.Shell.Models.VehicleHistory;
+using GalaSoft.MvvmLight.Ioc;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
 using Dorvodor.VehicleHistory.Data;
 using VehicleHistoryApi;
@@ -172,6 +174,51 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.Same(GuidForTokenExchangeResult.VehicleCodeNotFound, await exchange.ExchangeAsync("eA=="));
             await exchange.ExchangeAsync(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("tech@fleet.example")));
             Assert.Equal(sharing.UserGuid, exchange.GuidForTokenExchange.ToString());
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task SessionScreenOpensLocalAndCloudSessionsAndTheirTripData()
+        {
+            ServiceLocator.GetService<IActivityLogService>().CreateActivityLogForCurrentSession();
+            var storage = ServiceLocator.GetService<IVehicleHistoryStorageService>();
+            storage.AddLogNote("at the shop");
+            var engine = new VehicleHistoryComponent("Engine");
+            engine.Datapoints.Add(new VehicleHistoryDatapoint { Description = "Engine hours", EnglishValue = "120", EnglishUnits = "h" });
+            storage.AddLifeTripData(new[] { engine });
+            var current = storage.GetCurrentSession();
+            var client = new VehicleHistoryHttpClient(StartCloud(), new RequestMetadata(Token));
+            var cloud = new VehicleHistoryCloud(client);
+            await Sync(cloud).Item1.RunAsync();
+
+            var found = (await new VehicleHistorySessions(storage, client, SharingOption.Domain).SearchAsync(current.Vin, null)).First(m => m.Session == current.SessionId);
+            Assert.Equal(SessionPresence.CloudAndLocal, found.SessionPresence);
+            var local = new VehicleHistorySessionViewModel { VehicleHistorySessionSummaryModel = found };
+            local.ViewActivatedCommand.Execute(null);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => local.EntryModels != null, 5000));
+            var trip = local.EntryModels.Single(e => e.TripData != null);
+            Assert.True(local.ShowTripDataCommand.CanExecute(trip));
+            var datapoints = new VehicleHistoryDatapointViewModel();
+            datapoints.Show(current.Vin, trip.TripData.Select(c => new VehicleHistoryComponentModel(c)).ToList());
+            Assert.Equal("120 h", datapoints.ComponentModels.Single().TripData.Single().ValueWithUnit);
+
+            SimpleIoc.Default.Unregister<IVehicleHistoryCloud>();
+            SimpleIoc.Default.Register<IVehicleHistoryCloud>(() => cloud);
+            try
+            {
+                var fromCloud = new VehicleHistorySessionViewModel
+                {
+                    VehicleHistorySessionSummaryModel = new VehicleHistorySessionSummaryModel(new VehicleHistorySessionSummary { SessionId = current.SessionId, IsFromCloud = true }, SessionPresence.Cloud)
+                };
+                fromCloud.ViewActivatedCommand.Execute(null);
+                Assert.True(System.Threading.SpinWait.SpinUntil(() => fromCloud.EntryModels != null, 5000));
+                Assert.Equal(local.EntryModels.Select(e => e.Action + e.LogNote), fromCloud.EntryModels.Select(e => e.Action + e.LogNote));
+                Assert.Equal("Engine hours", fromCloud.EntryModels.Single(e => e.TripData != null).TripData.Single().Datapoints.Single().Description);
+            }
+            finally
+            {
+                SimpleIoc.Default.Unregister<IVehicleHistoryCloud>();
+                SimpleIoc.Default.Register<IVehicleHistoryCloud>(() => new VehicleHistoryCloud(ServiceLocator.GetService<IVehicleHistoryHttpClient>()));
+            }
         }
     }
 }

@@ -40,7 +40,7 @@ namespace Dorvodor.Hds.Shell.VehicleHistorySync
 
         /// <summary>
         /// The local sessions whose VIN starts with the text or whose unit number is it (all for none), newest first;
-        /// with sharing on, the cloud's sessions of that VIN or unit number too, each marked where it is kept.
+        /// with sharing on and a VIN or unit number given, the cloud's sessions of it too, each marked where it is kept.
         /// </summary>
         public async Task<List<VehicleHistorySessionSummaryModel>> SearchAsync(string vin, string unitNumber)
         {
@@ -48,11 +48,11 @@ namespace Dorvodor.Hds.Shell.VehicleHistorySync
                 (string.IsNullOrEmpty(vin) || (s.Vin ?? "").StartsWith(vin, StringComparison.OrdinalIgnoreCase)) &&
                 (string.IsNullOrEmpty(unitNumber) || s.UnitNumber == unitNumber)).ToList();
             var cloud = new List<SessionsSearchResult>();
-            if (_sharingOption != SharingOption.None && _sharingOption != SharingOption.NoSharing && (!string.IsNullOrEmpty(vin) || !string.IsNullOrEmpty(unitNumber)))
+            if (_sharingOption != SharingOption.None && _sharingOption != SharingOption.NoSharing && (vin != null || !string.IsNullOrEmpty(unitNumber)))
             {
                 var vehicleHistoryCloud = new VehicleHistoryCloud(_vehicleHistoryCollectionClient);
                 if (await vehicleHistoryCloud.IsAvailableAsync())
-                    cloud = string.IsNullOrEmpty(vin) ? await vehicleHistoryCloud.GetSessionsByUnitNumberAsync(unitNumber) : await vehicleHistoryCloud.GetSessionsByVinAsync(vin);
+                    cloud = vin == null ? await vehicleHistoryCloud.GetSessionsByUnitNumberAsync(unitNumber) : await vehicleHistoryCloud.GetSessionsByVinAsync(vin);
             }
             _summaryModels.Clear();
             _summaryModels.AddRange(local.Select(s => new VehicleHistorySessionSummaryModel(s, cloud.Any(c => c.Session == s.SessionId) ? SessionPresence.CloudAndLocal : SessionPresence.LocalStorage)));

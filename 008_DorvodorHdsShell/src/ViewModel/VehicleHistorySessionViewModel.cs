@@ -9,6 +9,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Dorvodor.Hds.Shell.VehicleHistorySync;
+using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud;
+using Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage;
+using Dorvodor.VehicleHistory.Data.Entries;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -104,8 +108,16 @@ namespace Dorvodor.Hds.Shell.ViewModel
             ViewActivatedCommand = viewActivatedCommand = new RelayCommand(LoadSession);
             ViewDeactivatedCommand = viewDeactivatedCommand = new RelayCommand(() => storage.ViewingCurrentSession = false);
             PrintSessionReportCommand = printSessionReportCommand = new RelayCommand(PrintSessionReport, () => EntryModels != null);
-            ShowReportCommand = showReportCommand = new RelayCommand<VehicleHistoryEntryModel>(e => Process.Start(FullPath(VehicleHistoryPaths.GetInstance().VehicleReports, e.Report.FileName)), e => e?.Report != null);
-            ShowRecordingCommand = showRecordingCommand = new RelayCommand<VehicleHistoryEntryModel>(e => playback.Start(FullPath(VehicleHistoryPaths.GetInstance().VehicleRecordings, e.Recording.FileName)), e => e?.Recording != null);
+            ShowReportCommand = showReportCommand = new RelayCommand<VehicleHistoryEntryModel>(async e =>
+            {
+                var file = await Locate(e, e.Report.FileName, e.EntryType == typeof(VehicleHistoryFullReportEntry) ? FileSource.FullReport : FileSource.TestResult, typeof(ReportFile));
+                if (file != null) Process.Start(file);
+            }, e => e?.Report != null);
+            ShowRecordingCommand = showRecordingCommand = new RelayCommand<VehicleHistoryEntryModel>(async e =>
+            {
+                var file = await Locate(e, e.Recording.FileName, e.EntryType == typeof(VehicleHistoryStopRecordingEntry) ? FileSource.StopRecording : FileSource.TestResult, typeof(RecordingFile));
+                if (file != null) playback.Start(file);
+            }, e => e?.Recording != null);
             ShowFaultsCommand = showFaultsCommand = new RelayCommand<VehicleHistoryEntryModel>(e =>
                 ServiceLocator.GetService<INavigationService>().NavigateTo<VehicleHistoryComponentsViewModel>().ComponentModels = Models(e.ModuleFaults), e => e?.FaultsAvailable == true);
             ShowComponentsCommand = showComponentsCommand = new RelayCommand<VehicleHistoryEntryModel>(e =>
@@ -117,11 +129,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// <summary>
         /// The chosen session's entries, as they were logged.
         /// </summary>
-        private void LoadSession()
+        private async void LoadSession()
         {
             if (VehicleHistorySessionSummaryModel == null)
                 return;
-            currentSession = storage.GetSession(VehicleHistorySessionSummaryModel.Session);
+            currentSession = VehicleHistorySessionSummaryModel.IsFromCloud
+                ? new VehicleSessionDtoToVehicleHistorySessionAdapter(await ServiceLocator.GetService<IVehicleHistoryCloud>().GetSessionAsync(VehicleHistorySessionSummaryModel.Session)).ToVehicleHistorySession()
+                : storage.GetSession(VehicleHistorySessionSummaryModel.Session);
             // The current session is the newest one while a vehicle is connected.
             var isCurrent = storage.ViewingCurrentSession = connectionService.ConnectVehicleState == Dorvodor.Hds.Shell.Entities.ConnectVehicleState.Success
                 && currentSession?.SessionId == storage.VehicleHistorySessionSummaries.LastOrDefault()?.SessionId;
@@ -144,6 +158,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private static List<VehicleHistoryComponentModel> Models(List<VehicleHistoryComponent> components) =>
             (components ?? new List<VehicleHistoryComponent>()).Select(c => new VehicleHistoryComponentModel(c)).ToList();
 
-        private static string FullPath(string folder, string fileName) => Path.IsPathRooted(fileName) ? fileName : Path.Combine(folder ?? "", fileName);
+        /// <summary>
+        /// An entry's file, from the cloud when it is not here.
+        /// </summary>
+        private System.Threading.Tasks.Task<string> Locate(VehicleHistoryEntryModel entry, string fileName, FileSource source, System.Type fileType) =>
+            new VehicleHistoryFileLocator(ServiceLocator.GetService<IVehicleHistoryCloud>(), ServiceLocator.GetService<IVehicleHistoryFilesLocalStorage>())
+                .LocateAsync(new FileLocationDetails(currentSession.SessionId, entry.EntryId, fileType, Path.GetFileName(fileName)), source);
     }
 }
