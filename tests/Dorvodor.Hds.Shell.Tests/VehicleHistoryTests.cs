@@ -220,5 +220,56 @@ namespace Dorvodor.Hds.Shell.Tests
                 SimpleIoc.Default.Register<IVehicleHistoryCloud>(() => new VehicleHistoryCloud(ServiceLocator.GetService<IVehicleHistoryHttpClient>()));
             }
         }
+
+        /// <summary>
+        /// The cloud, refusing the first uploads it is given.
+        /// </summary>
+        class FlakyCloud : IVehicleHistoryCloud
+        {
+            readonly VehicleHistoryCloud cloud;
+            int refusals;
+            public readonly System.Collections.Generic.List<int> Batches = new System.Collections.Generic.List<int>();
+            public FlakyCloud(VehicleHistoryCloud cloud, int refusals) { this.cloud = cloud; this.refusals = refusals; }
+            public System.Threading.Tasks.Task<bool> UploadAsync(System.Collections.Generic.IEnumerable<VehicleHistorySessionSync> syncs)
+            {
+                Batches.Add(syncs.Count());
+                if (refusals-- > 0) throw new System.Net.Http.HttpRequestException("refused");
+                return cloud.UploadAsync(syncs);
+            }
+            public System.Threading.Tasks.Task<bool> IsAvailableAsync() => cloud.IsAvailableAsync();
+            public System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<string>> ComputeUnsyncedDeltaAsync(System.Collections.Generic.IEnumerable<string> ids) => cloud.ComputeUnsyncedDeltaAsync(ids);
+            public System.Threading.Tasks.Task<System.Collections.Generic.List<VinSearchResult>> SearchVinsAsync(string vinStart) => cloud.SearchVinsAsync(vinStart);
+            public System.Threading.Tasks.Task<System.Collections.Generic.List<SessionsSearchResult>> GetSessionsByVinAsync(string vin) => cloud.GetSessionsByVinAsync(vin);
+            public System.Threading.Tasks.Task<System.Collections.Generic.List<SessionsSearchResult>> GetSessionsByUnitNumberAsync(string unitNumber) => cloud.GetSessionsByUnitNumberAsync(unitNumber);
+            public System.Threading.Tasks.Task<VehicleSessionDto> GetSessionAsync(string id) => cloud.GetSessionAsync(id);
+            public System.Threading.Tasks.Task<VehicleHistoryFile> DownloadStopRecordingFileAsync(string s, string e) => cloud.DownloadStopRecordingFileAsync(s, e);
+            public System.Threading.Tasks.Task<VehicleHistoryFile> DownloadTestResultRecordingFileAsync(string s, string e) => cloud.DownloadTestResultRecordingFileAsync(s, e);
+            public System.Threading.Tasks.Task<VehicleHistoryFile> DownloadFullReportFileAsync(string s, string e) => cloud.DownloadFullReportFileAsync(s, e);
+            public System.Threading.Tasks.Task<VehicleHistoryFile> DownloadTestResultReportFileAsync(string s, string e) => cloud.DownloadTestResultReportFileAsync(s, e);
+        }
+
+        [Fact]
+        public async System.Threading.Tasks.Task SyncRetriesABatchUpToTheLimitThenReportsIt()
+        {
+            var log = ServiceLocator.GetService<IActivityLogService>();
+            for (var i = 0; i < 3; i++)
+            {
+                log.CreateActivityLogForCurrentSession();
+                log.AddLogNote("session " + i);
+            }
+            var retried = new FlakyCloud(new VehicleHistoryCloud(new VehicleHistoryHttpClient(StartCloud(), new RequestMetadata(Token))), 2);
+            var (session, _) = Sync(retried);
+            await session.RunAsync();
+            Assert.Equal(0, session.Result);
+            Assert.Equal(retried.Batches[0], retried.Batches[2]);
+            Assert.All(retried.Batches, size => Assert.InRange(size, 1, 2));
+
+            var failing = new FlakyCloud(new VehicleHistoryCloud(new VehicleHistoryHttpClient(StartCloud(), new RequestMetadata(Token))), 3);
+            var (failed, report) = Sync(failing);
+            await failed.RunAsync();
+            Assert.Equal(3, failed.Result);
+            Assert.Equal(3, failing.Batches.Count);
+            Assert.Contains("failed after 3 attempts", File.ReadAllText(report));
+        }
     }
 }
