@@ -35,11 +35,13 @@ namespace Dorvodor.Hds.Shell
             DialogService.Register(nameof(View.Ralvomex.RalvomexSsoAuthorizationView), () => new View.Ralvomex.RalvomexSsoAuthorizationView());
             var oemLauncherConfiguration = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "OEMLauncherConfiguration.xml");
             if (System.IO.File.Exists(oemLauncherConfiguration)) SimpleIoc.GetInstance<IOemApplicationService>().LoadApplicationConfiguration(oemLauncherConfiguration);
+            DialogService.Register(nameof(VehicleHistorySharingOptionsView), () => new VehicleHistorySharingOptionsView());
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;
             mainWindow.Show();
             mainWindow.Vm.ShowHome();
+            VehicleHistorySync.VehicleHistorySyncService.Instance.Start();
         }
 
         protected override void OnExit(ExitEventArgs e)

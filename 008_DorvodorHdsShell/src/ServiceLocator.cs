@@ -70,6 +70,20 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<IRepairConnectJ1939>(() => repairConnectLookups.Value);
             ioc.Register<IRepairConnectObd2>(() => repairConnectLookups.Value);
             ioc.Register<IRepairConnectOem>(() => repairConnectLookups.Value);
+            ioc.Register<IActivityLogService, ActivityLogService>();
+            ioc.Register<Repositories.IUnitNumberRepository>(() => new Repositories.UnitNumberRepository(System.IO.Path.Combine(Paths.CommonApplicationData, "UnitNumbers.dat"), System.Text.Encoding.UTF8.GetBytes(System.Environment.MachineName)));
+            ioc.Register<IUnitNumberService, TelnezoUnitNumberService>();
+            ioc.Register<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>(() => new VehicleHistoryApi.Client.VehicleHistoryHttpClient(Properties.Settings.Default.VehicleHistoryApiUrl));
+            ioc.Register<VehicleHistorySync.Sharing.ISharingApiCloud>(() => new VehicleHistorySync.Sharing.SharingApiCloud((VehicleHistoryApi.Client.VehicleHistoryHttpClient)ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
+            ioc.Register(() => new VehicleHistoryConnectionService(ioc.GetInstance<ISettingsService>(), ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
+            ioc.Register<VehicleHistorySync.Cloud.IVehicleHistoryCloud>(() => new VehicleHistorySync.Cloud.VehicleHistoryCloud(ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
+            ioc.Register<VehicleHistorySync.LocalStorage.IVehicleHistoryLocalStorage>(() => (VehicleHistoryStorageService)ioc.GetInstance<IVehicleHistoryStorageService>());
+            ioc.Register<VehicleHistorySync.LocalStorage.IVehicleHistoryFilesLocalStorage>(() => (VehicleHistoryStorageService)ioc.GetInstance<IVehicleHistoryStorageService>());
+            ioc.Register<VehicleHistorySync.ISyncFailuresReportingConfiguration>(() =>
+            {
+                var writer = new VehicleHistorySync.SyncFailuresFileWriter(System.IO.Path.Combine(Paths.CommonApplicationData, "VehicleHistory", "SyncFailures.log"));
+                return new VehicleHistorySync.SyncFailuresReportingConfiguration(new[] { writer }, new[] { writer }, new[] { writer });
+            });
         }
     }
 }

@@ -425,6 +425,13 @@ namespace Dorvodor.Hds.Shell.Properties
 			get
 			{
 				return (string)this[nameof(M1NativeAccessId)];
+		[DefaultSettingValue("https://vehiclehistory.vendor.example")]
+		[DebuggerNonUserCode]
+		public string VehicleHistoryApiUrl
+		{
+			get
+			{
+				return (string)this[nameof(VehicleHistoryApiUrl)];
 			}
 		}
 
@@ -454,6 +461,13 @@ namespace Dorvodor.Hds.Shell.Properties
 			get
 			{
 				return (string)this[nameof(RepairConnectServiceUrl)];
+		[DefaultSettingValue("Certificates\\")]
+		[DebuggerNonUserCode]
+		public string SessionSharingSSLCertificatePath
+		{
+			get
+			{
+				return (string)this[nameof(SessionSharingSSLCertificatePath)];
 			}
 		}
 
