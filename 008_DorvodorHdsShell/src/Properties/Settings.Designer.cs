@@ -418,20 +418,6 @@ namespace Dorvodor.Hds.Shell.Properties
 			get
 			{
 				return (string)this[nameof(CylatoWebServiceUrl)];
-		[DefaultSettingValue("")]
-		[DebuggerNonUserCode]
-		public string M1NativeAccessId
-		{
-			get
-			{
-				return (string)this[nameof(M1NativeAccessId)];
-		[DefaultSettingValue("https://vehiclehistory.vendor.example")]
-		[DebuggerNonUserCode]
-		public string VehicleHistoryApiUrl
-		{
-			get
-			{
-				return (string)this[nameof(VehicleHistoryApiUrl)];
 			}
 		}
 
@@ -443,6 +429,21 @@ namespace Dorvodor.Hds.Shell.Properties
 			get
 			{
 				return (string)this[nameof(MirabexWebServiceUrl)];
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("")]
+		[DebuggerNonUserCode]
+		public string M1NativeAccessId
+		{
+			get
+			{
+				return (string)this[nameof(M1NativeAccessId)];
+			}
+		}
+
+		[ApplicationScopedSetting]
 		[DefaultSettingValue("")]
 		[DebuggerNonUserCode]
 		public string M1NativeAccessSecret
@@ -461,6 +462,21 @@ namespace Dorvodor.Hds.Shell.Properties
 			get
 			{
 				return (string)this[nameof(RepairConnectServiceUrl)];
+			}
+		}
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://vehiclehistory.vendor.example")]
+		[DebuggerNonUserCode]
+		public string VehicleHistoryApiUrl
+		{
+			get
+			{
+				return (string)this[nameof(VehicleHistoryApiUrl)];
+			}
+		}
+
+		[ApplicationScopedSetting]
 		[DefaultSettingValue("Certificates\\")]
 		[DebuggerNonUserCode]
 		public string SessionSharingSSLCertificatePath
