@@ -11,8 +11,15 @@ namespace Dorvodor.Hds.Shell.View
     /// <summary>
     /// Interaction logic for LiveDataView.xaml
     /// </summary>
-    public class LiveDataView : UserControl
+    public partial class LiveDataView : UserControl
     {
+        public LiveDataView()
+        {
+            InitializeComponent();
+            Loaded += (s, e) => ViewModel?.ViewActivatedCommand.Execute(null);
+            Unloaded += (s, e) => ViewModel?.ViewDeactivatedCommand.Execute(null);
+        }
+
         #region Fields
 
         private readonly DispatcherTimer _scrollcheckTimer;

@@ -30,6 +30,29 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private Action closeAction;
         #endregion
 
+        /// <summary>
+        /// Message tokens of a find step; the live data page answers with the result text, null when nothing matches.
+        /// </summary>
+        public const string FindNext = "FindNext";
+        public const string FindPrevious = "FindPrevious";
+
+        public FindDatapointViewModel()
+        {
+            FindNextCommand = new RelayCommand(() => Find(FindNext));
+            FindPreviousCommand = new RelayCommand(() => Find(FindPrevious));
+            CloseCommand = new RelayCommand(() => CloseAction?.Invoke());
+        }
+
+        private void Find(string token)
+        {
+            MessengerInstance.Send(new GalaSoft.MvvmLight.Messaging.NotificationMessageAction<string>(FindText, result =>
+            {
+                FoundMatches = result != null;
+                FindResult = result ?? Strings.NoDataAvailable;
+                RaisePropertyChanged(nameof(FindResult));
+            }), token);
+        }
+
         #region Command properties
         /// <summary>
         /// Gets CloseCommand.

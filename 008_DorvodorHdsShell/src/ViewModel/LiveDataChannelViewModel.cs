@@ -52,8 +52,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // The unit is appended only when a datapoint with a unit exists. For example,
                 // "Speed" with unit "mph" gives "Speed (mph)"; otherwise the title is the bare
                 // channel name.
-                if (_datapoint != null && _datapoint.UnitOfMeasure != null)
-                    return _channelName + " (" + _datapoint.UnitOfMeasure + ")";
+                if (_datapoint != null && _datapoint.Units != null)
+                    return _channelName + " (" + _datapoint.Units + ")";
                 else
                     return _channelName;
             }

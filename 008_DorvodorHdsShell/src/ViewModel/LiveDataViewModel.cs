@@ -10,6 +10,8 @@ using Dorvodor.Xvds;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
+using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Registration.Api;
 using System.Windows;
 using System.Windows.Threading;
@@ -62,6 +64,176 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private int registeredDatapointsIndexer;
         private string scrollMode;
         private bool isSearchMode;
+
+        public LiveDataViewModel()
+        {
+            xvdsClient = ServiceLocator.GetService<IXvdsClient>();
+            moduleService = ServiceLocator.GetService<IModuleService>();
+            connectionService = ServiceLocator.GetService<IConnectionService>();
+            datapointService = ServiceLocator.GetService<IDatapointService>();
+            recordingService = ServiceLocator.GetService<IRecordingService>();
+            logService = ServiceLocator.GetService<ILogService>();
+            accessLevelService = ServiceLocator.GetService<IAccessLevelService>();
+            quickListService = ServiceLocator.GetService<IQuickListService>();
+            categories = new List<CategoryModel>();
+            Modules = new ObservableCollection<ModuleModel>();
+            registeredDatapoints = new List<DatapointModel>();
+            GraphText = Strings.Graph;
+            RecordText = Strings.StartRecording;
+            ViewActivatedCommand = new RelayCommand(OnViewActivated);
+            ViewDeactivatedCommand = new RelayCommand(OnViewDeactivated);
+            FindCommand = new RelayCommand(() =>
+            {
+                IsSearchMode = true;
+                var find = ViewModelLocator.FindDatapointViewModel;
+                var window = new View.FindDatapointView { DataContext = find, Owner = Application.Current?.MainWindow };
+                find.CloseAction = window.Close;
+                window.Show();
+            });
+            PrintCommand = new RelayCommand(() => ServiceLocator.GetService<IPrintReportService>().Print(PrintReportType.Live));
+            GraphCommand = new RelayCommand(() =>
+            {
+                var graph = ServiceLocator.GetService<INavigationService>().NavigateTo<LiveGraphViewModel>();
+                graph.DataSeries = registeredDatapoints.Where(d => d.IsSelectedForGraph).ToList();
+            });
+            ClearAllCommand = new RelayCommand(() =>
+            {
+                foreach (var datapoint in registeredDatapoints)
+                {
+                    datapoint.IsSelected = false;
+                    datapoint.IsSelectedForGraph = false;
+                }
+                DatapointsSelectedForGraphing = false;
+            });
+            CategoryInViewCommand = new RelayCommand<CategoryModelEventArgs>(e => Subscribe(e.Category, true));
+            CategoryOutOfViewCommand = new RelayCommand<CategoryModelEventArgs>(e => Subscribe(e.Category, false));
+            ScrollStartedCommand = new RelayCommand(() => scrollMode = nameof(ScrollStartedCommand));
+            ScrollStoppedCommand = new RelayCommand(() => scrollMode = null);
+            MessengerInstance.Register<NotificationMessage<string>>(this, m =>
+            {
+                if (m.Notification == EnterCategoryNameViewModel.CategoryNameEntered) SaveCustomCategory(m.Content);
+            });
+            MessengerInstance.Register<NotificationMessageAction<string>>(this, FindDatapointViewModel.FindNext, m => m.Execute(Find(m.Notification, 1)));
+            MessengerInstance.Register<NotificationMessageAction<string>>(this, FindDatapointViewModel.FindPrevious, m => m.Execute(Find(m.Notification, -1)));
+        }
+
+        /// <summary>
+        /// The datapoint the last find stopped at, for the view to bring into sight.
+        /// </summary>
+        public DatapointModel FoundDatapoint { get; private set; }
+
+        /// <summary>
+        /// Lists each module's data categories and the saved custom categories, and subscribes them.
+        /// </summary>
+        private void OnViewActivated()
+        {
+            Modules.Clear();
+            categories.Clear();
+            registeredDatapoints.Clear();
+            foreach (var module in xvdsClient.Modules)
+            {
+                var moduleModel = new ModuleModel(module, false) { AccessLevel = accessLevelService.GetAccessLevel(module) };
+                moduleModel.Categories = new ObservableCollection<CategoryModel>(
+                    module.GetCategories(XvdsCategoryType.DataList).Select(c => new CategoryModel(c, OnDatapointRecordSelected)));
+                if (Modules.Count == 0)
+                {
+                    foreach (var custom in ServiceLocator.GetService<ICustomCategoryService>().GetSavedCategories(d => OnDatapointRecordSelected((DatapointModel)d, ((DatapointModel)d).IsSelected)))
+                    {
+                        moduleModel.Categories.Insert(0, custom);
+                    }
+                }
+                Modules.Add(moduleModel);
+                categories.AddRange(moduleModel.Categories);
+            }
+            xvdsClient.DatapointReceived += OnDatapointReceived;
+            foreach (var category in categories)
+            {
+                Subscribe(category, true);
+            }
+        }
+
+        private void OnViewDeactivated()
+        {
+            xvdsClient.DatapointReceived -= OnDatapointReceived;
+            foreach (var category in categories)
+            {
+                Subscribe(category, false);
+            }
+        }
+
+        private void Subscribe(CategoryModel category, bool subscribe)
+        {
+            foreach (var group in category.Datapoints.Where(d => d.Datapoint != null).GroupBy(d => d.Datapoint.Module))
+            {
+                if (subscribe)
+                {
+                    foreach (var datapoint in group.Except(registeredDatapoints).ToList())
+                    {
+                        registeredDatapoints.Add(datapoint);
+                        datapoint.PropertyChanged += (s, e) =>
+                        {
+                            if (e.PropertyName == nameof(DatapointModel.IsSelectedForGraph)) DatapointsSelectedForGraphing = registeredDatapoints.Any(d => d.IsSelectedForGraph);
+                        };
+                    }
+                    datapointService.SubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+                }
+                else
+                {
+                    registeredDatapoints.RemoveAll(d => group.Contains(d));
+                    datapointService.UnsubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+                }
+            }
+        }
+
+        private void OnDatapointReceived(object sender, DatapointReceivedEventArgs e)
+        {
+            foreach (var datapoint in registeredDatapoints.Where(d => d.Id == e.Datapoint.Id && d.Datapoint.Module == e.Datapoint.Module).ToList())
+            {
+                datapoint.UpdateDatapointValue(e.Datapoint);
+            }
+        }
+
+        /// <summary>
+        /// A row chosen for recording joins the datapoints a recording takes; graphing follows the graph selections.
+        /// </summary>
+        private void OnDatapointRecordSelected(DatapointModel datapoint, bool selected)
+        {
+            var recorded = registeredDatapoints.Where(d => d.IsSelected).Select(d => d.Datapoint).Distinct().ToList();
+            recordingService.Datapoints = recorded.Count > 0 ? recorded : null;
+        }
+
+        /// <summary>
+        /// Saves the rows selected for recording as a custom category of that name.
+        /// </summary>
+        private void SaveCustomCategory(string name)
+        {
+            var category = new CategoryModel(name);
+            foreach (var datapoint in registeredDatapoints.Where(d => d.IsSelected).GroupBy(d => d.Datapoint).Select(g => g.First()))
+            {
+                category.Datapoints.Add(new DatapointModel(datapoint.Datapoint, OnDatapointRecordSelected));
+            }
+            ServiceLocator.GetService<ICustomCategoryService>().Save(category);
+            Modules.FirstOrDefault()?.Categories.Insert(0, category);
+            categories.Add(category);
+            Subscribe(category, true);
+        }
+
+        /// <summary>
+        /// Steps from the last found row to the next (or previous) whose description holds the text; returns the count found.
+        /// </summary>
+        private string Find(string text, int step)
+        {
+            var matches = registeredDatapoints.Where(d => !string.IsNullOrEmpty(text) && (d.Description ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            if (matches.Count == 0)
+            {
+                FoundDatapoint = null;
+                return null;
+            }
+            registeredDatapointsIndexer = ((FoundDatapoint == null ? (step > 0 ? -1 : 0) : matches.IndexOf(FoundDatapoint)) + step + matches.Count) % matches.Count;
+            FoundDatapoint = matches[registeredDatapointsIndexer];
+            RaisePropertyChanged(nameof(FoundDatapoint));
+            return string.Format(Strings.FoundXDatapoints, matches.Count);
+        }
 
         public ObservableCollection<ModuleModel> Modules { get; }
 

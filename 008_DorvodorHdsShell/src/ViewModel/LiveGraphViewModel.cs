@@ -13,7 +13,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Data.Model;
-using XvdsConstants = Dorvodor.Xvds.Constants;
+using XvdsConstants = Dorvodor.Xvds.XvdsConstants;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -33,8 +33,18 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private List<DatapointModel> _dataSeries;
         private ObservableCollection<LiveDataChannelViewModel> _channelVms;
 
+        public LiveGraphViewModel()
+        {
+            _xvdsClient = ServiceLocator.GetService<IXvdsClient>();
+            _datapointService = ServiceLocator.GetService<IDatapointService>();
+            _moduleService = ServiceLocator.GetService<IModuleService>();
+            _recordingService = ServiceLocator.GetService<IRecordingService>();
+            _timer = new Timer(_ => ReadDatapoints());
+            _channelVms = new ObservableCollection<LiveDataChannelViewModel>();
+        }
+
         public List<DatapointModel> DataSeries
-        { get { return _dataSeries; } set { _dataSeries = value; }}
+        { get { return _dataSeries; } set { _dataSeries = value; ChannelViewModels = new ObservableCollection<LiveDataChannelViewModel>(value.Select(CreateChannel)); RaisePropertyChanged(nameof(ChannelViewModels)); }}
         public RelayCommand ViewActivatedCommand => _viewActivatedCommand ?? (_viewActivatedCommand = new RelayCommand(
             () =>
             {
@@ -60,6 +70,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             () =>
             {
                 _xvdsClient.DatapointReceived -= XvdsClient_DatapointReceived;
+                _timer.Change(Timeout.Infinite, Timeout.Infinite);
             }));
 
         public ObservableCollection<LiveDataChannelViewModel> ChannelViewModels
@@ -75,7 +86,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
            
             foreach (var module in datapointModels.Select(dp=> _xvdsClient.Modules.FirstOrDefault(m => m.ShortName == dp.ModuleShortName)).Where(m => m != null))
             {
-                _xvdsClient.Connect(module);
+                if (!module.Registered) module.Register();
             }
         }
 
@@ -112,6 +123,44 @@ namespace Dorvodor.Hds.Shell.ViewModel
             }
             // Asks the chart surface to redraw even when the append above failed.
             channelVm.ChannelDataSeries.InvalidateParentSurface();
+        }
+
+        /// <summary>
+        /// Number of points each channel shows; every new value pushes the oldest out.
+        /// </summary>
+        private const int ChannelLength = 100;
+
+        private static readonly System.Windows.Media.Color[] SeriesColors =
+            { System.Windows.Media.Colors.Red, System.Windows.Media.Colors.Blue, System.Windows.Media.Colors.Green, System.Windows.Media.Colors.Orange, System.Windows.Media.Colors.Purple };
+
+        private LiveDataChannelViewModel CreateChannel(DatapointModel datapoint, int index)
+        {
+            var series = new XyDataSeries<double, double>();
+            long now = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds;
+            for (int i = 0; i < ChannelLength; i++)
+            {
+                series.Append(now - (ChannelLength - i) * XvdsConstants.ReadInterval, 0);
+            }
+            return new LiveDataChannelViewModel
+            {
+                ChannelName = datapoint.Description,
+                Datapoint = datapoint.Datapoint,
+                ChannelDataSeries = series,
+                SeriesColor = SeriesColors[index % SeriesColors.Length],
+            };
+        }
+
+        /// <summary>
+        /// Reads each channel's value and adds it as if the engine had sent it.
+        /// </summary>
+        private void ReadDatapoints()
+        {
+            foreach (var channel in _channelVms.Where(c => c.Datapoint != null).ToList())
+            {
+                channel.Datapoint.UpdateAttributes(DatapointAttributes.Value);
+                if (!double.TryParse(channel.Datapoint.Value, out _)) continue;
+                XvdsClient_DatapointReceived(this, new DatapointReceivedEventArgs(channel.Datapoint));
+            }
         }
 
         private void StartReading()

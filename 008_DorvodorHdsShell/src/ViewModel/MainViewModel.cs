@@ -41,6 +41,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             MainToolbarViewModel = ViewModelLocator.ViewModel<MainToolbarViewModel>();
             vehicleCommands = new List<CommandViewModel>
             {
+                Menu<LiveDataViewModel>(Strings.LiveData),
             };
             settingsCommands = new List<CommandViewModel>
             {

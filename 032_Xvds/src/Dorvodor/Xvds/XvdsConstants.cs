@@ -36,5 +36,10 @@ namespace Dorvodor.Xvds
 		/// Registration result telling that the registration has to be edited.
 		/// </summary>
 		public const Int32 XVDS_S_EDIT_REQUIRED = 100;
+
+		/// <summary>
+		/// Milliseconds between reads of live values for a chart
+		/// </summary>
+		public const Int32 ReadInterval = 200;
 	}
 }

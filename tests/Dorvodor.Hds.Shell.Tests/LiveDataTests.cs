@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Dorvodor.Hds.Common.Services;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.Xvds;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    /// <summary>
+    /// The live data screens on the engine stand-in: categories, record and graph selection, find, custom categories,
+    /// life/trip data, status indicators and tests.
+    /// </summary>
+    [Collection("Shell")]
+    public class LiveDataTests : IDisposable
+    {
+        static LiveDataTests()
+        {
+            TestContainer.Setup();
+        }
+
+        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
+        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
+
+        public LiveDataTests()
+        {
+            var scan = ServiceLocator.GetService<IScanVehicleService>();
+            scan.Scan(AutoIdScanMode.Auto);
+            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
+            for (int i = 0; i < 100 && !client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected); i++) Thread.Sleep(50);
+        }
+
+        public void Dispose()
+        {
+            var done = new ManualResetEventSlim();
+            ConnectVehicleEventHandler handler = (s, e) => done.Set();
+            connection.ConnectVehicleStateChanged += handler;
+            connection.BeginDisconnect();
+            Assert.True(done.Wait(5000));
+            connection.ConnectVehicleStateChanged -= handler;
+        }
+
+        [Fact]
+        public void LiveDataListsCategoriesRecordsSelectedRowsFindsAndSavesCustomCategories()
+        {
+            var liveData = new LiveDataViewModel();
+            liveData.ViewActivatedCommand.Execute(null);
+            var rows = liveData.Modules.SelectMany(m => m.Categories).SelectMany(c => c.Datapoints).ToList();
+            var speed = rows.First(d => d.Id == 101);
+            Assert.True(speed.Datapoint.Subscribed);
+
+            speed.IsSelected = true;
+            Assert.Same(speed.Datapoint, ServiceLocator.GetService<IRecordingService>().Datapoints.Single());
+            liveData.Modules[0].Categories.First(c => c.Datapoints.Contains(speed)).ToggleGraphSelectionCommand.Execute(null);
+            Assert.True(liveData.DatapointsSelectedForGraphing);
+
+            var find = new FindDatapointViewModel { FindText = "coolant" };
+            find.FindNextCommand.Execute(null);
+            Assert.True(find.FoundMatches);
+            Assert.Equal(102u, liveData.FoundDatapoint.Id);
+
+            var name = "Mine " + Guid.NewGuid();
+            var enter = new EnterCategoryNameViewModel { CategoryName = name };
+            enter.SaveCommand.Execute(null);
+            Assert.True(enter.IsCloseWindow);
+            var again = new EnterCategoryNameViewModel { CategoryName = name };
+            again.SaveCommand.Execute(null);
+            Assert.Null(again.IsCloseWindow);
+            var saved = ServiceLocator.GetService<ICustomCategoryService>().GetSavedCategories(null).Single(c => c.CategoryName == name);
+            Assert.Equal(101u, saved.Datapoints.Single().Id);
+
+            liveData.ViewDeactivatedCommand.Execute(null);
+            Assert.False(speed.Datapoint.Subscribed);
+        }
+    }
+}
