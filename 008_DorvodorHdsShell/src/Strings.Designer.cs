@@ -2789,5 +2789,17 @@ namespace Dorvodor.Hds.Shell {
                 return ResourceManager.GetString("Zone", Strings.InstanceHolder117);
             }
         }
+        
+        public static string TestDescription {
+            get {
+                return ResourceManager.GetString("TestDescription", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string TestWillNotBeRecorded {
+            get {
+                return ResourceManager.GetString("TestWillNotBeRecorded", Strings.InstanceHolder117);
+            }
+        }
     }
 }

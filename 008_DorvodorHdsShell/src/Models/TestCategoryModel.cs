@@ -20,6 +20,13 @@ namespace Dorvodor.Hds.Shell.Models
 
         #endregion Fields
 
+        public TestCategoryModel(IXvdsCategory category, System.Collections.Generic.IEnumerable<TestModel> tests)
+        {
+            _category = category;
+            _description = category.Description;
+            _tests = new ObservableCollection<TestModel>(tests);
+        }
+
         #region Properties
 
         public String Description => _description;

@@ -28,6 +28,20 @@ namespace Dorvodor.Hds.Shell.Models
         private Dictionary<string, string> _calibrationValues;
         #endregion Fields
 
+        public TestModel()
+        {
+        }
+
+        /// <summary>
+        /// A test of a module: its test datapoint.
+        /// </summary>
+        public TestModel(Dorvodor.Xvds.IXvdsDatapoint test)
+        {
+            Name = test.Name;
+            _description = test.LongDescription;
+            _datapointModel = new DatapointModel(test);
+        }
+
         #region Properties
 
         public string Description => _description;
@@ -69,6 +83,16 @@ namespace Dorvodor.Hds.Shell.Models
         /// Gets or sets the category of calibrations this test stands for.
         /// </summary>
         public CategoryModel TestCategory { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether running the test starts a recording.
+        /// </summary>
+        public bool CanBeRecorded { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets the VIN the test belongs to; blank for any vehicle.
+        /// </summary>
+        public string Vin { get; set; }
         #endregion Properties
     }
 }

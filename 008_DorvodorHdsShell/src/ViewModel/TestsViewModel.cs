@@ -10,6 +10,7 @@ using Dorvodor.Hds.Shell.View.Dialogs;
 using Dorvodor.Xvds;
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Controls;
 
@@ -40,15 +41,38 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private bool _displayPlugin;
         private bool _isInfoButtonVisible;
 
+        public TestsViewModel()
+        {
+            _xvdsClient = ServiceLocator.Current.GetInstance<IXvdsClient>();
+            _connectionService = ServiceLocator.Current.GetInstance<IConnectionService>();
+            _moduleService = ServiceLocator.Current.GetInstance<IModuleService>();
+            _guiExtensionService = ServiceLocator.Current.GetInstance<IGuiExtensionService>();
+            _navigationService = ServiceLocator.Current.GetInstance<INavigationService>();
+            _accessLevelService = ServiceLocator.Current.GetInstance<IAccessLevelService>();
+            LoadTests();
+        }
+
+        /// <summary>
+        /// Lists the test datapoints of each connected module's test categories.
+        /// </summary>
+        private void LoadTests()
+        {
+            _testCategories = new ObservableCollection<TestCategoryModel>(_xvdsClient.Modules
+                .SelectMany(m => m.GetCategories(XvdsCategoryType.Tests))
+                .Select(c => new TestCategoryModel(c, c.Datapoints.Select(d => new TestModel(d)))));
+            TestsAvailable = _testCategories.Any(c => c.Tests.Count > 0);
+            RaisePropertyChanged(nameof(TestCategoryModels));
+        }
+
         public RelayCommand<TestModel> TestSelectedCommand => _testSelectedCommand ?? (_testSelectedCommand = new RelayCommand<TestModel>(
             model =>
             {
                 var recordingService = ServiceLocator.Current.GetInstance<IRecordingService>();
                 // While a session is recording, the user is warned first. A dialog result of true
                 // or null proceeds, and only an explicit false cancels.
-                if (recordingService.Recording)
+                if (recordingService.IsRecording)
                 {
-                    var vm = new CautionScreenViewModel(StringResources.CAUTION, StringResources.TEST_WILL_NOT_BE_RECORDED);
+                    var vm = new CautionScreenViewModel(Strings.Caution, Strings.TestWillNotBeRecorded);
                     var result = new Caution(vm).ShowDialog();
                     if (result != false)
                         ExecuteTest(model);
@@ -65,6 +89,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // Re-reads the running state on activation, because a test may have started or
                 // ended while this view was hidden.
                 _isTestRunning = _guiExtensionService.IsTestRunning;
+                if (!_isTestRunning) LoadTests();
             }));
 
         public RelayCommand ViewDeactivatedCommand => _viewDeactivatedCommand ?? (_viewDeactivatedCommand = new RelayCommand(
@@ -97,11 +122,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
             }
         }
 
-        public UserControl PluginView { get; set; }
+        public UserControl PluginView { get => _pluginControl; set => Set(ref _pluginControl, value); }
         public RelayCommand ShowInfoTextCommand => new RelayCommand(() =>
         {
-            MessageService.ShowWhiteQueryModalWindow(string.Format(StringResources.TEST_DESCRIPTION, _selectedTestModel.Name, _selectedTestModel.Description),
-                Strings.TEST_NAME_DESCRIPTION, nameof(Caution), view =>
+            MessageService.ShowWhiteQueryModalWindow(string.Format(Strings.TestDescription, _selectedTestModel.Name, _selectedTestModel.Description),
+                Strings.TestInformationTitle, nameof(Caution), view =>
                 {
                 });
         });
@@ -115,10 +140,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
             // Recording starts automatically only if it is not already running, the test allows
             // recording, and the test VIN is blank, the connected VIN is blank, or the two VINs
             // match.
-            if (recordingService.Recording == false
+            if (recordingService.IsRecording == false
             && testModel.CanBeRecorded
-            && (string.IsNullOrWhiteSpace(testModel.Vin) || string.IsNullOrWhiteSpace(_connectionService.Vin) || _connectionService.Vin == testModel.Vin))
-                await recordingService.StartRecordingAsync();
+            && (string.IsNullOrWhiteSpace(testModel.Vin) || string.IsNullOrWhiteSpace(_moduleService.Vin) || _moduleService.Vin == testModel.Vin))
+                recordingService.StartRecording(StartRecordingReason.Test);
 
             // Tests are matched to client tests by name, and only the first match is run.
             foreach (var test in _xvdsClient.Tests)
