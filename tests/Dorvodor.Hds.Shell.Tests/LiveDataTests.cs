@@ -76,5 +76,19 @@ namespace Dorvodor.Hds.Shell.Tests
             liveData.ViewDeactivatedCommand.Execute(null);
             Assert.False(speed.Datapoint.Subscribed);
         }
+
+        [Fact]
+        public void LifeTripDataShowsEachModulesTripDatapointsWithTheirValues()
+        {
+            var lifeTrip = new LifeTripDataViewModel();
+            lifeTrip.ViewActivatedCommand.Execute(null);
+            var trip = lifeTrip.Modules.SelectMany(m => m.Categories).SelectMany(c => c.Datapoints).First(d => d.Id == 105);
+            Assert.True(trip.Datapoint.Subscribed);
+            for (int i = 0; i < 100 && string.IsNullOrEmpty(trip.ValueWithUnit); i++) Thread.Sleep(50);
+            Assert.False(string.IsNullOrEmpty(trip.ValueWithUnit));
+
+            lifeTrip.ViewDeactivatedCommand.Execute(null);
+            Assert.False(trip.Datapoint.Subscribed);
+        }
     }
 }

@@ -6,6 +6,8 @@ using Dorvodor.Xvds;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
+using Dorvodor.Hds.Common.Models;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -44,6 +46,65 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// </summary>
         private Guid moduleKey;
         #endregion
+
+        public LifeTripDataViewModel()
+        {
+            xvdsService = ServiceLocator.GetService<IXvdsClient>();
+            moduleService = ServiceLocator.GetService<IModuleService>();
+            connectionService = ServiceLocator.GetService<IConnectionService>();
+            datapointService = ServiceLocator.GetService<IDatapointService>();
+            logService = ServiceLocator.GetService<ILogService>();
+            accessLevelService = ServiceLocator.GetService<IAccessLevelService>();
+            categoryModels = new List<Models.CategoryModel>();
+            modules = new ObservableCollection<Models.ModuleModel>();
+            ViewActivatedCommand = new RelayCommand(() =>
+            {
+                modules.Clear();
+                categoryModels.Clear();
+                foreach (var module in xvdsService.Modules)
+                {
+                    var trip = new Models.CategoryModel(Strings.TripData);
+                    foreach (var datapoint in moduleService.GetTripDatapoints(module))
+                    {
+                        datapoint.UpdateDescriptions();
+                        trip.Datapoints.Add(new DatapointModel(datapoint, null));
+                    }
+                    if (trip.Datapoints.Count == 0) continue;
+                    modules.Add(new Models.ModuleModel(module, false) { Categories = new ObservableCollection<Models.CategoryModel> { trip } });
+                    categoryModels.Add(trip);
+                }
+                xvdsService.DatapointReceived += OnDatapointReceived;
+                categoryModels.ForEach(c => Subscribe(c, true));
+            });
+            ViewDeactivatedCommand = new RelayCommand(() =>
+            {
+                xvdsService.DatapointReceived -= OnDatapointReceived;
+                categoryModels.ForEach(c => Subscribe(c, false));
+            });
+            CategoryInViewCommand = new RelayCommand<Entities.CategoryModelEventArgs>(e => Subscribe(e.Category, true));
+            CategoryOutOfViewCommand = new RelayCommand<Entities.CategoryModelEventArgs>(e => Subscribe(e.Category, false));
+            ScrollStartedCommand = new RelayCommand(() => { });
+            ScrollStoppedCommand = new RelayCommand(() => { });
+        }
+
+        private void Subscribe(Models.CategoryModel category, bool subscribe)
+        {
+            foreach (var group in category.Datapoints.GroupBy(d => d.Datapoint.Module))
+            {
+                if (subscribe)
+                    datapointService.SubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+                else
+                    datapointService.UnsubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+            }
+        }
+
+        private void OnDatapointReceived(object sender, DatapointReceivedEventArgs e)
+        {
+            foreach (var datapoint in categoryModels.SelectMany(c => c.Datapoints).Where(d => d.Id == e.Datapoint.Id && d.Datapoint.Module == e.Datapoint.Module).ToList())
+            {
+                datapoint.UpdateDatapointValue(e.Datapoint);
+            }
+        }
 
         #region Public Properties
         /// <summary>

@@ -42,6 +42,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             vehicleCommands = new List<CommandViewModel>
             {
                 Menu<LiveDataViewModel>(Strings.LiveData),
+                Menu<LifeTripDataViewModel>(Strings.LifeTripData),
                 Menu<TestsViewModel>(Strings.Tests),
             };
             settingsCommands = new List<CommandViewModel>
