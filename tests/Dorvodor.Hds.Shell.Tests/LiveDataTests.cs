@@ -90,5 +90,23 @@ namespace Dorvodor.Hds.Shell.Tests
             lifeTrip.ViewDeactivatedCommand.Execute(null);
             Assert.False(trip.Datapoint.Subscribed);
         }
+
+        [Fact]
+        public void StatusIndicatorsAreTheEnumeratedDatapointsAndSearchOffersTheirCategories()
+        {
+            var status = new StatusIndicatorsViewModel();
+            status.ViewActivatedCommand.Execute(null);
+            var fan = status.DatapointsWithoutDefaultFiller.First();
+            Assert.Equal(104u, fan.Datapoint.Id);
+            Assert.Equal(fan.Datapoint.Datapoint.Enumerations[0].Description, fan.DefaultValue);
+            Assert.DoesNotContain(status.DatapointsWithoutDefaultFiller, d => d.Datapoint.Id == 101);
+
+            SensorSearchDialogMessage search = null;
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<SensorSearchDialogMessage>(this, m => search = m);
+            status.IsSearchMode = true;
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(this);
+            Assert.Contains("Engine Data", search.CategoryNames);
+            status.ViewDeactivatedCommand.Execute(null);
+        }
     }
 }

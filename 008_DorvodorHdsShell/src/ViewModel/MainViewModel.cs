@@ -43,6 +43,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             {
                 Menu<LiveDataViewModel>(Strings.LiveData),
                 Menu<LifeTripDataViewModel>(Strings.LifeTripData),
+                Menu<StatusIndicatorsViewModel>(Strings.StatusIndicators),
                 Menu<TestsViewModel>(Strings.Tests),
             };
             settingsCommands = new List<CommandViewModel>

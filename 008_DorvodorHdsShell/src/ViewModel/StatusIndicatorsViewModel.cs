@@ -63,6 +63,89 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private RelayCommand viewActivatedCommand;
         private RelayCommand viewDeactivatedCommand;
         #endregion
+        public StatusIndicatorsViewModel()
+        {
+            accessLevelService = ServiceLocator.GetService<IAccessLevelService>();
+            connectionService = ServiceLocator.GetService<IConnectionService>();
+            datapointService = ServiceLocator.GetService<IDatapointService>();
+            xvdsService = ServiceLocator.GetService<IXvdsClient>();
+            moduleService = ServiceLocator.GetService<IModuleService>();
+            logService = ServiceLocator.GetService<ILogService>();
+            accessLevelCategories = new List<string>();
+            categoryModels = new List<Models.CategoryModel>();
+            datapointsWithoutCategory = new List<IXvdsDatapoint>();
+            enumeratedDatapoints = new List<DatapointModel>();
+            enumeratedModules = new ObservableCollection<ModuleModel>();
+            datapointsWithoutDefaultFiller = new ObservableCollection<StatusIndicatorsDefaultValue>();
+            ViewActivatedCommand = new RelayCommand(OnViewActivated);
+            ViewDeactivatedCommand = new RelayCommand(() =>
+            {
+                xvdsService.DatapointReceived -= OnDatapointReceived;
+                categoryModels.ForEach(c => Subscribe(c, false));
+            });
+            CategoryInViewCommand = new RelayCommand<CategoryModelEventArgs>(e => Subscribe(e.Category, true));
+            CategoryOutOfViewCommand = new RelayCommand<CategoryModelEventArgs>(e => Subscribe(e.Category, false));
+            ScrollStartedCommand = new RelayCommand(() => { });
+            ScrollStoppedCommand = new RelayCommand(() => { });
+            FindCommand = new RelayCommand(() => IsSearchMode = true);
+        }
+
+        /// <summary>
+        /// Lists, per module and data category, the enumerated datapoints: the status indicators; each rests at its
+        /// first enumeration.
+        /// </summary>
+        private void OnViewActivated()
+        {
+            enumeratedModules.Clear();
+            categoryModels.Clear();
+            enumeratedDatapoints.Clear();
+            datapointsWithoutDefaultFiller.Clear();
+            foreach (var module in xvdsService.Modules)
+            {
+                var moduleModel = new ModuleModel(module, false) { Categories = new ObservableCollection<Models.CategoryModel>() };
+                foreach (var category in module.GetCategories(XvdsCategoryType.DataList))
+                {
+                    var indicators = new Models.CategoryModel(category, null);
+                    indicators.Datapoints = new ObservableCollection<DatapointModel>(indicators.Datapoints.Where(d =>
+                    {
+                        d.Datapoint.UpdateEnumerations();
+                        return d.Datapoint.Enumerations.Count > 0;
+                    }));
+                    if (indicators.Datapoints.Count == 0) continue;
+                    moduleModel.Categories.Add(indicators);
+                    categoryModels.Add(indicators);
+                    foreach (var datapoint in indicators.Datapoints)
+                    {
+                        enumeratedDatapoints.Add(datapoint);
+                        datapointsWithoutDefaultFiller.Add(new StatusIndicatorsDefaultValue(datapoint, datapoint.Datapoint.Enumerations[0].Description));
+                    }
+                }
+                if (moduleModel.Categories.Count > 0) enumeratedModules.Add(moduleModel);
+            }
+            lastDatapointCount = enumeratedDatapoints.Count;
+            xvdsService.DatapointReceived += OnDatapointReceived;
+            categoryModels.ForEach(c => Subscribe(c, true));
+        }
+
+        private void Subscribe(Models.CategoryModel category, bool subscribe)
+        {
+            foreach (var group in category.Datapoints.GroupBy(d => d.Datapoint.Module))
+            {
+                if (subscribe)
+                    datapointService.SubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+                else
+                    datapointService.UnsubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+            }
+        }
+
+        private void OnDatapointReceived(object sender, DatapointReceivedEventArgs e)
+        {
+            foreach (var datapoint in enumeratedDatapoints.Where(d => d.Id == e.Datapoint.Id && d.Datapoint.Module == e.Datapoint.Module).ToList())
+            {
+                datapoint.UpdateDatapointValue(e.Datapoint);
+            }
+        }
+
         #region Public Properties
         /// <summary>
         /// Gets or sets the list of enumerated modules.
@@ -138,7 +221,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     // hidden categories are never offered.
                     var visible = from cm in this.categoryModels
                                   where cm.IsVisible
-                                  select cm.Name;
+                                  select cm.CategoryName;
                     SensorSearchDialogMessage message = new SensorSearchDialogMessage(visible);
                     // Sent through the messenger so the view can open the dialog without this view
                     // model knowing it.
