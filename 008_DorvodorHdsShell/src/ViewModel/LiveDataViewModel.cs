@@ -118,6 +118,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
         }
 
         /// <summary>
+        /// Asks a name for the rows selected for recording and saves them as a custom category.
+        /// </summary>
+        public RelayCommand SaveCategoryCommand => new RelayCommand(() => DialogService.Show(new EnterCategoryNameViewModel(), nameof(View.EnterCategoryNameView)));
+
+        /// <summary>
         /// The datapoint the last find stopped at, for the view to bring into sight.
         /// </summary>
         public DatapointModel FoundDatapoint { get; private set; }

@@ -68,6 +68,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
             MessengerInstance.Register<NotificationMessage>(this, OnNotification);
             MessengerInstance.Register<MenuEnabledMessage>(this, m => MenuEnabled = m.MenuEnabled);
             MessengerInstance.Register<NavigationEnabledMessage>(this, m => NavigationEnabled = m.Enabled);
+            MessengerInstance.Register<object>(this, true, m =>
+            {
+                // A plugin's HtmlMessage (Html, Title), known by name as the shell loads plugins by reflection.
+                if (m.GetType().Name != "HtmlMessage") return;
+                var html = new HtmlMessageBoxViewModel { Html = (string)m.GetType().GetProperty("Html").GetValue(m), Title = (string)m.GetType().GetProperty("Title").GetValue(m) };
+                DispatcherHelper.CheckBeginInvokeOnUI(() => DialogService.Show(html, nameof(HtmlMessageBoxView)));
+            });
             connectionService.ConnectVehicleStateChanged += (s, e) => DispatcherHelper.CheckBeginInvokeOnUI(() => OnConnectVehicleStateChanged(e.State));
             var xvdsClient = ServiceLocator.GetService<IXvdsClient>();
             xvdsClient.GenericMessageReceived += (s, e) => DispatcherHelper.UIDispatcher.Invoke(() =>
