@@ -136,10 +136,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private LiveDataChannelViewModel CreateChannel(DatapointModel datapoint, int index)
         {
             var series = new XyDataSeries<double, double>();
-            long now = (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds;
             for (int i = 0; i < ChannelLength; i++)
             {
-                series.Append(now - (ChannelLength - i) * XvdsConstants.ReadInterval, 0);
+                series.Append((i - ChannelLength) * XvdsConstants.ReadInterval, 0);
             }
             return new LiveDataChannelViewModel
             {
