@@ -36,6 +36,7 @@ namespace Dorvodor.Hds.Shell
             var oemLauncherConfiguration = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "OEMLauncherConfiguration.xml");
             if (System.IO.File.Exists(oemLauncherConfiguration)) SimpleIoc.GetInstance<IOemApplicationService>().LoadApplicationConfiguration(oemLauncherConfiguration);
             DialogService.Register(nameof(VehicleHistorySharingOptionsView), () => new VehicleHistorySharingOptionsView());
+            DialogService.Register(nameof(View.EnterCategoryNameView), () => new View.EnterCategoryNameView());
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;

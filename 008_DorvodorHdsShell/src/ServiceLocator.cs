@@ -84,6 +84,7 @@ namespace Dorvodor.Hds.Shell
                 var writer = new VehicleHistorySync.SyncFailuresFileWriter(System.IO.Path.Combine(Paths.CommonApplicationData, "VehicleHistory", "SyncFailures.log"));
                 return new VehicleHistorySync.SyncFailuresReportingConfiguration(new[] { writer }, new[] { writer }, new[] { writer });
             });
+            ioc.Register<ICustomCategoryService, CustomCategoryService>();
         }
     }
 }

@@ -2817,6 +2817,15 @@ namespace Dorvodor.Hds.Shell {
         public static string Remove_And_Install_Window_Invalid_RepairConnect_Message {
             get {
                 return ResourceManager.GetString("Remove_And_Install_Window_Invalid_RepairConnect_Message", Strings.InstanceHolder117);
+        public static string TestDescription {
+            get {
+                return ResourceManager.GetString("TestDescription", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string TestWillNotBeRecorded {
+            get {
+                return ResourceManager.GetString("TestWillNotBeRecorded", Strings.InstanceHolder117);
             }
         }
     }
