@@ -1,10 +1,13 @@
 using System;
+using Dorvodor.Hds.Shell.Entities;
+using TestCommand = Dorvodor.Hds.Common.Entities.TestCommand;
+using Dorvodor.Hds.Shell.View;
+using Dorvodor.Hds.Shell.ViewModel;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Rp1210Api;
 using Dorvodor.Vehicle;
 using Dorvodor.Xvds;
-using ConversionTypeList = Dorvodor.Hds.Common.Models.Xvds.ConversionTypeList;
 
 namespace Dorvodor.Hds.Shell.Models
 {
@@ -29,6 +32,53 @@ namespace Dorvodor.Hds.Shell.Models
         {
             get => this._module;
             set => this._module = value;
+        }
+
+        /// <summary>
+        /// The calibration view model shown, which receives the module's messages.
+        /// </summary>
+        private ICalibrationViewModel _viewModel;
+
+        /// <summary>
+        /// A start-test message names the calibration kind in fields[1]: its view is created and displayed.
+        /// Every message then goes to the calibration view model.
+        /// </summary>
+        public void ParseMessage(string message)
+        {
+            string[] fields = XvdsClient.SplitXvdsMessage(message);
+            if (fields.Length > 1 && int.TryParse(fields[0], out int command) && command == (int)TestCommand.StartTest && int.TryParse(fields[1], out int id))
+            {
+                System.Windows.Controls.UserControl view = null;
+                switch ((CalibrationId)id)
+                {
+                    case CalibrationId.String:
+                        _viewModel = new StringCalibrationViewModel();
+                        view = new StringCalibrationView();
+                        break;
+                    case CalibrationId.Enumeration:
+                        _viewModel = new EnumCalibrationViewModel();
+                        view = new EnumCalibrationView();
+                        break;
+                    case CalibrationId.Numeric:
+                        _viewModel = new NumericCalibrationViewModel();
+                        view = new NumericCalibrationView();
+                        break;
+                }
+
+                if (view != null)
+                {
+                    _viewModel.Module = _module;
+                    view.DataContext = _viewModel;
+                    DisplayPluginView?.Invoke(this, new DisplayPluginViewEventArgs(view));
+                }
+            }
+
+            _viewModel?.ParseMessage(message);
+        }
+
+        public void Dispose()
+        {
+            _viewModel = null;
         }
     }
 }

@@ -1,6 +1,11 @@
 using Dorvodor.Hds.Shell.Helper;
 using Dorvodor.Xvds;
 using System.Windows.Input;
+using System.Linq;
+using GalaSoft.MvvmLight.CommandWpf;
+using Dorvodor.Hds.Shell.Entities;
+using TestCommand = Dorvodor.Hds.Common.Entities.TestCommand;
+using Dorvodor.Hds.Common.Entities;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -81,5 +86,77 @@ namespace Dorvodor.Hds.Shell.ViewModel
             set { this.tattletaleValue = value; }
         }
 
+        public string ErrorMessage
+        {
+            get { return this.errorMessage; }
+            set { this.errorMessage = value; }
+        }
+
+        public EnumCalibrationViewModel()
+        {
+            _updateCommand = new RelayCommand(Update);
+            _cancelCommand = new RelayCommand(Cancel);
+        }
+
+        /// <summary>
+        /// Start-test loads the datapoint named in fields[2]; update success and failure report the module's answer.
+        /// </summary>
+        public void ParseMessage(string message)
+        {
+            string[] fields = XvdsClient.SplitXvdsMessage(message);
+            if (fields.Length == 0 || !int.TryParse(fields[0], out int command))
+            {
+                return;
+            }
+
+            switch ((TestCommand)command)
+            {
+                case TestCommand.StartTest:
+                    if (fields.Length > 2 && uint.TryParse(fields[2], out uint id))
+                    {
+                        Load(Module.CreateDatapoint(id));
+                    }
+
+                    break;
+                case TestCommand.UpdateSuccess:
+                    ErrorMessage = null;
+                    
+                    break;
+                case TestCommand.UpdateFailure:
+                    ErrorMessage = fields.Length > 1 && fields[1] != string.Empty ? fields[1] : "The module did not accept the value.";
+                    break;
+            }
+        }
+
+        private void Cancel()
+        {
+            Module.SendMessageResponse(1, string.Empty);
+        }
+
+        /// <summary>
+        /// Lists the datapoint's enumerations and selects the one of its current value.
+        /// </summary>
+        private void Load(IXvdsDatapoint datapoint)
+        {
+            original = copy = datapoint;
+            original.UpdateAttributes(DatapointAttributes.All);
+            original.UpdateEnumerations();
+            Enums = (original.Enumerations ?? new System.Collections.Generic.List<DatapointEnum>()).Select(e => new Common.Entities.EnumItem(e.Value.ToString(), e.Description)).ToList();
+            SelectedEnum = Enums.FirstOrDefault(e => e.Value == original.Value || e.Id == original.Value);
+            RaisePropertyChanged(string.Empty);
+        }
+
+        private void Update()
+        {
+            if (SelectedEnum == null)
+            {
+                ErrorMessage = "Select a value.";
+                RaisePropertyChanged(nameof(ErrorMessage));
+                return;
+            }
+
+            ErrorMessage = null;
+            Module.SendMessageResponse(0, SelectedEnum.Id);
+        }
     }
 }

@@ -1,6 +1,10 @@
 using Dorvodor.Hds.Shell.Helper;
 using Dorvodor.Xvds;
 using System.Windows.Input;
+using GalaSoft.MvvmLight.CommandWpf;
+using Dorvodor.Hds.Shell.Entities;
+using TestCommand = Dorvodor.Hds.Common.Entities.TestCommand;
+using Dorvodor.Hds.Common.Entities;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -114,5 +118,87 @@ namespace Dorvodor.Hds.Shell.ViewModel
             set { this.errorMessage = value; }
         }
 
+        public NumericCalibrationViewModel()
+        {
+            _updateCommand = new RelayCommand(Update);
+            _cancelCommand = new RelayCommand(Cancel);
+        }
+
+        /// <summary>
+        /// Start-test loads the datapoint named in fields[2]; update success and failure report the module's answer.
+        /// </summary>
+        public void ParseMessage(string message)
+        {
+            string[] fields = XvdsClient.SplitXvdsMessage(message);
+            if (fields.Length == 0 || !int.TryParse(fields[0], out int command))
+            {
+                return;
+            }
+
+            switch ((TestCommand)command)
+            {
+                case TestCommand.StartTest:
+                    if (fields.Length > 2 && uint.TryParse(fields[2], out uint id))
+                    {
+                        Load(Module.CreateDatapoint(id));
+                    }
+
+                    break;
+                case TestCommand.UpdateSuccess:
+                    ErrorMessage = null;
+                    DatapointValue = valueToSend;
+                    break;
+                case TestCommand.UpdateFailure:
+                    ErrorMessage = fields.Length > 1 && fields[1] != string.Empty ? fields[1] : "The module did not accept the value.";
+                    break;
+            }
+        }
+
+        private void Cancel()
+        {
+            Module.SendMessageResponse(1, string.Empty);
+        }
+
+        private void Load(IXvdsDatapoint datapoint)
+        {
+            original = copy = datapoint;
+            original.UpdateAttributes(DatapointAttributes.All);
+            DatapointValue = Value = original.Value;
+            UnitOfMeasure = original.Units;
+            minimum = original.MinimumValue;
+            maximum = original.MaximumValue;
+            MinimumValueWithUnits = $"{minimum} {UnitOfMeasure}".Trim();
+            MaximumValueWithUnits = $"{maximum} {UnitOfMeasure}".Trim();
+            RaisePropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// Sends the entered value when it lies within the datapoint's limits (hex when IsHex).
+        /// </summary>
+        private void Update()
+        {
+            if (!TryParse(Value, out double entered) || (TryParse(minimum, out double min) && entered < min) || (TryParse(maximum, out double max) && entered > max))
+            {
+                ErrorMessage = $"Enter a value from {MinimumValueWithUnits} to {MaximumValueWithUnits}.";
+                RaisePropertyChanged(nameof(ErrorMessage));
+                return;
+            }
+
+            ErrorMessage = null;
+            valueToSend = Value.Trim();
+            Module.SendMessageResponse(0, valueToSend);
+        }
+
+        private bool TryParse(string text, out double number)
+        {
+            number = 0;
+            if (IsHex && long.TryParse((text ?? string.Empty).Trim(), System.Globalization.NumberStyles.HexNumber, null, out long hex))
+            {
+                number = hex;
+                return true;
+            }
+
+            return !IsHex && double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number);
+        }
     }
 }

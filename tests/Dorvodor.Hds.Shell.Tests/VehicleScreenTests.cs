@@ -1,0 +1,88 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.Xvds;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    /// <summary>
+    /// The summary, faults, calibration and playback screens' view-model logic over the real services on the
+    /// engine stand-in (stubs/GuiApi).
+    /// </summary>
+    [Collection("Shell")]
+    public class VehicleScreenTests : IDisposable
+    {
+        static VehicleScreenTests()
+        {
+            TestContainer.Setup();
+        }
+
+        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
+        private readonly IModuleService modules = ServiceLocator.GetService<IModuleService>();
+        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
+
+        public void Dispose()
+        {
+            if (client.Modules.Count > 0)
+            {
+                var done = new ManualResetEventSlim();
+                ConnectVehicleEventHandler handler = (s, e) => done.Set();
+                connection.ConnectVehicleStateChanged += handler;
+                connection.BeginDisconnect();
+                Assert.True(done.Wait(5000));
+                connection.ConnectVehicleStateChanged -= handler;
+            }
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
+            Assert.True(condition());
+        }
+
+        private IXvdsModule ConnectEngine()
+        {
+            var scan = ServiceLocator.GetService<IScanVehicleService>();
+            scan.Scan(AutoIdScanMode.Auto);
+            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
+            WaitFor(() => client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected));
+            return modules.GetEngineModule();
+        }
+
+        [Fact]
+        public void NumericCalibrationChecksItsLimitsAndProgramsTheModule()
+        {
+            IXvdsModule engine = ConnectEngine();
+            var calibration = new NumericCalibrationViewModel { Module = engine };
+            calibration.ParseMessage("201§3§301");
+            Assert.Equal("700.0", calibration.DatapointValue);
+            Assert.Equal("600 rpm", calibration.MinimumValueWithUnits);
+
+            var prompted = new ManualResetEventSlim();
+            DataInputMessageReceivedEventHandler handler = (s, e) => prompted.Set();
+            engine.DataInputMessageReceived += handler;
+            var program = Task.Run(() => engine.RunVehicleAppCommand(VehicleAppCommand.ProgramCalibrations, new StringBuilder()));
+            Assert.True(prompted.Wait(5000));
+            engine.DataInputMessageReceived -= handler;
+
+            calibration.Value = "1200";
+            calibration.UpdateCommand.Execute(null);
+            Assert.NotNull(calibration.ErrorMessage);
+            calibration.Value = "850";
+            calibration.UpdateCommand.Execute(null);
+            Assert.Null(calibration.ErrorMessage);
+            Assert.Equal(XvdsResult.Success, program.Result);
+
+            calibration.ParseMessage("206");
+            Assert.Equal("850", calibration.DatapointValue);
+            calibration.ParseMessage("201§3§301");
+            Assert.Equal("850.0", calibration.DatapointValue);
+        }
+    }
+}
