@@ -1,3 +1,4 @@
+using System;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.Xvds;
 using Constants = Dorvodor.Hds.Shell.Resources.Constants;
@@ -26,5 +27,33 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public virtual string Image { get { return image = image ?? GetImage(); } }
         public double ImageSize { get { return imageSize; } }
 
+        /// <summary>
+        /// Places the data's mark at the offset (pixels along the bar); faults sit on the first row, other data on the second.
+        /// </summary>
+        public SnapshotDataViewModel(ISnapshotData data, double offset, double imageSize)
+        {
+            this.data = data;
+            this.imageSize = imageSize;
+            imageRowSize = imageSize;
+            dtcOffset = offset - imageSize / 2;
+            dataOffset = data is SnapshotFault ? 0 : imageRowSize;
+            imageOffset = dtcOffset;
+        }
+
+        public ISnapshotData Data { get { return data; } }
+
+        public double RowOffset { get { return dataOffset; } }
+
+        public string Description { get { return data.Description; } }
+
+        /// <summary>
+        /// Time into the recording, e.g. "01:05" for 65 seconds.
+        /// </summary>
+        public string CreatedTimeText { get { return createdTimeText = createdTimeText ?? TimeSpan.FromMilliseconds(Math.Max(0, data.Timestamp)).ToString(data.Timestamp >= 3600000 ? @"h\:mm\:ss" : @"mm\:ss"); } }
+
+        private string GetImage()
+        {
+            return data is SnapshotFault ? Constants.FaultImage : data is SnapshotBookmark ? Constants.BookmarkImage : Constants.ParameterImage;
+        }
     }
 }

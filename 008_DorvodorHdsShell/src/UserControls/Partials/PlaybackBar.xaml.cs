@@ -165,6 +165,67 @@ namespace Dorvodor.Hds.Shell.UserControls.Partials
 			}
 		}
 
+		private static void OnSliderPositionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			PlaybackBar bar = (PlaybackBar)d;
+			if (!bar.isSliderDragging)
+			{
+				bar.SliderControl.Value = (double)e.NewValue;
+			}
+		}
+
+		private static void OnSnapshotDataChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			PlaybackBar bar = (PlaybackBar)d;
+			bar.snapshotData = e.NewValue as ObservableCollection<ISnapshotData>;
+			bar.UpdateSnapshotViewModels();
+		}
+
+		private void LayoutGridSizeChanged(object sender, SizeChangedEventArgs e)
+		{
+			UpdateSnapshotViewModels();
+		}
+
+		/// <summary>
+		/// Places a mark for each snapshot data at its time along the track and shows the recording's length.
+		/// </summary>
+		private void UpdateSnapshotViewModels()
+		{
+			double length = Maximum - Minimum;
+			SnapshotViewModels = new ObservableCollection<SnapshotDataViewModel>((snapshotData ?? new ObservableCollection<ISnapshotData>())
+				.Select(d => new SnapshotDataViewModel(d, ThumbWidth / 2 + (length > 0 ? (d.Timestamp - Minimum) / length * TrackLength : 0), ImageSize)));
+			SnapshotItems.ItemsSource = SnapshotViewModels;
+			TextBlockTotalTime.Text = TimeSpan.FromMilliseconds(Math.Max(0, length)).ToString(@"hh\:mm\:ss");
+		}
+
+		private void SliderDragStarted(object sender, DragStartedEventArgs e)
+		{
+			isSliderDragging = true;
+			PlaybackBarDragStarted?.Invoke(this, e);
+		}
+
+		private void SliderDragCompleted(object sender, DragCompletedEventArgs e)
+		{
+			isSliderDragging = false;
+			PlaybackBarDragCompleted?.Invoke(this, new PlaybackBarChangedEventArgs(SliderControl.Value - SliderPosition));
+		}
+
+		/// <summary>
+		/// A click on the track moves the playback by the distance from the current position.
+		/// </summary>
+		private void ProgressSliderChanged_LeftClick(object sender, MouseButtonEventArgs e)
+		{
+			if (!isSliderDragging)
+			{
+				PlaybackBarLeftButtonDown?.Invoke(this, new PlaybackBarChangedEventArgs(SliderControl.Value - SliderPosition));
+			}
+		}
+
+		private void ProgressSliderChanged_RightClick(object sender, MouseButtonEventArgs e)
+		{
+			e.Handled = true;
+		}
+
 		public class PlaybackBarChangedEventArgs : EventArgs
 		{
 			public PlaybackBarChangedEventArgs(double timestampChange)
