@@ -4,6 +4,14 @@ namespace Dorvodor.Hds.Shell.Models
 {
 	public class FreezeFrameDatapointModel
 	{
+		public FreezeFrameDatapointModel(string description, string firstValue, string lastValue, string units)
+		{
+			Description = description;
+			FirstValue = firstValue;
+			LastValue = lastValue;
+			Units = units;
+		}
+
 		public string Description { get; private set; }
 
 		public string FirstValue { get; private set; }

@@ -3,7 +3,9 @@ using System.Text;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;
+using GalaSoft.MvvmLight.CommandWpf;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Faults
 {
@@ -166,5 +168,74 @@ namespace Dorvodor.Hds.Shell.ViewModel.Faults
         }
 
         public override string ViewSpecificInstructionsNotAvailableMessage { get; }
+            /// <summary>
+        /// Shows the freeze frame of the fault selected in the fault service.
+        /// </summary>
+        public FreezeFrameViewModel()
+        {
+            xvdsClient = ServiceLocator.GetService<IXvdsClient>();
+            csvBuilder = new StringBuilder();
+            SaveAsCsvCommand = new RelayCommand(SaveAsCsv, () => IsDataAvailable);
+            var selected = ServiceLocator.GetService<IFaultService>()?.SelectedFaultModel;
+            if (selected?.FaultCode != null)
+            {
+                LoadFreezeFrame(selected.FaultCode);
+            }
+        }
+
+        /// <summary>
+        /// Reads the datapoints the module stored with the fault (first values) beside their present values (last
+        /// values); engine hours go to the header. The CSV text holds the same rows.
+        /// </summary>
+        internal void LoadFreezeFrame(IXvdsFaultCode code)
+        {
+            faultCode = code;
+            GettingData = true;
+            datapoints.Clear();
+            csvBuilder.Clear().AppendLine("Description,First Value,Last Value,Units");
+            if (code.GetAssociatedDatapoints())
+            {
+                foreach (IXvdsDatapoint datapoint in code.AssociatedDatapoints)
+                {
+                    datapoint.UpdateAttributes(DatapointAttributes.All);
+                    IXvdsDatapoint present = code.Module.CreateDatapoint(datapoint.Id);
+                    present.UpdateAttributes(DatapointAttributes.All);
+                    if (datapoint.Udi == (int)Udi.TotalEngineHours)
+                    {
+                        engineRunTimeDatapoint = datapoint;
+                        CurrentEngineRunTimeDescription = datapoint.ShortDescription;
+                        CurrentEngineRunTimeWithUnits = datapoint.ValueWithUnit;
+                        continue;
+                    }
+
+                    datapoints.Add(new FreezeFrameDatapointModel(datapoint.LongDescription, datapoint.Value, present.Value, datapoint.Units));
+                    csvBuilder.AppendLine(string.Join(",", datapoint.LongDescription, datapoint.Value, present.Value, datapoint.Units));
+                }
+            }
+
+            IsDataAvailable = datapoints.Count > 0;
+            GettingData = false;
+        }
+
+        public string CsvText => csvBuilder.ToString();
+
+        private void SaveAsCsv()
+        {
+            saveFileDialog = new Microsoft.Win32.SaveFileDialog { Filter = "CSV (*.csv)|*.csv", FileName = "FreezeFrame.csv" };
+            if (saveFileDialog.ShowDialog() == true)
+            {
+                System.IO.File.WriteAllText(saveFileDialog.FileName, CsvText);
+            }
+        }
+
+        public override string GetDescription(Renrizo.RepairConnect.Sdk.ServiceProxy.Models.Component component)
+        {
+            return faultCode?.Description;
+        }
+
+        public override string GetCustomDescription()
+        {
+            return faultCode?.Description;
+        }
     }
 }
