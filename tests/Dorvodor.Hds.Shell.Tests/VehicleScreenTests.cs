@@ -84,6 +84,5 @@ namespace Dorvodor.Hds.Shell.Tests
             calibration.ParseMessage("201§3§301");
             Assert.Equal("850.0", calibration.DatapointValue);
         }
-    
     }
 }
