@@ -108,5 +108,18 @@ namespace Dorvodor.IQ.Snapshot
         /// Relative recording time since the desired fault was captured.
         /// </summary>
         public int Timestamp { get; set; }
+
+        /// <summary>
+        /// Position of the fault's <see cref="SnapshotModule"/> among the recording's modules, as text.
+        /// </summary>
+        public string UnitAddress { get; set; }
+
+        /// <summary>
+        /// Active when the fault is active, else logged when it is an event, else inactive.
+        /// </summary>
+        public FaultStatus FaultStatus
+        {
+            get { return this.IsActive ? FaultStatus.Active : this.IsEvent ? FaultStatus.Logged : FaultStatus.Inactive; }
+        }
     }
 }

@@ -375,6 +375,7 @@ namespace Dorvodor.IQ.Snapshot
                                         SnapshotModule module = moduleDictionary[Convert.ToInt32(fields[2])];
                                         SnapshotFault fault = new SnapshotFault(timestamp, fields[5]);
                                         fault.Module = module;
+                                        fault.UnitAddress = this.modules.IndexOf(module).ToString();
                                         fault.IdType = fields[3];
                                         fault.Id = fields[4];
                                         fault.FlashCodeType = fields[6];

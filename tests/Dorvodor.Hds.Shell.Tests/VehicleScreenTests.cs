@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.IQ.Snapshot;
 using Dorvodor.Xvds;
 using Xunit;
 
@@ -83,6 +84,28 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.Equal("850", calibration.DatapointValue);
             calibration.ParseMessage("201§3§301");
             Assert.Equal("850.0", calibration.DatapointValue);
+        }
+
+        [Fact]
+        public void PlaybackFaultsStandAtThePlaybackTimeWithTheirModule()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".snapshot");
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            var brakes = new SnapshotModule(2, 3, 11, "Brakes", "ABS", "Brake Application");
+            var recorder = new SnapshotRecorder { RecordingName = file, Header = new SnapshotHeader("faults", "1DRVD0R5XKA123456") };
+            recorder.Modules.Add(engine);
+            recorder.Modules.Add(brakes);
+            recorder.Start();
+            recorder.RecordFault(new SnapshotFault(0, "Wheel speed sensor") { Module = brakes, Occurrences = "1", IsActive = true, Status = "Active" });
+            recorder.RecordFault(new SnapshotFault(0, "Overspeed") { Module = engine, Occurrences = "1", IsEvent = true, Status = "Event" });
+            Thread.Sleep(300);
+            recorder.Stop();
+
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            playback.Start(file);
+            var faults = playback.GetSnapshotFaults();
+            playback.Stop();
+            Assert.Equal(new[] { "1:Active", "0:Logged" }, faults.Select(f => f.UnitAddress + ":" + f.FaultStatus));
         }
     }
 }

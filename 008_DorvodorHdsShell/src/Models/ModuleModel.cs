@@ -262,5 +262,26 @@ namespace Dorvodor.Hds.Shell.Models
 		/// modules are loaded on a background thread, we must ensure that the UI is sync'd.
 		/// </summary>
 		public ObservableCollection<ModuleModel> ChildrenModules => this.children;
+
+		/// <summary>
+		/// A placeholder row of a list (e.g. a playback module the recording does not hold).
+		/// </summary>
+		public ModuleModel()
+		{
+		}
+
+		/// <summary>
+		/// Fault counts of a playback module at the playback time.
+		/// </summary>
+		public int NumberOfCurrentFaults { get; set; }
+
+		public int NumberOfInactiveFaults { get; set; }
+
+		public int NumberOfLoggedFaults { get; set; }
+
+		/// <summary>
+		/// Key of the module's translated title.
+		/// </summary>
+		public string TranslationString { get; set; }
 	}
 }

@@ -85,5 +85,10 @@ namespace Dorvodor.Hds.Shell.Services
 		List<SnapshotFault> GetFaults(int timestamp);
 
 		SnapshotParameter GetParameter(SnapshotParameterDetail parameterDetail, int timestamp);
+
+		/// <summary>
+		/// Faults as they stand at the current time, or null when no recording is loaded.
+		/// </summary>
+		List<SnapshotFault> GetSnapshotFaults();
 	}
 }

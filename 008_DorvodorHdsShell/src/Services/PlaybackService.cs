@@ -201,5 +201,9 @@ namespace Dorvodor.Hds.Shell.Services {
         public SnapshotParameter GetParameter(SnapshotParameterDetail parameterDetail, int timestamp) {
             return Parameters.LastOrDefault(p => p.ParameterDetail.Id == parameterDetail.Id && p.ParameterDetail.Module.Id == parameterDetail.Module.Id && p.Timestamp <= timestamp);
         }
+
+        public List<SnapshotFault> GetSnapshotFaults() {
+            return _snapshotReader == null ? null : GetFaults(CurrentTimestamp);
+        }
     }
 }

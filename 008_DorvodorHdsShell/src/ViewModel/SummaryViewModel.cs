@@ -14,7 +14,6 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Xvds;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
-using Enum = Dorvodor.Xvds.Enum;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {

@@ -100,6 +100,14 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
             // A null list from the service is allowed: all counts are still reset to zero and
             // nothing is added.
             List<SnapshotFault> faults = playbackService.GetSnapshotFaults();
+            if (faults != null && Modules.Count == 0)
+            {
+                foreach (SnapshotModule snapshotModule in playbackService.Modules)
+                {
+                    Modules.Add(new ModuleModel(snapshotModule));
+                }
+            }
+
             LoopThroughFaultsAndUpdateModuleList(faults);
 
             // Sort the modules by the number of current faults
