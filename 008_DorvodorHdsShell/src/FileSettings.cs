@@ -137,4 +137,6 @@ internal class FileSettings : ISettingsService
         SharingOption = SharingOption.NoSharing;
         Save();
     }
+
+    public bool TestingRp1210API { get; set; }
 }

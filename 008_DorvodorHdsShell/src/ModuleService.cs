@@ -1,5 +1,6 @@
 using Dorvodor.Hds.Common.Models;
 using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Xvds;
 using Dorvodor.Vehicle;
 using System;
@@ -251,6 +252,11 @@ class ModuleService : IModuleService, IDisposable
         {
             vinChanged -= value;
         }
+    }
+
+    public IList<NotRedundantModule> GetNotRedundantModules()
+    {
+        return xvdsClient.Modules.GroupBy(m => m.Name).Select(g => new NotRedundantModule(g.First())).ToList();
     }
     #endregion
 }

@@ -283,5 +283,10 @@ namespace Dorvodor.Hds.Shell.Models
 		/// Key of the module's translated title.
 		/// </summary>
 		public string TranslationString { get; set; }
+
+		/// <summary>
+		/// Source address of the module on the vehicle network.
+		/// </summary>
+		public int Address { get; set; }
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Xvds;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Shell.Entities;
@@ -239,5 +240,14 @@ namespace Dorvodor.Hds.Shell.Services
                 }
             }
         }
+
+        public bool UsingWifi => (Rp1210Implementation ?? string.Empty).IndexOf("wifi", StringComparison.OrdinalIgnoreCase) >= 0;
+
+        public ConnectionMode CurrentConnectionType => _xvdsClient.Modules.Any(m => m.AutoIdItem?.IsPlayback == true) ? ConnectionMode.Playback : ConnectionMode.Rp1210;
+
+        /// <summary>
+        /// The adapter's maker, read from the RP1210 implementation's name.
+        /// </summary>
+        public OemName DeviceType => (Rp1210Implementation ?? string.Empty).IndexOf(nameof(OemName.Dalnemex), StringComparison.OrdinalIgnoreCase) >= 0 ? OemName.Dalnemex : OemName.Other;
     }
 }

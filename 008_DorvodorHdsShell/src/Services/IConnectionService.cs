@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -40,5 +41,17 @@ namespace Dorvodor.Hds.Shell.Services
 		void BeginConnect(IList<AutoIdItem> autoIdItems);
 
 		void BeginDisconnect();
+
+		/// <summary>
+		/// Whether the adapter reaches the vehicle over Wi-Fi.
+		/// </summary>
+		bool UsingWifi { get; }
+
+		ConnectionMode CurrentConnectionType { get; }
+
+		/// <summary>
+		/// Maker of the vehicle adapter in use.
+		/// </summary>
+		OemName DeviceType { get; }
 	}
 }

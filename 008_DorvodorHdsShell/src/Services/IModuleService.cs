@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -79,5 +80,10 @@ namespace Dorvodor.Hds.Shell.Services
 		bool IsAbs(Protocol protocol, int sourceAddress);
 
 		bool IsTransmission(Protocol protocol, int sourceAddress);
+
+		/// <summary>
+		/// The connected modules, each once.
+		/// </summary>
+		IList<NotRedundantModule> GetNotRedundantModules();
 	}
 }

@@ -84,5 +84,10 @@ namespace Dorvodor.Hds.Shell.Services
 		bool ShowDalnemexOwnerInformation();
 
 		void DisableVehicleHistorySharing();
+
+		/// <summary>
+		/// Set while the RP1210 interface is under test: faults and identifiers are read again whenever the link reports.
+		/// </summary>
+		bool TestingRp1210API { get; set; }
 	}
 }

@@ -41,6 +41,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             MainToolbarViewModel = ViewModelLocator.ViewModel<MainToolbarViewModel>();
             vehicleCommands = new List<CommandViewModel>
             {
+                Menu<SummaryViewModel>(Strings.Summary),
             };
             settingsCommands = new List<CommandViewModel>
             {
@@ -155,6 +156,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             if (state == ConnectVehicleState.Success)
             {
                 ShowMenu(vehicleCommands);
+                navigationService.NavigateTo<SummaryViewModel>();
             }
             else if (state == ConnectVehicleState.None || state == ConnectVehicleState.Failure)
             {

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Threading;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Models;
-using DatapointModel = Dorvodor.Hds.Common.Models.DatapointModel;
+using DatapointModel = Dorvodor.Hds.Shell.Models.CalibrationDatapointModel;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
@@ -59,7 +59,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// <summary>
         /// The virtual calibration entry alone does not make the calibration list visible.
         /// </summary>
-        public bool IsCalibrationDataVisible => _xvdsClient.CalibrationData.Any(c => !c.Name.Equals(EnvironmentalData.VIRTUALCAL));
+        public bool IsCalibrationDataVisible => _xvdsClient.Modules.Any(c => !c.Name.Equals(EnvironmentalData.VIRTUALCAL));
 
         #endregion //Properties
 
@@ -69,9 +69,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             _calibrationUdiList = new List<KeyValuePair<Udi, string>>
             {
-                new KeyValuePair<Udi, string>(Udi.SoftwareId, FormatCommonMessages.SwId),
+                new KeyValuePair<Udi, string>(Udi.SoftwareIdentification, FormatCommonMessages.SwId),
                 new KeyValuePair<Udi, string>(Udi.CalibrationId, FormatCommonMessages.CalibrationId),
-                new KeyValuePair<Udi, string>(Udi.CvnList, FormatCommonMessages.Cvn)
+                new KeyValuePair<Udi, string>(Udi.CalibrationVerificationNumber, FormatCommonMessages.Cvn)
             };
         }
 
@@ -95,7 +95,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             _xvdsClient.FaultCodeReceived += OnDtcDataReceivedHandler;
             // Handlers are attached in the constructor and never detached here, so the client
             // keeps this instance alive.
-            _xvdsClient.DiagnosticMessageModeSuccessful += OnXvdsClientDiagnosticMessageModeSuccessful;
+            _xvdsClient.ConnectionStatusReceived += OnXvdsClientDiagnosticMessageModeSuccessful;
 
             // Register for communication loss events
             MessengerInstance.Register<EventArgs<bool>>(
@@ -146,7 +146,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
                 foreach (var m in modules)
                 {
-                    var ib = _xvdsClient.XvdsModules.FirstOrDefault(ia => ia.Name == m.ModuleName);
+                    var ib = _xvdsClient.Modules.FirstOrDefault(ia => ia.Name == m.ModuleName);
 
                     if (ib == null)
                         continue;
@@ -167,9 +167,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 {
                     // Addresses are refreshed for every listed module, including ones added on
                     // earlier runs.
-                    var ib = _xvdsClient.XvdsModules.FirstOrDefault(ia => ia.Name == m.Name);
+                    var ib = _xvdsClient.Modules.FirstOrDefault(ia => ia.Name == m.Name);
                     if (ib != null)
-                        m.Address = ib.SourcAddress;
+                        m.Address = ib.EcuId;
                 }
             });
         }
@@ -185,16 +185,16 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
                 foreach (var cal in notRedundantCals)
                 {
-                    foreach (var xvdsModule in _xvdsClient.CalibrationData)
+                    foreach (var xvdsModule in _xvdsClient.Modules)
                     {
                         // The source key is the unique id and first source address, for example
                         // "ABC-0"; with no address the number defaults to 1.
                         var s =
                                 string.Concat
                                 (
-                                    xvdsModule.UniqueId,
+                                    xvdsModule.ModuleDescriptor.UniqueId,
                                     "-",
-                                    (int)(((short[])xvdsModule.GetValue(Udi.SourceAddress))?[0] ?? 1)
+                                    xvdsModule.EcuId
                                 );
 
                         if (!cal.Source.Equals(s))
@@ -205,13 +205,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
                         switch (cal.AssignedName)
                         {
                             case "SW ID":
-                                o = xvdsModule.GetValue(Udi.SoftwareId);
+                                o = xvdsModule.GetValue(Udi.SoftwareIdentification);
                                 break;
                             case "CALIBRATION ID":
                                 o = xvdsModule.GetValue(Udi.CalibrationId);
                                 break;
                             default:
-                                o = xvdsModule.GetValue(Udi.CvnList);
+                                o = xvdsModule.GetValue(Udi.CalibrationVerificationNumber);
                                 break;
                         }
 
@@ -234,12 +234,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             // Faults and calibrations are re-requested only in RP1210 testing mode or on an RP1210
             // connection with a Dalnemex device.
-            if (App.SimpleIoc.GetInstance<ISettingsService>().TestingRp1210API || (_connectionService.CurrentConnectionType == ConnectionType.Rp1210 &&
+            if (App.SimpleIoc.GetInstance<ISettingsService>().TestingRp1210API || (_connectionService.CurrentConnectionType == ConnectionMode.Rp1210 &&
                                                       _connectionService.DeviceType == OemName.Dalnemex))
             {
                 Dispatcher.CurrentDispatcher.Invoke(() =>
                 {
-                    _xvdsClient.FaultsRequest();
+                    _xvdsClient.SubscribeFaultCodeGroups();
                     UpdateCalibrations();
                 });
             }
@@ -249,7 +249,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             foreach (var calibrationDict in _calibrationData)
             {
-                var xvdsModuleToUpdate = _xvdsClient.CalibrationData.
+                var xvdsModuleToUpdate = _xvdsClient.Modules.
                                          FirstOrDefault(c => c.Name == calibrationDict.ModuleName);
 
                 if (xvdsModuleToUpdate is null)
@@ -261,6 +261,42 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // a dash.
                 var newValue = xvdsModuleToUpdate?.GetValue(_calibrationUdiList.FirstOrDefault(c=> c.Value == calibrationDict.Name).Key) ?? HdsConstants.Dash;
                 calibrationDict.Value = newValue.ToString();
+            }
+        }
+
+        private void ViewActivated()
+        {
+            _ = CalculateGroupsAsync();
+        }
+
+        private void ViewDeactivated()
+        {
+        }
+
+        /// <summary>
+        /// New faults change the modules' fault counts.
+        /// </summary>
+        private void OnDtcDataReceivedHandler(object sender, FaultCodeReceivedEventArgs e)
+        {
+            foreach (var module in _modules)
+            {
+                module.RaisePropertyChanged(nameof(ModuleModel.ActiveFaultCount));
+                module.RaisePropertyChanged(nameof(ModuleModel.InactiveFaultCount));
+            }
+        }
+
+        /// <summary>
+        /// With the link lost the lists are emptied; they are built again when the summary is shown.
+        /// </summary>
+        private void OnCommunicationLossHandler(EventArgs<bool> e)
+        {
+            if (e.Value)
+            {
+                Application.Current.Dispatcher.BeginInvoke((Action)(() =>
+                {
+                    _modules.Clear();
+                    _calibrationData.Clear();
+                }));
             }
         }
     }
