@@ -46,7 +46,7 @@ namespace Dorvodor.Hds.Shell.Models
         {
             var names = new[] { FormatCommonMessages.SwId, FormatCommonMessages.CalibrationId, FormatCommonMessages.Cvn };
             return ServiceLocator.GetService<IXvdsClient>().Modules
-                .SelectMany(m => names.Select(n => m.ModuleDescriptor.UniqueId + "-" + m.EcuId).Zip(names, (source, name) => new { source, name }))
+                .SelectMany(m => names.Select(name => new { source = m.ModuleDescriptor.UniqueId + "-" + m.EcuId, name }))
                 .Select((d, i) => new SummaryDatapoint { Index = i, AssignedName = d.name, Source = d.source })
                 .ToList();
         }
