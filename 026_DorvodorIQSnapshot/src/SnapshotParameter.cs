@@ -62,5 +62,50 @@ namespace Dorvodor.IQ.Snapshot
         /// The relative recording time that this <see cref="SnapshotParameter"/> was read in the snapshot.
         /// </summary>
         public int Timestamp { get; private set; }
+
+        /// <summary>
+        /// Position of the parameter's <see cref="SnapshotModule"/> among the recording's modules, as text.
+        /// </summary>
+        public string UnitAddress { get; set; }
+
+        /// <summary>
+        /// Id of the parameter within its module.
+        /// </summary>
+        public int ParameterNumber
+        {
+            get { return this.ParameterDetail.Id; }
+        }
+
+        /// <summary>
+        /// Name of the parameter's <see cref="SnapshotModule"/>.
+        /// </summary>
+        public string UnitDescription
+        {
+            get { return this.ParameterDetail.Module.Name; }
+        }
+
+        /// <summary>
+        /// The parameter's description, as listed beside faults.
+        /// </summary>
+        public string FaultDescription
+        {
+            get { return this.ParameterDetail.Description; }
+        }
+
+        /// <summary>
+        /// The parameter's detail, which gives its kind and units.
+        /// </summary>
+        public SnapshotParameterDetail ParameterType
+        {
+            get { return this.ParameterDetail; }
+        }
+
+        /// <summary>
+        /// The recorded (English) value.
+        /// </summary>
+        public string DatapointValue
+        {
+            get { return this.EnglishValue; }
+        }
     }
 }

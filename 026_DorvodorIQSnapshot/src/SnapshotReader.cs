@@ -409,6 +409,7 @@ namespace Dorvodor.IQ.Snapshot
                                             int id = Convert.ToInt32(fields[3]);
                                             SnapshotParameterDetail p = m.ParameterDetails[id];
                                             SnapshotParameter parameter = new SnapshotParameter(p, timestamp);
+                                            parameter.UnitAddress = this.modules.IndexOf(m).ToString();
                                             parameter.EnglishValue = fields[4];
                                             parameter.MetricValue = fields[5];
                                             this.parameters.Add(parameter);
@@ -425,6 +426,7 @@ namespace Dorvodor.IQ.Snapshot
                                             int id = Convert.ToInt32(fields[3]);
                                             SnapshotParameterDetail p = m.ParameterDetails[id];
                                             SnapshotParameter parameter = new SnapshotParameter(p, timestamp);
+                                            parameter.UnitAddress = this.modules.IndexOf(m).ToString();
                                             parameter.EnglishValue = fields[4];
                                             parameter.MetricValue = fields[4];
                                             this.parameters.Add(parameter);

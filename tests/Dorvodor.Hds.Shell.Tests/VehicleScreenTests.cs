@@ -1,13 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.Hds.Shell.ViewModel.Playback;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.Xvds;
+using GalaSoft.MvvmLight.Messaging;
 using Xunit;
 
 namespace Dorvodor.Hds.Shell.Tests
@@ -106,6 +111,46 @@ namespace Dorvodor.Hds.Shell.Tests
             var faults = playback.GetSnapshotFaults();
             playback.Stop();
             Assert.Equal(new[] { "1:Active", "0:Logged" }, faults.Select(f => f.UnitAddress + ":" + f.FaultStatus));
+        }
+
+        [Fact]
+        public void PlaybackDataGraphsTheDatapointsNamedInItsText()
+        {
+            LogSettings.Instance.LogDatapointPayload = false;
+            IXvdsModule engine = ConnectEngine();
+            var datapoints = ServiceLocator.GetService<IDatapointService>();
+            var recording = ServiceLocator.GetService<IRecordingService>();
+            IXvdsDatapoint speed = engine.GetDatapoint(Udi.EngineSpeed);
+            speed.UpdateAttributes(DatapointAttributes.All);
+            speed.UpdateDescriptions();
+            datapoints.SubscribeDatapoint(speed);
+            recording.StartRecording();
+            Thread.Sleep(1500);
+            recording.StopRecording();
+            datapoints.UnsubscribeDatapoints(engine);
+
+            var data = new PlaybackDataViewModel { DatapointsSelectedForGraphing = true };
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            playback.Start(recording.GetRecordingFileName());
+            playback.Pause();
+            data.ViewActivatedCommand.Execute(null);
+            playback.ChangeCurrentTimestamp(100000);
+            Assert.Equal("Module_ENG", data.Modules.Single(m => m.TranslationString == "ENG").DatapointsAvailableModels.Single().Title);
+
+            List<DatapointsAvailableModel> graphed = null;
+            Messenger.Default.Register<List<DatapointsAvailableModel>>(this, NotificationTokens.SetPlaybackGraphDatapoints, m => graphed = m);
+            data.GraphText = "Module_ENG.Engine Speed; Coolant";
+            Assert.Equal("Module_ENG.Engine Speed", data.GraphText);
+            data.GraphCommand.Execute(null);
+            var graphedSpeed = graphed.Single().Datapoints.Single();
+            Assert.Equal(playback.Parameters.Last().EnglishValue, graphedSpeed.CurFramePosition);
+            Assert.Equal(playback.Parameters.Average(p => double.Parse(p.EnglishValue, System.Globalization.CultureInfo.InvariantCulture)), graphedSpeed.Average, 3);
+
+            data.GraphText = string.Empty;
+            Assert.Empty(graphed);
+            Messenger.Default.Unregister(this);
+            data.ViewDeactivatedCommand.Execute(null);
+            playback.Stop();
         }
     }
 }

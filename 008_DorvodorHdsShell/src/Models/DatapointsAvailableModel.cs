@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using Dorvodor.Hds.Common.Models;
 
 namespace Dorvodor.Hds.Shell.Models
 {
@@ -10,6 +9,6 @@ namespace Dorvodor.Hds.Shell.Models
     {
         public string Title { get; set; }
 
-        public ObservableCollection<DatapointModel> Datapoints { get; set; }
+        public ObservableCollection<PlaybackDatapointModel> Datapoints { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Dorvodor.Xvds;
 using Dorvodor.IQ.Snapshot;
@@ -288,5 +289,15 @@ namespace Dorvodor.Hds.Shell.Models
 		/// Source address of the module on the vehicle network.
 		/// </summary>
 		public int Address { get; set; }
+
+		/// <summary>
+		/// Whether the module's data is still being read.
+		/// </summary>
+		public bool IsLoading { get; set; }
+
+		/// <summary>
+		/// The module's recorded datapoints, grouped for graphing in playback.
+		/// </summary>
+		public List<DatapointsAvailableModel> DatapointsAvailableModels { get; } = new List<DatapointsAvailableModel>();
 	}
 }

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using System;
+using System.Collections.ObjectModel;
 using GalaSoft.MvvmLight;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.ViewModel;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -42,5 +45,20 @@ namespace Dorvodor.Hds.Shell.Services
 		/// Stops navigation using the given menu commands.
 		/// </summary>
 		void StopNavigation(List<CommandViewModel> mainAndSubMenuCommands);
+
+		/// <summary>
+		/// Raised when a module starts or ends reading its data.
+		/// </summary>
+		event Action<object> ModulesLoadingUpdated;
+
+		/// <summary>
+		/// Hands the playback datapoints chosen for graphing to the graph.
+		/// </summary>
+		void GraphDatapointsAvailableModels(List<DatapointsAvailableModel> datapointsAvailableModels);
+
+		/// <summary>
+		/// Lists the playback modules in the left module list.
+		/// </summary>
+		void UpdateLeftModuleListBoxSourceWithModules(ObservableCollection<ModuleModel> modules);
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.IQ.Snapshot;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -90,5 +91,30 @@ namespace Dorvodor.Hds.Shell.Services
 		/// Faults as they stand at the current time, or null when no recording is loaded.
 		/// </summary>
 		List<SnapshotFault> GetSnapshotFaults();
+
+		/// <summary>
+		/// The value at the current time of the recorded parameter with the id.
+		/// </summary>
+		SnapshotParameter GetSnapshotParameter(int id);
+
+		/// <summary>
+		/// One sample of each recorded parameter, or null when no recording is loaded.
+		/// </summary>
+		List<SnapshotParameter> GetSnapshotParameters();
+
+		/// <summary>
+		/// Mean of the datapoint's numeric values among the recording's samples from startFrame up to (not including) endFrame.
+		/// </summary>
+		double GetMean(PlaybackDatapointModel datapoint, int startFrame, int endFrame);
+
+		/// <summary>
+		/// Index of the last sample at or before the current time (-1 before the first).
+		/// </summary>
+		int GetCurrentFrame();
+
+		/// <summary>
+		/// Sets what runs once a recording is loaded; it gets the recording's datapoints as a list.
+		/// </summary>
+		void SetOpenSnapshotCommandSnapshotLoadedCommand(Action<object> snapshotLoaded);
 	}
 }

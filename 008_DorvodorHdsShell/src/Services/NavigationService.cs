@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight;
+using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Shell.ViewModel;
@@ -200,6 +202,24 @@ namespace Dorvodor.Hds.Shell.Services
             {
                 command.Execute(null);
             }
+        }
+
+        public event Action<object> ModulesLoadingUpdated;
+
+        /// <summary>
+        /// The modules the left module list shows.
+        /// </summary>
+        public ObservableCollection<ModuleModel> LeftModuleListBoxSource { get; private set; }
+
+        public void GraphDatapointsAvailableModels(List<DatapointsAvailableModel> datapointsAvailableModels)
+        {
+            Messenger.Default.Send(datapointsAvailableModels, NotificationTokens.SetPlaybackGraphDatapoints);
+        }
+
+        public void UpdateLeftModuleListBoxSourceWithModules(ObservableCollection<ModuleModel> modules)
+        {
+            LeftModuleListBoxSource = modules;
+            ModulesLoadingUpdated?.Invoke(modules);
         }
     }
 }

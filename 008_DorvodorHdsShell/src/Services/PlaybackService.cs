@@ -1,9 +1,11 @@
 namespace Dorvodor.Hds.Shell.Services {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Linq;
     using System.Timers;
     using Dorvodor.Hds.Shell.Entities;
+    using Dorvodor.Hds.Shell.Models;
     using Dorvodor.IQ.Snapshot;
 
     public class PlaybackService : IPlaybackService {
@@ -147,6 +149,7 @@ namespace Dorvodor.Hds.Shell.Services {
             _snapshotPlayer.Start();
             _playbackTimer.Start();
             _playbackStartedHandler?.Invoke(this, EventArgs.Empty);
+            _snapshotLoaded?.Invoke(GetRecordedDatapoints());
         }
 
         public void Stop() {
@@ -204,6 +207,45 @@ namespace Dorvodor.Hds.Shell.Services {
 
         public List<SnapshotFault> GetSnapshotFaults() {
             return _snapshotReader == null ? null : GetFaults(CurrentTimestamp);
+        }
+
+        Action<object> _snapshotLoaded;
+
+        public SnapshotParameter GetSnapshotParameter(int id) {
+            return GetParameter(_snapshotReader.ParameterDetails.First(d => d.Id == id), CurrentTimestamp);
+        }
+
+        public List<SnapshotParameter> GetSnapshotParameters() {
+            return _snapshotReader?.ParameterDetails.Select(d => Parameters.FirstOrDefault(p => p.ParameterDetail == d)).Where(p => p != null).ToList();
+        }
+
+        public double GetMean(PlaybackDatapointModel datapoint, int startFrame, int endFrame) {
+            var values = Parameters.Skip(startFrame).Take(endFrame - startFrame)
+                .Where(p => p.ParameterDetail.Id == datapoint.ID && p.ParameterDetail.Module.Name == datapoint.TranslationModuleDescription)
+                .Select(p => double.TryParse(p.EnglishValue, NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? (double?)v : null)
+                .Where(v => v.HasValue).ToList();
+            return values.Count == 0 ? 0 : values.Average(v => v.Value);
+        }
+
+        public int GetCurrentFrame() {
+            return Parameters.FindLastIndex(p => p.Timestamp <= CurrentTimestamp);
+        }
+
+        public void SetOpenSnapshotCommandSnapshotLoadedCommand(Action<object> snapshotLoaded) {
+            _snapshotLoaded = snapshotLoaded;
+        }
+
+        /// <summary>
+        /// The loaded recording's datapoints as the playback data screen lists them.
+        /// </summary>
+        List<PlaybackDatapointModel> GetRecordedDatapoints() {
+            return GetSnapshotParameters().Select(p => new PlaybackDatapointModel {
+                ID = p.ParameterNumber,
+                TranslationModule = "Module_" + p.ParameterDetail.Module.ShortName,
+                TranslationModuleDescription = p.UnitDescription,
+                TranslationString = p.FaultDescription,
+                Units = p.ParameterDetail.EnglishUnits
+            }).ToList();
         }
     }
 }

@@ -6,5 +6,9 @@ namespace Dorvodor.Hds.Shell.View
 {
   public partial class PlaybackDataView : UserControl
   {
+    public PlaybackDataView()
+    {
+      InitializeComponent();
+    }
   }
 }

@@ -6,7 +6,7 @@ using System.Text;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Common.Models;
-using DatapointModel = Dorvodor.Hds.Common.Models.DatapointModel;
+using DatapointModel = Dorvodor.Hds.Shell.Models.PlaybackDatapointModel;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
@@ -107,7 +107,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
         {
             // Each subscription here is removed in ViewDeactivated. Activation and deactivation
             // must stay paired, or the handlers are attached more than once.
-            playbackService.SnapshotParametersReceived += PlaybackService_SnapshotParametersReceived;
+            playbackService.ParameterReceivedDueToTimestampChanged += PlaybackService_SnapshotParametersReceived;
 
             navigationService.ModulesLoadingUpdated += ModulesLoadingUpdated;
         }
@@ -130,7 +130,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
         /// </summary>
         private void ViewDeactivated()
         {
-            playbackService.SnapshotParametersReceived -= PlaybackService_SnapshotParametersReceived;
+            playbackService.ParameterReceivedDueToTimestampChanged -= PlaybackService_SnapshotParametersReceived;
 
             navigationService.ModulesLoadingUpdated -= ModulesLoadingUpdated;
         }
@@ -439,6 +439,14 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
         private void UpdateModuleList()
         {
             List<SnapshotParameter> parameters = playbackService.GetSnapshotParameters();
+            if (parameters != null && Modules.Count == 0)
+            {
+                foreach (SnapshotModule snapshotModule in playbackService.Modules)
+                {
+                    Modules.Add(new ModuleModel(snapshotModule) { TranslationString = snapshotModule.ShortName });
+                }
+            }
+
             LoopThroughParametersAndUpdateModule(parameters);
 
             // Sort the modules by the number of datapoints
@@ -466,7 +474,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
 
             // The unit system is read once per load, so units are fixed at the time the snapshot
             // is opened.
-            bool isMetric = settingsService.GetUnitType() == UnitType.Si;
+            bool isMetric = settingsService?.UseMetricUnits == true;
 
             foreach (SnapshotParameter parameter in parameters)
             {
@@ -569,6 +577,14 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
             // Registers the callback that runs when a snapshot is opened. That callback is what
             // fills the modules and checkboxes.
             playbackService.SetOpenSnapshotCommandSnapshotLoadedCommand(Open_SnapshotLoaded);
+        }
+
+        /// <summary>
+        /// After a seek the chosen datapoints show their values and means at the new time.
+        /// </summary>
+        private void PlaybackService_SnapshotParametersReceived(object sender, List<SnapshotParameter> parameters)
+        {
+            UpdateDatapointsAvailableModels();
         }
     }
 }
