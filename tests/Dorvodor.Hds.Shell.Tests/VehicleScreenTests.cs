@@ -129,10 +129,10 @@ namespace Dorvodor.Hds.Shell.Tests
             recording.StopRecording();
             datapoints.UnsubscribeDatapoints(engine);
 
-            var data = new PlaybackDataViewModel { DatapointsSelectedForGraphing = true };
             var playback = ServiceLocator.GetService<IPlaybackService>();
             playback.Start(recording.GetRecordingFileName());
             playback.Pause();
+            var data = new PlaybackDataViewModel { DatapointsSelectedForGraphing = true };
             data.ViewActivatedCommand.Execute(null);
             playback.ChangeCurrentTimestamp(100000);
             Assert.Equal("Module_ENG", data.Modules.Single(m => m.TranslationString == "ENG").DatapointsAvailableModels.Single().Title);

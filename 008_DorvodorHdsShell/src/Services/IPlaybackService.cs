@@ -113,7 +113,7 @@ namespace Dorvodor.Hds.Shell.Services
 		int GetCurrentFrame();
 
 		/// <summary>
-		/// Sets what runs once a recording is loaded; it gets the recording's datapoints as a list.
+		/// Sets what runs once a recording is loaded (at once when one is); it gets the recording's datapoints as a list.
 		/// </summary>
 		void SetOpenSnapshotCommandSnapshotLoadedCommand(Action<object> snapshotLoaded);
 	}

@@ -233,6 +233,9 @@ namespace Dorvodor.Hds.Shell.Services {
 
         public void SetOpenSnapshotCommandSnapshotLoadedCommand(Action<object> snapshotLoaded) {
             _snapshotLoaded = snapshotLoaded;
+            if (_snapshotReader != null) {
+                snapshotLoaded(GetRecordedDatapoints());
+            }
         }
 
         /// <summary>

@@ -104,11 +104,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public bool ProgrammingRequired => _programmingRequired;
         public bool CalibrationSelectable => _calibrationSelectable;
 
-        private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
+        private void Module_DatapointReceived(object sender, DatapointsArgs e)
         {
             var module = (IXvdsModule)sender;
             // Only datapoints of the calibration type become tests.
-            foreach (var datapoint in ((e as DatapointsArgs)?.Datapoints ?? new[] { e.Datapoint }).Where(d => d.HasDataType(Enums.DataPointType.Calibration)))
+            foreach (var datapoint in e.Datapoints.Where(d => d.HasDataType(Enums.DataPointType.Calibration)))
             {
                 var moduleModel = _moduleModels.FirstOrDefault(m => m.ShortName == module.ShortName);
                 // Tests are added only while the calibration panel is the active panel. In any

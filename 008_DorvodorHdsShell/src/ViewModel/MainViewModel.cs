@@ -12,6 +12,7 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.View.Dialogs;
 using Dorvodor.Xvds;
 using Dorvodor.Hds.Shell.ViewModel.Settings;
+using Dorvodor.Hds.Shell.ViewModel.Playback;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -155,6 +156,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 case NotificationTokens.ShowSettingsView:
                     ShowMenu(settingsCommands);
                     navigationService.NavigateTo<GeneralSettingsViewModel>();
+                    break;
+                case NotificationTokens.EnterPlaybackMode:
+                    ShowMenu(new List<CommandViewModel> { Menu<PlaybackDataViewModel>(Strings.PlaybackData), Menu<PlaybackFaultsViewModel>(Strings.Faults), Menu<PlaybackGraphViewModel>(Strings.Graph) });
+                    navigationService.NavigateTo<PlaybackDataViewModel>();
                     break;
                 case NotificationTokens.ShowPreviousView:
                     navigationService.GetPreviousScreen();
