@@ -216,4 +216,5 @@ internal class FileSettings : ISettingsService
     }
 
     public bool RepairConnectMarketingMessageAcknowledged { get; set; }
+    public bool TestingRp1210API { get; set; }
 }

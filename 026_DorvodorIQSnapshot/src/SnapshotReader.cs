@@ -375,6 +375,7 @@ namespace Dorvodor.IQ.Snapshot
                                         SnapshotModule module = moduleDictionary[Convert.ToInt32(fields[2])];
                                         SnapshotFault fault = new SnapshotFault(timestamp, fields[5]);
                                         fault.Module = module;
+                                        fault.UnitAddress = this.modules.IndexOf(module).ToString();
                                         fault.IdType = fields[3];
                                         fault.Id = fields[4];
                                         fault.FlashCodeType = fields[6];
@@ -408,6 +409,7 @@ namespace Dorvodor.IQ.Snapshot
                                             int id = Convert.ToInt32(fields[3]);
                                             SnapshotParameterDetail p = m.ParameterDetails[id];
                                             SnapshotParameter parameter = new SnapshotParameter(p, timestamp);
+                                            parameter.UnitAddress = this.modules.IndexOf(m).ToString();
                                             parameter.EnglishValue = fields[4];
                                             parameter.MetricValue = fields[5];
                                             this.parameters.Add(parameter);
@@ -424,6 +426,7 @@ namespace Dorvodor.IQ.Snapshot
                                             int id = Convert.ToInt32(fields[3]);
                                             SnapshotParameterDetail p = m.ParameterDetails[id];
                                             SnapshotParameter parameter = new SnapshotParameter(p, timestamp);
+                                            parameter.UnitAddress = this.modules.IndexOf(m).ToString();
                                             parameter.EnglishValue = fields[4];
                                             parameter.MetricValue = fields[4];
                                             this.parameters.Add(parameter);

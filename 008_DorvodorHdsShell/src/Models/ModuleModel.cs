@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Dorvodor.Xvds;
 using Dorvodor.IQ.Snapshot;
@@ -262,5 +263,41 @@ namespace Dorvodor.Hds.Shell.Models
 		/// modules are loaded on a background thread, we must ensure that the UI is sync'd.
 		/// </summary>
 		public ObservableCollection<ModuleModel> ChildrenModules => this.children;
+
+		/// <summary>
+		/// A placeholder row of a list (e.g. a playback module the recording does not hold).
+		/// </summary>
+		public ModuleModel()
+		{
+		}
+
+		/// <summary>
+		/// Fault counts of a playback module at the playback time.
+		/// </summary>
+		public int NumberOfCurrentFaults { get; set; }
+
+		public int NumberOfInactiveFaults { get; set; }
+
+		public int NumberOfLoggedFaults { get; set; }
+
+		/// <summary>
+		/// Key of the module's translated title.
+		/// </summary>
+		public string TranslationString { get; set; }
+
+		/// <summary>
+		/// Source address of the module on the vehicle network.
+		/// </summary>
+		public int Address { get; set; }
+
+		/// <summary>
+		/// Whether the module's data is still being read.
+		/// </summary>
+		public bool IsLoading { get; set; }
+
+		/// <summary>
+		/// The module's recorded datapoints, grouped for graphing in playback.
+		/// </summary>
+		public List<DatapointsAvailableModel> DatapointsAvailableModels { get; } = new List<DatapointsAvailableModel>();
 	}
 }

@@ -86,5 +86,9 @@ namespace Dorvodor.Hds.Shell.Services
 		void DisableVehicleHistorySharing();
 
 		bool RepairConnectMarketingMessageAcknowledged { get; set; }
+		/// <summary>
+		/// Set while the RP1210 interface is under test: faults and identifiers are read again whenever the link reports.
+		/// </summary>
+		bool TestingRp1210API { get; set; }
 	}
 }

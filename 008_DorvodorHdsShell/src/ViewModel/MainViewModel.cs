@@ -12,6 +12,7 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.View.Dialogs;
 using Dorvodor.Xvds;
 using Dorvodor.Hds.Shell.ViewModel.Settings;
+using Dorvodor.Hds.Shell.ViewModel.Playback;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -41,6 +42,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             MainToolbarViewModel = ViewModelLocator.ViewModel<MainToolbarViewModel>();
             vehicleCommands = new List<CommandViewModel>
             {
+                Menu<SummaryViewModel>(Strings.Summary),
                 Menu<LiveDataViewModel>(Strings.LiveData),
                 Menu<LifeTripDataViewModel>(Strings.LifeTripData),
                 Menu<StatusIndicatorsViewModel>(Strings.StatusIndicators),
@@ -160,6 +162,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     break;
                 case NotificationTokens.ShowOemAppsView:
                     navigationService.NavigateTo<OemAppsViewModel>();
+                case NotificationTokens.EnterPlaybackMode:
+                    ShowMenu(new List<CommandViewModel> { Menu<PlaybackDataViewModel>(Strings.PlaybackData), Menu<PlaybackFaultsViewModel>(Strings.Faults), Menu<PlaybackGraphViewModel>(Strings.Graph) });
+                    navigationService.NavigateTo<PlaybackDataViewModel>();
                     break;
                 case NotificationTokens.ShowPreviousView:
                     navigationService.GetPreviousScreen();
@@ -172,6 +177,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             if (state == ConnectVehicleState.Success)
             {
                 ShowMenu(vehicleCommands);
+                navigationService.NavigateTo<SummaryViewModel>();
             }
             else if (state == ConnectVehicleState.None || state == ConnectVehicleState.Failure)
             {

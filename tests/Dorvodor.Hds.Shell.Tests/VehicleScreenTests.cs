@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Dorvodor.Hds.Common.Services;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.Hds.Shell.ViewModel.Playback;
+using Dorvodor.IQ.Snapshot;
+using Dorvodor.Xvds;
+using GalaSoft.MvvmLight.Messaging;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    /// <summary>
+    /// The summary, faults, calibration and playback screens' view-model logic over the real services on the
+    /// engine stand-in (stubs/GuiApi).
+    /// </summary>
+    [Collection("Shell")]
+    public class VehicleScreenTests : IDisposable
+    {
+        static VehicleScreenTests()
+        {
+            TestContainer.Setup();
+        }
+
+        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
+        private readonly IModuleService modules = ServiceLocator.GetService<IModuleService>();
+        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
+
+        public void Dispose()
+        {
+            if (client.Modules.Count > 0)
+            {
+                var done = new ManualResetEventSlim();
+                ConnectVehicleEventHandler handler = (s, e) => done.Set();
+                connection.ConnectVehicleStateChanged += handler;
+                connection.BeginDisconnect();
+                Assert.True(done.Wait(5000));
+                connection.ConnectVehicleStateChanged -= handler;
+            }
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
+            Assert.True(condition());
+        }
+
+        private IXvdsModule ConnectEngine()
+        {
+            var scan = ServiceLocator.GetService<IScanVehicleService>();
+            scan.Scan(AutoIdScanMode.Auto);
+            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
+            WaitFor(() => client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected));
+            return modules.GetEngineModule();
+        }
+
+        [Fact]
+        public void NumericCalibrationChecksItsLimitsAndProgramsTheModule()
+        {
+            IXvdsModule engine = ConnectEngine();
+            var calibration = new NumericCalibrationViewModel { Module = engine };
+            calibration.ParseMessage("201§3§301");
+            Assert.Equal("700.0", calibration.DatapointValue);
+            Assert.Equal("600 rpm", calibration.MinimumValueWithUnits);
+
+            var prompted = new ManualResetEventSlim();
+            DataInputMessageReceivedEventHandler handler = (s, e) => prompted.Set();
+            engine.DataInputMessageReceived += handler;
+            var program = Task.Run(() => engine.RunVehicleAppCommand(VehicleAppCommand.ProgramCalibrations, new StringBuilder()));
+            Assert.True(prompted.Wait(5000));
+            engine.DataInputMessageReceived -= handler;
+
+            calibration.Value = "1200";
+            calibration.UpdateCommand.Execute(null);
+            Assert.NotNull(calibration.ErrorMessage);
+            calibration.Value = "850";
+            calibration.UpdateCommand.Execute(null);
+            Assert.Null(calibration.ErrorMessage);
+            Assert.Equal(XvdsResult.Success, program.Result);
+
+            calibration.ParseMessage("206");
+            Assert.Equal("850", calibration.DatapointValue);
+            calibration.ParseMessage("201§3§301");
+            Assert.Equal("850.0", calibration.DatapointValue);
+        }
+
+        [Fact]
+        public void PlaybackFaultsStandAtThePlaybackTimeWithTheirModule()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".snapshot");
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            var brakes = new SnapshotModule(2, 3, 11, "Brakes", "ABS", "Brake Application");
+            var recorder = new SnapshotRecorder { RecordingName = file, Header = new SnapshotHeader("faults", "1DRVD0R5XKA123456") };
+            recorder.Modules.Add(engine);
+            recorder.Modules.Add(brakes);
+            recorder.Start();
+            recorder.RecordFault(new SnapshotFault(0, "Wheel speed sensor") { Module = brakes, Occurrences = "1", IsActive = true, Status = "Active" });
+            recorder.RecordFault(new SnapshotFault(0, "Overspeed") { Module = engine, Occurrences = "1", IsEvent = true, Status = "Event" });
+            Thread.Sleep(300);
+            recorder.Stop();
+
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            playback.Start(file);
+            var faults = playback.GetSnapshotFaults();
+            playback.Stop();
+            Assert.Equal(new[] { "1:Active", "0:Logged" }, faults.Select(f => f.UnitAddress + ":" + f.FaultStatus));
+        }
+
+        [Fact]
+        public void PlaybackDataGraphsTheDatapointsNamedInItsText()
+        {
+            LogSettings.Instance.LogDatapointPayload = false;
+            IXvdsModule engine = ConnectEngine();
+            var datapoints = ServiceLocator.GetService<IDatapointService>();
+            var recording = ServiceLocator.GetService<IRecordingService>();
+            IXvdsDatapoint speed = engine.GetDatapoint(Udi.EngineSpeed);
+            speed.UpdateAttributes(DatapointAttributes.All);
+            speed.UpdateDescriptions();
+            datapoints.SubscribeDatapoint(speed);
+            recording.StartRecording();
+            Thread.Sleep(1500);
+            recording.StopRecording();
+            datapoints.UnsubscribeDatapoints(engine);
+
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            playback.Start(recording.GetRecordingFileName());
+            playback.Pause();
+            var data = new PlaybackDataViewModel { DatapointsSelectedForGraphing = true };
+            data.ViewActivatedCommand.Execute(null);
+            playback.ChangeCurrentTimestamp(100000);
+            Assert.Equal("Module_ENG", data.Modules.Single(m => m.TranslationString == "ENG").DatapointsAvailableModels.Single().Title);
+
+            List<DatapointsAvailableModel> graphed = null;
+            Messenger.Default.Register<List<DatapointsAvailableModel>>(this, NotificationTokens.SetPlaybackGraphDatapoints, m => graphed = m);
+            data.GraphText = "Module_ENG.Engine Speed; Coolant";
+            Assert.Equal("Module_ENG.Engine Speed", data.GraphText);
+            data.GraphCommand.Execute(null);
+            var graphedSpeed = graphed.Single().Datapoints.Single();
+            Assert.Equal(playback.Parameters.Last().EnglishValue, graphedSpeed.CurFramePosition);
+            Assert.Equal(playback.Parameters.Average(p => double.Parse(p.EnglishValue, System.Globalization.CultureInfo.InvariantCulture)), graphedSpeed.Average, 3);
+
+            data.GraphText = string.Empty;
+            Assert.Empty(graphed);
+            Messenger.Default.Unregister(this);
+            data.ViewDeactivatedCommand.Execute(null);
+            playback.Stop();
+        }
+    }
+}
