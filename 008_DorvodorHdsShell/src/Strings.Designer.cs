@@ -2789,6 +2789,18 @@ namespace Dorvodor.Hds.Shell {
                 return ResourceManager.GetString("Zone", Strings.InstanceHolder117);
             }
         }
+            
+        public static string TestDescription {
+            get {
+                return ResourceManager.GetString("TestDescription", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string TestWillNotBeRecorded {
+            get {
+                return ResourceManager.GetString("TestWillNotBeRecorded", Strings.InstanceHolder117);
+            }
+        }
         
         public static string Description_Window_Description_Not_Available_Message {
             get {
@@ -2817,16 +2829,7 @@ namespace Dorvodor.Hds.Shell {
         public static string Remove_And_Install_Window_Invalid_RepairConnect_Message {
             get {
                 return ResourceManager.GetString("Remove_And_Install_Window_Invalid_RepairConnect_Message", Strings.InstanceHolder117);
-        public static string TestDescription {
-            get {
-                return ResourceManager.GetString("TestDescription", Strings.InstanceHolder117);
             }
         }
-        
-        public static string TestWillNotBeRecorded {
-            get {
-                return ResourceManager.GetString("TestWillNotBeRecorded", Strings.InstanceHolder117);
-            }
-        }
-    }
+}
 }

@@ -1,4 +1,4 @@
-namespace Dorvodor.Hds.Shell
+namespace Dorvodor.Hds.Shell.Helper
 {
     /// <summary>
     /// Messenger tokens of the diagram windows: a window sends false on its token when it closes.

@@ -5,6 +5,8 @@ namespace Dorvodor.Hds.Shell
     /// </summary>
     public static partial class NotificationMessageTokenStrings
     {
+        public const string HardCommunicationLoss = "Hard Communication Loss";
+        public const string SoftCommunicationLoss = "Soft Communication Loss";
         public const string ChangeConnectivity = "Change Connectivity";
     }
 

@@ -162,6 +162,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     break;
                 case NotificationTokens.ShowOemAppsView:
                     navigationService.NavigateTo<OemAppsViewModel>();
+                    break;
                 case NotificationTokens.EnterPlaybackMode:
                     ShowMenu(new List<CommandViewModel> { Menu<PlaybackDataViewModel>(Strings.PlaybackData), Menu<PlaybackFaultsViewModel>(Strings.Faults), Menu<PlaybackGraphViewModel>(Strings.Graph) });
                     navigationService.NavigateTo<PlaybackDataViewModel>();
