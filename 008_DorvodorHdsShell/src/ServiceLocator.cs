@@ -45,6 +45,17 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<IAccessLevelService, AccessLevelService>();
             ioc.Register<IQuickListService, QuickListService>();
             ioc.Register<IVehicleHistoryStorageService, VehicleHistoryStorageService>();
+            ioc.Register<IOemReportService, OemReportService>();
+            ioc.Register<IVehicleSummaryReportService, VehicleSummaryReportService>();
+            ioc.Register<IHealthReportGenerator, GenerateHealthReportPdfService>();
+            ioc.Register<IPrintReportService, PrintReportService>();
+            ioc.Register<IVehicleSummaryServiceWrapper>(() => new VehicleSummaryServiceClient(ioc.GetInstance<ILogService>(), Properties.Settings.Default.VehicleSummaryServiceUrl));
+            ioc.Register<IDalnemexOccServiceWrapper>(() => new DalnemexOccServiceWrapper(Properties.Settings.Default.OccServiceUrl));
+            ioc.Register<VehicleHealthReportUploadLock>();
+            ioc.Register(() => new VehicleSummaryReportUploadService(ioc.GetInstance<ICylatoWebService>(), ioc.GetInstance<IVehicleSummaryServiceWrapper>(), ioc.GetInstance<IDalnemexOccServiceWrapper>(),
+                ioc.GetInstance<ISettingsService>(), ioc.GetInstance<ILogService>(), ioc.GetInstance<VehicleHealthReportUploadLock>(), VehicleSummaryReportService.ReportsFolder));
+            ioc.Register<IVehicleSummaryReportUploadService>(() => ioc.GetInstance<VehicleSummaryReportUploadService>());
+            ioc.Register<IVehicleSummaryReportCleanupService>(() => ioc.GetInstance<VehicleSummaryReportUploadService>());
         }
     }
 }

@@ -59,5 +59,11 @@ namespace Dorvodor.Hds.Shell.Entities
 
         [XmlAttribute]
         public string Occurrences { get { return this.dtcOccurrences; } set { this.dtcOccurrences = value; } }
+    
+        /// <summary>
+        /// Active codes are written with the status "Active".
+        /// </summary>
+        [XmlIgnore]
+        public bool IsActive => Status == "Active";
     }
 }

@@ -410,6 +410,14 @@ namespace Dorvodor.Hds.Shell.Properties
 			}
 		}
 
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://vehiclesummary.vendor.example/VehicleSummary.svc")]
+		public string VehicleSummaryServiceUrl => (string)this[nameof(VehicleSummaryServiceUrl)];
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://occ-service.example/OCCAPI/SOAP/OCCDorvodor.asmx")]
+		public string OccServiceUrl => (string)this[nameof(OccServiceUrl)];
+
 		private static Settings defaultInstance = (Settings)SettingsBase.Synchronized(new Settings());
 	}
 }

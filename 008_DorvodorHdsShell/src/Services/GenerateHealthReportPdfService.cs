@@ -5,11 +5,55 @@ namespace Dorvodor.Hds.Shell.Services {
     using Dorvodor.Xvds;
     using Dorvodor.Hds.Shell.Entities;
     using System.Collections.Generic;
+    using System.IO;
+    using System.Xml.Serialization;
+    using MigraDoc.Rendering;
+    using HealthReport = Dorvodor.Hds.Shell.Entities.HealthReportDeserializer.HealthReportDeserializerRoot;
 
     public class GenerateHealthReportPdfService : IHealthReportGenerator {
         readonly IXvdsClient _xvdsClient;
         readonly IUnitNumberService _unitNumberService;
         Dictionary<string, int> _addressCount;
+
+        public GenerateHealthReportPdfService(IXvdsClient xvdsClient, IUnitNumberService unitNumberService) {
+            _xvdsClient = xvdsClient;
+            _unitNumberService = unitNumberService;
+        }
+
+        /// <summary>
+        /// Renders the health report XML (title, VIN and unit number, then each module's section) as a PDF at outputPath.
+        /// </summary>
+        public bool GenerateHealthReportPdf(string reportContent, string outputPath, string title) {
+            HealthReport report;
+            using (var reader = new StringReader(reportContent)) {
+                report = (HealthReport)new XmlSerializer(typeof(HealthReport)).Deserialize(reader);
+            }
+
+            _addressCount = new Dictionary<string, int>();
+            var document = new Document();
+            document.Info.Title = title;
+            var section = document.AddSection();
+            section.PageSetup.Orientation = Orientation.Landscape;
+            section.AddParagraph(title).Format.Font.Size = 16;
+            var vin = report.Truck?.Vins?.Vins?.FirstOrDefault()?.Value ?? string.Empty;
+            section.AddParagraph("VIN: " + vin + "     Unit: " + (report.UnitNumber ?? _unitNumberService?.GetUnitNumber(vin)));
+            var fixedTable = section.AddTable();
+            for (var i = 0; i < 11; i++) {
+                fixedTable.AddColumn(Unit.FromCentimeter(i == 0 ? 6 : 2));
+            }
+
+            var table = section.AddTable();
+            table.AddColumn(Unit.FromCentimeter(10));
+            table.AddColumn(Unit.FromCentimeter(8));
+            foreach (var module in report.Modules) {
+                AddModuleInfo(module, fixedTable, table);
+            }
+
+            var renderer = new PdfDocumentRenderer { Document = document };
+            renderer.RenderDocument();
+            renderer.PdfDocument.Save(outputPath);
+            return true;
+        }
 
         /// <summary>
         /// Writes one module's section into the PDF. The header, active codes, unit line, previous

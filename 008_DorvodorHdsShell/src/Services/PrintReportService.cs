@@ -4,9 +4,11 @@ using System.Linq;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Xvds;
-using GalaSoft.MvvmLight.Messaging;
-using Dorvodor.Hds.Shell.Properties;
-using Microsoft.Reporting.WinForms;
+using System;
+using System.Drawing;
+using System.IO;
+using System.Xml.Linq;
+using Dorvodor.Hds.Shell.ViewModel;
 using SendWithoutUI = System.Drawing.Printing.PrintDocument;
 
 namespace Dorvodor.Hds.Shell.Services
@@ -78,6 +80,77 @@ namespace Dorvodor.Hds.Shell.Services
         {
             get { return _moduleList; }
             set { _moduleList = value; }
+        }
+    
+        public PrintReportService(IXvdsClient xvdsClient, IModuleService moduleService, ISettingsService settingsService)
+        {
+            _xvdsClient = xvdsClient;
+            _moduleService = moduleService;
+            _settingsService = settingsService;
+        }
+
+        public string GetCompanyLogoBase64()
+        {
+            var logo = _settingsService.CompanyLogoBytes;
+            return logo == null ? string.Empty : Convert.ToBase64String(logo);
+        }
+
+        /// <summary>
+        /// Builds the report of the chosen type, saves it as XML when asked, and shows it in the print preview.
+        /// </summary>
+        public void Print(PrintReportType printType)
+        {
+            _printReportType = printType;
+            var report = CreateReport(printType);
+            if (IsSaveReport)
+            {
+                Directory.CreateDirectory(Path.Combine(Dorvodor.Hds.Common.Paths.CommonApplicationData, "SavedReports"));
+                _xmlFilename = Path.Combine(Dorvodor.Hds.Common.Paths.CommonApplicationData, "SavedReports", string.Format("{0}_{1:yyyyMMdd_HHmmss}.xml", _moduleService.Vin, DateTime.Now));
+                report.Save(_xmlFilename);
+            }
+
+            var lines = ReportLines(report);
+            var document = new SendWithoutUI { DocumentName = report.Attribute("Type").Value };
+            var next = 0;
+            document.BeginPrint += (s, e) => next = 0;
+            document.PrintPage += (s, e) =>
+            {
+                using (var font = new Font("Courier New", 9))
+                {
+                    var y = (float)e.MarginBounds.Top;
+                    for (; next < lines.Count && y + font.GetHeight(e.Graphics) <= e.MarginBounds.Bottom; next++, y += font.GetHeight(e.Graphics))
+                        e.Graphics.DrawString(lines[next], font, Brushes.Black, e.MarginBounds.Left, y);
+                }
+
+                e.HasMorePages = next < lines.Count;
+            };
+            DialogService.Show(new PrintPreviewViewModel(document, (lines.Count + 59) / 60), "PrintPreview");
+        }
+
+        /// <summary>
+        /// The report: the vehicle, then per module (those in ModuleList, or all) its live data and/or its fault codes.
+        /// </summary>
+        internal XElement CreateReport(PrintReportType printType)
+        {
+            var modules = _xvdsClient.Modules.Where(m => ModuleList == null || ModuleList.Contains(m.ModuleId));
+            return new XElement("Report", new XAttribute("Type", printType), new XAttribute("Vin", _moduleService.Vin ?? string.Empty), new XAttribute("Date", DateTime.Now.ToString("s")),
+                modules.Select(m => new XElement("Module", new XAttribute("Name", m.Name),
+                    printType == PrintReportType.Fault ? null : _moduleService.GetRecordableDatapoints(m).Select(d => new XElement("Datapoint", new XAttribute("Name", d.Name), new XAttribute("Value", d.Value ?? string.Empty), new XAttribute("Units", d.Units ?? string.Empty))),
+                    printType == PrintReportType.Live ? null : m.FaultCodes.Select(f => new XElement("Fault", new XAttribute("Id", f.Id.Value ?? string.Empty), new XAttribute("Fmi", f.Fmi.Value ?? string.Empty), new XAttribute("Active", f.IsActive), f.Description)))));
+        }
+
+        private static List<string> ReportLines(XElement report)
+        {
+            var lines = new List<string> { string.Format("{0} report   VIN {1}   {2}", report.Attribute("Type").Value, report.Attribute("Vin").Value, report.Attribute("Date").Value), string.Empty };
+            foreach (var module in report.Elements("Module"))
+            {
+                lines.Add(module.Attribute("Name").Value);
+                lines.AddRange(module.Elements("Datapoint").Select(d => string.Format("  {0,-40} {1} {2}", d.Attribute("Name").Value, d.Attribute("Value").Value, d.Attribute("Units").Value)));
+                lines.AddRange(module.Elements("Fault").Select(f => string.Format("  {0} FMI {1} {2} {3}", f.Attribute("Id").Value, f.Attribute("Fmi").Value, (bool)f.Attribute("Active") ? "Active" : "Inactive", f.Value)));
+                lines.Add(string.Empty);
+            }
+
+            return lines;
         }
     }
 }

@@ -100,5 +100,9 @@ namespace Dorvodor.Hds.Shell.VehicleSummaryServiceReference
         }
 
         public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        protected void RaisePropertyChanged(string propertyName) {
+            this.PropertyChanged?.Invoke(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
+        }
     }
 }

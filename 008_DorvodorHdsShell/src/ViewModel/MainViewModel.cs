@@ -75,6 +75,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 e.Result = input.Result;
                 e.ResponseMessage = input.ResponseMessage;
             });
+            var vehicleSummaryReportService = ServiceLocator.GetService<IVehicleSummaryReportService>();
+            var reportModuleService = ServiceLocator.GetService<IModuleService>();
+            connectionService.ConnectVehicleStateChanged += (s, e) => { if (e.State == ConnectVehicleState.RegisteringModules) vehicleSummaryReportService.Initialize(); };
+            connectionService.ConnectVehicleStateChanged += (s, e) => { if (e.State == ConnectVehicleState.Success) vehicleSummaryReportService.AllModulesInitialized = true; };
+            reportModuleService.VinChanged += (s, e) => vehicleSummaryReportService.VinEntered = !string.IsNullOrEmpty(reportModuleService.Vin);
+            ServiceLocator.GetService<IVehicleSummaryReportUploadService>().Start();
             ShellViewController.ViewsChanged += (s, e) => ShellView = ShellViewController.GetEntriesOpen().LastOrDefault()?.View;
         }
 

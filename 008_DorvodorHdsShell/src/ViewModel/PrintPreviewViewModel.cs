@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Printing;
 using System.Collections.ObjectModel;
 using System.Drawing.Printing;
 using GalaSoft.MvvmLight;
@@ -41,6 +43,61 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private readonly ObservableCollection<Printer> installedPrinters;
         private readonly List<string> colors;
         #endregion
+        public PrintPreviewViewModel(PrintDocument document, int pageCount)
+        {
+            this.document = document;
+            this.pageCount = pageCount;
+            this.installedPrinters = new ObservableCollection<Printer>();
+            this.colors = new List<string>();
+            this.LoadWindowCommand = this.loadWindowCommand = new RelayCommand(this.LoadPrinters);
+            this.PrintCommand = this.printCommand = new RelayCommand(() => this.Print(true), () => this.SelectedPrinter != null);
+            this.PrintUsingSystemCommand = this.printUsingSystemCommand = new RelayCommand(() => this.Print(false));
+        }
+
+        /// <summary>
+        /// Lists the installed printers (the default one selected) and the color modes of the selected one.
+        /// </summary>
+        private void LoadPrinters()
+        {
+            this.installedPrinters.Clear();
+            var defaultPrinter = new PrinterSettings().PrinterName;
+            foreach (string name in PrinterSettings.InstalledPrinters)
+            {
+                var settings = new PrinterSettings { PrinterName = name };
+                this.installedPrinters.Add(new Printer
+                {
+                    Name = name, IsDefault = name == defaultPrinter, IsLocal = !name.StartsWith(@"\\"), IsNetwork = name.StartsWith(@"\\"), MaxCopyCount = settings.MaximumCopies,
+                    OutputColors = settings.SupportsColor ? new List<OutputColor> { OutputColor.Color, OutputColor.Monochrome } : new List<OutputColor> { OutputColor.Monochrome }
+                });
+            }
+
+            this.SelectedPrinter = this.installedPrinters.FirstOrDefault(p => p.IsDefault) ?? this.installedPrinters.FirstOrDefault();
+            this.colors.Clear();
+            this.colors.AddRange((this.SelectedPrinter?.OutputColors ?? new List<OutputColor>()).Select(c => c.ToString()));
+            this.SelectedColor = this.colors.FirstOrDefault();
+            this.ShowColorSelection = this.colors.Count > 1;
+            this.ShowCopySelection = this.SelectedPrinter != null && this.SelectedPrinter.MaxCopyCount > 1;
+            this.RaisePropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// Prints the document on the selected printer with the chosen copies and color, or on the system's default
+        /// printer; then closes the window.
+        /// </summary>
+        private void Print(bool useSelection)
+        {
+            if (useSelection)
+            {
+                this.document.PrinterSettings.PrinterName = this.SelectedPrinter.Name;
+                this.document.PrinterSettings.Copies = this.Copies;
+                this.document.DefaultPageSettings.Color = this.SelectedColor == OutputColor.Color.ToString();
+            }
+
+            this.document.Print();
+            this.IsCloseWindow = true;
+            this.RaisePropertyChanged(nameof(this.IsCloseWindow));
+        }
+
         #region Public Properties
         /// <summary>
         /// Gets the document being previewed.

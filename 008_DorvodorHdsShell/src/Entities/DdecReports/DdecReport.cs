@@ -1,5 +1,8 @@
 using System;
-using Dorvodor.Vehicle;
+using System.Collections.Generic;
+using System.IO;
+using DetroitDiesel.FleetManagement;
+using Dorvodor.Xvds;
 
 namespace Dorvodor.Hds.Shell.Entities.DdecReports
 {
@@ -66,5 +69,47 @@ namespace Dorvodor.Hds.Shell.Entities.DdecReports
 			get { return _dataExtracted; }
 			set { _dataExtracted = value; }
 		}
+	        /// <summary>
+        /// The engine controller the report is read from and the values read from it.
+        /// </summary>
+        private readonly IXvdsModule _module;
+
+        private readonly IList<IXvdsDatapoint> _datapoints;
+
+        public DdecReport(IXvdsModule module, IList<IXvdsDatapoint> datapoints)
+        {
+            _module = module;
+            _datapoints = datapoints;
+            OutputFileName = "DataFile.csx";
+        }
+
+        /// <summary>
+        /// Reads the controller's values through the fleet-management client into OutputDirectory\OutputFileName.
+        /// </summary>
+        public void ExtractData()
+        {
+            flClient = flClient ?? new FleetManagementClient();
+            flClient.Connect(_module.EcuId);
+            flClient.AddParameter("Header", "Module", _module.Name, string.Empty);
+            flClient.AddParameter("Header", "Extracted", DateTime.Now.ToString("s"), string.Empty);
+            foreach (var datapoint in _datapoints)
+            {
+                flClient.AddParameter("LifeToDate", datapoint.Name, datapoint.Value, datapoint.Units);
+            }
+
+            foreach (var fault in _module.FaultCodes)
+            {
+                flClient.AddDiagnosticRecord(fault.Spn.Value, fault.Fmi.Value, fault.Description);
+            }
+
+            _outputFilePath = flClient.ExtractToFile(Path.Combine(OutputDirectory, OutputFileName));
+            DataExtracted = true;
+        }
+
+        public void Dispose()
+        {
+            flClient?.Dispose();
+            flClient = null;
+        }
 	}
 }
