@@ -14,12 +14,9 @@ internal class OemReportService : IOemReportService
 
     private readonly IModuleService _moduleService;
 
-    private readonly ISettingsService _settingsService;
-
-    public OemReportService(IModuleService moduleService, ISettingsService settingsService)
+    public OemReportService(IModuleService moduleService)
     {
         _moduleService = moduleService;
-        _settingsService = settingsService;
         _nameOverrides = new Dictionary<IXvdsModule, string>();
     }
 
@@ -33,7 +30,7 @@ internal class OemReportService : IOemReportService
     /// </summary>
     public void GatherOemReportData(IXvdsModule module)
     {
-        if (!_settingsService.CollectOemReportData || !_moduleService.IsEngine(module.Protocol, module.EcuId))
+        if (!Dorvodor.Hds.Shell.Properties.Settings.Default.CollectOemReportData || !_moduleService.IsEngine(module.Protocol, module.EcuId))
             return;
 
         using (var report = new DdecReport(module, _moduleService.GetTripDatapoints(module)))

@@ -178,7 +178,7 @@ class VehicleSummaryReportService : IVehicleSummaryReportService
                 var vin = moduleService.Vin;
                 var report = new HealthReportDeserializerRoot
                 {
-                    User = new UserInfoNode { DealerAccount = settingsService.CompanyAccountNumber, DealerLocation = settingsService.CompanyLocationCode, ToolId = Environment.MachineName, PlatformId = "0", PlatformVersion = typeof(VehicleSummaryReportService).Assembly.GetName().Version.ToString() },
+                    User = new UserInfoNode { DealerAccount = settingsService?.CompanyAccountNumber, DealerLocation = settingsService?.CompanyLocationCode, ToolId = Environment.MachineName, PlatformId = "0", PlatformVersion = typeof(VehicleSummaryReportService).Assembly.GetName().Version.ToString() },
                     Truck = new TruckInfoNode { Vins = new VinsNode { Vins = new List<VinNode> { new VinNode { Name = "VIN", Value = vin } } }, UnitNumber = moduleService.UnitNumber },
                     UnitNumber = moduleService.UnitNumber,
                     Modules = new List<ModuleNode>()
@@ -226,8 +226,9 @@ class VehicleSummaryReportService : IVehicleSummaryReportService
     /// </summary>
     private ModuleNode CreateModuleNode(IXvdsModule module)
     {
-        Func<IXvdsDatapoint, DatumNode> datum = d => new DatumNode { UDI = d.Udi.ToString(), Description = d.Name, Value = d.Value, Units = d.Units };
-        var vehicleInfo = moduleService.GetVehicleInfoDatapoints(module).Select(datum).ToList();
+        Func<IXvdsDatapoint, IXvdsDatapoint> read = d => { d.UpdateAttributes(DatapointAttributes.All); d.UpdateDescriptions(); return d; };
+        Func<IXvdsDatapoint, DatumNode> datum = d => new DatumNode { UDI = d.Udi.ToString(), Description = d.LongDescription, Value = d.Value ?? string.Empty, Units = d.Units };
+        var vehicleInfo = moduleService.GetVehicleInfoDatapoints(module).Select(read).Select(datum).ToList();
         if (module == moduleService.GetEngineModule())
         {
             var engineReport = new StringBuilder(1024);
@@ -238,11 +239,11 @@ class VehicleSummaryReportService : IVehicleSummaryReportService
             }
         }
 
-        var data = vehicleInfo.Concat(moduleService.GetTripDatapoints(module).Select(datum)).ToList();
+        var data = vehicleInfo.Concat(moduleService.GetTripDatapoints(module).Select(read).Select(datum)).ToList();
         if (!data.Any(d => d.Description == "Serial Number"))
             data.Add(new DatumNode { Description = "Serial Number", Value = string.Empty, Units = string.Empty });
         if (!data.Any(d => d.Description == "Unit Number"))
-            data.Add(new DatumNode { Description = "Unit Number", Value = moduleService.UnitNumber, Units = string.Empty });
+            data.Add(new DatumNode { Description = "Unit Number", Value = moduleService.UnitNumber ?? string.Empty, Units = string.Empty });
 
         return new ModuleNode
         {

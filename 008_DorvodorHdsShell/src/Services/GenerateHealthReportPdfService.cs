@@ -15,6 +15,10 @@ namespace Dorvodor.Hds.Shell.Services {
         readonly IUnitNumberService _unitNumberService;
         Dictionary<string, int> _addressCount;
 
+        static GenerateHealthReportPdfService() {
+            PdfSharp.Fonts.GlobalFontSettings.FontResolver = new SystemFontResolver();
+        }
+
         public GenerateHealthReportPdfService(IXvdsClient xvdsClient, IUnitNumberService unitNumberService) {
             _xvdsClient = xvdsClient;
             _unitNumberService = unitNumberService;
@@ -46,7 +50,12 @@ namespace Dorvodor.Hds.Shell.Services {
             table.AddColumn(Unit.FromCentimeter(10));
             table.AddColumn(Unit.FromCentimeter(8));
             foreach (var module in report.Modules) {
+                // The module's vehicle cell merges down up to 17 rows below its first row: the section gets at least those.
+                var firstRow = fixedTable.Rows.Count;
                 AddModuleInfo(module, fixedTable, table);
+                while (fixedTable.Rows.Count < firstRow + 19) {
+                    fixedTable.AddRow();
+                }
             }
 
             var renderer = new PdfDocumentRenderer { Document = document };

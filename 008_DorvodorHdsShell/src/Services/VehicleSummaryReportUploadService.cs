@@ -96,7 +96,7 @@ namespace Dorvodor.Hds.Shell.Services
                 int.TryParse((string)user?.Attribute("PlatformId"), out var productId);
                 var uploaded = _vehicleSummaryService.UploadHealthReport(content, productId, (string)user?.Attribute("ToolId"));
                 uploaded &= _ect2WebService.UploadVehicleSummaryReport(path);
-                if (_settingsService.UploadToOnCommand)
+                if (_settingsService?.UploadToOnCommand == true)
                     _logService.WriteLine("OCC SubmitVHR {0}: {1}", path, _occService.SubmitVhr(path));
 
                 if (uploaded)

@@ -94,7 +94,9 @@ namespace Dorvodor.Hds.Shell.Entities.DdecReports
             flClient.AddParameter("Header", "Extracted", DateTime.Now.ToString("s"), string.Empty);
             foreach (var datapoint in _datapoints)
             {
-                flClient.AddParameter("LifeToDate", datapoint.Name, datapoint.Value, datapoint.Units);
+                datapoint.UpdateAttributes(DatapointAttributes.All);
+                datapoint.UpdateDescriptions();
+                flClient.AddParameter("LifeToDate", datapoint.LongDescription, datapoint.Value, datapoint.Units);
             }
 
             foreach (var fault in _module.FaultCodes)

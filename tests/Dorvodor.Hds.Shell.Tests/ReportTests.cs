@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Xml.Linq;
+using Dorvodor.Hds.Common;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Xvds;
+using OccService;
+using VehicleSummaryService;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    public class FakeCylato : ICylatoWebService
+    {
+        public bool Accept = true;
+        public List<string> Uploaded = new List<string>();
+        public bool UploadVehicleSummaryReport(string path) { Uploaded.Add(path); return Accept; }
+        public int? GetTrialDaysRemaining() => null;
+    }
+
+    [Collection("Shell")]
+    public class ReportTests : IDisposable
+    {
+        static ReportTests()
+        {
+            TestContainer.Setup();
+        }
+
+        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
+        private readonly IModuleService modules = ServiceLocator.GetService<IModuleService>();
+        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
+        private readonly ILogService log = ServiceLocator.GetService<ILogService>();
+
+        public void Dispose()
+        {
+            if (client.Modules.Count > 0)
+            {
+                var done = new ManualResetEventSlim();
+                ConnectVehicleEventHandler handler = (s, e) => done.Set();
+                connection.ConnectVehicleStateChanged += handler;
+                connection.BeginDisconnect();
+                Assert.True(done.Wait(5000));
+                connection.ConnectVehicleStateChanged -= handler;
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private void Connect()
+        {
+            var scan = ServiceLocator.GetService<IScanVehicleService>();
+            scan.Scan(AutoIdScanMode.Auto);
+            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
+            Assert.Equal(ConnectVehicleState.Success, connection.ConnectVehicleState);
+        }
+
+        /// <summary>
+        /// Connecting generates the health report: every module with its data and faults, the engine's own report
+        /// values (with the technician's name asked through the engine) and the DDEC report appended; then its PDF.
+        /// </summary>
+        [Fact]
+        public void HealthReportIsGeneratedAfterConnectingWithTheDdecReportAndRendersAsPdf()
+        {
+            GenericDataInputMessageReceivedEventHandler technician = (s, e) => { e.Result = 1; e.ResponseMessage = "Pat"; };
+            client.GenericDataInputMessageReceived += technician;
+            var service = new VehicleSummaryReportService(log, modules, new OemReportService(modules), null, client);
+            string generated = null;
+            service.HealthReportGenerated += (s, path) => generated = path;
+            service.Initialize();
+            Connect();
+            service.VinEntered = modules.Vin != null;
+            service.AllModulesInitialized = true;
+            service.WaitForCompletion();
+            client.GenericDataInputMessageReceived -= technician;
+
+            var report = XDocument.Load(generated).Root;
+            Assert.Equal(Environment.MachineName, (string)report.Element("UserInfo").Attribute("ToolId"));
+            Assert.Equal(client.Modules.Count, report.Elements("Module").Count());
+            var engine = report.Elements("Module").Single(m => (string)m.Attribute("SourceAddress") == "0");
+            Assert.Contains(engine.Element("VehicleInfo").Elements("Datum"), d => (string)d.Attribute("Description") == "Technician" && (string)d.Attribute("Value") == "Pat");
+            Assert.Equal(engine.Element("Name").Value, report.Element("OemReport").Descendants("Header").Elements("Parameter").First().Value);
+            Assert.NotEmpty(report.Element("OemReport").Descendants("LifeToDate").Elements("Parameter"));
+
+            var pdf = Path.ChangeExtension(generated, ".pdf");
+            Assert.True(new GenerateHealthReportPdfService(client, null).GenerateHealthReportPdf(File.ReadAllText(generated), pdf, "Vehicle Health Report"));
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 8));
+        }
+
+        /// <summary>
+        /// Start removes reports older than 60 days and uploads the waiting ones to the VehicleSummary, Cylato and OCC
+        /// services; a report one service refused stays to be sent again.
+        /// </summary>
+        [Fact]
+        public void UploadSendsWaitingReportsToTheThreeServicesAndRemovesOldOnes()
+        {
+            var folder = Path.Combine(Paths.CommonApplicationData, "upload-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Uploaded"));
+            var report = new XElement("VehicleReport", new XElement("UserInfo", new XAttribute("ToolId", "T1"), new XAttribute("PlatformId", "7")), new XElement("Module")).ToString();
+            File.WriteAllText(Path.Combine(folder, "new.xml"), report);
+            File.WriteAllText(Path.Combine(folder, "Uploaded", "old.xml"), report);
+            File.SetLastWriteTime(Path.Combine(folder, "Uploaded", "old.xml"), DateTime.Now.AddDays(-61));
+            var summaryPort = FreePort();
+            var occPort = FreePort();
+            var summaryServer = new VehicleSummaryServer(summaryPort);
+            var occServer = new OccServer(occPort);
+            summaryServer.Start();
+            occServer.Start();
+            var cylato = new FakeCylato();
+            var service = new VehicleSummaryReportUploadService(cylato, new VehicleSummaryServiceClient(log, "http://127.0.0.1:" + summaryPort + "/"), new DalnemexOccServiceWrapper("http://127.0.0.1:" + occPort + "/"),
+                null, log, new VehicleHealthReportUploadLock(new VehicleSummaryReportService(log, modules, null, null, client), log), folder);
+            try
+            {
+                service.Start();
+                for (int i = 0; i < 100 && !File.Exists(Path.Combine(folder, "Uploaded", "new.xml")); i++) Thread.Sleep(50);
+
+                Assert.True(File.Exists(Path.Combine(folder, "Uploaded", "new.xml")));
+                Assert.False(File.Exists(Path.Combine(folder, "Uploaded", "old.xml")));
+                Assert.Equal("7", summaryServer.Reports.Single()["ProductId"]);
+                Assert.Equal("T1", summaryServer.Reports.Single()["DeviceDetail"]);
+                Assert.Equal(Path.Combine(folder, "new.xml"), cylato.Uploaded.Single());
+
+                cylato.Accept = false;
+                File.WriteAllText(Path.Combine(folder, "refused.xml"), report);
+                Assert.False(service.Upload(Path.Combine(folder, "refused.xml")));
+                Assert.True(File.Exists(Path.Combine(folder, "refused.xml")));
+                Assert.Equal("Accepted 1", new DalnemexOccServiceWrapper("http://127.0.0.1:" + occPort + "/").SubmitVhr(Path.Combine(folder, "refused.xml")));
+                Assert.Equal(report, occServer.Submissions.Single().Item3);
+            }
+            finally
+            {
+                summaryServer.Stop();
+                occServer.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A fault report holds each module's fault codes and no live data; a live report the reverse.
+        /// </summary>
+        [Fact]
+        public void PrintReportHoldsTheSectionsOfItsType()
+        {
+            Connect();
+            client.SubscribeFaultCodeGroups();
+            for (int i = 0; i < 100 && client.Modules.All(m => m.FaultCodes.Count == 0); i++) Thread.Sleep(50);
+            client.UnsubscribeFaultCodeGroups();
+            var print = new PrintReportService(client, modules, null);
+            var faults = print.CreateReport(PrintReportType.Fault);
+            var live = print.CreateReport(PrintReportType.Live);
+            Assert.NotEmpty(faults.Descendants("Fault"));
+            Assert.Empty(faults.Descendants("Datapoint"));
+            Assert.NotEmpty(live.Descendants("Datapoint"));
+            Assert.Empty(live.Descendants("Fault"));
+            Assert.Equal("1DRVD0R5XKA123456", (string)live.Attribute("Vin"));
+        }
+    }
+}
