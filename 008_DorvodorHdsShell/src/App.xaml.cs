@@ -28,6 +28,7 @@ namespace Dorvodor.Hds.Shell
             DialogService.Register(nameof(HyperlinkMessageView), () => new HyperlinkMessageView());
             DialogService.Register(nameof(HtmlMessageBoxView), () => new HtmlMessageBoxView());
             DialogService.Register(nameof(GenericDataInputMessageView), () => new GenericDataInputMessageView());
+            DialogService.Register("PrintPreview", () => new PrintPreviewView());
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;

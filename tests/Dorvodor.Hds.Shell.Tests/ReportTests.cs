@@ -29,6 +29,8 @@ namespace Dorvodor.Hds.Shell.Tests
     {
         static ReportTests()
         {
+            // Mono's inotify file watcher thread brings the test host down when the test domain unloads; its managed watcher doesn't.
+            Environment.SetEnvironmentVariable("MONO_MANAGED_WATCHER", "1");
             TestContainer.Setup();
         }
 
@@ -164,6 +166,35 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.NotEmpty(live.Descendants("Datapoint"));
             Assert.Empty(live.Descendants("Fault"));
             Assert.Equal("1DRVD0R5XKA123456", (string)live.Attribute("Vin"));
+        }
+    
+        /// <summary>
+        /// Printing a saved report writes it to the saved reports; the document the preview shows has the pages it
+        /// counts.
+        /// </summary>
+        [Fact]
+        public void PrintOfASavedReportSavesItAndPreviewsItsPages()
+        {
+            Connect();
+            var print = new PrintReportService(client, modules, null) { IsSaveReport = true };
+            var document = print.CreateDocument(PrintReportType.LiveAndFault, out var pageCount);
+            var onPrintPage = typeof(System.Drawing.Printing.PrintDocument).GetMethod("OnPrintPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var pages = 0;
+            using (var page = new System.Drawing.Bitmap(850, 1100))
+            using (var graphics = System.Drawing.Graphics.FromImage(page))
+            {
+                System.Drawing.Printing.PrintPageEventArgs e;
+                do
+                {
+                    e = new System.Drawing.Printing.PrintPageEventArgs(graphics, new System.Drawing.Rectangle(100, 100, 650, 900), new System.Drawing.Rectangle(0, 0, 850, 1100), null);
+                    onPrintPage.Invoke(document, new object[] { e });
+                    pages++;
+                }
+                while (e.HasMorePages);
+            }
+
+            Assert.Equal("LiveAndFault", (string)XDocument.Load(Directory.GetFiles(Path.Combine(Paths.CommonApplicationData, "SavedReports")).Single()).Root.Attribute("Type"));
+            Assert.Equal(pageCount, pages);
         }
     }
 }

@@ -100,6 +100,15 @@ namespace Dorvodor.Hds.Shell.Services
         /// </summary>
         public void Print(PrintReportType printType)
         {
+            var document = CreateDocument(printType, out var pageCount);
+            DialogService.Show(new PrintPreviewViewModel(document, pageCount), "PrintPreview");
+        }
+
+        /// <summary>
+        /// The printable document of the report, with the number of its pages.
+        /// </summary>
+        internal SendWithoutUI CreateDocument(PrintReportType printType, out int pageCount)
+        {
             _printReportType = printType;
             var report = CreateReport(printType);
             if (IsSaveReport)
@@ -124,7 +133,8 @@ namespace Dorvodor.Hds.Shell.Services
 
                 e.HasMorePages = next < lines.Count;
             };
-            DialogService.Show(new PrintPreviewViewModel(document, (lines.Count + 59) / 60), "PrintPreview");
+            pageCount = (lines.Count + 59) / 60;
+            return document;
         }
 
         /// <summary>
