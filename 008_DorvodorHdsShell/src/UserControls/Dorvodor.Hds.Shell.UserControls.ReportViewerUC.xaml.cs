@@ -21,12 +21,14 @@ namespace Dorvodor.Hds.Shell.UserControls
         #region Constractor
         public ReportViewerUC()
         {
+            this.InitializeComponent();
             if (CoreUtility.IsDesignMode)
             {
                 return;
             }
 
             this.reportViewerHost = new WindowsFormsHost();
+            this.Content = this.reportViewerHost;
 
             this.reportViewerHost.Child = this.ReportViewer;
             this.ReportViewer.ReportError += this.ReportViewer_ReportError;
@@ -44,7 +46,7 @@ namespace Dorvodor.Hds.Shell.UserControls
             "DataSourceModules",
             typeof(ReportDataSource),
             typeof(ReportViewerUC),
-            null);
+            new PropertyMetadata(OnReportChanged));
 
         /// <summary>
         /// DataSourceTripModules dependency property.
@@ -53,7 +55,7 @@ namespace Dorvodor.Hds.Shell.UserControls
             "DataSourceTripModules",
             typeof(ReportDataSource),
             typeof(ReportViewerUC),
-            null);
+            new PropertyMetadata(OnReportChanged));
 
         /// <summary>
         /// ReportEmbeddedResource dependency property.
@@ -62,7 +64,7 @@ namespace Dorvodor.Hds.Shell.UserControls
             "ReportEmbeddedResource",
             typeof(string),
             typeof(ReportViewerUC),
-            null);
+            new PropertyMetadata(OnReportChanged));
 
         /// <summary>
         /// Parameters dependency property.
@@ -71,7 +73,7 @@ namespace Dorvodor.Hds.Shell.UserControls
             "Parameters",
             typeof(IEnumerable<ReportParameter>),
             typeof(ReportViewerUC),
-            null);
+            new PropertyMetadata(OnReportChanged));
 
         public ReportDataSource DataSourceModules
         {
@@ -109,5 +111,66 @@ namespace Dorvodor.Hds.Shell.UserControls
             }
         }
         #endregion
+    
+        private readonly ReportViewer ReportViewer = new ReportViewer();
+
+        private WindowsFormsHost reportViewerHost;
+
+        /// <summary>
+        /// Shows the report again with the bound layout, data sources and parameters.
+        /// </summary>
+        private static void OnReportChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var control = (ReportViewerUC)d;
+            if (control.reportViewerHost == null || control.ReportEmbeddedResource == null)
+            {
+                return;
+            }
+
+            var report = control.ReportViewer.LocalReport;
+            report.ReportEmbeddedResource = control.ReportEmbeddedResource;
+            report.DataSources.Clear();
+            foreach (var source in new[] { control.DataSourceModules, control.DataSourceTripModules })
+            {
+                if (source != null)
+                {
+                    report.DataSources.Add(source);
+                }
+            }
+
+            if (control.Parameters != null)
+            {
+                report.SetParameters(control.Parameters);
+            }
+
+            control.ReportViewer.RefreshReport();
+        }
+
+        private void ReportViewer_ReportError(object sender, ReportErrorEventArgs e)
+        {
+            ServiceLocator.GetService<Services.ILogService>().WriteError("ReportViewerUC", e.Exception);
+            e.Handled = true;
+        }
+
+        /// <summary>
+        /// A subreport takes the same module and trip data as the report.
+        /// </summary>
+        private void ReportViewer_SubreportProcessing(object sender, SubreportProcessingEventArgs e)
+        {
+            foreach (var source in new[] { this.DataSourceModules, this.DataSourceTripModules })
+            {
+                if (source != null)
+                {
+                    e.DataSources.Add(source);
+                }
+            }
+
+            this.SubreportProcessing?.Invoke(this, e);
+        }
+
+        private void ReportViewer_Refreshed(object sender, EventArgs e)
+        {
+            this.ReportRefreshed?.Invoke(this, e);
+        }
     }
 }
