@@ -80,6 +80,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             connectionService.ConnectVehicleStateChanged += (s, e) => { if (e.State == ConnectVehicleState.RegisteringModules) vehicleSummaryReportService.Initialize(); };
             connectionService.ConnectVehicleStateChanged += (s, e) => { if (e.State == ConnectVehicleState.Success) vehicleSummaryReportService.AllModulesInitialized = true; };
             reportModuleService.VinChanged += (s, e) => vehicleSummaryReportService.VinEntered = !string.IsNullOrEmpty(reportModuleService.Vin);
+            vehicleSummaryReportService.HealthReportGenerated += (s, path) => ServiceLocator.GetService<IHealthReportGenerator>().GenerateHealthReportPdf(System.IO.File.ReadAllText(path), System.IO.Path.ChangeExtension(path, ".pdf"), "Vehicle Health Report");
             ServiceLocator.GetService<IVehicleSummaryReportUploadService>().Start();
             ShellViewController.ViewsChanged += (s, e) => ShellView = ShellViewController.GetEntriesOpen().LastOrDefault()?.View;
         }
