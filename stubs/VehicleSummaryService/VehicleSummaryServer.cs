@@ -30,7 +30,15 @@ namespace VehicleSummaryService
         public void Start()
         {
             listener.Start();
-            new Thread(() => { while (listener.IsListening) { try { Handle(listener.GetContext()); } catch (HttpListenerException) { } catch (ObjectDisposedException) { } } }) { IsBackground = true }.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); } catch { return; }
+                    Handle(context);
+                }
+            }) { IsBackground = true }.Start();
         }
 
         public void Stop() => listener.Close();

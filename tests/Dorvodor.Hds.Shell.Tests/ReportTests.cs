@@ -29,8 +29,6 @@ namespace Dorvodor.Hds.Shell.Tests
     {
         static ReportTests()
         {
-            // Mono's inotify file watcher thread brings the test host down when the test domain unloads; its managed watcher doesn't.
-            Environment.SetEnvironmentVariable("MONO_MANAGED_WATCHER", "1");
             TestContainer.Setup();
         }
 
@@ -135,10 +133,11 @@ namespace Dorvodor.Hds.Shell.Tests
                 Assert.Equal(Path.Combine(folder, "new.xml"), cylato.Uploaded.Single());
 
                 cylato.Accept = false;
-                File.WriteAllText(Path.Combine(folder, "refused.xml"), report);
-                Assert.False(service.Upload(Path.Combine(folder, "refused.xml")));
-                Assert.True(File.Exists(Path.Combine(folder, "refused.xml")));
-                Assert.Equal("Accepted 1", new DalnemexOccServiceWrapper("http://127.0.0.1:" + occPort + "/").SubmitVhr(Path.Combine(folder, "refused.xml")));
+                var refused = folder + "-refused.xml";
+                File.WriteAllText(refused, report);
+                Assert.False(service.Upload(refused));
+                Assert.True(File.Exists(refused));
+                Assert.Equal("Accepted 1", new DalnemexOccServiceWrapper("http://127.0.0.1:" + occPort + "/").SubmitVhr(refused));
                 Assert.Equal(report, occServer.Submissions.Single().Item3);
             }
             finally
