@@ -37,6 +37,7 @@ namespace Dorvodor.Hds.Shell
             if (System.IO.File.Exists(oemLauncherConfiguration)) SimpleIoc.GetInstance<IOemApplicationService>().LoadApplicationConfiguration(oemLauncherConfiguration);
             DialogService.Register(nameof(VehicleHistorySharingOptionsView), () => new VehicleHistorySharingOptionsView());
             DialogService.Register(nameof(View.EnterCategoryNameView), () => new View.EnterCategoryNameView());
+            DialogService.Register("PrintPreview", () => new PrintPreviewView());
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;

@@ -486,6 +486,12 @@ namespace Dorvodor.Hds.Shell.Properties
 				return (string)this[nameof(SessionSharingSSLCertificatePath)];
 			}
 		}
+		[DefaultSettingValue("https://vehiclesummary.vendor.example/VehicleSummary.svc")]
+		public string VehicleSummaryServiceUrl => (string)this[nameof(VehicleSummaryServiceUrl)];
+
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://occ-service.example/OCCAPI/SOAP/OCCDorvodor.asmx")]
+		public string OccServiceUrl => (string)this[nameof(OccServiceUrl)];
 
 		private static Settings defaultInstance = (Settings)SettingsBase.Synchronized(new Settings());
 	}
