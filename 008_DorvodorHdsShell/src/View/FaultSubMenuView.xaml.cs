@@ -4,5 +4,9 @@ namespace Dorvodor.Hds.Shell.View
 {
   public partial class FaultSubMenuView : UserControl
   {
+    public FaultSubMenuView()
+    {
+      InitializeComponent();
+    }
   }
 }
