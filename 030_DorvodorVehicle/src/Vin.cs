@@ -691,5 +691,13 @@ namespace Dorvodor.Vehicle
         }
 
         #endregion
+            /// <summary>
+        /// True for a valid VIN; unless a valid VIN is forced, a VIN whose only fault is its check digit passes too.
+        /// </summary>
+        public static bool IsValidVIN(string vin, bool forceValidVin)
+        {
+            var status = CheckIsValid(vin);
+            return status == VinCheckStatus.Valid || (!forceValidVin && status == VinCheckStatus.InvalidCheckDigit);
+        }
     }
 }

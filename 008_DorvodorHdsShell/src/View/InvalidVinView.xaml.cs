@@ -14,5 +14,12 @@ namespace Dorvodor.Hds.Shell.View
         {
             get { return (InvalidVinViewModel)DataContext; }
         }        
+
+        public InvalidVinView()
+        {
+            InitializeComponent();
+            Loaded += (s, e) => ViewModel.LoadWindowCommand.Execute(null);
+            Closing += (s, e) => ViewModel.ClosingWindowCommand.Execute(e);
+        }
     }
 }

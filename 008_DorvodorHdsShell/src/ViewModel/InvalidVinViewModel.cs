@@ -83,7 +83,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             get
             {
-                return this.UnitNumberStatus == UnitNumberStatus.Supported;
+                return this.UnitNumberStatus == UnitNumberStatus.Valid;
             }
         }
 

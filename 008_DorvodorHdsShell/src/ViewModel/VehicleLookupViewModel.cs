@@ -14,7 +14,7 @@ using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.View;
 using Dorvodor.Vehicle;
-using Validator = Dorvodor.Vehicle.Validator;
+using Validator = Dorvodor.Vehicle.Vin;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
