@@ -253,4 +253,18 @@ class ModuleService : IModuleService, IDisposable
         }
     }
     #endregion
+
+    /// <summary>
+    /// Only the module being troubleshot carries vehicle id options and protocols.
+    /// </summary>
+    public Entities.TroubleshootingModule GetModuleById(string id)
+    {
+        var module = ServiceLocator.GetService<IScanVehicleService>().TroubleshootingModuleInfo;
+        return module != null && module.Id == id ? module : null;
+    }
+
+    /// <summary>
+    /// Licensed only when the product registration says so.
+    /// </summary>
+    public bool IsLicensed => ServiceLocator.GetService<IDorvodorRegistrationService>().IsRegistered;
 }

@@ -2819,5 +2819,65 @@ namespace Dorvodor.Hds.Shell {
                 return ResourceManager.GetString("Remove_And_Install_Window_Invalid_RepairConnect_Message", Strings.InstanceHolder117);
             }
         }
+        
+        public static string View_ActivationView_DecodingVin {
+            get {
+                return ResourceManager.GetString("View_ActivationView_DecodingVin", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string View_ActivationView_CommunicatingWithVehicle {
+            get {
+                return ResourceManager.GetString("View_ActivationView_CommunicatingWithVehicle", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string View_ActivationView_Mandatory_Exit_Message {
+            get {
+                return ResourceManager.GetString("View_ActivationView_Mandatory_Exit_Message", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string View_ActivationView_Mandatory_Message {
+            get {
+                return ResourceManager.GetString("View_ActivationView_Mandatory_Message", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string CatastropicConnectionStatus {
+            get {
+                return ResourceManager.GetString("CatastropicConnectionStatus", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Connection_EcmDefectsInstructions {
+            get {
+                return ResourceManager.GetString("Connection_EcmDefectsInstructions", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string CatastrophicConnection_ModuleActivationErrorMessage {
+            get {
+                return ResourceManager.GetString("CatastrophicConnection_ModuleActivationErrorMessage", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string ActivationViewInvalidVINDataText {
+            get {
+                return ResourceManager.GetString("ActivationViewInvalidVINDataText", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string View_ActivationView_DecodeOrProcessDataText {
+            get {
+                return ResourceManager.GetString("View_ActivationView_DecodeOrProcessDataText", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string View_ActivationView_DevicesActivating {
+            get {
+                return ResourceManager.GetString("View_ActivationView_DevicesActivating", Strings.InstanceHolder117);
+            }
+        }
     }
 }

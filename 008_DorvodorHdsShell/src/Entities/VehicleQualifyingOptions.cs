@@ -117,5 +117,34 @@ namespace Dorvodor.Hds.Shell.Entities
         }
 
         #endregion
+
+        #region Shown qualifiers
+
+        private bool showYears;
+        private bool showMakes;
+        private bool showModels;
+        private bool showEngines;
+        private bool showBrakes;
+
+        /// <summary>
+        /// Raised when the set of shown qualifiers changes.
+        /// </summary>
+        public event System.EventHandler QualifiersChanged;
+
+        public bool ShowYears { get { return showYears; } set { showYears = value; QualifiersChanged?.Invoke(this, System.EventArgs.Empty); } }
+
+        public bool ShowMakes { get { return showMakes; } set { showMakes = value; QualifiersChanged?.Invoke(this, System.EventArgs.Empty); } }
+
+        public bool ShowModels { get { return showModels; } set { showModels = value; QualifiersChanged?.Invoke(this, System.EventArgs.Empty); } }
+
+        public bool ShowEngines { get { return showEngines; } set { showEngines = value; QualifiersChanged?.Invoke(this, System.EventArgs.Empty); } }
+
+        public bool ShowBrakes { get { return showBrakes; } set { showBrakes = value; QualifiersChanged?.Invoke(this, System.EventArgs.Empty); } }
+
+        public bool IsAnyModelVisible => ShowYears || ShowMakes || ShowModels || ShowEngines || ShowBrakes;
+
+        public bool AreAllModelsVisible => ShowYears && ShowMakes && ShowModels && ShowEngines && ShowBrakes;
+
+        #endregion
     }
 }

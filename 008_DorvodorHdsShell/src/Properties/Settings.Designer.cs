@@ -487,6 +487,51 @@ namespace Dorvodor.Hds.Shell.Properties
 			}
 		}
 
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue("")]
+		public string RequireVehInfoUponConnect
+		{
+			get
+			{
+				return (string)this[nameof(RequireVehInfoUponConnect)];
+			}
+			set
+			{
+				this[nameof(RequireVehInfoUponConnect)] = value;
+			}
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue("False")]
+		public bool HardReset
+		{
+			get
+			{
+				return (bool)this[nameof(HardReset)];
+			}
+			set
+			{
+				this[nameof(HardReset)] = value;
+			}
+		}
+
+		[UserScopedSetting]
+		[DebuggerNonUserCode]
+		[DefaultSettingValue("False")]
+		public bool AlwaysShowSkipButton
+		{
+			get
+			{
+				return (bool)this[nameof(AlwaysShowSkipButton)];
+			}
+			set
+			{
+				this[nameof(AlwaysShowSkipButton)] = value;
+			}
+		}
+
 		private static Settings defaultInstance = (Settings)SettingsBase.Synchronized(new Settings());
 	}
 }

@@ -239,5 +239,10 @@ namespace Dorvodor.Hds.Shell.Services
                 }
             }
         }
+
+        /// <summary>
+        /// The vehicle's VIN, its decode and the state of the last request.
+        /// </summary>
+        public Communications Communications { get; } = new Communications();
     }
 }

@@ -40,5 +40,7 @@ namespace Dorvodor.Hds.Shell.Services
 		void BeginConnect(IList<AutoIdItem> autoIdItems);
 
 		void BeginDisconnect();
+
+		Communications Communications { get; }
 	}
 }

@@ -79,5 +79,9 @@ namespace Dorvodor.Hds.Shell.Services
 		bool IsAbs(Protocol protocol, int sourceAddress);
 
 		bool IsTransmission(Protocol protocol, int sourceAddress);
+
+		Entities.TroubleshootingModule GetModuleById(string id);
+
+		bool IsLicensed { get; }
 	}
 }

@@ -40,5 +40,33 @@ namespace Dorvodor.Hds.Shell.Services
 		/// Takes a list and returns a list, so callers should use the returned one.
 		/// </summary>
 		List<AutoIdItem> SortAutoIdItems(List<AutoIdItem> autoIdItems);
+
+		event System.EventHandler HasInvalidVinChanged;
+
+		bool HasInvalidVIN { get; set; }
+
+		bool DecodingVin { get; set; }
+
+		bool LoadingVehicleProtocols { get; set; }
+
+		bool ActivatingModules { get; }
+
+		bool NonDtcCommunications { get; }
+
+		bool ShowNoVehicleProtocolsAvailableStatus { get; set; }
+
+		bool IsActivatingMandatoryProtocol { get; set; }
+
+		TroubleshootingModule TroubleshootingModuleInfo { get; set; }
+
+		TroubleshootingModule IdentifiedModuleDefinition { get; set; }
+
+		string ModuleId { get; set; }
+
+		void FireScanProtocolActivatedFailureEvent(System.Exception exception);
+
+		System.Threading.Tasks.Task LearnProtocolCompatibility();
+
+		void CancelScanVehicle();
 	}
 }

@@ -158,5 +158,61 @@ namespace Dorvodor.Hds.Shell.Services
             ScanState = state;
             ScanVehicleStateChanged?.Invoke(this, new ScanVehicleEventArgs(state));
         }
+
+        private bool _hasInvalidVin;
+
+        public event EventHandler HasInvalidVinChanged;
+
+        public bool HasInvalidVIN
+        {
+            get => _hasInvalidVin;
+            set
+            {
+                _hasInvalidVin = value;
+                HasInvalidVinChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public bool DecodingVin { get; set; }
+
+        public bool LoadingVehicleProtocols { get; set; }
+
+        public bool ActivatingModules => ScanState == ScanVehicleState.Scanning;
+
+        /// <summary>
+        /// With no module found on the vehicle, faults are picked by code instead of read from it.
+        /// </summary>
+        public bool NonDtcCommunications => AutoIdItems.Count == 0;
+
+        public bool ShowNoVehicleProtocolsAvailableStatus { get; set; }
+
+        public bool IsActivatingMandatoryProtocol { get; set; }
+
+        public TroubleshootingModule TroubleshootingModuleInfo { get; set; }
+
+        public TroubleshootingModule IdentifiedModuleDefinition { get; set; }
+
+        public string ModuleId { get; set; }
+
+        public void FireScanProtocolActivatedFailureEvent(Exception exception)
+        {
+            SetState(ScanVehicleState.Failure);
+        }
+
+        /// <summary>
+        /// Marks the troubleshot module's protocols as tried, so a later lookup may offer to skip.
+        /// </summary>
+        public Task LearnProtocolCompatibility()
+        {
+            var module = TroubleshootingModuleInfo;
+            return Task.Run(() => module?.Protocols.ForEach(p => p.Learned = true));
+        }
+
+        public void CancelScanVehicle()
+        {
+            ModuleId = null;
+            TroubleshootingModuleInfo = null;
+            SetState(ScanVehicleState.None);
+        }
     }
 }

@@ -15,6 +15,7 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.View;
 using Dorvodor.Vehicle;
 using Validator = Dorvodor.Vehicle.Vin;
+using _strings = Dorvodor.Hds.Shell.Strings;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -425,7 +426,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     || (   // or a vin modal can be shown
                            vehicleQualifyingOptions != null //Vehicle Details Options object shouldn't be null.  It SHOULD be set up to show year/make/model/engine qualifiers when vehicle detail option is selected in try mode
                         && !string.IsNullOrWhiteSpace(Vin) //Vin should NOT be null or empty
-                        && isAnyModelVisible && string.IsNullOrWhiteSpace(selectedModel?.Label) //any model is visible, but no model currently selected
+                        && isAnyModelVisible && string.IsNullOrWhiteSpace(selectedModel?.Value) //any model is visible, but no model currently selected
                         && (!FleetManagementAccessControl.IsFormsNeedVinChecked || _svcConnection.Communications.BadRequestState != ConnectStatusCode.OK)
                         && !MultipleEnginesOnVinDecode //Multiple engines should also force vin modal to be shown
                         );
