@@ -100,5 +100,22 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.True(vm.SkipVisible); // the refusing licence leaves skip open
             scan.CancelScanVehicle();
         }
+
+        [Fact]
+        public void VehicleIdKeepsTheCorrectedUnitNumber()
+        {
+            var modules = ServiceLocator.GetService<IModuleService>();
+            modules.Vin = "1m8gdm9axkp042788";
+            var vm = new VehicleIdViewModel { UnitNumber = "U#7" };
+            vm.OkCommand.Execute(null);
+            Assert.Null(vm.IsCloseWindow);
+            Assert.False(vm.UnitNumberIsValid);
+
+            vm.UnitNumber = "U-7";
+            vm.OkCommand.Execute(null);
+            Assert.True(vm.IsCloseWindow);
+            Assert.Equal("U-7", modules.UnitNumber);
+            Assert.Equal("U-7", ServiceLocator.GetService<IUnitNumberService>().GetUnitNumber("1M8GDM9AXKP042788"));
+        }
     }
 }

@@ -114,5 +114,64 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         public ICommand CloseWindowCommand { get; }
         public ICommand ClosingWindowCommand { get; }
+
+        private readonly IModuleService moduleService;
+
+        /// <summary>
+        /// Opened from the toolbar to enter or correct the vehicle's VIN and unit number.
+        /// </summary>
+        public VehicleIdViewModel()
+        {
+            unitNumberService = ServiceLocator.GetService<IUnitNumberService>();
+            moduleService = ServiceLocator.GetService<IModuleService>();
+            AllowCancel = true;
+            ShowVin = UnitNumberEntryAllowed = UnitNumberSupported = true;
+            UnitNumberMaxLength = unitNumberService.MaximumLength;
+            MatchingVins = new ObservableCollection<string>();
+            OkCommand = new RelayCommand(Ok);
+            CancelCommand = new RelayCommand(() => Close(false));
+            LoadWindowCommand = new RelayCommand(Load);
+            Load();
+        }
+
+        private void Load()
+        {
+            Vin = moduleService.Vin;
+            UnitNumber = (string.IsNullOrEmpty(Vin) ? null : unitNumberService.GetUnitNumber(Vin)) ?? moduleService.UnitNumber;
+            Check();
+        }
+
+        private void Check()
+        {
+            VinStatus = Dorvodor.Vehicle.Vin.CheckIsValid(Vin);
+            VinIsValid = VinStatus == VinCheckStatus.Valid;
+            VinStatusDescription = Strings.ResourceManager.GetString("VinStatus" + VinStatus) ?? Strings.VinIsInvalid;
+            UnitNumberStatus = unitNumberService.GetStatus(UnitNumber);
+            UnitNumberIsValid = UnitNumberStatus == UnitNumberStatus.Valid;
+            UnitNumberStatusDescription = Strings.ResourceManager.GetString("UnitNumberStatus" + UnitNumberStatus) ?? Strings.ValidUnitNumberRequired;
+            RaisePropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// Keeps a valid unit number for the VIN (a valid VIN unless an invalid one is allowed) and goes back.
+        /// </summary>
+        private void Ok()
+        {
+            Check();
+            if (!UnitNumberIsValid || !(VinIsValid || AllowInvalidVin))
+                return;
+            Vin = Vin.Trim().ToUpper();
+            unitNumberService.SetUnitNumber(Vin, UnitNumber);
+            moduleService.Vin = Vin;
+            moduleService.UnitNumber = UnitNumber;
+            Close(true);
+        }
+
+        private void Close(bool result)
+        {
+            IsCloseWindow = result;
+            RaisePropertyChanged(nameof(IsCloseWindow));
+            ServiceLocator.GetService<INavigationService>().GetPreviousScreen();
+        }
     }
 }
