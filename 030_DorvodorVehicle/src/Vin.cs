@@ -691,7 +691,8 @@ namespace Dorvodor.Vehicle
         }
 
         #endregion
-            /// <summary>
+
+        /// <summary>
         /// True for a valid VIN; unless a valid VIN is forced, a VIN whose only fault is its check digit passes too.
         /// </summary>
         public static bool IsValidVIN(string vin, bool forceValidVin)
