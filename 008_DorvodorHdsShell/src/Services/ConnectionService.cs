@@ -249,5 +249,10 @@ namespace Dorvodor.Hds.Shell.Services
         /// The adapter's maker, read from the RP1210 implementation's name.
         /// </summary>
         public OemName DeviceType => (Rp1210Implementation ?? string.Empty).IndexOf(nameof(OemName.Dalnemex), StringComparison.OrdinalIgnoreCase) >= 0 ? OemName.Dalnemex : OemName.Other;
+
+        /// <summary>
+        /// The vehicle's VIN, its decode and the state of the last request.
+        /// </summary>
+        public Communications Communications { get; } = new Communications();
     }
 }

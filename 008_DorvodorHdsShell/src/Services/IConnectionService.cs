@@ -53,5 +53,7 @@ namespace Dorvodor.Hds.Shell.Services
 		/// Maker of the vehicle adapter in use.
 		/// </summary>
 		OemName DeviceType { get; }
+
+		Communications Communications { get; }
 	}
 }

@@ -85,5 +85,9 @@ namespace Dorvodor.Hds.Shell.Services
 		/// The connected modules, each once.
 		/// </summary>
 		IList<NotRedundantModule> GetNotRedundantModules();
+
+		Entities.TroubleshootingModule GetModuleById(string id);
+
+		bool IsLicensed { get; }
 	}
 }
