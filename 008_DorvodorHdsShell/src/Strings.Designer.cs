@@ -2831,5 +2831,65 @@ namespace Dorvodor.Hds.Shell {
                 return ResourceManager.GetString("Remove_And_Install_Window_Invalid_RepairConnect_Message", Strings.InstanceHolder117);
             }
         }
+        
+        public static string Vehicle_History_Window_Filter_Show_All {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Filter_Show_All", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Filter_Last_30_Days {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Filter_Last_30_Days", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Filter_Last_90_Days {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Filter_Last_90_Days", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Filter_Range {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Filter_Range", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Sort_Date_Recorded {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Sort_Date_Recorded", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Sort_Date_Vin_Recorded {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Sort_Date_Vin_Recorded", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Sort_Vin_Date_Recorded {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Sort_Vin_Date_Recorded", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Sort_Unit_Number_Date_Recorded {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Sort_Unit_Number_Date_Recorded", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Sort_Unit_Number_Vin_Date_Recorded {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Sort_Unit_Number_Vin_Date_Recorded", Strings.InstanceHolder117);
+            }
+        }
+        
+        public static string Vehicle_History_Window_Sort_Vin_Unit_Number_Date_Recorded {
+            get {
+                return ResourceManager.GetString("Vehicle_History_Window_Sort_Vin_Unit_Number_Date_Recorded", Strings.InstanceHolder117);
+            }
+        }
 }
 }

@@ -7,5 +7,9 @@ namespace Dorvodor.Hds.Shell.View
 {
   public partial class SavedReportsView : UserControl
   {
+    public SavedReportsView()
+    {
+      InitializeComponent();
+    }
   }
 }

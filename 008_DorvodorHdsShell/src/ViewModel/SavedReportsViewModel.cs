@@ -7,6 +7,7 @@ using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Vehicle;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -38,6 +39,69 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private string _selectedVIN;
 
         private bool _isVinDropDownOpen;
+
+        public SavedReportsViewModel()
+        {
+            _sortBy = SortingCollection[0];
+            RefreshVehicleHistoryModelDetails();
+            RefreshFilter();
+        }
+
+        private bool CanViewActivityLog => vehicleHistoryModelList?.Count > 0;
+
+        private void RefreshVehicleHistoryModelDetails()
+        {
+            VINs = new ObservableCollection<string>((ActivityLogService.VehicleHistoryModels ?? new List<VehicleHistoryModel>()).Select(m => m.Vin).Distinct().OrderBy(v => v));
+        }
+
+        /// <summary>
+        /// One line per VIN (its most recent report, with the count of its reports in the dates), sorted as chosen.
+        /// </summary>
+        protected override void RefreshFilter()
+        {
+            base.RefreshFilter();
+            var unitNumbers = ServiceLocator.GetService<IUnitNumberService>();
+            var unit = new System.Func<VehicleHistoryModel, string>(m => unitNumbers.GetUnitNumber(m.Vin) ?? "");
+            var latest = VehicleHistoryModelItemList.Where(m => string.IsNullOrEmpty(SelectedSearchedVin) || m.Vin?.IndexOf(SelectedSearchedVin, System.StringComparison.OrdinalIgnoreCase) >= 0)
+                .GroupBy(m => m.Vin).Select(g => { var m = g.OrderByDescending(x => x.CreationDate).First(); m.Count = g.Count(); return m; });
+            if (_sortBy == Strings.Vehicle_History_Window_Sort_Date_Vin_Recorded) latest = latest.OrderByDescending(m => m.CreationDate.Date).ThenBy(m => m.Vin);
+            else if (_sortBy == Strings.Vehicle_History_Window_Sort_Vin_Date_Recorded) latest = latest.OrderBy(m => m.Vin).ThenByDescending(m => m.CreationDate);
+            else if (_sortBy == Strings.Vehicle_History_Window_Sort_Unit_Number_Date_Recorded) latest = latest.OrderBy(unit).ThenByDescending(m => m.CreationDate);
+            else if (_sortBy == Strings.Vehicle_History_Window_Sort_Unit_Number_Vin_Date_Recorded) latest = latest.OrderBy(unit).ThenBy(m => m.Vin).ThenByDescending(m => m.CreationDate);
+            else if (_sortBy == Strings.Vehicle_History_Window_Sort_Vin_Unit_Number_Date_Recorded) latest = latest.OrderBy(m => m.Vin).ThenBy(unit).ThenByDescending(m => m.CreationDate);
+            else latest = latest.OrderByDescending(m => m.CreationDate);
+            vehicleHistoryModelList = latest.ToList();
+            RaisePropertyChanged("VehicleHistoryModels");
+        }
+
+        private void SearchByVINCommandExecute()
+        {
+            SelectedSearchedVin = string.IsNullOrEmpty(SearchVin) ? null : SearchVin;
+            RefreshFilter();
+        }
+
+        /// <summary>
+        /// Deletes every saved report of each VIN selected.
+        /// </summary>
+        private void DeleteReportsCommandExecute(object param)
+        {
+            foreach (var m in (param as System.Collections.IEnumerable ?? new object[0]).OfType<VehicleHistoryModel>().ToList())
+                ActivityLogService.DeleteAllActivityLog(m.Vin);
+            RefreshVehicleHistoryModelDetails();
+            RefreshFilter();
+        }
+
+        private void ViewMostRecentActivityLogCommandExecute(object param)
+        {
+            if (param is VehicleHistoryModel m)
+                ServiceLocator.GetService<INavigationService>().NavigateTo<ActivityLogViewModel>().VehicleHistoryModel = m;
+        }
+
+        private void ViewAllReportsCommandExecute(object param)
+        {
+            if (param is VehicleHistoryModel m)
+                ServiceLocator.GetService<INavigationService>().NavigateTo<SavedReportsVinViewModel>().Vin = m.Vin;
+        }
 
         /// <summary>
         /// Command to search by VIN, changes all to show VIN selected

@@ -7,6 +7,7 @@ using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.Models;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -20,6 +21,30 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private DateTime endDate;
 
         private List<VehicleHistoryModel> vehicleHistoryModelItemList;
+
+        protected static readonly DateTime DefaultStartDate = DateTime.MinValue;
+        protected static readonly DateTime DefaultEndDate = DateTime.MaxValue;
+        private bool isUpdatingFilter;
+        private bool isUpdatingDateFilter;
+
+        protected SavedReportsViewModelBase()
+        {
+            ActivityLogService = ServiceLocator.GetService<IActivityLogService>();
+            dateFilters = new ObservableCollection<string> { Strings.Vehicle_History_Window_Filter_Show_All, Strings.Vehicle_History_Window_Filter_Last_30_Days, Strings.Vehicle_History_Window_Filter_Last_90_Days, Strings.Vehicle_History_Window_Filter_Range };
+            startDate = DefaultStartDate;
+            endDate = DefaultEndDate;
+            selectedDateFilter = Strings.Vehicle_History_Window_Filter_Show_All;
+            ActivityLogService.ActivityLogIndexFileChanged += (s, e) => RefreshFilter();
+        }
+
+        /// <summary>
+        /// Takes the saved reports whose day lies between the start and end dates.
+        /// </summary>
+        protected virtual void RefreshFilter()
+        {
+            VehicleHistoryModelItemList = (ActivityLogService.VehicleHistoryModels ?? new List<VehicleHistoryModel>())
+                .Where(m => m.CreationDate.Date >= StartDate.Date && m.CreationDate.Date <= EndDate.Date).ToList();
+        }
 
         public ObservableCollection<string> DateFilters
         {
@@ -38,6 +63,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     return;
 
                 selectedDateFilter = value;
+                isUpdatingFilter = true;
 
                 if (selectedDateFilter == Strings.Vehicle_History_Window_Filter_Last_90_Days)
                 {
@@ -61,6 +87,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     StartDate = DefaultStartDate;
                     EndDate = DefaultEndDate;
                 }
+                isUpdatingFilter = false;
 
                 RaisePropertyChanged("SelectedDateFilter");
                 RaisePropertyChanged("ShowStartDate");

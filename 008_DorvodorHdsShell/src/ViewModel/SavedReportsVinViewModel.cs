@@ -5,6 +5,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -14,6 +15,26 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private string vin;
         private RelayCommand<object> deleteReportCommand;
 		private VehicleHistoryModel vehicleHistoryModelItem;
+
+        public SavedReportsVinViewModel()
+        {
+            connectionService = ServiceLocator.GetService<IConnectionService>();
+            deleteReportCommand = new RelayCommand<object>(p => { if (p is VehicleHistoryModel m) ActivityLogService.DeleteActivityLog(m); RefreshFilter(); });
+            RefreshFilter();
+        }
+
+        /// <summary>
+        /// The saved reports of this VIN in the dates chosen, newest first.
+        /// </summary>
+        protected override void RefreshFilter()
+        {
+            base.RefreshFilter();
+            VehicleHistoryModelItemList = VehicleHistoryModelItemList.Where(m => m.Vin == vin).OrderByDescending(m => m.CreationDate).ToList();
+            vehicleHistoryModelItem = VehicleHistoryModelItemList.FirstOrDefault() ?? new VehicleHistoryModel { Vin = vin };
+            RaisePropertyChanged("VehicleHistoryModelItems");
+            RaisePropertyChanged("ModelYear");
+            RaisePropertyChanged("Make");
+        }
 
 		public ICommand DeleteReportCommand
 		{
@@ -32,6 +53,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             set
             {
                 vin = value;
+                RefreshFilter();
             }
         }
 
