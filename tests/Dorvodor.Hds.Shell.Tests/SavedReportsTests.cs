@@ -54,7 +54,11 @@ namespace Dorvodor.Hds.Shell.Tests
                 Assert.Empty(reports.VehicleHistoryModels);
                 reports.SelectedDateFilter = Strings.Vehicle_History_Window_Filter_Show_All;
 
-                var byVin = new SavedReportsVinViewModel { Vin = a };
+                var navigation = ServiceLocator.GetService<INavigationService>();
+                reports.ViewMostRecentActivityLogCommand.Execute(reports.VehicleHistoryModels.Single(m => m.Vin == a));
+                Assert.Equal(a, ((ActivityLogViewModel)navigation.CurrentlyDisplayedScreen).VIN);
+                reports.ViewAllReportsCommand.Execute(reports.VehicleHistoryModels.Single(m => m.Vin == a));
+                var byVin = (SavedReportsVinViewModel)navigation.CurrentlyDisplayedScreen;
                 Assert.Equal(2, byVin.VehicleHistoryModelItems.Count);
                 byVin.DeleteReportCommand.Execute(byVin.VehicleHistoryModelItems[0]);
                 Assert.Single(byVin.VehicleHistoryModelItems);
