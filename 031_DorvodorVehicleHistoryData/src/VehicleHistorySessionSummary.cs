@@ -18,6 +18,21 @@ namespace Dorvodor.VehicleHistory.Data
 		public List<VehicleHistoryComponentSummary> ComponentsSummaries { get; set; }
 		public bool IsFromCloud { get; set; }
 
+		/// <summary>
+		/// Set by the shell's session list from the session's entries: its place in the list, start and end
+		/// (UTC, round-trip text), the last distance read (metric and imperial), whether a telltale or a fault was
+		/// seen ("1" active, "2" inactive only, "0" none) and how many faults.
+		/// </summary>
+		public int id { get; set; }
+		public string vin => Vin;
+		public string start_time_utc { get; set; }
+		public string end_time_utc { get; set; }
+		public string DistMetric { get; set; }
+		public string DistImperial { get; set; }
+		public string TelltaleStatus { get; set; }
+		public string DTCStatus { get; set; }
+		public int DtcCount { get; set; }
+
 		public override string ToString()
 		{
 			return $"SessionId: {SessionId}, CreationDate: {CreationDate}, VIN: {Vin}";

@@ -225,5 +225,65 @@ namespace Dorvodor.Hds.Shell.Services
             using (var file = File.Create(path))
                 await file.WriteAsync(vehicleHistoryFile.Contents, 0, vehicleHistoryFile.Contents.Length);
         }
+
+        public bool DataSyncInProgress { get; set; }
+
+        public List<List<VehicleHistorySessionSummary>> SessionSummaries { get; private set; } = new List<List<VehicleHistorySessionSummary>>();
+
+        /// <summary>
+        /// The sessions the filter picks, each with its start and end, last distance and faults read from its file.
+        /// </summary>
+        public bool LoadVehicleSummaryGroups(string filter, Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy filterBy, DateTime? startDate, DateTime? endDate)
+        {
+            try
+            {
+                storage.LoadSummaries();
+                var today = DateTime.Today;
+                var week = today.AddDays(-(int)today.DayOfWeek);
+                var (from, to) = filterBy != Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Date ? (DateTime.MinValue, DateTime.MaxValue)
+                    : filter == HdsConstants.ThisWeek ? (week, DateTime.MaxValue)
+                    : filter == HdsConstants.LastWeek ? (week.AddDays(-7), week)
+                    : filter == HdsConstants.Calendar ? (new DateTime(today.Year, today.Month, 1), DateTime.MaxValue)
+                    : filter == HdsConstants.Last30Days ? (today.AddDays(-30), DateTime.MaxValue)
+                    : filter == HdsConstants.Last90Days ? (today.AddDays(-90), DateTime.MaxValue)
+                    : filter == HdsConstants.ThisYear ? (new DateTime(today.Year, 1, 1), DateTime.MaxValue)
+                    : filter == HdsConstants.LastYear ? (new DateTime(today.Year - 1, 1, 1), new DateTime(today.Year, 1, 1))
+                    : (startDate ?? DateTime.MinValue, endDate?.AddDays(1) ?? DateTime.MaxValue);
+                SessionSummaries = VehicleHistorySessionSummaries.Where(s => filterBy == Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Date
+                        ? s.CreationDate >= from && s.CreationDate < to
+                        : filter == null || filter == (filterBy == Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.UnitNumber ? s.UnitNumber : s.Vin))
+                    .Select((s, i) =>
+                    {
+                        var entries = storage.GetSession(s.Filename).Entries;
+                        var faults = entries.SelectMany(e => (e as VehicleHistory.Data.Entries.VehicleHistoryReceivedFaultsEntry)?.ModuleFaults ?? (e as VehicleHistory.Data.Entries.VehicleHistoryScannedComponentsEntry)?.ModuleFaults
+                            ?? new List<VehicleHistoryComponent>()).SelectMany(c => c.Faults ?? new List<VehicleHistoryFault>()).ToList();
+                        var distance = entries.OfType<VehicleHistory.Data.Entries.VehicleHistoryLifeTripDataEntry>().SelectMany(e => e.TripData ?? new List<VehicleHistoryComponent>())
+                            .SelectMany(c => c.Datapoints ?? new List<VehicleHistoryDatapoint>()).LastOrDefault(d => d.Description?.IndexOf("distance", StringComparison.OrdinalIgnoreCase) >= 0);
+                        s.id = i;
+                        s.start_time_utc = s.CreationDate.ToUniversalTime().ToString("o");
+                        s.end_time_utc = (entries.LastOrDefault()?.CreationDate ?? s.CreationDate).ToUniversalTime().ToString("o");
+                        s.DistMetric = distance?.MetricValue;
+                        s.DistImperial = distance?.EnglishValue;
+                        s.DtcCount = faults.Count;
+                        s.DTCStatus = faults.Any(f => f.IsActive) ? "1" : faults.Any() ? "2" : "0";
+                        return new List<VehicleHistorySessionSummary> { s };
+                    }).ToList();
+                return true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is System.Xml.XmlException)
+            {
+                return false;
+            }
+            finally
+            {
+                DataSyncInProgress = false;
+            }
+        }
+
+        /// <summary>
+        /// Year and make decoded from the VIN; the model is not in it.
+        /// </summary>
+        public Dorvodor.Hds.Common.Entities.VehicleInformation GetVehicleInformation(int? id, string vin) =>
+            new Dorvodor.Hds.Common.Entities.VehicleInformation { name = new Dorvodor.Hds.Common.Entities.VehicleName { year = new Dorvodor.Vehicle.Vin(vin).GetModelYear(), make = new Dorvodor.Vehicle.Vin(vin).GetManufacturer() } };
     }
 }

@@ -3,15 +3,15 @@ using System.Windows.Controls;
 
 namespace Dorvodor.Hds.Shell.View
 {
-    public class VehicleHistoryVehiclesView : UserControl
+    public partial class VehicleHistoryVehiclesView : UserControl
     {
-        internal System.Windows.Controls.Grid mainGrid;
-        internal System.Windows.Controls.ComboBox ComboBoxDateFilters;
-        /// <summary>
-        /// The start and end pickers bound a custom date range beside the preset date filters.
-        /// </summary>
-        internal System.Windows.Controls.DatePicker DatePickerStart;
-        internal System.Windows.Controls.DatePicker DatePickerEnd;
+        public VehicleHistoryVehiclesView()
+        {
+            InitializeComponent();
+            Loaded += (s, e) => (DataContext as Dorvodor.Hds.Shell.ViewModel.VehicleHistoryVehicleViewModel)?.ViewActivatedCommand.Execute(null);
+            Unloaded += (s, e) => (DataContext as Dorvodor.Hds.Shell.ViewModel.VehicleHistoryVehicleViewModel)?.ViewDeactivatedCommand.Execute(null);
+        }
+
         internal System.Windows.Controls.ComboBox ComboBoxCollection;
         /// <summary>
         /// Each watermark box shows hint text for the input box that follows it.
@@ -26,10 +26,5 @@ namespace Dorvodor.Hds.Shell.View
         /// Chooses the order of the rows shown in SavedReportDataGrid.
         /// </summary>
         internal System.Windows.Controls.ComboBox ComboBoxSortingTypes;
-        internal System.Windows.Controls.DataGrid SavedReportDataGrid;
-        /// <summary>
-        /// Set once the XAML has been loaded, so the content loads only once.
-        /// </summary>
-        private bool _contentLoaded;
     }
 }

@@ -93,6 +93,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public ICommand HomeCommand => _homeCommand ?? (_homeCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowHomeView))));
         public ICommand DisconnectCommand => _disconnectCommand ?? (_disconnectCommand = new RelayCommand(() => _connectionService.BeginDisconnect(), () => Connected && !_guiExtensionService.TestRunning));
         public ICommand ShowSettingsCommand => _showSettingsCommand ?? (_showSettingsCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowSettingsView))));
+        public ICommand VehicleHistoryCommand => _vehicleHistoryCommand ?? (_vehicleHistoryCommand = new RelayCommand(() => _navigationService.NavigateTo<VehicleHistoryVehicleViewModel>()));
         public ICommand ShowOemAppsCommand => _showOemAppsCommand ?? (_showOemAppsCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowOemAppsView))));
         public ICommand ShowRepairConnectCommand => _showRepairConnectCommand ?? (_showRepairConnectCommand = new RelayCommand(() => MessengerInstance.Send(new NotificationMessage(NotificationTokens.ShowRepairConnectView))));
         public ICommand ShowTechKnowNewsCommand => _showTechKnowNewsCommand ?? (_showTechKnowNewsCommand = new RelayCommand(() => Process.Start(Properties.Settings.Default.TechKnowNewsUrl)));

@@ -54,7 +54,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         public VehicleHistoryVehicleViewModel()
         {
-            _connectionService = App.SimpleIoc.GetInstance<IConnectionService>();
+            _connectionService = ServiceLocator.GetService<IConnectionService>();
         }
 
         public void InitializeProperties()
@@ -62,6 +62,39 @@ namespace Dorvodor.Hds.Shell.ViewModel
             // A null filter with the Vin filter type loads sessions without a date restriction
             // from this call.
             GetSessionListAsync(null, VehicleHistoryFilterBy.Vin);
+        }
+
+        /// <summary>
+        /// The chosen vehicle; its sessions, newest first, show in Sessions.
+        /// </summary>
+        public VehicleHistorySessionSummaryModel SelectedVehicle
+        {
+            get => _selectedVehicleHistorySessionSummaryModel;
+            set
+            {
+                _selectedVehicleHistorySessionSummaryModel = value;
+                Vin = value?.Vin;
+                RaisePropertyChanged(nameof(Sessions));
+            }
+        }
+
+        public System.Collections.Generic.List<VehicleHistorySessionSummaryModel> Sessions =>
+            System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(vehicleHistorySessionSummaryModels ?? new System.Collections.Generic.List<VehicleHistorySessionSummaryModel>(), s => s.Vin == Vin));
+
+        /// <summary>
+        /// Opens a session's activity log.
+        /// </summary>
+        private void ViewActivityLogClick(object session) =>
+            ServiceLocator.GetService<INavigationService>().NavigateTo<VehicleHistorySessionViewModel>().VehicleHistorySessionSummaryModel = (VehicleHistorySessionSummaryModel)session;
+
+        /// <summary>
+        /// Deletes a session and loads the list again.
+        /// </summary>
+        private void DeleteReportClick(object session)
+        {
+            vehicleHistoryStorageService.DeleteSession(((VehicleHistorySessionSummaryModel)session).Session);
+            SelectedVehicle = null;
+            ViewActivated();
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 _dateFilter = value;
                 GetSessionListAsync(DateFilter, VehicleHistoryFilterBy.Date);
 
-                if (_dateFilter == HdsSharedTerms.Custom)
+                if (_dateFilter == HdsConstants.Custom)
                 {
                     ShowStartDate = true;
                     ShowEndDate = true;
@@ -127,12 +127,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
             var convertedEndDate = ConvertFilterDate(EndDate, _endSelected);
 
 #if !FINAL
-            App.LogWriter.GetInstance().Write("VehicleHistoryViewModel.GetSessionListAsync()", App.LogWriter.RPT_TAG);
+            ServiceLocator.GetService<Services.ILogService>().WriteLine("{0}: {1}", App.LogWriter.RPT_TAG, "VehicleHistoryViewModel.GetSessionListAsync()");
 #endif
 
             if (vehicleHistoryStorageService.LoadVehicleSummaryGroups(filter, filterBy, convertedStartDate, convertedEndDate) == false)
             {
-                Dispatcher.CurrentDispatcher.Invoke(() => { vehicleHistoryStorageService.DataSyncInProgress = false; });
+                Dispatcher.CurrentDispatcher.Invoke((Delegate)(Action)(() => { vehicleHistoryStorageService.DataSyncInProgress = false; })); // the Delegate form: the one Mono has as well
                 return null;
             }
 
@@ -142,7 +142,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 var group = vehicleHistoryStorageService.SessionSummaries[i];
                 var item = @group.LastOrDefault() ?? @group.FirstOrDefault();
 
-                var sessionModel = new VehicleHistorySessionSummaryModel
+                var sessionModel = new VehicleHistorySessionSummaryModel(item, VehicleHistorySync.Sharing.SessionPresence.LocalStorage)
                 {
                     Id = item.id,
                     Vin = item.vin,
@@ -151,8 +151,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     Duration = CalculateDuration(item.start_time_utc?.NullableDateTimeUtcFromString(), item.end_time_utc?.NullableDateTimeUtcFromString()),
                     TripDistance = new[]
                     {
-                        item.DistMetric > item.DistImperial ? @group.MaxBy(c => c.DistMetric) : @group.MaxBy(c => c.DistImperial),
-                        item.DistMetric > item.DistImperial ? @group.MinBy(c => c.DistMetric) : @group.MinBy(c => c.DistImperial)
+                        Distance(item.DistMetric) > Distance(item.DistImperial) ? @group.MaxBy(c => c.DistMetric) : @group.MaxBy(c => c.DistImperial),
+                        Distance(item.DistMetric) > Distance(item.DistImperial) ? @group.MinBy(c => c.DistMetric) : @group.MinBy(c => c.DistImperial)
                     },
                     TelltaleStatus = @group.Any(c => c.TelltaleStatus != null && c.TelltaleStatus == "1") ? "1" : "0",
                     DTCStatus = @group.Any(c => c.DTCStatus != null && c.DTCStatus == "1") ? "1" : @group.Any(c => c.DTCStatus == "2") ? "2" : "0",
@@ -189,7 +189,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         public VehicleHistoryViewModelBase()
         {
-            vehicleHistoryStorageService = App.SimpleIoc.GetInstance<IVehicleHistoryStorageService>();
+            vehicleHistoryStorageService = ServiceLocator.GetService<IVehicleHistoryStorageService>();
 
             ViewActivatedCommand = new RelayCommand(ViewActivated);
             ViewDeactivatedCommand = new RelayCommand(ViewDeactivated);
@@ -210,5 +210,21 @@ namespace Dorvodor.Hds.Shell.ViewModel
         }
         
         #endregion
+
+        /// <summary>
+        /// Loads the list with the chosen date filter, or every session while none is chosen.
+        /// </summary>
+        protected virtual void ViewActivated() => GetSessionListAsync(_dateFilter, _dateFilter == null ? VehicleHistoryFilterBy.Vin : VehicleHistoryFilterBy.Date);
+
+        protected virtual void ViewDeactivated() => VehicleHistorySessionSummaryModels.Clear();
+
+        /// <summary>
+        /// A picked date; null while none was picked.
+        /// </summary>
+        private static DateTime? ConvertFilterDate(DateTime date, bool selected) => selected || date != default(DateTime) ? date : (DateTime?)null;
+
+        private static TimeSpan? CalculateDuration(DateTime? start, DateTime? end) => end - start;
+
+        private static double Distance(string distance) => double.TryParse(distance, out var value) ? value : 0;
     }
 }

@@ -57,7 +57,7 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         public string RecordingCountText => $"Session contains {this._sessionSummary.RecordingCount} recordings";
         public string ReportCountText => $"Session contains {this._sessionSummary.ReportCount} reports";
         public string Filename => _sessionSummary.Filename;
-        public string Vin => _sessionSummary.Vin;
+        public string Vin { get => _sessionSummary.Vin; set => _sessionSummary.Vin = value; }
         public string UnitNumber => _sessionSummary.UnitNumber;
         public DateTime CreationDate => _sessionSummary.CreationDate;
         public string Session => _sessionSummary.SessionId;
@@ -83,6 +83,29 @@ namespace Dorvodor.Hds.Shell.Models.VehicleHistory
         }
 
         #endregion
+
+        /// <summary>
+        /// A row of the vehicle history lists: a vehicle, or one of its sessions.
+        /// </summary>
+        public VehicleHistorySessionSummaryModel() : this(new VehicleHistorySessionSummary(), SessionPresence.LocalStorage)
+        {
+        }
+
+        public int Id { get; set; }
+        public string VehicleYear { get; set; }
+        public string VehicleMake { get; set; }
+        public string VehicleModel { get; set; }
+        public DateTime? StartDateTimeUtc { get; set; }
+        public DateTime? EndDateTimeUtc { get; set; }
+        public TimeSpan? Duration { get; set; }
+
+        /// <summary>
+        /// The distance read at the session's end and at its start.
+        /// </summary>
+        public VehicleHistorySessionSummary[] TripDistance { get; set; }
+        public string TelltaleStatus { get; set; }
+        public string DTCStatus { get; set; }
+        public int NumberOfFaults { get; set; }
     }
 
     /// <summary>

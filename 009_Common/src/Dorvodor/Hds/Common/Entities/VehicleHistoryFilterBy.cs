@@ -13,6 +13,11 @@ namespace Dorvodor.Hds.Common.Entities
 		/// <summary>
 		/// Filter by Unit Number. Retrieves vehicle history based on the unit number.
 		/// </summary>
-		UnitNumber
+		UnitNumber,
+
+		/// <summary>
+		/// Filter by date: one of the date filters of HdsConstants, or a custom start and end date.
+		/// </summary>
+		Date
 	}
 }

@@ -151,5 +151,26 @@ namespace Dorvodor.Hds.Common.Services
 		/// </summary>
 		/// <param name="param">parameter that changed to add to vehicle history.</param>
 		void AddChangeParameter(VehicleHistoryChangeParameter param);
+
+		/// <summary>
+		/// Gets or sets a value indicating whether the session list is being loaded.
+		/// </summary>
+		bool DataSyncInProgress { get; set; }
+
+		/// <summary>
+		/// The session summaries LoadVehicleSummaryGroups found, one group per session, oldest first.
+		/// </summary>
+		List<List<VehicleHistorySessionSummary>> SessionSummaries { get; }
+
+		/// <summary>
+		/// Loads the sessions of a VIN or unit number (all of them when filter is null), or of a date filter of HdsConstants
+		/// (HdsConstants.Custom: from startDate to endDate) into SessionSummaries; false when nothing could be read.
+		/// </summary>
+		bool LoadVehicleSummaryGroups(string filter, Entities.VehicleHistoryFilterBy filterBy, DateTime? startDate, DateTime? endDate);
+
+		/// <summary>
+		/// Year, make and model of a vehicle, as far as its VIN tells them.
+		/// </summary>
+		Entities.VehicleInformation GetVehicleInformation(int? id, string vin);
 	}
 }

@@ -1,0 +1,51 @@
+using System.Linq;
+using Dorvodor.Hds.Common.Services;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.VehicleHistory.Data;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    /// <summary>
+    /// The vehicles list of the vehicle history over the stored sessions.
+    /// </summary>
+    [Collection("Shell")]
+    public class VehicleHistoryVehiclesTests
+    {
+        static VehicleHistoryVehiclesTests()
+        {
+            TestContainer.Setup();
+        }
+
+        [Fact]
+        public void VehiclesListShowsAVehiclesSessionsOpensAndDeletesOne()
+        {
+            ServiceLocator.GetService<IActivityLogService>().CreateActivityLogForCurrentSession();
+            var storage = ServiceLocator.GetService<IVehicleHistoryStorageService>();
+            storage.AddLogNote("vehicles list");
+            var engine = new VehicleHistoryComponent("Engine");
+            engine.Datapoints.Add(new VehicleHistoryDatapoint { Description = "Trip distance", MetricValue = "412", EnglishValue = "256" });
+            storage.AddLifeTripData(new[] { engine });
+            var current = storage.GetCurrentSession();
+
+            var vehicles = new VehicleHistoryVehicleViewModel();
+            vehicles.ViewActivatedCommand.Execute(null);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => vehicles.VehicleHistorySessionSummaryModels.Any(v => v.Vin == current.Vin), 5000));
+            Assert.Single(vehicles.VehicleHistorySessionSummaryModels, v => v.Vin == current.Vin);
+            vehicles.SelectedVehicle = vehicles.VehicleHistorySessionSummaryModels.Single(v => v.Vin == current.Vin);
+            var session = vehicles.Sessions.First();
+            Assert.Equal(current.SessionId, session.Session);
+            Assert.Equal("412", session.TripDistance[0].DistMetric);
+
+            vehicles.ViewActivityLogCommand.Execute(session);
+            var opened = (VehicleHistorySessionViewModel)ServiceLocator.GetService<INavigationService>().CurrentlyDisplayedScreen;
+            opened.ViewActivatedCommand.Execute(null);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => opened.EntryModels != null, 5000));
+            Assert.Contains(opened.EntryModels, e => e.LogNote == "vehicles list");
+
+            vehicles.DeleteReportCommand.Execute(session);
+            Assert.DoesNotContain(storage.VehicleHistorySessionSummaries, s => s.SessionId == current.SessionId);
+        }
+    }
+}
