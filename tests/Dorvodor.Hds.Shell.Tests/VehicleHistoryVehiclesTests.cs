@@ -3,6 +3,7 @@ using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.ViewModel;
 using Dorvodor.VehicleHistory.Data;
+using GalaSoft.MvvmLight.Ioc;
 using Xunit;
 
 namespace Dorvodor.Hds.Shell.Tests
@@ -38,14 +39,27 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.Equal(current.SessionId, session.Session);
             Assert.Equal("412", session.TripDistance[0].DistMetric);
 
-            vehicles.ViewActivityLogCommand.Execute(session);
-            var opened = (VehicleHistorySessionViewModel)ServiceLocator.GetService<INavigationService>().CurrentlyDisplayedScreen;
+            var shell = ServiceLocator.GetService<INavigationService>();
+            var navigation = new NavigationService(ServiceLocator.GetService<IFaultService>());
+            SimpleIoc.Default.Unregister<INavigationService>();
+            SimpleIoc.Default.Register<INavigationService>(() => navigation);
+            try
+            {
+                vehicles.ViewActivityLogCommand.Execute(session);
+            }
+            finally
+            {
+                SimpleIoc.Default.Unregister<INavigationService>();
+                SimpleIoc.Default.Register(() => shell);
+            }
+            var opened = (VehicleHistorySessionViewModel)navigation.CurrentlyDisplayedScreen;
             opened.ViewActivatedCommand.Execute(null);
             Assert.True(System.Threading.SpinWait.SpinUntil(() => opened.EntryModels != null, 5000));
             Assert.Contains(opened.EntryModels, e => e.LogNote == "vehicles list");
 
             vehicles.DeleteReportCommand.Execute(session);
             Assert.DoesNotContain(storage.VehicleHistorySessionSummaries, s => s.SessionId == current.SessionId);
+            storage.CreateSession();
         }
     }
 }
