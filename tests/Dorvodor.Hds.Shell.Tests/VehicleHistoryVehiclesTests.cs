@@ -61,5 +61,22 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.DoesNotContain(storage.VehicleHistorySessionSummaries, s => s.SessionId == current.SessionId);
             storage.CreateSession();
         }
+
+        [Fact]
+        public void SessionGroupsFollowTheDateFilterAndTheVin()
+        {
+            var storage = ServiceLocator.GetService<IVehicleHistoryStorageService>();
+            storage.AddLogNote("today");
+            var current = storage.GetCurrentSession();
+            bool Listed(string filter, Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy by, System.DateTime? start = null, System.DateTime? end = null) =>
+                storage.LoadVehicleSummaryGroups(filter, by, start, end) && storage.SessionSummaries.Any(g => g.Single().SessionId == current.SessionId);
+
+            Assert.True(Listed(Dorvodor.Hds.Common.HdsConstants.ThisWeek, Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Date));
+            Assert.False(Listed(Dorvodor.Hds.Common.HdsConstants.LastWeek, Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Date));
+            Assert.True(Listed(Dorvodor.Hds.Common.HdsConstants.Custom, Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Date, System.DateTime.Today, System.DateTime.Today));
+            Assert.False(Listed(Dorvodor.Hds.Common.HdsConstants.Custom, Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Date, null, System.DateTime.Today.AddDays(-1)));
+            Assert.True(Listed(current.Vin, Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Vin));
+            Assert.False(Listed("OTHERVIN", Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Vin));
+        }
     }
 }
