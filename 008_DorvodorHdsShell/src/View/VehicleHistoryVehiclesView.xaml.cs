@@ -12,6 +12,12 @@ namespace Dorvodor.Hds.Shell.View
             Unloaded += (s, e) => (DataContext as Dorvodor.Hds.Shell.ViewModel.VehicleHistoryVehicleViewModel)?.ViewDeactivatedCommand.Execute(null);
         }
 
+        /// <summary>
+        /// A picked start or end date lists the sessions of the custom range.
+        /// </summary>
+        private void DateChanged(object sender, SelectionChangedEventArgs e) =>
+            ((Dorvodor.Hds.Shell.ViewModel.VehicleHistoryVehicleViewModel)DataContext).DateFilter = Dorvodor.Hds.Common.HdsConstants.Custom;
+
         internal System.Windows.Controls.ComboBox ComboBoxCollection;
         /// <summary>
         /// Each watermark box shows hint text for the input box that follows it.
