@@ -10,14 +10,6 @@ namespace Dorvodor.Hds.Shell.Models
         public const string Cvn = "CVN";
     }
 
-    public static class HdsConstants
-    {
-        /// <summary>
-        /// Shown where a value is missing.
-        /// </summary>
-        public const string Dash = "-";
-    }
-
     public static class EnvironmentalData
     {
         /// <summary>

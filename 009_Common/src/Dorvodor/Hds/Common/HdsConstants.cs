@@ -1,7 +1,7 @@
 namespace Dorvodor.Hds.Common
 {
 	/// <summary>
-	/// The date filters of the vehicle history lists.
+	/// The date filters of the vehicle history lists, and the mark of a missing value.
 	/// </summary>
 	public static class HdsConstants
 	{
@@ -13,5 +13,10 @@ namespace Dorvodor.Hds.Common
 		public const string ThisYear = "This year";
 		public const string LastYear = "Last year";
 		public const string Custom = "Custom";
+
+		/// <summary>
+		/// Shown where a value is missing.
+		/// </summary>
+		public const string Dash = "-";
 	}
 }
