@@ -15,7 +15,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
     using System.Diagnostics;
     using System.Linq;
     using Xvds = Dorvodor.Xvds.Constants;
-    using FaultModel = Dorvodor.Hds.Common.Models.FaultModel;
+    using FaultModel = Dorvodor.Hds.Shell.Models.FaultModel;
+    using Dorvodor.Hds.Common.Services;
     using System.ComponentModel;
     using System.Threading.Tasks;
     using System.Threading;
