@@ -44,6 +44,35 @@ namespace Dorvodor.Hds.Plugin.Torronix.Tests
         }
 
         [Fact]
+        public void Oil_pressure_monitor_graphs_its_category_and_tells_the_module_to_crank()
+        {
+            car.Dp(5); car.Category(4, 11, 12);
+            var vm = new MonitorTestViewModel { Module = car.Module.Object };
+            vm.ParseMessage("201§x§5§0§23§4".Split('§'));
+            Assert.Equal(new uint[] { 12, 11 }, vm.PluginLiveGraphViewModel.DataSeries.Select(d => d.Datapoint.Id));
+            Assert.False(vm.TestActive);
+
+            Ui.Flag(() => vm.TestAcceptingInput = false);
+            Ui.Flag(() => vm.AbortTestVisible = true);
+            Ui.Flag(() => vm.StartTestEnabled = false);
+            Ui.Call(vm, "OnStart");
+            Assert.Equal(("207§0", Properties.Resources.CrankUntilTimerReachesZero, true), (car.Replies.Last(), vm.ProgressText, vm.TestActive));
+        }
+
+        [Fact]
+        public void Boost_monitor_plots_boost_against_rising_engine_speed_only()
+        {
+            car.Dp(5); car.Dp(11); car.Dp(12);
+            var vm = new MonitorTestViewModel { Module = car.Module.Object };
+            vm.ParseMessage("201§x§5§0§13§11§12".Split('§'));
+            Ui.Call(vm, "OnStart");
+            car.Receive(11, "20"); car.Receive(12, "1200");
+            car.Receive(11, "25"); car.Receive(12, "1150"); car.Receive(12, "2000");
+            Assert.Equal(new[] { 1200.0 }, vm.CustomGraphModel.DataSeries.XValues);
+            Assert.Equal(new[] { 20.0 }, vm.CustomGraphModel.DataSeries.YValues);
+        }
+
+        [Fact]
         public void Vgt_test_sends_the_button_pressed_and_frees_the_buttons_when_done()
         {
             car.Dp(5);
