@@ -9,10 +9,12 @@ using Resources = Dorvodor.Hds.Plugin.Dalnemex.Properties.Resources;
 
 namespace Dorvodor.Hds.Plugin.Dalnemex.Tests
 {
-    // Not under Mono: the selection view model disables Start while it is built, and Start of the guided test
-    // (also the relative compression view's) disables it and may raise the warning dialog: the base view model
-    // announces Start's state to WPF's CommandManager through the UI dispatcher, neither of which runs there. The
-    // guided test's step updates read PluginBase's precondition view model, whose class holds WPF controls.
+    // Not under Mono: the selection view model's constructor sets DelayValue "0", which disables Start, and Start of the
+    // guided test disables it too: PluginViewModelBase.StartTestEnabled runs DispatcherHelper.CheckBeginInvokeOnUI(() =>
+    // CommandManager.InvalidateRequerySuggested()) - off the UI thread Mono's Dispatcher.BeginInvoke throws
+    // NotImplementedException, on it CommandManager's PresentationCore is missing. The guided test's step updates read
+    // PluginBase.PreconditionViewModel, and Mono can't load PluginBase (its field testView is a PresentationFramework UserControl).
+    // The relative compression view's DataContext is the guided test's SimpleTestViewModel: the guided test covers it.
     public class DalnemexTests
     {
         public DalnemexTests() => Services.Start();

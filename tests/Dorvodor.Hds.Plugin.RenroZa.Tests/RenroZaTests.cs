@@ -8,9 +8,10 @@ using Xunit;
 
 namespace Dorvodor.Hds.Plugin.RenroZa.Tests
 {
-    // Not under Mono: the plugin's preconditions (KOEO, KOER, LowIdle, ECTA160, ParkBrakeSet) are read by PluginBase
-    // into the precondition view, a WPF control; the test's completion disables Start, which the base view model
-    // announces to WPF's CommandManager through the UI dispatcher, neither of which runs there.
+    // Not under Mono: the preconditions (KOEO, KOER, LowIdle, ECTA160, ParkBrakeSet) stand in RenroZa.SetPrecondition, and
+    // Mono can't load RenroZa's base PluginBase (TypeLoadException: its field testView is a UserControl of PresentationFramework).
+    // The test's completion disables Start: PluginViewModelBase.StartTestEnabled runs DispatcherHelper.CheckBeginInvokeOnUI(
+    // () => CommandManager.InvalidateRequerySuggested()), and CommandManager's PresentationCore is missing under Mono.
     public class RenroZaTests
     {
         public RenroZaTests() => Services.Start();
