@@ -11,18 +11,19 @@ namespace Dorvodor.Hds.Plugin.Base.Entities
 
         // The names the plugins use for the same checks.
         GreaterThan = Minimum,
-        GreaterThanOrEqual = Minimum,
         Greater = Minimum,
         TriggerAbove = Minimum,
         LowerLimit = Minimum,
         AllowLow = Minimum,
         UnitIsGreaterThan = Minimum,
         LessThan = Maximum,
-        LessThanOrEqual = Maximum,
         TriggerUnder = Maximum,
         UpperLimit = Maximum,
         AllowHigh = Maximum,
         UnitIsLessThan = Maximum,
+        // Torlalor states its preconditions as "limit <op> reading" (KOER: 400 <= engine speed).
+        LessThanOrEqual = Minimum,
+        GreaterThanOrEqual = Maximum,
         Equals = Equal,
         EqualToValue = Equal,
         AllowEqual = Equal,
