@@ -10,9 +10,10 @@ using Xunit;
 
 namespace Dorvodor.Hds.Plugin.Cynono.Tests
 {
-    // Not under Mono (WPF types): the shift adapts monitor (304) shows message boxes from its message parsing, the
-    // clutch resets (307) are buttons with WPF brushes, and Start of the Gen5 outputs turns input off, which the base
-    // view model announces to WPF's CommandManager.
+    // Not under Mono (WPF types): the shift adapts monitor (304) builds DialogMessages (PresentationFramework's
+    // MessageBoxResult) in ParseMessage, so not even its start message is handled; the reset health monitor (307)
+    // creates a GearModel per clutch on its start message, whose BackColor is a PresentationCore Brush; and Start of
+    // the Gen5 outputs turns input off, which the base view model announces through Dispatcher.BeginInvoke.
     public class CynonoTests
     {
         public CynonoTests() => Shell.Start();

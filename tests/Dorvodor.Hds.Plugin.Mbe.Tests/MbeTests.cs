@@ -8,6 +8,9 @@ using Xunit;
 
 namespace Dorvodor.Hds.Plugin.Mbe.Tests
 {
+    // Not under Mono: the injector classification code (702), whose view model's constructor sets StartTestEnabled,
+    // which the base view model announces through DispatcherHelper.CheckBeginInvokeOnUI (Dispatcher.BeginInvoke:
+    // NotImplementedException in Mono).
     public class MbeTests
     {
         public MbeTests() => Shell.Start();
