@@ -34,15 +34,40 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.Tests
             var car = new Vehicle();
             car.Dp(9, "Output 3", ""); car.Dp(10, "Set");
             // Internal to the plugin: reached as the plugin's view reaches it.
-            var vm = (Base.ViewModel.PluginViewModelBase)System.Activator.CreateInstance(typeof(Caterpillar).Assembly.GetType("Dorvodor.Hds.Plugin.Caterpillar.ViewModel.MFIOViewModel"));
+            var vm = Create("MFIOViewModel");
             vm.Module = car.Module.Object;
-            object Get(string name) => vm.GetType().GetProperty(name).GetValue(vm);
             vm.ParseMessage(M("201§2§9§1§10§1§Close"));
-            Assert.Equal(("Output 3", "Datapoint 10", "Set", "Close"), (vm.ProgressText, (string)Get("TattleTaleText"), (string)Get("TattleTaleValue"), vm.QuitText));
+            Assert.Equal(("Output 3", "Datapoint 10", "Set", "Close"), (vm.ProgressText, (string)Get(vm, "TattleTaleText"), (string)Get(vm, "TattleTaleValue"), vm.QuitText));
             Ui.Flag(() => vm.StartTestEnabled = false);
             vm.ParseMessage(M("206§0§False"));
 
             Assert.False(vm.StartTestEnabled);
+        }
+
+        static Base.ViewModel.PluginViewModelBase Create(string name) => (Base.ViewModel.PluginViewModelBase)System.Activator.CreateInstance(typeof(InjectorActuatorPressureViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Caterpillar.ViewModel." + name));
+
+        static object Get(object vm, string name) => vm.GetType().GetProperty(name).GetValue(vm);
+
+        static VehicleHistory.Data.VehicleHistoryTestResult LastResult => (VehicleHistory.Data.VehicleHistoryTestResult)Ui.History.Calls.Last(c => c.Name == "AddTestResult").Args[0];
+
+        [Fact]
+        public void Unprogrammed_parameters_list_known_and_unknown_parameters_until_the_vehicle_removes_them()
+        {
+            var car = new Vehicle();
+            car.Dp(21, "5", "rpm");
+            var vm = Create("ListViewModel");
+            vm.Module = car.Module.Object;
+            vm.ParseMessage(M("201§0§9§1§Are you sure?§None"));
+            vm.ParseMessage(M("206§1§x§1§21"));
+            vm.ParseMessage(M("206§1§x§1§251658241§Unknown parameter"));
+            var parameters = (System.Collections.Generic.IEnumerable<object>)Get(vm, "Parameters");
+            Assert.Equal(new[] { "Datapoint 21 5 rpm False", "Unknown parameter  True" }, parameters.Select(p => Get(p, "Description") + " " + Get(p, "Value") + " " + Get(p, "IsUnknownParameter")));
+            vm.ParseMessage(M("110§a§b§c§21"));
+            vm.QuitTestCommand.Execute(null);
+
+            Assert.Equal(("Datapoint 9", "None", true, true), ((string)Get(vm, "Title"), (string)Get(vm, "EmptyText"), (bool)Get(vm, "Focusable"), (bool)Get(vm, "ShowParameters")));
+            Assert.Equal(new[] { "Unknown parameter" }, parameters.Select(p => Get(p, "Description")));
+            Assert.Equal(Base.Properties.Resources.TestCompleted + " " + System.Environment.NewLine + Base.Properties.Resources.TestCompleted + " " + System.Environment.NewLine, LastResult.ResultDescription);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace Dorvodor.Hds.Plugin.Ddec.Tests
         {
             var car = new Vehicle();
             car.Dp(77, "12");
-            var vm = (PluginViewModelBase)Activator.CreateInstance(typeof(Ddec).Assembly.GetType("Dorvodor.Hds.Plugin.Ddec.ViewModel.EGRValveTestViewModel"));
+            var vm = (PluginViewModelBase)Activator.CreateInstance(typeof(AnalogTestViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Ddec.ViewModel.EGRValveTestViewModel"));
             vm.Module = car.Module.Object;
             vm.ParseMessage(M("201§693§9§77"));
             Assert.Equal((Resources.PlvOpenCounter + "12", Resources.ResetLearnedData), (vm.ProgressText, vm.StartText));

@@ -20,7 +20,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.Tests
         static string[] M(string text) => text.Split('§');
 
         // The AFT/SCR and calibration view models are internal to the plugin: these reach them as the plugin's views do.
-        static PluginViewModelBase Create(string name) => (PluginViewModelBase)Activator.CreateInstance(typeof(Torlalor).Assembly.GetType("Dorvodor.Hds.Plugin.Torlalor.ViewModel." + name));
+        static PluginViewModelBase Create(string name) => (PluginViewModelBase)Activator.CreateInstance(typeof(EngineAbuseHistoryViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Torlalor.ViewModel." + name));
 
         static object Get(object vm, string name) => vm.GetType().GetProperty(name).GetValue(vm);
 
@@ -108,6 +108,27 @@ namespace Dorvodor.Hds.Plugin.Torlalor.Tests
 
             Assert.Equal(90u, vm.ResultDp.Id);
             Assert.Equal(new[] { "202" }, car.Replies);
+        }
+
+        [Fact]
+        public void Engine_state_monitor_shows_the_engine_state_in_words_while_a_lift_pump_success_leaves_start_on()
+        {
+            var car = new Vehicle();
+            car.Dp(91, "Cruise Control");
+            car.Category(8, 91);
+            var monitor = new TorlalorProceduralTestViewModel { Module = car.Module.Object };
+            Ui.Flag(() => monitor.StartTestEnabled = false);
+            monitor.ParseMessage(M("201§x§9§8§3"));
+            Assert.Equal(Resources.CruiseControl, monitor.ProgressText);
+            car.Receive(91, "Engine Stop");
+            Assert.Equal(Resources.EngineStop, monitor.ProgressText);
+            monitor.QuitTestCommand.Execute(null);
+            Assert.Equal("Datapoint 9", ((VehicleHistoryTestResult)Ui.History.Calls.Last(c => c.Name == "AddTestResult").Args[0]).TestDescription);
+
+            var liftPump = new TorlalorProceduralTestViewModel { Module = car.Module.Object };
+            liftPump.ParseMessage(M("201§x§9§8§38"));
+            liftPump.ParseMessage(M("206§x§x§Pump ran"));
+            Assert.Equal(("Pump ran", true), (liftPump.ProgressText, liftPump.StartTestEnabled));
         }
 
         [Fact]
