@@ -87,15 +87,27 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         [Fact]
         public void Procedural_test_counts_its_timer_down_and_records_the_result()
         {
+            var car = new Vehicle(1051);
             car.Dp(1);
+            car.Category(40, 41);
             var vm = new ProceduralTestViewModel { Module = car.Module.Object };
-            vm.ParseMessage("201§x§1§0§5".Split('§'));
+            vm.ParseMessage("201§x§1§40§17".Split('§'));
             vm.ParseMessage("115§1§3".Split('§'));
             var start = vm.TimerValue;
             Thread.Sleep(1300);
-
             Assert.NotEqual(start, vm.TimerValue);
-            Assert.Equal(new[] { "0" }, car.Replies);
+
+            // OnStart's own JIT needs PresentationFramework (its confirmation dialogs' MessageBoxButton): its start command stands for it.
+            Ui.Call(vm, "SendProceduralTestStartCommand");
+            Ui.Recording.Calls.Clear();
+            Ui.Recording.Props["IsRecording"] = true;
+            Ui.Flag(() => vm.StartTestVisible = true);
+            Ui.Call(vm, "OnStop");
+            Ui.Recording.Props.Remove("IsRecording");
+
+            Assert.Contains(Ui.Recording.Calls, c => c.Name == "StopRecording");
+            Assert.NotNull(((VehicleHistoryTestResult)Ui.History.Last("AddTestResult")[0]).Recording);
+            Assert.Equal(3, car.Replies.Count);
         }
 
         [Fact]
@@ -120,6 +132,7 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             vm.ParseMessage("206§x§3".Split('§'));
             Assert.Equal((BaseResources.RegenPressButton, true), (vm.ProgressText, vm.StopTestVisible));
 
+            Ui.Recording.Calls.Clear();
             Ui.Recording.Props["IsRecording"] = true;
             Ui.Flag(() => vm.StartTestVisible = true);
             vm.ParseMessage("206§x§0".Split('§'));
