@@ -9,6 +9,8 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
 {
     // Not under Mono: relative compression, whose constructor colours its chart lines with WPF's Colors and
     // the chart stand-in's series keep that Color, both from PresentationCore.
+    // Nor the gear command, whose constructor and GearModel.IsGearSelected raise the change of the
+    // gears' BackColor, a PresentationCore Brush.
     public class EngineTestTests
     {
         readonly Vehicle car = new Vehicle();
@@ -75,6 +77,7 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         public void Wheel_sequence_numbers_the_wheels_in_the_order_they_start_turning()
         {
             var vm = new WheelSequenceViewModel { Module = car.Module.Object };
+            // Its datapoint-table message is not handled here: ParseMessage needs PresentationFramework (the no-sensor dialog's MessageBoxImage).
             vm.Datapoints = new ObservableCollection<WheelSequenceDatapointModel>(new uint[] { 31, 32, 33 }.Select(id => new WheelSequenceDatapointModel(car.Dp(id, "0", "mph"))));
             vm.Running = true;
 
