@@ -273,4 +273,6 @@ class ModuleService : IModuleService, IDisposable
     /// Licensed only when the product registration says so.
     /// </summary>
     public bool IsLicensed => ServiceLocator.GetService<IDorvodorRegistrationService>().IsRegistered;
+
+    public bool ProgramCalibrations(IXvdsModule module) => module.RunVehicleAppCommand(VehicleAppCommand.ProgramCalibrations, new StringBuilder()) == XvdsResult.Success;
 }

@@ -2951,5 +2951,11 @@ namespace Dorvodor.Hds.Shell {
                 return ResourceManager.GetString("Vehicle_History_Window_Sort_Vin_Unit_Number_Date_Recorded", Strings.InstanceHolder117);
             }
         }
+
+        public static string Miscellaneous {
+            get {
+                return ResourceManager.GetString("Miscellaneous", Strings.InstanceHolder117);
+            }
+        }
 }
 }

@@ -39,6 +39,7 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
     class FakeModule : IXvdsModule
     {
         public ModuleDescriptor ModuleDescriptor => new ModuleDescriptor(EcuId, ModuleId); public IList<IXvdsFaultCode> Faults => null; public IList<IXvdsFaultCode> InactiveFaults => null;
+        IList<IXvdsDatapoint> IXvdsModule.Datapoints => null;
         public Dictionary<uint, FakeDatapoint> Datapoints = new Dictionary<uint, FakeDatapoint>();
         public List<string> Replies = new List<string>();
         public List<IXvdsDatapoint> Subscribed = new List<IXvdsDatapoint>();

@@ -236,6 +236,11 @@ namespace Dorvodor.Hds.Shell.Models
 		#endregion
 
 		/// <summary>
+		/// Gets the tests of a category of the user's own.
+		/// </summary>
+		public List<TestModel> Tests => this.tests ?? (this.tests = new List<TestModel>());
+
+		/// <summary>
 		/// Selects or clears every datapoint of the category for graphing.
 		/// </summary>
 		private void ToggleGraphSelection()

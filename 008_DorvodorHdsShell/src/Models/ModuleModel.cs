@@ -299,5 +299,12 @@ namespace Dorvodor.Hds.Shell.Models
 		/// The module's recorded datapoints, grouped for graphing in playback.
 		/// </summary>
 		public List<DatapointsAvailableModel> DatapointsAvailableModels { get; } = new List<DatapointsAvailableModel>();
+
+		public string ShortName => this.module?.ShortName ?? this.snapshotModule?.ShortName;
+
+		/// <summary>
+		/// The module's calibration tests.
+		/// </summary>
+		public ObservableCollection<TestModel> Tests { get; } = new ObservableCollection<TestModel>();
 	}
 }

@@ -94,5 +94,65 @@ namespace Dorvodor.Hds.Shell.Models
         /// </summary>
         public string Vin { get; set; }
         #endregion Properties
+
+        /// <summary>
+        /// The calibration models by module and datapoint: a calibration keeps its state while the page is left.
+        /// </summary>
+        private static readonly Dictionary<string, TestModel> CalibrationModels = new Dictionary<string, TestModel>();
+
+        /// <summary>
+        /// The one calibration model of a module's calibration datapoint.
+        /// </summary>
+        public static TestModel GetAsCalibrationModel(Dorvodor.Xvds.IXvdsDatapoint datapoint)
+        {
+            lock (CalibrationModels)
+            {
+                string key = datapoint.Module?.Handle + ":" + datapoint.Id;
+                if (!CalibrationModels.TryGetValue(key, out var model))
+                {
+                    CalibrationModels[key] = model = new TestModel(datapoint);
+                }
+
+                return model;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the calibration's programming state.
+        /// </summary>
+        public Dorvodor.Hds.Shell.Entities.Constants.CalibrationStates State { get; set; }
+
+        /// <summary>
+        /// The level the test's datapoint asks of the tool.
+        /// </summary>
+        public Dorvodor.Hds.Common.Entities.AccessLevel AccessLevel => _datapointModel?.Datapoint == null ? default(Dorvodor.Hds.Common.Entities.AccessLevel) : new Dorvodor.Hds.Shell.Entities.DatapointAccessLevelChecker(_datapointModel.Datapoint).AccessLevel;
+
+        /// <summary>
+        /// The name of the test datapoint's category.
+        /// </summary>
+        public string Category => _datapointModel?.Datapoint?.Category?.Name;
+
+        public bool IsSelectable { get; private set; }
+
+        /// <summary>
+        /// Whether the calibration was changed and waits to be programmed.
+        /// </summary>
+        public bool DatapointInProgress => State == Dorvodor.Hds.Shell.Entities.Constants.CalibrationStates.Pending;
+
+        public int NumberOfDatapoints { get; set; } = 1;
+
+        public bool IsPartsGroup { get; set; }
+
+        /// <summary>
+        /// A calibration can be chosen while its module is connected, it is writable at the tool's level and is not being programmed.
+        /// </summary>
+        public void RefreshSelectability()
+        {
+            var datapoint = _datapointModel?.Datapoint;
+            IsSelectable = datapoint != null && !datapoint.IsReadOnly && datapoint.Module.ConnectionStatus == Dorvodor.Xvds.ConnectionStatus.VehicleConnected
+                && State != Dorvodor.Hds.Shell.Entities.Constants.CalibrationStates.Programming
+                && ServiceLocator.GetService<Dorvodor.Hds.Common.Services.IAccessLevelService>().IsAccessible(datapoint.WriteAccessLevel);
+            RaisePropertyChanged(nameof(IsSelectable));
+        }
     }
 }

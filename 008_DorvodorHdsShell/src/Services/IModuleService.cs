@@ -89,5 +89,10 @@ namespace Dorvodor.Hds.Shell.Services
 		Entities.TroubleshootingModule GetModuleById(string id);
 
 		bool IsLicensed { get; }
+
+		/// <summary>
+		/// Writes the module's pending calibrations; true when the module programmed them.
+		/// </summary>
+		bool ProgramCalibrations(IXvdsModule module);
 	}
 }

@@ -44,7 +44,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             {
                 // A module is offered if any of its tests is at or below Participant level.
                 // Internal users see every module.
-                var selectableModuleModels = _moduleModels.Where(module => module.Tests.Any(test => test.AccessLevel <= AccessLevel.Participant || _accessLevelService.AccessLevel.IsInternalUser()));
+                var selectableModuleModels = _moduleModels.Where(module => module.Tests.Count == 0 || module.Tests.Any(test => test.AccessLevel <= AccessLevel.Lite || _accessLevelService.ToolAccessLevel.IsInternalUser()));
                 foreach (var moduleModel in selectableModuleModels)
                 {
                     var module = _xvdsClient.Modules.FirstOrDefault(mod => mod.ShortName == moduleModel.ShortName);
@@ -58,7 +58,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     datapointArgs.Datapoints = module.Datapoints.Where(d =>
                     {
                         var accessLevelChecker = new DatapointAccessLevelChecker(d);
-                        return accessLevelChecker.AccessLevel <= AccessLevel.Participant || _accessLevelService.AccessLevel.IsInternalUser();
+                        return accessLevelChecker.AccessLevel <= AccessLevel.Lite || _accessLevelService.ToolAccessLevel.IsInternalUser();
                     }).ToList();
                     // Passes the module's current datapoints through the same handler as live
                     // events, so the lists are filled without waiting for the next update.
@@ -89,7 +89,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 try
                 {
                     // Any exception raised while showing the dialog is written to debug output and
-                    // swallowed, so the command never throws to the view.
+                    // swallowed, so the command never throws to the view. The chosen calibration waits to be programmed.
+                    model.State = Constants.CalibrationStates.Pending;
+                    UpdateIsProgrammingRequired();
                     DialogService.Show(new ShowCalibrationEventArgs {CalibrationModel = model}, nameof(Caution));
                 }
                 catch (Exception e)
@@ -104,25 +106,39 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public bool ProgrammingRequired => _programmingRequired;
         public bool CalibrationSelectable => _calibrationSelectable;
 
-        private void Module_DatapointReceived(object sender, DatapointsArgs e)
+        private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
         {
             var module = (IXvdsModule)sender;
             // Only datapoints of the calibration type become tests.
-            foreach (var datapoint in e.Datapoints.Where(d => d.HasDataType(Enums.DataPointType.Calibration)))
+            foreach (var datapoint in ((e as DatapointsArgs)?.Datapoints ?? new[] { e.Datapoint }).Where(d => d?.Category?.Type == XvdsCategoryType.Programmable))
             {
                 var moduleModel = _moduleModels.FirstOrDefault(m => m.ShortName == module.ShortName);
                 // Tests are added only while the calibration panel is the active panel. In any
                 // other panel the datapoints are ignored.
-                if (moduleModel != null && ViewModelLocator.GetPanelType() == (int)EditPanelType.CalibrationPanel)
+                if (moduleModel != null && ViewModelLocator.GetPanelType() == (int)EditPanelType.CalibrationPanel && !moduleModel.Tests.Contains(TestModel.GetAsCalibrationModel(datapoint)))
                 {
-                    moduleModel.Tests.Add(new TestModel(datapoint));
+                    moduleModel.Tests.Add(TestModel.GetAsCalibrationModel(datapoint));
                 }
             }
         }
 
         private void DoProgrammingSequence()
         {
-            ViewModelLocator.ViewModel<ConnectionViewModel>().ProgramCommand.Execute(null);
+            // Each module with changed calibrations programs them on its own thread; a module that does not
+            // program them leaves them pending.
+            foreach (var module in _xvdsClient.Modules.Where(m => m.Datapoints.Any(d => TestModel.GetAsCalibrationModel(d).DatapointInProgress)).ToList())
+            {
+                var calibrations = module.Datapoints.Select(TestModel.GetAsCalibrationModel).Where(t => t.DatapointInProgress).ToList();
+                calibrations.OnEach(t => t.State = Constants.CalibrationStates.Programming);
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    bool programmed = _moduleService.ProgramCalibrations(module);
+                    calibrations.OnEach(t => t.State = programmed ? Constants.CalibrationStates.Complete : Constants.CalibrationStates.Pending);
+                    UpdateIsProgrammingRequired();
+                });
+            }
+
+            UpdateIsProgrammingRequired();
         }
 
         /// <summary>
@@ -136,17 +152,17 @@ namespace Dorvodor.Hds.Shell.ViewModel
             var checker = new DatapointAccessLevelChecker();
             // Adds one category per test, so duplicates are possible. A blank category falls back
             // to MISCELLANEOUS.
-            Action<TestModel> groupByCategory = testModel => categories.Add(new CategoryModel(!string.IsNullOrWhiteSpace(testModel.Category) ? testModel.Category : StringResources.MISCELLANEOUS));
+            Action<TestModel> groupByCategory = testModel => categories.Add(new CategoryModel(!string.IsNullOrWhiteSpace(testModel.Category) ? testModel.Category : Strings.Miscellaneous) { Tests = { testModel } });
             Action<CategoryModel> addTestsToCollection = categoryModel =>
             {
-                foreach (var moduleInterface in _moduleModels.Where(m => _xvdsClient.Interfaces.Any(i => i.ShortName == m.InterfaceName && i.IsCommunicating)))
+                foreach (var moduleInterface in _moduleModels.Where(m => _xvdsClient.Modules.Any(i => i.ShortName == m.ShortName && i.ConnectionStatus == ConnectionStatus.VehicleConnected)))
                 {
                     if (moduleInterface != null)
                     {
                         var module = _xvdsClient.Modules.FirstOrDefault(msp => msp.ShortName == moduleInterface.ShortName);
                         // Reassigned for every matching module, so the value left is the one from
                         // the last module checked.
-                        _programmingRequired = module.Datapoints.Any(datapoint => checker.HasDatapointCategory(categoryModel.CategoryName, datapoint) && datapoint.InProgress);
+                        _programmingRequired = module.Datapoints.Any(datapoint => checker.HasDatapointCategory(categoryModel.CategoryName, datapoint) && TestModel.GetAsCalibrationModel(datapoint).DatapointInProgress);
 
                         // Calibration must be selectable if:
                         //     - We are in a non-complete state
@@ -159,7 +175,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // After the datapoint check, any selectable test or test with a datapoint in
                 // progress at DorvodorUser level or below also makes calibration selectable.
                 // Internal users bypass the level check.
-                foreach (var test in categoryModel.Tests.Where(t => t.AccessLevel <= AccessLevel.DorvodorUser || _accessLevelService.AccessLevel.IsInternalUser()))
+                foreach (var test in categoryModel.Tests.Where(t => t.AccessLevel <= AccessLevel.Engineering || _accessLevelService.ToolAccessLevel.IsInternalUser()))
                 {
                     if (test.IsSelectable || test.DatapointInProgress)
                         _calibrationSelectable = true;
@@ -168,12 +184,27 @@ namespace Dorvodor.Hds.Shell.ViewModel
             _moduleModels.OnEach(moduleModel => moduleModel.Tests.OnEach(test => test.RefreshSelectability()));
             // Tests whose name repeats within a module are marked as having two datapoints. For
             // example, two tests named "X" both get 2.
-            _moduleModels.OnEach(moduleModel => { foreach (var test in moduleModel.Tests.Where(t => moduleModel.Tests.Count(testFilter => testFilter.Name == t.Name) > 1 && t.AccessLevel <= AccessLevel.DorvodorUser)) test.NumberOfDatapoints = 2; });
+            _moduleModels.OnEach(moduleModel => { foreach (var test in moduleModel.Tests.Where(t => moduleModel.Tests.Count(testFilter => testFilter.Name == t.Name) > 1 && t.AccessLevel <= AccessLevel.Engineering)) test.NumberOfDatapoints = 2; });
             // Three or more tests with the same name are also flagged as a parts group. For
             // example, three tests named "X" each get 2 and the parts-group flag.
-            _moduleModels.OnEach(moduleModel => { foreach (var test in moduleModel.Tests.Where(t => moduleModel.Tests.Count(testFilter => testFilter.Name == t.Name) > 2 && t.AccessLevel <= AccessLevel.DorvodorUser)) test.IsPartsGroup = true; });
+            _moduleModels.OnEach(moduleModel => { foreach (var test in moduleModel.Tests.Where(t => moduleModel.Tests.Count(testFilter => testFilter.Name == t.Name) > 2 && t.AccessLevel <= AccessLevel.Engineering)) test.IsPartsGroup = true; });
             _moduleModels.OnEach(moduleModel => moduleModel.Tests.OnEach(testModel => groupByCategory(testModel)));
             categories.OnEach(addTestsToCollection);
+        }
+
+        public CalibrationsViewModel()
+        {
+            _xvdsClient = ServiceLocator.GetService<IXvdsClient>();
+            _connectionService = ServiceLocator.GetService<IConnectionService>();
+            _moduleService = ServiceLocator.GetService<IModuleService>();
+            _guiExtensionService = ServiceLocator.GetService<IGuiExtensionService>();
+            _accessLevelService = ServiceLocator.GetService<IAccessLevelService>();
+            _moduleModels = new ObservableCollection<ModuleModel>(_xvdsClient.Modules.Select(m => new ModuleModel(m, false)));
+            _connectionService.ModuleInitialized += (s, module) =>
+            {
+                Action add = () => { if (_moduleModels.All(m => m.Module != module)) _moduleModels.Add(new ModuleModel(module, false)); };
+                if (System.Windows.Application.Current != null) System.Windows.Application.Current.Dispatcher.Invoke(add); else add();
+            };
         }
     }
 }

@@ -78,6 +78,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// This is the only entry that returns a shared instance held by PageController rather than
         /// a new object.
         /// </summary>
+        public static CalibrationsViewModel CalibrationsViewModel => PageController.CalibrationsViewModel;
         public static ScanSelectionViewModel ScanSelectionViewModel => new ScanSelectionViewModel();
         #region VehicleHistory Datapoint Viewer
         #endregion

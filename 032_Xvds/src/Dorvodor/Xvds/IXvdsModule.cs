@@ -136,5 +136,7 @@ namespace Dorvodor.Xvds
         IList<IXvdsFaultCode> Faults { get; }
         /// <summary>The module's inactive fault codes.</summary>
         IList<IXvdsFaultCode> InactiveFaults { get; }
+        /// <summary>The datapoints of all the module's categories.</summary>
+        IList<IXvdsDatapoint> Datapoints { get; }
     }
 }

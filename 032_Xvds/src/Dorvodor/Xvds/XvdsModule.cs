@@ -1251,5 +1251,7 @@ namespace Dorvodor.Xvds
         public IList<IXvdsFaultCode> Faults => FaultCodes.Where(f => f.IsActive).ToList();
 
         public IList<IXvdsFaultCode> InactiveFaults => FaultCodes.Where(f => !f.IsActive).ToList();
+
+        IList<IXvdsDatapoint> IXvdsModule.Datapoints => new[] { XvdsCategoryType.DataList, XvdsCategoryType.Programmable, XvdsCategoryType.Tests }.SelectMany(t => GetCategories(t)).SelectMany(c => c.Datapoints).ToList();
     }
 }

@@ -31,3 +31,14 @@ namespace Dorvodor.Hds.Common.Entities
         Restricted = ushort.MaxValue
     }
 }
+
+namespace Dorvodor.Hds.Common.Entities
+{
+    public static class AccessLevelExtensions
+    {
+        /// <summary>
+        /// Whether the level is the maker's own engineering level.
+        /// </summary>
+        public static bool IsInternalUser(this AccessLevel accessLevel) => accessLevel == AccessLevel.Engineering;
+    }
+}
