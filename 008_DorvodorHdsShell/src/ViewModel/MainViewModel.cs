@@ -47,6 +47,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 Menu<LifeTripDataViewModel>(Strings.LifeTripData),
                 Menu<StatusIndicatorsViewModel>(Strings.StatusIndicators),
                 Menu<TestsViewModel>(Strings.Tests),
+                Menu<CalibrationsViewModel>(Strings.Calibrations),
             };
             settingsCommands = new List<CommandViewModel>
             {
