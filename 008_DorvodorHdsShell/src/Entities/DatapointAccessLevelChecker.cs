@@ -19,6 +19,7 @@ namespace Dorvodor.Hds.Shell.Entities
 		public DatapointAccessLevelChecker(IXvdsDatapoint datapoint)
 		{
 			this.datapoint = datapoint;
+			datapoint.UpdateAttributes(DatapointAttributes.ReadAccessLevel | DatapointAttributes.WriteAccessLevel);
 		}
 
 		/// <summary>

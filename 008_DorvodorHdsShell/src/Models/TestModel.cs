@@ -149,6 +149,7 @@ namespace Dorvodor.Hds.Shell.Models
         public void RefreshSelectability()
         {
             var datapoint = _datapointModel?.Datapoint;
+            datapoint?.UpdateAttributes(Dorvodor.Xvds.DatapointAttributes.ReadOnly | Dorvodor.Xvds.DatapointAttributes.WriteAccessLevel);
             IsSelectable = datapoint != null && !datapoint.IsReadOnly && datapoint.Module.ConnectionStatus == Dorvodor.Xvds.ConnectionStatus.VehicleConnected
                 && State != Dorvodor.Hds.Shell.Entities.Constants.CalibrationStates.Programming
                 && ServiceLocator.GetService<Dorvodor.Hds.Common.Services.IAccessLevelService>().IsAccessible(datapoint.WriteAccessLevel);

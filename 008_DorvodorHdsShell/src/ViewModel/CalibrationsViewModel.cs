@@ -197,7 +197,6 @@ namespace Dorvodor.Hds.Shell.ViewModel
             _xvdsClient = ServiceLocator.GetService<IXvdsClient>();
             _connectionService = ServiceLocator.GetService<IConnectionService>();
             _moduleService = ServiceLocator.GetService<IModuleService>();
-            _guiExtensionService = ServiceLocator.GetService<IGuiExtensionService>();
             _accessLevelService = ServiceLocator.GetService<IAccessLevelService>();
             _moduleModels = new ObservableCollection<ModuleModel>(_xvdsClient.Modules.Select(m => new ModuleModel(m, false)));
             _connectionService.ModuleInitialized += (s, module) =>
