@@ -326,5 +326,47 @@ namespace Dorvodor.Hds.Shell.Models
             get { return _repairConnectFault; }
             set { _repairConnectFault = value; }
         }
+
+        /// <summary>
+        /// A fault read back from the vehicle history; J1939 and J1708 faults get their repair-information fault.
+        /// </summary>
+        public FaultModel(Dorvodor.Hds.Shell.Models.VehicleHistory.VehicleHistoryFaultModel fault)
+        {
+            IdType = fault.IdType;
+            Id = fault.Id;
+            _fmi = fault.Fmi;
+            _description = fault.Description;
+            _fmiDescription = fault.FmiDescription;
+            _count = fault.Count;
+            _isActive = fault.IsActive;
+            IsPid = fault.IsPid;
+            int.TryParse(fault.ReportingEcuSourceAddress, out var sa);
+            int.TryParse(fault.Fmi, out var fmi);
+            if (int.TryParse(fault.Id, out var id))
+            {
+                if (fault.ReportingEcuProtocol == @"J1939")
+                    _repairConnectFault = RepairConnectFault.GetJ1939Fault(sa, id, fmi);
+                else if (fault.ReportingEcuProtocol == @"J1708")
+                    _repairConnectFault = RepairConnectFault.GetJ1708Fault(sa, id, fault.IsPid, fmi);
+            }
+        }
+
+        /// <summary>
+        /// The repair-information fault this fault is looked up by.
+        /// </summary>
+        public RepairConnectFault Fault => _repairConnectFault;
+
+        /// <summary>
+        /// The repair-information trouble code of the fault, with its system.
+        /// </summary>
+        public RepairConnectDiagnosticTroubleCode RepairConnectDiagnosticTroubleCode { get; set; }
+
+        public Renrizo.Sdk.DataServices.SystemTypes SystemType { get; set; }
+
+        public System.Collections.Generic.List<Renrizo.Sdk.DataServices.SystemTypes> SystemIDs { get; set; }
+
+        public bool CanClearIndividually { get; set; }
+
+        public bool CanClearAll { get; set; }
     }
 }

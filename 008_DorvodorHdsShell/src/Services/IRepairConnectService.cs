@@ -82,5 +82,17 @@ namespace Dorvodor.Hds.Shell.Services
 		byte[] GetImage(ImageEntry imageEntry, out ImageType imageType);
 
 		string GetContentReference(Uri uri);
+
+		/// <summary>
+		/// Selects the fault when repair information describes it; true if it does.
+		/// </summary>
+		bool TryGetFault(string vin, RepairConnectFault fault);
+
+		List<SystemTypes> GetSystemIDs();
+
+		/// <summary>
+		/// The system of the selected fault's primary component, or null if repair information names none.
+		/// </summary>
+		SystemTypes? GetSystemId(string vin, string name, string description);
 	}
 }

@@ -281,5 +281,25 @@ namespace Dorvodor.Hds.Shell.Services
             }
         }
         #endregion
+
+        public bool TryGetFault(string vin, RepairConnectFault fault)
+        {
+            bool noContent = true;
+            if (fault != null)
+                GetDescription(fault, out noContent);
+            repairConnectFault = noContent ? null : fault;
+            return !noContent;
+        }
+
+        public List<SystemTypes> GetSystemIDs() => truckDiagnosticsSystemTypes ?? Enum.GetValues(typeof(SystemTypes)).Cast<SystemTypes>().ToList();
+
+        public SystemTypes? GetSystemId(string vin, string name, string description)
+        {
+            if (repairConnectFault == null)
+                return null;
+            var request = new M1TruckDiagnosticsRelatedTermsRequest(repairConnectFault, TruckDiagnosticsRelationships.primaryActionableComponent, truckDiagnosticsSystemTypes, M1VehicleId);
+            var term = repairConnectHttpClient.GetTruckDiagnosticsRelatedTerms(endpoint4.RawUri, request, Token()).Data?.Data?.Terms?.Terms?.FirstOrDefault();
+            return Enum.TryParse(term?.SystemType, true, out SystemTypes system) ? system : (SystemTypes?)null;
+        }
     }
 }

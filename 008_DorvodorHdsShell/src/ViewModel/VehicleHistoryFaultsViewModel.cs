@@ -1,4 +1,5 @@
 using Dorvodor.Hds.Common.Models;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Models.VehicleHistory;
 using Dorvodor.Hds.Shell.Services;
 using System;
@@ -102,6 +103,19 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // selected fault.
                 RefreshCommands();
             }
+        }
+
+        public VehicleHistoryFaultsViewModel(IRepairConnectService repairConnectService, IModuleService moduleService, ILogService logService, IConnectionService connectionService)
+        {
+            _repairConnectService = repairConnectService;
+            _moduleService = moduleService;
+            _logService = logService;
+            _connectionService = connectionService;
+        }
+
+        private void RefreshCommands()
+        {
+            ShowFaultDetailsCommand.RaiseCanExecuteChanged();
         }
     }
 }
