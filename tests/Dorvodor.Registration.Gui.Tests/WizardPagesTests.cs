@@ -35,6 +35,17 @@ namespace Dorvodor.Registration.Gui.Tests
         }
 
         [Fact]
+        public void Splash_ColoursItsDotsWhenShown()
+        {
+            using (var splash = new Forms.SplashScreen(null, "Connecting to the registration server..."))
+            {
+                splash.Show();
+                PictureBox dot = Display.All<PictureBox>(splash).ElementAt(1);
+                Assert.True(Display.PumpUntil(() => dot.BackColor == System.Drawing.Color.SteelBlue, 3000)); // on Shown; its DispatcherTimer never ticks under Mono
+            }
+        }
+
+        [Fact]
         public void ActivationCode_IsRefused_AndTheChallengeCodeGoesToPrint()
         {
             var opened = new List<string>();
