@@ -25,5 +25,14 @@ namespace Dorvodor.Hds.Shell.Models
 		public ImageEntry ImageEntry { get; set; }
 
 		public byte[] SvgBytes { get; set; }
+
+		/// <summary>The diagram as shown in the diagram window (SvgView), built from its picture or SVG;
+		/// kept in an object field so that the model loads where WPF is not at hand.</summary>
+		public System.Windows.FrameworkElement Diagram { get => (System.Windows.FrameworkElement)diagram; set => diagram = value; }
+
+		private object diagram;
+
+		/// <summary>The names of the diagram pages linked with this one, in page order; null when it has no pages.</summary>
+		public System.Collections.Generic.List<string> LinkNames { get; set; }
 	}
 }

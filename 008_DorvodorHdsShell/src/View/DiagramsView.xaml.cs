@@ -32,6 +32,11 @@ namespace Dorvodor.Hds.Shell.View
         new Faults.LocatorView(new ViewModel.LocatorViewModel { Locator = locator }) { Owner = Window.GetWindow(this) }.Show();
         return;
       }
+      if (diagram.SvgBytes != null)
+      {
+        new Faults.SvgView(Vm.GetDiagramPages(diagram)) { Owner = Window.GetWindow(this) }.Show();
+        return;
+      }
       Title.Text = diagram.DiagramName;
       Svg.Visibility = diagram.SvgBytes != null ? Visibility.Visible : Visibility.Collapsed;
       Zoom.Visibility = diagram.SvgBytes != null ? Visibility.Collapsed : Visibility.Visible;

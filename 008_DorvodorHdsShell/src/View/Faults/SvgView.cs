@@ -156,5 +156,107 @@ namespace Dorvodor.Hds.Shell.View.Faults
 
         }
         #endregion
+
+        /// <summary>
+        /// Opens the window on the diagram pages given (see DiagramsViewModel.GetDiagramPages), the first one shown.
+        /// </summary>
+        public SvgView(List<DiagramModel> diagramModels) : base(Technician.User.Notifier.GenericWindow.HelpEVIT.EmissionsSVG)
+        {
+            this.InitializeComponent();
+            this.Closed += this.SvgView_Closed;
+            foreach (var page in diagramModels.Where(d => d.Diagram == null))
+                page.Diagram = CreateDiagram(page);
+            this.DiagramLoaded(diagramModels);
+        }
+
+        /// <summary>
+        /// An SVG diagram is shown in a browser sized by the SVG's own width and height (or its viewBox), a picture in an Image.
+        /// </summary>
+        private static FrameworkElement CreateDiagram(DiagramModel diagram)
+        {
+            if (diagram.SvgBytes == null)
+            {
+                var image = new System.Windows.Media.Imaging.BitmapImage();
+                image.BeginInit();
+                image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
+                image.StreamSource = new System.IO.MemoryStream((byte[])diagram.DiagramImage);
+                image.EndInit();
+                return new Image { Source = image, Width = image.PixelWidth, Height = image.PixelHeight };
+            }
+            string svg = System.Text.Encoding.UTF8.GetString(diagram.SvgBytes);
+            var root = System.Xml.Linq.XElement.Parse(svg);
+            double Number(string value) => double.TryParse(new string((value ?? "").TakeWhile(c => char.IsDigit(c) || c == '.').ToArray()), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double n) ? n : 0;
+            var viewBox = ((string)root.Attribute("viewBox") ?? "0 0 0 0").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
+            double width = Number((string)root.Attribute("width")), height = Number((string)root.Attribute("height"));
+            var browser = new WebBrowser { Width = width > 0 ? width : Number(viewBox.ElementAtOrDefault(2)), Height = height > 0 ? height : Number(viewBox.ElementAtOrDefault(3)) };
+            browser.NavigateToString("<html><head><meta http-equiv='X-UA-Compatible' content='IE=edge' /></head><body style='margin:0'>" + svg + "</body></html>");
+            return browser;
+        }
+
+        /// <summary>The screen's pixels per inch, across and down.</summary>
+        private List<double> GetMediaDPI()
+        {
+            var dpi = VisualTreeHelper.GetDpi(this);
+            return new List<double> { dpi.PixelsPerInchX, dpi.PixelsPerInchY };
+        }
+
+        /// <summary>Fits the shown diagram into the panel once it has a size, else shows it at its own size.</summary>
+        private void UpdateZoom()
+        {
+            var diagram = this.selectedDiagramItem.Diagram;
+            this.zoomPanel.ZoomFactor = this.zoomPanel.ActualWidth > 0 && diagram.Width > 0 && diagram.Height > 0
+                ? Math.Min(this.zoomPanel.ActualWidth / diagram.Width, this.zoomPanel.ActualHeight / diagram.Height) : 1;
+        }
+
+        /// <summary>Shows the page's name and its number among the linked pages.</summary>
+        private void updatePagingText()
+        {
+            int index = Math.Max(0, this.selectedDiagramItems?.IndexOf(this.selectedDiagramItem) ?? 0);
+            this.TextBlockPagingInfo.Text = this.selectedDiagramItem.LinkNames.ElementAtOrDefault(index) + " (" + (index + 1) + "/" + this.selectedDiagramItem.LinkNames.Count + ")";
+        }
+
+        private void ShowPage(int index)
+        {
+            this.selectedDiagramItem = this.selectedDiagramItems[index];
+            this.SetupView();
+            this.zoomPanel.Content = this.selectedDiagramItem.Diagram;
+            this.ButtonPrevious.IsEnabled = index > 0;
+            this.ButtonNext.IsEnabled = index < this.selectedDiagramItems.Count - 1;
+            this.updatePagingText();
+            this.UpdateZoom();
+        }
+
+        private void OnNext(object sender, RoutedEventArgs e) => this.ShowPage(this.selectedDiagramItems.IndexOf(this.selectedDiagramItem) + 1);
+
+        private void OnPrevious(object sender, RoutedEventArgs e) => this.ShowPage(this.selectedDiagramItems.IndexOf(this.selectedDiagramItem) - 1);
+
+        private void OnZoomIn(object sender, RoutedEventArgs e) => this.zoomPanel.ZoomFactor *= 1.25;
+
+        private void OnZoomOut(object sender, RoutedEventArgs e) => this.zoomPanel.ZoomFactor /= 1.25;
+
+        private void OnReset(object sender, RoutedEventArgs e) => this.UpdateZoom();
+
+        private void OnPrint(object sender, RoutedEventArgs e)
+        {
+            var dialog = new PrintDialog();
+            if (dialog.ShowDialog() == true)
+                dialog.PrintVisual(this.zoomPanel, this.selectedDiagramItem.DiagramName);
+        }
+
+        /// <summary>Prints every page in turn, then shows the page that was shown before.</summary>
+        private void OnPrintAll(object sender, RoutedEventArgs e)
+        {
+            var dialog = new PrintDialog();
+            if (dialog.ShowDialog() != true)
+                return;
+            int shown = this.selectedDiagramItems.IndexOf(this.selectedDiagramItem);
+            for (int i = 0; i < this.selectedDiagramItems.Count; i++)
+            {
+                this.ShowPage(i);
+                this.zoomPanel.UpdateLayout();
+                dialog.PrintVisual(this.zoomPanel, this.selectedDiagramItem.DiagramName);
+            }
+            this.ShowPage(shown);
+        }
     }
 }

@@ -297,5 +297,23 @@ namespace Dorvodor.Hds.Shell.ViewModel.Faults
         /// The parameter is an untyped object, so the handler has to cast it to the expected model.
         /// </summary>
         public RelayCommand<object> ShowImageCommand { get; }
+
+        /// <summary>
+        /// The pages of the diagram window: the diagrams of the chosen one's list, beginning with the chosen one, each with its
+        /// picture fetched and the names of all pages as its linked pages.
+        /// </summary>
+        public List<DiagramModel> GetDiagramPages(DiagramModel diagram)
+        {
+            var list = new[] { LocatorModels, ConnectorModels, SubcircuitDiagramModels, SystemDiagramModels }.FirstOrDefault(l => l.Contains(diagram))?.ToList() ?? new List<DiagramModel> { diagram };
+            int index = list.IndexOf(diagram);
+            var pages = list.Skip(index).Concat(list.Take(index)).ToList();
+            var names = pages.Select(p => p.DiagramName).ToList();
+            foreach (var page in pages)
+            {
+                ShowImage(page);
+                page.LinkNames = names;
+            }
+            return pages;
+        }
     }
 }
