@@ -404,5 +404,13 @@ namespace Dorvodor.Hds.Shell.Design
             }
         }
         #endregion
+
+        public IEnumerable<XvdsDiagnosticTroubleCode> DiagnosticTroubleCodes => new List<XvdsDiagnosticTroubleCode>();
+
+        public DateTime DataLogRangeStart { get; set; }
+
+        public DateTime DataLogRangeEnd { get; set; }
+
+        public int DataLogRange => (int)(this.DataLogRangeEnd - this.DataLogRangeStart).TotalDays;
     }
 }

@@ -1,6 +1,7 @@
 using Dorvodor.Xvds;
 using System.Collections.Generic;
 using System.Linq;
+using System;
 
 namespace Dorvodor.Hds.Shell.Entities
 {
@@ -49,5 +50,52 @@ namespace Dorvodor.Hds.Shell.Entities
         public int ModuleId { get { return this.moduleId; } private set { this.moduleId = value; } }
         public string Name { get { return this.name; } set { this.name = value; } }
         public IList<ReportXvdsDatapoint> ModuleInfo { get { return this.moduleInfo; } set { this.moduleInfo = value; } }
+
+        /// <summary>The module's faults and, while connected, its vehicle information, calibration and live data.</summary>
+        public ReportXvdsModule(IXvdsModule module, bool isConnected)
+        {
+            Module = module;
+            Name = module.Name;
+            ApplicationName = module.ApplicationName;
+            EcuId = module.EcuId;
+            ModuleId = module.ModuleId;
+            Handle = module.Handle;
+            FaultCodes = (module.FaultCodes ?? new List<IXvdsFaultCode>()).Select(f => new ReportXvdsFaultCode
+            {
+                Description = f.Description, Id = f.Id.Value, FlashCode = f.FlashCode.Value, Fmi = int.TryParse(f.Fmi.Value, out int fmi) ? fmi : 0,
+                FmiDescription = f.FmiDescription.Value, Ftb = f.Ftb.Value, FtbDescription = f.FtbDescription.Value, IdType = f.IdType.Value,
+                IsActive = f.IsActive, Occurrences = int.TryParse(f.Occurrences.Value, out int n) ? n : 0, Status = f.Status.Value
+            }).ToList();
+            ModuleInfo = isConnected ? Datapoints(ServiceLocator.GetService<Services.IModuleService>().GetVehicleInfoDatapoints(module), null) : new List<ReportXvdsDatapoint>();
+            Calibration1Categories = isConnected ? Categories(module, XvdsCategoryType.Programmable) : new List<ReportXvdsCategory>();
+            LiveData1Categories = isConnected ? Categories(module, XvdsCategoryType.DataList) : new List<ReportXvdsCategory>();
+        }
+
+        /// <summary>A module's trip data, each datapoint under its display name.</summary>
+        public ReportXvdsModule(string name, IList<IXvdsDatapoint> tripData, IList<string> tripDataDisplayNames)
+        {
+            Name = name;
+            FaultCodes = new List<ReportXvdsFaultCode>();
+            TripData = Datapoints(tripData, tripDataDisplayNames);
+        }
+
+        /// <summary>How many rows of data the module gives the report.</summary>
+        public int DataCount => (FaultCodes?.Count ?? 0) + (ModuleInfo?.Count ?? 0) + (TripData?.Count ?? 0)
+            + new[] { Calibration1Categories, Calibration2Categories, LiveData1Categories, LiveData2Categories }.Where(c => c != null).Sum(c => c.Sum(x => x.Datapoints.Count));
+
+        /// <summary>The rows of the data log span, highlighted in the report.</summary>
+        public int DataLogHighlightRows { get; private set; }
+
+        /// <summary>Adds the count of trip data entries accumulated in the data log to the trip data.</summary>
+        public void AddAccumulatedDataLogEntry() => TripData?.Add(new ReportXvdsDatapoint { Description = Models.FormatCommonMessages.AccumulatedDataLog, ValueWithUnit = TripData.Count.ToString() });
+
+        /// <summary>One highlighted row per day of the data log, at most the module's rows.</summary>
+        public void CalculateAccumulatedDataLoggingHighlightRows(int dataLogRange) => DataLogHighlightRows = Math.Min(Math.Max(dataLogRange, 0), DataCount);
+
+        private static IList<ReportXvdsDatapoint> Datapoints(IList<IXvdsDatapoint> datapoints, IList<string> names) =>
+            (datapoints ?? new List<IXvdsDatapoint>()).Select((d, i) => new ReportXvdsDatapoint { Description = names != null && i < names.Count ? names[i] : d.LongDescription, ValueWithUnit = d.ValueWithUnit }).ToList();
+
+        private static IList<ReportXvdsCategory> Categories(IXvdsModule module, XvdsCategoryType type) =>
+            (module.GetCategories(type, true) ?? new List<IXvdsCategory>()).Select(c => new ReportXvdsCategory { Datapoints = Datapoints(c.GetDatapoints(), null) }).ToList();
     }
 }

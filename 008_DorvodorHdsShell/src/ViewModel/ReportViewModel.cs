@@ -231,12 +231,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// <summary>
         /// Vehicle's unit number.
         /// </summary>
-        public string UnitNumber => DatapointIdentifiers.UnitNumber.GetDatapointValue();
+        public string UnitNumber => _moduleService.UnitNumber;
 
         /// <summary>
         /// Vehicle's VIN.
         /// </summary>
-        public string Vin => DatapointIdentifiers.Vin.GetDatapointValue();
+        public string Vin => _moduleService.Vin;
 
         /// <summary>
         /// Vehicle's manufacturer.
@@ -246,7 +246,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// <summary>
         /// Vehicle's model year.
         /// </summary>
-        public string ModelYear => DatapointIdentifiers.ModelYear.GetDatapointValue();
+        public string ModelYear => VinYear(_moduleService.Vin);
 
         /// <summary>
         /// Counts are re-read from the client on every access rather than cached.
@@ -301,7 +301,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             _logFileStringBuilder = new StringBuilder();
 
             var modules = _moduleService.GetNotRedundantModules();
-            var xvdsModules = _xvdsClient.XvdsModules;
+            var xvdsModules = _xvdsClient.Modules;
             Modules = new ObservableCollection<ModuleModel>();
 
             try
@@ -328,7 +328,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 }
 
                 // Trip data is collected for every system regardless of the module checkboxes.
-                foreach (var m in _xvdsClient.Systems)
+                foreach (var m in _xvdsClient.Modules)
                 {
                     var tripDataModuleToInclude = new ReportXvdsModule(m.Name, m.TripData, m.TripDataDisplayNames);
                     _tripModulesToInclude.Add(tripDataModuleToInclude);
@@ -563,15 +563,15 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 _tripModulesToInclude.Clear();
 
                 // Filter the modules that are be used in the report
-                foreach (var module in _xvdsClient.Systems)
+                foreach (var module in _xvdsClient.Modules)
                 {
                     var i = Modules.FirstOrDefault(m => m.Name == module.Name);
                     // A module is included when it is listed and either checked or include-all is
                     // set, and only if it yields data.
-                    if (i != null && (IncludeAllDataInReport || i.Checked))
+                    if (i != null && (IncludeAllDataInReport || i.Selected))
                     {
                         // Get the standard environmental data and generate the module report data table
-                        var moduleToInclude = new ReportXvdsModule(module, _connectionService.IsConnected);
+                        var moduleToInclude = new ReportXvdsModule(module, _connectionService.ConnectVehicleState == ConnectVehicleState.Success);
 
                         if (moduleToInclude.DataCount > 0)
                             _modulesToInclude.Add(moduleToInclude);
@@ -589,7 +589,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             }
             catch (Exception ex)
             {
-                Logger.GetInstance().LogException(ex);
+                ServiceLocator.GetService<ILogService>().WriteError(ex);
             }
 
             // Raised even after a failure so the view still refreshes.
@@ -645,13 +645,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
             {
                 // Unlike ImportValues, include-all is not considered here; only checked modules
                 // are used.
-                if (!Modules[i].Checked) continue;
+                if (!Modules[i].Selected) continue;
 
                 // Get the standard environmental data and generate the module report data table
                 var moduleToInclude = new ReportXvdsModule
                 (
-                    _xvdsClient.XvdsModules.ElementAt(i),
-                    _connectionService.IsConnected
+                    _xvdsClient.Modules.ElementAt(i),
+                    _connectionService.ConnectVehicleState == ConnectVehicleState.Success
                 );
 
                 if (moduleToInclude.DataCount > 0)
@@ -660,9 +660,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // Add the trip data to the report
                 var tripDataModuleToInclude = new ReportXvdsModule
                 (
-                    _xvdsClient.Systems.ElementAt(i).Name,
-                    _xvdsClient.Systems.ElementAt(i).TripData,
-                    _xvdsClient.Systems.ElementAt(i).TripDataDisplayNames
+                    _xvdsClient.Modules.ElementAt(i).Name,
+                    _xvdsClient.Modules.ElementAt(i).TripData,
+                    _xvdsClient.Modules.ElementAt(i).TripDataDisplayNames
                 );
 
                 if (tripDataModuleToInclude.DataCount > 0)
@@ -677,6 +677,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
             RaisePropertyChanged();
 
             return true;
+        }
+
+        /// <summary>The model year the VIN tells, else empty.</summary>
+        static string VinYear(string vin)
+        {
+            try { return Dorvodor.Vehicle.Vin.GetModelYear(vin).ToString(); }
+            catch (Exception) { return string.Empty; }
         }
     }
 }

@@ -35,5 +35,13 @@ namespace Dorvodor.Xvds
         void UnsubscribeFaultCodeGroups();
         /// <summary>The test datapoints of every module's test categories.</summary>
         IList<IXvdsDatapoint> Tests { get; }
+
+        /// <summary>The fault codes of every module, each with its status byte (128 and above: inactive).</summary>
+        IEnumerable<XvdsDiagnosticTroubleCode> DiagnosticTroubleCodes { get; }
+
+        /// <summary>The time span of the vehicle's data log as last read, and the days it covers.</summary>
+        DateTime DataLogRangeStart { get; set; }
+        DateTime DataLogRangeEnd { get; set; }
+        int DataLogRange { get; }
     }
 }

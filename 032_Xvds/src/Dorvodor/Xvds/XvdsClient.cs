@@ -920,5 +920,13 @@ namespace Dorvodor.Xvds
         }
 
         public IList<IXvdsDatapoint> Tests => Modules.SelectMany(m => m.GetCategories(XvdsCategoryType.Tests).SelectMany(c => c.Datapoints)).ToList();
+
+        public IEnumerable<XvdsDiagnosticTroubleCode> DiagnosticTroubleCodes => this.Modules.Where(m => m.FaultCodes != null).SelectMany(m => m.FaultCodes).Select(f => new XvdsDiagnosticTroubleCode(f)).ToList();
+
+        public DateTime DataLogRangeStart { get; set; }
+
+        public DateTime DataLogRangeEnd { get; set; }
+
+        public int DataLogRange => (int)(this.DataLogRangeEnd - this.DataLogRangeStart).TotalDays;
     }
 }
