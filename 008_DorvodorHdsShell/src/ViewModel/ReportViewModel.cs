@@ -303,6 +303,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
             var modules = _moduleService.GetNotRedundantModules();
             var xvdsModules = _xvdsClient.Modules;
             Modules = new ObservableCollection<ModuleModel>();
+            LoadWindowCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(() => ImportValues());
+            UpdateReportCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(() => UpdateReport());
+            KeyDownCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(() => UpdateReport());
+            UnloadWindowCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(() => { _modulesToInclude.Clear(); _tripModulesToInclude.Clear(); });
 
             try
             {
