@@ -4,7 +4,6 @@ using System.Windows.Input;
 using System.Linq;
 using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Hds.Shell.Entities;
-using TestCommand = Dorvodor.Hds.Common.Entities.TestCommand;
 using Dorvodor.Hds.Common.Entities;
 
 namespace Dorvodor.Hds.Shell.ViewModel
@@ -98,34 +97,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
             _cancelCommand = new RelayCommand(Cancel);
         }
 
-        /// <summary>
-        /// Start-test loads the datapoint named in fields[2]; update success and failure report the module's answer.
-        /// </summary>
         public void ParseMessage(string message)
         {
-            string[] fields = XvdsClient.SplitXvdsMessage(message);
-            if (fields.Length == 0 || !int.TryParse(fields[0], out int command))
-            {
-                return;
-            }
-
-            switch ((TestCommand)command)
-            {
-                case TestCommand.StartTest:
-                    if (fields.Length > 2 && uint.TryParse(fields[2], out uint id))
-                    {
-                        Load(Module.CreateDatapoint(id));
-                    }
-
-                    break;
-                case TestCommand.UpdateSuccess:
-                    ErrorMessage = null;
-                    
-                    break;
-                case TestCommand.UpdateFailure:
-                    ErrorMessage = fields.Length > 1 && fields[1] != string.Empty ? fields[1] : "The module did not accept the value.";
-                    break;
-            }
+            ParseCalibrationMessage(message, Module, Load, () => { ErrorMessage = null; }, text => ErrorMessage = text);
         }
 
         private void Cancel()
