@@ -48,6 +48,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 Menu<StatusIndicatorsViewModel>(Strings.StatusIndicators),
                 Menu<TestsViewModel>(Strings.Tests),
                 Menu<CalibrationsViewModel>(Strings.Calibrations),
+                Menu<ReportViewModel>(Strings.FullReport),
             };
             settingsCommands = new List<CommandViewModel>
             {

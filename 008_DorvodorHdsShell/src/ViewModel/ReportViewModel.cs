@@ -289,12 +289,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// </summary>
         public ReportViewModel()
         {
-            _xvdsClient = App.SimpleIoc.GetInstance<IXvdsClient>();
-            _connectionService = App.SimpleIoc.GetInstance<IConnectionService>();
-            _moduleService = App.SimpleIoc.GetInstance<IModuleService>();
-            _settingsService = App.SimpleIoc.GetInstance<ISettingsService>();
-            _accessService = App.SimpleIoc.GetInstance<IAccessLevelService>();
-            _storageService = App.SimpleIoc.GetInstance<IVehicleHistoryStorageService>();
+            _xvdsClient = ServiceLocator.GetService<IXvdsClient>();
+            _connectionService = ServiceLocator.GetService<IConnectionService>();
+            _moduleService = ServiceLocator.GetService<IModuleService>();
+            _settingsService = ServiceLocator.GetService<ISettingsService>();
+            _accessService = ServiceLocator.GetService<IAccessLevelService>();
+            _storageService = ServiceLocator.GetService<IVehicleHistoryStorageService>();
 
             _modulesToInclude = new List<ReportXvdsModule>();
             _tripModulesToInclude = new List<ReportXvdsModule>();
@@ -307,6 +307,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             UpdateReportCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(() => UpdateReport());
             KeyDownCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(() => UpdateReport());
             UnloadWindowCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(() => { _modulesToInclude.Clear(); _tripModulesToInclude.Clear(); });
+            SaveAsCsvCommand = new GalaSoft.MvvmLight.CommandWpf.RelayCommand(() => SaveAsCsv());
 
             try
             {
@@ -681,6 +682,39 @@ namespace Dorvodor.Hds.Shell.ViewModel
             RaisePropertyChanged();
 
             return true;
+        }
+
+        /// <summary>
+        /// Asks where to save the report and writes it there as CSV.
+        /// </summary>
+        void SaveAsCsv()
+        {
+            _saveFileDialog = new SaveFileDialog { Filter = "CSV (*.csv)|*.csv", FileName = "DiagnosticReport.csv" };
+            if (_saveFileDialog.ShowDialog() == DialogResult.OK)
+                WriteCsv(_saveFileDialog.FileName);
+        }
+
+        /// <summary>
+        /// Switches the report to its CSV layout and writes the rows of its module and trip data,
+        /// one line per datapoint (module, description, value); faults are left out, as the CSV
+        /// filter sets them to none.
+        /// </summary>
+        internal void WriteCsv(string fileName)
+        {
+            CsvModeOn = true;
+            UpdateReport();
+
+            _logFileStringBuilder.Clear();
+            foreach (var module in new[] { ReportDataSourceModules, ReportDataSourceTripModules }.SelectMany(s => (IEnumerable<ReportXvdsModule>)s.Value))
+            {
+                var categories = new[] { module.Calibration1Categories, module.Calibration2Categories, module.LiveData1Categories, module.LiveData2Categories }
+                    .Where(c => c != null).SelectMany(c => c.Select(x => x.Datapoints));
+
+                foreach (var d in new[] { module.ModuleInfo, module.TripData }.Concat(categories).Where(l => l != null).SelectMany(l => l))
+                    _logFileStringBuilder.AppendLine(string.Join(",", module.Name, d.Description, d.ValueWithUnit));
+            }
+
+            System.IO.File.WriteAllText(fileName, _logFileStringBuilder.ToString());
         }
 
         /// <summary>The model year the VIN tells, else empty.</summary>

@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.Xvds;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    /// <summary>
+    /// The report viewer's view model on the engine stand-in (stubs/GuiApi): its modules, data sources, layouts and CSV.
+    /// </summary>
+    [Collection("Shell")]
+    public class ReportViewerTests : IDisposable
+    {
+        static ReportViewerTests()
+        {
+            TestContainer.Setup();
+        }
+
+        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
+        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
+
+        public void Dispose()
+        {
+            var done = new ManualResetEventSlim();
+            ConnectVehicleEventHandler handler = (s, e) => done.Set();
+            connection.ConnectVehicleStateChanged += handler;
+            connection.BeginDisconnect();
+            Assert.True(done.Wait(5000));
+            connection.ConnectVehicleStateChanged -= handler;
+        }
+
+        private ReportViewModel ConnectedReport()
+        {
+            var scan = ServiceLocator.GetService<IScanVehicleService>();
+            scan.Scan(AutoIdScanMode.Auto);
+            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
+            for (int i = 0; i < 100 && !client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected); i++) Thread.Sleep(50);
+            return new ReportViewModel();
+        }
+
+        [Fact]
+        public void ReportOfTheConnectedVehicleFollowsTheModuleChoiceAndCsvMode()
+        {
+            var report = ConnectedReport();
+            Assert.NotEmpty(report.Modules);
+            report.LoadWindowCommand.Execute(null);
+            Assert.Equal("Dorvodor.Hds.Shell.Reports.DiagnosticReport.rdlc", report.ReportEmbeddedResource);
+            Assert.Equal(report.Modules.Count, ((System.Collections.Generic.List<ReportXvdsModule>)report.ReportDataSourceModules.Value).Count);
+
+            report.CsvModeOn = true;
+            report.IncludeCalibrationsInReport = true;
+            report.UpdateReportCommand.Execute(null);
+            Assert.Equal("Dorvodor.Hds.Shell.Reports.DiagnosticReport.Csv.rdlc", report.ReportEmbeddedResource);
+            Assert.Equal("Calibration", report.Parameters.Single(p => p.Name == FormatCommonMessages.ReportFilterWhereUsed).Values.Single());
+
+            foreach (var module in report.Modules) module.Selected = false;
+            report.UpdateReportCommand.Execute(null);
+            Assert.Equal("Dorvodor.Hds.Shell.Reports.HdsReportNoData.rdlc", report.ReportEmbeddedResource);
+            report.IncludeAllDataInReport = true;
+            report.LoadWindowCommand.Execute(null);
+            Assert.Equal("Dorvodor.Hds.Shell.Reports.DiagnosticReport.Csv.rdlc", report.ReportEmbeddedResource);
+        }
+
+        [Fact]
+        public void SavingAsCsvWritesEachModulesDatapointRows()
+        {
+            var report = ConnectedReport();
+            string engine = ServiceLocator.GetService<IModuleService>().GetEngineModule().Name;
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            report.WriteCsv(path);
+
+            var lines = File.ReadAllLines(path);
+            Assert.True(report.CsvModeOn);
+            Assert.Contains(lines, l => l.StartsWith(engine + ",Low Idle Speed,"));
+            Assert.All(lines, l => Assert.Contains(l.Split(',')[0], client.Modules.Select(m => m.Name)));
+            File.Delete(path);
+        }
+    }
+}
