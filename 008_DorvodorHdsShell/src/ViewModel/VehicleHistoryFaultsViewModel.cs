@@ -99,10 +99,16 @@ namespace Dorvodor.Hds.Shell.ViewModel
             set
             {
                 _selectedFault = value;
+                _selectedComponent = _componentModels?.FirstOrDefault(c => c.Faults.Contains(value));
                 // Re-evaluates command availability, since ShowFaultDetailsCommand needs a
                 // selected fault.
                 RefreshCommands();
             }
+        }
+
+        public VehicleHistoryFaultsViewModel()
+            : this(ServiceLocator.GetService<IRepairConnectService>(), ServiceLocator.GetService<IModuleService>(), ServiceLocator.GetService<ILogService>(), ServiceLocator.GetService<IConnectionService>())
+        {
         }
 
         public VehicleHistoryFaultsViewModel(IRepairConnectService repairConnectService, IModuleService moduleService, ILogService logService, IConnectionService connectionService)

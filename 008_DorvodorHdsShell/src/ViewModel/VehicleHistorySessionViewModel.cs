@@ -119,7 +119,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 if (file != null) playback.Start(file);
             }, e => e?.Recording != null);
             ShowFaultsCommand = showFaultsCommand = new RelayCommand<VehicleHistoryEntryModel>(e =>
-                ServiceLocator.GetService<INavigationService>().NavigateTo<VehicleHistoryComponentsViewModel>().ComponentModels = Models(e.ModuleFaults), e => e?.FaultsAvailable == true);
+            {
+                var faults = ServiceLocator.GetService<INavigationService>().NavigateTo<VehicleHistoryFaultsViewModel>();
+                faults.VehicleVin = e.VehicleVin;
+                faults.ComponentModels = Models(e.ModuleFaults);
+            }, e => e?.FaultsAvailable == true);
             ShowComponentsCommand = showComponentsCommand = new RelayCommand<VehicleHistoryEntryModel>(e =>
                 ServiceLocator.GetService<INavigationService>().NavigateTo<VehicleHistoryComponentsViewModel>().ComponentModels = Models(e.Components), e => e?.ScannedComponentsAvailable == true);
             ShowTripDataCommand = showTripDataCommand = new RelayCommand<VehicleHistoryEntryModel>(e =>

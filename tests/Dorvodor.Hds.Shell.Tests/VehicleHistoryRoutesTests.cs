@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models.VehicleHistory;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.ViewModel;
+using Dorvodor.VehicleHistory.Data;
+using Dorvodor.VehicleHistory.Data.Entries;
+using GalaSoft.MvvmLight.Messaging;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    /// <summary>
+    /// How the shell reaches the saved-reports-by-VIN and vehicle-history faults screens.
+    /// </summary>
+    [Collection("Shell")]
+    public class VehicleHistoryRoutesTests
+    {
+        static VehicleHistoryRoutesTests()
+        {
+            TestContainer.Setup();
+        }
+
+        [Fact]
+        public void SavedReportsVinMessageOpensTheVinsReports()
+        {
+            var log = ServiceLocator.GetService<IActivityLogService>();
+            var modules = ServiceLocator.GetService<IModuleService>();
+            var navigation = ServiceLocator.GetService<INavigationService>();
+            var before = modules.Vin;
+            var vin = "SRV" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            modules.Vin = vin;
+            log.CreateActivityLogForCurrentSession();
+            modules.Vin = before;
+            try
+            {
+                Messenger.Default.Send(new MessageShowSavedReportsVin(vin), NotificationTokens.ShowSavedReportsVinView);
+                var byVin = Assert.IsType<SavedReportsVinViewModel>(navigation.CurrentlyDisplayedScreen);
+                Assert.Equal(vin, byVin.VehicleHistoryModelItems.Single().Vin);
+            }
+            finally
+            {
+                log.DeleteAllActivityLog(vin);
+            }
+        }
+
+        [Fact]
+        public void SessionFaultsCommandOpensTheFaultsScreen()
+        {
+            var engine = new VehicleHistoryComponent("Engine");
+            engine.Faults.Add(new VehicleHistoryFault { Id = "190", Fmi = "2", Count = "3", Description = "Engine Speed" });
+            var entry = new VehicleHistoryEntryModel(new VehicleHistoryReceivedFaultsEntry(new VehicleHistoryEntry()) { ModuleFaults = new List<VehicleHistoryComponent> { engine } }, "1M8GDM9AXKP042788", false);
+            var session = new VehicleHistorySessionViewModel();
+            Assert.True(session.ShowFaultsCommand.CanExecute(entry));
+            session.ShowFaultsCommand.Execute(entry);
+
+            var faults = Assert.IsType<VehicleHistoryFaultsViewModel>(ServiceLocator.GetService<INavigationService>().CurrentlyDisplayedScreen);
+            Assert.Equal("1M8GDM9AXKP042788", faults.VehicleVin);
+            Assert.Equal("Engine Speed", faults.ComponentModels.Single().Faults.Single().Description);
+        }
+
+        [Fact]
+        public void FaultDetailsTakeTheComponentOfTheSelectedFault()
+        {
+            RepairInfoStandIn.RepairConnectWithVehicle();
+            var engine = new VehicleHistoryComponent("Engine");
+            engine.Faults.Add(new VehicleHistoryFault { Id = "190", Fmi = "2", Count = "0", Description = "Engine Speed" });
+            var brakes = new VehicleHistoryComponent("Brakes");
+            brakes.Faults.Add(new VehicleHistoryFault { Id = "190", Fmi = "2", Count = "2", Description = "Engine Speed" });
+            var vm = new VehicleHistoryFaultsViewModel
+            {
+                VehicleVin = "1M8GDM9AXKP042788",
+                ComponentModels = new[] { engine, brakes }.Select(c => new VehicleHistoryComponentModel(c)).ToList()
+            };
+            vm.SelectedFault = vm.ComponentModels[0].Faults[0];
+            vm.ShowFaultDetailsCommand.Execute(null);
+
+            Assert.Same(vm.ComponentModels[0], vm.ComponentModel);
+            Assert.True(vm.IsCloseWindow);
+        }
+    }
+}
