@@ -7,13 +7,12 @@ using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.ViewModel;
 using Dorvodor.VehicleHistory.Data;
 using Dorvodor.VehicleHistory.Data.Entries;
-using GalaSoft.MvvmLight.Messaging;
 using Xunit;
 
 namespace Dorvodor.Hds.Shell.Tests
 {
     /// <summary>
-    /// How the shell reaches the saved-reports-by-VIN and vehicle-history faults screens.
+    /// How the shell reaches the vehicle-history faults screen.
     /// </summary>
     [Collection("Shell")]
     public class VehicleHistoryRoutesTests
@@ -21,29 +20,6 @@ namespace Dorvodor.Hds.Shell.Tests
         static VehicleHistoryRoutesTests()
         {
             TestContainer.Setup();
-        }
-
-        [Fact]
-        public void SavedReportsVinMessageOpensTheVinsReports()
-        {
-            var log = ServiceLocator.GetService<IActivityLogService>();
-            var modules = ServiceLocator.GetService<IModuleService>();
-            var navigation = ServiceLocator.GetService<INavigationService>();
-            var before = modules.Vin;
-            var vin = "SRV" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            modules.Vin = vin;
-            log.CreateActivityLogForCurrentSession();
-            modules.Vin = before;
-            try
-            {
-                Messenger.Default.Send(new MessageShowSavedReportsVin(vin), NotificationTokens.ShowSavedReportsVinView);
-                var byVin = Assert.IsType<SavedReportsVinViewModel>(navigation.CurrentlyDisplayedScreen);
-                Assert.Equal(vin, byVin.VehicleHistoryModelItems.Single().Vin);
-            }
-            finally
-            {
-                log.DeleteAllActivityLog(vin);
-            }
         }
 
         [Fact]

@@ -3,10 +3,5 @@ namespace Dorvodor.Hds.Shell.Entities
     public class MessageShowSavedReportsVin
     {
         public string Vin { get; private set; } = null;
-
-        public MessageShowSavedReportsVin(string vin)
-        {
-            Vin = vin;
-        }
     }
 }

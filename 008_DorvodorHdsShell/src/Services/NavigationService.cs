@@ -27,7 +27,6 @@ namespace Dorvodor.Hds.Shell.Services
             _faultService = faultService;
             _forwardStack = new ConcurrentStack<ViewModelBase>();
             _backStack = new ConcurrentStack<FaultModel>();
-            Messenger.Default.Register<MessageShowSavedReportsVin>(this, NotificationTokens.ShowSavedReportsVinView, m => NavigateTo<SavedReportsVinViewModel>().Vin = m.Vin);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using Microsoft.Win32;
 using Dorvodor.Hds.Common;
+using Dorvodor.Hds.Shell.ViewModel.Faults;
 using Dorvodor.Hds.Shell.ViewModel.Settings;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.Vehicle;
@@ -56,9 +57,21 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         public static MainViewModel MainViewModel => new MainViewModel();
         public static MainToolbarViewModel MainToolbarViewModel => new MainToolbarViewModel();
+        public static LiveDataViewModel LiveDataViewModel => new LiveDataViewModel();
+        public static LifeTripDataViewModel LifeTripDataViewModel => new LifeTripDataViewModel();
+        public static SummaryViewModel SummaryViewModel => new SummaryViewModel();
+        public static DescriptionViewModel DescriptionViewModel => new DescriptionViewModel();
         #region CodeTips ViewModel
+        public static CodeTipsViewModel CodeTipsViewModel => new CodeTipsViewModel();
         #endregion
+        public static DiagnosticsViewModel DiagnosticsViewModel => new DiagnosticsViewModel();
+        public static DiagramsViewModel DiagramsViewModel => new DiagramsViewModel();
+        public static FaultSubMenuViewModel FaultSubMenuViewModel => new FaultSubMenuViewModel();
+        public static RemoveAndInstallViewModel RemoveAndInstallViewModel => new RemoveAndInstallViewModel();
+        public static SpecsViewModel SpecsViewModel => new SpecsViewModel();
+        public static ComponentTestViewModel ComponentTestViewModel => new ComponentTestViewModel();
         public static LandingViewModel LandingViewModel => new LandingViewModel();
+        public static ReportViewModel ReportViewModel => new ReportViewModel();
         #region Vehicle ID ViewModel
         public static VehicleIdViewModel VehicleIdViewModel => new VehicleIdViewModel();
         #endregion
@@ -67,10 +80,23 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// Each read creates a fresh lookup view model, with its own services resolved and empty
         /// lists. State set on one instance is not visible through another read.
         /// </summary>
+        public static VehicleLookupViewModel VehicleLookupViewModel => new VehicleLookupViewModel();
         #endregion
+        public static VehicleHistoryVehicleViewModel VehicleHistoryVehicleViewModel => new VehicleHistoryVehicleViewModel();
         #region Hyperlink Message ViewModel
         public static HyperlinkMessageViewModel HyperlinkMessageViewModel => new HyperlinkMessageViewModel();
         #endregion
+        public static LocatorViewModel FaultLocatorViewModel => new LocatorViewModel();
+        public static FreezeFrameViewModel FreezeFrameViewModel => new FreezeFrameViewModel();
+        public static OemAppsViewModel OemAppsViewModel => new OemAppsViewModel();
+        public static OemAppGroupViewModel OemAppGroupViewModel => new OemAppGroupViewModel();
+        public static VehicleHistoryComponentsViewModel VehicleHistoryComponentsViewModel => new VehicleHistoryComponentsViewModel();
+        public static VehicleHistoryFaultsViewModel VehicleHistoryFaultsViewModel => new VehicleHistoryFaultsViewModel();
+        public static LogNotesViewModel NotesLogViewModel => new LogNotesViewModel();
+        public static VehicleHistorySessionViewModel VehicleHistorySessionViewModel => new VehicleHistorySessionViewModel();
+        public static LiveGraphViewModel LiveGraphViewModel => new LiveGraphViewModel();
+        public static Playback.PlaybackDataViewModel PlaybackDataViewModel => new Playback.PlaybackDataViewModel();
+        public static Playback.PlaybackGraphViewModel PlaybackGraphViewModel => new Playback.PlaybackGraphViewModel();
         /// <summary>
         /// Starts playback faults with an empty list, never null.
         /// </summary>
@@ -79,10 +105,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// a new object.
         /// </summary>
         public static CalibrationsViewModel CalibrationsViewModel => PageController.CalibrationsViewModel;
+        public static TestsViewModel TestsViewModel => new TestsViewModel();
         public static ScanSelectionViewModel ScanSelectionViewModel => new ScanSelectionViewModel();
         #region VehicleHistory Datapoint Viewer
+        public static VehicleHistoryDatapointViewModel VehicleHistoryDatapointViewModel => new VehicleHistoryDatapointViewModel();
         #endregion
         #region VehicleHistory Sharing Options
+        public static VehicleHistorySharingOptionsViewModel VehicleHistorySharingOptionsViewModel => new VehicleHistorySharingOptionsViewModel();
         #endregion
         #region Generic Data Input Message ViewModel
         public static GenericDataInputMessageViewModel GenericDataInputMessageViewModel => new GenericDataInputMessageViewModel();
@@ -96,18 +125,23 @@ namespace Dorvodor.Hds.Shell.ViewModel
         #endregion
         #region Settings ViewModels
 
+        public static AboutSettingsViewModel AboutSettingsViewModel => new AboutSettingsViewModel();
         public static GeneralSettingsViewModel GeneralSettingsViewModel => new GeneralSettingsViewModel();
         public static ReportSettingsViewModel ReportSettingsViewModel => new ReportSettingsViewModel();
         public static TroubleshootSettingsViewModel TroubleshootSettingsViewModel => new TroubleshootSettingsViewModel();
+        public static VehicleHistorySettingsViewModel VehicleHistorySettingsViewModel => new VehicleHistorySettingsViewModel();
         public static AuthLinkViewModel SecureGatewayViewModel => new AuthLinkViewModel();
+        public static SecureGatewaySettingsViewModel SecureGatewaySettingsViewModel => new SecureGatewaySettingsViewModel();
 
         #endregion
         #region Status Indicators ViewModel
 
+        public static StatusIndicatorsViewModel StatusIndicatorsViewModel => new StatusIndicatorsViewModel();
 
         #endregion
         #region Protocol Selection ViewModel
 
+        public static ProtocolSelectionViewModel ProtocolSelectionViewModel => new ProtocolSelectionViewModel();
 
         #endregion
 
