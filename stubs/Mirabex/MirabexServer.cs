@@ -2,47 +2,22 @@
 // that can't be had. Both calls are licence checks and are refused: getProductKeyStatus answers every key as invalid
 // (no registration date, no tool), releaseProductKey releases nothing (false).
 using System;
-using System.IO;
-using System.Linq;
 using System.Net;
-using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 
 namespace MirabexServer
 {
-    public class MirabexServer : IDisposable
+    public class MirabexServer : Stubs.SoapServer
     {
-        private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Ns = "http://www.vendor.example/wabcows";
         private static readonly XNamespace Xsi = "http://www.w3.org/2001/XMLSchema-instance";
-        private readonly HttpListener listener = new HttpListener();
 
-        public string Prefix { get; }
+        public MirabexServer(string prefix) : base(prefix) { }
 
-        public MirabexServer(string prefix)
+        protected override void Answer(HttpListenerContext context)
         {
-            Prefix = prefix;
-            listener.Prefixes.Add(prefix);
-        }
-
-        public void Start()
-        {
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch { return; } // stopped
-                    try { Answer(context); } catch (Exception ex) { Console.Error.WriteLine(ex.Message); try { context.Response.Abort(); } catch { } }
-                }
-            }) { IsBackground = true }.Start();
-        }
-
-        private static void Answer(HttpListenerContext context)
-        {
-            XElement call = XElement.Parse(new StreamReader(context.Request.InputStream).ReadToEnd()).Descendants(Soap + "Body").Elements().First();
+            XElement call = Call(context);
             switch (call.Name.LocalName)
             {
                 case "getProductKeyStatus":
@@ -53,21 +28,10 @@ namespace MirabexServer
                     Send(context, 200, new XElement(Ns + "releaseProductKeyResponse", new XElement(Ns + "releaseProductKeyResult", false)));
                     break;
                 default:
-                    Send(context, 500, new XElement(Soap + "Fault", new XElement("faultcode", "soap:Client"), new XElement("faultstring", "Unknown operation.")));
+                    Fault(context, "Unknown operation.");
                     break;
             }
         }
-
-        private static void Send(HttpListenerContext context, int status, XElement body)
-        {
-            byte[] bytes = Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XElement(Soap + "Body", body)).ToString());
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "text/xml; charset=utf-8";
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
-        }
-
-        public void Dispose() => listener.Close();
 
         public static void Main(string[] args)
         {

@@ -5,50 +5,29 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
-using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 
 namespace OccService
 {
-    public class OccServer
+    public class OccServer : Stubs.SoapServer
     {
-        static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/", Occ = "http://occ-service.example/OCCAPI/SOAP/OCCDorvodor";
-        readonly HttpListener listener = new HttpListener();
+        static readonly XNamespace Occ = "http://occ-service.example/OCCAPI/SOAP/OCCDorvodor";
         readonly string folder;
 
         public List<Tuple<string, string, string>> Submissions { get; } = new List<Tuple<string, string, string>>();
 
-        public OccServer(int port, string folder = null)
-        {
-            this.folder = folder;
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        }
+        public OccServer(int port, string folder = null) : base("http://127.0.0.1:" + port + "/") => this.folder = folder;
 
-        public void Start()
-        {
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch { return; }
-                    Handle(context);
-                }
-            }) { IsBackground = true }.Start();
-        }
+        public void Stop() => Dispose();
 
-        public void Stop() => listener.Close();
-
-        void Handle(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             XElement reply;
             try
             {
-                var request = XDocument.Load(context.Request.InputStream).Descendants(Soap + "Body").Elements().First();
+                var request = Call(context);
                 var kind = request.Name.LocalName.Replace("Submit", string.Empty);
                 if (request.Name.Namespace != Occ || (kind != "VHR" && kind != "WAC")) throw new InvalidDataException("unknown operation " + request.Name);
                 var key = (string)request.Element(Occ + "APIKey");
@@ -68,14 +47,11 @@ namespace OccService
             }
             catch (Exception ex)
             {
-                context.Response.StatusCode = 500;
-                reply = new XElement(Soap + "Fault", new XElement("faultcode", "soap:Client"), new XElement("faultstring", ex.Message));
+                Fault(context, ex.Message, "soap");
+                return;
             }
 
-            var bytes = Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", Soap), new XElement(Soap + "Body", reply)).ToString(SaveOptions.DisableFormatting));
-            context.Response.ContentType = "text/xml; charset=utf-8";
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            Send(context, 200, reply, "soap");
         }
 
         static void Main(string[] args)

@@ -7,21 +7,16 @@ using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 
 namespace RalvomexTssServer
 {
-    public class RalvomexTssServer : IDisposable
+    public class RalvomexTssServer : Stubs.SoapServer
     {
-        private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Ns = "http://tempuri.org/";
         private static readonly XNamespace Dc = "http://schemas.datacontract.org/2004/07/SMC.RALVOMEX";
-        private readonly HttpListener listener = new HttpListener();
         private readonly string catalogue;
-
-        public string Prefix { get; }
 
         /// <summary>Computer id: serial number and suite it was registered with.</summary>
         public ConcurrentDictionary<string, string> Computers { get; } = new ConcurrentDictionary<string, string>();
@@ -29,30 +24,11 @@ namespace RalvomexTssServer
         /// <summary>Computer id: the "AppId=AppVersion" entries it reported installed.</summary>
         public ConcurrentDictionary<string, string[]> Installed { get; } = new ConcurrentDictionary<string, string[]>();
 
-        public RalvomexTssServer(string prefix, string catalogueFile)
-        {
-            Prefix = prefix;
-            catalogue = catalogueFile;
-            listener.Prefixes.Add(prefix);
-        }
+        public RalvomexTssServer(string prefix, string catalogueFile) : base(prefix) => catalogue = catalogueFile;
 
-        public void Start()
+        protected override void Answer(HttpListenerContext context)
         {
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch { return; } // stopped
-                    try { Answer(context); } catch (Exception ex) { Console.Error.WriteLine(ex.Message); try { context.Response.Abort(); } catch { } }
-                }
-            }) { IsBackground = true }.Start();
-        }
-
-        private void Answer(HttpListenerContext context)
-        {
-            XElement call = XElement.Parse(new StreamReader(context.Request.InputStream).ReadToEnd()).Descendants(Soap + "Body").Elements().First();
+            XElement call = Call(context);
             switch (call.Name.LocalName)
             {
                 case "GetTSSApps":
@@ -62,33 +38,22 @@ namespace RalvomexTssServer
                         new XElement(Ns + "GetTSSAppsResult", apps.Count > 0 ? 0 : 1),
                         new XElement(Ns + "TSSApps", new XAttribute(XNamespace.Xmlns + "a", Dc), apps.Select(a => new XElement(Dc + "TSSAppItem",
                             new[] { "AppName", "AppVersion", "DisplayVersion", "ParentProductNumber", "ProductNumber", "RegRequired" }
-                                .Where(n => a.Attribute(n) != null).Select(n => new XElement(Dc + n, (string)a.Attribute(n))))))));
+                                .Where(n => a.Attribute(n) != null).Select(n => new XElement(Dc + n, (string)a.Attribute(n))))))), "s");
                     break;
                 case "SetComputerId":
                     Computers[(string)call.Element(Ns + "ComputerId")] = (string)call.Element(Ns + "SerialNumber") + " " + (string)call.Element(Ns + "SuiteId");
-                    Send(context, 200, new XElement(Ns + "SetComputerIdResponse", new XElement(Ns + "SetComputerIdResult", 0)));
+                    Send(context, 200, new XElement(Ns + "SetComputerIdResponse", new XElement(Ns + "SetComputerIdResult", 0)), "s");
                     break;
                 case "SetInstalledTSSApps":
                     Installed[(string)call.Element(Ns + "ComputerId")] = call.Descendants(Dc + "TSSInstalledApp")
                         .Select(a => (string)a.Element(Dc + "AppId") + "=" + (string)a.Element(Dc + "AppVersion")).ToArray();
-                    Send(context, 200, new XElement(Ns + "SetInstalledTSSAppsResponse", new XElement(Ns + "SetInstalledTSSAppsResult", 0)));
+                    Send(context, 200, new XElement(Ns + "SetInstalledTSSAppsResponse", new XElement(Ns + "SetInstalledTSSAppsResult", 0)), "s");
                     break;
                 default:
-                    Send(context, 500, new XElement(Soap + "Fault", new XElement("faultcode", "s:Client"), new XElement("faultstring", "Unknown operation.")));
+                    Fault(context, "Unknown operation.", "s");
                     break;
             }
         }
-
-        private static void Send(HttpListenerContext context, int status, XElement body)
-        {
-            byte[] bytes = Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "s", Soap), new XElement(Soap + "Body", body)).ToString(SaveOptions.DisableFormatting));
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "text/xml; charset=utf-8";
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
-        }
-
-        public void Dispose() => listener.Close();
 
         public static void Main(string[] args)
         {

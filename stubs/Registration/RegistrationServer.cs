@@ -14,42 +14,22 @@ using System.Xml.Linq;
 
 namespace RegistrationServer
 {
-    public class RegistrationServer : IDisposable
+    public class RegistrationServer : Stubs.SoapServer
     {
-        private static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/";
         private static readonly XNamespace Sws = "http://www.dorvodor.com/";
-        private readonly HttpListener listener = new HttpListener();
         private readonly XElement updates;
         private readonly string downloads;
 
         /// <summary>Installs reported by NotifyInstall: product key, tool id, installed version.</summary>
         public List<string> InstallsReported { get; } = new List<string>();
 
-        public string Prefix { get; }
-
-        public RegistrationServer(string prefix, string updatesFile, string downloadsFolder)
+        public RegistrationServer(string prefix, string updatesFile, string downloadsFolder) : base(prefix)
         {
-            Prefix = prefix;
             updates = XElement.Load(updatesFile);
             downloads = downloadsFolder;
-            listener.Prefixes.Add(prefix);
         }
 
-        public void Start()
-        {
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch { return; } // stopped
-                    try { Answer(context); } catch (Exception ex) { Console.Error.WriteLine(ex.Message); try { context.Response.Abort(); } catch { } }
-                }
-            }) { IsBackground = true }.Start();
-        }
-
-        private void Answer(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             HttpListenerRequest request = context.Request;
             string path = request.Url.AbsolutePath;
@@ -109,7 +89,7 @@ namespace RegistrationServer
         private static void SendSoap(HttpListenerContext context, string operation, object result)
         {
             var response = new XElement(Sws + (operation + "Response"), result == null ? null : new XElement(Sws + (operation + "Result"), result));
-            Send(context, 200, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XElement(Soap + "Body", response)).ToString()));
+            Send(context, 200, response);
         }
 
         /// <summary>Every registration request is refused: a SOAP fault for SOAP calls, 403 with an error for the REST API.</summary>
@@ -117,24 +97,13 @@ namespace RegistrationServer
         {
             if (action.Length > 0 || (context.Request.ContentType ?? string.Empty).Contains("xml"))
             {
-                var fault = new XElement(Soap + "Fault", new XElement("faultcode", "soap:Client"), new XElement("faultstring", "Registration refused."));
-                Send(context, 500, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XElement(Soap + "Body", fault)).ToString()));
+                Fault(context, "Registration refused.");
             }
             else
             {
                 Send(context, 403, "application/json", Encoding.UTF8.GetBytes("{\"Response\":{\"ErrorCode\":403,\"ErrorHeader\":\"Refused\",\"ErrorMessage\":\"Registration refused.\"}}"));
             }
         }
-
-        private static void Send(HttpListenerContext context, int status, string contentType, byte[] bytes)
-        {
-            context.Response.StatusCode = status;
-            context.Response.ContentType = contentType;
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
-        }
-
-        public void Dispose() => listener.Close();
 
         public static void Main(string[] args)
         {

@@ -7,46 +7,25 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 
 namespace VehicleSummaryService
 {
-    public class VehicleSummaryServer
+    public class VehicleSummaryServer : Stubs.SoapServer
     {
-        static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/", Tempuri = "http://tempuri.org/", Model = "http://schemas.datacontract.org/2004/07/URS.Models";
-        readonly HttpListener listener = new HttpListener();
+        static readonly XNamespace Tempuri = "http://tempuri.org/", Model = "http://schemas.datacontract.org/2004/07/URS.Models";
         readonly string folder;
 
         public List<Dictionary<string, string>> Reports { get; } = new List<Dictionary<string, string>>();
 
-        public VehicleSummaryServer(int port, string folder = null)
-        {
-            this.folder = folder;
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        }
+        public VehicleSummaryServer(int port, string folder = null) : base("http://127.0.0.1:" + port + "/") => this.folder = folder;
 
-        public void Start()
-        {
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); } catch { return; }
-                    Handle(context);
-                }
-            }) { IsBackground = true }.Start();
-        }
+        public void Stop() => Dispose();
 
-        public void Stop() => listener.Close();
-
-        void Handle(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             int result = 0;
-            int status = 200;
             try
             {
                 var body = XDocument.Load(context.Request.InputStream);
@@ -60,21 +39,11 @@ namespace VehicleSummaryService
             }
             catch (Exception ex)
             {
-                status = 500;
-                Reply(context, status, new XElement(Soap + "Fault", new XElement("faultcode", "s:Client"), new XElement("faultstring", ex.Message)));
+                Fault(context, ex.Message, "s");
                 return;
             }
 
-            Reply(context, status, new XElement(Tempuri + "HealthReportUploadResponse", new XElement(Tempuri + "HealthReportUploadResult", result)));
-        }
-
-        static void Reply(HttpListenerContext context, int status, XElement content)
-        {
-            var bytes = Encoding.UTF8.GetBytes(new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "s", Soap), new XElement(Soap + "Body", content)).ToString(SaveOptions.DisableFormatting));
-            context.Response.StatusCode = status;
-            context.Response.ContentType = "text/xml; charset=utf-8";
-            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-            context.Response.Close();
+            Send(context, 200, new XElement(Tempuri + "HealthReportUploadResponse", new XElement(Tempuri + "HealthReportUploadResult", result)), "s");
         }
 
         static void Main(string[] args)

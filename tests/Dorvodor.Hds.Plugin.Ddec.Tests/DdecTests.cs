@@ -6,8 +6,6 @@ using Dorvodor.Hds.Plugin.Ddec.ViewModel;
 using Dorvodor.VehicleHistory.Data;
 using Xunit;
 
-using Dorvodor.Hds.Plugin.Caterpillar.Tests;
-
 namespace Dorvodor.Hds.Plugin.Ddec.Tests
 {
     public class DdecTests

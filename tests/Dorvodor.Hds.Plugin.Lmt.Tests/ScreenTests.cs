@@ -6,8 +6,6 @@ using Xunit;
 using BaseResources = Dorvodor.Hds.Plugin.Base.Properties.Resources;
 using Resources = Dorvodor.Hds.Plugin.Lmt.Properties.Resources;
 
-using Dorvodor.Hds.Plugin.Generic.Tests;
-
 namespace Dorvodor.Hds.Plugin.Lmt.Tests
 {
     public class ScreenTests

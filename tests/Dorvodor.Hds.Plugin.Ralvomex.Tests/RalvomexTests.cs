@@ -5,8 +5,6 @@ using Dorvodor.Hds.Plugin.Ralvomex.ViewModel;
 using Dorvodor.VehicleHistory.Data;
 using Xunit;
 
-using Dorvodor.Hds.Plugin.Caterpillar.Tests;
-
 namespace Dorvodor.Hds.Plugin.Ralvomex.Tests
 {
     public class RalvomexTests

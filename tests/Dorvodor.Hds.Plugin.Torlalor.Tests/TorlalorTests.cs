@@ -9,8 +9,6 @@ using Dorvodor.VehicleHistory.Data;
 using GalaSoft.MvvmLight.Messaging;
 using Xunit;
 
-using Dorvodor.Hds.Plugin.Caterpillar.Tests;
-
 namespace Dorvodor.Hds.Plugin.Torlalor.Tests
 {
     public class TorlalorTests

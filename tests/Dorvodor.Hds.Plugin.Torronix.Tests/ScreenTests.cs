@@ -3,8 +3,6 @@ using Dorvodor.Hds.Plugin.Torronix.ViewModel;
 using Xunit;
 using BaseResources = Dorvodor.Hds.Plugin.Base.Properties.Resources;
 
-using Dorvodor.Hds.Plugin.Generic.Tests;
-
 namespace Dorvodor.Hds.Plugin.Torronix.Tests
 {
     public class ScreenTests
