@@ -226,9 +226,9 @@ namespace Dorvodor.VehicleHistory.Data
         /// </summary>
         static readonly CultureInfo EngUsCulture = CultureInfo.GetCultureInfo("en-US");
         /// <summary>
-        /// Serialises access to the current session document. The session-writing methods and
-        /// GetCurrentSession take it; index-only operations such as LoadSummaries,
-        /// RebuildIndexFile, Delete and MarkCorrupt do not.
+        /// Serialises access to the current session document and to the index file: the
+        /// session-writing methods and GetCurrentSession take it, and so do the index operations
+        /// LoadSummaries, RebuildIndexFile, Delete and MarkCorrupt/MarkReadFailed.
         /// </summary>
         private object lockerObj = new object();
         /// <summary>
@@ -275,6 +275,11 @@ namespace Dorvodor.VehicleHistory.Data
         /// reads the new file.
         /// </summary>
         public void RebuildIndexFile()
+        {
+            lock (lockerObj) RebuildIndex();
+        }
+
+        void RebuildIndex()
         {
             var indexFilePath = GetActivityLogIndexFilePath();
             if (File.Exists(indexFilePath))
@@ -415,7 +420,7 @@ namespace Dorvodor.VehicleHistory.Data
         /// </summary>
         public void LoadSummaries()
         {
-            LoadSummaries(null);
+            lock (lockerObj) LoadSummaries(null);
         }
 
         /// <summary>
@@ -701,12 +706,12 @@ namespace Dorvodor.VehicleHistory.Data
         /// </summary>
         public void DeleteAllSessionsByVin(string vin, out List<Exception> exceptions)
         {
-            this.Delete(null, vin, null, DeleteType.AllByVin, out exceptions);
+            lock (lockerObj) this.Delete(null, vin, null, DeleteType.AllByVin, out exceptions);
         }
 
         public void DeleteAllSessionsByUnitNumber(string unitNumber, out List<Exception> exceptions)
         {
-            this.Delete(null, null, unitNumber, DeleteType.AllByUnitNumber, out exceptions);
+            lock (lockerObj) this.Delete(null, null, unitNumber, DeleteType.AllByUnitNumber, out exceptions);
         }
 
         /// <summary>
@@ -715,12 +720,12 @@ namespace Dorvodor.VehicleHistory.Data
         /// </summary>
         public void DeleteAllSessionsByUnitNumber(string vin, string unitNumber, out List<Exception> exceptions)
         {
-            this.Delete(null, vin, unitNumber, DeleteType.AllByUnitNumber, out exceptions);
+            lock (lockerObj) this.Delete(null, vin, unitNumber, DeleteType.AllByUnitNumber, out exceptions);
         }
 
         public void DeleteSession(string sessionId, out List<Exception> exceptions)
         {
-            this.Delete(sessionId, null, null, DeleteType.Session, out exceptions);
+            lock (lockerObj) this.Delete(sessionId, null, null, DeleteType.Session, out exceptions);
         }
 
         /// <summary>
@@ -729,7 +734,7 @@ namespace Dorvodor.VehicleHistory.Data
         /// </summary>
         public void DeleteSession(string sessionId, string vin, out List<Exception> exceptions)
         {
-            this.Delete(sessionId, organizeSessionsByVin ? vin : null, null, DeleteType.Session, out exceptions);
+            lock (lockerObj) this.Delete(sessionId, organizeSessionsByVin ? vin : null, null, DeleteType.Session, out exceptions);
         }
 
         /// <summary>
@@ -1812,12 +1817,12 @@ namespace Dorvodor.VehicleHistory.Data
 
         public void MarkReadFailed(string sessionId)
         {
-            MarkSession(sessionId, ReadFailedMark);
+            lock (lockerObj) MarkSession(sessionId, ReadFailedMark);
         }
 
         public void MarkCorrupt(string sessionId)
         {
-            MarkSession(sessionId, CorruptFileMark);
+            lock (lockerObj) MarkSession(sessionId, CorruptFileMark);
         }
 
         /// <summary>

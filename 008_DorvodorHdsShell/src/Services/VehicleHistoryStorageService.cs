@@ -131,7 +131,7 @@ namespace Dorvodor.Hds.Shell.Services
 
         public void RebuildActivityLogIndexFile()
         {
-            lock (indexLock) storage.RebuildIndexFile();
+            storage.RebuildIndexFile();
             Raise(ActivityLogIndexFileChanged);
         }
 
@@ -142,7 +142,7 @@ namespace Dorvodor.Hds.Shell.Services
             Raise(ActivityLogIndexFileChanged);
         }
 
-        public void LoadSummaries() { lock (indexLock) storage.LoadSummaries(); }
+        public void LoadSummaries() => storage.LoadSummaries();
 
         public void AddChangeParameter(VehicleHistoryChangeParameter param)
         {
@@ -172,16 +172,11 @@ namespace Dorvodor.Hds.Shell.Services
         /// <summary>
         /// The local store the cloud sync reads: there once the index file is.
         /// </summary>
-        /// <summary>
-        /// Loading the index may write counts back to it: screens that reload it on their own threads take turns.
-        /// </summary>
-        private readonly object indexLock = new object();
-
         public bool Exists => File.Exists(storage.GetActivityLogIndexFilePath());
 
         public List<VehicleHistorySessionSummary> ReadVehicleHistorySessionSummaries()
         {
-            lock (indexLock) storage.LoadSummaries();
+            storage.LoadSummaries();
             return VehicleHistorySessionSummaries;
         }
 
@@ -242,7 +237,7 @@ namespace Dorvodor.Hds.Shell.Services
         {
             try
             {
-                lock (indexLock) storage.LoadSummaries();
+                storage.LoadSummaries();
                 var today = DateTime.Today;
                 var week = today.AddDays(-(int)today.DayOfWeek);
                 var (from, to) = filterBy != Dorvodor.Hds.Common.Entities.VehicleHistoryFilterBy.Date ? (DateTime.MinValue, DateTime.MaxValue)
