@@ -39,7 +39,7 @@ namespace Dorvodor.Hds.Shell.Services
 
         public bool DeleteSection(string section)
         {
-            var ini = ReadIni();
+            var ini = Rp1210Service.ReadIni(FileName);
             return ini.Remove(section) && WriteIni(ini);
         }
 
@@ -47,7 +47,7 @@ namespace Dorvodor.Hds.Shell.Services
 
         public bool SetDeviceIds(string implementation, IProtocolInfo[] protocols, IDeviceInfo device)
         {
-            var ini = ReadIni();
+            var ini = Rp1210Service.ReadIni(FileName);
             var section = Section(ini, implementation);
             foreach (var protocol in protocols)
             {
@@ -56,11 +56,11 @@ namespace Dorvodor.Hds.Shell.Services
             return WriteIni(ini);
         }
 
-        private string Read(string section, string key) => ReadIni().TryGetValue(section, out var keys) && keys.TryGetValue(key, out var value) ? value : string.Empty;
+        private string Read(string section, string key) => Rp1210Service.ReadIni(FileName).TryGetValue(section, out var keys) && keys.TryGetValue(key, out var value) ? value : string.Empty;
 
         private bool Write(string section, string key, string value)
         {
-            var ini = ReadIni();
+            var ini = Rp1210Service.ReadIni(FileName);
             Section(ini, section)[key] = value;
             return WriteIni(ini);
         }
@@ -72,25 +72,6 @@ namespace Dorvodor.Hds.Shell.Services
                 ini[name] = section = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             }
             return section;
-        }
-
-        private Dictionary<string, Dictionary<string, string>> ReadIni()
-        {
-            var ini = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
-            var section = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            foreach (var line in File.Exists(FileName) ? File.ReadAllLines(FileName).Select(l => l.Trim()).Where(l => l.Length > 0) : new string[0])
-            {
-                int equals = line.IndexOf('=');
-                if (line[0] == '[')
-                {
-                    ini[line.Trim('[', ']')] = section = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                }
-                else if (equals > 0)
-                {
-                    section[line.Substring(0, equals).Trim()] = line.Substring(equals + 1).Trim();
-                }
-            }
-            return ini;
         }
 
         private bool WriteIni(Dictionary<string, Dictionary<string, string>> ini)

@@ -67,7 +67,7 @@ namespace Dorvodor.Hds.Shell.Services
             return ini.TryGetValue(section, out var keys) && keys.TryGetValue(key, out var value) ? value : defaultValue;
         }
 
-        private static Dictionary<string, Dictionary<string, string>> ReadIni(string path)
+        internal static Dictionary<string, Dictionary<string, string>> ReadIni(string path)
         {
             var ini = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
             var section = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
