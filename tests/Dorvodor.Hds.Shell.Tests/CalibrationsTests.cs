@@ -11,40 +11,12 @@ namespace Dorvodor.Hds.Shell.Tests
 {
     /// <summary>The calibrations screen over the real services on the engine stand-in (stubs/GuiApi).</summary>
     [Collection("Shell")]
-    public class CalibrationsTests : IDisposable
+    public class CalibrationsTests : EngineTests
     {
-        static CalibrationsTests()
-        {
-            TestContainer.Setup();
-        }
-
-        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
-        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
-
-        public void Dispose()
-        {
-            var done = new ManualResetEventSlim();
-            ConnectVehicleEventHandler handler = (s, e) => done.Set();
-            connection.ConnectVehicleStateChanged += handler;
-            connection.BeginDisconnect();
-            Assert.True(done.Wait(5000));
-            connection.ConnectVehicleStateChanged -= handler;
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
-            Assert.True(condition());
-        }
-
         [Fact]
         public void ModuleCalibrationsAreListedOpenedAndProgrammed()
         {
-            var scan = ServiceLocator.GetService<IScanVehicleService>();
-            scan.Scan(AutoIdScanMode.Auto);
-            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
-            WaitFor(() => client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected));
-            IXvdsModule engine = ServiceLocator.GetService<IModuleService>().GetEngineModule();
+            IXvdsModule engine = ConnectEngine();
 
             var calibrations = ServiceLocator.GetService<INavigationService>().NavigateTo<CalibrationsViewModel>();
             calibrations.ViewActivatedCommand.Execute(null);

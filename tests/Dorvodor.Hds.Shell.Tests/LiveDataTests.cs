@@ -16,32 +16,11 @@ namespace Dorvodor.Hds.Shell.Tests
     /// life/trip data, status indicators and tests.
     /// </summary>
     [Collection("Shell")]
-    public class LiveDataTests : IDisposable
+    public class LiveDataTests : EngineTests
     {
-        static LiveDataTests()
-        {
-            TestContainer.Setup();
-        }
-
-        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
-        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
-
         public LiveDataTests()
         {
-            var scan = ServiceLocator.GetService<IScanVehicleService>();
-            scan.Scan(AutoIdScanMode.Auto);
-            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
-            for (int i = 0; i < 100 && !client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected); i++) Thread.Sleep(50);
-        }
-
-        public void Dispose()
-        {
-            var done = new ManualResetEventSlim();
-            ConnectVehicleEventHandler handler = (s, e) => done.Set();
-            connection.ConnectVehicleStateChanged += handler;
-            connection.BeginDisconnect();
-            Assert.True(done.Wait(5000));
-            connection.ConnectVehicleStateChanged -= handler;
+            ConnectEngine();
         }
 
         [Fact]

@@ -25,30 +25,9 @@ namespace Dorvodor.Hds.Shell.Tests
     }
 
     [Collection("Shell")]
-    public class ReportTests : IDisposable
+    public class ReportTests : EngineTests
     {
-        static ReportTests()
-        {
-            TestContainer.Setup();
-        }
-
-        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
-        private readonly IModuleService modules = ServiceLocator.GetService<IModuleService>();
-        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
-        private readonly ILogService log = ServiceLocator.GetService<ILogService>();
-
-        public void Dispose()
-        {
-            if (client.Modules.Count > 0)
-            {
-                var done = new ManualResetEventSlim();
-                ConnectVehicleEventHandler handler = (s, e) => done.Set();
-                connection.ConnectVehicleStateChanged += handler;
-                connection.BeginDisconnect();
-                Assert.True(done.Wait(5000));
-                connection.ConnectVehicleStateChanged -= handler;
-            }
-        }
+        private ILogService log => ServiceLocator.GetService<ILogService>();
 
         private static int FreePort()
         {

@@ -41,20 +41,18 @@ namespace Dorvodor.Hds.Shell.Tests
     }
 
     /// <summary>
-    /// The vehicle services as the container joins them, on the engine stand-in (stubs/GuiApi):
-    /// scan, connect, modules, live data, recording and playback, faults, history.
+    /// A test class on the engine stand-in: the container set up, the vehicle disconnected after each test.
     /// </summary>
-    [Collection("Shell")]
-    public class VehicleServiceTests : IDisposable
+    public abstract class EngineTests : IDisposable
     {
-        static VehicleServiceTests()
+        static EngineTests()
         {
             TestContainer.Setup();
         }
 
-        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
-        private readonly IModuleService modules = ServiceLocator.GetService<IModuleService>();
-        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
+        protected readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
+        protected readonly IModuleService modules = ServiceLocator.GetService<IModuleService>();
+        protected readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
 
         public void Dispose()
         {
@@ -69,12 +67,32 @@ namespace Dorvodor.Hds.Shell.Tests
             }
         }
 
-        private static void WaitFor(Func<bool> condition)
+        protected static void WaitFor(Func<bool> condition)
         {
             for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
             Assert.True(condition());
         }
 
+        /// <summary>
+        /// Scans, connects every module found, waits until all are connected and gives the engine.
+        /// </summary>
+        protected IXvdsModule ConnectEngine()
+        {
+            var scan = ServiceLocator.GetService<IScanVehicleService>();
+            scan.Scan(AutoIdScanMode.Auto);
+            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
+            WaitFor(() => client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected));
+            return modules.GetEngineModule();
+        }
+    }
+
+    /// <summary>
+    /// The vehicle services as the container joins them, on the engine stand-in (stubs/GuiApi):
+    /// scan, connect, modules, live data, recording and playback, faults, history.
+    /// </summary>
+    [Collection("Shell")]
+    public class VehicleServiceTests : EngineTests
+    {
         private List<AutoIdItem> Scan()
         {
             var scan = ServiceLocator.GetService<IScanVehicleService>();

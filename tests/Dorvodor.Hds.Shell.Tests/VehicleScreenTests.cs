@@ -22,45 +22,8 @@ namespace Dorvodor.Hds.Shell.Tests
     /// engine stand-in (stubs/GuiApi).
     /// </summary>
     [Collection("Shell")]
-    public class VehicleScreenTests : IDisposable
+    public class VehicleScreenTests : EngineTests
     {
-        static VehicleScreenTests()
-        {
-            TestContainer.Setup();
-        }
-
-        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
-        private readonly IModuleService modules = ServiceLocator.GetService<IModuleService>();
-        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
-
-        public void Dispose()
-        {
-            if (client.Modules.Count > 0)
-            {
-                var done = new ManualResetEventSlim();
-                ConnectVehicleEventHandler handler = (s, e) => done.Set();
-                connection.ConnectVehicleStateChanged += handler;
-                connection.BeginDisconnect();
-                Assert.True(done.Wait(5000));
-                connection.ConnectVehicleStateChanged -= handler;
-            }
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (int i = 0; i < 100 && !condition(); i++) Thread.Sleep(50);
-            Assert.True(condition());
-        }
-
-        private IXvdsModule ConnectEngine()
-        {
-            var scan = ServiceLocator.GetService<IScanVehicleService>();
-            scan.Scan(AutoIdScanMode.Auto);
-            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
-            WaitFor(() => client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected));
-            return modules.GetEngineModule();
-        }
-
         [Fact]
         public void NumericCalibrationChecksItsLimitsAndProgramsTheModule()
         {
