@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
@@ -15,32 +14,11 @@ namespace Dorvodor.Hds.Shell.Tests
     /// The report viewer's view model on the engine stand-in (stubs/GuiApi): its modules, data sources, layouts and CSV.
     /// </summary>
     [Collection("Shell")]
-    public class ReportViewerTests : IDisposable
+    public class ReportViewerTests : EngineTests
     {
-        static ReportViewerTests()
-        {
-            TestContainer.Setup();
-        }
-
-        private readonly IConnectionService connection = ServiceLocator.GetService<IConnectionService>();
-        private readonly IXvdsClient client = ServiceLocator.GetService<IXvdsClient>();
-
-        public void Dispose()
-        {
-            var done = new ManualResetEventSlim();
-            ConnectVehicleEventHandler handler = (s, e) => done.Set();
-            connection.ConnectVehicleStateChanged += handler;
-            connection.BeginDisconnect();
-            Assert.True(done.Wait(5000));
-            connection.ConnectVehicleStateChanged -= handler;
-        }
-
         private ReportViewModel ConnectedReport()
         {
-            var scan = ServiceLocator.GetService<IScanVehicleService>();
-            scan.Scan(AutoIdScanMode.Auto);
-            ((ConnectionService)connection).Connect(scan.SortAutoIdItems(scan.AutoIdItems));
-            for (int i = 0; i < 100 && !client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected); i++) Thread.Sleep(50);
+            ConnectEngine();
             return new ReportViewModel();
         }
 

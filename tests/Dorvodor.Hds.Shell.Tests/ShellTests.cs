@@ -47,6 +47,7 @@ namespace Dorvodor.Hds.Shell.Tests
 
             var troubleshoot = navigation.NavigateTo<TroubleshootSettingsViewModel>();
             Assert.True(troubleshoot.IsScanVehicleLoggingEnabled); // its ViewActivatedCommand ran
+            navigation.ClearNavigationHistory(); // screens other tests left behind
             navigation.NavigateTo<HtmlMessageBoxViewModel>();
             Assert.True(navigation.IsBackButtonVisible);
             Assert.Same(troubleshoot, navigation.PreviouslyDisplayedScreen);
