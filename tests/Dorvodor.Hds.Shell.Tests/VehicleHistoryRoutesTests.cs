@@ -38,7 +38,7 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
-        public void FaultDetailsTakeTheComponentOfTheSelectedFault()
+        public void FaultDetailsTakeTheComponentOfTheSelectedFaultAndOpenTheFaultPages()
         {
             RepairInfoStandIn.RepairConnectWithVehicle();
             var engine = new VehicleHistoryComponent("Engine");
@@ -55,6 +55,9 @@ namespace Dorvodor.Hds.Shell.Tests
 
             Assert.Same(vm.ComponentModels[0], vm.ComponentModel);
             Assert.True(vm.IsCloseWindow);
+            // The fault goes on to the fault pages: the fault service holds it and the sub-menu shows.
+            Assert.Equal("Engine Speed", ServiceLocator.GetService<IFaultService>().SelectedFaultModel.Description);
+            Assert.IsType<FaultSubMenuViewModel>(ServiceLocator.GetService<INavigationService>().CurrentlyDisplayedScreen);
         }
     }
 }

@@ -76,6 +76,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
                                                                if (_selectedFault.Occurrences > 0 || (_selectedFault.Occurrences == 0 && _selectedComponent.Faults.Count == 1 && flag))
                                                                    _faultModel.IsActive = true;
                                                                _closeWindow = true;
+                                                               ServiceLocator.GetService<IFaultService>().SelectedFaultModel = _faultModel;
+                                                               ServiceLocator.GetService<INavigationService>().NavigateTo<FaultSubMenuViewModel>();
                                                            }, () => _selectedFault != null));
 
         public VehicleHistoryComponentModel ComponentModel { get; set; }
