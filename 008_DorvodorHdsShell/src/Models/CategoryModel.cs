@@ -252,5 +252,19 @@ namespace Dorvodor.Hds.Shell.Models
 			}
 			RaisePropertyChanged(nameof(IsCategorySelectedForGraphing));
 		}
+
+		/// <summary>
+		/// Subscribes or unsubscribes this category's datapoints through the datapoint service, module by module.
+		/// </summary>
+		public void Subscribe(Dorvodor.Hds.Common.Services.IDatapointService datapointService, bool subscribe)
+		{
+			foreach (var group in Datapoints.Where(d => d.Datapoint != null).GroupBy(d => d.Datapoint.Module))
+			{
+				if (subscribe)
+					datapointService.SubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+				else
+					datapointService.UnsubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+			}
+		}
 	}
 }

@@ -74,28 +74,17 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     categoryModels.Add(trip);
                 }
                 xvdsService.DatapointReceived += OnDatapointReceived;
-                categoryModels.ForEach(c => Subscribe(c, true));
+                categoryModels.ForEach(c => c.Subscribe(datapointService, true));
             });
             ViewDeactivatedCommand = new RelayCommand(() =>
             {
                 xvdsService.DatapointReceived -= OnDatapointReceived;
-                categoryModels.ForEach(c => Subscribe(c, false));
+                categoryModels.ForEach(c => c.Subscribe(datapointService, false));
             });
-            CategoryInViewCommand = new RelayCommand<Entities.CategoryModelEventArgs>(e => Subscribe(e.Category, true));
-            CategoryOutOfViewCommand = new RelayCommand<Entities.CategoryModelEventArgs>(e => Subscribe(e.Category, false));
+            CategoryInViewCommand = new RelayCommand<Entities.CategoryModelEventArgs>(e => e.Category.Subscribe(datapointService, true));
+            CategoryOutOfViewCommand = new RelayCommand<Entities.CategoryModelEventArgs>(e => e.Category.Subscribe(datapointService, false));
             ScrollStartedCommand = new RelayCommand(() => { });
             ScrollStoppedCommand = new RelayCommand(() => { });
-        }
-
-        private void Subscribe(Models.CategoryModel category, bool subscribe)
-        {
-            foreach (var group in category.Datapoints.GroupBy(d => d.Datapoint.Module))
-            {
-                if (subscribe)
-                    datapointService.SubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
-                else
-                    datapointService.UnsubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
-            }
         }
 
         private void OnDatapointReceived(object sender, DatapointReceivedEventArgs e)

@@ -168,26 +168,24 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         private void Subscribe(CategoryModel category, bool subscribe)
         {
-            foreach (var group in category.Datapoints.Where(d => d.Datapoint != null).GroupBy(d => d.Datapoint.Module))
+            var datapoints = category.Datapoints.Where(d => d.Datapoint != null).ToList();
+            if (subscribe)
             {
-                if (subscribe)
+                foreach (var datapoint in datapoints.Except(registeredDatapoints).ToList())
                 {
-                    foreach (var datapoint in group.Except(registeredDatapoints).ToList())
+                    registeredDatapoints.Add(datapoint);
+                    datapoint.PropertyChanged += (s, e) =>
                     {
-                        registeredDatapoints.Add(datapoint);
-                        datapoint.PropertyChanged += (s, e) =>
-                        {
-                            if (e.PropertyName == nameof(DatapointModel.IsSelectedForGraph)) DatapointsSelectedForGraphing = registeredDatapoints.Any(d => d.IsSelectedForGraph);
-                        };
-                    }
-                    datapointService.SubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
-                }
-                else
-                {
-                    registeredDatapoints.RemoveAll(d => group.Contains(d));
-                    datapointService.UnsubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
+                        if (e.PropertyName == nameof(DatapointModel.IsSelectedForGraph)) DatapointsSelectedForGraphing = registeredDatapoints.Any(d => d.IsSelectedForGraph);
+                    };
                 }
             }
+            else
+            {
+                registeredDatapoints.RemoveAll(d => datapoints.Contains(d));
+            }
+
+            category.Subscribe(datapointService, subscribe);
         }
 
         private void OnDatapointReceived(object sender, DatapointReceivedEventArgs e)

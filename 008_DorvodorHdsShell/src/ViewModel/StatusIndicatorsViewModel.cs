@@ -81,10 +81,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
             ViewDeactivatedCommand = new RelayCommand(() =>
             {
                 xvdsService.DatapointReceived -= OnDatapointReceived;
-                categoryModels.ForEach(c => Subscribe(c, false));
+                categoryModels.ForEach(c => c.Subscribe(datapointService, false));
             });
-            CategoryInViewCommand = new RelayCommand<CategoryModelEventArgs>(e => Subscribe(e.Category, true));
-            CategoryOutOfViewCommand = new RelayCommand<CategoryModelEventArgs>(e => Subscribe(e.Category, false));
+            CategoryInViewCommand = new RelayCommand<CategoryModelEventArgs>(e => e.Category.Subscribe(datapointService, true));
+            CategoryOutOfViewCommand = new RelayCommand<CategoryModelEventArgs>(e => e.Category.Subscribe(datapointService, false));
             ScrollStartedCommand = new RelayCommand(() => { });
             ScrollStoppedCommand = new RelayCommand(() => { });
             FindCommand = new RelayCommand(() => IsSearchMode = true);
@@ -124,18 +124,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             }
             lastDatapointCount = enumeratedDatapoints.Count;
             xvdsService.DatapointReceived += OnDatapointReceived;
-            categoryModels.ForEach(c => Subscribe(c, true));
-        }
-
-        private void Subscribe(Models.CategoryModel category, bool subscribe)
-        {
-            foreach (var group in category.Datapoints.GroupBy(d => d.Datapoint.Module))
-            {
-                if (subscribe)
-                    datapointService.SubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
-                else
-                    datapointService.UnsubscribeDatapoints(group.Key, group.Select(d => d.Datapoint));
-            }
+            categoryModels.ForEach(c => c.Subscribe(datapointService, true));
         }
 
         private void OnDatapointReceived(object sender, DatapointReceivedEventArgs e)
