@@ -225,12 +225,19 @@ static void *engineMain(void *arg) {
     for (;;) {
         usleep(50000);
         pthread_mutex_lock(&mx);
+        if (!started || !pthread_equal(pthread_self(), engine)) { pthread_mutex_unlock(&mx); break; }
         if (initialized) step(); else nev = 0;
         int n = nev; static Ev local[512]; memcpy(local, evs, n * sizeof(Ev));
         pthread_mutex_unlock(&mx);
         for (int i = 0; i < n; i++) fire(&local[i]);
     }
     return NULL;
+}
+
+/* ends the engine thread (a process that has used the engine can then exit); one calling from a callback leaves it to end alone */
+static void stopEngine(void) {
+    pthread_mutex_lock(&mx); int was = started; started = 0; pthread_mutex_unlock(&mx);
+    if (was) { if (pthread_equal(pthread_self(), engine)) pthread_detach(engine); else pthread_join(engine, NULL); }
 }
 
 /* ---------- start, stop, dictionary ---------- */
@@ -245,7 +252,7 @@ R WI_Initialize(const wc *tr, const wc *lang) {
     pthread_mutex_unlock(&mx);
     return OK;
 }
-R WI_Destroy(void) { pthread_mutex_lock(&mx); initialized = 0; memset(mods, 0, sizeof mods); pthread_mutex_unlock(&mx); return OK; }
+R WI_Destroy(void) { stopEngine(); pthread_mutex_lock(&mx); initialized = 0; memset(mods, 0, sizeof mods); pthread_mutex_unlock(&mx); return OK; }
 
 R WI_GetDictionaryValue(const wc *key, wc *value, short *size) {
     char k[64]; wget(k, sizeof k, key);
@@ -286,7 +293,7 @@ SETCB(WI_SetPlaybackStatusCallBack, playback, PlaybackCb)
 SETCB(WI_SetRecordingCompleteCallBack, record, RecordCb)
 R WI_ClearPlaybackStatusCallBack(void) { return WI_SetPlaybackStatusCallBack(NULL); }
 R WI_ClearRecordingCompleteCallBack(void) { return WI_SetRecordingCompleteCallBack(NULL); }
-R WI_ClearAllCallbacks(void) { pthread_mutex_lock(&mx); memset(&cb, 0, sizeof cb); pthread_mutex_unlock(&mx); return OK; }
+R WI_ClearAllCallbacks(void) { stopEngine(); pthread_mutex_lock(&mx); memset(&cb, 0, sizeof cb); pthread_mutex_unlock(&mx); return OK; }
 
 R WI_SubscribePowerNotifications(short *cookie, PowerCb f, void **param) {
     pthread_mutex_lock(&mx); cb.power = f; cb.powerParam = param ? *param : NULL; cb.powerCookie = (short)nextCookie++; *cookie = cb.powerCookie; powerSent = -1; pthread_mutex_unlock(&mx);

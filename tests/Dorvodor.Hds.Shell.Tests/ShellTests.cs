@@ -86,6 +86,7 @@ namespace Dorvodor.Hds.Shell.Tests
             troubleshoot.ToggleVehicleScanLoggingCommand.Execute(null);
             Assert.True(troubleshoot.IsScanVehicleLoggingEnabled);
             Assert.True(LogSettings.Instance.LogDatapointPayload && LogSettings.Instance.LogFaultCodePayload);
+            Assert.Equal(Dorvodor.Hds.Common.Paths.CommonApplicationData, LogSettings.Instance.LogPath); // where the .tab logs go
             troubleshoot.ToggleVehicleScanLoggingCommand.Execute(null);
             Assert.False(LogSettings.Instance.LogDatapointPayload || LogSettings.Instance.LogFaultCodePayload);
         }

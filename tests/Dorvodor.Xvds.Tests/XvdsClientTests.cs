@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -138,9 +139,11 @@ namespace Dorvodor.Xvds.Tests
             var received = new List<string>();
             client.DatapointReceived += (s, e) => { lock (received) received.Add(e.Datapoint.Value); };
             IXvdsDatapoint speed = module.GetDatapoint(Udi.EngineSpeed);
+            int shown = 0; // what a view bound to ValueWithUnit is told
+            ((INotifyPropertyChanged)speed).PropertyChanged += (s, e) => { if (e.PropertyName == nameof(speed.ValueWithUnit)) Interlocked.Increment(ref shown); };
 
             Assert.True(module.SubscribeDatapoints(new List<IXvdsDatapoint> { speed }, true));
-            WaitFor(() => received.Count > 2);
+            WaitFor(() => received.Count > 2 && shown > 2);
             Assert.True(speed.Subscribed);
             Assert.True(int.Parse(speed.RawValue) >= 650);
 

@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Dorvodor.Xvds;
+using Dorvodor.Hds.Common;
 
 namespace Dorvodor.Hds.Shell.ViewModel.Settings
 {
@@ -90,6 +91,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Settings
         private void ToggleVehicleScanLogging()
         {
             var enable = !this.IsScanVehicleLoggingEnabled;
+            LogSettings.Instance.LogPath = Paths.CommonApplicationData;
             LogSettings.Instance.LogDatapointPayload = enable;
             LogSettings.Instance.LogFaultCodePayload = enable;
             this.IsScanVehicleLoggingEnabled = enable;

@@ -20,25 +20,25 @@ namespace Dorvodor.Xvds
         internal string RawData
         {
             get { return this.rawValue; }
-            set { this.rawValue = value; }
+            set { this.RawValue = value; }
         }
 
         internal string EnglishData
         {
             get { return this.englishValue; }
-            set { this.englishValue = value; }
+            set { this.EnglishValue = value; }
         }
 
         internal string MetricData
         {
             get { return this.metricValue; }
-            set { this.metricValue = value; }
+            set { this.MetricValue = value; }
         }
 
         internal string AlternateData
         {
             get { return this.alternateValue; }
-            set { this.alternateValue = value; }
+            set { this.AlternateValue = value; }
         }
 
         internal DatapointReceivedEventArgs toDatapointReceivedEventArgs()
