@@ -1,7 +1,8 @@
 // Stands in for the REST endpoints of the repair-information server: endpoint discovery, M1 authorization
 // (MD5 digest and bearer tokens), account and device reads, the repair data (VIN decode, qualifier cascade,
 // truck diagnostics, DTC selector, images, content references) and the secure-gateway (ISS) link calls,
-// all looked up in RestData.
+// all looked up in RestData. Repair content (truck diagnostics, related terms, images, content references) is refused
+// with HTTP 403 to an account whose subscription has ended.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -124,6 +125,11 @@ namespace RepairInfo
                 }
                 string user;
                 DateTime end;
+                if ((name == Terms || name == V + "repair.data.truckdiagnostic.terms.related.v1" || path.StartsWith("repair/")) && !(RestData.SubscriptionEnds.TryGetValue(account, out end) && end >= DateTime.UtcNow))
+                {
+                    Error(ctx, 403, "subscription_expired", "The account's subscription has ended");
+                    return;
+                }
                 switch (name ?? path)
                 {
                     case V + "account.identity.read.v1":
@@ -318,7 +324,7 @@ namespace RepairInfo
                     IssReply(ctx, 200, new { oemBuffer = Sessions[session], sessionId = session });
                 }
             }
-            else if (!Sessions.TryGetValue((string)link["sessionID"] ?? "", out buffer) || link["ecuChallenge"] == null)
+            else if (!Sessions.TryGetValue((string)link["sessionID"] ?? "", out buffer) || (string)link["ecuChallenge"] == null)
                 IssReply(ctx, 400, new { errorCode = "ISS-400", errorDesc = "Malformed request", message = "Unknown session or no challenge" });
             else
                 using (var hmac = new HMACSHA256(Encoding.ASCII.GetBytes(buffer)))

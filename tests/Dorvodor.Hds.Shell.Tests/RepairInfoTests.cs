@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -37,10 +38,17 @@ namespace Dorvodor.Hds.Shell.Tests
             var m1 = ServiceLocator.GetService<IM1SettingsService>();
             m1.SecureGatewayUsername = "tech";
             m1.SecureGatewayPassword = "wrench42";
+            SetPaid(true);
             return root;
         });
 
+        private static readonly Dictionary<string, DateTime> subscriptionEnds = (Dictionary<string, DateTime>)typeof(RepairInfo.RepairInfoServer).Assembly.GetType("RepairInfo.RestData").GetField("SubscriptionEnds").GetValue(null);
+        private static readonly DateTime ended = subscriptionEnds["ACC-1001"];
+
         public static string Url => url.Value;
+
+        /// <summary>Makes the stand-in's account paid (the tests' own code: the stand-in itself has only ended subscriptions) or ended again.</summary>
+        public static void SetPaid(bool paid) => subscriptionEnds["ACC-1001"] = paid ? DateTime.UtcNow.AddYears(1) : ended;
 
         /// <summary>The repair service with the 2019 Kestrel K900 identified through the qualifier cascade.</summary>
         public static IRepairConnectService RepairConnectWithVehicle()
@@ -144,6 +152,9 @@ namespace Dorvodor.Hds.Shell.Tests
             link.SignAuthLink("tech01", "pass01", "A1B2C3", r => sign.SetResult(r));
             Assert.Equal(session, sign.Task.Result.Data.LinkData.LinkResponseContent.SessionId);
             Assert.False(string.IsNullOrEmpty(sign.Task.Result.Data.LinkData.LinkResponseContent.ChallengeResponse));
+            var noChallenge = new TaskCompletionSource<M1Response<IssSignResponse>>();
+            link.SignAuthLink("tech01", "pass01", null, r => noChallenge.SetResult(r));
+            Assert.Equal(IssHttpStatusCode.MalformedRequest, noChallenge.Task.Result.Data.LinkData.LinkResponseStatusCode);
 
             var unknownOem = new TaskCompletionSource<M1Response<IssInitiateResponse>>();
             link.InitiateAuthLink("tech01", "pass01", "0x99", "DV123456", r => unknownOem.SetResult(r));
@@ -175,6 +186,30 @@ namespace Dorvodor.Hds.Shell.Tests
             specs.LoadDescription();
             Assert.False(specs.IsRepairConnectDescriptionAvailable);
             Assert.Equal(Strings.Specs_Window_Invalid_RepairConnect_Message, specs.Description);
+        }
+
+        [Fact]
+        public void FaultPagesShowTheirOwnTextWhenTheSubscriptionHasEnded()
+        {
+            var rc = RepairInfoStandIn.RepairConnectWithVehicle();
+            rc.RepairConnectFault = RepairConnectFault.GetJ1939Fault(0, 190, 2);
+            RepairInfoStandIn.SetPaid(false);
+            try
+            {
+                Assert.Empty(rc.GetComponents(rc.RepairConnectFault));
+                ServiceLocator.GetService<IFaultService>().RepairConnectComponents = new List<ComponentModel> { new ComponentModel("Engine Speed Sensor", true) };
+                var removeAndInstall = new RemoveAndInstallViewModel();
+                removeAndInstall.LoadDescription();
+                Assert.False(removeAndInstall.IsRepairConnectDescriptionAvailable);
+                Assert.Equal(Strings.Remove_And_Install_Window_Invalid_RepairConnect_Message, removeAndInstall.Description);
+                var diagram = new Dorvodor.Hds.Shell.Models.DiagramModel { ImageEntry = new Renrizo.Sdk.DataServices.RepairConnect.Helpers.ImageEntry("G1001", RepairInfoStandIn.Url + "repair/images/G1001") };
+                new DiagramsViewModel().ShowImage(diagram);
+                Assert.False(diagram.IsImageLoaded);
+            }
+            finally
+            {
+                RepairInfoStandIn.SetPaid(true);
+            }
         }
 
         [Fact]

@@ -161,7 +161,7 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Tests
             Assert.Equal("Engine Coolant Over Temperature Condition", detail.Description);
 
             var html = client.GetConnector(new Obdii.GetFacetComponentRequest { SessionTicket = Ticket, UniqueVehicleId = 1002, UniqueFaultCodeId = 5201, ComponentId = 301, ApplyXslt = true });
-            Assert.Equal("301.png", ImageHelper.GetImageItemsFromHtml(html.XmlData).Single().Id);
+            Assert.Equal("301", ImageHelper.GetImageItemsFromHtml(html.XmlData).Single().Id);
         }
 
         [Fact]

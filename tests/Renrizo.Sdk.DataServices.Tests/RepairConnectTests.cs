@@ -11,14 +11,16 @@ using static Renrizo.Sdk.DataServices.RepairConnect.M1RepairConnectDiscoveryIds;
 namespace Renrizo.Sdk.DataServices.Tests
 {
     [Collection("RepairInfo")]
-    public class RepairConnectTests
+    public class RepairConnectTests : IDisposable
     {
         const string Vin = "1KS5K9EX0KA000123";
         readonly RepairInfoFixture f;
         readonly M1RepairConnectHttpClient client = new M1RepairConnectHttpClient();
         readonly List<TruckDiagnosticsTypes> types = new List<TruckDiagnosticsTypes> { TruckDiagnosticsTypes.Testing, TruckDiagnosticsTypes.Location };
 
-        public RepairConnectTests(RepairInfoFixture fixture) { f = fixture; }
+        public RepairConnectTests(RepairInfoFixture fixture) { f = fixture; RepairInfoFixture.SetPaid(true); }
+
+        public void Dispose() => RepairInfoFixture.SetPaid(false);
 
         M1Response<M1VehicleConfigResponse> Decode(string vin) =>
             client.GetVehicleConfigTranslation(f.Endpoints[VehicleConfigTranslator], new M1VehicleConfigRequest(RepairInfoFixture.AccessId, vin, Countries.US, VehicleConfigSources.vin, VehicleConfigTargets.m1), f.Token);

@@ -982,6 +982,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         public void ExecuteViewActivatedCommand(object sender)
         {
+            Initialize();
+
             // Obtain the reference to the current view.
             var returnView = sender as VehicleId;
 
@@ -1085,9 +1087,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 _svcScanVehicle.HasInvalidVIN = false;
             }
 
-            // List handlers are removed whatever the sender was, but Initialize is what added
-            // them. Deactivating without a matching Initialize removes handlers that were never
-            // added.
+            // List handlers are removed whatever the sender was, as activation's Initialize added
+            // them whatever the sender was.
             if(_svcScanVehicle.NonDtcCommunications)
             {
                 RemoveHandlersFromDtcSelectorLists();

@@ -203,7 +203,7 @@ namespace RepairInfo
             if (graphic != 0) SoapData.Images.TryGetValue(graphic.ToString(), out image);
             if (Get(req, "ApplyXslt") == "true")
                 return new XElement("html", new XElement("body", new XElement("p", text),
-                    image == null ? null : new XElement("img", new XAttribute("src", "graphics/G" + graphic + "." + image[0].ToLower())))).ToString();
+                    image == null ? null : new XElement("img", new XAttribute("src", "graphics/G" + graphic)))).ToString();
             return new XElement(FacetNs + "FACETDATA", new XElement(FacetNs + "PARA", text), image == null ? null : new XElement(FacetNs + "FIGURE",
                 new XElement(FacetNs + "GRAPHIC", new XAttribute("GRAPHICNAME", "G" + graphic), new XAttribute("GRAPHICTYPE", image[0])),
                 new XElement(FacetNs + "CAPTION", SoapData.Components[graphic]))).ToString();
