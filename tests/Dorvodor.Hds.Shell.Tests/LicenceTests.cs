@@ -131,6 +131,15 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void FleetGracePeriodNeverStandsInForAnAcceptance()
+        {
+            // The offline rule itself: no ISettingsService can be made under Mono (its CompanyLogo is a WPF ImageSource).
+            Assert.False(FleetVerification.HoldsOffline(DateTime.MinValue, 1000000));
+            Assert.False(FleetVerification.HoldsOffline(DateTime.UtcNow.AddDays(1), 1000000));
+            Assert.True(FleetVerification.HoldsOffline(DateTime.UtcNow.AddDays(-1), 30));
+        }
+
+        [Fact]
         public void ActivationCodesLeaveEveryApplicationUnactivated()
         {
             var codes = ServiceLocator.GetService<IActivationCodeManagerService>();

@@ -221,6 +221,20 @@ namespace Dorvodor.Hds.Shell.Tests
             }
         }
 
+        [Fact]
+        public async System.Threading.Tasks.Task SessionWithClearedFaultsOpensAgainFromTheCloud()
+        {
+            ServiceLocator.GetService<IActivityLogService>().CreateActivityLogForCurrentSession();
+            var storage = ServiceLocator.GetService<IVehicleHistoryStorageService>();
+            storage.AddClearFaults();
+            var current = storage.GetCurrentSession();
+            var cloud = new VehicleHistoryCloud(new VehicleHistoryHttpClient(StartCloud(), new RequestMetadata(Token)));
+            await Sync(cloud).Item1.RunAsync();
+
+            var session = new VehicleSessionDtoToVehicleHistorySessionAdapter(await cloud.GetSessionAsync(current.SessionId)).ToVehicleHistorySession();
+            Assert.Empty(session.Entries.OfType<VehicleHistory.Data.Entries.VehicleHistoryClearFaultsEntry>().Single().ModuleFaults);
+        }
+
         /// <summary>
         /// The cloud, refusing the first uploads it is given.
         /// </summary>

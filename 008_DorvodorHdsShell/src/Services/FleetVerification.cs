@@ -8,7 +8,7 @@ namespace Dorvodor.Hds.Shell.Services
 {
     /// <summary>
     /// The fleet seat check of this machine (its id from Helper/MachineID) against a verification URL: the seat holds when
-    /// the server accepts it; when the server can't be reached, the last accepted check (FleetVerifiedTimestamp) holds for the grace period (days).
+    /// the server accepts it; when the server can't be reached, the last accepted check (FleetVerifiedTimestamp, in the past) holds for the grace period (days).
     /// </summary>
     internal static class FleetVerification
     {
@@ -30,8 +30,17 @@ namespace Dorvodor.Hds.Shell.Services
             }
             catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
             {
-                return gracePeriodDays > 0 && (DateTime.UtcNow - settings.FleetVerifiedTimestamp).TotalDays <= gracePeriodDays;
+                return gracePeriodDays > 0 && HoldsOffline(settings.FleetVerifiedTimestamp, gracePeriodDays);
             }
+        }
+
+        /// <summary>
+        /// Offline the grace period only extends an acceptance the server gave before: never none, never one to come.
+        /// </summary>
+        internal static bool HoldsOffline(DateTime accepted, int gracePeriodDays)
+        {
+            var sinceAccepted = DateTime.UtcNow - accepted;
+            return accepted != DateTime.MinValue && sinceAccepted >= TimeSpan.Zero && sinceAccepted.TotalDays <= gracePeriodDays;
         }
     }
 }

@@ -124,6 +124,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             unitNumberService = ServiceLocator.GetService<IUnitNumberService>();
             moduleService = ServiceLocator.GetService<IModuleService>();
+            vehicleHistoryStorageService = ServiceLocator.GetService<IVehicleHistoryStorageService>();
             AllowCancel = true;
             ShowVin = UnitNumberEntryAllowed = UnitNumberSupported = true;
             UnitNumberMaxLength = unitNumberService.MaximumLength;
@@ -144,7 +145,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private void Check()
         {
             VinStatus = Dorvodor.Vehicle.Vin.CheckIsValid(Vin);
-            VinIsValid = VinStatus == VinCheckStatus.Valid;
+            // The connected vehicle's own VIN is taken as the program takes it elsewhere: a wrong check digit alone passes unless a valid VIN is forced.
+            VinIsValid = VinStatus == VinCheckStatus.Valid || (Vin == moduleService.Vin && Dorvodor.Vehicle.Vin.IsValidVIN(Vin, FleetManagementAccessControl.ForceValidVin));
             VinStatusDescription = Strings.ResourceManager.GetString("VinStatus" + VinStatus) ?? Strings.VinIsInvalid;
             UnitNumberStatus = unitNumberService.GetStatus(UnitNumber);
             UnitNumberIsValid = UnitNumberStatus == UnitNumberStatus.Valid;
@@ -153,17 +155,21 @@ namespace Dorvodor.Hds.Shell.ViewModel
         }
 
         /// <summary>
-        /// Keeps a valid unit number for the VIN (a valid VIN unless an invalid one is allowed) and goes back.
+        /// Keeps a valid unit number for the VIN (a valid VIN unless an invalid one is allowed) and goes back;
+        /// a new unit number starts a vehicle-history session under it.
         /// </summary>
         private void Ok()
         {
             Check();
             if (!UnitNumberIsValid || !(VinIsValid || AllowInvalidVin))
                 return;
+            var unitNumberChanged = UnitNumber != moduleService.UnitNumber;
             Vin = Vin.Trim().ToUpper();
             unitNumberService.SetUnitNumber(Vin, UnitNumber);
             moduleService.Vin = Vin;
             moduleService.UnitNumber = UnitNumber;
+            if (unitNumberChanged)
+                vehicleHistoryStorageService.CreateSession();
             Close(true);
         }
 

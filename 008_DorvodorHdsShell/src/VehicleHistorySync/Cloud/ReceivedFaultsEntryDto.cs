@@ -12,9 +12,10 @@ namespace Dorvodor.Hds.Shell.VehicleHistorySync.Cloud
         private DateTime creationDate;
         private string activityLogEntryId;
         /// <summary>
-        /// Only code in this assembly can replace this collection, while outside callers can still
+        /// Only code in this assembly and the JSON reader can replace this collection, while outside callers can still
         /// change its contents.
         /// </summary>
+        [Newtonsoft.Json.JsonProperty]
         public ICollection<ReceivedFaultsComponentDto> ReceivedFaultsComponents { get; internal set; }
         public DateTime CreationDate { get; set; }
         public string ActivityLogEntryId { get; set; }
