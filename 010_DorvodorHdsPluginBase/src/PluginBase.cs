@@ -681,8 +681,8 @@ namespace Dorvodor.Hds.Plugin.Base
         #endregion
 
         /// <summary>
-        /// Releases the test view model first, then the precondition view model; with disposing
-        /// false nothing is released.
+        /// Releases the test view model first, then the precondition view model and the test's
+        /// preconditions; with disposing false nothing is released.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -695,6 +695,7 @@ namespace Dorvodor.Hds.Plugin.Base
                 }
 
                 CleanupPreconditions();
+                preconditions.Clear();
             }
         }
     }

@@ -26,6 +26,16 @@ namespace Dorvodor.Hds.Plugin.Torronix.Tests
         }
 
         [Fact]
+        public void Dpf_regeneration_takes_its_execution_status_out_of_the_parameters_it_lists()
+        {
+            car.Dp(5); car.Dp(12); car.Category(4, 11, 12);
+            car.Datapoints[12].Props["LongDescription"] = "DPF Regeneration Execution Status";
+            var vm = new DpfRegenTestViewModel { Module = car.Module.Object };
+            vm.ParseMessage("201§x§5§4§0".Split('§'));
+            Assert.Equal(new uint[] { 11 }, vm.DpfRegenParameterList.Parameters.Select(p => p.Datapoint.Id));
+        }
+
+        [Fact]
         public void Fuel_pressure_monitor_graphs_and_records_its_datapoints_until_the_module_ends_it()
         {
             car.Dp(5); car.Dp(11); car.Dp(12);

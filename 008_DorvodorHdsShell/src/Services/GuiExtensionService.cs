@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Xvds;
 using Dorvodor.Hds.Common;
+using GalaSoft.MvvmLight.Threading;
 
 namespace Dorvodor.Hds.Shell.Services
 {
@@ -98,9 +99,11 @@ namespace Dorvodor.Hds.Shell.Services
             private const string PluginPath = "Plugins";
 
             /// <summary>
-            /// The plugin class that shows each form id.
+            /// The plugin classes that show each form id, in load order, and the name the plugins' FormId first gives it.
             /// </summary>
-            private static readonly Dictionary<int, Type> FormPlugins = new Dictionary<int, Type>();
+            private static readonly Dictionary<int, List<Type>> FormPlugins = new Dictionary<int, List<Type>>();
+
+            private static readonly Dictionary<int, string> FormNames = new Dictionary<int, string>();
 
             public static void Load()
             {
@@ -139,19 +142,48 @@ namespace Dorvodor.Hds.Shell.Services
                     {
                         foreach (var attribute in type.GetCustomAttributes(false).Where(a => a.GetType().Name == "PluginViewAttribute"))
                         {
-                            FormPlugins[Convert.ToInt32(attribute.GetType().GetProperty("FormId").GetValue(attribute))] = pluginType;
+                            var form = attribute.GetType().GetProperty("FormId").GetValue(attribute);
+                            int formId = Convert.ToInt32(form);
+                            List<Type> plugins;
+                            if (!FormPlugins.TryGetValue(formId, out plugins))
+                            {
+                                FormPlugins[formId] = plugins = new List<Type>();
+                            }
+
+                            if (!plugins.Contains(pluginType))
+                            {
+                                plugins.Add(pluginType);
+                            }
+
+                            FormNames[formId] = form.GetType().IsEnum ? form.GetType().GetFields(BindingFlags.Public | BindingFlags.Static).First(f => f.GetValue(null).Equals(form)).Name : null;
                         }
                     }
                 }
             }
 
             /// <summary>
-            /// Gets the plugin class that shows the given form id, or null.
+            /// Gets the plugin class that shows the given form id, or null. A form id several plugins declare goes to the
+            /// plugin of the maker the module's application names, else to the plugin its form is named after.
             /// </summary>
-            public static Type GetPluginType(int formId)
+            public static Type GetPluginType(int formId, IXvdsModule module = null)
             {
-                Type type;
-                return FormPlugins.TryGetValue(formId, out type) ? type : null;
+                List<Type> plugins;
+                if (!FormPlugins.TryGetValue(formId, out plugins))
+                {
+                    return null;
+                }
+
+                string served = module == null ? null : module.ApplicationName + " " + module.Name;
+                return plugins.FirstOrDefault(t => Names(served, t)) ?? plugins.FirstOrDefault(t => Names(FormNames[formId], t)) ?? plugins[0];
+            }
+
+            /// <summary>
+            /// Whether the text names the maker of the plugin class (its name without "Plugin" or "PluginBase").
+            /// </summary>
+            private static bool Names(string text, Type plugin)
+            {
+                string maker = plugin.Name.Replace("PluginBase", string.Empty).Replace("Plugin", string.Empty);
+                return text != null && maker.Length > 0 && text.IndexOf(maker, StringComparison.OrdinalIgnoreCase) >= 0;
             }
         }
 
@@ -323,16 +355,24 @@ namespace Dorvodor.Hds.Shell.Services
         }
 
         /// <summary>
+        /// Hands a module message from the engine's thread to the UI thread, where plugins create their views.
+        /// </summary>
+        private void OnGeneralMessageReceived(object sender, GeneralMessageReceivedEventArgs e)
+        {
+            DispatcherHelper.UIDispatcher.Invoke((Delegate)(Action)(() => ParseGeneralMessage(e))); // the Delegate form: the one Mono has as well
+        }
+
+        /// <summary>
         /// Routes a module message: a start-test message creates the plugin of its form id, an end-test message ends the test,
         /// every message goes to the current plugin.
         /// </summary>
-        private void OnGeneralMessageReceived(object sender, GeneralMessageReceivedEventArgs e)
+        private void ParseGeneralMessage(GeneralMessageReceivedEventArgs e)
         {
             var fields = XvdsClient.SplitXvdsMessage(e.Message);
             int command, formId;
             if (fields.Length > 1 && int.TryParse(fields[0], out command) && command == (int)TestCommand.StartTest && int.TryParse(fields[1], out formId))
             {
-                var type = GuiExtensionPluginProvider.GetPluginType(formId);
+                var type = GuiExtensionPluginProvider.GetPluginType(formId, e.Module ?? _readWriteDatapoint?.Module);
                 if (type != null && _currentPlugin?.Type != type)
                 {
                     _currentPlugin?.Dispose();
@@ -377,6 +417,11 @@ namespace Dorvodor.Hds.Shell.Services
                 _readWriteDatapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
             }
 
+            // The plugin contract: the host disposes the plugin when its test ends, which cleans up its view models and
+            // preconditions; the next test starts a new one.
+            var plugin = _currentPlugin;
+            _currentPlugin = null;
+            DispatcherHelper.CheckBeginInvokeOnUI(() => plugin?.Dispose());
             TestEnded?.Invoke(this, EventArgs.Empty);
         }
 

@@ -2,6 +2,7 @@ using CommonServiceLocator;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Threading;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Models;
@@ -12,7 +13,9 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -49,7 +52,53 @@ namespace Dorvodor.Hds.Shell.ViewModel
             _guiExtensionService = ServiceLocator.Current.GetInstance<IGuiExtensionService>();
             _navigationService = ServiceLocator.Current.GetInstance<INavigationService>();
             _accessLevelService = ServiceLocator.Current.GetInstance<IAccessLevelService>();
+            _guiExtensionService.DisplayPlugin += (s, e) => DispatcherHelper.CheckBeginInvokeOnUI(() => ShowPluginView(e.View));
+            _guiExtensionService.TestEnded += (s, e) => DispatcherHelper.CheckBeginInvokeOnUI(OnTestEnded);
+            _xvdsClient.GaugeMessageReceived += (s, e) =>
+            {
+                if (_guiExtensionService.TestRunning)
+                    DispatcherHelper.CheckBeginInvokeOnUI(() => HeaderText = string.Format("{0} {1}{2}", e.Message, e.Value, e.Units));
+            };
             LoadTests();
+        }
+
+        /// <summary>
+        /// Shows the view the running test's plugin hands on: its precondition or its test view.
+        /// </summary>
+        private void ShowPluginView(UserControl view)
+        {
+            DisplayPlugin = true;
+            PluginView = view;
+            if (view != null)
+            {
+                view.Loaded -= OnPluginViewLoaded;
+                view.Loaded += OnPluginViewLoaded;
+            }
+        }
+
+        /// <summary>
+        /// Activates a plugin view each time it is shown, as the shell's own screens are activated when loaded.
+        /// </summary>
+        private static void OnPluginViewLoaded(object sender, RoutedEventArgs e)
+        {
+            var context = ((FrameworkElement)sender).DataContext;
+            (context?.GetType().GetProperty("ViewActivatedCommand")?.GetValue(context) as ICommand)?.Execute(null);
+        }
+
+        /// <summary>
+        /// A test's end clears the running state and the plugin view, and stops the recording started for the test.
+        /// </summary>
+        private void OnTestEnded()
+        {
+            IsTestRunning = false;
+            RaisePropertyChanged(() => IsTestRunning);
+            if (_selectedTestModel != null)
+                _selectedTestModel.IsRunning = false;
+            DisplayPlugin = false;
+            HeaderText = null;
+            var recordingService = ServiceLocator.Current.GetInstance<IRecordingService>();
+            if (recordingService.IsRecording && recordingService.StartRecordingReason == StartRecordingReason.Test)
+                recordingService.StopRecording();
         }
 
         /// <summary>
@@ -92,6 +141,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 if (!_isTestRunning) LoadTests();
             }));
 
+        /// <summary>
+        /// Aborts the running test.
+        /// </summary>
+        public RelayCommand CancelCommand => _cancelCommand ?? (_cancelCommand = new RelayCommand(() => _guiExtensionService.AbortTest(), () => IsTestRunning));
+
         public RelayCommand ViewDeactivatedCommand => _viewDeactivatedCommand ?? (_viewDeactivatedCommand = new RelayCommand(
             () =>
             {
@@ -100,7 +154,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         public bool TestsAvailable { get; private set;}
         public bool IsTestRunning { get => _isTestRunning; private set => _isTestRunning = value; }
-        public string HeaderText { get; set; }
+        public string HeaderText { get => _headerText; set => Set(ref _headerText, value); }
         public ObservableCollection<TestCategoryModel> TestCategoryModels => _testCategories;
         public bool DisplayPlugin 
         {

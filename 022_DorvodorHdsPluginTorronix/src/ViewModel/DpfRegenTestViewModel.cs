@@ -190,7 +190,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             var datapoints = GetAssoicatedCategoryDatapoints(columns);
 
             // This gets the execution status paramater. The parameters can be identified by short names. 
-            resultDatapoint = datapoints.Select(model => model.Datapoint).FirstOrDefault(datapoint => datapoint.LongDescription.ToLower().EndsWith(Plugin.Torronix.Properties.Resources.Executionstatus));
+            resultDatapoint = datapoints.Select(model => model.Datapoint).FirstOrDefault(datapoint => datapoint.LongDescription.EndsWith(Plugin.Torronix.Properties.Resources.Executionstatus, System.StringComparison.CurrentCultureIgnoreCase));
 
             // Removes from the list so that it doesn't get attached as a parameter listener
             ParameterList.Datapoints.Remove(new DatapointModel(resultDatapoint));

@@ -136,5 +136,19 @@ namespace Dorvodor.Hds.Common.Models
         public SnapshotModule SnapshotModule { get; set; }
 
         public string ModuleShortName => Module?.ShortName ?? SnapshotModule?.ShortName;
+
+        /// <summary>
+        /// Rows of one datapoint are equal, so a row made afresh for a datapoint finds the listed one; rows without a
+        /// datapoint are equal only to themselves.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return datapoint == null ? ReferenceEquals(this, obj) : obj is DatapointModel other && Equals(datapoint, other.datapoint);
+        }
+
+        public override int GetHashCode()
+        {
+            return datapoint == null ? base.GetHashCode() : datapoint.GetHashCode();
+        }
     }
 }
