@@ -77,6 +77,7 @@ namespace Dorvodor.Hds.Shell
             ioc.Register<VehicleHistorySync.Sharing.ISharingApiCloud>(() => new VehicleHistorySync.Sharing.SharingApiCloud((VehicleHistoryApi.Client.VehicleHistoryHttpClient)ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
             ioc.Register(() => new VehicleHistoryConnectionService(ioc.GetInstance<ISettingsService>(), ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
             ioc.Register<VehicleHistorySync.Cloud.IVehicleHistoryCloud>(() => new VehicleHistorySync.Cloud.VehicleHistoryCloud(ioc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()));
+            ioc.Register<VehicleHistory.Data.IVehicleHistoryStorage>(() => ((VehicleHistoryStorageService)ioc.GetInstance<IVehicleHistoryStorageService>()).Storage);
             ioc.Register<VehicleHistorySync.LocalStorage.IVehicleHistoryLocalStorage>(() => (VehicleHistoryStorageService)ioc.GetInstance<IVehicleHistoryStorageService>());
             ioc.Register<VehicleHistorySync.LocalStorage.IVehicleHistoryFilesLocalStorage>(() => (VehicleHistoryStorageService)ioc.GetInstance<IVehicleHistoryStorageService>());
             ioc.Register<VehicleHistorySync.ISyncFailuresReportingConfiguration>(() =>

@@ -32,6 +32,8 @@ namespace Dorvodor.Hds.Shell.Tests
         [InlineData(typeof(IPlaybackService))]
         [InlineData(typeof(IRp1210Service))]
         [InlineData(typeof(IVehicleHistoryStorageService))]
+        [InlineData(typeof(IVehicleSummaryReportUploadService))] // MainViewModel's constructor resolves it
+        [InlineData(typeof(VehicleHistory.Data.IVehicleHistoryStorage))] // the plugins store their results in it
         public void ContainerResolvesEveryServiceTheScreensUse(Type service)
         {
             Assert.IsAssignableFrom(service, ServiceLocator.Current.GetInstance(service));

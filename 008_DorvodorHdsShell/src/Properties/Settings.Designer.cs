@@ -486,6 +486,8 @@ namespace Dorvodor.Hds.Shell.Properties
 				return (string)this[nameof(SessionSharingSSLCertificatePath)];
 			}
 		}
+
+		[ApplicationScopedSetting]
 		[DefaultSettingValue("https://vehiclesummary.vendor.example/VehicleSummary.svc")]
 		public string VehicleSummaryServiceUrl => (string)this[nameof(VehicleSummaryServiceUrl)];
 

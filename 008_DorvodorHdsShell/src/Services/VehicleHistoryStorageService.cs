@@ -44,6 +44,9 @@ namespace Dorvodor.Hds.Shell.Services
         public event EventHandler ScannedFaultsAdded;
         public event EventHandler FaultAdded;
 
+        /// <summary>031's storage itself, which the plugins resolve to store their results.</summary>
+        internal IVehicleHistoryStorage Storage => storage;
+
         public List<VehicleHistorySessionSummary> VehicleHistorySessionSummaries => storage.VehicleHistorySessionSummaries;
 
         public bool ViewingCurrentSession { get; set; }
