@@ -77,6 +77,53 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void SummaryCountsTheVehiclesFaultsAndARecordingFromItPlaysThemBack()
+        {
+            IXvdsModule engine = ConnectEngine();
+            var summary = new ModuleModel(engine, false); // as the summary lists the module
+            WaitFor(() => summary.ActiveFaultCount == 2 && summary.InactiveFaultCount == 1);
+
+            var recording = ServiceLocator.GetService<IRecordingService>();
+            recording.StartRecording(); // the toolbar's record button: the summary has no datapoint on screen
+            Thread.Sleep(300);
+            recording.StopRecording();
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            playback.Start(recording.GetRecordingFileName());
+            playback.Stop();
+            Assert.Equal(client.Modules.Count, playback.Modules.Count);
+            Assert.Equal(engine.FaultCodes.Select(f => f.Description + f.IsActive).OrderBy(f => f),
+                playback.Faults.Where(f => f.Module.Name == engine.Name).Select(f => f.Description + f.IsActive).OrderBy(f => f));
+        }
+
+        [Fact]
+        public void PlaybackDataRowsShowTheValuesPlayedAndAtTheTimeChosen()
+        {
+            IXvdsModule engine = ConnectEngine();
+            var datapoints = ServiceLocator.GetService<IDatapointService>();
+            IXvdsDatapoint speed = engine.GetDatapoint(Udi.EngineSpeed);
+            speed.UpdateAttributes(DatapointAttributes.All);
+            speed.UpdateDescriptions();
+            datapoints.SubscribeDatapoint(speed);
+            var recording = ServiceLocator.GetService<IRecordingService>();
+            recording.StartRecording();
+            Thread.Sleep(1500);
+            recording.StopRecording();
+            datapoints.UnsubscribeDatapoints(engine);
+
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            playback.Start(recording.GetRecordingFileName());
+            var data = new PlaybackDataViewModel();
+            data.ViewActivatedCommand.Execute(null);
+            var row = data.Modules.Single(m => m.TranslationString == "ENG").DatapointsAvailableModels.Single().Datapoints.Single();
+            WaitFor(() => row.CurFramePosition != null);
+            playback.Pause();
+            playback.ChangeCurrentTimestamp(100000);
+            Assert.Equal(playback.Parameters.Last().EnglishValue, row.CurFramePosition);
+            data.ViewDeactivatedCommand.Execute(null);
+            playback.Stop();
+        }
+
+        [Fact]
         public void PlaybackDataGraphsTheDatapointsNamedInItsText()
         {
             LogSettings.Instance.LogDatapointPayload = false;

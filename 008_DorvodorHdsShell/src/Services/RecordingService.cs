@@ -44,6 +44,8 @@ namespace Dorvodor.Hds.Shell.Services
         private StartRecordingReason startRecordingReason;
 
         private readonly Dictionary<Tuple<IXvdsModule, uint>, SnapshotParameterDetail> recordedDetails = new Dictionary<Tuple<IXvdsModule, uint>, SnapshotParameterDetail>();
+
+        private readonly Dictionary<IXvdsModule, SnapshotModule> recordedModules = new Dictionary<IXvdsModule, SnapshotModule>();
         #endregion
 
         #region Constructor
@@ -60,6 +62,7 @@ namespace Dorvodor.Hds.Shell.Services
                 elapsedTimeChanged?.Invoke(this, EventArgs.Empty);
             };
             xvdsClient.DatapointReceived += OnDatapointReceived;
+            xvdsClient.FaultCodeReceived += (s, e) => RecordFault(e.FaultCode);
         }
         #endregion
 
@@ -87,12 +90,14 @@ namespace Dorvodor.Hds.Shell.Services
             snapshotRecorder.Header = new SnapshotHeader(Path.GetFileNameWithoutExtension(snapshotRecorder.RecordingName), moduleService.Vin ?? string.Empty);
             snapshotRecorder.Modules.Clear();
             recordedDetails.Clear();
-            foreach (var group in datapoints.GroupBy(d => d.Module))
+            recordedModules.Clear();
+            // Every connected module is recorded, with its faults, also when no datapoint is on screen.
+            foreach (var module in xvdsClient.Modules.Union(datapoints.Select(d => d.Module)).ToList())
             {
-                var module = group.Key;
                 var snapshotModule = new SnapshotModule(snapshotRecorder.Modules.Count + 1, module.ModuleId, module.EcuId, module.Name, module.ShortName, module.ApplicationName, module.Protocol.ToString());
                 snapshotRecorder.Modules.Add(snapshotModule);
-                foreach (var datapoint in group)
+                recordedModules[module] = snapshotModule;
+                foreach (var datapoint in datapoints.Where(d => d.Module == module))
                 {
                     var detail = new SnapshotParameterDetail(snapshotModule, (int)datapoint.Id)
                     {
@@ -106,6 +111,11 @@ namespace Dorvodor.Hds.Shell.Services
             }
 
             snapshotRecorder.Start();
+            foreach (var fault in recordedModules.Keys.SelectMany(m => m.FaultCodes.ToList()))
+            {
+                RecordFault(fault);
+            }
+
             datapointService.SubscribeRecordingDatapoints(datapoints);
             elapsedSeconds = 0;
             timerTicker.Start();
@@ -133,6 +143,31 @@ namespace Dorvodor.Hds.Shell.Services
                 {
                     EnglishValue = e.Datapoint.EnglishValue,
                     MetricValue = e.Datapoint.MetricValue
+                });
+            }
+        }
+
+        /// <summary>
+        /// A fault of a recorded module, as the engine reports it, at the recording's time.
+        /// </summary>
+        private void RecordFault(IXvdsFaultCode fault)
+        {
+            if (IsRecording && recordedModules.TryGetValue(fault.Module, out var module))
+            {
+                snapshotRecorder.RecordFault(new SnapshotFault(snapshotRecorder.RecordingLength, fault.Description)
+                {
+                    Module = module,
+                    IdType = fault.IdType.Value,
+                    Id = fault.Id.Value,
+                    FlashCode = fault.FlashCode.Value,
+                    Fmi = fault.Fmi.Value,
+                    FmiDescription = fault.FmiDescription.Value,
+                    Ftb = fault.Ftb.Value,
+                    FtbDescription = fault.FtbDescription.Value,
+                    Occurrences = fault.Occurrences.Value,
+                    IsActive = fault.IsActive,
+                    IsEvent = fault.IsEvent,
+                    Status = fault.Status.Value
                 });
             }
         }

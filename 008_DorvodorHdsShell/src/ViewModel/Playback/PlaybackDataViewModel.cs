@@ -108,6 +108,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
             // Each subscription here is removed in ViewDeactivated. Activation and deactivation
             // must stay paired, or the handlers are attached more than once.
             playbackService.ParameterReceivedDueToTimestampChanged += PlaybackService_SnapshotParametersReceived;
+            playbackService.ParameterReceived += PlaybackService_ParameterReceived;
 
             navigationService.ModulesLoadingUpdated += ModulesLoadingUpdated;
         }
@@ -131,6 +132,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
         private void ViewDeactivated()
         {
             playbackService.ParameterReceivedDueToTimestampChanged -= PlaybackService_SnapshotParametersReceived;
+            playbackService.ParameterReceived -= PlaybackService_ParameterReceived;
 
             navigationService.ModulesLoadingUpdated -= ModulesLoadingUpdated;
         }
@@ -585,6 +587,28 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
         private void PlaybackService_SnapshotParametersReceived(object sender, List<SnapshotParameter> parameters)
         {
             UpdateDatapointsAvailableModels();
+            parameters.ForEach(ShowValue);
+            Modules.SelectMany(m => m.DatapointsAvailableModels).ToList().ForEach(UpdateAverage);
+        }
+
+        /// <summary>
+        /// While playing, each parameter the player reports shows in its row.
+        /// </summary>
+        private void PlaybackService_ParameterReceived(object sender, SnapshotParameterReceivedEventArgs e)
+        {
+            ShowValue(e.Parameter);
+        }
+
+        /// <summary>
+        /// Writes the parameter's value to the rows shown for it.
+        /// </summary>
+        private void ShowValue(SnapshotParameter parameter)
+        {
+            foreach (DatapointModel row in Modules.SelectMany(m => m.DatapointsAvailableModels).SelectMany(g => g.Datapoints)
+                .Where(d => d.ID == parameter.ParameterNumber && d.TranslationModuleDescription == parameter.UnitDescription))
+            {
+                row.CurFramePosition = parameter.DatapointValue;
+            }
         }
     }
 }
