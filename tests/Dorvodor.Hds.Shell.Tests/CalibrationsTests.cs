@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.ViewModel;
 using Dorvodor.Xvds;
@@ -29,23 +30,29 @@ namespace Dorvodor.Hds.Shell.Tests
             idle.State = Constants.CalibrationStates.Pending;
             calibrations.ViewActivatedCommand.Execute(null);
             Assert.True(calibrations.ProgrammingRequired);
-            var editor = new NumericCalibrationViewModel { Module = engine };
-            editor.ParseMessage("201§3§" + idle.DatapointModel.Id);
-            Assert.Equal("600 rpm", editor.MinimumValueWithUnits);
 
+            DataInputMessageReceivedEventArgs prompt = null;
             var prompted = new ManualResetEventSlim();
-            DataInputMessageReceivedEventHandler handler = (s, e) => prompted.Set();
+            DataInputMessageReceivedEventHandler handler = (s, e) => { prompt = e; prompted.Set(); };
             engine.DataInputMessageReceived += handler;
             // ProgramCommand's CanExecute reads the main toolbar view model, which does not load under Mono: its action runs here.
             typeof(CalibrationsViewModel).GetMethod("DoProgrammingSequence", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(calibrations, null);
             Assert.True(prompted.Wait(5000));
             engine.DataInputMessageReceived -= handler;
+            WaitFor(() => prompt.Handled); // the screen took the module's prompt
+            // The screen hands the calibration plugin the start message of the prompt's calibration; the plugin's
+            // editor view (WPF) does not load under Mono, so its view model is opened with that message here.
+            string start = CalibrationPlugin.GetStartMessage(new[] { idle.DatapointModel.Datapoint }, prompt);
+            Assert.Equal("201§3§" + idle.DatapointModel.Id, start);
+            var editor = new NumericCalibrationViewModel { Module = engine };
+            editor.ParseMessage(start);
+            Assert.Equal("600 rpm", editor.MinimumValueWithUnits);
             editor.Value = "800";
             editor.UpdateCommand.Execute(null);
             WaitFor(() => idle.State == Constants.CalibrationStates.Complete);
             Assert.False(calibrations.ProgrammingRequired);
-            editor.ParseMessage("201§3§" + idle.DatapointModel.Id);
-            Assert.Equal("800.0", editor.DatapointValue);
+            calibrations.ViewActivatedCommand.Execute(null);
+            Assert.Equal("800.0", idle.DatapointModel.ValueWithUnit); // the value column, read from the module
         }
     }
 }

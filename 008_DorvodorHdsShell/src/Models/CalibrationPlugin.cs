@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using Dorvodor.Hds.Shell.Entities;
 using TestCommand = Dorvodor.Hds.Common.Entities.TestCommand;
 using Dorvodor.Hds.Shell.View;
@@ -74,6 +77,24 @@ namespace Dorvodor.Hds.Shell.Models
             }
 
             _viewModel?.ParseMessage(message);
+        }
+
+        /// <summary>
+        /// The start message that opens the editor of the calibration a module's prompt asks a value for (named by
+        /// the prompt's title), or null when it names none of them: its form is the calibration kind.
+        /// </summary>
+        internal static string GetStartMessage(IEnumerable<IXvdsDatapoint> calibrations, DataInputMessageReceivedEventArgs e)
+        {
+            IXvdsDatapoint datapoint = calibrations.FirstOrDefault(d => d.LongDescription == e.Title);
+            if (datapoint == null)
+            {
+                return null;
+            }
+
+            datapoint.UpdateEnumerations();
+            CalibrationId id = datapoint.Enumerations?.Count > 0 ? CalibrationId.Enumeration
+                : double.TryParse(e.MaximumValue, NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? CalibrationId.Numeric : CalibrationId.String;
+            return string.Join(XvdsClient.MessageSeparator.ToString(), (int)TestCommand.StartTest, (int)id, datapoint.Id);
         }
 
         public void Dispose()

@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
+using GalaSoft.MvvmLight.Threading;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Entities;
@@ -92,7 +93,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     // swallowed, so the command never throws to the view. The chosen calibration waits to be programmed.
                     model.State = Constants.CalibrationStates.Pending;
                     UpdateIsProgrammingRequired();
-                    DialogService.Show(new ShowCalibrationEventArgs {CalibrationModel = model}, nameof(Caution));
+                    DialogService.Show(new CautionScreenViewModel(Strings.Caution, model.Description), nameof(Caution));
                 }
                 catch (Exception e)
                 {
@@ -104,6 +105,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 }
             }));
         public bool ProgrammingRequired => _programmingRequired;
+
+        /// <summary>
+        /// The editor of the calibration the module asks a value for while programming.
+        /// </summary>
+        public object PluginView { get; private set; }
         public bool CalibrationSelectable => _calibrationSelectable;
 
         private void Module_DatapointReceived(object sender, DatapointReceivedEventArgs e)
@@ -112,6 +118,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
             // Only datapoints of the calibration type become tests.
             foreach (var datapoint in ((e as DatapointsArgs)?.Datapoints ?? new[] { e.Datapoint }).Where(d => d?.Category?.Type == XvdsCategoryType.Programmable))
             {
+                // The value shown is read from the module.
+                datapoint.UpdateAttributes(DatapointAttributes.All);
+                TestModel.GetAsCalibrationModel(datapoint).DatapointModel.UpdateDatapointValue(datapoint);
                 var moduleModel = _moduleModels.FirstOrDefault(m => m.ShortName == module.ShortName);
                 // Tests are added only while the calibration panel is the active panel. In any
                 // other panel the datapoints are ignored.
@@ -125,20 +134,46 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private void DoProgrammingSequence()
         {
             // Each module with changed calibrations programs them on its own thread; a module that does not
-            // program them leaves them pending.
+            // program them leaves them pending. The module's prompt for a calibration's value opens its editor,
+            // which answers the prompt.
             foreach (var module in _xvdsClient.Modules.Where(m => m.Datapoints.Any(d => TestModel.GetAsCalibrationModel(d).DatapointInProgress)).ToList())
             {
                 var calibrations = module.Datapoints.Select(TestModel.GetAsCalibrationModel).Where(t => t.DatapointInProgress).ToList();
                 calibrations.OnEach(t => t.State = Constants.CalibrationStates.Programming);
+                DataInputMessageReceivedEventHandler prompt = (s, e) =>
+                {
+                    string message = CalibrationPlugin.GetStartMessage(calibrations.Select(t => t.DatapointModel.Datapoint), e);
+                    e.Handled = message != null;
+                    // The editor, a view, is made on the UI thread (a run without one shows none).
+                    if (e.Handled && DispatcherHelper.UIDispatcher != null) DispatcherHelper.UIDispatcher.BeginInvoke((Action)(() => ShowEditor(e.Module, message)));
+                };
+                module.DataInputMessageReceived += prompt;
                 System.Threading.Tasks.Task.Run(() =>
                 {
                     bool programmed = _moduleService.ProgramCalibrations(module);
+                    module.DataInputMessageReceived -= prompt;
+                    PluginView = null;
+                    RaisePropertyChanged(nameof(PluginView));
                     calibrations.OnEach(t => t.State = programmed ? Constants.CalibrationStates.Complete : Constants.CalibrationStates.Pending);
                     UpdateIsProgrammingRequired();
                 });
             }
 
             UpdateIsProgrammingRequired();
+        }
+
+        /// <summary>
+        /// Shows the editor the calibration plugin opens for the start message.
+        /// </summary>
+        private void ShowEditor(IXvdsModule module, string message)
+        {
+            var plugin = new CalibrationPlugin { Module = module };
+            plugin.DisplayPluginView += (s, e) =>
+            {
+                PluginView = e.View;
+                RaisePropertyChanged(nameof(PluginView));
+            };
+            plugin.ParseMessage(message);
         }
 
         /// <summary>
