@@ -95,16 +95,16 @@ namespace Dorvodor.Hds.Shell.Tests
                 playback.Faults.Where(f => f.Module.Name == engine.Name).Select(f => f.Description + f.IsActive).OrderBy(f => f));
         }
 
-        [Fact]
-        public void PlaybackDataRowsShowTheValuesPlayedAndAtTheTimeChosen()
+        /// <summary>Records the engine speed on screen for a second and a half and starts playing it back.</summary>
+        private IPlaybackService RecordEngineSpeedAndPlay()
         {
             IXvdsModule engine = ConnectEngine();
             var datapoints = ServiceLocator.GetService<IDatapointService>();
+            var recording = ServiceLocator.GetService<IRecordingService>();
             IXvdsDatapoint speed = engine.GetDatapoint(Udi.EngineSpeed);
             speed.UpdateAttributes(DatapointAttributes.All);
             speed.UpdateDescriptions();
             datapoints.SubscribeDatapoint(speed);
-            var recording = ServiceLocator.GetService<IRecordingService>();
             recording.StartRecording();
             Thread.Sleep(1500);
             recording.StopRecording();
@@ -112,6 +112,13 @@ namespace Dorvodor.Hds.Shell.Tests
 
             var playback = ServiceLocator.GetService<IPlaybackService>();
             playback.Start(recording.GetRecordingFileName());
+            return playback;
+        }
+
+        [Fact]
+        public void PlaybackDataRowsShowTheValuesPlayedAndAtTheTimeChosen()
+        {
+            var playback = RecordEngineSpeedAndPlay();
             var data = new PlaybackDataViewModel();
             data.ViewActivatedCommand.Execute(null);
             var row = data.Modules.Single(m => m.TranslationString == "ENG").DatapointsAvailableModels.Single().Datapoints.Single();
@@ -127,20 +134,7 @@ namespace Dorvodor.Hds.Shell.Tests
         public void PlaybackDataGraphsTheDatapointsNamedInItsText()
         {
             LogSettings.Instance.LogDatapointPayload = false;
-            IXvdsModule engine = ConnectEngine();
-            var datapoints = ServiceLocator.GetService<IDatapointService>();
-            var recording = ServiceLocator.GetService<IRecordingService>();
-            IXvdsDatapoint speed = engine.GetDatapoint(Udi.EngineSpeed);
-            speed.UpdateAttributes(DatapointAttributes.All);
-            speed.UpdateDescriptions();
-            datapoints.SubscribeDatapoint(speed);
-            recording.StartRecording();
-            Thread.Sleep(1500);
-            recording.StopRecording();
-            datapoints.UnsubscribeDatapoints(engine);
-
-            var playback = ServiceLocator.GetService<IPlaybackService>();
-            playback.Start(recording.GetRecordingFileName());
+            var playback = RecordEngineSpeedAndPlay();
             playback.Pause();
             var data = new PlaybackDataViewModel { DatapointsSelectedForGraphing = true };
             data.ViewActivatedCommand.Execute(null);
