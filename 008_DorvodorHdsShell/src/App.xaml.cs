@@ -38,6 +38,7 @@ namespace Dorvodor.Hds.Shell
             DialogService.Register(nameof(VehicleHistorySharingOptionsView), () => new VehicleHistorySharingOptionsView());
             DialogService.Register(nameof(View.EnterCategoryNameView), () => new View.EnterCategoryNameView());
             DialogService.Register("PrintPreview", () => new PrintPreviewView());
+            DialogService.Register("FaultDetails", () => new Window { Title = Dorvodor.Hds.Shell.Strings.Faults, Content = new FaultSubMenuViewModel(), SizeToContent = SizeToContent.WidthAndHeight });
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;

@@ -160,6 +160,8 @@ class FaultService : IFaultService
         return int.Parse(faultModel.FaultCode.ReportingEcuSourceAddress.Value);
     }
 
+    public FaultFormat CreateFormat(IXvdsVehicleProtocol protocol) => new FaultFormat(protocol);
+
     public void SetSelectedRepairConnectComponent(ComponentModel component)
     {
         if (repairConnectService != null)

@@ -272,6 +272,12 @@ class ModuleService : IModuleService, IDisposable
     /// <summary>
     /// Licensed only when the product registration says so.
     /// </summary>
+    public void Populate()
+    {
+        Vin = GetVin();
+        VehicleId = GetVehicleId(Vin);
+    }
+
     public bool IsLicensed => ServiceLocator.GetService<IDorvodorRegistrationService>().IsRegistered;
 
     public bool ProgramCalibrations(IXvdsModule module) => module.RunVehicleAppCommand(VehicleAppCommand.ProgramCalibrations, new StringBuilder()) == XvdsResult.Success;

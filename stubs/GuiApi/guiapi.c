@@ -121,7 +121,7 @@ static Module *addModule(int moduleId, int playback) {
         Module *m = &mods[i]; memset(m, 0, sizeof *m);
         m->used = 1; m->handle = nextHandle++; m->moduleId = moduleId; m->playback = playback; m->unit = 1; m->idle = 700;
         m->connPending = 1; m->connStatus = 0;
-        for (int f = 0; f < NFAULT; f++) { m->active[f] = f != 1; m->occ[f] = f == 0 ? 3 : 1; m->sent[f] = -1; }
+        for (int f = 0; f < NFAULT; f++) { m->active[f] = f != 1; m->occ[f] = f == 0 ? 3 : f == 1 ? 0 : 1; m->sent[f] = -1; }
         return m;
     }
     return NULL;

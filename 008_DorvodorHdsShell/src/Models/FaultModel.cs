@@ -113,6 +113,16 @@ namespace Dorvodor.Hds.Shell.Models
             _count = faultCode.Occurrences.Value;
             _isActive = faultCode.IsActive;
             IsPid = faultCode.IsPid;
+            Name = faultCode.Name;
+            Occurrences = faultCode.Occurrences;
+            LampStatus = faultCode.Status;
+            Identifier = faultCode.FaultId;
+            Table = faultCode.Table;
+            TableIndex = faultCode.FaultIndex;
+            SourceName = Module?.Name;
+            ModuleShortName = Module?.ShortName;
+            Spn = faultCode.Spn.Value;
+            CauseDescription = faultCode.IsDefined ? null : "Undefined Parameter";
         }
 
         private void RaisePropertyChanged(string propertyName)
@@ -191,7 +201,7 @@ namespace Dorvodor.Hds.Shell.Models
         ///<summary>
         /// Defines the IXvdsModule value that this fault belongs to.
         ///</summary>
-        public IXvdsModule Module { get; }
+        public IXvdsModule Module { get; set; }
 
         /// <summary>
         /// Holds the Snapshot module object
@@ -352,9 +362,9 @@ namespace Dorvodor.Hds.Shell.Models
         }
 
         /// <summary>
-        /// The repair-information fault this fault is looked up by.
+        /// The module's fault code this model shows (null for a fault read back from the vehicle history).
         /// </summary>
-        public RepairConnectFault Fault => _repairConnectFault;
+        public IXvdsFaultCode Fault => _faultCode;
 
         /// <summary>
         /// The repair-information trouble code of the fault, with its system.
@@ -368,5 +378,40 @@ namespace Dorvodor.Hds.Shell.Models
         public bool CanClearIndividually { get; set; }
 
         public bool CanClearAll { get; set; }
+
+        /// <summary>
+        /// The fault's values as the faults screen keeps them up to date from the module's fault code.
+        /// </summary>
+        public string Name { get; set; }
+
+        public int Occurrences { get; set; }
+
+        public FaultCodeAttribute LampStatus { get; set; }
+
+        public long Identifier { get; set; }
+
+        public IXvdsDataSource Table { get; set; }
+
+        public short TableIndex { get; set; }
+
+        public string SourceName { get; set; }
+
+        public string ModuleShortName { get; set; }
+
+        public string Spn { get; set; }
+
+        /// <summary>
+        /// "Undefined Parameter" for a code the module's tables don't define.
+        /// </summary>
+        public string CauseDescription { get; set; }
+
+        /// <summary>
+        /// The text of the alerts raised for this fault.
+        /// </summary>
+        public string AlertDescription { get; set; }
+
+        public System.Windows.Visibility Visibility { get; set; } = System.Windows.Visibility.Visible;
+
+        public FaultModel Clone() => (FaultModel)MemberwiseClone();
     }
 }

@@ -170,7 +170,11 @@ namespace Dorvodor.Hds.Shell.Models
 		/// <summary>
 		/// Gets the name of the module.
 		/// </summary>
-		public string Name => this.module != null ? this.module.Name : this.snapshotModule.Name;
+		public string Name
+		{
+			get { return this.name ?? (this.module != null ? this.module.Name : this.snapshotModule?.Name); }
+			set { this.name = value; }
+		}
 
 
 		/// <summary>
@@ -300,7 +304,42 @@ namespace Dorvodor.Hds.Shell.Models
 		/// </summary>
 		public List<DatapointsAvailableModel> DatapointsAvailableModels { get; } = new List<DatapointsAvailableModel>();
 
-		public string ShortName => this.module?.ShortName ?? this.snapshotModule?.ShortName;
+		public string ShortName
+		{
+			get { return this.shortName ?? this.module?.ShortName ?? this.snapshotModule?.ShortName; }
+			set { this.shortName = value; }
+		}
+
+		private string name;
+		private string shortName;
+		private bool isExpanded;
+
+		/// <summary>
+		/// A module of the faults screen, by name, with the vehicle's other fault codes.
+		/// </summary>
+		public ModuleModel(string name, string shortName, IEnumerable<IXvdsFaultCode> faults)
+		{
+			this.name = name;
+			this.shortName = shortName;
+			this.description = name;
+			Faults = faults.ToList();
+		}
+
+		/// <summary>
+		/// The fault codes the module model was created with.
+		/// </summary>
+		public IList<IXvdsFaultCode> Faults { get; }
+
+		/// <summary>
+		/// The module's faults, one group per fault code table (or per description for base faults).
+		/// </summary>
+		public ObservableCollection<OemGroupModel> Groups { get; set; } = new ObservableCollection<OemGroupModel>();
+
+		public bool IsExpanded
+		{
+			get { return this.isExpanded; }
+			set { Set(ref this.isExpanded, value); }
+		}
 
 		/// <summary>
 		/// The module's calibration tests.

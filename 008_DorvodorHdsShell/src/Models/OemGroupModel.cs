@@ -2,6 +2,8 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Dorvodor.Vehicle;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Dorvodor.Xvds;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
@@ -73,6 +75,57 @@ namespace Dorvodor.Hds.Shell.Models
         #endregion Properties
 
         /// <summary>
+        /// A group of a module's faults (no applications): active, pending, single-occurrence and inactive faults of
+        /// one fault code table.
+        /// </summary>
+        public OemGroupModel() : this(0, null, null, null, Enumerable.Empty<OemApplicationModel>())
+        {
+        }
+
+        public ObservableCollection<FaultModel> Faults { get; set; } = new ObservableCollection<FaultModel>();
+
+        public ObservableCollection<FaultModel> PendingFaults { get; set; } = new ObservableCollection<FaultModel>();
+
+        public ObservableCollection<FaultModel> SingleOccurrenceFaults { get; set; } = new ObservableCollection<FaultModel>();
+
+        public ObservableCollection<FaultModel> InactiveFaults { get; set; } = new ObservableCollection<FaultModel>();
+
+        public IXvdsDataSource FaultCodeTable { get; set; }
+
+        public string Description { get; set; }
+
+        /// <summary>
+        /// Freeze frame data of the group's faults.
+        /// </summary>
+        public byte[] SnapshotData { get; set; }
+
+        public string Spn { get; set; }
+
+        public string SpnDescription { get; set; }
+
+        /// <summary>
+        /// Orders each kind of fault by SPN and FMI.
+        /// </summary>
+        public void SortFaults()
+        {
+            Sort(Faults);
+            Sort(PendingFaults);
+            Sort(SingleOccurrenceFaults);
+            Sort(InactiveFaults);
+        }
+
+        private static void Sort(ObservableCollection<FaultModel> faults)
+        {
+            var sorted = faults.OrderBy(f => f.Fault?.Spn ?? 0).ThenBy(f => f.Fault?.Fmi ?? 0).ToList();
+            for (var i = 0; i < sorted.Count; i++)
+            {
+                var index = faults.IndexOf(sorted[i]);
+                if (index != i)
+                    faults.Move(index, i);
+            }
+        }
+
+        /// <summary>
         /// A group of one application runs it; a group of several asks to show them.
         /// </summary>
         public OemGroupModel(int groupId, string name, string subGroup, ImageSource icon, IEnumerable<OemApplicationModel> applications)
@@ -97,6 +150,15 @@ namespace Dorvodor.Hds.Shell.Models
                     ShowApplications?.Invoke(this, EventArgs.Empty);
                 }
             }, o => IsNonEmpty);
+        }
+    }
+
+    public static class OemGroupModelExtensions
+    {
+        public static void SortFaults(this IEnumerable<OemGroupModel> groups)
+        {
+            foreach (var group in groups.ToList())
+                group.SortFaults();
         }
     }
 }

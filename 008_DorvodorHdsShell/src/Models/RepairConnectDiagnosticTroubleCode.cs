@@ -8,5 +8,7 @@ namespace Dorvodor.Hds.Shell.Models
         public string Code { get; set; }
 
         public Renrizo.Sdk.DataServices.SystemTypes System { get; set; }
+
+        public string Description { get; set; }
     }
 }

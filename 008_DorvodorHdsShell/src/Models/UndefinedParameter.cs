@@ -27,5 +27,14 @@ namespace Dorvodor.Hds.Shell.Models
         public string FallbackVersion { get; set; }
         public string VciName { get; set; }
         public string VciVersion { get; set; }
+
+        /// <summary>
+        /// The fault's identifier, vehicle protocol, module and SPN/FMI the parameter was seen with.
+        /// </summary>
+        public string Id { get; set; }
+        public string VehicleProtocol { get; set; }
+        public string ModuleName { get; set; }
+        public string FaultCodeSpn { get; set; }
+        public string FaultCodeFmi { get; set; }
     }
 }

@@ -181,6 +181,7 @@ namespace Dorvodor.Hds.Shell.Services
 
             (_xvdsClient as XvdsClient)?.SetPostRegistrationCallbacks();
             _xvdsClient.StartVehicleApplicationQueryThreads();
+            _xvdsClient.SubscribeFaultCodeGroups();
             _moduleService.Vin = _moduleService.GetVin();
             SetConnectionType(ConnectionType.Connected);
             SetState(ConnectVehicleState.Success, _xvdsClient.Modules);

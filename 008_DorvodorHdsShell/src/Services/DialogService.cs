@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using Dorvodor.Hds.Shell.ViewModel;
 
@@ -58,6 +59,20 @@ namespace Dorvodor.Hds.Shell.Services
             var result = window.ShowDialog();
             closed?.Invoke(window);
             return result;
+        }
+
+        /// <summary>
+        /// After a fault was cleared: where the protocol reads its faults again (refresh), tells through a dialog
+        /// message when the fault (or event) still stands active on its module.
+        /// </summary>
+        public static void ShowInfoMessage(IOemApplicationService oemApplicationService, Dorvodor.Xvds.IXvdsFaultCode fault, bool activated, bool refresh)
+        {
+            if (!refresh || fault?.Module == null || !fault.Module.FaultCodes.ToList().Any(f => f.FaultId == fault.FaultId && f.IsActive))
+                return;
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new GalaSoft.MvvmLight.Messaging.DialogMessage(fault.IsEvent ? Strings.ClearEventFailed : Strings.ClearFaultFailed, null)
+            {
+                Caption = Strings.ClearFaults, Button = MessageBoxButton.OK, Icon = MessageBoxImage.Information
+            });
         }
     }
 }

@@ -46,5 +46,33 @@ namespace Dorvodor.Hds.Shell.Services
 		int GetSelectedFaultSourceAddress();
 
 		void SetSelectedRepairConnectComponent(ComponentModel component);
+
+		/// <summary>
+		/// How the protocol's faults are written as codes.
+		/// </summary>
+		FaultFormat CreateFormat(IXvdsVehicleProtocol protocol);
+	}
+
+	/// <summary>
+	/// Writes a fault as its protocol names it: J1708 PID/SID and FMI, otherwise SPN and FMI; the repair
+	/// lookup's code where it has one.
+	/// </summary>
+	public class FaultFormat
+	{
+		private readonly bool j1708;
+
+		public FaultFormat(IXvdsVehicleProtocol protocol)
+		{
+			j1708 = protocol?.Name == Dorvodor.Xvds.Constants.Protocols.J1708;
+		}
+
+		public string Build(IXvdsFaultCode fault, Models.RepairConnectDiagnosticTroubleCode lookupItem)
+		{
+			if (!string.IsNullOrEmpty(lookupItem?.Code))
+				return lookupItem.Code;
+			return j1708
+				? $"{(fault.IsPid ? "PID" : "SID")} {fault.Id.Value} FMI {fault.Fmi.Value}"
+				: $"SPN {fault.Spn.Value} FMI {fault.Fmi.Value}";
+		}
 	}
 }

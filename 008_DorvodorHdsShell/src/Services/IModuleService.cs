@@ -94,5 +94,10 @@ namespace Dorvodor.Hds.Shell.Services
 		/// Writes the module's pending calibrations; true when the module programmed them.
 		/// </summary>
 		bool ProgramCalibrations(IXvdsModule module);
+
+		/// <summary>
+		/// Reads the vehicle's VIN and vehicle id from the connected modules again.
+		/// </summary>
+		void Populate();
 	}
 }

@@ -94,5 +94,11 @@ namespace Dorvodor.Hds.Shell.Services
 		/// The system of the selected fault's primary component, or null if repair information names none.
 		/// </summary>
 		SystemTypes? GetSystemId(string vin, string name, string description);
+
+		/// <summary>
+		/// The repair-information trouble code of a fault by its name and description, with its system; null while
+		/// not signed in or when the fault has none.
+		/// </summary>
+		Models.RepairConnectDiagnosticTroubleCode GetLookupItemForFault(Dorvodor.Xvds.IXvdsVehicleProtocol protocol, string name, string description);
 	}
 }

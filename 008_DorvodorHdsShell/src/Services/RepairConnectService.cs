@@ -293,6 +293,12 @@ namespace Dorvodor.Hds.Shell.Services
 
         public List<SystemTypes> GetSystemIDs() => truckDiagnosticsSystemTypes ?? Enum.GetValues(typeof(SystemTypes)).Cast<SystemTypes>().ToList();
 
+        public Models.RepairConnectDiagnosticTroubleCode GetLookupItemForFault(Dorvodor.Xvds.IXvdsVehicleProtocol protocol, string name, string description)
+        {
+            var system = Connected ? GetSystemId(null, name, description) : null;
+            return system == null ? null : new Models.RepairConnectDiagnosticTroubleCode { Code = name, System = system.Value, Description = description };
+        }
+
         public SystemTypes? GetSystemId(string vin, string name, string description)
         {
             if (repairConnectFault == null)

@@ -162,6 +162,39 @@ namespace Dorvodor.Hds.Shell.Services
             }
         }
 
+        public System.Threading.Tasks.Task WriteFaultCodes(string vin, IEnumerable<IXvdsFaultCode> faultCodes, bool scanned) => System.Threading.Tasks.Task.Run(() =>
+        {
+            EnsureSession();
+            var components = faultCodes.GroupBy(f => f.Module).Select(g => FaultComponent(moduleService.GetModuleDescription(g.Key), g)).ToList();
+            if (scanned)
+            {
+                storage.AddScannedFaults(components);
+                Raise(ScannedFaultsAdded);
+            }
+            else
+            {
+                storage.AddReceivedFaults(components);
+                Raise(FaultAdded);
+            }
+        });
+
+        public System.Threading.Tasks.Task WriteManufacturerFaultCodes(string vin, IEnumerable<IXvdsFaultCode> faultCodes) => System.Threading.Tasks.Task.Run(() =>
+        {
+            EnsureSession();
+            storage.AddReceivedFaults(new List<VehicleHistoryComponent> { FaultComponent("OEM", faultCodes) });
+            Raise(FaultAdded);
+        });
+
+        private static VehicleHistoryComponent FaultComponent(string description, IEnumerable<IXvdsFaultCode> faultCodes) => new VehicleHistoryComponent(description)
+        {
+            Faults = faultCodes.Select(f => new VehicleHistoryFault
+            {
+                IsPid = f.IsPid, IsActive = f.IsActive, Id = f.Id.Value, IdType = f.IdType.Value, Description = f.Description, Fmi = f.Fmi.Value, FmiDescription = f.FmiDescription.Value,
+                Ftb = f.Ftb.Value, FtbDescription = f.FtbDescription.Value, Count = f.Occurrences.Value, State = f.Status.Value,
+                ReportingEcuProtocol = f.ReportingEcuProtocol.Value, ReportingEcuSourceAddress = f.ReportingEcuSourceAddress.Value
+            }).ToList()
+        };
+
         private List<VehicleHistoryComponent> GetComponents()
         {
             return xvdsClient.Modules.Select(m => new VehicleHistoryComponent(moduleService.GetModuleDescription(m))).ToList();

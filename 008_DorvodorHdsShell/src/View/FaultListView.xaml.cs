@@ -11,5 +11,19 @@ namespace Dorvodor.Hds.Shell.View
 	public partial class FaultListView : GenericWindow
 	{
 		private bool _dragging;
+
+		/// <summary>
+		/// The floating fault list: a tool window kept on top that is moved by dragging its content.
+		/// </summary>
+		public FaultListView()
+		{
+			InitializeComponent();
+			MouseLeftButtonDown += (s, e) =>
+			{
+				_dragging = true;
+				DragMove();
+				_dragging = false;
+			};
+		}
 	}
 }

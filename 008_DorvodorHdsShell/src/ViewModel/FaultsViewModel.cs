@@ -135,8 +135,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
             _faultModel = faultModel;
           
-            var moduleShortName = _faultModel.Fault.ModuleShortName;
-            var faultIdentifier = _faultModel.Fault.Identifier;
+            var moduleShortName = _faultModel.Fault.Module.ShortName;
+            var faultIdentifier = _faultModel.Fault.FaultId;
             var protocol = _xvdsClient.GetConnectedVehicleProtocol();
 
             if (protocol == null)
@@ -149,7 +149,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 var module = protocol.Modules.FirstOrDefault(m => m.ShortName == moduleShortName);
                 if (module != null)
                 {
-                    _faultModel.Fault.SourceAddress = module.SourceAddress;
+                    _faultModel.Fault.SourceAddress = module.EcuId;
                 }
             }
 
@@ -181,19 +181,19 @@ namespace Dorvodor.Hds.Shell.ViewModel
             // module, so the OEM check below still has one.
             if (aFaultCodeTable == null)
             {
-                aFaultCodeTable = _xvdsClient.GetVehicleFaultCodeTable(faultModel.Fault.VehicleProtocol, faultModel.Fault.ModuleShortName);
+                aFaultCodeTable = _xvdsClient.GetVehicleFaultCodeTable(faultModel.Fault.VehicleProtocol, faultModel.Fault.Module.ShortName);
             }
 
             // Do not store faults for the Vehicle History API if the API key is absent.
-            if (_vehicleHistoryHttpClient.IsAuthorized && (OemUtil.IsOemFaultTable(_connectionService.Protocol, aFaultCodeTable) || OemUtil.IsOemModule(_connectionService.Protocol, faultModel.Fault.ModuleShortName) ))
+            if (_vehicleHistoryHttpClient.IsAuthorized && (OemUtil.IsOemFaultTable(_xvdsClient.GetConnectedVehicleProtocol(), aFaultCodeTable) || OemUtil.IsOemModule(_xvdsClient.GetConnectedVehicleProtocol(), faultModel.Fault.Module.ShortName) ))
             {
                 var fullList = faultCodes.ToList();
 
                 // OEM faults are listed once with the flag true, then every fault is listed again
                 // with the flag false. Only the flagged entries go to the manufacturer store.
                 var faultsToCache = (fullList.Where(OemUtil.IsOemFaultCode).Select(f => new { Identifier = f, IsOemFaultCode = true }).Concat(faultCodes.Select(f => new { Identifier = f, IsOemFaultCode = false }))).ToList();
-                await _vehicleHistoryStorageService.WriteManufacturerFaultCodes(_connectionService.Vin, faultsToCache.Where(f => f.IsOemFaultCode).Select(f => f.Identifier));
-                await _vehicleHistoryStorageService.WriteFaultCodes(_connectionService.Vin, faultCodes, false);
+                await _vehicleHistoryStorageService.WriteManufacturerFaultCodes(_moduleService.Vin, faultsToCache.Where(f => f.IsOemFaultCode).Select(f => f.Identifier));
+                await _vehicleHistoryStorageService.WriteFaultCodes(_moduleService.Vin, faultCodes, false);
             }
 
             Client_FaultCodeReceived(protocol, new FaultCodeReceivedEventArgs { FaultCodes = faultCodes.ToList(), ModuleShortName = moduleShortName });
@@ -235,7 +235,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// group, and updates counts. The work runs on a thread-pool task, and since the method is
         /// async void, callers do not wait for it.
         /// </summary>
-        private async void Client_FaultCodeReceived(object sender, FaultCodeReceivedEventArgs e)
+        private async Task Client_FaultCodeReceived(object sender, FaultCodeReceivedEventArgs e)
         {
             var protocol = (IXvdsVehicleProtocol)sender;
 
@@ -276,10 +276,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
                         else
                         {
                             fi.Fault.Occurrences = compareFault.Occurrences;
-                            fi.Fault.LampStatus = compareFault.LampStatus;
-                            fi.Fault.Identifier = compareFault.Identifier;
+                            fi.Fault.LampStatus = compareFault.Status;
+                            fi.Fault.Identifier = compareFault.FaultId;
                             fi.Fault.Description = compareFault.Description;
-                            fi.Fault.Source = compareFault.Source;
+                            fi.Fault.Module = compareFault.Module;
                             fi.Fault.Table = compareFault.Table;
 
                             // Get the actual source name from the table, but don't overwrite what's set by the module if using a spoofer.
@@ -316,12 +316,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
                 // Activation together with repair lookup support allows up to 6 undefined
                 // parameters; otherwise the limit is 3.
-                var undefinedParametersLimit = _activationCodeManagerService.Activated && _repairConnectService.IsSupported ? 6 : 3;
+                var undefinedParametersLimit = _activationCodeManagerService.Activated && _repairConnectService.Connected ? 6 : 3;
 
                 var undefinedParameters = new List<UndefinedParameter>();
 
                 // Get the protocol device info so we can filter manufacturer faults from base faults.
-                var deviceInfo = _connectionService.GetDeviceInfo();
+                var deviceInfo = _connectionService.DeviceType;
 
                 // Loop through all faults that arrived...if the fault already exists in the model group, just update the necessary items
                 // otherwise, create a new model and carry on.
@@ -333,31 +333,31 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     var existing = allFaults.FirstOrDefault(f => f.Fault.Name == name && f.Description == f.Fault.Description);
                     if (existing != null)
                     {
-                        if(_undefinedParameterCount < undefinedParametersLimit && (_repairConnectService.IsSupported && string.IsNullOrEmpty(existing.Description)) && (existing.Fault.CauseDescription == "Undefined Parameter"))
+                        if(_undefinedParameterCount < undefinedParametersLimit && (_repairConnectService.Connected && string.IsNullOrEmpty(existing.Description)) && (existing.Fault.CauseDescription == "Undefined Parameter"))
                         {
-                            undefinedParameters.Add(existing.Fault.ToUndefinedParameter(_repairConnectService.IsSupported && _activationCodeManagerService.Activated));
+                            undefinedParameters.Add(existing.Fault.ToUndefinedParameter(_repairConnectService.Connected && _activationCodeManagerService.Activated));
                         }
 
                         fault.VehicleProtocol = protocol;
                         faultFormat.Build(fault, _repairConnectService.GetLookupItemForFault(protocol, existing.Fault.Name, existing.Fault.Description));
 
-                        protocol.IncrementFaultCodeUsage(fault.Code);
+                        protocol.IncrementFaultCodeUsage(fault.Id.Value);
 
                         existing.Fault.Occurrences = fault.Occurrences;
-                        existing.Fault.LampStatus = fault.LampStatus;
-                        existing.Fault.Identifier = fault.Identifier;
+                        existing.Fault.LampStatus = fault.Status;
+                        existing.Fault.Identifier = fault.FaultId;
                         existing.Fault.Description = fault.Description;
                         existing.Fault.Table = fault.Table;
-                        existing.Fault.TableIndex = fault.TableIndex;
-                        existing.Fault.Source = fault.Source;
+                        existing.Fault.TableIndex = fault.FaultIndex;
+                        existing.Fault.Module = fault.Module;
                         // This assumes every incoming fault matching an existing model carries a
                         // table.
                         existing.Fault.SourceName = fault.Table.Source.Name;
                         continue;
                     }
                     // Create a module model for the fault.
-                    var moduleModel = new ModuleModel(fault.ModuleName, fault.ModuleShortName, allFaultsExceptSent);
-                    var existingModule = _moduleModels.FirstOrDefault(m => m.ShortName == fault.ModuleShortName);
+                    var moduleModel = new ModuleModel(fault.Module.Name, fault.Module.ShortName, allFaultsExceptSent);
+                    var existingModule = _moduleModels.FirstOrDefault(m => m.ShortName == fault.Module.ShortName);
                     if (existingModule == null)
                     {
                         _moduleModels.Add(moduleModel);
@@ -374,12 +374,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     fault.VehicleProtocol = protocol;
                     faultFormat.Build(fault, _repairConnectService.GetLookupItemForFault(protocol, fault.Name, fault.Description));
 
-                    protocol.IncrementFaultCodeUsage(fault.Code);
+                    protocol.IncrementFaultCodeUsage(fault.Id.Value);
 
                     // IncludeInManufacturerList is used here to overwrite defaults with "whitelist" here...causes some manufacturer faults
                     // to not be placed into the manufacturer group (but logged by default).
                     var isOem = OemUtil.IsOemFaultCode(fault, IncludeInManufacturerList.LogAndShow) ||
-                                OemUtil.IsOemInterface(_connectionService.Interface) ||
+                                OemUtil.IsOemInterface(_connectionService.Rp1210Implementation) ||
                                 OemUtil.IsOemModuleFaultCode(existingModule.ShortName, fault);
 
 
@@ -404,9 +404,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     var modelForFault = new FaultModel(fault, fault.Description);
                     modelForFault.RepairConnectDiagnosticTroubleCode = _repairConnectService.GetLookupItemForFault(protocol, fault.Name, fault.Description);
 
-                    if (_undefinedParameterCount < undefinedParametersLimit && (_repairConnectService.IsSupported && string.IsNullOrEmpty(modelForFault.Description)) && (modelForFault.CauseDescription == "Undefined Parameter"))
+                    if (_undefinedParameterCount < undefinedParametersLimit && (_repairConnectService.Connected && string.IsNullOrEmpty(modelForFault.Description)) && (modelForFault.CauseDescription == "Undefined Parameter"))
                     {
-                        undefinedParameters.Add(fault.ToUndefinedParameter(_repairConnectService.IsSupported && _activationCodeManagerService.Activated));
+                        undefinedParameters.Add(fault.ToUndefinedParameter(_repairConnectService.Connected && _activationCodeManagerService.Activated));
                     }
                     modelForFault.CanClearIndividually = _canClearIndividualFaults;
                     modelForFault.CanClearAll = _canClearAllFaults;
@@ -429,7 +429,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                             existingGroup.SingleOccurrenceFaults.Add(modelForFault);
                     }
 
-                    if (_repairConnectService.IsSupported)
+                    if (_repairConnectService.Connected)
                     {
                         if (!isOem)
                         {
@@ -459,7 +459,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // No lookup is made while the count is zero.
                 var vehicleConfigurations = _undefinedParameterCount == 0
                     ? new VehicleConfiguration[] {}
-                    : _repairConnectService.FindConfigurations(_connectionService.Vin, _cachedUndefinedParameters);
+                    : _repairConnectService.DecodeVin(_moduleService.Vin);
                 
                 // Results are used only if exactly one configuration comes back per counted
                 // parameter. Any other number discards them all.
@@ -481,18 +481,18 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
                         // A fault is stale when its name no longer appears among the protocol's
                         // fault datapoints.
-                        var deletedFaults = faultClone?.Where(fg => !protocol.Datapoints.OfDataType(Constants.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
-                        var pendingFaults = pendingFaultClone?.Where(fg => !protocol.Datapoints.OfDataType(Constants.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
-                        var singleOccurenceFaults = singleOccurenceFaultClone?.Where(fg => !protocol.Datapoints.OfDataType(Constants.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
-                        var inactiveFaults = inactiveFaultClone?.Where(fg => !protocol.Datapoints.OfDataType(Constants.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
+                        var deletedFaults = faultClone?.Where(fg => !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
+                        var pendingFaults = pendingFaultClone?.Where(fg => !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
+                        var singleOccurenceFaults = singleOccurenceFaultClone?.Where(fg => !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
+                        var inactiveFaults = inactiveFaultClone?.Where(fg => !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
 
-                        if (deletedFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Constants.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
+                        if (deletedFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
                             faultGroup.Faults.RemoveAll(f => deletedFaults.Contains(f.Fault?.Name ?? ""));
 
-                        if (pendingFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Constants.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
+                        if (pendingFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
                             faultGroup.PendingFaults.RemoveAll(f => pendingFaults.Contains(f.Fault?.Name ?? ""));
                         
-                        if (singleOccurenceFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Constants.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
+                        if (singleOccurenceFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
                             faultGroup.SingleOccurrenceFaults.RemoveAll(f => singleOccurenceFaults.Contains(f.Fault?.Name ?? ""));
 
                         // Inactive faults are removed whenever they no longer appear, with no
@@ -536,10 +536,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
                         foreach (var fault in groupModel.Faults)
                         {
-                            if (OemUtil.IsOemFaultCode(fault.Fault) || fault.Fault.ModuleShortName == Oem ||
-                                OemUtil.IsTorlalorRapidRelayIgnitionControllerInterface(_moduleService, fault.Fault.Interface) ||
-                                OemUtil.IsOemFault(fault.Fault.ModuleShortName, fault.Fault.Spn.ToString(), fault.Fault.Fmi.ToString()) ||
-                                OemUtil.IsOemInterface(_connectionService.Interface))
+                            if (OemUtil.IsOemFaultCode(fault.Fault) || fault.Fault.Module.ShortName == Oem ||
+                                OemUtil.IsTorlalorRapidRelayIgnitionControllerInterface(_moduleService, fault.Fault.Module.Rp1210Name) ||
+                                OemUtil.IsOemFault(fault.Fault.Module.ShortName, fault.Fault.Spn.ToString(), fault.Fault.Fmi.ToString()) ||
+                                OemUtil.IsOemInterface(_connectionService.Rp1210Implementation))
                             {
                                 ownsFaults = true;
 
@@ -759,8 +759,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     {
                         if (!string.IsNullOrWhiteSpace(key.Description))
                             updated.AlertDescription = key.Description.CleanAlerts();
-                        else if (fault.Fault.Detail.HasText())
-                            updated.AlertDescription = fault.Fault.Detail.CleanAlerts();
+                        else if (fault.Fault.FmiDescription.Value.HasText())
+                            updated.AlertDescription = fault.Fault.FmiDescription.Value.CleanAlerts();
                     }
                     else
                     {

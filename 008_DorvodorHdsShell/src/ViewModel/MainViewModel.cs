@@ -44,6 +44,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             {
                 Menu<SummaryViewModel>(Strings.Summary),
                 Menu<LiveDataViewModel>(Strings.LiveData),
+                Menu<FaultsViewModel>(Strings.Faults),
                 Menu<LifeTripDataViewModel>(Strings.LifeTripData),
                 Menu<StatusIndicatorsViewModel>(Strings.StatusIndicators),
                 Menu<TestsViewModel>(Strings.Tests),

@@ -50,7 +50,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                                                                _faultModel = new FaultModel(_selectedFault);
                                                                if (_repairConnectService != null)
                                                                {
-                                                                   _repairConnectService.TryGetFault(_vehicleVin, _faultModel.Fault);
+                                                                   _repairConnectService.TryGetFault(_vehicleVin, _faultModel.RepairConnectFault);
                                                                    if (_faultModel.RepairConnectDiagnosticTroubleCode != null)
                                                                    {
                                                                        _faultModel.SystemType =

@@ -43,5 +43,20 @@ namespace Dorvodor.Xvds
         DateTime DataLogRangeStart { get; set; }
         DateTime DataLogRangeEnd { get; set; }
         int DataLogRange { get; }
+
+        /// <summary>The vehicle as its connected modules give it; null while none is connected.</summary>
+        IXvdsVehicleProtocol GetConnectedVehicleProtocol();
+        /// <summary>Reads the connected modules' fault groups in the background.</summary>
+        System.Threading.Tasks.Task QueryProtocolAsync();
+        bool IsProtocolQueryBusy { get; }
+        /// <summary>The active fault codes of the connected modules.</summary>
+        IList<IXvdsFaultCode> GetActiveVehicleFaults();
+        /// <summary>Clears the fault codes of every connected module that can clear them all.</summary>
+        bool ClearActiveVehicleFaults();
+        /// <summary>Clears one fault code of the module with the given short name.</summary>
+        bool ClearVehicleFaults(string moduleShortName, long faultId);
+        /// <summary>The fault code table of the named module.</summary>
+        IXvdsDataSource GetVehicleFaultCodeTable(IXvdsVehicleProtocol protocol, string moduleShortName);
+        FaultSuggestionManager FaultSuggestionManager { get; }
     }
 }

@@ -50,5 +50,17 @@ namespace Dorvodor.Xvds
         string GetCodeTips();
         bool UpdateAttributes();
         bool UpdateAttributesUndefined();
+
+        /// <summary>The module's short name with the code's SPN and FMI.</summary>
+        string Name { get; }
+        /// <summary>The fault group (fault code table) the code belongs to.</summary>
+        IXvdsDataSource Table { get; }
+        /// <summary>A code without a definition in the module's tables.</summary>
+        bool IsBaseFault { get; }
+        /// <summary>Whether the module clears this code on its own (individual clearing of active or inactive codes).</summary>
+        bool CanClear { get; }
+        IXvdsVehicleProtocol VehicleProtocol { get; set; }
+        int? SourceAddress { get; set; }
+        string SourceName { get; set; }
     }
 }

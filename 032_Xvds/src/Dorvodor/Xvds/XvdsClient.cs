@@ -359,6 +359,80 @@ namespace Dorvodor.Xvds
             }
         }
 
+        private XvdsVehicleProtocol vehicleProtocol;
+        private volatile bool protocolQueryBusy;
+        private readonly FaultSuggestionManager faultSuggestionManager = new FaultSuggestionManager();
+
+        public FaultSuggestionManager FaultSuggestionManager => this.faultSuggestionManager;
+
+        public bool IsProtocolQueryBusy => this.protocolQueryBusy;
+
+        private IList<IXvdsModule> ConnectedModules => this.Modules.Where(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected).ToList();
+
+        /// <summary>
+        /// A copy of the module's fault codes, taken under the list's lock.
+        /// </summary>
+        internal static IList<IXvdsFaultCode> CopyFaultCodes(IXvdsModule module)
+        {
+            var faultCodes = module.FaultCodes;
+            lock (faultCodes)
+            {
+                return faultCodes.ToList();
+            }
+        }
+
+        public IXvdsVehicleProtocol GetConnectedVehicleProtocol()
+        {
+            if (this.ConnectedModules.Count == 0)
+            {
+                return null;
+            }
+
+            return this.vehicleProtocol ?? (this.vehicleProtocol = new XvdsVehicleProtocol(() => this.ConnectedModules));
+        }
+
+        public System.Threading.Tasks.Task QueryProtocolAsync()
+        {
+            this.protocolQueryBusy = true;
+            return System.Threading.Tasks.Task.Run(() =>
+            {
+                try
+                {
+                    this.SubscribeFaultCodeGroups();
+                }
+                finally
+                {
+                    this.protocolQueryBusy = false;
+                }
+            });
+        }
+
+        public IList<IXvdsFaultCode> GetActiveVehicleFaults() => this.ConnectedModules.SelectMany(m => CopyFaultCodes(m).Where(f => f.IsActive)).ToList();
+
+        public bool ClearActiveVehicleFaults()
+        {
+            var cleared = true;
+            foreach (var module in this.ConnectedModules.Where(m => m.CanClearAllFaults))
+            {
+                cleared &= module.ClearFaultCodes();
+            }
+
+            return cleared;
+        }
+
+        public bool ClearVehicleFaults(string moduleShortName, long faultId)
+        {
+            var module = this.ConnectedModules.FirstOrDefault(m => m.ShortName == moduleShortName);
+            var faultCode = module == null ? null : CopyFaultCodes(module).FirstOrDefault(f => f.FaultId == faultId);
+            return faultCode != null && faultCode.Clear();
+        }
+
+        public IXvdsDataSource GetVehicleFaultCodeTable(IXvdsVehicleProtocol protocol, string moduleShortName)
+        {
+            var module = protocol?.Modules.FirstOrDefault(m => m.ShortName == moduleShortName);
+            return module == null ? null : CopyFaultCodes(module).Select(f => f.Table).FirstOrDefault();
+        }
+
         public void ClearCallbacks()
         {
             this.Api.ClearCallbacks();

@@ -1107,6 +1107,20 @@ namespace Dorvodor.Xvds
 			return (faultCode1 == faultCode2) == false;
 		}
 
+		public string Name => string.Format("{0} {1}-{2}", this.module.ShortName, this.spn.Value, this.fmi.Value);
+
+		public IXvdsDataSource Table => XvdsFaultCodeTable.Get(this.module, this.groupId);
+
+		public bool IsBaseFault => this.isDefined == false;
+
+		public bool CanClear => (this.module.FaultClearingSupport & (this.isActive ? FaultClearingSupport.IndividualActive : FaultClearingSupport.IndividualInactive)) != 0;
+
+		public IXvdsVehicleProtocol VehicleProtocol { get; set; }
+
+		public int? SourceAddress { get; set; }
+
+		public string SourceName { get; set; }
+
 		/// <summary>
 		/// The maximum length for CAN string values.
 		/// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Dorvodor.Xvds
 {
@@ -75,6 +76,15 @@ namespace Dorvodor.Xvds
             // 120 give "Speed : Max=120"; a null field yields an empty slot, since string.Format
             // writes null as empty.
             return string.Format("{0} : {1}={2}", this.descriptionField, this.nameField, this.valueField);
+        }
+
+        /// <summary>
+        /// The attribute's value as a number (occurrences, SPN, FMI); 0 when it is none.
+        /// </summary>
+        public static implicit operator int(FaultCodeAttribute attribute)
+        {
+            int result;
+            return int.TryParse(attribute.valueField, out result) ? result : 0;
         }
     }
 
@@ -158,6 +168,20 @@ namespace Dorvodor.Xvds
         {
             this.faultCode = faultCode;
         }
+
+        /// <summary>
+        /// Event data for a module's whole fault list (FaultCodes and ModuleShortName) rather than one fault code.
+        /// </summary>
+        public FaultCodeReceivedEventArgs()
+        {
+        }
+
+        /// <summary>
+        /// The fault codes now standing on the module named by ModuleShortName.
+        /// </summary>
+        public IList<IXvdsFaultCode> FaultCodes { get; set; }
+
+        public string ModuleShortName { get; set; }
 
         /// <summary>
         /// Gets the fault code.

@@ -172,5 +172,16 @@ namespace Dorvodor.Hds.Common.Services
 		/// Year, make and model of a vehicle, as far as its VIN tells them.
 		/// </summary>
 		Entities.VehicleInformation GetVehicleInformation(int? id, string vin);
+
+		/// <summary>
+		/// Writes fault codes read from the vehicle into its session, one component per module: as received
+		/// faults, or as scanned faults.
+		/// </summary>
+		System.Threading.Tasks.Task WriteFaultCodes(string vin, IEnumerable<Dorvodor.Xvds.IXvdsFaultCode> faultCodes, bool scanned);
+
+		/// <summary>
+		/// Writes manufacturer fault codes into the vehicle's session as received faults of the OEM component.
+		/// </summary>
+		System.Threading.Tasks.Task WriteManufacturerFaultCodes(string vin, IEnumerable<Dorvodor.Xvds.IXvdsFaultCode> faultCodes);
 	}
 }
