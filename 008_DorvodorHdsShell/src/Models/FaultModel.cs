@@ -410,7 +410,16 @@ namespace Dorvodor.Hds.Shell.Models
         /// </summary>
         public string AlertDescription { get; set; }
 
-        public System.Windows.Visibility Visibility { get; set; } = System.Windows.Visibility.Visible;
+        /// <summary>
+        /// Whether the fault is shown; kept as a flag, so the model loads where WPF does not.
+        /// </summary>
+        public System.Windows.Visibility Visibility
+        {
+            get { return _hidden ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible; }
+            set { _hidden = value != System.Windows.Visibility.Visible; }
+        }
+
+        private bool _hidden;
 
         public FaultModel Clone() => (FaultModel)MemberwiseClone();
     }

@@ -22,7 +22,10 @@ namespace Dorvodor.Hds.Shell.Models
 
         private RelayCommand executeAppCommand;
         private readonly List<OemManufacturerModel> manufacturers;
-        private readonly ImageSource icon;
+        /// <summary>
+        /// The icon (an ImageSource), held as an object so the model loads where WPF does not.
+        /// </summary>
+        private readonly object icon;
         private readonly string name;
         private bool appliesToConnectedVehicle;
         private readonly Execution executable;
@@ -44,7 +47,7 @@ namespace Dorvodor.Hds.Shell.Models
 
         public List<OemManufacturerModel> Manufacturers => manufacturers;
 
-        public ImageSource Icon => icon;
+        public ImageSource Icon => (ImageSource)icon;
 
         public bool DisconnectOnLaunch => application.DisconnectOnLaunch;
         public string ExePath => application.ExePath;

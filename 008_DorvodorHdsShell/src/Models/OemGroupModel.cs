@@ -18,7 +18,10 @@ namespace Dorvodor.Hds.Shell.Models
     {
         #region Fields
 
-        private readonly ImageSource icon;
+        /// <summary>
+        /// The icon (an ImageSource), held as an object so a group of faults loads where WPF does not.
+        /// </summary>
+        private readonly object icon;
 
         /// <summary>
         /// List of applications for this object
@@ -41,7 +44,7 @@ namespace Dorvodor.Hds.Shell.Models
 
         #region Properties
 
-        public ImageSource Icon => icon;
+        public ImageSource Icon => (ImageSource)icon;
         public int GroupId => groupId;
 
         /// <summary>
@@ -78,8 +81,9 @@ namespace Dorvodor.Hds.Shell.Models
         /// A group of a module's faults (no applications): active, pending, single-occurrence and inactive faults of
         /// one fault code table.
         /// </summary>
-        public OemGroupModel() : this(0, null, null, null, Enumerable.Empty<OemApplicationModel>())
+        public OemGroupModel()
         {
+            oemApplicationList = new List<OemApplicationModel>();
         }
 
         public ObservableCollection<FaultModel> Faults { get; set; } = new ObservableCollection<FaultModel>();

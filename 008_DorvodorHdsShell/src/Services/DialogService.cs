@@ -69,7 +69,12 @@ namespace Dorvodor.Hds.Shell.Services
         {
             if (!refresh || fault?.Module == null || !fault.Module.FaultCodes.ToList().Any(f => f.FaultId == fault.FaultId && f.IsActive))
                 return;
-            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new GalaSoft.MvvmLight.Messaging.DialogMessage(fault.IsEvent ? Strings.ClearEventFailed : Strings.ClearFaultFailed, null)
+            ShowClearFailed(fault.IsEvent ? Strings.ClearEventFailed : Strings.ClearFaultFailed);
+        }
+
+        private static void ShowClearFailed(string message)
+        {
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new GalaSoft.MvvmLight.Messaging.DialogMessage(message, null)
             {
                 Caption = Strings.ClearFaults, Button = MessageBoxButton.OK, Icon = MessageBoxImage.Information
             });

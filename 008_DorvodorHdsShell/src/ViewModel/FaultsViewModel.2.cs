@@ -95,29 +95,37 @@ namespace Dorvodor.Hds.Shell.ViewModel
         };
 
         /// <summary>
-        /// The work of the fault events, one after another: the module's fault codes go through the screen's
-        /// fault handling and are written to the vehicle's history.
+        /// The fault handling queued so far; each fault list is handled after the one before it.
         /// </summary>
         internal Task FaultTask => _faultTask;
 
         /// <summary>
-        /// A module reported a fault code: its fault codes as they now stand are handled after the work before them.
+        /// Queues a fault list for the screen's fault handling, then counts the faults again and, for a module's
+        /// fault event, writes its fault codes to the vehicle's history.
+        /// </summary>
+        private Task QueueFaultCodes(IXvdsVehicleProtocol protocol, FaultCodeReceivedEventArgs e, bool writeToHistory = false)
+        {
+            lock (_moduleModels)
+            {
+                return _faultTask = _faultTask.ContinueWith(async _ =>
+                {
+                    await Client_FaultCodeReceived(protocol, e);
+                    UpdateFaultCounts();
+                    if (writeToHistory)
+                        await _vehicleHistoryStorageService.WriteFaultCodes(_moduleService.Vin, e.FaultCodes, false);
+                }).Unwrap();
+            }
+        }
+
+        /// <summary>
+        /// A module reported a fault code: its fault codes as they now stand are queued.
         /// </summary>
         private void Module_FaultCodeReceived(object sender, FaultCodeReceivedEventArgs e)
         {
             var module = (IXvdsModule)sender;
-            lock (_moduleModels)
-            {
-                _faultTask = _faultTask.ContinueWith(async _ =>
-                {
-                    var protocol = _xvdsClient.GetConnectedVehicleProtocol();
-                    if (protocol == null)
-                        return;
-                    var faultCodes = _xvdsClient.GetActiveVehicleFaults().Where(f => f.Module == module).ToList();
-                    await Client_FaultCodeReceived(protocol, new FaultCodeReceivedEventArgs { FaultCodes = faultCodes, ModuleShortName = module.ShortName });
-                    await _vehicleHistoryStorageService.WriteFaultCodes(_moduleService.Vin, faultCodes, false);
-                }).Unwrap();
-            }
+            var protocol = _xvdsClient.GetConnectedVehicleProtocol();
+            if (protocol != null)
+                QueueFaultCodes(protocol, new FaultCodeReceivedEventArgs { FaultCodes = _xvdsClient.GetActiveVehicleFaults().Where(f => f.Module == module).ToList(), ModuleShortName = module.ShortName }, true);
         }
 
         /// <summary>

@@ -93,18 +93,16 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     // Active faults are fetched only when the client reports any. Otherwise an
                     // empty list goes through, which removes stale faults.
                     args.FaultCodes = GetClientFaultCount(protocol) > 0 ? _xvdsClient.GetActiveVehicleFaults().ToList() : new List<IXvdsFaultCode>();
-                    Client_FaultCodeReceived(protocol, args);
+                    QueueFaultCodes(protocol, args);
                     _moduleService.Populate();
                 }
 
                 UpdateFaultCounts();
                 
-                foreach (var moduleModel in _moduleModels)
+                // Every client module, as in ViewDeactivatedCommand: the module models are built on
+                // the fault task, after this. The handler is removed again in ViewDeactivatedCommand.
+                foreach (var module in _xvdsClient.Modules)
                 {
-                    var module = _xvdsClient.Modules.FirstOrDefault(mod => mod.ShortName == moduleModel.ShortName);
-                    // Every module model must have a matching client module, because the lookup
-                    // result is dereferenced directly. The handler is removed again in
-                    // ViewDeactivatedCommand.
                     module.FaultCodeReceived += Module_FaultCodeReceived;
                 }
                 UpdateFaultCounts();
@@ -124,7 +122,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // name is pushed through, so every existing fault is marked as removed.
                 _xvdsClient.ClearActiveVehicleFaults();
                 var protocol = _xvdsClient.GetConnectedVehicleProtocol();
-                Client_FaultCodeReceived(protocol, new FaultCodeReceivedEventArgs { FaultCodes = new List<IXvdsFaultCode>(), ModuleShortName = "N/A" });
+                QueueFaultCodes(protocol, new FaultCodeReceivedEventArgs { FaultCodes = new List<IXvdsFaultCode>(), ModuleShortName = "N/A" });
             }, () => CanClearAllFaults));
 
         public RelayCommand<FaultModel> ClearFaultCommand => _clearFaultCommand ?? (_clearFaultCommand = new RelayCommand<FaultModel>(
@@ -196,7 +194,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 await _vehicleHistoryStorageService.WriteFaultCodes(_moduleService.Vin, faultCodes, false);
             }
 
-            Client_FaultCodeReceived(protocol, new FaultCodeReceivedEventArgs { FaultCodes = faultCodes.ToList(), ModuleShortName = moduleShortName });
+            QueueFaultCodes(protocol, new FaultCodeReceivedEventArgs { FaultCodes = faultCodes.ToList(), ModuleShortName = moduleShortName });
             Debug.Print($"FaultsViewModel.ClearFaultCommand, About to call m_moduleService.Populate(), about to call UpdateFaultCounts");
             _moduleService.Populate();
             UpdateFaultCounts();

@@ -49,9 +49,9 @@ namespace Dorvodor.Xvds
         /// <summary>Reads the connected modules' fault groups in the background.</summary>
         System.Threading.Tasks.Task QueryProtocolAsync();
         bool IsProtocolQueryBusy { get; }
-        /// <summary>The active fault codes of the connected modules.</summary>
+        /// <summary>The fault codes of the active (connected) vehicle: its connected modules' fault codes.</summary>
         IList<IXvdsFaultCode> GetActiveVehicleFaults();
-        /// <summary>Clears the fault codes of every connected module that can clear them all.</summary>
+        /// <summary>Clears the connected vehicle's faults: those of every connected module that can clear them all.</summary>
         bool ClearActiveVehicleFaults();
         /// <summary>Clears one fault code of the module with the given short name.</summary>
         bool ClearVehicleFaults(string moduleShortName, long faultId);

@@ -407,7 +407,7 @@ namespace Dorvodor.Xvds
             });
         }
 
-        public IList<IXvdsFaultCode> GetActiveVehicleFaults() => this.ConnectedModules.SelectMany(m => CopyFaultCodes(m).Where(f => f.IsActive)).ToList();
+        public IList<IXvdsFaultCode> GetActiveVehicleFaults() => this.ConnectedModules.SelectMany(CopyFaultCodes).ToList();
 
         public bool ClearActiveVehicleFaults()
         {
