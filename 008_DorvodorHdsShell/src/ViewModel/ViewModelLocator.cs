@@ -60,6 +60,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public static LiveDataViewModel LiveDataViewModel => new LiveDataViewModel();
         public static LifeTripDataViewModel LifeTripDataViewModel => new LifeTripDataViewModel();
         public static SummaryViewModel SummaryViewModel => new SummaryViewModel();
+        public static FaultsViewModel FaultsViewModel => new FaultsViewModel();
         public static DescriptionViewModel DescriptionViewModel => new DescriptionViewModel();
         #region CodeTips ViewModel
         public static CodeTipsViewModel CodeTipsViewModel => new CodeTipsViewModel();
