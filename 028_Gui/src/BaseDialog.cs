@@ -21,6 +21,7 @@ internal class BaseDialog : Form, IDialogHost
         LayoutPanel = new TableLayoutPanel { Location = new System.Drawing.Point(12, 12), Size = new System.Drawing.Size(290, 160), ColumnCount = 1 };
         OkButton = new Button { Text = "OK", Location = new System.Drawing.Point(292, 184), DialogResult = DialogResult.OK };
         Controls.AddRange(new Control[] { LogoBox, LayoutPanel, OkButton });
+        OkButton.Click += (s, e) => { if (!Modal) Close(); }; // DialogResult alone closes only a modal dialog
         AcceptButton = OkButton;
         ClientSize = new System.Drawing.Size(384, 220);
         FormBorderStyle = FormBorderStyle.FixedDialog;

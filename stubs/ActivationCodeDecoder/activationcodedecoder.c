@@ -71,7 +71,7 @@ static int find(int32_t moduleId)
     return -1;
 }
 
-/* Opens the data file at path, or creates it for the product when there is none. */
+/* Opens the data file at path, or creates it for the product when there is none; every module it holds is unregistered and expired. */
 EXPORT int Initialize(int16_t productId, const uint16_t *path, const uint16_t *productName)
 {
     size_t n = 0;
@@ -100,6 +100,11 @@ EXPORT int Initialize(int16_t productId, const uint16_t *path, const uint16_t *p
     if (!ok) {
         dataPath[0] = 0;
         return FILE_CORRUPTED;
+    }
+    for (int i = 0; i < header.count; i++) { /* no code was ever applied: whatever the file says, evaluation with no uses left */
+        modules[i].status = STATUS_EVALUATION;
+        modules[i].maxEvaluationCount = 0;
+        if (modules[i].usageCount < 0) modules[i].usageCount = 0;
     }
     return SUCCESS;
 }

@@ -13,7 +13,7 @@ namespace Dorvodor.Registration.Gui.Tests
         public void Run_WalksThePagesToTheLoginRefusal()
         {
             var walk = new System.Collections.Generic.List<string>();
-            string loginAnswer = null, error = null;
+            string loginAnswer = null, error = null, loginEnabled = null;
             using (Display.Answer(form =>
             {
                 walk.Add(form.GetType().Name);
@@ -24,8 +24,12 @@ namespace Dorvodor.Registration.Gui.Tests
                         Display.Click(Display.All<NextArrow>(form).Single());
                         break;
                     case Forms.WizardViewLogin _:
+                        Button login = Display.One<Button>(form, "Login");
+                        loginEnabled = "" + login.Enabled;
                         Display.All<TextBox>(form).ElementAt(1).Text = "ann@fleet.example";
+                        loginEnabled += login.Enabled;
                         Display.All<TextBox>(form).ElementAt(2).Text = "secret";
+                        loginEnabled += login.Enabled;
                         Display.One<Button>(form, "Login").PerformClick();
                         loginAnswer = Display.All<Label>(form).Single(l => l.Text.StartsWith("The login")).Text + Display.One<Button>(form, "Next").Enabled;
                         Display.One<LinkLabel>(form, "Create an account").Links[0].Visited = false;
@@ -49,6 +53,7 @@ namespace Dorvodor.Registration.Gui.Tests
             }
 
             Assert.Equal(new[] { "FormWelcome", "FormLanguage", "WizardViewLogin", "BrowserDialog", "ErrorDialog" }, walk);
+            Assert.Equal("FalseFalseTrue", loginEnabled); // only with both the email and the password
             Assert.Equal("The login was refused.False", loginAnswer);
             Assert.Equal("Not registered", error);
         }
@@ -86,6 +91,12 @@ namespace Dorvodor.Registration.Gui.Tests
 
                 boxes[0].Text = "abc123-def456-ghi789";
                 Assert.Equal(new[] { "ABC123", "DEF456", "GHI789" }, boxes.Select(b => b.Text));
+                Assert.True(next.Enabled);
+
+                foreach (TextBox box in boxes) box.Text = string.Empty;
+                boxes[0].Focus();
+                foreach (char typed in "abc123def456ghi789") ((TextBox)form.ActiveControl).SelectedText = typed.ToString();
+                Assert.Equal(new[] { "ABC123", "DEF456", "GHI789" }, boxes.Select(b => b.Text.ToUpperInvariant()));
                 Assert.True(next.Enabled);
 
                 next.PerformClick();

@@ -42,6 +42,25 @@ namespace Dorvodor.Registration.Gui.Tests
         }
 
         [Fact]
+        public void UpdateSoftware_WhenSavingLocallyFails_SaysSoOnceAndLeavesNoFile()
+        {
+            string saved = Path.Combine(display.Folder, "saved", "DorvodorHds-2.0.exe"); // not served: 404
+            int asked = 0;
+            using (var form = new FormUpdateSoftware { AskUpgrade = (u, f) => new UpgradeAvailableResponse(false, false), AskSaveFileName = name => { asked++; return saved; } })
+            {
+                new SoftwareUpdatePresenter(form).CheckForUpdates(true);
+                Button(form, "Update").PerformClick();
+
+                Assert.True(Display.PumpUntil(() => Button(form, "OK").Visible), form.MessageText);
+                Display.PumpUntil(() => asked > 1, 1000);
+                Assert.Equal(1, asked);
+                Assert.Equal("The update could not be downloaded.", form.MessageText);
+                Assert.False(File.Exists(saved));
+                Button(form, "OK").PerformClick(); // closing it ends its presenter's part in later downloads
+            }
+        }
+
+        [Fact]
         public void UpgradeAvailable_UpgradeNowDoNotShowAgainAndRemindLater()
         {
             string[] answers = { "Upgrade now", "Don't show again", "Remind me later" };

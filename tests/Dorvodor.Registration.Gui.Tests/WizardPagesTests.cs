@@ -81,7 +81,8 @@ namespace Dorvodor.Registration.Gui.Tests
                 Assert.Equal("The licence could not be renewed.", Display.All<Label>(progress).First().Text);
                 Assert.True(Display.One<Button>(progress, "OK").Enabled);
                 Assert.Equal(DialogResult.None, form.DialogResult);
-                progress.Close();
+                Display.One<Button>(progress, "OK").PerformClick();
+                Assert.Empty(Application.OpenForms.OfType<ProgressDialog>());
             }
         }
 

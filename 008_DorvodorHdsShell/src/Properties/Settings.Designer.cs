@@ -433,6 +433,10 @@ namespace Dorvodor.Hds.Shell.Properties
 		}
 
 		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://update.vendor.example/Software.asmx")]
+		public string SoftwareUpdateServiceUrl => (string)this[nameof(SoftwareUpdateServiceUrl)];
+
+		[ApplicationScopedSetting]
 		[DefaultSettingValue("")]
 		[DebuggerNonUserCode]
 		public string M1NativeAccessId

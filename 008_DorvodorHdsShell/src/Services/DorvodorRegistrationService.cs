@@ -25,6 +25,7 @@ namespace Dorvodor.Hds.Shell.Services
         {
             RegistrationAccess.Initialize(applicationId, version);
             RegistrationWizard.Initialize(applicationId, version);
+            SoftwareUpdateAccess.Instance.Initialize(applicationId, version, Properties.Settings.Default.SoftwareUpdateServiceUrl);
         }
 
         public bool Run(ref ulong clientCode) => RegistrationWizard.Run(ref clientCode);

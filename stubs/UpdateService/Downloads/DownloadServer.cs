@@ -37,7 +37,7 @@ namespace UpdateDownloads
                 {
                     HttpListenerContext context;
                     try { context = this.listener.GetContext(); } catch { return; }
-                    ThreadPool.QueueUserWorkItem(_ => this.Serve(context));
+                    ThreadPool.QueueUserWorkItem(_ => { try { this.Serve(context); } catch (IOException) { context.Response.Abort(); } }); // a client that closed early ends only its own request
                 }
             }) { IsBackground = true }.Start();
         }

@@ -60,6 +60,7 @@ namespace Dorvodor.Registration.Api
 
             if (e.Error != null || e.Cancelled)
             {
+                File.Delete(this.DownloadFullPath); // no partial file
                 this.DownloadFailed?.Invoke(this, new StringEventArgs(e.Error?.Message ?? "Download cancelled."));
             }
             else

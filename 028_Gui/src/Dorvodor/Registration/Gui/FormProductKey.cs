@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows.Forms;
 using Dorvodor.Registration.Api;
 
@@ -47,8 +48,8 @@ namespace Dorvodor.Registration.Gui
         }
 
         /// <summary>
-        /// Spreads a key typed or pasted into any box over the three boxes; Next is enabled once the key is complete and
-        /// well formed, a key of other characters is refused.
+        /// Spreads a key over the three boxes when it overflows a box (typed on or pasted), the cursor staying after the
+        /// same character; Next is enabled once the key is complete and well formed, a key of other characters is refused.
         /// </summary>
         private void ProductKeyTextBox_TextChanged(object sender, System.EventArgs e)
         {
@@ -59,11 +60,17 @@ namespace Dorvodor.Registration.Gui
 
             _spreading = true;
             bool wellFormed = _codeEntryHelper.SetCode(ProductKey);
-            if (wellFormed)
+            var box = (TextBox)sender;
+            if (wellFormed && box.TextLength > 6)
             {
+                TextBox[] boxes = { _productKeyTextBox1, _productKeyTextBox2, _productKeyTextBox3 };
+                int typed = boxes.TakeWhile(b => b != box).Sum(b => b.Text.Count(char.IsLetterOrDigit)) + box.Text.Take(box.SelectionStart).Count(char.IsLetterOrDigit);
                 _productKeyTextBox1.Text = _codeEntryHelper.CodeSections[0];
                 _productKeyTextBox2.Text = _codeEntryHelper.CodeSections[1];
                 _productKeyTextBox3.Text = _codeEntryHelper.CodeSections[2];
+                box = boxes[System.Math.Min(typed / 6, 2)];
+                box.Focus();
+                box.SelectionStart = typed - System.Array.IndexOf(boxes, box) * 6;
             }
             _spreading = false;
 

@@ -113,7 +113,7 @@ namespace Dorvodor.Registration.Gui
         public void InformDownloadFailed()
         {
             _textBox1.Text = "The update could not be downloaded.";
-            _savedFileName = _installer == null ? null : AskSaveFileName(_installer.FileName);
+            _savedFileName = _installer == null || _savedFileName != null ? null : AskSaveFileName(_installer.FileName); // saving it locally failed too: stop
             if (_savedFileName != null)
             {
                 _textBox1.Text = "Saving the update to " + _savedFileName + "...";

@@ -28,6 +28,7 @@ namespace Dorvodor.Registration.Gui.Forms
         public WizardViewLogin()
         {
             _enterCharacter = '\r';
+            _emailInvalid = true;
             components = new System.ComponentModel.Container();
             lbSerial = new System.Windows.Forms.Label { Text = "Tool ID:", AutoSize = true };
             tbSerial = new System.Windows.Forms.TextBox { Text = Api.RegistrationAccess.ToolId, ReadOnly = true, Width = 200 };
@@ -36,7 +37,7 @@ namespace Dorvodor.Registration.Gui.Forms
             tbName = new System.Windows.Forms.TextBox { Width = 200 };
             lbPassword = new System.Windows.Forms.Label { Text = "Password:", AutoSize = true };
             tbPassword = new System.Windows.Forms.TextBox { Width = 200, UseSystemPasswordChar = true };
-            btnLogin = new System.Windows.Forms.Button { Text = "Login" };
+            btnLogin = new System.Windows.Forms.Button { Text = "Login", Enabled = false };
             controlBusyAnimationSignup = new ControlBusyAnimation { Size = new System.Drawing.Size(24, 24), Visible = false };
             lbComment = new System.Windows.Forms.Label { AutoSize = true, MaximumSize = new System.Drawing.Size(280, 0) };
             lbLine = new System.Windows.Forms.Label { AutoSize = true };
@@ -53,8 +54,9 @@ namespace Dorvodor.Registration.Gui.Forms
             {
                 _emailInvalid = !System.Text.RegularExpressions.Regex.IsMatch(tbName.Text.Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
                 toolTipEmail.SetToolTip(tbName, _emailInvalid ? "Enter the email of the account." : string.Empty);
-                btnLogin.Enabled = !_emailInvalid;
+                btnLogin.Enabled = !_emailInvalid && tbPassword.TextLength > 0;
             };
+            tbPassword.TextChanged += (s, e) => btnLogin.Enabled = !_emailInvalid && tbPassword.TextLength > 0;
             tbPassword.KeyPress += (s, e) =>
             {
                 if (e.KeyChar == _enterCharacter)

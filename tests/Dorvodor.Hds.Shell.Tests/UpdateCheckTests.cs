@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Dorvodor.Hds.Shell.Properties;
+using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Registration.Api;
+using Xunit;
+
+namespace Dorvodor.Hds.Shell.Tests
+{
+    /// <summary>
+    /// The update check as the shell's registration service sets it up, against the software-update stand-in (stubs/Registration).
+    /// </summary>
+    [Collection("Shell")]
+    public class UpdateCheckTests
+    {
+        static UpdateCheckTests()
+        {
+            TestContainer.Setup();
+        }
+
+        [Fact]
+        public void RegistrationServiceSetsUpTheUpdateCheck()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            using (var server = new RegistrationServer.RegistrationServer(prefix, Path.Combine(folder, "updates.xml"), folder))
+            {
+                server.Start();
+                Settings.Default["SoftwareUpdateServiceUrl"] = prefix + "Software.asmx";
+                ServiceLocator.GetService<IDorvodorRegistrationService>().Initialize(1, new Version(1, 0));
+
+                UpdateResults results = SoftwareUpdateAccess.Instance.CheckForUpdates(true);
+                Assert.Equal(UpdateResultCode.Success, results.ResultCode);
+                Assert.Equal(new Version(1, 1, 0, 0), results.Update.Version);
+            }
+        }
+    }
+}
