@@ -23,6 +23,7 @@ namespace Dorvodor.Hds.Shell
             base.OnStartup(e);
             DispatcherHelper.Initialize();
             ServiceLocator.RegisterServices();
+            SimpleIoc.GetInstance<IDorvodorRegistrationService>().Initialize(Shell.Properties.Settings.Default.RegistrationApplicationId, typeof(App).Assembly.GetName().Version);
             DialogService.Register(nameof(Caution), () => new Caution());
             DialogService.Register(nameof(OkCancelDialog), () => new OkCancelDialog());
             DialogService.Register(nameof(HyperlinkMessageView), () => new HyperlinkMessageView());

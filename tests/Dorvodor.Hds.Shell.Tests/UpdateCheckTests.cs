@@ -32,7 +32,7 @@ namespace Dorvodor.Hds.Shell.Tests
             {
                 server.Start();
                 Settings.Default["SoftwareUpdateServiceUrl"] = prefix + "Software.asmx";
-                ServiceLocator.GetService<IDorvodorRegistrationService>().Initialize(1, new Version(1, 0));
+                ServiceLocator.GetService<IDorvodorRegistrationService>().Initialize(Settings.Default.RegistrationApplicationId, new Version(1, 0)); // as App.OnStartup does, with the running version
 
                 UpdateResults results = SoftwareUpdateAccess.Instance.CheckForUpdates(true);
                 Assert.Equal(UpdateResultCode.Success, results.ResultCode);

@@ -437,6 +437,10 @@ namespace Dorvodor.Hds.Shell.Properties
 		public string SoftwareUpdateServiceUrl => (string)this[nameof(SoftwareUpdateServiceUrl)];
 
 		[ApplicationScopedSetting]
+		[DefaultSettingValue("1")]
+		public int RegistrationApplicationId => (int)this[nameof(RegistrationApplicationId)];
+
+		[ApplicationScopedSetting]
 		[DefaultSettingValue("")]
 		[DebuggerNonUserCode]
 		public string M1NativeAccessId
