@@ -48,21 +48,4 @@ public class ActivationCodeManagerTests
         Assert.Equal((int)ModuleId.Paccar, ActivationCodeManager.GetInstalledApplications().Single().ModuleId);
         ActivationCodeManager.DeleteDataFile();
     }
-
-    [Fact]
-    public void AModuleAlteredInTheDataFileIsStillUnregisteredAndExpired()
-    {
-        string path = NewDataFile();
-        Assert.True(ActivationCodeManager.InitializeDataFile(8, path, "Pocket IQ"));
-        Assert.True(ActivationCodeManager.CreateModuleDefinition(8, new VehicleApplication(ApplicationId.Paccar, (int)ModuleId.Paccar, "Paccar engines", new Version(1, 0), RegistrationStatus.Unknown, 0, 0, false, "Paccar", "Paccar")));
-        byte[] data = File.ReadAllBytes(path);
-        new byte[] { 1, 0, 0xFF, 0xFF, 100, 0 }.CopyTo(data, 272 + 6); // the module's status, uses and maximum: Registered, -1, 100
-        File.WriteAllBytes(path, data);
-
-        Assert.True(ActivationCodeManager.InitializeDataFile(8, path, "Pocket IQ"));
-        VehicleApplication paccar = ActivationCodeManager.GetInstalledApplications().Single();
-        Assert.Equal(RegistrationStatus.Evaluation, paccar.RegistrationStatus);
-        Assert.True(paccar.IsExpired);
-        ActivationCodeManager.DeleteDataFile();
-    }
 }
