@@ -32,7 +32,7 @@ namespace Dorvodor.Hds.Shell.Tests
 
             var vehicles = new VehicleHistoryVehicleViewModel();
             vehicles.ViewActivatedCommand.Execute(null);
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => vehicles.VehicleHistorySessionSummaryModels.Any(v => v.Vin == current.Vin), 5000));
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => vehicles.VehicleHistorySessionSummaryModels.ToArray().Any(v => v.Vin == current.Vin), 5000)); // a copy: the list is still being filled
             Assert.Single(vehicles.VehicleHistorySessionSummaryModels, v => v.Vin == current.Vin);
             vehicles.SelectedVehicle = vehicles.VehicleHistorySessionSummaryModels.Single(v => v.Vin == current.Vin);
             var session = vehicles.Sessions.First();
