@@ -175,7 +175,7 @@ namespace Dorvodor.Xvds.Tests
             Assert.True(module.FaultCodes.Single(f => f.FaultId == 190015).IsEvent);
 
             Assert.True(coolant.Clear());
-            Assert.DoesNotContain(coolant, module.FaultCodes);
+            Assert.DoesNotContain(module.FaultCodes.ToArray(), f => f.FaultId == 110000 && f.IsActive); // removed, or already reported again as inactive
             WaitFor(() => module.FaultCodes.Any(f => f.FaultId == 110000 && !f.IsActive));
             Assert.True(module.ClearFaultCodes());
             WaitFor(() => module.FaultCodes.Count > 0 && module.FaultCodes.All(f => !f.IsActive));
