@@ -269,15 +269,15 @@ class ModuleService : IModuleService, IDisposable
         return module != null && module.Id == id ? module : null;
     }
 
-    /// <summary>
-    /// Licensed only when the product registration says so.
-    /// </summary>
     public void Populate()
     {
         Vin = GetVin();
         VehicleId = GetVehicleId(Vin);
     }
 
+    /// <summary>
+    /// Licensed only when the product registration says so.
+    /// </summary>
     public bool IsLicensed => ServiceLocator.GetService<IDorvodorRegistrationService>().IsRegistered;
 
     public bool ProgramCalibrations(IXvdsModule module) => module.RunVehicleAppCommand(VehicleAppCommand.ProgramCalibrations, new StringBuilder()) == XvdsResult.Success;
