@@ -195,7 +195,7 @@ namespace Dorvodor.Hds.Shell.Services
             Messenger.Default.Send(next, ScreenChanged);
         }
 
-        private static void Execute(ViewModelBase viewModel, string commandName)
+        internal static void Execute(ViewModelBase viewModel, string commandName)
         {
             var command = viewModel?.GetType().GetProperty(commandName)?.GetValue(viewModel) as ICommand;
             if (command != null && command.CanExecute(null))

@@ -15,7 +15,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
 
 namespace Dorvodor.Hds.Shell.ViewModel
 {
@@ -81,8 +80,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// </summary>
         private static void OnPluginViewLoaded(object sender, RoutedEventArgs e)
         {
-            var context = ((FrameworkElement)sender).DataContext;
-            (context?.GetType().GetProperty("ViewActivatedCommand")?.GetValue(context) as ICommand)?.Execute(null);
+            NavigationService.Execute(((FrameworkElement)sender).DataContext as ViewModelBase, "ViewActivatedCommand");
         }
 
         /// <summary>
