@@ -118,8 +118,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
             // Only datapoints of the calibration type become tests.
             foreach (var datapoint in ((e as DatapointsArgs)?.Datapoints ?? new[] { e.Datapoint }).Where(d => d?.Category?.Type == XvdsCategoryType.Programmable))
             {
-                // The value shown is read from the module.
-                datapoint.UpdateAttributes(DatapointAttributes.All);
+                // The value shown is read from the module when the screen is shown; a received datapoint brings its own.
+                if (e is DatapointsArgs)
+                    datapoint.UpdateAttributes(DatapointAttributes.All);
                 TestModel.GetAsCalibrationModel(datapoint).DatapointModel.UpdateDatapointValue(datapoint);
                 var moduleModel = _moduleModels.FirstOrDefault(m => m.ShortName == module.ShortName);
                 // Tests are added only while the calibration panel is the active panel. In any
