@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Services;
@@ -24,19 +22,10 @@ namespace Dorvodor.Hds.Shell.Tests
             TestContainer.Setup();
         }
 
-        private static string FreePrefix()
-        {
-            var socket = new TcpListener(IPAddress.Loopback, 0);
-            socket.Start();
-            int port = ((IPEndPoint)socket.LocalEndpoint).Port;
-            socket.Stop();
-            return "http://127.0.0.1:" + port + "/";
-        }
-
         [Fact]
         public async Task TrialsScreenGetsNoTrialDaysAndOffersRegistration()
         {
-            using (var server = new CylatoServer.CylatoServer(FreePrefix(), Path.GetTempPath()))
+            using (var server = new CylatoServer.CylatoServer(TestContainer.FreePrefix(), Path.GetTempPath()))
             {
                 server.Start();
                 var trials = new TrialsViewModel(new CylatoWebService(server.Prefix));
@@ -50,7 +39,7 @@ namespace Dorvodor.Hds.Shell.Tests
                 Assert.True(trials.IsCloseWindow);
             }
 
-            var offline = new TrialsViewModel(new CylatoWebService(FreePrefix()));
+            var offline = new TrialsViewModel(new CylatoWebService(TestContainer.FreePrefix()));
             await offline.LoadTrialDaysAsync();
             Assert.Equal(Strings.TrialRequiresInternetConnection, offline.TrialStatus);
         }
@@ -61,19 +50,19 @@ namespace Dorvodor.Hds.Shell.Tests
             string reports = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             string report = Path.GetTempFileName();
             File.WriteAllText(report, "summary");
-            using (var server = new CylatoServer.CylatoServer(FreePrefix(), reports))
+            using (var server = new CylatoServer.CylatoServer(TestContainer.FreePrefix(), reports))
             {
                 server.Start();
                 Assert.True(new CylatoWebService(server.Prefix).UploadVehicleSummaryReport(report));
             }
             Assert.Equal("summary", File.ReadAllText(Path.Combine(reports, Path.GetFileName(report))));
-            Assert.False(new CylatoWebService(FreePrefix()).UploadVehicleSummaryReport(report));
+            Assert.False(new CylatoWebService(TestContainer.FreePrefix()).UploadVehicleSummaryReport(report));
         }
 
         [Fact]
         public void MirabexProductKeyIsInvalidAndNotReleased()
         {
-            using (var server = new MirabexServer.MirabexServer(FreePrefix()))
+            using (var server = new MirabexServer.MirabexServer(TestContainer.FreePrefix()))
             {
                 server.Start();
                 var mirabex = new MirabexWebService(server.Prefix);
@@ -82,7 +71,7 @@ namespace Dorvodor.Hds.Shell.Tests
                 Assert.Null(status.toolID);
                 Assert.False(mirabex.ReleaseProductKey("ABCDE-12345"));
             }
-            Assert.Null(new MirabexWebService(FreePrefix()).GetProductKeyStatus("ABCDE-12345"));
+            Assert.Null(new MirabexWebService(TestContainer.FreePrefix()).GetProductKeyStatus("ABCDE-12345"));
         }
 
         [Fact]
@@ -126,8 +115,8 @@ namespace Dorvodor.Hds.Shell.Tests
         public void FleetSeatIsNotVerifiedWhenTheServerCantBeReachedAndNoGraceIsLeft()
         {
             var settings = ServiceLocator.GetService<ISettingsService>();
-            Assert.False(new DorvodorFleetService(settings, FreePrefix() + "validate_standard.php").VerifyMachine());
-            Assert.False(new TelnezoFleetService(settings, FreePrefix() + "validate_lease.php").VerifyMachineAsync().Result);
+            Assert.False(new DorvodorFleetService(settings, TestContainer.FreePrefix() + "validate_standard.php").VerifyMachine());
+            Assert.False(new TelnezoFleetService(settings, TestContainer.FreePrefix() + "validate_lease.php").VerifyMachineAsync().Result);
         }
 
         [Fact]

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Properties;
@@ -26,10 +24,7 @@ namespace Dorvodor.Hds.Shell.Tests
         private static readonly Lazy<string> url = new Lazy<string>(() =>
         {
             TestContainer.Setup();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string root = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
+            string root = TestContainer.FreePrefix();
             RepairInfo.RepairInfoServer.Start(root);
             foreach (var name in new[] { "M1AuthServiceUrl", "M1AuthLinkServiceUrl", "M1DataServiceUrl", "RepairConnectServiceUrl" })
                 Settings.Default[name] = root;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Xml.Linq;
 using Dorvodor.Hds.Common;
@@ -28,15 +26,6 @@ namespace Dorvodor.Hds.Shell.Tests
     public class ReportTests : EngineTests
     {
         private ILogService log => ServiceLocator.GetService<ILogService>();
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
 
         private void Connect()
         {
@@ -91,8 +80,8 @@ namespace Dorvodor.Hds.Shell.Tests
             File.WriteAllText(Path.Combine(folder, "new.xml"), report);
             File.WriteAllText(Path.Combine(folder, "Uploaded", "old.xml"), report);
             File.SetLastWriteTime(Path.Combine(folder, "Uploaded", "old.xml"), DateTime.Now.AddDays(-61));
-            var summaryPort = FreePort();
-            var occPort = FreePort();
+            var summaryPort = TestContainer.FreePort();
+            var occPort = TestContainer.FreePort();
             var summaryServer = new VehicleSummaryServer(summaryPort);
             var occServer = new OccServer(occPort);
             summaryServer.Start();

@@ -38,6 +38,18 @@ namespace Dorvodor.Hds.Shell.Tests
                 done = true;
             }
         }
+
+        /// <summary>A free port on this machine's loopback, for a stand-in server.</summary>
+        public static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static string FreePrefix() => "http://127.0.0.1:" + FreePort() + "/";
     }
 
     /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using Dorvodor.Hds.Shell.Properties;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Registration.Api;
@@ -23,10 +21,7 @@ namespace Dorvodor.Hds.Shell.Tests
         [Fact]
         public void RegistrationServiceSetsUpTheUpdateCheck()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string prefix = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-            probe.Stop();
+            string prefix = TestContainer.FreePrefix();
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             using (var server = new RegistrationServer.RegistrationServer(prefix, Path.Combine(folder, "updates.xml"), folder))
             {
