@@ -33,17 +33,11 @@ namespace Dorvodor.Hds.Shell.Tests
             var m1 = ServiceLocator.GetService<IM1SettingsService>();
             m1.SecureGatewayUsername = "tech";
             m1.SecureGatewayPassword = "wrench42";
-            SetPaid(true);
+            RepairInfoAccount.SetPaid(true);
             return root;
         });
 
-        private static readonly Dictionary<string, DateTime> subscriptionEnds = (Dictionary<string, DateTime>)typeof(RepairInfo.RepairInfoServer).Assembly.GetType("RepairInfo.RestData").GetField("SubscriptionEnds").GetValue(null);
-        private static readonly DateTime ended = subscriptionEnds["ACC-1001"];
-
         public static string Url => url.Value;
-
-        /// <summary>Makes the stand-in's account paid (the tests' own code: the stand-in itself has only ended subscriptions) or ended again.</summary>
-        public static void SetPaid(bool paid) => subscriptionEnds["ACC-1001"] = paid ? DateTime.UtcNow.AddYears(1) : ended;
 
         /// <summary>The repair service with the 2019 Kestrel K900 identified through the qualifier cascade.</summary>
         public static IRepairConnectService RepairConnectWithVehicle()
@@ -188,7 +182,7 @@ namespace Dorvodor.Hds.Shell.Tests
         {
             var rc = RepairInfoStandIn.RepairConnectWithVehicle();
             rc.RepairConnectFault = RepairConnectFault.GetJ1939Fault(0, 190, 2);
-            RepairInfoStandIn.SetPaid(false);
+            RepairInfoAccount.SetPaid(false);
             try
             {
                 Assert.Empty(rc.GetComponents(rc.RepairConnectFault));
@@ -203,7 +197,7 @@ namespace Dorvodor.Hds.Shell.Tests
             }
             finally
             {
-                RepairInfoStandIn.SetPaid(true);
+                RepairInfoAccount.SetPaid(true);
             }
         }
 

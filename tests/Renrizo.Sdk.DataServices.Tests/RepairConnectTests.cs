@@ -18,9 +18,9 @@ namespace Renrizo.Sdk.DataServices.Tests
         readonly M1RepairConnectHttpClient client = new M1RepairConnectHttpClient();
         readonly List<TruckDiagnosticsTypes> types = new List<TruckDiagnosticsTypes> { TruckDiagnosticsTypes.Testing, TruckDiagnosticsTypes.Location };
 
-        public RepairConnectTests(RepairInfoFixture fixture) { f = fixture; RepairInfoFixture.SetPaid(true); }
+        public RepairConnectTests(RepairInfoFixture fixture) { f = fixture; RepairInfoAccount.SetPaid(true); }
 
-        public void Dispose() => RepairInfoFixture.SetPaid(false);
+        public void Dispose() => RepairInfoAccount.SetPaid(false);
 
         M1Response<M1VehicleConfigResponse> Decode(string vin) =>
             client.GetVehicleConfigTranslation(f.Endpoints[VehicleConfigTranslator], new M1VehicleConfigRequest(RepairInfoFixture.AccessId, vin, Countries.US, VehicleConfigSources.vin, VehicleConfigTargets.m1), f.Token);

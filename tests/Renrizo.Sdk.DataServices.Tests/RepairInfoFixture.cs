@@ -36,12 +36,6 @@ namespace Renrizo.Sdk.DataServices.Tests
 
         public Uri Uri(string id) => new Uri(Endpoints[id]);
 
-        static readonly Dictionary<string, DateTime> SubscriptionEnds = (Dictionary<string, DateTime>)typeof(RepairInfo.RepairInfoServer).Assembly.GetType("RepairInfo.RestData").GetField("SubscriptionEnds").GetValue(null);
-        static readonly DateTime Ended = SubscriptionEnds["ACC-1001"];
-
-        /// <summary>Makes the stand-in's account paid (the tests' own code: the stand-in itself has only ended subscriptions) or ended again.</summary>
-        public static void SetPaid(bool paid) => SubscriptionEnds["ACC-1001"] = paid ? DateTime.UtcNow.AddYears(1) : Ended;
-
         public void Dispose() => Server.Close();
     }
 
