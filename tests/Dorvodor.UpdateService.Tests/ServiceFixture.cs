@@ -88,11 +88,20 @@ namespace Dorvodor.UpdateService.Tests
             // (under Mono, the user agent too: processes run by mono are all named mono-sgen there).
             Thread.Sleep(1000);
             string bin = AppDomain.CurrentDomain.BaseDirectory;
-            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "DorvodorUpdateAgent.exe")}\" INSTALL App \"{path}\" \"{arguments}\"") { UseShellExecute = false };
+            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "DorvodorUpdateAgent.exe")}\" INSTALL App \"{path}\" \"{arguments}\"") { UseShellExecute = false, RedirectStandardOutput = true };
             using (Process requester = Process.Start(start))
             {
+                string said = requester.StandardOutput.ReadToEnd();
                 requester.WaitForExit();
+                lock (log) log.AppendLine("requester: " + said);
             }
+        }
+
+        /// <summary>Waits until the service's log holds the text; fails with the log after a minute.</summary>
+        public void WaitForLog(string text)
+        {
+            for (int i = 0; i < 600 && !Log.Contains(text); i++) Thread.Sleep(100);
+            if (!Log.Contains(text)) throw new TimeoutException("No \"" + text + "\" in the log:\n" + Log);
         }
 
         /// <summary>An installer database (compound file) with or without its \005DigitalSignature stream.</summary>

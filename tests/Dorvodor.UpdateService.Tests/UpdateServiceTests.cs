@@ -100,7 +100,7 @@ namespace Dorvodor.UpdateService.Tests
             File.Copy(Path.Combine(service.Folder, "served", "app.msi"), package);
 
             service.RequestInstall(package, "/i /qn");
-            while (service.Log.Contains("Saving installer settings") == false) Thread.Sleep(100);
+            service.WaitForLog("Saving installer settings");
             Thread.Sleep(500);
 
             var statuses = new BlockingCollection<Installer>();
@@ -118,7 +118,7 @@ namespace Dorvodor.UpdateService.Tests
             string package = Path.Combine(service.Folder, "served", "unsigned.msi");
 
             service.RequestInstall(package, "/i");
-            while (service.Log.Contains("Installer failed to verify") == false) Thread.Sleep(100);
+            service.WaitForLog("Installer failed to verify");
 
             var statuses = new BlockingCollection<Installer>();
             using (service.Connect(statuses, out Installer answer))
