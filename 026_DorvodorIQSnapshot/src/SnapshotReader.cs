@@ -98,7 +98,7 @@ namespace Dorvodor.IQ.Snapshot
         }
 
         /// <summary>
-        /// Timestamp of the first parameter in the snapshot recording.
+        /// Timestamp of the first parameter or fault in the snapshot recording.
         /// </summary>
         public int StartTimestamp
         {
@@ -106,9 +106,9 @@ namespace Dorvodor.IQ.Snapshot
             {
                 if (this.parameters.Count > 0)
                 {
-                    return this.parameters[0].Timestamp;
+                    return this.faults.Count > 0 ? Math.Min(this.parameters[0].Timestamp, this.faults[0].Timestamp) : this.parameters[0].Timestamp;
                 }
-                return 0;
+                return this.faults.Count > 0 ? this.faults[0].Timestamp : 0;
             }
         }
 
@@ -119,12 +119,16 @@ namespace Dorvodor.IQ.Snapshot
         {
             get
             {
+                int endTimestamp = this.StartTimestamp;
                 if (this.parameters.Count > 0)
                 {
-                    int startTimestamp = this.parameters[0].Timestamp;
-                    return this.parameters[this.parameters.Count - 1].Timestamp - startTimestamp;
+                    endTimestamp = this.parameters[this.parameters.Count - 1].Timestamp;
                 }
-                return 0;
+                if (this.faults.Count > 0)
+                {
+                    endTimestamp = Math.Max(endTimestamp, this.faults[this.faults.Count - 1].Timestamp);
+                }
+                return endTimestamp - this.StartTimestamp;
             }
         }
 

@@ -134,6 +134,21 @@ public class SnapshotTests
     }
 
     [Fact]
+    public void ARecordingOfFaultsAloneStartsAndEndsWithItsFaults()
+    {
+        string path = NewFile();
+        using (var recorder = NewRecorder(path))
+        {
+            recorder.Start();
+            recorder.RecordFault(new SnapshotFault(4, "Low oil pressure") { Module = engine });
+            recorder.RecordFault(new SnapshotFault(9, "Overspeed") { Module = engine });
+        }
+        var reader = new SnapshotReader();
+        reader.Load(path);
+        Assert.Equal((4, 5), (reader.StartTimestamp, reader.RecordingLength));
+    }
+
+    [Fact]
     public void PlaysBackEventsInTimeOrder()
     {
         var events = new List<string>();
