@@ -72,8 +72,16 @@ namespace Dorvodor.Hds.Shell.Tests
             var playback = ServiceLocator.GetService<IPlaybackService>();
             playback.Start(file);
             var faults = playback.GetSnapshotFaults();
+            var screen = new PlaybackFaultsViewModel(); // its refresh sorts through WPF: the counting is called as it calls it
+            screen.Modules.Add(new ModuleModel(playback.Modules[0]));
+            screen.Modules.Add(new ModuleModel(playback.Modules[1]));
+            var count = typeof(PlaybackFaultsViewModel).GetMethod("LoopThroughFaultsAndUpdateModuleList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            count.Invoke(screen, new object[] { faults });
+            count.Invoke(screen, new object[] { faults }); // a second refresh, after the placeholder rows
             playback.Stop();
             Assert.Equal(new[] { "1:Active", "0:Logged" }, faults.Select(f => f.UnitAddress + ":" + f.FaultStatus));
+            Assert.Equal(new[] { "Engine #1 0/1", "Module_LoadShedding 0/0", "Module_CylinderBalance 0/0", "Brakes 1/0" },
+                screen.Modules.Select(m => (m.Name ?? m.TranslationString) + " " + m.NumberOfCurrentFaults + "/" + m.NumberOfLoggedFaults));
         }
 
         [Fact]

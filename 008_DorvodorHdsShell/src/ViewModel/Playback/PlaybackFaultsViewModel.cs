@@ -4,6 +4,7 @@ using System.ComponentModel;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using System.Collections.Generic;
+using System.Linq;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
 using System.Windows.Data;
@@ -137,27 +138,13 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
                 module.NumberOfLoggedFaults = 0;
             }
 
-            // Modules are numbered via unit address, this gives us the current ModuleModel without doing a full search
+            // Each fault is counted against the row of its own module; the placeholder rows inserted
+            // below hold none. A fault whose module has no row is counted against the first module.
             if (faults != null)
             {
                 foreach (SnapshotFault fault in faults)
                 {
-                    int result = 0;
-                    int unitAddress;
-                    ModuleModel module;
-                    // The parsed unit address is used directly as the index into Modules. An
-                    // address of 5 needs at least six modules, or the indexer throws.
-                    if (int.TryParse(fault.UnitAddress, out result))
-                    {
-                        unitAddress = result;
-                        module = Modules[unitAddress];
-                    }
-                    else
-                    {
-                        // A unit address that does not parse as an integer is counted against the
-                        // first module.
-                        module = Modules[0];
-                    }
+                    ModuleModel module = Modules.FirstOrDefault(m => m.SnapshotModule == fault.Module) ?? Modules[0];
 
                     // Any status other than Active, Inactive or Logged is not counted at all.
                     switch (fault.FaultStatus)
