@@ -54,7 +54,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         }
 
         /// <summary>
-        /// Lists the group's applications by sub-group and runs the one chosen.
+        /// Lists the group's applications by sub-group and closes when one is chosen; the OEM applications screen runs it.
         /// </summary>
         private void ViewActivated()
         {
@@ -74,7 +74,6 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         private void OnExecuteApplication(object sender, OemApplicationModel application)
         {
-            OemAppsViewModel.Launch(application, _connectionService, _launchApplicationService);
             DialogResult = true;
             RaisePropertyChanged(nameof(DialogResult));
         }
