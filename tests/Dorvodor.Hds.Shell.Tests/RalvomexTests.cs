@@ -167,6 +167,20 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void OemAppsWindowEndsItsCheckWhenNoAgentAnswers()
+        {
+            using (var updates = new RalvomexOemAppUpdateService(Configured(), new OemApps(), new Log(), "no-agent"))
+            {
+                var viewModel = new RalvomexOemAppsViewModel(updates, Configured(), new Discovery());
+
+                viewModel.WindowActivatedCommand.Execute(null);
+
+                Assert.False(viewModel.CheckingForUpdates);
+                Assert.Equal(Strings.NoUpdatesAvailable, viewModel.CheckingForUpdatesStatus);
+            }
+        }
+
+        [Fact]
         public void SerialNumberIsRequiredAndClosingCancelsIt()
         {
             var dialog = new RalvomexSerialNumberViewModel { SerialNumber = "  " };

@@ -105,8 +105,13 @@ namespace Dorvodor.Hds.Shell.Services.Ralvomex
         /// </summary>
         public void CheckForUpdates()
         {
-            if (checKForUpdatesInProgress || oemUpdateCommunication == null)
+            if (checKForUpdatesInProgress)
             {
+                return;
+            }
+            if (oemUpdateCommunication == null)
+            {
+                CheckForUpdatesCompleted?.Invoke(this, EventArgs.Empty);
                 return;
             }
             checKForUpdatesInProgress = true;
