@@ -24,6 +24,7 @@ namespace Dorvodor.Hds.Shell
             DispatcherHelper.Initialize();
             ServiceLocator.RegisterServices();
             SimpleIoc.GetInstance<IDorvodorRegistrationService>().Initialize(Shell.Properties.Settings.Default.RegistrationApplicationId, typeof(App).Assembly.GetName().Version);
+            Services.Countly.CountlyService.Initialize(Shell.Properties.Settings.Default.CountlyServerUrl);
             DialogService.Register(nameof(Caution), () => new Caution());
             DialogService.Register(nameof(OkCancelDialog), () => new OkCancelDialog());
             DialogService.Register(nameof(HyperlinkMessageView), () => new HyperlinkMessageView());

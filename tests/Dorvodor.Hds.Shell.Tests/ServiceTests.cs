@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Hds.Shell.Services;
+using Dorvodor.Hds.Shell.Services.Countly;
 using Dorvodor.IQ.Snapshot;
 using Dorvodor.Xvds;
 using GalaSoft.MvvmLight.Ioc;
@@ -149,6 +151,25 @@ namespace Dorvodor.Hds.Shell.Tests
             WaitFor(() => states.Contains(ConnectVehicleState.None));
             Assert.Empty(client.Modules);
             Assert.Null(modules.Vin);
+        }
+
+        private class Analytics : ICountlyModuleTrackingService, ICountlyFordSecurityService
+        {
+            public List<ModuleModel> Modules;
+            public bool SecurityFailuresTracked;
+            public Task TrackAllModuleDataAsync(IEnumerable<ModuleModel> modules) { Modules = modules.ToList(); return Task.CompletedTask; }
+            public Task TrackFordSecurityFailures() { SecurityFailuresTracked = true; return Task.CompletedTask; }
+        }
+
+        [Fact]
+        public void ConnectHandsTheConnectedModulesToTheAnalytics()
+        {
+            var items = Scan();
+            var analytics = new Analytics();
+            new ConnectionService(client, modules, null, null, analytics, analytics).Connect(items);
+            WaitFor(() => client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected));
+            Assert.Equal(client.Modules, analytics.Modules.Select(m => m.Module));
+            Assert.True(analytics.SecurityFailuresTracked);
         }
 
         [Fact]

@@ -503,6 +503,10 @@ namespace Dorvodor.Hds.Shell.Properties
 		[DefaultSettingValue("https://occ-service.example/OCCAPI/SOAP/OCCDorvodor.asmx")]
 		public string OccServiceUrl => (string)this[nameof(OccServiceUrl)];
 
+		[ApplicationScopedSetting]
+		[DefaultSettingValue("https://analytics.example/")]
+		public string CountlyServerUrl => (string)this[nameof(CountlyServerUrl)];
+
 		[UserScopedSetting]
 		[DebuggerNonUserCode]
 		[DefaultSettingValue("")]

@@ -6,6 +6,7 @@ using Dorvodor.Hds.Shell.Models;
 using Dorvodor.Xvds;
 using Dorvodor.Hds.Common;
 using Dorvodor.Hds.Shell.Entities;
+using Dorvodor.Hds.Shell.Services.Countly;
 
 namespace Dorvodor.Hds.Shell.Services
 {
@@ -39,6 +40,12 @@ namespace Dorvodor.Hds.Shell.Services
         /// Summary report service object
         /// </summary>
         private readonly IVehicleSummaryReportService _vehicleSummaryReportService;
+
+        /// <summary>
+        /// Analytics of the connected modules and of their security-access failures
+        /// </summary>
+        private readonly ICountlyModuleTrackingService _countlyModuleTrackingService;
+        private readonly ICountlyFordSecurityService _countlyFordSecurityService;
 
         /// <summary>
         /// Contains the connection type last connected, 0 none, 1 ECM, 2 Single Host, 3 Multihost
@@ -127,12 +134,15 @@ namespace Dorvodor.Hds.Shell.Services
             set { _Rp1210Implementation = value; }
         }
 
-        public ConnectionService(IXvdsClient xvdsClient, IModuleService moduleService, ISettingsService settingsService, IGlobalUserSettings globalUserSettings)
+        public ConnectionService(IXvdsClient xvdsClient, IModuleService moduleService, ISettingsService settingsService, IGlobalUserSettings globalUserSettings,
+                                 ICountlyModuleTrackingService countlyModuleTrackingService, ICountlyFordSecurityService countlyFordSecurityService)
         {
             _xvdsClient = xvdsClient;
             _moduleService = moduleService;
             _settingsService = settingsService;
             _globalUserSettings = globalUserSettings;
+            _countlyModuleTrackingService = countlyModuleTrackingService;
+            _countlyFordSecurityService = countlyFordSecurityService;
             SessionId = Guid.NewGuid();
             ConnectionType = ConnectionType.Disconnected;
         }
@@ -185,6 +195,8 @@ namespace Dorvodor.Hds.Shell.Services
             _moduleService.Vin = _moduleService.GetVin();
             SetConnectionType(ConnectionType.Connected);
             SetState(ConnectVehicleState.Success, _xvdsClient.Modules);
+            _ = _countlyModuleTrackingService.TrackAllModuleDataAsync(_xvdsClient.Modules.Select(m => new ModuleModel(m, false)).ToList());
+            _ = _countlyFordSecurityService.TrackFordSecurityFailures();
         }
 
         public void BeginDisconnect()
