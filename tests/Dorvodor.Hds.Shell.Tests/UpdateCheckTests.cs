@@ -27,7 +27,7 @@ namespace Dorvodor.Hds.Shell.Tests
             {
                 server.Start();
                 Settings.Default["SoftwareUpdateServiceUrl"] = prefix + "Software.asmx";
-                ServiceLocator.GetService<IDorvodorRegistrationService>().Initialize(Settings.Default.RegistrationApplicationId, new Version(1, 0)); // as App.OnStartup does, with the running version
+                ServiceLocator.GetService<IDorvodorRegistrationService>().Initialize(Settings.Default.RegistrationApplicationId, typeof(Settings).Assembly.GetName().Version); // as App.OnStartup does, with the shell's own version
 
                 UpdateResults results = SoftwareUpdateAccess.Instance.CheckForUpdates(true);
                 Assert.Equal(UpdateResultCode.Success, results.ResultCode);
