@@ -40,6 +40,12 @@ namespace Dorvodor.Hds.Shell
             DialogService.Register(nameof(View.EnterCategoryNameView), () => new View.EnterCategoryNameView());
             DialogService.Register("PrintPreview", () => new PrintPreviewView());
             DialogService.Register("FaultDetails", () => new Window { Title = Dorvodor.Hds.Shell.Strings.Faults, Content = new FaultSubMenuViewModel(), SizeToContent = SizeToContent.WidthAndHeight });
+            SimpleIoc.GetInstance<IActivityLogService>().Initialize();
+            var settings = SimpleIoc.GetInstance<ISettingsService>();
+            System.EventHandler shareVehicleHistory = (s, a) => SimpleIoc.GetInstance<VehicleHistoryApi.Client.IVehicleHistoryHttpClient>()
+                .SetRequestMetadata(new VehicleHistoryApi.Client.RequestMetadata(null, (int)settings.SharingOption, settings.DomainGuid));
+            settings.Saved += shareVehicleHistory;
+            shareVehicleHistory(settings, System.EventArgs.Empty);
 
             var mainWindow = new MainWindow();
             MainWindow = mainWindow;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Dorvodor.Hds.Shell.Services;
 using Dorvodor.Hds.Shell.ViewModel;
+using GalaSoft.MvvmLight.Ioc;
 using Xunit;
 
 namespace Dorvodor.Hds.Shell.Tests
@@ -72,6 +73,41 @@ namespace Dorvodor.Hds.Shell.Tests
                 log.DeleteAllActivityLog(a);
                 log.DeleteAllActivityLog(b);
                 modules.Vin = before;
+            }
+        }
+
+        [Fact]
+        public void SavedReportsListTheVehiclesOnDiskAfterANewStartAndANewSession()
+        {
+            var modules = ServiceLocator.GetService<IModuleService>();
+            var started = ServiceLocator.GetService<IActivityLogService>();
+            var before = modules.Vin;
+            string a = "SNA" + Guid.NewGuid().ToString("N").Substring(0, 8), b = "SNB" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var client = ServiceLocator.GetService<Xvds.IXvdsClient>();
+            var storage = new VehicleHistoryStorageService(modules, client);
+            var log = new ActivityLogService(modules, null, client, null, null, storage, new RecordingService(client, modules, ServiceLocator.GetService<Common.Services.IDatapointService>()));
+            try
+            {
+                modules.Vin = a;
+                ServiceLocator.GetService<Common.Services.IVehicleHistoryStorageService>().CreateSession();
+                // A new start: a new activity log over the files on disk, initialised as App.OnStartup does.
+                SimpleIoc.Default.Unregister<IActivityLogService>();
+                SimpleIoc.Default.Register<IActivityLogService>(() => log);
+                log.Initialize();
+                var reports = new SavedReportsViewModel();
+                Assert.Contains(reports.VehicleHistoryModels, m => m.Vin == a);
+
+                modules.Vin = b;
+                storage.CreateSession(); // as on connect
+                Assert.Contains(reports.VehicleHistoryModels, m => m.Vin == b);
+            }
+            finally
+            {
+                log.DeleteAllActivityLog(a);
+                log.DeleteAllActivityLog(b);
+                modules.Vin = before;
+                SimpleIoc.Default.Unregister<IActivityLogService>();
+                SimpleIoc.Default.Register<IActivityLogService>(() => started);
             }
         }
     }

@@ -35,6 +35,7 @@ namespace Dorvodor.Hds.Shell.Tests
                 ServiceLocator.RegisterServices();
                 SimpleIoc.Default.Unregister<ISettingsService>();
                 SimpleIoc.Default.Register<ISettingsService>(() => null);
+                ServiceLocator.GetService<IActivityLogService>().Initialize();
                 done = true;
             }
         }
@@ -199,6 +200,28 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.Null(playback.GetParameter(atSeek[0].ParameterDetail, playback.StartTimestamp - 1));
             playback.Stop();
             Assert.True(playback.IsStopped);
+        }
+
+        [Fact]
+        public void RecordingIsLoggedInTheHistoryAndOpensFromIt()
+        {
+            var log = ServiceLocator.GetService<IActivityLogService>();
+            Connect();
+            var recording = ServiceLocator.GetService<IRecordingService>();
+            recording.StartRecording();
+            Thread.Sleep(2000);
+            recording.StopRecording();
+
+            var session = ServiceLocator.GetService<IVehicleHistoryStorageService>().GetCurrentSession();
+            var history = new ViewModel.ActivityLogViewModel { VehicleHistoryModel = log.VehicleHistoryModels.Single(m => m.Session == session.SessionId) };
+            history.ViewActivatedCommand.Execute(null);
+            var stop = history.ActivityLogItems.Last(e => e.ActivityLogType == ActivityLogType.StopRecording);
+            Assert.Equal(ActivityLogType.StartRecording, history.ActivityLogItems[history.ActivityLogItems.IndexOf(stop) - 1].ActivityLogType);
+            Assert.NotEqual("00:00:00", stop.RecordingDuration);
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            history.ShowRecordingCommand.Execute(stop);
+            Assert.True(playback.IsPlaying, "playing from the history");
+            playback.Stop();
         }
 
         [Fact]

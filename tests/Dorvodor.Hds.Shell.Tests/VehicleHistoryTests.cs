@@ -174,6 +174,11 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.Same(GuidForTokenExchangeResult.VehicleCodeNotFound, await exchange.ExchangeAsync("eA=="));
             await exchange.ExchangeAsync(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("tech@fleet.example")));
             Assert.Equal(sharing.UserGuid, exchange.GuidForTokenExchange.ToString());
+
+            // The start hands the client the sharing option and domain that the registration keeps in the settings.
+            client.SetRequestMetadata(new RequestMetadata(null, (int)sharing.SharingOption, sharing.DomainGuid));
+            await client.SendHttpPostAsync(new VehicleSessionDto { SessionIdentifier = "s2" }, "api/vehiclesessions/s2");
+            Assert.Equal(sharing.DomainGuid, server.LastRequestHeaders["DomainGuid"]);
         }
 
         [Fact]

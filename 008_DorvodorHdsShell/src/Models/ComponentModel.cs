@@ -17,6 +17,12 @@ namespace Dorvodor.Hds.Shell.Models
         private bool _moduleInitialized;
         private bool _programmingRequired;
 
+        public ComponentModel(IXvdsModule module, string name)
+        {
+            this._module = module;
+            this._name = name;
+        }
+
         public List<FaultModel> Faults
         {
             get => this._faults;

@@ -191,10 +191,11 @@ namespace Dorvodor.Hds.Shell.Services
         #endregion
 
         /// <summary>
-        /// The activity log is the vehicle history kept by the storage service (031): its events are passed on.
+        /// The activity log is the vehicle history kept by the storage service (031): its events are passed on,
+        /// and each recording's start and stop are logged.
         /// </summary>
         public ActivityLogService(IModuleService moduleService, IConnectionService connectionService, IXvdsClient xvdsClient,
-            IScanVehicleService scanVehicleService, ILogService logService, IVehicleHistoryStorageService storage)
+            IScanVehicleService scanVehicleService, ILogService logService, IVehicleHistoryStorageService storage, IRecordingService recordingService)
         {
             this.moduleService = moduleService;
             this.connectionService = connectionService;
@@ -209,6 +210,8 @@ namespace Dorvodor.Hds.Shell.Services
             storage.ClearFaultsAdded += (s, e) => clearFaultsAdded?.Invoke(this, e);
             storage.ScannedFaultsAdded += (s, e) => scannedFaultsAdded?.Invoke(this, e);
             storage.FaultAdded += (s, e) => faultAdded?.Invoke(this, e);
+            recordingService.RecordingStarted += (s, e) => AddStartRecording();
+            recordingService.RecordingStopped += (s, e) => AddStopRecording(System.IO.Path.GetFileName(recordingService.GetRecordingFileName()), DateTime.Now - recordingStart);
         }
 
         public void Initialize()

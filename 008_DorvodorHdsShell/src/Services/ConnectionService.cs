@@ -206,6 +206,7 @@ namespace Dorvodor.Hds.Shell.Services
             }
 
             _moduleService.Vin = null;
+            _moduleService.UnitNumber = null;
             SetConnectionType(ConnectionType.Disconnected);
         }
 

@@ -31,7 +31,7 @@ namespace Dorvodor.Hds.Shell.Services
             paths.IndexFileName = paths.IndexFileName ?? Path.Combine(folder, "ActivityLogIndex.xml");
             paths.SessionFiles = paths.SessionFiles ?? Path.Combine(folder, "Sessions");
             paths.VehicleReports = paths.VehicleReports ?? Path.Combine(folder, "Reports");
-            paths.VehicleRecordings = paths.VehicleRecordings ?? Path.Combine(folder, "Recordings");
+            paths.VehicleRecordings = paths.VehicleRecordings ?? Path.Combine(Paths.CommonApplicationData, "Recordings");
             Directory.CreateDirectory(paths.SessionFiles);
             storage = new VehicleHistoryStorage(paths);
         }
@@ -78,6 +78,7 @@ namespace Dorvodor.Hds.Shell.Services
             sessionVin = moduleService.Vin ?? string.Empty;
             storage.CreateSession(sessionVin, moduleService.UnitNumber, null, GetComponents());
             Raise(ComponentAdded);
+            Raise(ActivityLogIndexFileChanged);
         }
 
         public void AddFullReportData(string filename)

@@ -80,6 +80,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
             {
                 xvdsService.DatapointReceived -= OnDatapointReceived;
                 categoryModels.ForEach(c => c.Subscribe(datapointService, false));
+                ServiceLocator.GetService<IActivityLogService>().AddLifeTripData(modules.Select(m =>
+                    new Models.ComponentModel(m.Module, moduleService.GetModuleDescription(m.Module)) { TripData = m.Categories.SelectMany(c => c.Datapoints).ToList() }));
             });
             CategoryInViewCommand = new RelayCommand<Entities.CategoryModelEventArgs>(e => e.Category.Subscribe(datapointService, true));
             CategoryOutOfViewCommand = new RelayCommand<Entities.CategoryModelEventArgs>(e => e.Category.Subscribe(datapointService, false));

@@ -691,7 +691,10 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             _saveFileDialog = new SaveFileDialog { Filter = "CSV (*.csv)|*.csv", FileName = "DiagnosticReport.csv" };
             if (_saveFileDialog.ShowDialog() == DialogResult.OK)
+            {
                 WriteCsv(_saveFileDialog.FileName);
+                ServiceLocator.GetService<IActivityLogService>().AddFullReportData(_saveFileDialog.FileName);
+            }
         }
 
         /// <summary>
