@@ -218,6 +218,7 @@ namespace Dorvodor.Hds.Shell.Services
             }
 
             _moduleService.Vin = null;
+            _moduleService.UnitNumber = null;
             SetConnectionType(ConnectionType.Disconnected);
         }
 
