@@ -40,8 +40,9 @@ namespace RepairInfo
         {
             { "tech01", new { admin_synch_type_id = "2", admin_synch_id = "ACC-1001-U01", element_type_id = "7", element_type = "technician" } }
         };
-        // account -> subscription (expired; this stand-in never reports an active subscription)
-        public static readonly Dictionary<string, DateTime> SubscriptionEnds = new Dictionary<string, DateTime> { { "ACC-1001", new DateTime(2024, 6, 30, 0, 0, 0, DateTimeKind.Utc) } };
+        // account -> end of its subscription: the earliest date, which no clock is before, so every account is unpaid
+        // whatever the date (this stand-in never reports an active subscription)
+        public static readonly Dictionary<string, DateTime> SubscriptionEnds = new Dictionary<string, DateTime> { { "ACC-1001", DateTime.SpecifyKind(DateTime.MinValue, DateTimeKind.Utc) } };
         public static readonly HashSet<string> Oems = new HashSet<string> { "0x1A", "0x2B" };
 
         public static readonly string[] QualifierOrder = { "year", "make", "model", "engineName", "absName", "transmissionName" };
