@@ -74,6 +74,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 }
             });
             MessengerInstance.Register<NotificationMessage>(this, OnNotification);
+            MessengerInstance.Register<NotificationMessage<VehicleLookupOptions>>(this, m =>
+            {
+                if (m.Notification == NotificationTokens.VehicleLookupDialog)
+                    DispatcherHelper.CheckBeginInvokeOnUI(() => ShowVehicleLookup(m.Content));
+            });
             MessengerInstance.Register<MenuEnabledMessage>(this, m => MenuEnabled = m.MenuEnabled);
             MessengerInstance.Register<NavigationEnabledMessage>(this, m => NavigationEnabled = m.Enabled);
             MessengerInstance.Register<object>(this, true, m =>
@@ -101,7 +106,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             reportModuleService.VinChanged += (s, e) => vehicleSummaryReportService.VinEntered = !string.IsNullOrEmpty(reportModuleService.Vin);
             vehicleSummaryReportService.HealthReportGenerated += (s, path) => ServiceLocator.GetService<IHealthReportGenerator>().GenerateHealthReportPdf(System.IO.File.ReadAllText(path), System.IO.Path.ChangeExtension(path, ".pdf"), "Vehicle Health Report");
             ServiceLocator.GetService<IVehicleSummaryReportUploadService>().Start();
-            ShellViewController.ViewsChanged += (s, e) => ShellView = ShellViewController.GetEntriesOpen().LastOrDefault()?.View;
+            ShellViewController.ViewsChanged += (s, e) => ShellView = ShellViewController.GetEntriesOpen().Select(p => p.View).LastOrDefault(v => !(v is Window));
         }
 
         public MainToolbarViewModel MainToolbarViewModel { get; }
@@ -181,6 +186,41 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     navigationService.GetPreviousScreen();
                     break;
             }
+        }
+
+        /// <summary>
+        /// Opens the vehicle lookup window on the vehicle id page, its view model set from the options and its lists
+        /// filled once for this opening; the window and the page close together, and the page closes once the lookup
+        /// has identified the vehicle or fault.
+        /// </summary>
+        private static void ShowVehicleLookup(VehicleLookupOptions options)
+        {
+            var lookup = new VehicleLookupViewModel
+            {
+                Callback = identified =>
+                {
+                    if (identified)
+                        DispatcherHelper.UIDispatcher.BeginInvoke(new Action(() => ShellViewController.CloseView(PageKey.VehicleId)));
+                    options.Callback?.Invoke(identified);
+                },
+                ShowFaultLookup = options.ShowFaultLookup,
+                VehicleQualifyingOptions = options.VehicleQualifyingOptions,
+                VehicleHistoryDisconnectedVin = options.VehicleHistoryDisconnectedVin
+            };
+            lookup.Initialize();
+            var window = new View.VehicleId { DataContext = lookup, Owner = Application.Current.MainWindow };
+            var closed = false;
+            EventHandler pageClosed = null;
+            pageClosed = (s, e) =>
+            {
+                if (ShellViewController.GetEntriesOpen().Any(p => p.Key == PageKey.VehicleId)) return;
+                ShellViewController.ViewsChanged -= pageClosed;
+                if (!closed) window.Close();
+            };
+            window.Closed += (s, e) => { closed = true; ShellViewController.CloseView(PageKey.VehicleId); };
+            ShellViewController.ShowView(PageKey.VehicleId, window);
+            ShellViewController.ViewsChanged += pageClosed;
+            window.Show();
         }
 
         private void OnConnectVehicleStateChanged(ConnectVehicleState state)

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Shell.Entities;
 
 namespace Dorvodor.Hds.Shell.ViewModel
@@ -45,6 +46,20 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         public RelayCommand ShowFaultDetailsCommand => _showFaultDetailsCommand ?? (_showFaultDetailsCommand = new RelayCommand(() =>
                                                            {
+                                                               // The repair service finds the fault only for an identified
+                                                               // vehicle: without one the vehicle lookup is opened first, with
+                                                               // the VIN from vehicle history, and the details follow once it
+                                                               // has identified the vehicle.
+                                                               if (_repairConnectService != null && _repairConnectService.IdentifiedM1VehicleDetails == null)
+                                                               {
+                                                                   MessengerInstance.Send(new NotificationMessage<VehicleLookupOptions>(new VehicleLookupOptions
+                                                                   {
+                                                                       Callback = identified => { if (identified) ShowFaultDetailsCommand.Execute(null); },
+                                                                       VehicleQualifyingOptions = new VehicleQualifyingOptions(),
+                                                                       VehicleHistoryDisconnectedVin = _vehicleVin
+                                                                   }, NotificationTokens.VehicleLookupDialog));
+                                                                   return;
+                                                               }
                                                                // A fresh model is built from the selected history
                                                                // fault each time the details are shown.
                                                                _faultModel = new FaultModel(_selectedFault);

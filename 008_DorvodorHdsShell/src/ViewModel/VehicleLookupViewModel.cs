@@ -982,8 +982,6 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         public void ExecuteViewActivatedCommand(object sender)
         {
-            Initialize();
-
             // Obtain the reference to the current view.
             var returnView = sender as VehicleId;
 
@@ -1087,8 +1085,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 _svcScanVehicle.HasInvalidVIN = false;
             }
 
-            // List handlers are removed whatever the sender was, as activation's Initialize added
-            // them whatever the sender was.
+            // List handlers are removed whatever the sender was, but Initialize is what added
+            // them. Deactivating without a matching Initialize removes handlers that were never
+            // added.
             if(_svcScanVehicle.NonDtcCommunications)
             {
                 RemoveHandlersFromDtcSelectorLists();
