@@ -164,25 +164,38 @@ namespace Dorvodor.UpdateService
             this.SendStatus(installer);
             Log.WriteLine("Told Application we are about to install.");
 
-            foreach(var server in servers.ToArray())
+            Server[] connected;
+            lock (this.servers)
+            {
+                connected = this.servers.ToArray();
+            }
+
+            foreach(var server in connected)
             {
                 Log.WriteLine("Waiting for Server's client to close.");
                 if (server.Client != null && server.Client.ProcessName.Equals(UserAgentProcessName) == false && server.Client.HasExited == false)
                 {
                     Log.WriteLine($"Server has a client that is still open: {server.Client.ProcessName}: {server.Client.Id}");
-                    if (server.Client.WaitForExit(DownloadTimeout) == false)
+                    try
                     {
-                        server.Client.CloseMainWindow();
-
                         if (server.Client.WaitForExit(DownloadTimeout) == false)
                         {
-                            server.Client.Kill();
+                            server.Client.CloseMainWindow();
 
                             if (server.Client.WaitForExit(DownloadTimeout) == false)
                             {
-                                Log.WriteError("Waited for client " + server.Client.ProcessName + " to exit, and after 3 attempts it is still open.");
+                                server.Client.Kill();
+
+                                if (server.Client.WaitForExit(DownloadTimeout) == false)
+                                {
+                                    Log.WriteError("Waited for client " + server.Client.ProcessName + " to exit, and after 3 attempts it is still open.");
+                                }
                             }
                         }
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        Log.WriteLine("The client has ended.");
                     }
                 }
             }
@@ -460,7 +473,11 @@ namespace Dorvodor.UpdateService
 
         private void WebClient_DownloadProgressChanged(Object sender, DownloadProgressChangedEventArgs e)
         {
-            this.installer.Status = InstallerStatus.Downloading;
+            if (this.installer.Status != InstallerStatus.Downloading)
+            {
+                return;
+            }
+
             this.installer.BytesDownloaded = e.BytesReceived;
             this.installer.DownloadSize = e.TotalBytesToReceive;
             this.SendStatus(this.installer);
