@@ -96,6 +96,11 @@ namespace Dorvodor.Registration.Api
 
         private void InstallerClient_StatusChanged(object sender, ServiceInstaller e)
         {
+            if (e.Url != this.installer?.SourceLocation.AbsoluteUri)
+            {
+                return;
+            }
+
             this.status = e.Status;
 
             switch (e.Status)
