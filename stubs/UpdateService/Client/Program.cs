@@ -18,7 +18,7 @@ namespace UpdateClient
             EventHandler<Installer> print = (sender, e) =>
             {
                 Console.WriteLine("{0} {1} {2} of {3} {4}", e.Status, e.Name, e.BytesDownloaded, e.DownloadSize, e.Error);
-                if (e.Status == InstallerStatus.Installing || e.Status == InstallerStatus.InstallFailed || e.Status == InstallerStatus.NoUserAgent) done.Set();
+                if (args.Length > 2 && e.DownloadPath == args[2] && (e.Status == InstallerStatus.Installing || e.Status == InstallerStatus.InstallFailed || e.Status == InstallerStatus.NoUserAgent)) done.Set();
             };
 
             if (args.Length == 0)
