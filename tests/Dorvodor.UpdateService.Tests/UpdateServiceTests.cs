@@ -1,3 +1,4 @@
+using Dorvodor.Registration.Api;
 using Dorvodor.UpdateService.Common;
 using Microsoft.Win32;
 using System;
@@ -46,6 +47,44 @@ namespace Dorvodor.UpdateService.Tests
                 Assert.Equal(100000, service.WaitFor(other, e => e.Status == InstallerStatus.Downloading && e.BytesDownloaded > 0).DownloadSize);
                 Assert.Equal(InstallerStatus.Downloaded, service.WaitFor(mine, e => e.Status != InstallerStatus.Downloading).Status);
                 Assert.Equal(100000, new FileInfo(target).Length);
+            }
+        }
+
+        [Fact]
+        public void AFinishedDownloadKeepsItsFinalStatus()
+        {
+            File.WriteAllBytes(Path.Combine(service.Folder, "served", "large.msi"), new byte[30000000]);
+            var statuses = new BlockingCollection<Installer>();
+            using (var client = service.Connect(statuses, out _))
+            {
+                client.Download(new Installer("Large", service.Url("large.msi")) { DownloadPath = Path.Combine(service.Folder, "download", "large.msi") });
+                Assert.Equal(InstallerStatus.Downloaded, service.WaitFor(statuses, e => e.Status != InstallerStatus.Downloading).Status);
+                Thread.Sleep(1000);
+                Assert.DoesNotContain(statuses.ToArray(), e => e.Status == InstallerStatus.Downloading);
+            }
+        }
+
+        [Fact]
+        public void UpdateTakesOnlyTheStatusOfItsOwnInstaller()
+        {
+            // The service tells each client on connecting of the last installer: here another one, whose download failed.
+            var statuses = new BlockingCollection<Installer>();
+            using (var client = service.Connect(statuses, out _))
+            {
+                client.Download(new Installer("Other", service.Url("missing.msi")) { DownloadPath = Path.Combine(service.Folder, "other", "missing.msi") });
+                service.WaitFor(statuses, e => e.Status == InstallerStatus.DownloadFailed);
+            }
+
+            var events = new BlockingCollection<string>();
+            string folder = Path.Combine(service.Folder, "update");
+            using (Update update = Update.Instance)
+            {
+                update.SoftwareInstallReady += (s, e) => events.Add("ready " + File.Exists(Path.Combine(folder, "app.msi")));
+                update.SoftwareDownloadFailed += (s, e) => events.Add("failed " + e.Message);
+                update.StartDownload(new Registration.Api.Model.Installer("App 1.1", new Uri(service.Url("app.msi")), new Version(1, 1), false), folder);
+
+                Assert.True(events.TryTake(out string first, 20000), "No event:\n" + service.Log);
+                Assert.Equal("ready True", first);
             }
         }
 
