@@ -148,6 +148,8 @@ namespace Dorvodor.UpdateService.Tests
                 Assert.Equal(InstallerStatus.Installed, service.WaitFor(statuses, e => e.Status != InstallerStatus.Installing).Status);
             }
             Assert.Contains("/i /qn " + package, File.ReadAllText(Path.Combine(service.Folder, "msiexec.log")));
+            // The service sends the result before it writes it into its settings file.
+            for (int i = 0; i < 50 && !File.ReadAllText(service.InstallerSettings).Contains("<Status>Installed</Status>"); i++) Thread.Sleep(100);
             Assert.Contains("<Status>Installed</Status>", File.ReadAllText(service.InstallerSettings));
         }
 
