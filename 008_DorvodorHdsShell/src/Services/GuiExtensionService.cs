@@ -310,7 +310,9 @@ namespace Dorvodor.Hds.Shell.Services
             TestStarting?.Invoke(this, EventArgs.Empty);
             _readWriteDatapoint = datapoint;
             _currentView = null;
+            _currentPlugin = null; // a new plugin for this test, also while an ended test's one is still being disposed (EndTest)
             _testRunning = true;
+            datapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived; // that one's handler may still be on the module
             datapoint.Module.GeneralMessageReceived += OnGeneralMessageReceived;
             TestStarted?.Invoke(this, EventArgs.Empty);
             Task.Run(() =>
@@ -359,7 +361,7 @@ namespace Dorvodor.Hds.Shell.Services
         /// </summary>
         private void OnGeneralMessageReceived(object sender, GeneralMessageReceivedEventArgs e)
         {
-            DispatcherHelper.UIDispatcher.Invoke((Delegate)(Action)(() => ParseGeneralMessage(e))); // the Delegate form: the one Mono has as well
+            DispatcherHelper.UIDispatcher.Invoke((Delegate)(Action)(() => ParseGeneralMessage(e))); // Mono 6.8 throws NotImplementedException for this form (as for the Action one)
         }
 
         /// <summary>
@@ -412,16 +414,23 @@ namespace Dorvodor.Hds.Shell.Services
             }
 
             TestEnding?.Invoke(this, EventArgs.Empty);
-            if (_readWriteDatapoint != null)
-            {
-                _readWriteDatapoint.Module.GeneralMessageReceived -= OnGeneralMessageReceived;
-            }
 
             // The plugin contract: the host disposes the plugin when its test ends, which cleans up its view models and
-            // preconditions; the next test starts a new one.
+            // preconditions; the next test starts a new one. A cleanup may wait for the module's reply (017's automatic
+            // injector cutout), which comes as a module message through the UI thread: so the plugin is disposed on a
+            // task of its own and gets the module's messages until it is done.
             var plugin = _currentPlugin;
-            _currentPlugin = null;
-            DispatcherHelper.CheckBeginInvokeOnUI(() => plugin?.Dispose());
+            var module = _readWriteDatapoint?.Module;
+            Task.Run(() =>
+            {
+                plugin?.Dispose();
+                if (module != null && (!_testRunning || _readWriteDatapoint.Module != module))
+                {
+                    module.GeneralMessageReceived -= OnGeneralMessageReceived;
+                }
+
+                Interlocked.CompareExchange(ref _currentPlugin, null, plugin);
+            });
             TestEnded?.Invoke(this, EventArgs.Empty);
         }
 
