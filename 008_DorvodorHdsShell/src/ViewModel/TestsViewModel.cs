@@ -189,19 +189,20 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private async void ExecuteTest(TestModel testModel)
         {
             var recordingService = ServiceLocator.Current.GetInstance<IRecordingService>();
-            // Recording starts automatically only if it is not already running, the test allows
-            // recording, and the test VIN is blank, the connected VIN is blank, or the two VINs
-            // match.
-            if (recordingService.IsRecording == false
-            && testModel.CanBeRecorded
-            && (string.IsNullOrWhiteSpace(testModel.Vin) || string.IsNullOrWhiteSpace(_moduleService.Vin) || _moduleService.Vin == testModel.Vin))
-                recordingService.StartRecording(StartRecordingReason.Test);
 
             // Tests are matched to client tests by name, and only the first match is run.
             foreach (var test in _xvdsClient.Tests)
             {
                 if (test.Name == testModel.Name)
                 {
+                    // Recording starts automatically only if it is not already running, the test allows
+                    // recording, and the test VIN is blank, the connected VIN is blank, or the two VINs
+                    // match.
+                    if (recordingService.IsRecording == false
+                    && testModel.CanBeRecorded
+                    && (string.IsNullOrWhiteSpace(testModel.Vin) || string.IsNullOrWhiteSpace(_moduleService.Vin) || _moduleService.Vin == testModel.Vin))
+                        recordingService.StartRecording(StartRecordingReason.Test);
+
                     if(DisplayPlugin == false)
                     {
                         _guiExtensionService.ExecuteTest(test);
