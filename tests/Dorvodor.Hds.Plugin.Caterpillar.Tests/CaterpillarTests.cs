@@ -19,6 +19,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.Tests
             var vm = new InjectorActuatorPressureViewModel { Module = car.Module.Object };
             vm.ParseMessage(M("201§203§9§10§11§12§13§0§a§b§c§d§e"));
             Assert.Equal(new[] { "Datapoint 10", "Datapoint 11", "Datapoint 12", "Datapoint 13" }, vm.ParameterList.Datapoints.Select(d => d.Description));
+            Assert.Equal(new uint[] { 10, 11, 12, 13 }, ((System.Collections.Generic.IEnumerable<Xvds.IXvdsDatapoint>)Ui.Datapoints.Last("SubscribeDatapoints")[1]).Select(d => d.Id)); // the engine's values asked for
             vm.StepUpCommand.Execute(null);
             Assert.False(vm.StepUpEnabled || vm.StepDownEnabled);
             vm.ParseMessage(M("206"));

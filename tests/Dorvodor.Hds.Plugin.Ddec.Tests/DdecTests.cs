@@ -68,6 +68,7 @@ namespace Dorvodor.Hds.Plugin.Ddec.Tests
             var vm = (PluginViewModelBase)Activator.CreateInstance(typeof(AnalogTestViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Ddec.ViewModel.EGRValveTestViewModel"));
             vm.Module = car.Module.Object;
             vm.ParseMessage(M("201§693§9§77"));
+            Assert.Equal(new uint[] { 77 }, ((System.Collections.Generic.IEnumerable<Xvds.IXvdsDatapoint>)Ui.Datapoints.Last("SubscribeDatapoints")[1]).Select(d => d.Id)); // the engine's value asked for
             Assert.Equal((Resources.PlvOpenCounter + "12", Resources.ResetLearnedData), (vm.ProgressText, vm.StartText));
             car.Receive(77, "0");
             Assert.Equal(Resources.PlvOpenCounter + "120", vm.ProgressText);

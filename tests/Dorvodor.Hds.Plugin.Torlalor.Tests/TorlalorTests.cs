@@ -38,6 +38,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.Tests
             var vm = Create("AftScrSystemViewModel");
             vm.Module = car.Module.Object;
             vm.ParseMessage(M("201§22§9§6§0§0§0"));
+            Assert.Equal(new uint[] { 81, 80 }, ((System.Collections.Generic.IEnumerable<Xvds.IXvdsDatapoint>)Ui.Datapoints.Last("SubscribeDatapoints")[1]).Select(d => d.Id)); // the engine's values asked for
             var previous = Environment.CurrentDirectory;
             Environment.CurrentDirectory = folder;
             try { ((ICommand)Get(vm, "HyperLinkCommand")).Execute(null); }

@@ -77,13 +77,14 @@ namespace Dorvodor.Hds.Plugin
         public static readonly Fake<IVehicleHistoryStorage> History = new Fake<IVehicleHistoryStorage>();
         public static readonly Fake<IVehicleHistoryStorageService> HistoryService = new Fake<IVehicleHistoryStorageService>();
         public static readonly Fake<IRecordingService> Recording = new Fake<IRecordingService>();
+        public static readonly Fake<IDatapointService> Datapoints = new Fake<IDatapointService>();
 
         static Ui()
         {
             SimpleIoc.Default.Register(() => History.Object);
             SimpleIoc.Default.Register(() => HistoryService.Object);
             SimpleIoc.Default.Register(() => Recording.Object);
-            SimpleIoc.Default.Register(() => new Fake<IDatapointService>().Object);
+            SimpleIoc.Default.Register(() => Datapoints.Object);
             SimpleIoc.Default.Register(() => new Fake<IQuickListService>().Object);
             ServiceLocator.SetLocatorProvider(() => SimpleIoc.Default);
         }

@@ -4,6 +4,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
     using Entities;
     using Dorvodor.Hds.Common.Entities;
     using Dorvodor.Hds.Common.Models;
+    using Dorvodor.Hds.Common.Services;
     using Dorvodor.Hds.Plugin.Caterpillar.Properties;
     using Dorvodor.Hds.Plugin.Base.ViewModel;
     using Dorvodor.VehicleHistory.Data;
@@ -175,6 +176,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             this.DatapointsSubscribed.AddRange(datapoints);
             this.PopulateAssociatedParameters(0);
             datapoints.ForEach(p => this.ParameterList.Datapoints.Add(new DatapointModel(p)));
+            ServiceLocator.Current.GetInstance<IDatapointService>().SubscribeDatapoints(this.Module, this.DatapointsSubscribed);
 
             index++; // Intentionally ignoring this parameter
 

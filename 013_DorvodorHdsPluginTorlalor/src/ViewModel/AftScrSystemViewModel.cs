@@ -233,6 +233,8 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
                 StatusValue = statusDatapoint?.ValueWithUnit;
             }
 
+            ServiceLocator.Current.GetInstance<IDatapointService>().SubscribeDatapoints(Module, DatapointsSubscribed);
+
             // Runs after both lists are filled, because it copies their datapoints into the
             // recording service.
             PrepareRecordingServiceDatapoints();

@@ -1,4 +1,6 @@
 using System;
+using CommonServiceLocator;
+using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
 using Dorvodor.Xvds;
 
@@ -55,6 +57,7 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
                                 egrValveStatus.UpdateAttributes(DatapointAttributes.ValueWithUnits);
                                 egrValveStatus.UpdateDescriptions();
                                 DatapointsSubscribed.Add(egrValveStatus);
+                                ServiceLocator.Current.GetInstance<IDatapointService>().SubscribeDatapoints(Module, DatapointsSubscribed);
                                 // The first value is appended now and each later reading is
                                 // appended again, so the text keeps growing.
                                 ProgressText += egrValveStatus.Value;
