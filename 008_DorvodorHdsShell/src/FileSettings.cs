@@ -152,7 +152,8 @@ internal class FileSettings : ISettingsService
 
     private readonly string _fileName;
 
-    public FileSettings() : this(Path.Combine(Paths.CommonApplicationData, settingsFile))
+    // A folder of its own: GlobalUserSettings opens the settings.config in Paths.CommonApplicationData as a .NET configuration file.
+    public FileSettings() : this(Path.Combine(Paths.CommonApplicationData, "Shell", settingsFile))
     {
     }
 
