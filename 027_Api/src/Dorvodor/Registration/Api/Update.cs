@@ -58,6 +58,7 @@ namespace Dorvodor.Registration.Api
         {
             this.installer = installer;
             this.SavedLocally = false;
+            this.status = InstallerStatus.None;
             installer.DownloadPath = Path.Combine(downloadFolder, installer.FileName);
 
             if (!this.installerClient.Start())
@@ -96,7 +97,10 @@ namespace Dorvodor.Registration.Api
 
         private void InstallerClient_StatusChanged(object sender, ServiceInstaller e)
         {
-            if (e.Url != this.installer?.SourceLocation.AbsoluteUri)
+            // Each status of this download once: on connecting the service sends its last status (maybe of an earlier download
+            // of the same URL) before this download's Downloading (or NoUserAgent), and late progress reports resend Downloaded.
+            if (e.Url != this.installer?.SourceLocation.AbsoluteUri || e.Status == this.status
+                || (this.status == InstallerStatus.None && e.Status != InstallerStatus.Downloading && e.Status != InstallerStatus.NoUserAgent))
             {
                 return;
             }
