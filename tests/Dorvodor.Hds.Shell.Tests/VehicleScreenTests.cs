@@ -84,6 +84,94 @@ namespace Dorvodor.Hds.Shell.Tests
                 screen.Modules.Select(m => (m.Name ?? m.TranslationString) + " " + m.NumberOfCurrentFaults + "/" + m.NumberOfLoggedFaults));
         }
 
+        /// <summary>Writes a recording of the module with what the action records, and gives its file.</summary>
+        private static string Record(SnapshotModule module, Action<SnapshotRecorder> record)
+        {
+            var recorder = new SnapshotRecorder { RecordingName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".snapshot"), Header = new SnapshotHeader("playback", "1DRVD0R5XKA123456") };
+            recorder.Modules.Add(module);
+            recorder.Start();
+            record(recorder);
+            recorder.Stop();
+            return recorder.RecordingName;
+        }
+
+        private static SnapshotParameterDetail EngineSpeed(SnapshotModule module)
+        {
+            var speed = new SnapshotParameterDetail(module, 190) { Description = "Engine Speed", EnglishUnits = "rpm" };
+            module.ParameterDetails.Add(speed.Id, speed);
+            return speed;
+        }
+
+        [Fact]
+        public void PlaybackFaultsListTheModulesOfTheRecordingPlaying()
+        {
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            var brakes = new SnapshotModule(1, 3, 11, "Brakes", "ABS", "Brake Application");
+            string first = Record(engine, r => r.RecordFault(new SnapshotFault(0, "Overspeed") { Module = engine, IsActive = true }));
+            string second = Record(brakes, r => r.RecordFault(new SnapshotFault(0, "Wheel speed sensor") { Module = brakes, IsActive = true }));
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            var screen = new PlaybackFaultsViewModel();
+            playback.Start(first);
+            screen.Modules.Add(new ModuleModel(playback.Modules[0])); // as its refresh (sorting through WPF) fills an empty list
+            playback.Start(second);
+            playback.Stop();
+            Assert.Empty(screen.Modules); // the next refresh fills the brakes
+        }
+
+        [Fact]
+        public void PlaybackFaultsStandInTheirLastStateAtTheTime()
+        {
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            string file = Record(engine, r => { foreach (int t in new[] { 0, 100, 200 }) r.RecordFault(new SnapshotFault(t, "Overspeed") { Module = engine, Id = "190", Fmi = "0", IsActive = t != 100 }); });
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            playback.Start(file);
+            playback.Stop();
+            Assert.Equal(FaultStatus.Inactive, playback.GetFaults(150).Single().FaultStatus);
+            Assert.Equal(FaultStatus.Active, playback.GetFaults(200).Single().FaultStatus);
+        }
+
+        [Fact]
+        public void PlaybackDataShowsADatapointChosenBeforeItsFirstValue()
+        {
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            var speed = EngineSpeed(engine);
+            string file = Record(engine, r =>
+            {
+                r.RecordFault(new SnapshotFault(0, "Overspeed") { Module = engine, IsActive = true });
+                r.RecordParameter(new SnapshotParameter(speed, 5000) { EnglishValue = "600" });
+            });
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            playback.Start(file);
+            var data = new PlaybackDataViewModel { DatapointsSelectedForGraphing = true };
+            List<DatapointsAvailableModel> graphed = null;
+            Messenger.Default.Register<List<DatapointsAvailableModel>>(this, NotificationTokens.SetPlaybackGraphDatapoints, m => graphed = m);
+            data.GraphText = "Module_ENG.Engine Speed";
+            data.GraphCommand.Execute(null);
+            Messenger.Default.Unregister(this);
+            playback.Stop();
+            Assert.Equal("600", graphed.Single().Datapoints.Single().CurFramePosition);
+        }
+
+        [Fact]
+        public void PlaybackResumesFromThePausedTime()
+        {
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            var speed = EngineSpeed(engine);
+            string file = Record(engine, r => { for (int t = 0; t <= 5000; t += 250) r.RecordParameter(new SnapshotParameter(speed, t) { EnglishValue = "600" }); });
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            var next = new ManualResetEventSlim();
+            EventHandler<SnapshotParameterReceivedEventArgs> received = (s, e) => next.Set();
+            playback.Start(file);
+            Thread.Sleep(1600);
+            playback.Pause();
+            playback.ParameterReceived += received;
+            playback.Resume();
+            bool inStep = next.Wait(1000); // the next value a step after the paused time, not 1750 ms later
+            playback.ParameterReceived -= received;
+            playback.Stop();
+            Assert.True(inStep);
+        }
+
         [Fact]
         public void SummaryCountsTheVehiclesFaultsAndARecordingFromItPlaysThemBack()
         {

@@ -166,6 +166,7 @@ namespace Dorvodor.Hds.Shell.Services {
         }
 
         public void Resume() {
+            _snapshotPlayer.CurrentTimestamp = _resumeTimestamp;
             _snapshotPlayer.Resume();
             _playbackTimer.Start();
         }
@@ -197,7 +198,7 @@ namespace Dorvodor.Hds.Shell.Services {
         }
 
         public List<SnapshotFault> GetFaults(int timestamp) {
-            return Faults.Where(f => f.Timestamp <= timestamp).ToList();
+            return Faults.Where(f => f.Timestamp <= timestamp).GroupBy(f => new { f.Module, f.IdType, f.Id, f.Fmi, f.Ftb, f.Description }).Select(g => g.Last()).ToList();
         }
 
         /// <summary>
@@ -214,7 +215,8 @@ namespace Dorvodor.Hds.Shell.Services {
         Action<object> _snapshotLoaded;
 
         public SnapshotParameter GetSnapshotParameter(int id) {
-            return GetParameter(_snapshotReader.ParameterDetails.First(d => d.Id == id), CurrentTimestamp);
+            var detail = _snapshotReader.ParameterDetails.First(d => d.Id == id);
+            return GetParameter(detail, CurrentTimestamp) ?? Parameters.FirstOrDefault(p => p.ParameterDetail == detail);
         }
 
         public List<SnapshotParameter> GetSnapshotParameters() {

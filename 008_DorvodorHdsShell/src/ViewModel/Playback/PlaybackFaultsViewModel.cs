@@ -183,6 +183,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
         {
             playbackService = ServiceLocator.Current.GetInstance<IPlaybackService>();
             modules = new ObservableCollection<ModuleModel>();
+            playbackService.PlaybackStarted += (s, e) => Modules.Clear(); // the next refresh fills the playing recording's modules
         }
     }
 }
