@@ -54,7 +54,7 @@ namespace Dorvodor.Hds.Shell.Tests
             // The lookup as the main window opens it on that message (its WPF window does not run under Mono).
             var lookup = new VehicleLookupViewModel { Callback = options.Callback, ShowFaultLookup = options.ShowFaultLookup, VehicleQualifyingOptions = options.VehicleQualifyingOptions, VehicleHistoryDisconnectedVin = options.VehicleHistoryDisconnectedVin };
             lookup.Initialize();
-            lookup.Vin = lookup.VehicleHistoryDisconnectedVin;
+            Assert.Equal("3HR2H12X5LA001234", lookup.Vin); // opened with the history's VIN in its box
             lookup.DecodeVinCommand.Execute(null);
 
             Assert.Equal("H12", rc.IdentifiedM1VehicleDetails.Model);

@@ -853,6 +853,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
         public void Initialize()
         {
             VehicleInfoRequired = Settings.GetValue(Constants.KeyVehicleSettingsRequireVehInfoUponConnect);
+            // This opening's VIN from vehicle history (null for other lookups) goes where the activation
+            // reads it, and into the VIN box.
+            Vin = _svcConnection.Communications.VehicleHistoryDisconnectedVin = vehicleHistoryDisconnectedVin;
 
             if (_svcScanVehicle.NonDtcCommunications)
             {
@@ -1006,8 +1009,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // lookup was not opened in VIN mode.
                 UserCanEnterVin = !_svcScanVehicle.HasInvalidVIN && !useVin;
                 // Null VINs become empty strings so the whitespace checks and bindings behave the
-                // same way.
-                Vin = _svcConnection.Communications.Vin ?? string.Empty;
+                // same way. A lookup opened with a VIN from vehicle history keeps it in the box.
+                if (string.IsNullOrEmpty(_svcConnection.Communications.VehicleHistoryDisconnectedVin))
+                    Vin = _svcConnection.Communications.Vin ?? string.Empty;
                 VehicleHistoryDisconnectedVin = _svcConnection.Communications.VehicleHistoryDisconnectedVin ?? string.Empty;
 
                 UpdateStatusText();
