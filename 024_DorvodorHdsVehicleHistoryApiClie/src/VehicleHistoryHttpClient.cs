@@ -53,9 +53,9 @@ namespace Dorvodor.Hds.VehicleHistoryApi.Client
 			requestMetadata = newRequestMetadata;
 		}
 
-		private HttpClient CreateHttpClient()
+		private HttpClient CreateHttpClient(HttpClientHandler handler = null)
 		{
-			var httpClient = new HttpClient(new HttpClientHandler { Proxy = WebRequest.DefaultWebProxy })
+			var httpClient = new HttpClient(handler ?? new HttpClientHandler { Proxy = WebRequest.DefaultWebProxy })
 			{
 				BaseAddress = new Uri(serviceBaseUrl)
 			};
@@ -147,10 +147,8 @@ namespace Dorvodor.Hds.VehicleHistoryApi.Client
 			if (File.Exists(parameters.CertificatePath))
 				handler.ClientCertificates.Add(new X509Certificate2(parameters.CertificatePath));
 			var url = Uri.TryCreate(parameters.Url, UriKind.Absolute, out var absolute) ? absolute : new Uri(serviceBaseUrl + "/" + parameters.Url);
-			using (var httpClient = new HttpClient(handler))
+			using (var httpClient = CreateHttpClient(handler))
 			{
-				if (requestMetadata != null)
-					httpClient.DefaultRequestHeaders.Add("Authorization", "Bearer " + requestMetadata.RegistrationToken);
 				var response = await httpClient.PostAsync(url, new StringContent(parameters.EncryptedData, Encoding.UTF8, parameters.ContentType));
 				return await HandleResponse<string>(response);
 			}

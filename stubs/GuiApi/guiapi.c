@@ -34,6 +34,7 @@ static const Ctrl ctrls[] = {
     {4, 61, 2, "Aftertreatment #1", "ACM", "Aftertreatment Application", "ACM", 1},
 };
 #define NCTRL 4
+static const char *makes[NCTRL] = {"Torlalor", "Torronix", "Meritor", "Torlalor"}; /* each controller's make, one the shell's analytics list */
 static const char *VIN = "1DRVD0R5XKA123456";
 
 typedef struct { int id; const char *sym, *name; short type; } Cat;
@@ -313,7 +314,7 @@ static void item(unsigned char *b, const Ctrl *c) {
     short adapter = 1, variant = 0, address = (short)c->ecu, aux = 0; memcpy(b + 10, &adapter, 2); memcpy(b + 12, &variant, 2); memcpy(b + 14, &address, 2); memcpy(b + 16, &aux, 2);
     b[18] = c->parent == 0;
     aput(b + 32, 256, c->lng); aput(b + 288, 64, c->shrt); aput(b + 352, 256, c->app); aput(b + 608, 64, c->ecuName);
-    aput(b + 672, 32, VIN); aput(b + 704, 64, "Dorvodor"); aput(b + 1024, 256, c->lng);
+    aput(b + 672, 32, VIN); aput(b + 704, 64, makes[c - ctrls]); aput(b + 1024, 256, c->lng);
 }
 R WI_SetDefaultVehicleAdapter(short a) { (void)a; return OK; }
 R WI_RefreshAutoIDList(short mode) { pthread_mutex_lock(&mx); R r = initialized ? OK : E_UNINIT; if (!r) scanned = mode == 32 ? 1 : 3; pthread_mutex_unlock(&mx); return r; }

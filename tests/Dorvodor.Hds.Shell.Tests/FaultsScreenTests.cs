@@ -51,10 +51,14 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.True(screen.FaultTask.Wait(5000));
             Assert.DoesNotContain(engine.FaultCodes.ToList(), f => f.Description.StartsWith("Battery"));
             Assert.Equal("2,0", engineFaults.NumberOfCurrentFaults + "," + engineFaults.NumberOfInactiveFaults);
+            // Each clear is logged in the history with the faults the screen held and cleared.
+            Func<IEnumerable<string>> cleared = () => history.GetCurrentSession().Entries.OfType<VehicleHistoryClearFaultsEntry>().Last().ModuleFaults.SelectMany(c => c.Faults).Select(f => f.Description);
+            Assert.Equal(battery.Fault.Description, cleared().Single());
 
             // Clear all: no module's fault stays active, and the faults the modules report again are listed as
             // inactive and written to the session's history.
             screen.ClearAllFaultsCommand.Execute(null);
+            Assert.Contains(coolant.Fault.Description, cleared());
             WaitFor(() => client.Modules.All(m => m.FaultCodes.Count == 2 && m.FaultCodes.All(f => !f.IsActive)));
             WaitFor(() => screen.FaultTask.IsCompleted && screen.Modules.All(m => Faults(m, g => g.Faults).Count(f => f.LampStatus.Value == "Inactive") == 2));
             WaitFor(() => history.GetCurrentSession().Entries.OfType<VehicleHistoryReceivedFaultsEntry>()

@@ -1,8 +1,5 @@
-using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.Entities;
 using Dorvodor.Hds.Shell.Models.Ralvomex;
 using Dorvodor.Hds.Shell.Services;
@@ -78,24 +75,11 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
-        public async Task AnalyticsStartSendsTheAppStartEvent()
+        public void AnalyticsStartSendsTheAppStartEvent()
         {
-            var port = new Random().Next(20000, 40000);
-            using (var listener = new HttpListener())
-            {
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                listener.Start();
-                var request = listener.GetContextAsync();
-
-                CountlyService.Initialize("http://127.0.0.1:" + port + "/");
-
-                var context = await request;
-                var body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                context.Response.Close();
-                Assert.Equal("/i", context.Request.Url.AbsolutePath);
-                Assert.Contains("AppStart", WebUtility.UrlDecode(body));
-                Assert.True(CountlyService.IsInitialized);
-            }
+            AnalyticsServer.Start();
+            Assert.True(AnalyticsServer.Received("/i", "AppStart"));
+            Assert.True(CountlyService.IsInitialized);
         }
     }
 }

@@ -38,6 +38,7 @@ namespace Dorvodor.Hds.Shell.Tests
                 SimpleIoc.Default.Unregister<ISettingsService>();
                 SimpleIoc.Default.Register<ISettingsService>(() => null);
                 ServiceLocator.GetService<IActivityLogService>().Initialize();
+                AnalyticsServer.Start();
                 done = true;
             }
         }
@@ -53,6 +54,38 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         public static string FreePrefix() => "http://127.0.0.1:" + FreePort() + "/";
+    }
+
+    /// <summary>
+    /// The analytics server of the run, on this machine: Countly starts once per process, so the first use starts it
+    /// here, as the shell's start does at CountlyServerUrl. It keeps the path and body of every request.
+    /// </summary>
+    public static class AnalyticsServer
+    {
+        private static readonly System.Collections.Concurrent.ConcurrentQueue<string> Requests = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
+        static AnalyticsServer()
+        {
+            var prefix = TestContainer.FreePrefix();
+            var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            Task.Run(async () =>
+            {
+                while (true)
+                {
+                    var context = await listener.GetContextAsync();
+                    Requests.Enqueue(context.Request.Url.AbsolutePath + " " + System.Net.WebUtility.UrlDecode(new StreamReader(context.Request.InputStream).ReadToEnd()));
+                    context.Response.Close();
+                }
+            });
+            CountlyService.Initialize(prefix);
+        }
+
+        public static void Start() { }
+
+        /// <summary>Whether a request holding every text comes within 5 s.</summary>
+        public static bool Received(params string[] texts) => SpinWait.SpinUntil(() => Requests.Any(r => texts.All(r.Contains)), 5000);
     }
 
     /// <summary>
@@ -171,6 +204,13 @@ namespace Dorvodor.Hds.Shell.Tests
             WaitFor(() => client.Modules.All(m => m.ConnectionStatus == ConnectionStatus.VehicleConnected));
             Assert.Equal(client.Modules, analytics.Modules.Select(m => m.Module));
             Assert.True(analytics.SecurityFailuresTracked);
+        }
+
+        [Fact]
+        public void ConnectRecordsTheEventOfAModuleOfAListedMake()
+        {
+            Connect();
+            Assert.True(AnalyticsServer.Received("/i", "VehicleModules", "\"Manufacturer\":\"Torronix\""));
         }
 
         [Fact]

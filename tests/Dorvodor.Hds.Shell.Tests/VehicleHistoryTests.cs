@@ -135,7 +135,7 @@ namespace Dorvodor.Hds.Shell.Tests
             var log = ServiceLocator.GetService<IActivityLogService>();
             log.CreateActivityLogForCurrentSession();
             log.AddLogNote("first");
-            log.AddClearFaults();
+            log.AddClearFaults(new Dorvodor.Xvds.IXvdsFaultCode[0]);
             log.Initialize();
             var vm = new ActivityLogViewModel { VehicleHistoryModel = log.VehicleHistoryModels.Last() };
             vm.ViewActivatedCommand.Execute(null);
@@ -227,11 +227,38 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task CsvReportEntryOpensItsOwnFileWithNoCloudReachable()
+        {
+            var csv = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            File.WriteAllText(csv, "ENG,Engine speed,600 rpm");
+            ServiceLocator.GetService<IActivityLogService>().CreateActivityLogForCurrentSession();
+            ServiceLocator.GetService<IActivityLogService>().AddFullReportData(csv);
+            var id = ServiceLocator.GetService<IVehicleHistoryStorageService>().GetCurrentSession().SessionId;
+            var session = new VehicleHistorySessionViewModel { VehicleHistorySessionSummaryModel = new VehicleHistorySessionSummaryModel(new VehicleHistorySessionSummary { SessionId = id }, SessionPresence.LocalStorage) };
+            session.ViewActivatedCommand.Execute(null);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => session.EntryModels != null, 5000));
+            var entry = session.EntryModels.Single(e => e.Report != null);
+            SimpleIoc.Default.Unregister<IVehicleHistoryCloud>();
+            SimpleIoc.Default.Register<IVehicleHistoryCloud>(() => new VehicleHistoryCloud(new VehicleHistoryHttpClient("http://127.0.0.1:1")));
+            try
+            {
+                Assert.Equal(csv, await session.Locate(entry, entry.Report.FileName, FileSource.FullReport, typeof(ReportFile)));
+                File.Delete(csv);
+                Assert.Null(await session.Locate(entry, entry.Report.FileName, FileSource.FullReport, typeof(ReportFile)));
+            }
+            finally
+            {
+                SimpleIoc.Default.Unregister<IVehicleHistoryCloud>();
+                SimpleIoc.Default.Register<IVehicleHistoryCloud>(() => new VehicleHistoryCloud(ServiceLocator.GetService<IVehicleHistoryHttpClient>()));
+            }
+        }
+
+        [Fact]
         public async System.Threading.Tasks.Task SessionWithClearedFaultsOpensAgainFromTheCloud()
         {
             ServiceLocator.GetService<IActivityLogService>().CreateActivityLogForCurrentSession();
             var storage = ServiceLocator.GetService<IVehicleHistoryStorageService>();
-            storage.AddClearFaults();
+            storage.AddClearFaults(new Dorvodor.Xvds.IXvdsFaultCode[0]);
             var current = storage.GetCurrentSession();
             var cloud = new VehicleHistoryCloud(new VehicleHistoryHttpClient(StartCloud(), new RequestMetadata(Token)));
             await Sync(cloud).Item1.RunAsync();

@@ -108,6 +108,14 @@ namespace Dorvodor.Hds.VehicleHistoryApi.Client.Tests
         }
 
         [Fact]
+        public async Task EncryptedExchangeSendsTheSharingHeaders()
+        {
+            var domain = Guid.NewGuid().ToString();
+            await Client(domain: domain).DownloadEncrypted(new Model.DownloadEncryptedParameters(NewPath(), "missing.pfx", "text/plain", "c2VjcmV0"));
+            Assert.Equal(domain, Server.LastRequestHeaders["DomainGuid"]);
+        }
+
+        [Fact]
         public async Task StatusCodesBecomeExceptions()
         {
             var client = Client();

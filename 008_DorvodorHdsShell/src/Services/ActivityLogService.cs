@@ -283,7 +283,7 @@ namespace Dorvodor.Hds.Shell.Services
 
         public void AddStopRecording(string recordingFileName, TimeSpan duration) => storage.AddStopRecording(recordingFileName, duration);
 
-        public void AddClearFaults() => storage.AddClearFaults();
+        public void AddClearFaults(IEnumerable<IXvdsFaultCode> faultCodes) => storage.AddClearFaults(faultCodes);
 
         public void RebuildActivityLogIndexFile() => storage.RebuildActivityLogIndexFile();
 

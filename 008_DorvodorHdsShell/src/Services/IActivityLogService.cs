@@ -30,7 +30,7 @@ namespace Dorvodor.Hds.Shell.Services
     ActivityLogModel GetActivityLogForSession(string sessionId);
     void AddStartRecording();
     void AddStopRecording(string recordingFileName, TimeSpan duration);
-    void AddClearFaults();
+    void AddClearFaults(IEnumerable<IXvdsFaultCode> faultCodes);
     void RebuildActivityLogIndexFile();
     void AddLifeTripData(IEnumerable<ComponentModel> components);
   }

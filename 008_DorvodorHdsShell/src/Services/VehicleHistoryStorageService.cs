@@ -126,10 +126,10 @@ namespace Dorvodor.Hds.Shell.Services
             Raise(ActivityLogIndexFileChanged);
         }
 
-        public void AddClearFaults()
+        public void AddClearFaults(IEnumerable<IXvdsFaultCode> faultCodes)
         {
             EnsureSession();
-            storage.AddClearFaults(GetComponents());
+            storage.AddClearFaults(faultCodes.GroupBy(f => f.Module).Select(g => FaultComponent(moduleService.GetModuleDescription(g.Key), g)).ToList());
             Raise(ClearFaultsAdded);
         }
 

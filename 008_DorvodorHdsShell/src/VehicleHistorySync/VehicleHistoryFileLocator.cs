@@ -1,7 +1,11 @@
+using System;
+using System.IO;
+using System.Net.Http;
 using System.Threading.Tasks;
 using Dorvodor.Hds.Shell.VehicleHistorySync.Cloud;
 using Dorvodor.Hds.Shell.VehicleHistorySync.LocalStorage;
 using Dorvodor.Hds.VehicleHistoryApi.Client;
+using Dorvodor.Hds.VehicleHistoryApi.Client.Exceptions;
 
 namespace Dorvodor.Hds.Shell.VehicleHistorySync
 {
@@ -20,16 +24,28 @@ namespace Dorvodor.Hds.Shell.VehicleHistorySync
         }
 
         /// <summary>
-        /// The full path of an entry's file: the local one, else the cloud's copy saved locally first; null when neither has it.
+        /// The full path of an entry's file: its own where the entry names one that is there (a report saved as CSV), else
+        /// the local one by name, else the cloud's copy saved locally first; null when none has it or the cloud can't be reached.
         /// </summary>
         public async Task<string> LocateAsync(FileLocationDetails details, FileSource source)
         {
-            if (_vehicleHistoryFilesLocalStorage.FileExists(details.FileName))
-                return _vehicleHistoryFilesLocalStorage.GetFileFullPath(details.FileName);
-            var file = source == FileSource.StopRecording ? await _cloud.DownloadStopRecordingFileAsync(details.Session, details.ActivityLogEntryId)
-                : source == FileSource.FullReport ? await _cloud.DownloadFullReportFileAsync(details.Session, details.ActivityLogEntryId)
-                : details.EntryType == typeof(RecordingFile) ? await _cloud.DownloadTestResultRecordingFileAsync(details.Session, details.ActivityLogEntryId)
-                : await _cloud.DownloadTestResultReportFileAsync(details.Session, details.ActivityLogEntryId);
+            if (Path.IsPathRooted(details.FileName) && File.Exists(details.FileName))
+                return details.FileName;
+            var fileName = Path.GetFileName(details.FileName);
+            if (_vehicleHistoryFilesLocalStorage.FileExists(fileName))
+                return _vehicleHistoryFilesLocalStorage.GetFileFullPath(fileName);
+            VehicleHistoryFile file;
+            try
+            {
+                file = source == FileSource.StopRecording ? await _cloud.DownloadStopRecordingFileAsync(details.Session, details.ActivityLogEntryId)
+                    : source == FileSource.FullReport ? await _cloud.DownloadFullReportFileAsync(details.Session, details.ActivityLogEntryId)
+                    : details.EntryType == typeof(RecordingFile) ? await _cloud.DownloadTestResultRecordingFileAsync(details.Session, details.ActivityLogEntryId)
+                    : await _cloud.DownloadTestResultReportFileAsync(details.Session, details.ActivityLogEntryId);
+            }
+            catch (Exception ex) when (ex is HttpRequestException || ex is UnauthorizedCallException || ex is ApiServerException || ex is ApiUnexpectedResponseException)
+            {
+                return null;
+            }
             if (file == null)
                 return null;
             await _vehicleHistoryFilesLocalStorage.SaveAsync(file);

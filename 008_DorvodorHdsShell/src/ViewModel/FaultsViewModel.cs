@@ -121,7 +121,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 // After clearing on the vehicle, an empty fault list with a placeholder module
                 // name is pushed through, so every existing fault is marked as removed.
                 _xvdsClient.ClearActiveVehicleFaults();
-                ServiceLocator.GetService<IActivityLogService>().AddClearFaults();
+                ServiceLocator.GetService<IActivityLogService>().AddClearFaults(CreateFaultList().ModuleFaultsModels.SelectMany(m => m.FaultModels).Select(f => f.Fault));
                 var protocol = _xvdsClient.GetConnectedVehicleProtocol();
                 QueueFaultCodes(protocol, new FaultCodeReceivedEventArgs { FaultCodes = new List<IXvdsFaultCode>(), ModuleShortName = "N/A" });
             }, () => CanClearAllFaults));
@@ -170,7 +170,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             // Faults are cleared only for this module and identifier. The active list is read
             // again afterwards to see what remains.
             _xvdsClient.ClearVehicleFaults(moduleShortName, faultIdentifier);
-            ServiceLocator.GetService<IActivityLogService>().AddClearFaults();
+            ServiceLocator.GetService<IActivityLogService>().AddClearFaults(new[] { faultModel.Fault });
 
             // Get all faults for the given client.
             var faultCodes = _xvdsClient.GetActiveVehicleFaults();

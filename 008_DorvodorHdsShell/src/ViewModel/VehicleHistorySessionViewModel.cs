@@ -165,8 +165,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// <summary>
         /// An entry's file, from the cloud when it is not here.
         /// </summary>
-        private System.Threading.Tasks.Task<string> Locate(VehicleHistoryEntryModel entry, string fileName, FileSource source, System.Type fileType) =>
+        internal System.Threading.Tasks.Task<string> Locate(VehicleHistoryEntryModel entry, string fileName, FileSource source, System.Type fileType) =>
             new VehicleHistoryFileLocator(ServiceLocator.GetService<IVehicleHistoryCloud>(), ServiceLocator.GetService<IVehicleHistoryFilesLocalStorage>())
-                .LocateAsync(new FileLocationDetails(currentSession.SessionId, entry.EntryId, fileType, Path.GetFileName(fileName)), source);
+                .LocateAsync(new FileLocationDetails(currentSession.SessionId, entry.EntryId, fileType, fileName), source);
     }
 }

@@ -27,7 +27,7 @@ namespace Dorvodor.Hds.Shell.Services.Countly
 		}
 
 		/// <summary>
-		/// Records each connected module under the event of its application's make; makes not listed are not tracked.
+		/// Records each connected module under the event of its make; makes not listed are not tracked.
 		/// </summary>
 		public async Task TrackAllModuleDataAsync(IEnumerable<ModuleModel> modules)
 		{
@@ -35,14 +35,15 @@ namespace Dorvodor.Hds.Shell.Services.Countly
 			foreach (var module in modules.Where(m => m.Module != null).ToList())
 			{
 				var application = applications.FirstOrDefault(a => a.ModuleId == module.Module.ModuleId);
-				if (application?.Make == null || !CountlyModuleManufacturerEvents.Events.TryGetValue(application.Make, out var key))
+				var make = module.Module.AutoIdItem?.AssociatedMake;
+				if (make == null || !CountlyModuleManufacturerEvents.Events.TryGetValue(make, out var key))
 				{
 					continue;
 				}
 				var segmentation = new Segmentation();
-				segmentation.Add("Manufacturer", application.Make);
+				segmentation.Add("Manufacturer", make);
 				segmentation.Add("Module", module.Name);
-				segmentation.Add("Version", application.Version?.ToString());
+				segmentation.Add("Version", application?.Version?.ToString());
 				if (!await CountlyService.RecordEvent(key, segmentation))
 				{
 					logService.WriteLine("Analytics event {0} for {1} not sent", key, module.Name);

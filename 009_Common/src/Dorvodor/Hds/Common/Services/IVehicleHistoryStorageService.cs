@@ -125,10 +125,10 @@ namespace Dorvodor.Hds.Common.Services
 		void AddTestResult(VehicleHistoryTestResult vehicleHistoryTest);
 
 		/// <summary>
-		/// Adds clear faults event to vehicle history.
+		/// Adds clear faults event to vehicle history, with the faults cleared.
 		/// Session is required, so make sure one exists.
 		/// </summary>
-		void AddClearFaults();
+		void AddClearFaults(IEnumerable<Dorvodor.Xvds.IXvdsFaultCode> faultCodes);
 
 		/// <summary>
 		/// Rebuilds the ActivityLogIndex.xml file by emptying it, checking each log for activity and write it as needed.
