@@ -19,6 +19,25 @@ namespace Dorvodor.Hds.Shell.Tests
             TestContainer.Setup();
         }
 
+        /// <summary>Counts the async void work begun under it (the list's loading) that has not ended.</summary>
+        private class Loading : System.Threading.SynchronizationContext
+        {
+            public int Pending;
+            public override void OperationStarted() => System.Threading.Interlocked.Increment(ref Pending);
+            public override void OperationCompleted() => System.Threading.Interlocked.Decrement(ref Pending);
+        }
+
+        /// <summary>Runs the command and waits until the list it loads in the background is filled.</summary>
+        private static void Loaded(System.Action command)
+        {
+            var before = System.Threading.SynchronizationContext.Current;
+            var loading = new Loading();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(loading);
+            command();
+            System.Threading.SynchronizationContext.SetSynchronizationContext(before);
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => System.Threading.Volatile.Read(ref loading.Pending) == 0, 5000));
+        }
+
         [Fact]
         public void VehiclesListShowsAVehiclesSessionsOpensAndDeletesOne()
         {
@@ -31,8 +50,7 @@ namespace Dorvodor.Hds.Shell.Tests
             var current = storage.GetCurrentSession();
 
             var vehicles = new VehicleHistoryVehicleViewModel();
-            vehicles.ViewActivatedCommand.Execute(null);
-            Assert.True(System.Threading.SpinWait.SpinUntil(() => vehicles.VehicleHistorySessionSummaryModels.ToArray().Any(v => v.Vin == current.Vin), 5000)); // a copy: the list is still being filled
+            Loaded(() => vehicles.ViewActivatedCommand.Execute(null));
             Assert.Single(vehicles.VehicleHistorySessionSummaryModels, v => v.Vin == current.Vin);
             vehicles.SelectedVehicle = vehicles.VehicleHistorySessionSummaryModels.Single(v => v.Vin == current.Vin);
             var session = vehicles.Sessions.First();
@@ -57,7 +75,7 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.True(System.Threading.SpinWait.SpinUntil(() => opened.EntryModels != null, 5000));
             Assert.Contains(opened.EntryModels, e => e.LogNote == "vehicles list");
 
-            vehicles.DeleteReportCommand.Execute(session);
+            Loaded(() => vehicles.DeleteReportCommand.Execute(session));
             Assert.DoesNotContain(storage.VehicleHistorySessionSummaries, s => s.SessionId == current.SessionId);
             storage.CreateSession();
         }

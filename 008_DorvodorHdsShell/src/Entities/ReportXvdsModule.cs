@@ -60,7 +60,7 @@ namespace Dorvodor.Hds.Shell.Entities
             EcuId = module.EcuId;
             ModuleId = module.ModuleId;
             Handle = module.Handle;
-            FaultCodes = (module.FaultCodes ?? new List<IXvdsFaultCode>()).Select(f => new ReportXvdsFaultCode
+            FaultCodes = (module.FaultCodes == null ? new List<IXvdsFaultCode>() : XvdsClient.CopyFaultCodes(module)).Select(f => new ReportXvdsFaultCode
             {
                 Description = f.Description, Id = f.Id.Value, FlashCode = f.FlashCode.Value, Fmi = int.TryParse(f.Fmi.Value, out int fmi) ? fmi : 0,
                 FmiDescription = f.FmiDescription.Value, Ftb = f.Ftb.Value, FtbDescription = f.FtbDescription.Value, IdType = f.IdType.Value,

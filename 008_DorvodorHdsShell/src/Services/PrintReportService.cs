@@ -146,7 +146,7 @@ namespace Dorvodor.Hds.Shell.Services
             return new XElement("Report", new XAttribute("Type", printType), new XAttribute("Vin", _moduleService.Vin ?? string.Empty), new XAttribute("Date", DateTime.Now.ToString("s")),
                 modules.Select(m => new XElement("Module", new XAttribute("Name", m.Name),
                     printType == PrintReportType.Fault ? null : _moduleService.GetRecordableDatapoints(m).Select(d => new XElement("Datapoint", new XAttribute("Name", d.LongDescription ?? string.Empty), new XAttribute("Value", d.Value ?? string.Empty), new XAttribute("Units", d.Units ?? string.Empty))),
-                    printType == PrintReportType.Live ? null : m.FaultCodes.Select(f => new XElement("Fault", new XAttribute("Id", f.Id.Value ?? string.Empty), new XAttribute("Fmi", f.Fmi.Value ?? string.Empty), new XAttribute("Active", f.IsActive), f.Description)))));
+                    printType == PrintReportType.Live ? null : XvdsClient.CopyFaultCodes(m).Select(f => new XElement("Fault", new XAttribute("Id", f.Id.Value ?? string.Empty), new XAttribute("Fmi", f.Fmi.Value ?? string.Empty), new XAttribute("Active", f.IsActive), f.Description)))));
         }
 
         private static List<string> ReportLines(XElement report)

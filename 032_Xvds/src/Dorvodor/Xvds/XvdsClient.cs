@@ -372,7 +372,7 @@ namespace Dorvodor.Xvds
         /// <summary>
         /// A copy of the module's fault codes, taken under the list's lock.
         /// </summary>
-        internal static IList<IXvdsFaultCode> CopyFaultCodes(IXvdsModule module)
+        public static IList<IXvdsFaultCode> CopyFaultCodes(IXvdsModule module)
         {
             var faultCodes = module.FaultCodes;
             lock (faultCodes)
@@ -995,7 +995,7 @@ namespace Dorvodor.Xvds
 
         public IList<IXvdsDatapoint> Tests => Modules.SelectMany(m => m.GetCategories(XvdsCategoryType.Tests).SelectMany(c => c.Datapoints)).ToList();
 
-        public IEnumerable<XvdsDiagnosticTroubleCode> DiagnosticTroubleCodes => this.Modules.Where(m => m.FaultCodes != null).SelectMany(m => m.FaultCodes).Select(f => new XvdsDiagnosticTroubleCode(f)).ToList();
+        public IEnumerable<XvdsDiagnosticTroubleCode> DiagnosticTroubleCodes => this.Modules.Where(m => m.FaultCodes != null).SelectMany(CopyFaultCodes).Select(f => new XvdsDiagnosticTroubleCode(f)).ToList();
 
         public DateTime DataLogRangeStart { get; set; }
 
