@@ -280,8 +280,10 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.Equal(ActivityLogType.StartRecording, history.ActivityLogItems[history.ActivityLogItems.IndexOf(stop) - 1].ActivityLogType);
             Assert.NotEqual("00:00:00", stop.RecordingDuration);
             var playback = ServiceLocator.GetService<IPlaybackService>();
+            bool started = false; // the recording (faults at its start) may be played out at once
+            playback.PlaybackStarted += (s, e) => started = true;
             history.ShowRecordingCommand.Execute(stop);
-            Assert.True(playback.IsPlaying, "playing from the history");
+            Assert.True(started, "playing from the history");
             playback.Stop();
         }
 
