@@ -57,7 +57,8 @@ namespace Dorvodor.UpdateService.Tests
 
         public string Url(string name) => $"http://127.0.0.1:{Port}/{name}";
 
-        /// <summary>A connected client (027's InstallerClient) that collects each status it is sent after the answer to its STATUS.</summary>
+        /// <summary>A connected client (027's InstallerClient) that collects each status it is sent after the first, the answer to its STATUS;
+        /// the last reports of the download before may still come to every client, before or after that answer.</summary>
         internal InstallerClient Connect(BlockingCollection<Installer> statuses, out Installer answer)
         {
             var client = new InstallerClient();

@@ -36,17 +36,20 @@ namespace Dorvodor.UpdateService.Tests
         [Fact]
         public void DownloadReportsProgressToEveryClient()
         {
+            // Large enough to be reported while it runs: WebClient posts its progress and its end to the thread pool, and the
+            // progress of a download that ends at once may be sent after the service has set it Downloaded, carrying Downloaded.
+            File.WriteAllBytes(Path.Combine(service.Folder, "served", "progress.msi"), new byte[30000000]);
             var mine = new BlockingCollection<Installer>();
             var other = new BlockingCollection<Installer>();
-            string target = Path.Combine(service.Folder, "download", "app.msi");
+            string target = Path.Combine(service.Folder, "download", "progress.msi");
             using (var client = service.Connect(mine, out _))
             using (service.Connect(other, out _))
             {
-                client.Download(new Installer("App", service.Url("app.msi")) { DownloadPath = target });
+                client.Download(new Installer("App", service.Url("progress.msi")) { DownloadPath = target });
 
-                Assert.Equal(100000, service.WaitFor(other, e => e.Status == InstallerStatus.Downloading && e.BytesDownloaded > 0).DownloadSize);
-                Assert.Equal(InstallerStatus.Downloaded, service.WaitFor(mine, e => e.Status != InstallerStatus.Downloading).Status);
-                Assert.Equal(100000, new FileInfo(target).Length);
+                Assert.Equal(30000000, service.WaitFor(other, e => e.Status == InstallerStatus.Downloading && e.BytesDownloaded > 0).DownloadSize);
+                Assert.Equal(InstallerStatus.Downloaded, service.WaitFor(mine, e => e.Url == service.Url("progress.msi") && e.Status != InstallerStatus.Downloading).Status);
+                Assert.Equal(30000000, new FileInfo(target).Length);
             }
         }
 
@@ -58,7 +61,7 @@ namespace Dorvodor.UpdateService.Tests
             using (var client = service.Connect(statuses, out _))
             {
                 client.Download(new Installer("Large", service.Url("large.msi")) { DownloadPath = Path.Combine(service.Folder, "download", "large.msi") });
-                Assert.Equal(InstallerStatus.Downloaded, service.WaitFor(statuses, e => e.Status != InstallerStatus.Downloading).Status);
+                Assert.Equal(InstallerStatus.Downloaded, service.WaitFor(statuses, e => e.Url == service.Url("large.msi") && e.Status != InstallerStatus.Downloading).Status);
                 Thread.Sleep(1000);
                 Assert.DoesNotContain(statuses.ToArray(), e => e.Status == InstallerStatus.Downloading);
             }
@@ -96,7 +99,7 @@ namespace Dorvodor.UpdateService.Tests
             {
                 client.Download(new Installer("App", service.Url("missing.msi")) { DownloadPath = Path.Combine(service.Folder, "download", "missing.msi") });
 
-                Installer failed = service.WaitFor(statuses, e => e.Status != InstallerStatus.Downloading);
+                Installer failed = service.WaitFor(statuses, e => e.Url == service.Url("missing.msi") && e.Status != InstallerStatus.Downloading);
                 Assert.Equal(InstallerStatus.DownloadFailed, failed.Status);
                 Assert.Contains("404", (string)failed.Error);
                 Assert.False(File.Exists(Path.Combine(service.Folder, "download", "missing.msi")));
