@@ -410,7 +410,6 @@ namespace Dorvodor.UpdateService
 
                     if (installerProcess != null)
                     {
-                        installerProcess.EnableRaisingEvents = true;
                         installerProcess.Exited += (object s, EventArgs args) =>
                         {
                             if (installerProcess.ExitCode == 0)
@@ -424,6 +423,7 @@ namespace Dorvodor.UpdateService
                             SendStatus(storedInstaller);
                             SaveInstallerToFile(storedInstaller, InstallerSettingsPath);
                         };
+                        installerProcess.EnableRaisingEvents = true;
                     }
                 } catch (Exception e)
                 {
