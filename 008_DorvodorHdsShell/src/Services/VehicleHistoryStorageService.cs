@@ -129,7 +129,7 @@ namespace Dorvodor.Hds.Shell.Services
         public void AddClearFaults(IEnumerable<IXvdsFaultCode> faultCodes)
         {
             EnsureSession();
-            storage.AddClearFaults(faultCodes.GroupBy(f => f.Module).Select(g => FaultComponent(moduleService.GetModuleDescription(g.Key), g)).ToList());
+            storage.AddClearFaults(FaultComponents(faultCodes));
             Raise(ClearFaultsAdded);
         }
 
@@ -169,7 +169,7 @@ namespace Dorvodor.Hds.Shell.Services
         public System.Threading.Tasks.Task WriteFaultCodes(string vin, IEnumerable<IXvdsFaultCode> faultCodes, bool scanned) => System.Threading.Tasks.Task.Run(() =>
         {
             EnsureSession();
-            var components = faultCodes.GroupBy(f => f.Module).Select(g => FaultComponent(moduleService.GetModuleDescription(g.Key), g)).ToList();
+            var components = FaultComponents(faultCodes);
             if (scanned)
             {
                 storage.AddScannedFaults(components);
@@ -188,6 +188,9 @@ namespace Dorvodor.Hds.Shell.Services
             storage.AddReceivedFaults(new List<VehicleHistoryComponent> { FaultComponent("OEM", faultCodes) });
             Raise(FaultAdded);
         });
+
+        private List<VehicleHistoryComponent> FaultComponents(IEnumerable<IXvdsFaultCode> faultCodes) =>
+            faultCodes.GroupBy(f => f.Module).Select(g => FaultComponent(moduleService.GetModuleDescription(g.Key), g)).ToList();
 
         private static VehicleHistoryComponent FaultComponent(string description, IEnumerable<IXvdsFaultCode> faultCodes) => new VehicleHistoryComponent(description)
         {
