@@ -173,6 +173,75 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void PlaybackPausedBetweenTwoFaultsResumesWithTheNextOne()
+        {
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            string file = Record(engine, r => { foreach (int t in new[] { 0, 1500, 3000 }) r.RecordFault(new SnapshotFault(t, "Fault " + t) { Module = engine, IsActive = true }); });
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            var received = new System.Collections.Concurrent.BlockingCollection<string>();
+            EventHandler<SnapshotFaultReceivedEventArgs> handler = (s, e) => received.Add(e.Fault.Description);
+            playback.FaultReceived += handler;
+            playback.Start(file);
+            Assert.True(received.TryTake(out string first, 5000));
+            Thread.Sleep(300);
+            playback.Pause();
+            var shown = playback.GetSnapshotFaults().Select(f => f.Description).ToList();
+            playback.Resume();
+            Assert.True(received.TryTake(out string next, 5000));
+            playback.FaultReceived -= handler;
+            playback.Stop();
+            Assert.Equal(new[] { "Fault 0" }, shown);
+            Assert.Equal("Fault 1500", next);
+        }
+
+        [Fact]
+        public void PlaybackFaultsScreenCountsEachFaultChangeAsItIsPlayed()
+        {
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            var speed = EngineSpeed(engine);
+            string file = Record(engine, r =>
+            {
+                r.RecordParameter(new SnapshotParameter(speed, 0) { EnglishValue = "600" });
+                foreach (int t in new[] { 300, 900 }) r.RecordFault(new SnapshotFault(t, "Overspeed") { Module = engine, Id = "190", Fmi = "0", IsActive = t == 300 });
+            });
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            var screen = new PlaybackFaultsViewModel();
+            var count = typeof(PlaybackFaultsViewModel).GetMethod("LoopThroughFaultsAndUpdateModuleList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var counts = new System.Collections.Concurrent.BlockingCollection<string>();
+            EventHandler<SnapshotFaultReceivedEventArgs> refresh = (s, e) => // as the screen refreshes on each fault; its sorting needs WPF
+            {
+                count.Invoke(screen, new object[] { playback.GetSnapshotFaults() });
+                counts.Add(screen.Modules[0].NumberOfCurrentFaults + "/" + screen.Modules[0].NumberOfInactiveFaults);
+            };
+            playback.Start(file);
+            screen.Modules.Add(new ModuleModel(playback.Modules[0]));
+            playback.FaultReceived += refresh;
+            Assert.True(counts.TryTake(out string played, 5000));
+            Assert.True(counts.TryTake(out string last, 5000)); // the recording's last entry: the screen shows it after the end
+            playback.FaultReceived -= refresh;
+            playback.Stop();
+            Assert.Equal(new[] { "1/0", "0/1" }, new[] { played, last });
+        }
+
+        [Fact]
+        public void PlaybackDataListsOnlyTheModulesOfTheRecordingPlaying()
+        {
+            var engine = new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application");
+            var brakes = new SnapshotModule(1, 3, 11, "Brakes", "ABS", "Brake Application");
+            var speed = EngineSpeed(engine);
+            var wheel = new SnapshotParameterDetail(brakes, 84) { Description = "Wheel Speed", EnglishUnits = "mph" };
+            brakes.ParameterDetails.Add(wheel.Id, wheel);
+            string first = Record(engine, r => r.RecordParameter(new SnapshotParameter(speed, 0) { EnglishValue = "600" }));
+            string second = Record(brakes, r => r.RecordParameter(new SnapshotParameter(wheel, 0) { EnglishValue = "30" }));
+            var playback = ServiceLocator.GetService<IPlaybackService>();
+            var data = new PlaybackDataViewModel();
+            playback.Start(first);
+            playback.Start(second);
+            playback.Stop();
+            Assert.Equal(new[] { "ABS:Wheel Speed" }, data.Modules.SelectMany(m => m.DatapointsAvailableModels.SelectMany(g => g.Datapoints).Select(d => m.TranslationString + ":" + d.TranslationString)));
+        }
+
+        [Fact]
         public void SummaryCountsTheVehiclesFaultsAndARecordingFromItPlaysThemBack()
         {
             IXvdsModule engine = ConnectEngine();

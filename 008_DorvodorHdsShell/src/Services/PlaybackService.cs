@@ -141,7 +141,7 @@ namespace Dorvodor.Hds.Shell.Services {
             _snapshotReader.Load(recordingFile);
             _snapshotPlayer = new SnapshotPlayer(_snapshotReader);
             _snapshotPlayer.PlaybackStateChanged += (s, e) => _playbackStateChangedHandler?.Invoke(this, EventArgs.Empty);
-            _snapshotPlayer.SnapshotFaultReceived += (s, e) => _faultReceivedHandler?.Invoke(this, e);
+            _snapshotPlayer.SnapshotFaultReceived += (s, e) => { CurrentTimestamp = e.Fault.Timestamp; _faultReceivedHandler?.Invoke(this, e); };
             _snapshotPlayer.SnapshotParameterReceived += (s, e) => _parameterReceivedHandler?.Invoke(this, e);
             _snapshotPlayer.SnapshotBookmarkReceived += (s, e) => _bookmarkReceivedHandler?.Invoke(this, e);
             _startTimestamp = _snapshotReader.StartTimestamp;
@@ -162,7 +162,8 @@ namespace Dorvodor.Hds.Shell.Services {
         public void Pause() {
             _snapshotPlayer.Pause();
             _playbackTimer.Stop();
-            ResumeTimestamp = _resumeTimestamp = CurrentTimestamp = _snapshotPlayer.CurrentTimestamp;
+            // The player's time is that of the entry it sends next: everything before it has been played.
+            ResumeTimestamp = _resumeTimestamp = CurrentTimestamp = _snapshotPlayer.CurrentTimestamp - 1;
         }
 
         public void Resume() {

@@ -579,6 +579,7 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
             // Registers the callback that runs when a snapshot is opened. That callback is what
             // fills the modules and checkboxes.
             playbackService.SetOpenSnapshotCommandSnapshotLoadedCommand(Open_SnapshotLoaded);
+            playbackService.PlaybackStarted += (s, e) => Modules.Clear(); // the load that follows fills the playing recording's rows
         }
 
         /// <summary>
