@@ -302,7 +302,8 @@ namespace Dorvodor.IQ.Snapshot
             currentTimestamp = deltaTimestamp;
             int workTicks = Environment.TickCount - workTickCount;
             deltaTimestampMilliseconds = Math.Max(deltaTimestampMilliseconds - workTicks, 0);
-            timer.Change(deltaTimestampMilliseconds, Timeout.Infinite);
+            if (this.PlaybackState == SnapshotPlayerState.Playing) // a pause or stop during this callback holds
+                timer.Change(deltaTimestampMilliseconds, Timeout.Infinite);
         }
 
         private void RestartTimer()
