@@ -131,12 +131,13 @@ namespace Dorvodor.Hds.Shell.Services
 
             timerTicker.Stop();
             datapointService.UnsubscribeRecordingDatapoints();
-            snapshotRecorder.Stop();
+            lock (snapshotRecorder) snapshotRecorder.Stop();
             recordingStopped?.Invoke(this, EventArgs.Empty);
         }
 
         private void OnDatapointReceived(object sender, DatapointReceivedEventArgs e)
         {
+            lock (snapshotRecorder) // the engine's threads record in the order of their timestamps
             if (IsRecording && recordedDetails.TryGetValue(Tuple.Create(e.Datapoint.Module, e.Datapoint.Id), out var detail))
             {
                 snapshotRecorder.RecordParameter(new SnapshotParameter(detail, snapshotRecorder.RecordingLength)
@@ -152,6 +153,7 @@ namespace Dorvodor.Hds.Shell.Services
         /// </summary>
         private void RecordFault(IXvdsFaultCode fault)
         {
+            lock (snapshotRecorder)
             if (IsRecording && recordedModules.TryGetValue(fault.Module, out var module))
             {
                 snapshotRecorder.RecordFault(new SnapshotFault(snapshotRecorder.RecordingLength, fault.Description)
