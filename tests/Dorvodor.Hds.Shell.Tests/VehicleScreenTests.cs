@@ -54,6 +54,9 @@ namespace Dorvodor.Hds.Shell.Tests
             Assert.Equal("850.0", calibration.DatapointValue);
         }
 
+        /// <summary>The faults screen's counting, called as its refresh calls it: the refresh's sorting needs WPF.</summary>
+        private static readonly System.Reflection.MethodInfo CountFaults = typeof(PlaybackFaultsViewModel).GetMethod("LoopThroughFaultsAndUpdateModuleList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
         [Fact]
         public void PlaybackFaultsStandAtThePlaybackTimeWithTheirModule()
         {
@@ -75,9 +78,8 @@ namespace Dorvodor.Hds.Shell.Tests
             var screen = new PlaybackFaultsViewModel(); // its refresh sorts through WPF: the counting is called as it calls it
             screen.Modules.Add(new ModuleModel(playback.Modules[0]));
             screen.Modules.Add(new ModuleModel(playback.Modules[1]));
-            var count = typeof(PlaybackFaultsViewModel).GetMethod("LoopThroughFaultsAndUpdateModuleList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-            count.Invoke(screen, new object[] { faults });
-            count.Invoke(screen, new object[] { faults }); // a second refresh, after the placeholder rows
+            CountFaults.Invoke(screen, new object[] { faults });
+            CountFaults.Invoke(screen, new object[] { faults }); // a second refresh, after the placeholder rows
             playback.Stop();
             Assert.Equal(new[] { "1:Active", "0:Logged" }, faults.Select(f => f.UnitAddress + ":" + f.FaultStatus));
             Assert.Equal(new[] { "Engine #1 0/1", "Module_LoadShedding 0/0", "Module_CylinderBalance 0/0", "Brakes 1/0" },
@@ -206,11 +208,10 @@ namespace Dorvodor.Hds.Shell.Tests
             });
             var playback = ServiceLocator.GetService<IPlaybackService>();
             var screen = new PlaybackFaultsViewModel();
-            var count = typeof(PlaybackFaultsViewModel).GetMethod("LoopThroughFaultsAndUpdateModuleList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             var counts = new System.Collections.Concurrent.BlockingCollection<string>();
             EventHandler<SnapshotFaultReceivedEventArgs> refresh = (s, e) => // as the screen refreshes on each fault; its sorting needs WPF
             {
-                count.Invoke(screen, new object[] { playback.GetSnapshotFaults() });
+                CountFaults.Invoke(screen, new object[] { playback.GetSnapshotFaults() });
                 counts.Add(screen.Modules[0].NumberOfCurrentFaults + "/" + screen.Modules[0].NumberOfInactiveFaults);
             };
             playback.Start(file);
