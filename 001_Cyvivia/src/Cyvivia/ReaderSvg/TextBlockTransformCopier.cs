@@ -64,7 +64,7 @@ namespace Cyvivia.ReaderSvg
 
             // A NaN line height is skipped, so an automatic line height stays automatic; otherwise
             // 20 at a scale factor of 0.5 becomes 10.
-            if (!Double.IsNaN(_textBlock.LineHeight)) _newTextBlock.LineHeight = _textBlock.LineHeight * scaleFactor;
+            if (!Double.IsNaN(_textBlock.LineHeight)) _newTextBlock.LineHeight = Math.Max(_textBlock.LineHeight * scaleFactor, 0.004);
 
 
             // _newTextBlock.FontSize must be scaled so it fits the same relative size of the text after transformation
