@@ -128,6 +128,7 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
                 historyStorage.AddTestResult( testResult );
             }
 
+            StopTimer();
             Datapoint.Unsubscribe();
             Module.UnsubscribeDatapoints( injectorDatapoints.Select( o => o.Datapoint ).ToList() );
             Module.DatapointReceived -= Module_DatapointReceived;
