@@ -38,6 +38,18 @@ namespace Dorvodor.Hds.Plugin.Cynono.Tests
         }
 
         [Fact]
+        public void IO_functions_grid_of_a_wtec_transmission_shows_all_four_columns()
+        {
+            var module = new FakeModule();
+            var vm = new IOFunctionsViewModel { Module = module };
+            vm.ParseMessage(Message("201§303§100§WTEC§1;2;3;4;5;6;7;8"));
+
+            Assert.Equal(Resources.Wire, vm.DescriptionHeader);
+            Assert.Equal(new[] { Resources.Assignment, Resources.Enabled, Resources.Inverted, Resources.Available }, vm.InputOutputFunctions.Select(f => f.Header));
+            Assert.Equal(new uint[] { 7, 8 }, vm.InputOutputFunctions[3].DatapointModels.Select(d => d.Id));
+        }
+
+        [Fact]
         public void Outputs_gen5_offers_the_known_outputs_and_shows_the_current_status()
         {
             var module = new FakeModule();

@@ -90,7 +90,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
         {
             var datapointsInEachColumn = datapoints.Count / headers.Length;
 
-            const int NUMBER_OF_COLUMNS = 3;
+            int NUMBER_OF_COLUMNS = headers.Length;
             for (int col = 0; col < NUMBER_OF_COLUMNS; col++)
             {
                 var model = new IOFunctionModel
