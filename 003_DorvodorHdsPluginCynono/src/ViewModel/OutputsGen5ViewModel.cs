@@ -44,10 +44,10 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
                 {
                     for (int i = 0; i < AvailableTests.Count; i++)
                     {
-                        if (AvailableTests[i].Id == selectedTest.Id && statusDPs.Count > 0)
+                        if (AvailableTests[i].Id == selectedTest.Id && i < testSwitchIndices.Count && testSwitchIndices[i] < statusDPs.Count)
                         {
-                            SetCurrentStatus(statusDPs[i]);
-                            SetStartText(statusDPs[i]);
+                            SetCurrentStatus(statusDPs[testSwitchIndices[i]]);
+                            SetStartText(statusDPs[testSwitchIndices[i]]);
                         }
                     }
                 }
@@ -60,6 +60,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
         private VehicleHistoryTestResult testResult;
         private readonly List<IXvdsDatapoint> switchesDPs = new List<IXvdsDatapoint>();
         private readonly List<IXvdsDatapoint> statusDPs = new List<IXvdsDatapoint>();
+        private readonly List<int> testSwitchIndices = new List<int>();
 
         public override void ParseMessage(string[] fields)
         {
@@ -135,6 +136,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
                 if (ComposeItem(dp, out string item))
                 {
                     var newItem = new EnumItem(vdsID.ToString(), item);
+                    testSwitchIndices.Add(switchesDPs.Count - 1);
                     AvailableTests.Add(newItem);
                 }
             }
