@@ -110,6 +110,12 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
 
             int gearCount = int.Parse(fields[fieldIndex++]);
 
+            foreach (GearModel gear in Gears)
+            {
+                gear.Clicked -= ResetTransHealthMonitorViewModel_Clicked;
+            }
+            Gears.Clear();
+
             for (int i = 0; i < gearCount; i++)
             {
                 // The lambda reads TestAcceptingInput at call time, so every gear follows the view
