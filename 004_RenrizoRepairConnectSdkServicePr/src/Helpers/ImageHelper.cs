@@ -172,7 +172,7 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Helpers
 
                 XmlNode imageNode = imgDoc.SelectSingleNode("//xsd:IMAGE", nsmgr);
                 {
-                    if (imageNode.SelectSingleNode("@VALUE") != null)
+                    if (imageNode?.SelectSingleNode("@VALUE") != null)
                     {
                         result = imageNode.SelectSingleNode("@VALUE").Value;
                     }
@@ -196,7 +196,7 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Helpers
 
                 XmlNode imageNode = imgDoc.SelectSingleNode("//xsd:IMAGE", nsmgr);
                 {
-                    if (imageNode.SelectSingleNode("@VALUE") != null)
+                    if (imageNode?.SelectSingleNode("@VALUE") != null)
                     {
                         result = Convert.FromBase64String(imageNode.SelectSingleNode("@VALUE").Value);
                     }
