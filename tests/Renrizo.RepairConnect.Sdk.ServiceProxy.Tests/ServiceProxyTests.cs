@@ -195,5 +195,13 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Tests
             var otherFaultsComponent = client.GetSpecification(new J1939.GetFacetComponentRequest { SessionTicket = Ticket, UniqueVehicleId = 1001, UniqueFaultCodeId = 5002, ComponentId = 301 });
             Assert.Equal(J1939.RequestValidationStatus.InValidParameters, otherFaultsComponent.ValidationStatus);
         }
+
+        [Fact]
+        public void MakeNamesKeepTheirCharacterReferencesAndBareAmpersands()
+        {
+            var xml = "<Makes xmlns=\"http://Renrizo.com/RenrizoService/MakesList.xsd\"><Make ID=\"7\" NM=\"Citro&#235;n & Co\" /></Makes>";
+            Assert.Equal("Citro\u00EBn & Co", MtcHelper.DeserializeMakes(xml).Single().Name);
+        }
+
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -93,7 +94,8 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Helpers
         }
 
         /* Escapes '&' characters that do not start one of the known XML entities
-           (&quot; &apos; &lt; &gt; &amp;), as seen in DE1177 - 2009 VW TOUAREG data. */
+           (&quot; &apos; &lt; &gt; &amp;) or a numeric character reference,
+           as seen in DE1177 - 2009 VW TOUAREG data. */
         private static string FixUnescapedAmpersands(string xmlData)
         {
             if (string.IsNullOrEmpty(xmlData) || !xmlData.Contains('&'))
@@ -121,6 +123,10 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Helpers
 
         private static bool CheckUnescapedAmpersand(string dataSection)
         {
+            if (Regex.IsMatch(dataSection, "^#(?:[0-9]+|x[0-9a-fA-F]+);"))
+            {
+                return false;
+            }
             foreach (string str in TrimmedEscapeChars)
             {
                 if (dataSection.StartsWith(str))
