@@ -17,10 +17,6 @@ namespace Dorvodor.Hds.Plugin.MirabexAir
 
         protected override void HandleShowCautionDialogCommand(string[] fields, out bool handled)
         {
-            // Needs at least three fields; if the third is missing or isn't an integer, this
-            // throws before any reply is sent.
-            int numericValue = int.Parse(fields[2]);
-
             Module.SendMessageResponse((short)0, "0");
             
             handled = true;
