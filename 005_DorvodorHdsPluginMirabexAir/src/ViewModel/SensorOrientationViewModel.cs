@@ -698,6 +698,8 @@ namespace Dorvodor.Hds.Plugin.MirabexAir.ViewModel
       // Each wheel UDI becomes a datapoint read both synchronously and asynchronously, and every
       // wheel starts out recorded as stopped in wheelsZeroed.
       this.wheelDatapoints.Clear();
+      this.wheelsZeroed.Clear();
+      this.wheelPortDatapoints.Clear();
       for (var i = 0; i < this.numberOfSensors; i++)
       {
         IXvdsDatapoint dataPoint = Module.CreateDatapoint(uint.Parse(fields[++index]));
@@ -801,6 +803,7 @@ namespace Dorvodor.Hds.Plugin.MirabexAir.ViewModel
 
       // From here on, every datapoint the module reports is passed to Module_DatapointReceived;
       // Cleanup removes this handler.
+      Module.DatapointReceived -= Module_DatapointReceived;
       Module.DatapointReceived += Module_DatapointReceived;
 
       // Moves the cursor one past the last wheel UDI, onto the next command.
@@ -888,9 +891,9 @@ namespace Dorvodor.Hds.Plugin.MirabexAir.ViewModel
       // GetDatapointOfSpinWheel searches from step 1, so it never picks such a wheel.
       foreach (SensorModel wheel in Wheels)
       {
-        // Six sensors or the lift-axle test use the drop-axle layouts. For TcsIII only the
-        // four-sensor case does, and any other count falls back to the two-wheel layout.
-        if (this.numberOfSensors == 6 || isLiftAxle)
+        // Six sensors, the lift-axle test or a four-sensor TcsIII ECU use the drop-axle layouts.
+        // For TcsIII only the four-sensor case does, and any other count falls back to the two-wheel layout.
+        if (this.numberOfSensors == 6 || isLiftAxle || (this.isTcsIII && FourSensorConfig))
         {
           if (this.isTcsIII)
           {
