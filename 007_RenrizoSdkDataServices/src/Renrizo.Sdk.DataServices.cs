@@ -460,6 +460,7 @@ namespace Renrizo.Sdk.DataServices
 			try
 			{
 				state.RequestStream.EndWrite(asyncResult);
+				state.RequestStream.Close();
 				state.Request.BeginGetResponse(OnGetResponse<T>, state);
 			}
 			catch (Exception ex)
@@ -479,13 +480,12 @@ namespace Renrizo.Sdk.DataServices
 			try
 			{
 				EndReadResponse(response, state, asyncResult);
-				state.Callback(response);
 			}
 			catch (Exception ex)
 			{
 				HandleException<T>(response, ex);
-				state.Callback(response);
 			}
+			state.Callback(response);
 		}
 
 		/// <summary>
