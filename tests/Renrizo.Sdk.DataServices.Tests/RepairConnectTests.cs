@@ -120,5 +120,12 @@ namespace Renrizo.Sdk.DataServices.Tests
             Assert.True(r.IsUnauthorized);
             Assert.Equal("invalid_token", r.ErrorData.Error);
         }
+
+        [Fact]
+        public void ImageEntryIdIsTheImageNameWithoutItsLeadingG()
+        {
+            var entry = HtmlImageHelper.GetImageEntries("<p><img src=\"http://127.0.0.1/repair/images/G1001\" alt=\"\"></p>").Single();
+            Assert.Equal("1001", entry.Id);
+        }
     }
 }

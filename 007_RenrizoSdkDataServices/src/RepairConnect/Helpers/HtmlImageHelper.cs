@@ -58,7 +58,7 @@ namespace Renrizo.Sdk.DataServices.RepairConnect.Helpers
                     string imageHref = img.Groups[captionGroup - 1].Value;
 
                     // Check for starting /G if it exists, as it will cause functions like GetThumbnail to get a 404
-                    int slashPosition = imageHref.IndexOf('/');
+                    int slashPosition = imageHref.LastIndexOf('/');
                     if (slashPosition != -1)
                     {
                         string finalImageHref = imageHref.Substring(slashPosition + 1);
