@@ -54,6 +54,19 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void LmtModuleWithoutIdOrChannelReadsTheirDefaults()
+        {
+            var file = TempFile();
+            File.WriteAllText(file, "<Configuration ChildNodeName=\"Make\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">" +
+                "<Item xsi:type=\"Vehicle\" Description=\"T1\"><Item Description=\"Engine\" /></Item></Configuration>");
+
+            var module = ((ILmtConfigVehicle)new LmtConfigService(file).ReadConfiguration().Items.Single()).Modules.Single();
+
+            Assert.Equal(6, module.ModuleId);
+            Assert.Equal(1, module.CanChannel);
+        }
+
+        [Fact]
         public void RalvomexConfigurationIsSavedAndLoaded()
         {
             var file = Path.Combine(TempFile(), "RalvomexConfig.xml");

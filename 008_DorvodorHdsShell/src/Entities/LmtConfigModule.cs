@@ -10,13 +10,13 @@ namespace Dorvodor.Hds.Shell.Entities
     [XmlType("Module")]
     public class LmtConfigModule : LmtConfigItem, ILmtConfigModule
     {
-        private int moduleId;
+        private int moduleId = 6;
         private Protocol protocol;
         private string binFile;
         private string ecuId;
         private AutoIdScanMode autoIdScanMode;
         private string platformRestraint;
-        private int canChannel;
+        private int canChannel = 1;
 
         /// <summary>
         /// Gets or sets the module id.
@@ -56,8 +56,8 @@ namespace Dorvodor.Hds.Shell.Entities
         public string PlatformRestraint { get { return this.platformRestraint; } set { this.platformRestraint = value; } }
 
         /// <summary>
-        /// The same rule applies here. A value of 1 is omitted when writing, but reads back as 0
-        /// when the attribute is absent.
+        /// The same rule applies here. A value of 1 is omitted when writing, and the field starts
+        /// at 1, so it reads back as 1 when the attribute is absent.
         /// </summary>
         [XmlAttribute, DefaultValue(1)]
         public int CanChannel { get { return this.canChannel; } set { this.canChannel = value; } }
