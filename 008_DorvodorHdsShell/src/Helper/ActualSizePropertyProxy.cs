@@ -21,6 +21,8 @@ namespace Dorvodor.Hds.Shell.Helper
             );
 
         private FrameworkElement _element;
+        private ItemsControl _loadedItemsControl;
+        private RoutedEventHandler _loadedHandler;
         public event PropertyChangedEventHandler PropertyChanged;
 
         public FrameworkElement Element {
@@ -32,8 +34,8 @@ namespace Dorvodor.Hds.Shell.Helper
         {
             get
             {
-                // Throws if Element is unset.
-                return Element.ActualHeight;
+                // Reports zero if Element is unset.
+                return Element?.ActualHeight ?? 0;
             }
         }
 
@@ -48,7 +50,7 @@ namespace Dorvodor.Hds.Shell.Helper
                     return 0;
                 }
 
-                return Element.ActualWidth;
+                return Element?.ActualWidth ?? 0;
             }
         }
 
@@ -68,6 +70,13 @@ namespace Dorvodor.Hds.Shell.Helper
                 _element.SizeChanged -= Element_SizeChanged;
             }
 
+            if (_loadedItemsControl != null)
+            {
+                _loadedItemsControl.Loaded -= _loadedHandler;
+                _loadedItemsControl = null;
+                _loadedHandler = null;
+            }
+
             _element = newElement;
 
             if (_element != null)
@@ -77,14 +86,18 @@ namespace Dorvodor.Hds.Shell.Helper
 
             // An ItemsControl may have no items laid out yet, so notify once more after it loads.
             // The handler removes itself so it runs only once.
-            if (_element is ItemsControl itemsControl)
+            if (_element is ItemsControl itemsControl && !itemsControl.IsLoaded)
             {
                 RoutedEventHandler loadedHandler = null;
                 loadedHandler = (sender, args) =>
                 {
                     itemsControl.Loaded -= loadedHandler;
+                    _loadedItemsControl = null;
+                    _loadedHandler = null;
                     NotifySizeChanged();
                 };
+                _loadedItemsControl = itemsControl;
+                _loadedHandler = loadedHandler;
                 itemsControl.Loaded += loadedHandler;
             }
 
