@@ -96,11 +96,10 @@ namespace Dorvodor.Hds.Shell.Helper
                 int row = value / cachedInt;
                 int column = value % cachedInt;
                 System.Windows.Controls.Grid.SetColumn(uIElement, column);
-                // Each rect starts at the origin and reaches out to the far edge of its cell, so
-                // later cells cover earlier ones.
-                double finalWidth = (column + 1) * num;
-                double finalHeight = (row + 1) * num2;
-                uIElement.Arrange(new Rect(0.0, 0.0, finalWidth, finalHeight));
+                // Each rect starts at the corner of its own cell and covers only that cell.
+                double finalWidth = num;
+                double finalHeight = num2;
+                uIElement.Arrange(new Rect(column * num, row * num2, finalWidth, finalHeight));
                 value++;
             }
 
@@ -178,7 +177,7 @@ namespace Dorvodor.Hds.Shell.Helper
                 }
 
                 num3 = num2 * cachedInt2;
-                num4 = num * cachedInt3;
+                num4 = num * num6;
                 // Clamps to a finite constraint only. An infinite constraint returns the natural
                 // size.
                 if (double.IsInfinity(constraint.Width) == false && num3 > constraint.Width)
