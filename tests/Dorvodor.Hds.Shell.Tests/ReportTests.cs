@@ -68,6 +68,25 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         /// <summary>
+        /// A module with a numbered serial and only inactive faults (no active ones) gets its section in the PDF.
+        /// </summary>
+        [Fact]
+        public void HealthReportPdfRendersAModuleWithoutActiveFaults()
+        {
+            var datum = new Func<string, string, XElement>((description, value) => new XElement("Datum", new XAttribute("Description", description), new XAttribute("Value", value)));
+            var report = new XElement("VehicleReport",
+                new XElement("Module", new XAttribute("SourceAddress", "0"), new XAttribute("Protocol", "J1939"),
+                    new XElement("Name", "Engine"),
+                    new XElement("VehicleInfo", datum("Make", "Dorvodor")),
+                    new XElement("Data", datum("Serial Number", "12345"), datum("Unit Number", "7")),
+                    new XElement("DTCs", new XElement("DTC", new XAttribute("Status", "Inactive"), new XAttribute("ID", "190"), new XAttribute("DtcDescription", "Engine Speed")))));
+            var pdf = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pdf");
+
+            Assert.True(new GenerateHealthReportPdfService(client, null).GenerateHealthReportPdf(report.ToString(), pdf, "Vehicle Health Report"));
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf).Substring(0, 8));
+        }
+
+        /// <summary>
         /// Start removes reports older than 60 days and uploads the waiting ones to the VehicleSummary, Cylato and OCC
         /// services; a report one service refused stays to be sent again.
         /// </summary>

@@ -99,8 +99,7 @@ namespace Dorvodor.Hds.Shell.Services {
             row.Cells[1].AddParagraph("Unit: " + (datumValue == -1 ? "Not Specified" : datumValue.ToString()));
 
             // The first row added after the header gets the vehicle datum cell and the vertical
-            // merge. If there are no active codes and the serial parsed to a positive value, it
-            // stays null and the MergeDown further down throws.
+            // merge. If there are no active codes, the "no diagnostics" row below takes that role.
             Row rowToShade = null;
             foreach (var dtc in module.DTCs.DTCs.Where(d => d.IsActive)) {
                 row = fixedTable.AddRow();
@@ -148,9 +147,8 @@ namespace Dorvodor.Hds.Shell.Services {
                 }
             }
 
-            // The "no diagnostics" row depends on the parsed serial being 0 or -1, not on whether
-            // any active codes were listed.
-            if (datumValue == 0 || datumValue == -1) {
+            // The "no diagnostics" row is added when no active codes were listed.
+            if (rowToShade == null) {
                 row = fixedTable.AddRow();
                 if (rowToShade == null)
                     rowToShade = row;
@@ -215,20 +213,21 @@ namespace Dorvodor.Hds.Shell.Services {
                 }
             }
 
-            if (unit == 0 || unit == -1) {
+            if (!module.DTCs.DTCs.Any(d => !d.IsActive)) {
                 row = fixedTable.AddRow();
                 row.Cells[1].AddParagraph("No Active Diagnostics to Display");
             }
 
             // Clamps the merge height of the vehicle cell: a sum under 10 merges 10 rows, over 16
-            // merges 17, otherwise sum + 1. For example, 5 + 8 = 13 gives 14. A value of -1 lowers
-            // the sum.
-            if (datumValue + unit < 10) {
+            // merges 17, otherwise sum + 1. For example, 5 + 8 = 13 gives 14. The sum is the number
+            // of active and previous codes.
+            int codeCount = module.DTCs.DTCs.Count();
+            if (codeCount < 10) {
                 rowToShade.Cells[0].MergeDown = 10;
-            } else if (datumValue + unit > 16) {
+            } else if (codeCount > 16) {
                 rowToShade.Cells[0].MergeDown = 17;
             } else {
-                rowToShade.Cells[0].MergeDown = datumValue + unit + 1;
+                rowToShade.Cells[0].MergeDown = codeCount + 1;
             }
 
             var currentParagraph = rowToShade.Cells[0].AddParagraph();
