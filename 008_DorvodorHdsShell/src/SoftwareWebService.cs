@@ -17,6 +17,7 @@ class SoftwareWebService : ISoftwareWebService {
     /// </summary>
     public async Task<bool> InformSoftware(IDorvodorRegistrationService registrationService, ISettingsService settingsService) {
         var client = new Dorvodor.Hds.Shell.SoftwareServiceReference.SoftwareClient();
+        try {
         await client.InputParametersAsync(
             registrationService.RegId,
             settingsService.OperatorID,
@@ -43,6 +44,11 @@ class SoftwareWebService : ISoftwareWebService {
             settingsService.ManualText2,
             settingsService.Manual3,
             settingsService.ManualText3);
+        } catch {
+            client.Abort();
+            throw;
+        }
+        client.Close();
         // Returns true once the awaited call completes; if the call throws, the exception
         // propagates to the caller instead.
         return true;
