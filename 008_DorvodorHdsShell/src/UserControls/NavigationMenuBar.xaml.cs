@@ -35,11 +35,12 @@ namespace Dorvodor.Hds.Shell.UserControls
             {
                 // warning flag is updated regardless of focus so button shows the right warning when navigated to
                 this.isWarning = value;
+                this.SetValue(ShowWarningProperty, value);
             }
 
             get
             {
-                return this.isWarning;
+                return (bool)this.GetValue(ShowWarningProperty);
             }
         }
         #endregion
