@@ -19,13 +19,13 @@ namespace Dorvodor.Hds.Shell.UserControls
 
 		public event EventHandler SubreportProcessing;
 
-		public ReportDataSource DataSourceModules { get; set; }
+		public ReportDataSource DataSourceModules { get { return (ReportDataSource)GetValue(DataSourceModulesProperty); } set { SetValue(DataSourceModulesProperty, value); } }
 
-		public ReportDataSource DataSourceTripModules { get; set; }
+		public ReportDataSource DataSourceTripModules { get { return (ReportDataSource)GetValue(DataSourceTripModulesProperty); } set { SetValue(DataSourceTripModulesProperty, value); } }
 
-		public string ReportEmbeddedResource { get; set; }
+		public string ReportEmbeddedResource { get { return (string)GetValue(ReportEmbeddedResourceProperty); } set { SetValue(ReportEmbeddedResourceProperty, value); } }
 
-		public List<ReportParameter> Parameters { get; set; }
+		public List<ReportParameter> Parameters { get { return (List<ReportParameter>)GetValue(ParametersProperty); } set { SetValue(ParametersProperty, value); } }
 
 		public static readonly DependencyProperty DataSourceModulesProperty = DependencyProperty.Register(nameof(DataSourceModules), typeof(ReportDataSource), typeof(ReportViewerHost), new PropertyMetadata(null));
 
