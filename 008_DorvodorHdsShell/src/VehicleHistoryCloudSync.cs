@@ -24,7 +24,7 @@ internal partial class VehicleHistoryCloudSync
         {
             new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.VIN,       cloudResult.VIN,         VehicleHistoryFilterBy.VIN,       ""),
             new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.Customer,  cloudResult.Client,      VehicleHistoryFilterBy.Customer,  ""),
-            new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.Vehicle,   cloudResult.Store,       VehicleHistoryFilterBy.Customer,  ""),
+            new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.Vehicle,   cloudResult.Store,       VehicleHistoryFilterBy.Vehicle,   ""),
             new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.Summary,   cloudResult.Summary,     null,                             ""),
         })
         {
