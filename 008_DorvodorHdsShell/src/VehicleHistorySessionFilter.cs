@@ -90,7 +90,7 @@ internal class VehicleHistorySessionFilter
             {
                 new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.VIN, dbSession.SessionId.Vin, VehicleHistoryFilterBy.VIN, $"Filter by {VehicleHistoryFilterBy.VIN}: {dbSession.SessionId.Vin}"),
                 new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.Customer, dbSession.CompanyName, VehicleHistoryFilterBy.Customer, $"Filter by {VehicleHistoryFilterBy.Customer}: {dbSession.CompanyName}"),
-                new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.Vehicle, dbSession.VehicleName, null, $"Filter by {VehicleHistoryFilterBy.Customer}: {dbSession.VehicleName}"),
+                new VehicleHistorySessionSummaryItem(Constants.VehicleHistorySessionSummaryItemId.Vehicle, dbSession.VehicleName, null, dbSession.VehicleName),
             })
             {
                 // SessionId is stored as the string form of the database session id.
