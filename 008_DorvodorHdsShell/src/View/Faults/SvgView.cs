@@ -41,7 +41,10 @@ namespace Dorvodor.Hds.Shell.View.Faults
             this.ButtonPrintAll.IsEnabled = false;
 
             this.Closed += this.SvgView_Closed;
-            this.DiagramGlobals();
+            if (this.selectedDiagramItem != null)
+            {
+                this.DiagramGlobals();
+            }
         }
 
         /// <summary>
