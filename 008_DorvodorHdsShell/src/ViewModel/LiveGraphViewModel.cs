@@ -100,11 +100,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
             var channelVm = _channelVms.FirstOrDefault(c => c.Datapoint!= null && c.Datapoint.Name == args.Datapoint.Name);
             if (channelVm == null)return;
 
-            // The conversion sits outside the try block, so a value that cannot be converted to
-            // double is not caught by the handler below.
-            var rawValue = Convert.ToDouble(args.Datapoint.Value);
+            // The conversion sits inside the try block, so a value that cannot be converted to
+            // double is caught by the handler below.
             try
             {
+                var rawValue = Convert.ToDouble(args.Datapoint.Value);
                 DoubleValues dataX = (DoubleValues)((IXyDataSeries<double, double>)channelVm.ChannelDataSeries).XValues;
                 DoubleValues dataY = (DoubleValues)((IXyDataSeries<double, double>)channelVm.ChannelDataSeries).YValues;
                 // X is the datapoint time in Unix milliseconds.
