@@ -54,6 +54,17 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
 
             set
             {
+                // The literal "Module" graphs the current selection and leaves the text as it is.
+                if (value == "Module")
+                {
+                    if (GraphCommand.CanExecute(null))
+                    {
+                        GraphCommand.Execute(null);
+                    }
+
+                    return;
+                }
+
                 // Only a real change runs the follow-up work. This also ends the recursion when
                 // UpdateDatapointSelection writes back the text it just normalised.
                 if (value != graphText)
