@@ -46,7 +46,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             _accessLevelCommand = new CommandViewModel("Registration", new RegistrationV1 { DataContext = this });
             _addDemoVehicleCommand = new CommandViewModel("Add Demo Vehicle", new FleetManagementAddDemoVehicle { DataContext = this });
-            _deleteDemoVehiclesCommand = new CommandViewModel("Category Selection", new FleetManagementDeleteDemoVehicles { DataContext = this });
+            _deleteDemoVehiclesCommand = new CommandViewModel("Delete Demo Vehicles", new FleetManagementDeleteDemoVehicles { DataContext = this });
             _datapointSelectionCommand = new CommandViewModel("Data Point Selection", new DatapointSelection { DataContext = this });
             _networkInformationCommand = new CommandViewModel("Network Information", new NetworkInformation { DataContext = this });
             _preferencesCommand = new CommandViewModel("Preferences", new GenericSettingsControl { DataContext = HdsCore.ServiceLocator.SimpleIoc.GetInstance<IPreferencesService>().GetPreferencesViewModel() });
