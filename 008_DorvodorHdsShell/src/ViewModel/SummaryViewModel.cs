@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
@@ -40,6 +41,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
         private readonly IXvdsClient _xvdsClient;
         private readonly IConnectionService _connectionService;
         private readonly IModuleService _moduleService;
+        private readonly SemaphoreSlim _groupsLock = new SemaphoreSlim(1, 1);
         private readonly IDatapointService _dataPointService;        
 
         #endregion //Fields
@@ -126,11 +128,19 @@ namespace Dorvodor.Hds.Shell.ViewModel
         /// </summary>
         internal async Task CalculateGroupsAsync()
         {
-            // Update the calibration grouping
-            await CalculateCalibrationsAsync();
+            await _groupsLock.WaitAsync();
+            try
+            {
+                // Update the calibration grouping
+                await CalculateCalibrationsAsync();
 
-            // Update the module grouping
-            await RecalculateModuleGroupsAsync();
+                // Update the module grouping
+                await RecalculateModuleGroupsAsync();
+            }
+            finally
+            {
+                _groupsLock.Release();
+            }
         }
 
         /// <summary>
@@ -178,8 +188,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
         {
             await Task.Run(() =>
             {
-                // Cleared and filled from a worker thread, not through the dispatcher.
-                _calibrationData.Clear();
+                // Cleared and filled through the dispatcher because the collection is bound to the view.
+                Application.Current.Dispatcher.Invoke(() => _calibrationData.Clear());
 
                 var notRedundantCals = _dataPointService.GetDataPoints(DatapointTypes.Calibration);
 
@@ -217,12 +227,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
                         // A missing value is kept as a hidden dash entry so the position still
                         // exists for later updates.
-                        _calibrationData.Add
+                        Application.Current.Dispatcher.Invoke(() => _calibrationData.Add
                         (
                             o == null
                                 ? new DatapointModel(Visibility.Collapsed, cal.Index, cal.AssignedName, HdsConstants.Dash, cal.Source)
                                 : new DatapointModel(Visibility.Visible, cal.Index, cal.AssignedName, o.ToString(), cal.Source)
-                        );
+                        ));
                     }
                 }
             });
@@ -237,7 +247,7 @@ namespace Dorvodor.Hds.Shell.ViewModel
             if (App.SimpleIoc.GetInstance<ISettingsService>().TestingRp1210API || (_connectionService.CurrentConnectionType == ConnectionMode.Rp1210 &&
                                                       _connectionService.DeviceType == OemName.Dalnemex))
             {
-                Dispatcher.CurrentDispatcher.Invoke(() =>
+                Application.Current.Dispatcher.Invoke(() =>
                 {
                     _xvdsClient.SubscribeFaultCodeGroups();
                     UpdateCalibrations();
