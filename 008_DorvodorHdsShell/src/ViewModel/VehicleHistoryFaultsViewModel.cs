@@ -75,9 +75,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
                                                                }
                                                                _faultModel.CanClearIndividually = _canClearIndividualFaults;
                                                                _faultModel.CanClearAll = _canClearAllFaults;
-                                                               // These lookups run outside the null check above.
-                                                               _faultModel.SystemIDs = _repairConnectService.GetSystemIDs();
-                                                               _selectedFaultRepairConnectSystem = _repairConnectService.GetSystemId(_vehicleVin, _selectedFault.Name, _selectedFault.Description);
+                                                               // These lookups need the repair-connect service.
+                                                               if (_repairConnectService != null)
+                                                               {
+                                                                   _faultModel.SystemIDs = _repairConnectService.GetSystemIDs();
+                                                                   _selectedFaultRepairConnectSystem = _repairConnectService.GetSystemId(_vehicleVin, _selectedFault.Name, _selectedFault.Description);
+                                                               }
 
                                                                ComponentModel = _selectedComponent;
                                                                // True when exactly one component has an active
