@@ -116,7 +116,7 @@ namespace Dorvodor.Hds.Plugin.Base
 
             // View models are touched on the WPF dispatcher thread; CheckBeginInvokeOnUI runs the
             // call at once when already on that thread and queues it otherwise.
-            DispatcherHelper.CheckBeginInvokeOnUI(() => { ViewModel.ParseMessage(fields); });
+            DispatcherHelper.CheckBeginInvokeOnUI(() => { ViewModel?.ParseMessage(fields); });
         }
 
         /// <summary>
@@ -198,6 +198,13 @@ namespace Dorvodor.Hds.Plugin.Base
         /// </summary>
         private void SetupPreconditionView()
         {
+            if (PreconditionViewModel != null)
+            {
+                PreconditionViewModel.PreconditionsOutOfRangeChanged -= PreconditionViewModel_PreconditionStatusChanged;
+                PreconditionViewModel.CleanupSilent();
+            }
+
+            preconditions.Clear();
             preconditionView = new PreconditionView();
             PreconditionViewModel = (PreconditionViewModel)preconditionView.DataContext;
             PreconditionViewModel.Module = Module;
@@ -617,6 +624,11 @@ namespace Dorvodor.Hds.Plugin.Base
             if (testCache.TryGetValue(lmtFormId, out Type formType))
             {
                 UserControl view = (UserControl)Activator.CreateInstance(formType);
+                if (this.ViewModel != null)
+                {
+                    this.ViewModel.HidePreconditions -= ViewModel_HidePreconditions;
+                }
+
                 this.ViewModel = view.DataContext as PluginViewModelBase;
                 this.ViewModel.Module = Module;
 
