@@ -143,6 +143,11 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
 
             set
             {
+                if (this.module != null)
+                {
+                    this.module.DatapointReceived -= this.Module_DatapointReceived;
+                }
+
                 this.module = value;
                 this.module.DatapointReceived += this.Module_DatapointReceived;
             }
