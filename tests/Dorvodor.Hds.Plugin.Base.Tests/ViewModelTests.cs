@@ -79,5 +79,25 @@ namespace Dorvodor.Hds.Plugin.Base.Tests
             Assert.Empty(vm.UnmatchedPreconditions);
             Assert.Equal(new[] { false, true }, changes);
         }
+
+        [Fact]
+        public void Preconditions_replaced_for_a_new_step_are_all_released_at_cleanup()
+        {
+            new TestViewModel(); // registers the shell's datapoint service, which cleanup goes through
+            var module = new FakeModule();
+            var rpm = module.Add(1, "800");
+            var speed = module.Add(2, "5");
+            var vm = new PreconditionViewModel { Module = module };
+            var changes = new List<bool>();
+            vm.PreconditionsOutOfRangeChanged += (s, inRange) => changes.Add(inRange);
+
+            vm.Preconditions = new ObservableCollection<ConditionalValueModel> { new ConditionalValueModel(rpm, TriggerType.Maximum, "400") };
+            vm.Preconditions = new ObservableCollection<ConditionalValueModel> { new ConditionalValueModel(speed, TriggerType.Equal, "0") };
+            vm.Cleanup();
+            module.Receive(2, "0");
+
+            Assert.Equal(new[] { false }, changes);
+            Assert.Empty(module.Subscribed);
+        }
     }
 }

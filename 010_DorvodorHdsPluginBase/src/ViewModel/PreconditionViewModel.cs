@@ -36,6 +36,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
             {
                 if (Set(ref this.preconditions, value))
                 {
+                    this.Module.DatapointReceived -= this.Module_DatapointReceived;
                     this.Module.DatapointReceived += this.Module_DatapointReceived;
 
                     this.DatapointsSubscribed.AddRange(preconditions.Select(precon => precon.Datapoint));
