@@ -76,6 +76,12 @@ namespace Dorvodor.Hds.Plugin.Cydanor.Model
                 {
                     RaisePropertyChanged(() => AxleConfigModified);
                     RaisePropertyChanged(() => AxleEnabled);
+                    RaisePropertyChanged(() => AxleConfigStatus);
+                    RaisePropertyChanged(() => AxlePressureStatus);
+                    RaisePropertyChanged(() => RightOuterSensorIdStatus);
+                    RaisePropertyChanged(() => RightInnerSensorIdStatus);
+                    RaisePropertyChanged(() => LeftOuterSensorIdStatus);
+                    RaisePropertyChanged(() => LeftInnerSensorIdStatus);
                 }
             }
         }
