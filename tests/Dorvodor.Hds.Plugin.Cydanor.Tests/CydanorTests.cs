@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Dorvodor.Hds.Plugin.Cydanor.Entities;
 using Dorvodor.Hds.Plugin.Cydanor.Model;
 using Dorvodor.Hds.Plugin.Cydanor.Properties;
@@ -47,6 +48,8 @@ namespace Dorvodor.Hds.Plugin.Cydanor.Tests
             vm.QuitTestCommand.Execute(null);
             Messenger.Default.Unregister(this);
 
+            // The quit goes out once the exit message's lifetime has passed, without holding the caller meanwhile.
+            Assert.True(SpinWait.SpinUntil(() => module.Replies.Count > 0, 5000));
             Assert.Equal(100u, vm.Datapoint.Id);
             Assert.Equal(new[] { "Removing the load" }, busy);
             Assert.Equal(new[] { "204" }, module.Replies);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
@@ -141,7 +142,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                     if(!string.IsNullOrEmpty(data[0]))
                     {  
                         InitialValueWithUnit = data[0] + " V";
-                        if(float.Parse(data[0])<=11 && DisplayVoltageLow) 
+                        if(float.Parse(data[0], CultureInfo.InvariantCulture)<=11 && DisplayVoltageLow) 
                         {
                             MessageBoxResult messageBoxResult =MessageBoxResult.None;
                             Messenger.Default.Send(new DialogMessage(string.Format(Resources.BatteryVoltageIsLowContinue, data[0]), item => messageBoxResult = item) { Button = MessageBoxButton.YesNo, Caption = string.Empty, Icon = MessageBoxImage.Question });
@@ -169,12 +170,12 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
             base.OnStart();
         }
 
-        protected override void OnQuit()
+        protected override async void OnQuit()
         {
             if (DisplayOnExit)
             {
                 MessengerInstance.Send(new NotificationMessage<string>(MessageExit, "Show Busy Message"));
-                System.Threading.Thread.Sleep(LifeTimeExit);
+                await System.Threading.Tasks.Task.Delay(LifeTimeExit);
                 MessengerInstance.Send(new NotificationMessage("Hide Busy Message"));
             }
 
