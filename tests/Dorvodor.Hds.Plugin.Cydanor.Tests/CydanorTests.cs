@@ -83,6 +83,16 @@ namespace Dorvodor.Hds.Plugin.Cydanor.Tests
         }
 
         [Fact]
+        public void Serial_retarder_lets_the_vehicle_turn_the_link_choice_off_and_on()
+        {
+            var vm = new SerialRetarderViewModel { Module = new FakeModule() };
+            vm.ParseMessage(Message("477§0"));
+            Assert.False(vm.EnableSelection);
+            vm.ParseMessage(Message("477§1"));
+            Assert.True(vm.EnableSelection);
+        }
+
+        [Fact]
         public void Tpms_axles_check_their_edits_and_are_ready_to_write_only_when_changed_and_valid()
         {
             var vm = new TpmsAxleSetupViewModel { Module = new FakeModule() };

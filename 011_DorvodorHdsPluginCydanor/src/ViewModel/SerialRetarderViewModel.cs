@@ -278,7 +278,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                 #endregion
                 #region TestCommandCydanor.EnableSelection
                 case (TestCommand)TestCommandCydanor.EnableSelection:
-                    EnableSelection = int.Parse(data[0]) == 0;
+                    EnableSelection = int.Parse(data[0]) != 0;
                     break;
                 #endregion
                 #region TestCommandCydanor.SetOptionPanel
