@@ -71,6 +71,15 @@ namespace Dorvodor.Hds.Plugin.Cydanor.Tests
         }
 
         [Fact]
+        public void Torque_limit_reads_the_commands_after_an_exit_message()
+        {
+            var vm = new TorqueLimitViewModel { Module = new FakeModule() };
+            vm.ParseMessage(Message("210§1§Restoring the limit§5§0§0§0§481§Limit 10 to 90 %"));
+
+            Assert.Equal("Limit 10 to 90 %", vm.TorqueInformation);
+        }
+
+        [Fact]
         public void Serial_retarder_takes_its_link_choice_from_the_vehicle()
         {
             var vm = new SerialRetarderViewModel { Module = new FakeModule() };

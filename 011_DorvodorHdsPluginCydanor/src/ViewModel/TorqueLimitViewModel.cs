@@ -217,7 +217,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                         case (int)TestCommand.StartTest:
                             // Named Datapoint Index
                             offset += 2;
-                            UInt32 datapoint = UInt32.Parse(fields[2]);
+                            UInt32 datapoint = UInt32.Parse(fields[offset - 1]);
                             this.Datapoint = Module.CreateDatapoint(datapoint);
                             this.Datapoint.UpdateDescriptions();
 
@@ -312,7 +312,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                 case TestCommand.ProgressTextAlternative:
                     ProgressText = data[0];
 
-                    if (testInProgress && data[0].ToLower().Contains(Dorvodor.Hds.Plugin.Cydanor.Properties.Resources.CompleteToLower))
+                    if (testInProgress && SelectedEnumeration != null && data[0].ToLower().Contains(Dorvodor.Hds.Plugin.Cydanor.Properties.Resources.CompleteToLower))
                     {
                         testResultDescription += SelectedEnumeration.Value + " - "
                             + Dorvodor.Hds.Plugin.Cydanor.Properties.Resources.LimitColon + TorqueValue + Dorvodor.Hds.Plugin.Cydanor.Properties.Resources.PercentSign
