@@ -48,7 +48,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
         }
 
         public ObservableCollection<TpmsAxleModel> Axles { get; }
-        public RelayCommand ReadCommand => new RelayCommand(ReadCurrentConfiguration, ReadButtonEnabled);
+        public RelayCommand ReadCommand => new RelayCommand(ReadCurrentConfiguration, () => ReadButtonEnabled);
 
         private void ValidateConfiguration()
         {
