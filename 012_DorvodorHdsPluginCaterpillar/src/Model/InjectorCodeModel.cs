@@ -176,7 +176,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.Model
 
                 // A rejected entry reverts to the last accepted value, padded. For example, with
                 // previous "45", "abc" becomes "0045".
-                value = this.previousValue.PadLeft(4, '0');
+                value = (this.previousValue ?? string.Empty).PadLeft(4, '0');
             }
             else
             {
@@ -195,7 +195,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.Model
 
                     // The over-long entry reverts to the last accepted value, padded to four
                     // digits.
-                    value = this.previousValue;
+                    value = this.previousValue ?? string.Empty;
                     value = value.PadLeft(4, '0');
                 }
                 else
@@ -224,6 +224,10 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.Model
                                 this.previousValue = value;
                                 value = value.PadLeft(4, '0');
                             }
+                        }
+                        else
+                        {
+                            value = value.PadLeft(4, '0');
                         }
                     }
                 }
