@@ -429,9 +429,10 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
                     {
                         // In this case, the datapoint we received is the current rating map the ECM is using
                         case RatingMapNumber:
-                            if (int.TryParse(e.Datapoint.Value, out int item))
+                            if (int.TryParse(e.Datapoint.Value, out int item) && item >= 1 && item <= this.Maps.Count)
                             {
-                                this.SelectedMap = this.Maps[item - 1];
+                                this.selectedMap = this.Maps[item - 1];
+                                this.RaisePropertyChanged("SelectedMap");
                             }
 
                             break;
