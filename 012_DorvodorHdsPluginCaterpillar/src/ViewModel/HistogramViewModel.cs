@@ -19,7 +19,9 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
     {
         #region Fields
 
-        private int maximumNumberOfBars = 14;
+        private const int DefaultMaximumNumberOfBars = 14;
+
+        private int maximumNumberOfBars = DefaultMaximumNumberOfBars;
 
         private int numberOfDataPoints;
 
@@ -211,11 +213,15 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             this.incrementValue = Convert.ToInt32(fields[index++]);
 
             this.dataList = new DatapointItem[this.numberOfDataPoints];
+            this.receivedDataPoint = 0;
+            this.totalY = 0d;
 
             for (int i = 0; i < this.numberOfDataPoints; i++)
             {
                 this.dataList[i] = new DatapointItem();
             }
+
+            this.maximumNumberOfBars = DefaultMaximumNumberOfBars;
 
             if (this.numberOfDataPoints < this.maximumNumberOfBars)
             {
@@ -294,6 +300,8 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             {
                 totalY = 1d;
             }
+
+            this.HistogramBars.Clear();
 
             foreach (DatapointItem item in this.dataList)
             {
