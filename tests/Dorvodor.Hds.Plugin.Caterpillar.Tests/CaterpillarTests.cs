@@ -30,6 +30,18 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.Tests
         }
 
         [Fact]
+        public void Injection_actuation_pressure_at_its_maximum_leaves_only_the_step_down()
+        {
+            var car = new Vehicle();
+            var vm = new InjectorActuatorPressureViewModel { Module = car.Module.Object };
+            vm.ParseMessage(M("201§203§9§10§11§12§13§0§a§b§c§d§e"));
+            vm.StepUpCommand.Execute(null);
+            vm.ParseMessage(M("206§3"));
+
+            Assert.Equal((false, true), (vm.StepUpEnabled, vm.StepDownEnabled));
+        }
+
+        [Fact]
         public void Multi_function_io_shows_the_value_and_its_tattletale_until_the_test_completes()
         {
             var car = new Vehicle();

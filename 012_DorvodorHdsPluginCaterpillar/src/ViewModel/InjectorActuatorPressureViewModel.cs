@@ -136,7 +136,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             switch (command)
             {
                 case (int)Entities.Command.Key:
-                    UpdateStepButtons(Step.StepDown);
+                    UpdateStepButtons(index < fields.Length && int.TryParse(fields[index], out int step) ? (Step)step : Step.StepDown);
                     break;
                 case (int)Entities.Command.StartTest:
                     this.HandleStartTestCommand(ref index, fields);
