@@ -192,6 +192,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 
 					SolenoidPanelEnabled = false;
 
+					Module.DatapointReceived -= Module_DatapointReceived;
 					Module.DatapointReceived += Module_DatapointReceived;
 					Module.SubscribeDatapoints(DatapointsSubscribed);
 					break;
@@ -353,6 +354,9 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 				var storage = ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>();
 				storage.AddTestResult(testResult);
 			}
+
+			if (Module != null)
+				Module.DatapointReceived -= Module_DatapointReceived;
 
 			base.Cleanup();
 		}
