@@ -64,7 +64,8 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
                 case 206: // Test Complete
                     iIndex++; //response = 0 always
                     TestAcceptingInput = true;
-                    StartTestEnabled = Boolean.Parse(fields[iIndex++]);
+                    string enabled = fields[iIndex++];
+                    StartTestEnabled = bool.TryParse(enabled, out bool enabledFlag) ? enabledFlag : Convert.ToBoolean(short.Parse(enabled));
                     testResultsDescription += Base.Properties.Resources.TestCompleted + Environment.NewLine;
                     break;
             }
