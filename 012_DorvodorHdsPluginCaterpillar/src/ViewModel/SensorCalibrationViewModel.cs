@@ -95,7 +95,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 
             if (subscribedDatapoints[1].IsValidValue)
             {
-                SliderValue = Convert.ToInt32(subscribedDatapoints[1].Value);
+                SliderValue = Convert.ToDouble(subscribedDatapoints[1].Value);
                 ShownParamValue = subscribedDatapoints[1].ValueWithUnit;
             }
 
