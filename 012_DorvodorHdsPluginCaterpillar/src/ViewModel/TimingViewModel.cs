@@ -301,7 +301,8 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 			if (double.TryParse(this.subscribedDatapoints[(int)TimingDatapointIndex.EngineSpeedVdsid].Value, out speed))
 			{
 				if ((speed > EngineRpmMinimumExclusive)
-					&& (speed < EngineRpmMaximumExclusive))
+					&& (speed < EngineRpmMaximumExclusive)
+					&& this.initializeSent)
 				{
 					this.allowTest = true;
 				}
@@ -311,6 +312,12 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 
 			// If the slider value does not parse, SliderValue becomes 0.
 			double.TryParse(this.subscribedDatapoints[(int)TimingDatapointIndex.SliderVdsid].Value, out sliderValue);
+
+			string sliderText = this.subscribedDatapoints[(int)TimingDatapointIndex.SliderVdsid].Value;
+			if ((sliderText == "N/A") || (sliderText == "NA") || (sliderText == "--") || string.IsNullOrEmpty(sliderText))
+			{
+				this.allowTest = false;
+			}
 
 			StartTestEnabled = this.allowTest;
 
@@ -371,8 +378,9 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 						}
 					}
 
-					// The button always mirrors allowTest after a 108 update.
-					StartTestEnabled = this.allowTest;
+					// The button mirrors allowTest after a 108 update, unless a started test has not
+					// yet reported completion.
+					StartTestEnabled = this.allowTest && (!this.testStarted || this.successfullDisplayed);
 
 					break;
 
