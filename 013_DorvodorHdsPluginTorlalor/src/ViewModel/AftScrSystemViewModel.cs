@@ -56,6 +56,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
         /// non-null.
         /// </summary>
         private VehicleHistoryTestResult testResult;
+        private bool testResultPending;
 
         /// <summary>
         /// The recording service's list as it was before this screen replaced it, so Cleanup can
@@ -310,6 +311,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
             if (StartText == BaseResources.Start)
             {
                 testInProgress = true;
+                testResultPending = true;
                 // Created once and reused, so every run is saved under the same test result
                 // object.
                 if (testResult == null)
@@ -339,7 +341,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
         protected override void OnQuit()
         {
             // Nothing is saved unless a test was started at least once.
-            if (testResult != null)
+            if (testResult != null && testResultPending)
             {
                 testResultDescription += statusDatapoint?.LongDescription + " : " + StatusValue + Environment.NewLine;
 
@@ -390,6 +392,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
 
                 var vehicleHistoryStorage = ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>();
                 vehicleHistoryStorage.AddTestResult(testResult);
+                testResultPending = false;
                 // Cleared after saving so the next run's lines start fresh.
                 testResultDescription = string.Empty;
             }
