@@ -188,6 +188,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
                         // 3, " becomes "Reset OK: Injector 1, Injector 3".
                         successResult = successResult.TrimEnd().Trim(',');
                         successResult += Environment.NewLine;
+                        AllSelected = false;
                         ProgressText = Resources.OperationCompleted;
                         TestAcceptingInput = true;
                         break;
@@ -202,6 +203,7 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
 
                         failedResult = failedResult.TrimEnd().Trim(',');
                         failedResult += Environment.NewLine;
+                        AllSelected = false;
                         ProgressText = Resources.OperationCompleted;
                         TestAcceptingInput = true;
                         break;
