@@ -206,14 +206,14 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
 
                         break;
                     case (short)TestCommand.FailureUpdate:
+                        string failureText = fields[fieldIndex];
                         DispatcherHelper.CheckBeginInvokeOnUI(
                             () =>
                             {
                                 Messenger.Default.Send(new NotificationMessage("Hide Busy Message"));
-                                // The lambda captures fieldIndex itself and runs later, so it
-                                // reads the index as it is when the lambda executes, not when it
-                                // was queued.
-                                this.ErrorMessage = fields[fieldIndex];
+                                // The error text is read before queuing, since the lambda runs
+                                // later after the index has advanced.
+                                this.ErrorMessage = failureText;
                             });
 
                         break;
