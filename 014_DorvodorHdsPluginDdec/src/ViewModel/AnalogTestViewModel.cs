@@ -136,11 +136,13 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
 
                     // Order matters: records must exist before they are subscribed and before the
                     // selection list is built from them.
+                    records.Clear();
                     PopulateDatapoints();
                     SubscribeDatapoints();
                     PopulateUserSelections();
-                    // Each further SetCategory packet adds another handler and appends more
-                    // records, since neither is reset here.
+                    // Records are rebuilt and the handler is attached once, whatever the number of
+                    // SetCategory packets.
+                    Module.DatapointReceived -= Module_DatapointReceived;
                     Module.DatapointReceived += Module_DatapointReceived;
                 }
             }
