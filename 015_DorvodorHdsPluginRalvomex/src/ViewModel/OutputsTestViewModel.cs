@@ -187,6 +187,8 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
 
 						if (!this.IsEnumeratedTest)						
 						{
+							this.wakeEvent.Set();
+							this.wakeEvent = new ManualResetEvent(false);
 							this.durationtThread = new Thread(() => Thread_TimedButtonChange(Duration));
 							this.durationtThread.IsBackground = true;
 							this.durationtThread.Start();
@@ -208,20 +210,20 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
 
 		protected void StopThread()
 		{
-			this.wakeEvent.Set();
 			this.shouldStop = true;
+			this.wakeEvent.Set();
 		}
 
 		protected void Thread_TimedButtonChange(string duration)
 		{
+			var wake = this.wakeEvent;
 			while(!this.shouldStop)
 			{
 				var time = Double.Parse(duration, NumberStyles.Float, CultureInfo.InvariantCulture);
-				this.wakeEvent.Reset();
-				var wakeTest = this.wakeEvent.WaitOne((int)(time * 1000));
+				var wakeTest = wake.WaitOne((int)(time * 1000));
 				if (wakeTest)
 				{
-					this.wakeEvent.Reset();
+					wake.Reset();
 					break;
 				}
 				else
