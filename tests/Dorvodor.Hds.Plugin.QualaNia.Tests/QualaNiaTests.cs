@@ -29,7 +29,7 @@ namespace Dorvodor.Hds.Plugin.QualaNia.Tests
 
             Assert.True(vm.HasTableData);
             Assert.Equal(new[] { "Speed", "Torque", "Time" }, vm.ColumnHeaders);
-            Assert.Equal(new[] { 120, 80 }, vm.ColumnWidths);
+            Assert.Equal(new[] { 120, 0, 80 }, vm.ColumnWidths);
             Assert.Equal(2, rebuilt);
             Assert.Equal(new[] { "40", "1200", "2.5" }, vm.Rows[0].Cells);
             Assert.Equal(new[] { "20", "900" }, vm.Rows[1].Cells);

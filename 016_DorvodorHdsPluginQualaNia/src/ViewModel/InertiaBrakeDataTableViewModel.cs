@@ -225,11 +225,10 @@ namespace Dorvodor.Hds.Plugin.QualaNia.ViewModel
 
             for (int i = 0; i < columnCount && 3 + i < fields.Length; i++)
             {
-                // Non-numeric width entries are skipped rather than stored.
-                if (int.TryParse(fields[3 + i], out int width))
-                {
-                    widths.Add(width);
-                }
+                // A non-numeric width entry is kept as 0 (the view's default width), so later widths
+                // stay on their own columns.
+                int.TryParse(fields[3 + i], out int width);
+                widths.Add(width);
             }
 
             DispatcherHelper.CheckBeginInvokeOnUI(() =>
