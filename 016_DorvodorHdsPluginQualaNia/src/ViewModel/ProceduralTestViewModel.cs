@@ -341,8 +341,9 @@ namespace Dorvodor.Hds.Plugin.QualaNia.ViewModel
             var status = 0;//normal successful
             if (subIndex < subString.Length && !string.IsNullOrEmpty(subString[subIndex]))
             {
-                status = int.Parse(subString[subIndex++]);
+                status = int.Parse(subString[subIndex]);
             }
+            subIndex++;
 
             //optional progress status text
             var updateMessageText = string.Empty;
@@ -628,8 +629,8 @@ namespace Dorvodor.Hds.Plugin.QualaNia.ViewModel
                     break;
             }
 
-            TimerValue = GetTimerInformation();
             timerCounter = (TimerCounterSetting)start;
+            TimerValue = GetTimerInformation();
 
             // Any earlier timer is disposed before it is replaced, so only one timer ticks at a
             // time.
