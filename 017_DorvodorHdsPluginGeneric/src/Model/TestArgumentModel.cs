@@ -133,7 +133,7 @@ namespace Dorvodor.Hds.Plugin.Generic.Model
                 }
 
                 // Check for string length
-                return !IsString || !(Value.Length == Length);
+                return !IsString || Value.Length == Length;
             }
         }
         #endregion // Public Properties
