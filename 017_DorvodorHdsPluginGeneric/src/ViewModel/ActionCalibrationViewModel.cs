@@ -1,6 +1,7 @@
 namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 {
     using System;
+    using System.Linq;
     using System.Windows;
     using CommonServiceLocator;
     using GalaSoft.MvvmLight;
@@ -79,9 +80,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 switch (command)
                 {
                     case TestCommandConst.START_TEST:
-                        // The returned index replaces the loop position, so parsing resumes after
-                        // the fields this handler consumed.
-                        position = this.HandleStartTestMessage(fields);
+                        // The handler sees the fields from this command onwards; its returned index is
+                        // offset back into the full payload, so parsing resumes after the fields it consumed.
+                        position = position - 1 + this.HandleStartTestMessage(fields.Skip(position - 1).ToArray());
                         break;
 
                     case TestCommandConst.TEST_COMPLETED:
