@@ -68,10 +68,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         /// </summary>
         public override void Cleanup()
         {
-            // A result is stored on every cleanup, even if no test ran; Datapoint must already be
-            // set by a start message or this throws.
-            this.testResult = new VehicleHistoryTestResult(this.Datapoint.LongDescription, null);
-            ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>().AddTestResult(this.testResult);
+            // A result is stored only when a start message has set the datapoint.
+            if (this.Datapoint != null)
+            {
+                this.testResult = new VehicleHistoryTestResult(this.Datapoint.LongDescription, null);
+                ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>().AddTestResult(this.testResult);
+            }
 
             // The handler is detached so the module no longer updates this view model after
             // disposal.
