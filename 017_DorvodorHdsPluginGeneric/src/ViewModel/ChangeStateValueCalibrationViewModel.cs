@@ -152,9 +152,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         // Start is disabled only when nothing would change: the selected state and
                         // the current reading are both Enable (compared case-insensitively), and
                         // the typed text exactly equals the numeric datapoint's current Value
-                        // string. This needs selectedEnum and numericCalDatapoint to be set
-                        // already.
-                        StartTestEnabled = !(selectedEnum.Value.ToLower().Equals(Base.Properties.Resources.Enable.ToLower()) &&
+                        // string. Start stays disabled while no state is selected. This needs
+                        // numericCalDatapoint to be set already.
+                        StartTestEnabled = selectedEnum != null && !(selectedEnum.Value.ToLower().Equals(Base.Properties.Resources.Enable.ToLower()) &&
                                              enteredValue.Equals(numericCalDatapoint.Value) &&
                                              Datapoint.Value.ToLower().Equals(Base.Properties.Resources.Enable.ToLower()));
                     }
