@@ -439,6 +439,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                     showTimer = true;
 
                     // Ticks every 1000 ms and repeats until stopped.
+                    timer?.Stop();
+                    timer?.Dispose();
                     timer = new Timer(1000);
                     timer.Elapsed += OnTick;
                     timer.AutoReset = true;
