@@ -9,6 +9,7 @@
  * thread a message arrives on.
  */
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using CommonServiceLocator;
@@ -145,7 +146,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                             num2 = Convert.ToInt32(fields[index], CultureInfo.InvariantCulture);
                         }
 
-                        this.Enums.Clear();
+                        var items = new List<EnumItem>();
                         // Each item takes two fields, which EnumItem receives in reverse order;
                         // items whose first field is NA or N/A are dropped but still consume both
                         // fields. Example: with a count of 2, the pairs are fields 5–6 and 7–8.
@@ -155,12 +156,18 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                             var str2 = fields[++index];
                             if (str1 != "NA" && str1 != "N/A")
                             {
-                                this.Enums.Add(new EnumItem(str2, str1));
+                                items.Add(new EnumItem(str2, str1));
                             }
                         }
 
                         DispatcherHelper.CheckBeginInvokeOnUI(() =>
                         {
+                            this.Enums.Clear();
+                            foreach (var item in items)
+                            {
+                                this.Enums.Add(item);
+                            }
+
                             try
                             {
                                 // SingleOrDefault throws when more than one item has the
