@@ -468,11 +468,10 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             // With more than three fields the status text from field 3 wins; otherwise the failure
             // type chooses between the result datapoint's value and a generic message.
-            int failType = fields.Length > 2 ? int.Parse(fields[fieldIndex]) : 0;
+            int failType = fields.Length > 2 ? int.Parse(fields[fieldIndex++]) : 0;
             string statusText;
             if (fields.Length > 3)
             {
-                fieldIndex++;
                 // Use the app supplied report in the update message.
                 statusText = fields[fieldIndex++];
             }
