@@ -1,6 +1,6 @@
 /*
  * Shows three aftertreatment service-regeneration choices sent by the diagnostic service and sends
- * back the index of the one the technician picks. ParseMessage looks for code 201 among the fields
+ * back the index of the one the technician picks. ParseMessage checks the first field for code 201
  * and passes the whole message to HandleStartSpecialTestMessage, which reads fixed field
  * positions. Start stays disabled until an item is selected.
  */
@@ -40,8 +40,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 {
                     selectedItem = value;
                     RaisePropertyChanged(nameof(SelectedItem));
-                    // Any change of selection enables Start; nothing disables it again.
-                    StartTestEnabled = true;
+                    // Start is enabled only while an item is selected.
+                    StartTestEnabled = value != null;
                 }
             }
         }
@@ -54,12 +54,13 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             while (nextIndex < fields.Length)
             {
-                // Every field is tested, not just the first, and a match hands over the full array
+                // Only the first field is tested, and a match hands over the full array
                 // rather than an index.
                 if (int.TryParse(fields[nextIndex++], out int msgCode) && msgCode == 201)
                 {
                     HandleStartSpecialTestMessage(fields);
                 }
+                break;
             }
         }
 
