@@ -261,7 +261,13 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             this.testId = Int32.Parse(fields[++fieldCtr]);
 
+            this.Lamps.Clear();
+            this.lampsOn.Clear();
+            this.lampsOff.Clear();
+            this.lampsDefaultStatus.Clear();
+
             this.numberOfLamp = Int32.Parse(fields[++fieldCtr]);
+            int announcedLamps = this.numberOfLamp;
             // A count of zero or less leaves the screen with no lamps and does not subscribe to
             // live updates.
             if (this.numberOfLamp < 1)
@@ -269,8 +275,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 return fieldCtr;
             }
 
-            // At most six lamps are built. If more are announced, their fields are not consumed,
-            // so the returned position then falls inside the extra lamp data.
+            // At most six lamps are built. If more are announced, their fields are read past
+            // without building lamps.
             if (this.numberOfLamp > 6)
             {
                 this.numberOfLamp = 6;
@@ -316,8 +322,15 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 this.SetLampStatusAndLampImage(i, status.ValueWithUnit);
             }
 
-            // This handler is added every time a start message is handled. Cleanup removes one
-            // subscription only.
+            for (int i = this.numberOfLamp; i < announcedLamps; i++)
+            {
+                fieldCtr += 2;
+                var skippedEnums = Int32.Parse(fields[++fieldCtr]);
+                fieldCtr += 2 * skippedEnums;
+            }
+
+            // The handler is removed before it is added, so only one subscription is kept.
+            this.Module.DatapointReceived -= Module_DatapointReceived;
             this.Module.DatapointReceived += Module_DatapointReceived;
             this.DatapointsSubscribed.AddRange(statusDatapoints);
             return fieldCtr + 1;
