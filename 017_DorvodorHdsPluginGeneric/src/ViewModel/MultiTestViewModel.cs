@@ -266,9 +266,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                             TestProgressVisible = Int32.Parse(fields[fieldCtr++]) != 0;
                             break;
                         case 110: // Progress data
-                            // Checks the length of the whole array, not of the fields that remain.
+                            // Checks the number of fields that remain after the command.
                             // Continue moves on without reading anything else.
-                            if (fields.Length < 3)
+                            if (fields.Length - fieldCtr < 3)
                             {
                                 continue;  // No data to be handled.
                             }
@@ -353,7 +353,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 response = string.Format(
                     "{0:d}§{1:d}§",
                     TestCommand.StartTest, 
-                    GetSelectedItemId(SelectedTest.Value)); 
+                    GetSelectedItemId(SelectedTest?.Value)); 
             }
             else
             {
