@@ -135,11 +135,11 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
         if (value)
         {
-          // int.Parse only accepts plain decimal text, so the limits must still be bare numbers at
-          // this point, and "500" becomes "0x1F4".
-          int num = int.Parse( MaximumValue );
+          // int.Parse only accepts plain decimal text, so only the number before any units is
+          // parsed, and "500" becomes "0x1F4".
+          int num = int.Parse( MaximumValue.Split( ' ' )[0] );
           MaximumValue = $"0x{ (object)num :X}";
-          num = int.Parse( MinimumValue );
+          num = int.Parse( MinimumValue.Split( ' ' )[0] );
           MinimumValue = string.Format( "0x{0:X}", (object)num );
         }
         else
@@ -281,8 +281,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
       // The limits are stored as "number units", for example "200 revs/mi", and CheckBounds later
       // cuts this text at the first space.
-      this.MinimumValue = string.Format( "{0} {1}", (object)double.Parse( stringMin ), (object)this.Datapoint.Units );
-      this.MaximumValue = string.Format( "{0} {1}", (object)double.Parse( stringMax ), (object)this.Datapoint.Units );
+      this.MinimumValue = string.Format( CultureInfo.InvariantCulture, "{0} {1}", (object)double.Parse( stringMin ), (object)this.Datapoint.Units );
+      this.MaximumValue = string.Format( CultureInfo.InvariantCulture, "{0} {1}", (object)double.Parse( stringMax ), (object)this.Datapoint.Units );
     }
 
     /// <summary>
@@ -352,10 +352,18 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
       if (this.IsHex)
       {
-        if (this.Value.Contains( "0x" ))
-          this.valueEcu = (double)Convert.ToInt32( this.Value.Substring( 2, this.Value.Length - 2 ), 16 );
-        else
-          this.valueEcu = (double)Convert.ToInt32( this.Value, 16 );
+        try
+        {
+          if (this.Value.Contains( "0x" ))
+            this.valueEcu = (double)Convert.ToInt32( this.Value.Substring( 2, this.Value.Length - 2 ), 16 );
+          else
+            this.valueEcu = (double)Convert.ToInt32( this.Value, 16 );
+        }
+        catch (OverflowException)
+        {
+          this.ErrorMessage = global::Dorvodor.Hds.Plugin.Base.Properties.Resources.OutOfRange;
+          return false;
+        }
       }
       else if (!double.TryParse( this.Value, out this.valueEcu ))
       {
