@@ -272,10 +272,13 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             if (strArray.Length >= 2 && strArray[0] == "Tick")
             {
               string[] values = strArray[1].Split( ';' );
+              double parsedStep = step;
               if (this.Module.UnitType == UnitType.Metric && values.Length == 2)
-                hasTickStep = double.TryParse( values[1], out step );
+                hasTickStep = double.TryParse( values[1], out parsedStep );
               else if (values.Length != 0)
-                hasTickStep = double.TryParse( values[0], out step );
+                hasTickStep = double.TryParse( values[0], out parsedStep );
+              if (hasTickStep)
+                step = parsedStep;
             }
           }
         }
