@@ -212,9 +212,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             // Puts back the data points list swapped out in HandleStartSpecialTestMessage, so the
             // recording service no longer records this screen's subscriptions once it closes. If
-            // Cleanup runs before that message has arrived, this assigns whatever
-            // originalRecordingDatapoints holds, which is null until then.
-            recordingService.Datapoints = originalRecordingDatapoints;
+            // Cleanup runs before that message has arrived, nothing was swapped and the service's
+            // list is left as it is.
+            if (originalRecordingDatapoints != null)
+            {
+                recordingService.Datapoints = originalRecordingDatapoints;
+            }
             base.Cleanup();
 
             var datapointService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IDatapointService>();
@@ -743,7 +746,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // Handles the tick of the clock.
             timerCounter = (TimerCounterSetting)timerMode;
             // A new timer is created on each timer message. Any timer already in the field is
-            // replaced without being stopped here.
+            // stopped and disposed before it is replaced.
+            timer?.Stop();
+            timer?.Dispose();
             timer = new Timer(1000);
             timer.Elapsed += OnTick;
             timer.AutoReset = true;
