@@ -272,10 +272,13 @@ public class ProgressBarViewModel : PluginViewModelBase
                     var loggingDatapoints = loggingCategory?.GetDatapoints(DatapointAttributes.ValueWithUnits, true, true);
                     if (loggingDatapoints != null && loggingDatapoints.Count > 0)
                     {
-                        includeRecordingInTestResult = true;
                         // The previous list is kept so Cleanup can restore it after the test
                         // result is stored.
-                        originalRecordingDatapoints = recordingService.Datapoints;
+                        if (!includeRecordingInTestResult)
+                        {
+                            originalRecordingDatapoints = recordingService.Datapoints;
+                        }
+                        includeRecordingInTestResult = true;
                         recordingService.Datapoints = loggingDatapoints;
                     }
                 }
@@ -354,6 +357,10 @@ public class ProgressBarViewModel : PluginViewModelBase
             {
                 AddTestResultToVehicleHistory(includeRecording: false);
             }
+        }
+        else if (includeRecordingInTestResult)
+        {
+            recordingService.Datapoints = originalRecordingDatapoints;
         }
         base.Cleanup();
     }
