@@ -901,7 +901,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             if (this.testType == CompressionTestType.CylinderContribution && this.contributionTestStarted)
             {
                 this.TestAcceptingInput = true;
-                this.ProgressText = this.cylinderToCut != -1 ? $"{Resources.FailedDisableInjector} {this.cylindersInFiringOrder[this.cylinderToCut] - 1}." : Resources.FailedEnableAllInjectors;
+                this.ProgressText = this.cylinderToCut != -1 ? $"{Resources.FailedDisableInjector} {this.cylindersInFiringOrder[this.cylinderToCut]}." : Resources.FailedEnableAllInjectors;
                 this.cylinderToCut = -1;
                 this.testResultsDescription += this.ProgressText + Environment.NewLine;
                 return;
@@ -996,6 +996,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                             // For the CylinderBalancing type a later success ends the run, so
                             // Start becomes available again and the next success will launch a new
                             // chart thread.
+                            this.stopSignal.Set();
+                            this.compressionTestThread.Join();
                             base.StartTestEnabled = true;
                             this.contributionTestStarted = false;
                             this.TestStarted = false;
