@@ -55,7 +55,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         /// </summary>
         private bool testStarted;
         /// <summary>
-        /// Set by Thread_AutoShutdown itself when it begins and cleared when it ends. The
+        /// Set by StartAutoShutdownThread before it starts the countdown thread, and cleared by
+        /// Thread_AutoShutdown when it ends. The
         /// stop-and-join code checks it so it never joins a thread that is not running, and
         /// StartAutoShutdownThread checks it so it does not start a second countdown.
         /// </summary>
@@ -73,8 +74,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         private IXvdsDatapoint testDp;
         /// <summary>
         /// Manual-reset event. Setting it wakes the countdown's one-second wait early and ends the
-        /// loop. Thread_AutoShutdown resets it at the start of every countdown, so a signal from an
-        /// earlier countdown does not carry over.
+        /// loop. StartAutoShutdownThread resets it before it starts each countdown, so a signal from
+        /// an earlier countdown does not carry over.
         /// </summary>
         private readonly System.Threading.ManualResetEvent autoShutdownThreadStopSignal = new System.Threading.ManualResetEvent(false);
         /// <summary>
@@ -266,6 +267,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         /// </summary>
         public override void Cleanup()
         {
+            if (timerDelayStartTest != null)
+            {
+                timerDelayStartTest.Dispose();
+                timerDelayStartTest = null;
+            }
+
             if (testResult != null)
             {
                 if (includeRecordingInTestResult && recordingService.IsRecording)
@@ -727,7 +734,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
         /// <summary>
         /// The same active and inactive handling as UpdateView, driven by intakeAirTestIsActive,
-        /// which TestUpdate and TestFailed replies toggle.
+        /// which TestUpdate replies toggle and TestFailed replies clear.
         /// </summary>
         private void UpdateIntakeAirOverrideView()
         {
@@ -1304,9 +1311,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 }
                 else if (testId == VariableArgumentTestId.QuickAftDosingSystemTest)
                 {
-                    // The intake-air flag is toggled rather than cleared, so a failure of a
-                    // running test marks it inactive.
-                    intakeAirTestIsActive = !intakeAirTestIsActive;
+                    // The intake-air flag is cleared, so any failure marks the test inactive.
+                    intakeAirTestIsActive = false;
                     ProgressText = testDp.LongDescription + " " + BaseResources.TestFailed;
                     UpdateIntakeAirOverrideView();
                 }
@@ -1387,8 +1393,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
         /// <summary>
         /// A countdown starts only while the routine is active, has a positive run time and has no
-        /// countdown already running. autoShutdownThreadActive is set by the new thread once it
-        /// begins.
+        /// countdown already running. autoShutdownThreadActive is set here before the new thread
+        /// starts.
         /// </summary>
         private void StartAutoShutdownThread()
         {
@@ -1398,10 +1404,15 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             }
 
             autoshutdownThreadRunTime = GetAutoShutdownThreadRunTime();
-            if (autoshutdownThreadRunTime > 0 && !autoShutdownThreadActive)
+            lock (autoShutdownThreadStopSignal)
             {
-                autoShutdownThread = new System.Threading.Thread(Thread_AutoShutdown);
-                autoShutdownThread.Start();
+                if (autoshutdownThreadRunTime > 0 && !autoShutdownThreadActive)
+                {
+                    autoShutdownThreadActive = true;
+                    autoShutdownThreadStopSignal.Reset();
+                    autoShutdownThread = new System.Threading.Thread(Thread_AutoShutdown);
+                    autoShutdownThread.Start();
+                }
             }
         }
 
@@ -1995,8 +2006,6 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         /// </summary>
         private void Thread_AutoShutdown()
         {
-            this.autoShutdownThreadActive = true;
-            this.autoShutdownThreadStopSignal.Reset();
             bool isCancelled = false;
             // The module's elapsed-time datapoint is optional. Without it, ParseElapsedTime counts
             // from waitThreadStartTime instead.
