@@ -67,5 +67,16 @@ namespace Dorvodor.Hds.Plugin.Belviria.Tests
             var n = Environment.NewLine;
             Assert.Equal($"Pressure held{n}{Resources.TestCompleted}{n}Valve stuck{n}", Shell.LastTestResult.ResultDescription);
         }
+
+        [Fact]
+        public void Numeric_test_closed_before_its_start_message_leaves_the_recorders_list()
+        {
+            var shellDatapoints = new List<IXvdsDatapoint>();
+            Services.Recorder.Datapoints = shellDatapoints;
+            var vm = new BelviriaNumericTestViewModel { Module = new FakeModule() };
+            vm.Cleanup();
+
+            Assert.Same(shellDatapoints, Services.Recorder.Datapoints);
+        }
     }
 }

@@ -566,7 +566,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
                         ticks.Add(string.Format("{0:f1}", i));
                     }
 
-                    if (i > maximum)
+                    if (ticks.Count == 0 || ticks[ticks.Count - 1] != string.Format("{0:f1}", maximum))
                     {
                         // add Max
                         ticks.Add(string.Format("{0:f1}", maximum));
@@ -712,7 +712,10 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
             {
                 StopRecording();
             }
-            recordingService.Datapoints = originalRecordingDatapoints;
+            if (originalRecordingDatapoints != null)
+            {
+                recordingService.Datapoints = originalRecordingDatapoints;
+            }
 
             base.Cleanup();
         }
