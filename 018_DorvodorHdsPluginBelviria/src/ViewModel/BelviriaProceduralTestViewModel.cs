@@ -18,6 +18,7 @@ using Dorvodor.Xvds;
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using System.Threading.Tasks;
 using Resources = Dorvodor.Hds.Plugin.Base.Properties.Resources;
 
 namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
@@ -47,6 +48,10 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
         private bool datapointsAreSubscribed;
         private IList<IXvdsDatapoint>? originalRecordingDatapoints;
         private bool isTestRecordable;
+        /// <summary>
+        /// Cancels the atomizer test's delayed Stop when the test is cleaned up first.
+        /// </summary>
+        private CancellationTokenSource? autoStopCancellation;
 
         public BelviriaProceduralTestViewModel() : base()
         {
@@ -238,11 +243,12 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
                 // Automatically stop the test if message contains only 3 parameters and the updateStatus is "test in progress"
                 if (subString.Length == 3 && updateStatus == 3)
                 {
-                    // With exactly three fields and status 3, Start is disabled and the calling
-                    // thread is blocked for 30000 ms before Stop is sent.
+                    // With exactly three fields and status 3, Start is disabled and Stop is sent
+                    // after 30000 ms without blocking the calling thread, unless Cleanup comes first.
                     StartTestEnabled = false;
-                    Thread.Sleep(30000);
-                    HandleStopButtonClick();
+                    TaskScheduler scheduler = SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Default;
+                    autoStopCancellation = new CancellationTokenSource();
+                    _ = Task.Delay(30000, autoStopCancellation.Token).ContinueWith(_ => HandleStopButtonClick(), autoStopCancellation.Token, TaskContinuationOptions.OnlyOnRanToCompletion, scheduler);
                 }
             }
         }
@@ -295,7 +301,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
             Module.SubscribeDatapoints(DatapointsSubscribed!);
             datapointsAreSubscribed = true;
 
-            originalRecordingDatapoints = recordingService.Datapoints;
+            originalRecordingDatapoints ??= recordingService.Datapoints;
             recordingService.Datapoints = DatapointsSubscribed;
         }
 
@@ -346,6 +352,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
         {
             // Saves any running recording before the recording service gets back its previous
             // datapoint list.
+            autoStopCancellation?.Cancel();
             EndRecording();
             recordingService.Datapoints = originalRecordingDatapoints;
 
