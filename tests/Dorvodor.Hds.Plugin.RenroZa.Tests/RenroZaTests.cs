@@ -41,5 +41,18 @@ namespace Dorvodor.Hds.Plugin.RenroZa.Tests
             Assert.Equal("207§0", module.Replies.First());
             Assert.Equal("Purging the lines" + Environment.NewLine, Shell.LastTestResult.ResultDescription);
         }
+
+        [Fact]
+        public void Restarted_count_up_timer_counts_one_second_a_tick_and_stops_at_its_total()
+        {
+            var vm = new ProceduralTestViewModel { Module = new FakeModule() };
+            vm.ParseMessage(Message("115§0§3"));
+            vm.ParseMessage(Message("115§0§3"));
+
+            var total = Resources.TimeElapsed + ": 00:00:03";
+            Assert.True(SpinWait.SpinUntil(() => vm.TimerValue == total, 5000), vm.TimerValue);
+            Thread.Sleep(1500);
+            Assert.Equal(total, vm.TimerValue);
+        }
     }
 }

@@ -259,6 +259,7 @@ namespace Dorvodor.Hds.Plugin.RenroZa.ViewModel
 
             // From here on, every datapoint the module reports reaches Module_DatapointReceived,
             // but only the status datapoint is acted on.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
 
             return iCmd;
@@ -383,9 +384,9 @@ namespace Dorvodor.Hds.Plugin.RenroZa.ViewModel
                     break;
             }
 
-            TimerValue = GetTimerInformation();
-
             timerCounter = (TimerCounterSetting)counterSetting;
+
+            TimerValue = GetTimerInformation();
 
             if (timer == null)
             {
@@ -394,6 +395,7 @@ namespace Dorvodor.Hds.Plugin.RenroZa.ViewModel
                 timer = new Timer(1000);
             }
 
+            timer.Elapsed -= OnTick;
             timer.Elapsed += OnTick;
             timer.AutoReset = true;
             timer.Start();
