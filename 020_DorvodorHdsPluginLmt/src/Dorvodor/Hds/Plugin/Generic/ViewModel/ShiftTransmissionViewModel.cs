@@ -85,6 +85,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         {
             currentGearDatapoint = Module.GetDatapoint(SupportedUdis.CurrentGear);
             Gears = new ObservableCollection<GearModel>();
+            gearSelected = 1;
             for (int i = 0; i < 6; i++)
             {
                 // Tiles run up and then back down: i = 0..3 give D1..D4, i = 4 gives D(7 - 4) = D3
@@ -102,6 +103,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             Datapoint.UpdateDescriptions();
             PopulateAssociatedParameters(int.Parse(fields[4]));
 
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
             Module.SubscribeDatapoints(DatapointsSubscribed);
 
@@ -151,6 +153,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // Start stays off until the module replies with UpdateSucceeded.
             Module.SendMessageResponse(0, string.Format("{0:d}§{1:d}", TestCommand.ExecuteTest, gearCommanded));
 
+        }
+
+        public override void Cleanup()
+        {
+            Module.DatapointReceived -= Module_DatapointReceived;
+            base.Cleanup();
         }
 
         private void ChangeSelectedGear(int value)
