@@ -245,6 +245,11 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             PopulateAssociatedParameters(int.Parse(subString[fieldPos + 1]));
 
             int numOfCylinders = int.Parse(subString[fieldPos + 2]);
+            foreach (CylinderDeactivationModel oldCylinder in Cylinders)
+            {
+                oldCylinder.Clicked -= OnCylinderClicked;
+            }
+            Cylinders.Clear();
             for (int i = 0; i < numOfCylinders; i++)
             {
                 IXvdsDatapoint cylinderAction = Module.CreateDatapoint(uint.Parse(subString[fieldPos + 3 + i]));
@@ -302,8 +307,9 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         /// <param name="subString">Subscription message</param>
         private void HandleUpdateFailure(string[] subString)
         {
+            string status = UpdateStatus(testedDatapoint, Plugin.Base.Properties.Resources.Failed);
             RestoreSnapshot();
-            ProgressText = UpdateStatus(testedDatapoint, Plugin.Base.Properties.Resources.Failed);
+            ProgressText = status;
             testResultsDescription += ProgressText + Environment.NewLine;
             testedDatapoint = null;
         }
