@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using Dorvodor.Hds.Plugin.Lmt.Entities;
 using Dorvodor.Hds.Plugin.Lmt.ViewModel;
+using Dorvodor.VehicleHistory.Data;
 using Xunit;
 using BaseResources = Dorvodor.Hds.Plugin.Base.Properties.Resources;
 using Resources = Dorvodor.Hds.Plugin.Lmt.Properties.Resources;
@@ -32,6 +33,24 @@ namespace Dorvodor.Hds.Plugin.Lmt.Tests
             Assert.Equal(new[] { "P0101", "P0102" }, vm.Faults.Select(f => f.Id));
             Assert.True(vm.HasFaults);
             Assert.False(vm.AbortTestVisible);
+        }
+
+        [Fact]
+        public void Ford_self_test_saves_a_successful_run_in_the_vehicle_history()
+        {
+            car.Dp(5);
+            var vm = new FordSelfTestViewModel { Module = car.Module.Object };
+            vm.ParseMessage("201§x§5§0§6".Split('§'));
+            Ui.Flag(() => vm.TestAcceptingInput = false);
+            Ui.Call(vm, "OnStart");
+
+            Ui.Flag(() => vm.TestAcceptingInput = true);
+            Ui.Flag(() => vm.StartTestVisible = true);
+            vm.ParseMessage("206§0§0".Split('§'));
+            vm.Cleanup();
+
+            var saved = (VehicleHistoryTestResult)Ui.History.Last("AddTestResult")[0];
+            Assert.Contains(Resources.TestSuccessfulNoFaults, saved.ResultDescription);
         }
 
         [Fact]

@@ -214,6 +214,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                     ProgressText = Properties.Resources.TestSuccessfulNoFaults;
                     TestAcceptingInput = true;
                     StartTestVisible = true;
+                    testResultsDescription += ProgressText + Environment.NewLine;
                     return;
 
                 case (int)TestResult.TestInProgress:
