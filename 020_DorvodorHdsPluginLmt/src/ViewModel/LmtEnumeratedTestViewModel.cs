@@ -281,6 +281,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                         // following one as the status code. That code is turned into a message by
                         // GetReturnCodeStatus.
                         int status = int.Parse(fields[++fieldIndex]);
+                        fieldIndex++;
                         ProgressText = GetReturnCodeStatus(status);
                         StartTestVisible = true;
                         TestAcceptingInput = true;
@@ -484,6 +485,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             // Reads a count and then that many value and id pairs, value first. For example,
             // "2","On","1","Off","0" adds On with id 1 and Off with id 0.
             int count = int.Parse(fields[fieldIndex++]);
+            Enumerations.Clear();
             for (int x = 0; x < count; x++)
             {
                 string value = fields[fieldIndex++];
@@ -555,6 +557,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             }
 
             // Value updates are taken from here on, until Cleanup removes the handler.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
 
             // A later start message keeps the first record, so the whole session is saved as one
