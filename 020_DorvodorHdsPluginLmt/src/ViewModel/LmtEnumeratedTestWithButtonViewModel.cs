@@ -50,7 +50,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         private bool firstTimeEntering = true;
 
         /// <summary>
-        /// The item whose reading was appended last, or -1 for none yet. It lets a repeated update
+        /// The item whose reading was appended last, or -1 for none since the last success reply. It lets a repeated update
         /// for the same item replace its line instead of adding another.
         /// </summary>
         private int currentVehicleHistoryIndex = -1;
@@ -257,6 +257,8 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             fieldIndex = fieldIndex + 2;
             // Uses currentItem, so the reply is credited to the last button pressed.
             ProgressText = Buttons[currentItem].Description + " -- Done.";
+            // The Done line now ends the description, so the next reading starts a new line.
+            currentVehicleHistoryIndex = -1;
 
             // A blank line before the Done line separates each item's block in the saved
             // description.
