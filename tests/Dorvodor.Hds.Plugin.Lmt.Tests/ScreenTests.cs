@@ -122,6 +122,16 @@ namespace Dorvodor.Hds.Plugin.Lmt.Tests
         }
 
         [Fact]
+        public void Visual_dpf_regeneration_shows_the_text_of_a_success_without_message_id()
+        {
+            var vm = new LmtVisualDpfRegenerationViewModel { Module = car.Module.Object };
+            Ui.Flag(() => vm.StartTestVisible = true);
+            Ui.Flag(() => vm.QuitTestEnabled = true);
+            vm.ParseMessage("206§0§§Soot level reduced".Split('§'));
+            Assert.Equal("Soot level reduced", vm.ProgressText);
+        }
+
+        [Fact]
         public void Quick_learn_shows_the_modules_prompts_and_button_text()
         {
             car.Dp(5);

@@ -314,7 +314,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 
             if (subString.Length >= 4)
             {
-                pushReceived = subString[indx++];
+                pushReceived = subString[3];
             }
 
             // COMPLETED, FAILED and unlisted IDs fall back to TestCompleted text when no text
@@ -520,10 +520,14 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             // Subscribes first and then hooks the event. Cleanup unhooks the event but does not
             // unsubscribe.
             ServiceLocator.Current.GetInstance<IDatapointService>().SubscribeDatapoints(Module, DatapointsSubscribed);
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
             GetDpfImage();
 
-            originalRecordingDatapoints = recordingService.Datapoints;
+            if (originalRecordingDatapoints == null)
+            {
+                originalRecordingDatapoints = recordingService.Datapoints;
+            }
             // The recorder now records every monitored model's datapoint, the status datapoint
             // included.
             recordingService.Datapoints = MonitorDatapoints.Select(o => o.Datapoint).ToList();
@@ -912,7 +916,10 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                 StopRecording();
             }
 
-            recordingService.Datapoints = originalRecordingDatapoints;
+            if (originalRecordingDatapoints != null)
+            {
+                recordingService.Datapoints = originalRecordingDatapoints;
+            }
 
             Module.DatapointReceived -= Module_DatapointReceived;
             base.Cleanup();
