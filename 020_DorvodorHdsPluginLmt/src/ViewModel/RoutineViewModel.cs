@@ -893,7 +893,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             {
                 if(!IsTestActive()) 
                 {
-                    if (isRegenTest == true || (isDEFPumpOverrideTest == true && testStatusDp?.LongDescription == Resources.Inactive))
+                    if (isRegenTest == true || (isDEFPumpOverrideTest == true && string.Equals(testStatusDp?.ValueWithUnit?.Trim(), Resources.Inactive, StringComparison.OrdinalIgnoreCase)))
                     {
                         UpdateTimer(false);
                         timerStarted = false;
