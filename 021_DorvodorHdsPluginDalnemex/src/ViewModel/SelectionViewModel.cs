@@ -103,10 +103,11 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             DelayVisible = true;
             DelayHeader = Dalnemex.Properties.Resources.DelayColon;
             // DelayValue and NumericValue are set here before dalnemexTestData exists, so their
-            // setters clear DelayInRange and StartTestEnabled; the lines that follow restore both.
+            // setters clear DelayInRange, NumericInRange and StartTestEnabled; the lines that follow restore them.
             DelayValue = "0";
             DelayInRange = true;
             NumericValue = "0";
+            NumericInRange = true;
             StartTestEnabled = true;
 
             dalnemexTestData = new DalnemexTestModel();
@@ -215,13 +216,13 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             set
             {
                 // The text is checked against DelaySetup on every change, and non-numeric text
-                // parses as 0. For a 0–15 range, "20" clears DelayInRange and disables Start,
+                // counts as out of range. For a 0–15 range, "20" clears DelayInRange and disables Start,
                 // while "7" re-enables Start only if the numeric input is also in range.
                 if (Set(ref delayValue, value))
                 {
-                    int.TryParse(delayValue, out int userInput);
+                    bool isNumber = int.TryParse(delayValue, out int userInput);
 
-                    if (dalnemexTestData != null &&
+                    if (dalnemexTestData != null && isNumber &&
                         userInput >= dalnemexTestData.DelaySetup.Minimum &&
                         userInput <= dalnemexTestData.DelaySetup.Maximum)
                     {
@@ -279,18 +280,23 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 // range as well.
                 if (Set(ref numericValue, value))
                 {
-                    int.TryParse(numericValue, out int userInput);
+                    bool isNumber = int.TryParse(numericValue, out int userInput);
 
                     if (dalnemexTestData != null)
                     {
                         var numericSelectionData = DalnemexTestModel.NumericValuePropertiesForDatapoint(dalnemexTestData.Selection);
-                        if (userInput >= numericSelectionData.Minimum && userInput <= numericSelectionData.Maximum)
+                        if (isNumber && userInput >= numericSelectionData.Minimum && userInput <= numericSelectionData.Maximum)
                         {
                             NumericInRange = true;
                             if (DelayInRange)
                             {
                                 StartTestEnabled = true;
                             }
+                        }
+                        else
+                        {
+                            NumericInRange = false;
+                            StartTestEnabled = false;
                         }
                     }
                     else
@@ -410,6 +416,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             {
                 CycleVisible = true;
                 CycleEnabled = true;
+                CycleSelections.Clear();
                 foreach (var enumeration in dalnemexTestData.Selection.Enumerations)
                 {
                     // The enumeration id is stored as integer text so OnStart can parse it back
@@ -545,7 +552,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                         // phase, not while delaying or on alert.
                         if (testStatus == DalnemexTestStatus.Standard)
                         {
-                            Module.SendMessageResponse(0, string.Format("{0}§", Command.UpdateFailed));
+                            Module.SendMessageResponse(0, string.Format("{0:d}§", Command.UpdateFailed));
                         }
                         ChangeTestStatusAndUpdateView(DalnemexTestStatus.Failure);
                         StartText = Base.Properties.Resources.Start;
@@ -625,7 +632,10 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 // DelayValue and NumericValue must be numeric here, since int.Parse is used rather
                 // than TryParse.
                 dalnemexTestData.SelectedDelayTime = int.Parse(DelayValue);
-                dalnemexTestData.Selection = Module.CreateDatapoint(uint.Parse(SelectedActuator.Id));
+                if (SelectedActuator != null)
+                {
+                    dalnemexTestData.Selection = Module.CreateDatapoint(uint.Parse(SelectedActuator.Id));
+                }
                 // With a command list shown, the data is the selected enumeration id, or 0 when
                 // none is selected; otherwise it is the typed number. For example, selecting id
                 // "2" gives 2, and typing "1000" gives 1000.
@@ -675,6 +685,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 IVehicleHistoryStorage storage = ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>();
                 storage.AddTestResult(testResult);
             }
+            StopTestTimer();
             base.OnQuit();
         }
         /// <summary>
@@ -774,7 +785,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             if (!dalnemexTestData.IsCountDown && !delayingTest)
             {
                 timeValue = string.Format("{0:00}:{1:00}", testTimeSpent.Hours * 60 + testTimeSpent.Minutes, testTimeSpent.Seconds);
-                UpdateTimerDisplay(string.Format("{0}:", Dalnemex.Properties.Resources.TimeSpentColon), timeValue);
+                UpdateTimerDisplay(Dalnemex.Properties.Resources.TimeSpentColon, timeValue);
 
             }
             else if (delayingTest)
@@ -794,7 +805,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             else
             {
                 timeValue = TestTimerCountdownHandler(testTimeSpent, ref resetTimer);
-                UpdateTimerDisplay(string.Format("{0}:", Dalnemex.Properties.Resources.TimeRemainingColon), timeValue);
+                UpdateTimerDisplay(Dalnemex.Properties.Resources.TimeRemainingColon, timeValue);
             }
             // The next tick is scheduled only if no handler ended the phase, the status still
             // counts as running, and the timer has not been stopped meanwhile.
@@ -822,7 +833,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 SendStartTestCommand();
                 resetTimer = false;
                 delayingTest = false;
-                UpdateTimerDisplay(string.Format("{0}:", (dalnemexTestData.IsCountDown ? Dalnemex.Properties.Resources.TimeRemainingColon : Dalnemex.Properties.Resources.TimeSpentColon)), Dalnemex.Properties.Resources.ZeroTime);
+                UpdateTimerDisplay((dalnemexTestData.IsCountDown ? Dalnemex.Properties.Resources.TimeRemainingColon : Dalnemex.Properties.Resources.TimeSpentColon), Dalnemex.Properties.Resources.ZeroTime);
             }
             return value;
         }
@@ -961,7 +972,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 }
                 if (CycleVisible)
                 {
-                    testResultsDescription = testResultsDescription + CycleHeader + " " + SelectedCycle.Value + Environment.NewLine;
+                    testResultsDescription = testResultsDescription + CycleHeader + " " + SelectedCycle?.Value + Environment.NewLine;
                 }
                 else
                 {
@@ -976,7 +987,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
         /// </summary>
         private void StopTest()
         {
-            Module.SendMessageResponse(0, string.Format("{0}§", Command.StopTest));
+            Module.SendMessageResponse(0, string.Format("{0:d}§", Command.StopTest));
         }
         #endregion
 
