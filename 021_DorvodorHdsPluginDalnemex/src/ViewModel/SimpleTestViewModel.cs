@@ -440,6 +440,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
 
             // From here on, every received datapoint passes through Module_DatapointReceived,
             // which reacts only to the current step's status datapoint.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
         }
 
@@ -1197,6 +1198,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 IVehicleHistoryStorage storage = ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>();
                 storage.AddTestResult(testResult);
             }
+            Module.DatapointReceived -= Module_DatapointReceived;
             base.OnQuit();
         }
 
