@@ -29,9 +29,12 @@ namespace Dorvodor.Hds.Plugin.Torronix.Model
 
             set
             {
-                // Set with the property name raises PropertyChanged for XDatapointModel only;
-                // XAxisTitle gets no notification of its own.
-                Set(ref xDatapointModel, value, "XDatapointModel");
+                // Set with the property name raises PropertyChanged for XDatapointModel;
+                // XAxisTitle is notified as well when the model changes.
+                if (Set(ref xDatapointModel, value, "XDatapointModel"))
+                {
+                    RaisePropertyChanged("XAxisTitle");
+                }
             }
         }
 
@@ -47,9 +50,12 @@ namespace Dorvodor.Hds.Plugin.Torronix.Model
 
             set
             {
-                // Same rule as XDatapointModel: only YDatapointModel is notified, so a bound
-                // YAxisTitle keeps its old text until it is read again.
-                Set(ref yDatapointModel, value, "YDatapointModel");
+                // Same rule as XDatapointModel: YDatapointModel is notified, and a bound
+                // YAxisTitle is notified as well when the model changes.
+                if (Set(ref yDatapointModel, value, "YDatapointModel"))
+                {
+                    RaisePropertyChanged("YAxisTitle");
+                }
             }
         }
 
