@@ -91,7 +91,7 @@ namespace Dorvodor.Hds.Plugin.Torronix
                     break;
 
                 case "TransPressureAbv94":
-                    AddPrecondition(1315, TriggerType.UnitIsGreaterThan, "95", "655");
+                    AddPrecondition(1315, TriggerType.UnitIsGreaterThan, "94", "648");
                     break;
 
                 case "TransPressureAbv102":
