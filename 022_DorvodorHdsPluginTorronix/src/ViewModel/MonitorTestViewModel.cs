@@ -231,6 +231,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
                 // Resetting zeroes the stopwatch and leaves it stopped; the countdown restarts at
                 // full length when the next qualifying engine speed sample starts it.
                 countdownStopwatch.Reset();
+                countdownTimer.Start();
             }
         }
 
@@ -260,6 +261,11 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             else
             {
                 AddTestResultToVehicleHistory(false);
+
+                if (includeRecordingInTestResult)
+                {
+                    recordingService.Datapoints = originalRecordingDatapoints;
+                }
             }
 
             // After this, samples no longer reach this instance.
