@@ -300,8 +300,8 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
         {
             PopulateAssociatedParameters(associatedCatId, false, tableViewModel);
 
-            var category = Module.GetCategoryById(associatedCatId);
-            tableViewModel.Title = category.Description;
+            var category = associatedCatId != 0 ? Module.GetCategoryById(associatedCatId) : null;
+            tableViewModel.Title = category?.Description;
 
             var datapointModels = GetAssoicatedCategoryDatapoints(associatedCatId);
             // A status datapoint is one whose long description ends with the execution-status
