@@ -246,6 +246,10 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
         private void OnEngage()
         {
+            if (this.SelectedTest == null)
+            {
+                return;
+            }
             int engage = 0;
             this.selectedAction = Resources.Engage ?? "";
             // Every control stays disabled until ParseMessage receives a success or failure reply.
@@ -271,6 +275,10 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
         private void OnDisengage()
         {
+            if (this.SelectedTest == null)
+            {
+                return;
+            }
             int disengage = 1;
             this.selectedAction = Resources.Disengage ?? "";
             TestAcceptingInput = false;
