@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using Dorvodor.Hds.Plugin.Torronix.ViewModel;
 using Xunit;
 using BaseResources = Dorvodor.Hds.Plugin.Base.Properties.Resources;
@@ -152,6 +153,20 @@ namespace Dorvodor.Hds.Plugin.Torronix.Tests
 
             vm.ParseMessage("103§Wait".Split('§'));
             Assert.Equal("Wait", vm.ProgressText);
+        }
+
+        [Fact]
+        public void Piston_cooling_keeps_its_clock_running_after_the_run_succeeds()
+        {
+            car.Dp(5);
+            var vm = new TorronixProceduralTestViewModel { Module = car.Module.Object };
+            vm.ParseMessage("201§x§5§0§29".Split('§'));
+
+            Ui.Flag(() => vm.QuitTestEnabled = true);
+            Ui.Flag(() => vm.StartTestEnabled = false);
+            vm.ParseMessage("206§0§0".Split('§'));
+            Assert.True(SpinWait.SpinUntil(() => vm.TimerValue == "00:00:02", 4000), vm.TimerValue);
+            Ui.Call(vm, "OnQuit");
         }
 
         [Fact]

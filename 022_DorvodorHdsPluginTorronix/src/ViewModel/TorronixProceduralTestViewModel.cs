@@ -29,7 +29,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
     public class TorronixProceduralTestViewModel : PluginViewModelBase
     {
         /// <summary>
-        /// Fires 1000 ms after being enabled and, with AutoReset false, only once per enable;
+        /// Fires every 1000 ms while enabled;
         /// Elapsed runs on a thread-pool thread.
         /// </summary>
         private readonly Timer timer;
@@ -83,7 +83,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             InjectorClickDataModels = new ObservableCollection<InjectorClickDataModel>();
             ProgressText = Base.Properties.Resources.PressStartToBegin;
             // Created stopped; UpdateTimer decides when it runs.
-            timer = new Timer(1000) { AutoReset = false, Enabled = false };
+            timer = new Timer(1000) { AutoReset = true, Enabled = false };
             timer.Elapsed += Timer_Elapsed;
 
             // this is in the constructor for design time testing
@@ -113,8 +113,8 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
         }
 
         /// <summary>
-        /// Plain auto-property with no change notification; only ShowInjectorClickData is raised by
-        /// hand, in GetAssociatedParameters.
+        /// Plain auto-property with no change notification of its own; it is raised by hand in
+        /// OnStart, as ShowInjectorClickData is in GetAssociatedParameters.
         /// </summary>
         public bool TimerVisible { get; set; }
 
@@ -606,6 +606,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             if  (showTimer)
             {
                 TimerVisible = true;
+                RaisePropertyChanged(() => TimerVisible);
                 UpdateTimer(true);
             }
 
