@@ -260,9 +260,8 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
             // Selecting the first test runs UpdateView if the selection changed.
             SelectedTest = AvailableTests.FirstOrDefault();
-            // This overrides the visibility UpdateView just set, showing subtests only when choice
-            // id 0 has any.
-            SubTestVisible = childList.ContainsKey(0) && childList[0].Count > 0;
+            // Shows subtests only when the selected test's choice id has any.
+            SubTestVisible = SelectedTest != null && childList.TryGetValue(int.Parse(SelectedTest.Id), out var selectedSubTests) && selectedSubTests.Count > 0;
             Module.SubscribeDatapoints(DatapointsSubscribed);
             i++;
             // Moves one past the last field read, so the loop continues with the next command.
