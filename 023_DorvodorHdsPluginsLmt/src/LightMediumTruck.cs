@@ -88,7 +88,7 @@ namespace Dorvodor.Hds.Plugins.Lmt
 							}
 						}
 
-						if (viewModel.GetType() == typeof(RelativeCompressionView))
+						if (testView is RelativeCompressionView)
 						{
 							viewModel.StartTestButtonClicked += ViewModel_StartTestButtonClicked;
 						}
@@ -106,7 +106,9 @@ namespace Dorvodor.Hds.Plugins.Lmt
 				}
 			}
 
-			DispatcherHelper.CheckBeginInvokeOnUI(() => viewModel.ParseMessage(fields));
+			LmtPluginViewModel currentViewModel = viewModel;
+			if (currentViewModel != null)
+				DispatcherHelper.CheckBeginInvokeOnUI(() => currentViewModel.ParseMessage(fields));
 		}
 
 		/**
