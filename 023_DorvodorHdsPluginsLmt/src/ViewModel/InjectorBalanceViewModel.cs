@@ -263,6 +263,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
                     if (Set(ref injectorSelected, value))
                     {
                         RaisePropertyChanged(() => BackColor);
+                        RaisePropertyChanged(() => TextColor);
                     }
                 }
             }
