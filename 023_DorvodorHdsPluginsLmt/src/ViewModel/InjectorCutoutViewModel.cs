@@ -238,9 +238,6 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
                     switch (command)
                     {
                         case InjectorCutoutTestCommand.SetStaticPreconditionValue:
-                            break;
-
-                        case InjectorCutoutTestCommand.SetCutoutTimeConstraints:
                             // The argument is read as a Fahrenheit threshold for the static
                             // precondition and converted as in SetupStaticPrecondition; a
                             // non-numeric argument makes Double.Parse throw.
@@ -251,6 +248,12 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
                                 desiredPreconVal = (desiredPreconVal - 32) / 1.8d;
                             }
 
+                            break;
+
+                        case InjectorCutoutTestCommand.SetCutoutTimeConstraints:
+                            // The minimum and the maximum cutout time follow in two fields.
+                            MinCutoutTime = fields[i++];
+                            MaxCutoutTime = fields[i++];
                             break;
 
                         case InjectorCutoutTestCommand.SetCylinderLabels:
