@@ -257,6 +257,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
                             // Skips the field after the type and reads the one after that as the
                             // return code, then shows its text and re-enables entry and Start.
                             ProgressText = GetReturnCodeStatus(int.Parse(fields[++index]));
+                            index++;
                             TestAcceptingInput = true;
                             StartButtonVisible = true;
                             break;
