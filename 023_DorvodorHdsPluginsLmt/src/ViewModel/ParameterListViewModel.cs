@@ -86,6 +86,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
         {
             // Adding or removing items can change whether the list is empty, so bindings on
             // ListPopulated are refreshed.
+            this.modelsById = datapoints.ToDictionary(val => val.Id);
             RaisePropertyChanged(() => ListPopulated);
         }
         #endregion
