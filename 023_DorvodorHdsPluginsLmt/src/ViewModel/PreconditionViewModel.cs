@@ -42,6 +42,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
                 {
                     // Hooked before subscribing so that readings arriving right after the
                     // subscription are handled.
+                    Module.DatapointReceived -= Module_DatapointReceived;
                     Module.DatapointReceived += Module_DatapointReceived;
                     DatapointsSubscribed.AddRange(preconditions.Select(precon => precon.Datapoint));
 
