@@ -185,6 +185,11 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
         {
             if (result == MessageBoxResult.OK)
                 SendProceduralTestStartCommand();
+            else
+            {
+                ProgressText = "Press Start to begin.";
+                TestAcceptingInput = true;
+            }
         }
 
         private void SendProceduralTestStartCommand()
