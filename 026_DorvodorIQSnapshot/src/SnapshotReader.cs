@@ -474,6 +474,7 @@ namespace Dorvodor.IQ.Snapshot
             this.bookmarks.Clear();
             this.faults.Clear();
             this.parameters.Clear();
+            this.categories.Clear();
             foreach (SnapshotModule module in this.modules)
             {
                 module.Categories.Clear();
@@ -481,6 +482,7 @@ namespace Dorvodor.IQ.Snapshot
             }
             this.modules.Clear();
             this.header.SessionName = null;
+            this.header.Version = new SnapshotHeader().Version;
             this.header.Vin = null;
         }
 
