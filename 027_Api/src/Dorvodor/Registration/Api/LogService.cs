@@ -5,7 +5,7 @@ namespace Dorvodor.Registration.Api
         private const int MAXLINES = 1000000;
         private const string LOGFILE = "DorvodorRegistration.log";
         private const string LOGFILENAME = "IDSC";
-        private const string DATEFORMAT = "yyyy-MM-dd hh:mm:ss.fff";
+        private const string DATEFORMAT = "yyyy-MM-dd HH:mm:ss.fff";
 
         private static LogService instance;
 
