@@ -165,7 +165,7 @@ namespace Dorvodor.Vehicle
         /// <summary>
         /// Regex that checks for invalid VIN characters
         /// </summary>
-        private static readonly Regex VinRegexValidCharacters = new Regex("^[a-h,j-n,p,r-z,A-H,J-N,P,R-Z,0-9]+$");
+        private static readonly Regex VinRegexValidCharacters = new Regex("^[a-hj-npr-zA-HJ-NPR-Z0-9]+$");
 
         /// <summary>
         /// Regex that checks for a digit repeated across all 17 positions
@@ -526,18 +526,17 @@ namespace Dorvodor.Vehicle
                 return string.Empty;
             }
 
-            // The array is built from the untrimmed input in its original case. Letters are looked
-            // up against upper-case keys, so the digit computed here matches CheckIsValid's result
-            // only when the letters are already upper-case.
-            var tmpVinChars = vin.ToCharArray();
+            // The array is built from the trimmed, upper-cased input. Letters are looked up against
+            // upper-case keys, so the digit computed here matches CheckIsValid's result.
+            var tmpVinChars = vin.Trim().ToUpper().ToCharArray();
 
             // If we are not the correct length or the 9th character already contains a digit, just return the text
             if (tmpVinChars.Length != 17 || (string.Compare((tmpVinChars[8]).ToString(), ('X').ToString(), StringComparison.Ordinal) != 0 && Regex.IsMatch((tmpVinChars[8]).ToString(), "^[0-9X]$")))
             {
-                // Returns the text only trimmed and upper-cased when its length as passed is not
+                // Returns the text only trimmed and upper-cased when its trimmed length is not
                 // 17, or when the ninth character is a digit 0–9; an existing digit is therefore
                 // never replaced, even if wrong. An X or any other character there is recomputed.
-                // Padding counts toward the length, since trimming happens after this test. Below,
+                // Padding does not count toward the length, since trimming happens before this test. Below,
                 // remainders 0–9 become a digit character through char.TryParse. For 10, the text
                 // "10" fails to parse, and 'X' is written instead.
                 return vin.Trim().ToUpper();

@@ -21,6 +21,14 @@ namespace Dorvodor.Vehicle.Tests
         }
 
         [Fact]
+        public void LowerCaseAndPaddedVinsGetTheRightCheckDigit()
+        {
+            Assert.Equal("1M8GDM9AXKP042788", Vin.ConvertVin("1m8gdm9aakp042788"));
+            Assert.Equal("1M8GDM9AXKP042788", Vin.ConvertVin(" 1M8GDM9AAKP042788 "));
+            Assert.True(new Vin("1m8gdm9axkp042788").IsValid);
+        }
+
+        [Fact]
         public void DecodesManufacturerCountryAndModelYear()
         {
             var vin = new Vin("1M8GDM9AXKP042788");
@@ -34,6 +42,7 @@ namespace Dorvodor.Vehicle.Tests
         [InlineData("1M8GDM9AXKP04278", VinCheckStatus.TooShort)]
         [InlineData("1M8GDM9AXKP0427881", VinCheckStatus.TooLong)]
         [InlineData("1M8GDM9AXKO042788", VinCheckStatus.InvalidCharacters)]
+        [InlineData("1M8GDM9AXKP,42788", VinCheckStatus.InvalidCharacters)]
         [InlineData("1M8GDM9A1KP042788", VinCheckStatus.InvalidCheckDigit)]
         [InlineData("11111111111111111", VinCheckStatus.RepeatingNumber)]
         public void InvalidVinIsReported(string vin, VinCheckStatus status)
