@@ -715,8 +715,8 @@ namespace Dorvodor.VehicleHistory.Data
         }
 
         /// <summary>
-        /// Matching uses the unit number alone; the vin argument is only used later to locate the
-        /// per-VIN report and recording folders.
+        /// Matching uses the unit number alone; the per-VIN report and recording folders come from
+        /// each session's own VIN.
         /// </summary>
         public void DeleteAllSessionsByUnitNumber(string vin, string unitNumber, out List<Exception> exceptions)
         {
@@ -825,11 +825,11 @@ namespace Dorvodor.VehicleHistory.Data
                         var reportsPath = paths.VehicleReports;
                         var recordingsPath = paths.VehicleRecordings;
 
-                        // The report and recording folders come from the vin argument given to
-                        // Delete, not from each node's Vin.
+                        // The report and recording folders come from the Vin stored in each
+                        // session file.
                         if (organizeSessionsByVin)
                         {
-                            var vinDirectoryName = GetVinAsSafeDirectoryName(vin);
+                            var vinDirectoryName = GetVinAsSafeDirectoryName(node.Attributes[Vin].Value);
                             reportsPath = Path.Combine(paths.VehicleReports, vinDirectoryName);
                             recordingsPath = Path.Combine(paths.VehicleRecordings, vinDirectoryName);
                         }

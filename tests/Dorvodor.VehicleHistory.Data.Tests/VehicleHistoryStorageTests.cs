@@ -138,6 +138,25 @@ namespace Dorvodor.VehicleHistory.Data.Tests
         }
 
         [Fact]
+        public void DeletingByUnitNumberInTheVinLayoutRemovesEachSessionsFiles()
+        {
+            var byVin = new VehicleHistoryStorage(paths, true);
+            byVin.CreateSession(Vin, "U1", "HDS", Engine());
+            byVin.AddFullReportData("full.pdf");
+            var report = Path.Combine(paths.VehicleReports, byVin.GetVinAsSafeDirectoryName(Vin), "full.pdf");
+            Directory.CreateDirectory(Path.GetDirectoryName(report));
+            File.WriteAllText(report, "pdf");
+            byVin.CreateSession("2FUJGLDR0CLBP8834", "U1", "HDS", Engine());
+            var sessionFiles = byVin.VehicleHistorySessionSummaries.Select(s => s.Filename).ToList();
+
+            byVin.DeleteAllSessionsByUnitNumber("U1", out var errors);
+
+            Assert.Empty(errors);
+            Assert.False(File.Exists(report));
+            Assert.DoesNotContain(sessionFiles, File.Exists);
+        }
+
+        [Fact]
         public void MarkedSessionsAreHiddenUntilRebuild()
         {
             var corrupt = Create();
