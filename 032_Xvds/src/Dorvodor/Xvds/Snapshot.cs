@@ -179,6 +179,7 @@ namespace Dorvodor.Xvds
 		public IList<XvdsPlaybackModule> StartPlaybackSession(string recordingFile)
 		{
 			List<XvdsPlaybackModule> list = PlaybackModuleListFactory.Create();
+			this.EndPlaybackSession();
 			// Open fills totalRecordingTime and playbackSession by reference; on failure an empty
 			// list is returned, never null.
 			short num = PlaybackOpener.Open(ClientHandles.GetHandle(this.client), recordingFile, this.language, ref this.totalRecordingTime, ref this.playbackSession);
@@ -427,13 +428,12 @@ namespace Dorvodor.Xvds
 		private string recordingPath;
 
 		/// <summary>
-		/// Static, so each new Snapshot overwrites the delegate kept here; the field is what keeps
-		/// the current callback delegate from being garbage collected while native code may still
-		/// invoke it.
+		/// Held per Snapshot; the field is what keeps this instance's callback delegate from being
+		/// garbage collected while native code may still invoke it.
 		/// </summary>
-		private static PlaybackStatusCallback playbackStatusCallback;
+		private PlaybackStatusCallback playbackStatusCallback;
 
-		private static RecordingCompleteCallback recordingCompleteCallback;
+		private RecordingCompleteCallback recordingCompleteCallback;
 
 		private PlaybackStatusReceivedEventHandler playbackStatusReceived;
 
