@@ -36,7 +36,7 @@ namespace Dorvodor.Xvds
                 result = Int32.Parse(s);
                 return true;
             }
-            catch (FormatException)
+            catch (Exception)
             {
                 result = 0;
                 return false;
