@@ -37,7 +37,7 @@ namespace Dorvodor.Xvds
         short WI_GetDefaultBus(out short Bus);
         short WI_GetDefaultRPAppProtocol(string AppName, StringBuilder Protocol);
         short WI_GetModuleNameFromHandle(int ModHandle, StringBuilder ModName, int ModNameSize);
-        short WI_GetFaultNotifySupport(int ModHandle, FaultNotifySupport SupportStatus);
+        short WI_GetFaultNotifySupport(int ModHandle, out FaultNotifySupport SupportStatus);
         short WI_CategorySelectionNotify(int ModHandle, string CategoryName);
         short WI_RunVehicleAppCommand(int ModHandle, VehicleAppCommand Command, StringBuilder IOParam, ref short IOParamBufSize, byte[] IOParamRaw, ref short IOParamRawBufSize, ref int Result);
         short WI_GetLanguage(int ModHandle, StringBuilder Language, short MaxLen);

@@ -173,9 +173,9 @@ namespace Dorvodor.Xvds
       return XvdsApiWin.WI_GetModuleNameFromHandle(ModHandle, ModName, ModNameSize);
     }
 
-    public short WI_GetFaultNotifySupport(int ModHandle, FaultNotifySupport SupportStatus)
+    public short WI_GetFaultNotifySupport(int ModHandle, out FaultNotifySupport SupportStatus)
     {
-      return XvdsApiWin.WI_GetFaultNotifySupport(ModHandle, SupportStatus);
+      return XvdsApiWin.WI_GetFaultNotifySupport(ModHandle, out SupportStatus);
     }
 
     public short WI_CategorySelectionNotify(int ModHandle, string CategoryName)
@@ -491,7 +491,8 @@ namespace Dorvodor.Xvds
 
     public short WI_GetExtendedFaultCodeInfo(int ModHandle, long BinNumber, bool IsPidID, int PidSidID, short FMI, short BufSize, out int[] VdsidList, out short CountVdsid)
     {
-      return XvdsApiWin.WI_GetExtendedFaultCodeInfo(ModHandle, BinNumber, IsPidID, PidSidID, FMI, BufSize, out VdsidList, out CountVdsid);
+      VdsidList = new int[BufSize];
+      return XvdsApiWin.WI_GetExtendedFaultCodeInfo(ModHandle, BinNumber, IsPidID, PidSidID, FMI, BufSize, VdsidList, out CountVdsid);
     }
 
     public short WI_GetExtendedModuleDefinitionByIndex(short Index, out short AppID, out int ModuleID, System.Text.StringBuilder AppDesc, short AppDescSize, out byte Major, out byte Minor, out byte Revision, out byte Build, [MarshalAs(UnmanagedType.U1)] out bool IsSuite, out RegistrationStatus Status, out short UsageCount, out short MaxEvaluationCount)

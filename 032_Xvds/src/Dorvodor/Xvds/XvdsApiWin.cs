@@ -110,7 +110,7 @@ namespace Dorvodor.Xvds
 		public static extern short WI_GetModuleNameFromHandle(int ModHandle, StringBuilder ModName, int ModNameSize);
 
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
-		public static extern short WI_GetFaultNotifySupport(int ModHandle, FaultNotifySupport SupportStatus);
+		public static extern short WI_GetFaultNotifySupport(int ModHandle, out FaultNotifySupport SupportStatus);
 
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
 		public static extern short WI_CategorySelectionNotify(int ModHandle, string CategoryName);
@@ -164,7 +164,7 @@ namespace Dorvodor.Xvds
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
 		public static extern short WI_GetFaultCodeBinExtendedInfo(int ModHandle, short VehicleIndex, short ComponentIndex, short GroupIndex, short FaultIndex, DescriptionType DescriptionType, StringBuilder Description, short DescriptionLength, byte[] ASCIIName, int MaxASCIINameLength, out long BinNumber, out int ReadAccessLevel, out int WriteAccessLevel, byte[] ReferenceUrl, short ReferenceUrlLength);
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
-		public static extern short WI_GetExtendedFaultCodeInfo(int ModHandle, long BinNumber, bool IsPidID, int PidSidID, short FMI, short BufSize, out int[] VdsidList, out short CountVdsid);
+		public static extern short WI_GetExtendedFaultCodeInfo(int ModHandle, long BinNumber, bool IsPidID, int PidSidID, short FMI, short BufSize, [Out] int[] VdsidList, out short CountVdsid);
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
 		public static extern short WI_GetFaultCodeAttributeBinInfo(int ModHandle, short VehicleIndex, short ComponentIndex, short GroupIndex, short FaultIndex,short AttributeIndex, DescriptionType DescriptionType, StringBuilder Description, short DescriptionLength, byte[] ASCIIName, short MaxASCIINameLength);
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
@@ -404,7 +404,7 @@ namespace Dorvodor.Xvds
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
 		public static extern short WI_GetClientFnCount(int ModHandle, out int Count);
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
-		public static extern short WI_GetClientFnCmdIDs(int ModHandle, out int[] CmdIDs, ref int MaxLen);
+		public static extern short WI_GetClientFnCmdIDs(int ModHandle, [Out] int[] CmdIDs, ref int MaxLen);
 
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
 		public static extern short WI_GetClientFnDesc(int ModHandle, int CmdID, StringBuilder Descr, int MaxLen);
