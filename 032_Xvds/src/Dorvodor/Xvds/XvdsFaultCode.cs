@@ -657,11 +657,10 @@ namespace Dorvodor.Xvds
 					try
 					{
 						int pidValue = Convert.ToInt32(sbValue, NumberFormatInfo.CurrentInfo);
-						// The comparison with false inverts the parsed number: 0 sets isPid to
-						// true and any nonzero value sets it to false. A value that is not a
-						// number leaves isPid as it was, but the attribute still counts as parsed,
-						// so the idType fallback below is skipped.
-						this.isPid = Convert.ToBoolean(pidValue) == false;
+						// Any nonzero number sets isPid to true and 0 sets it to false. A value
+						// that is not a number leaves isPid as it was, but the attribute still
+						// counts as parsed, so the idType fallback below is skipped.
+						this.isPid = Convert.ToBoolean(pidValue);
 					}
 					catch (FormatException)
 					{
