@@ -257,6 +257,22 @@ namespace Dorvodor.Xvds.Tests
         }
 
         [Fact]
+        public void StartingAgainWhileRecordingSavesTheFirstRecording()
+        {
+            Engine();
+            string first = Path.Combine(folder, "first"), second = Path.Combine(folder, "second");
+            using (IXvdsRecordingSession recording = client.CreateRecordingSession())
+            {
+                recording.Start(first, 60000);
+                recording.Start(second, 60000);
+                Assert.True(File.Exists(Path.Combine(first, "recording.xvr")));
+                Assert.True(recording.Recording);
+                recording.Stop();
+            }
+            Assert.True(File.Exists(Path.Combine(second, "recording.xvr")));
+        }
+
+        [Fact]
         public void EngineLogAndValidationLogsAreWritten()
         {
             Directory.CreateDirectory(folder);

@@ -57,7 +57,7 @@ namespace Dorvodor.Xvds
 
             // The delegate field is static, so every session appends its handler to one shared
             // multicast delegate; a completion callback therefore runs AutoRecordingComplete on
-            // every session created so far, and each filters by its own session ID.
+            // every session not yet disposed, and each filters by its own session ID.
             _autoRecordingComplete += AutoRecordingComplete;
         }
 
@@ -208,6 +208,9 @@ namespace Dorvodor.Xvds
             if (string.IsNullOrEmpty(path))
                 throw Error.CannotStartRecording();
 
+            // A recording already in progress is stopped and its files retrieved first.
+            if (Recording) Stop();
+
             // The folder is stored before the device calls; if a later call throws, the path stays
             // set even though no session was created.
             _folderPath = path;
@@ -316,7 +319,14 @@ namespace Dorvodor.Xvds
             // Stop can throw device errors, so Dispose may throw after the finalizer has been
             // suppressed.
             GC.SuppressFinalize(this);
-            Stop();
+            try
+            {
+                Stop();
+            }
+            finally
+            {
+                _autoRecordingComplete -= AutoRecordingComplete;
+            }
         }
 
         #endregion
