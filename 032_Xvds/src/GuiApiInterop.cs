@@ -411,7 +411,7 @@ internal static class GuiApiInterop
     /// This function is used to get the extended fault code information from the XVBI file for a driver, vehicle, and fault based upon the binary number.
     /// </summary>
     [DllImport(XVDS_DLL, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-    public static extern Int16 WI_GetExtendedFaultCodeInfo(int drvHandle, long FaultBinaryNum, bool LazyLook, int iGroupIndex, short sArraySize, short sInstanceArraySize, out int[] plInstanceArray, out short psInstanceCount);
+    public static extern Int16 WI_GetExtendedFaultCodeInfo(int drvHandle, long FaultBinaryNum, bool LazyLook, int iGroupIndex, short sArraySize, short sInstanceArraySize, [Out] int[] plInstanceArray, out short psInstanceCount);
 
     /// <summary>
     /// This function is used to get the Attribute information from the XVDS binary based on the VehicleIndex,ComponentIndex,FaultGroupIndex,FaultCodeIndex.
@@ -1368,7 +1368,7 @@ internal static class GuiApiInterop
     /// <param name="xFnCmdIDs"></param>
     /// <returns></returns>
     [DllImport(XVDS_DLL, CharSet=CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-    public static extern Int16 WI_GetClientFnCmdIDs(int drvHandle, out int[] xFnCmdIDs, ref int xNumCommands);
+    public static extern Int16 WI_GetClientFnCmdIDs(int drvHandle, [Out] int[] xFnCmdIDs, ref int xNumCommands);
 
     /// <summary>
     /// nSize is the StringBuilder capacity in characters.
@@ -1556,7 +1556,7 @@ internal static class GuiApiInterop
     /// pwArrayBufferLength returns the number of IDs.
     /// </summary>
     [DllImport(XVDS_DLL, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-    public static extern Int16 WI_SnapshotGetVDSIDs (int drvHandle, int wModuleID, SnapshotType eSnapshotType, out int[] uVDSIDArray, out Int16 pwArrayBufferLength);
+    public static extern Int16 WI_SnapshotGetVDSIDs (int drvHandle, int wModuleID, SnapshotType eSnapshotType, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 4)] out int[] uVDSIDArray, out Int16 pwArrayBufferLength);
 
     /// <summary>
     /// pwNumRecs is in/out.
