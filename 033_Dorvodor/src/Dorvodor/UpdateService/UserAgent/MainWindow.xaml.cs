@@ -185,9 +185,31 @@ namespace Dorvodor.UpdateService.UserAgent
                                 }
                             };
 
-                            process.Start();
+                            try
+                            {
+                                process.Start();
+                            }
+                            catch (Exception)
+                            {
+                                this.Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    this.UpdateProgressBar(Visibility.Collapsed);
+                                    this.textBlockStatus.Text = string.Format("Launch of {0} failed", e.Name);
+                                    this.buttonOk.Visibility = Visibility.Visible;
+                                    this.imageStatus.Visibility = Visibility.Visible;
+                                    this.imageStatus.Source = new BitmapImage(new Uri("pack://application:,,,/Images/Failure.png"));
+                                }));
+                                return;
+                            }
 
-                            process.WaitForInputIdle(10000);
+                            try
+                            {
+                                process.WaitForInputIdle(10000);
+                            }
+                            catch (InvalidOperationException)
+                            {
+                                // No message loop or already exited; the program was still started.
+                            }
 
                             // Shutdown must run on the dispatcher thread, so it is queued back
                             // there once the launched program is idle or the wait has run out.
