@@ -24,10 +24,10 @@ namespace Dorvodor.Xvds
 
         /// <summary>
         /// Held in a field so the delegate handed to native code in Load stays reachable and is not
-        /// collected while the native side can still call it. Being static, each new session
-        /// replaces it with a delegate bound to the newest instance.
+        /// collected while the native side can still call it. Held per session, so Load hands
+        /// native code the delegate bound to this instance.
         /// </summary>
-        private static PlaybackStatusCallback statusCallback;
+        private PlaybackStatusCallback statusCallback;
 
         internal XvdsPlaybackSession(XvdsClient client)
         {
