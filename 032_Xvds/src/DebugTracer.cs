@@ -8,7 +8,7 @@ internal class DebugTracer
 	{
 	}
 
-    private const string timeStampFormat = "hh:mm:ss.fff";
+    private const string timeStampFormat = "HH:mm:ss.fff";
 
     /// <summary>
     /// Calls to this method are removed from builds without DEBUG defined, and their arguments are
@@ -39,11 +39,10 @@ internal class DebugTracer
     {
         try
         {
-            // Only FormatException is caught, so null or out-of-range input still throws.
             i = int.Parse(s);
             return true;
         }
-        catch (FormatException)
+        catch (Exception)
         {
             // The out parameter must be assigned on every return path.
             i = 0;
