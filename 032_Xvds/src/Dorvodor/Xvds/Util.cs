@@ -7,7 +7,7 @@ namespace Dorvodor.Xvds
 {
     internal class Util
     {
-        private const string TimeString = "hh:mm:ss.fff";
+        private const string TimeString = "HH:mm:ss.fff";
 
         [Conditional("DEBUG")]
         public static void OutputError(string message)
