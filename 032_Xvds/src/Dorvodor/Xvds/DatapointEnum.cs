@@ -60,8 +60,7 @@ namespace Dorvodor.Xvds
 		{
 			if (_description != null)
 			{
-				var num = _description.GetHashCode();
-				return num ^ _value.GetHashCode();
+				return _description.GetHashCode() ^ _value.GetHashCode();
 			}
 
 			return _value.GetHashCode();
