@@ -188,7 +188,7 @@ namespace Dorvodor.Xvds
         /// </remarks>
         /// <exception cref="XvdsArgumentException">Thrown if an argument is incorrect.</exception>
         /// <exception cref="XvdsAdapterException">Thrown if any XVDS API call results in an error.</exception>
-        public void Start(string path, int recordingLength) { Start(path, (short)0, recordingLength); }
+        public void Start(string path, int recordingLength) { Start(path, 0, recordingLength); }
 
         /// <summary>
         ///     Starts recording with the specified trigger and recording lengths.
