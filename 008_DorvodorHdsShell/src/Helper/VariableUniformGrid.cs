@@ -41,66 +41,66 @@ namespace Dorvodor.Hds.Shell.Helper
 
             CalcModelRowsColumns();
 
-            double num = 0.0;
-            double num2 = 0.0;
-            int value = 0;
-            int cachedInt = Columns;
-            int cachedInt2 = Rows;
-            if (cachedInt > 0 && cachedInt2 > 0)
+            double cellWidth = 0.0;
+            double cellHeight = 0.0;
+            int childIndex = 0;
+            int columns = Columns;
+            int rows = Rows;
+            if (columns > 0 && rows > 0)
             {
-                num = arrangeSize.Width / cachedInt;
-                num2 = arrangeSize.Height / cachedInt2;
+                cellWidth = arrangeSize.Width / columns;
+                cellHeight = arrangeSize.Height / rows;
             }
             else
             {
                 // If only Columns is set, Rows is the item count divided by it, rounded up. For
                 // example, 7 items in 3 columns gives 3 rows.
-                if (cachedInt > 0)
+                if (columns > 0)
                 {
-                    num = arrangeSize.Width / cachedInt;
-                    cachedInt2 = base.InternalChildren.Count / cachedInt;
-                    if (cachedInt * cachedInt2 != base.InternalChildren.Count)
+                    cellWidth = arrangeSize.Width / columns;
+                    rows = base.InternalChildren.Count / columns;
+                    if (columns * rows != base.InternalChildren.Count)
                     {
-                        cachedInt2++;
+                        rows++;
                     }
                 }
-                else if (cachedInt2 > 0)
+                else if (rows > 0)
                 {
-                    num2 = arrangeSize.Height / cachedInt2;
-                    cachedInt = base.InternalChildren.Count / cachedInt2;
-                    if (cachedInt * cachedInt2 != base.InternalChildren.Count)
+                    cellHeight = arrangeSize.Height / rows;
+                    columns = base.InternalChildren.Count / rows;
+                    if (columns * rows != base.InternalChildren.Count)
                     {
-                        cachedInt++;
+                        columns++;
                     }
                 }
                 else
                 {
                     // If neither is set, the grid is close to square. For example, 5 items:
                     // √5≈2.24 gives 3 columns; 3×2 ≥ 5, so 2 rows.
-                    double num3 = Math.Sqrt(base.InternalChildren.Count);
-                    cachedInt2 = (cachedInt = (int)Math.Ceiling(num3));
-                    double num4 = Math.Ceiling(num3 - 1.0);
-                    if (cachedInt * num4 >= base.InternalChildren.Count)
+                    double squareRoot = Math.Sqrt(base.InternalChildren.Count);
+                    rows = (columns = (int)Math.Ceiling(squareRoot));
+                    double fewerRows = Math.Ceiling(squareRoot - 1.0);
+                    if (columns * fewerRows >= base.InternalChildren.Count)
                     {
-                        cachedInt2 = (int)num4;
+                        rows = (int)fewerRows;
                     }
 
-                    num = arrangeSize.Width / cachedInt;
-                    num2 = arrangeSize.Height / cachedInt2;
+                    cellWidth = arrangeSize.Width / columns;
+                    cellHeight = arrangeSize.Height / rows;
                 }
             }
 
-            foreach (UIElement uIElement in base.InternalChildren)
+            foreach (UIElement child in base.InternalChildren)
             {
                 // Items fill row by row, left to right.
-                int row = value / cachedInt;
-                int column = value % cachedInt;
-                System.Windows.Controls.Grid.SetColumn(uIElement, column);
+                int row = childIndex / columns;
+                int column = childIndex % columns;
+                System.Windows.Controls.Grid.SetColumn(child, column);
                 // Each rect starts at the corner of its own cell and covers only that cell.
-                double finalWidth = num;
-                double finalHeight = num2;
-                uIElement.Arrange(new Rect(column * num, row * num2, finalWidth, finalHeight));
-                value++;
+                double finalWidth = cellWidth;
+                double finalHeight = cellHeight;
+                child.Arrange(new Rect(column * cellWidth, row * cellHeight, finalWidth, finalHeight));
+                childIndex++;
             }
 
             return arrangeSize;
@@ -121,81 +121,81 @@ namespace Dorvodor.Hds.Shell.Helper
             CalcModelRowsColumns();
 
             Size result = default(Size);
-            double num = 0.0;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
-            int cachedInt = FirstColumn;
+            double maxChildHeight = 0.0;
+            double maxChildWidth = 0.0;
+            double desiredWidth = 0.0;
+            double desiredHeight = 0.0;
+            int firstColumn = FirstColumn;
             if (base.InternalChildren.Count > 0)
             {
-                int cachedInt2 = Columns;
-                int cachedInt3 = Rows;
-                int num5 = 0;
-                int num6 = 0;
-                if (cachedInt2 == 0 || cachedInt3 == 0)
+                int columns = Columns;
+                int rows = Rows;
+                int columnsFromFirst = 0;
+                int rowsWithOverflow = 0;
+                if (columns == 0 || rows == 0)
                 {
-                    if (cachedInt2 > 0)
+                    if (columns > 0)
                     {
                         // Integer ceiling division. For example, 7 items in 3 columns gives
                         // (7+2)/3 = 3 rows.
-                        cachedInt3 = (base.InternalChildren.Count + (cachedInt2 - 1)) / cachedInt2;
+                        rows = (base.InternalChildren.Count + (columns - 1)) / columns;
                     }
-                    else if (cachedInt3 > 0)
+                    else if (rows > 0)
                     {
-                        cachedInt2 = (base.InternalChildren.Count + (cachedInt3 - 1)) / cachedInt3;
+                        columns = (base.InternalChildren.Count + (rows - 1)) / rows;
                     }
                     else
                     {
-                        cachedInt3 = cachedInt2 = (int)Math.Ceiling(Math.Sqrt(base.InternalChildren.Count));
+                        rows = columns = (int)Math.Ceiling(Math.Sqrt(base.InternalChildren.Count));
                     }
                 }
 
-                num5 = cachedInt2 - cachedInt;
-                num6 = cachedInt3;
+                columnsFromFirst = columns - firstColumn;
+                rowsWithOverflow = rows;
                 // FirstColumn leaves empty leading cells. One extra row is counted if the items
                 // overflow.
-                if (num6 * cachedInt2 < base.InternalChildren.Count + cachedInt)
+                if (rowsWithOverflow * columns < base.InternalChildren.Count + firstColumn)
                 {
-                    num6++;
+                    rowsWithOverflow++;
                 }
 
                 // Every child is measured against the full constraint. The largest desired width
                 // and height then set a uniform cell size.
-                foreach (UIElement uIElement in base.InternalChildren)
+                foreach (UIElement child in base.InternalChildren)
                 {
-                    uIElement.Measure(constraint);
-                    Size desiredSize = uIElement.DesiredSize;
-                    if (num < desiredSize.Height)
+                    child.Measure(constraint);
+                    Size desiredSize = child.DesiredSize;
+                    if (maxChildHeight < desiredSize.Height)
                     {
-                        num = desiredSize.Height;
+                        maxChildHeight = desiredSize.Height;
                     }
 
-                    if (num2 < desiredSize.Width)
+                    if (maxChildWidth < desiredSize.Width)
                     {
-                        num2 = desiredSize.Width;
+                        maxChildWidth = desiredSize.Width;
                     }
                 }
 
-                num3 = num2 * cachedInt2;
-                num4 = num * num6;
+                desiredWidth = maxChildWidth * columns;
+                desiredHeight = maxChildHeight * rowsWithOverflow;
                 // Clamps to a finite constraint only. An infinite constraint returns the natural
                 // size.
-                if (double.IsInfinity(constraint.Width) == false && num3 > constraint.Width)
+                if (double.IsInfinity(constraint.Width) == false && desiredWidth > constraint.Width)
                 {
                     result.Width = constraint.Width;
                 }
                 else
                 {
-                    result.Width = num3;
+                    result.Width = desiredWidth;
                 }
 
-                if (double.IsInfinity(constraint.Height) == false && num4 > constraint.Height)
+                if (double.IsInfinity(constraint.Height) == false && desiredHeight > constraint.Height)
                 {
                     result.Height = constraint.Height;
                     return result;
                 }
 
-                result.Height = num4;
+                result.Height = desiredHeight;
                 return result;
             }
 
