@@ -86,12 +86,12 @@ namespace Dorvodor.Hds.Shell.ViewModel
                                                                // True when exactly one component has an active
                                                                // fault (occurrences above zero) with the same name
                                                                // and description as the selection.
-                                                               var flag = _componentModels.Count(c=> c.Faults.Any(f => f.Name == _selectedFault.Name && f.Description == _selectedFault.Description && f.Occurrences > 0)) == 1;
+                                                               var activeInOneComponentOnly = _componentModels.Count(c=> c.Faults.Any(f => f.Name == _selectedFault.Name && f.Description == _selectedFault.Description && f.Occurrences > 0)) == 1;
                                                                // The selection counts as active if it has
                                                                // occurrences itself, or if it has none but is the
                                                                // only fault in its component and exactly one
                                                                // component holds an active copy.
-                                                               if (_selectedFault.Occurrences > 0 || (_selectedFault.Occurrences == 0 && _selectedComponent.Faults.Count == 1 && flag))
+                                                               if (_selectedFault.Occurrences > 0 || (_selectedFault.Occurrences == 0 && _selectedComponent.Faults.Count == 1 && activeInOneComponentOnly))
                                                                    _faultModel.IsActive = true;
                                                                _closeWindow = true;
                                                                ServiceLocator.GetService<IFaultService>().SelectedFaultModel = _faultModel;
