@@ -287,8 +287,11 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             }
 
             // Puts back the recording datapoints that were in place before HandleStartTestCommand
-            // replaced them.
-            recordingService.Datapoints = originalRecordingDatapoints;
+            // replaced them. Before that command nothing was replaced and the list is left as it is.
+            if (originalRecordingDatapoints != null)
+            {
+                recordingService.Datapoints = originalRecordingDatapoints;
+            }
             // Unsubscribing keeps module events from reaching this view model after teardown.
             Module.DatapointReceived -= Module_DatapointReceived;
 
@@ -1140,8 +1143,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             CommonServiceLocator.ServiceLocator.Current.GetInstance<Common.Services.IDatapointService>().SubscribeDatapoints(Module, DatapointsSubscribed);
 
             // The recording service is pointed at this routine's subscribed datapoints, and the
-            // previous list is kept for Cleanup.
-            originalRecordingDatapoints = recordingService.Datapoints;
+            // previous list is kept for Cleanup. A later start message keeps the list saved by the
+            // first.
+            if (originalRecordingDatapoints == null)
+            {
+                originalRecordingDatapoints = recordingService.Datapoints;
+            }
             recordingService.Datapoints = DatapointsSubscribed;
 
             // Recordings are included only for these two module ids. For the first, the test must
