@@ -883,8 +883,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         PluginBase.PreconditionViewModel.Preconditions = new ObservableCollection<ConditionalValueModel>(regenTestModel.PreconditionValues);
       }
       // The recording service is shared. The datapoints it had are kept here so that Cleanup can
-      // put them back, and this screen's datapoints are recorded in the meantime.
-      originalRecordingDatapoints = recordingService.Datapoints;
+      // put them back, and this screen's datapoints are recorded in the meantime. A later start
+      // message keeps the list saved by the first.
+      if(originalRecordingDatapoints == null)
+      {
+        originalRecordingDatapoints = recordingService.Datapoints;
+      }
       recordingService.Datapoints = MonitorDatapoints.Select(o => o.Datapoint).ToList();
     }
 
@@ -1487,7 +1491,11 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         StopRecording();
       }
 
-      recordingService.Datapoints = originalRecordingDatapoints;
+      // Before a start message nothing was replaced and the service's list is left as it is.
+      if(originalRecordingDatapoints != null)
+      {
+        recordingService.Datapoints = originalRecordingDatapoints;
+      }
       Module.DatapointReceived -= Module_DatapointReceived;
       base.Cleanup();
     }
