@@ -385,8 +385,11 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             // The service's list is saved before it is replaced, so Cleanup can restore it.
             // Swapping these two lines would save this screen's own list, and the original would
-            // be lost.
-            originalRecordingDatapoints = recordingService.Datapoints;
+            // be lost. A later start message keeps the list saved by the first.
+            if (originalRecordingDatapoints == null)
+            {
+                originalRecordingDatapoints = recordingService.Datapoints;
+            }
             // From here on, recordings capture the data points subscribed for this test rather
             // than the service's previous set.
             recordingService.Datapoints = DatapointsSubscribed;
@@ -741,10 +744,10 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                     break;
             }
 
-            TimerValue = GetTimerInformation();
-
             // Handles the tick of the clock.
             timerCounter = (TimerCounterSetting)timerMode;
+
+            TimerValue = GetTimerInformation();
             // A new timer is created on each timer message. Any timer already in the field is
             // stopped and disposed before it is replaced.
             timer?.Stop();
