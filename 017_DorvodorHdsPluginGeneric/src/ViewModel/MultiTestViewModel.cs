@@ -233,8 +233,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                                 ProgressText = Base.Properties.Resources.TestCompleted;
                                 // Operator precedence puts the newline only in the false branch,
                                 // so "name: " is followed directly by the next line. If no test is
-                                // selected, SelectedTest is null and this throws.
-                                testResultsDescription += TestSelectionVisible ? SelectedTest.Value + ": " : Base.Properties.Resources.TestStarted + Environment.NewLine;
+                                // selected, the name is empty.
+                                testResultsDescription += TestSelectionVisible ? SelectedTest?.Value + ": " : Base.Properties.Resources.TestStarted + Environment.NewLine;
                                 // When fields is longer than one, fields[1] is logged. This branch
                                 // runs only when the message ends right after the 206.
                                 testResultsDescription += fields.Length > 1 ? fields[1] + Environment.NewLine : ProgressText + Environment.NewLine;
@@ -244,7 +244,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         case 217: // Update Failed
                             ProgressText = Base.Properties.Resources.TestFailed;
                             fieldCtr++;
-                            testResultsDescription += TestSelectionVisible ? SelectedTest.Value + ": " + ProgressText + Environment.NewLine : ProgressText + Environment.NewLine;
+                            testResultsDescription += TestSelectionVisible ? SelectedTest?.Value + ": " + ProgressText + Environment.NewLine : ProgressText + Environment.NewLine;
                             break;
                         case 105: // Start Test text
                             StartText = fields[fieldCtr++];
