@@ -1,4 +1,7 @@
+using System.Globalization;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Plugin.Generic.Entities;
 using Dorvodor.Hds.Plugin.Generic.ViewModel;
@@ -68,6 +71,30 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Numeric_calibration_takes_values_within_fractional_limits_under_a_comma_culture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                car.Dp(5, "12", "rpm");
+                var vm = new NumericCalibrationViewModel { Module = car.Module.Object };
+                vm.ParseMessage("201§x§5§0§0§10§20,5".Split('§'));
+                Ui.Flag(() => vm.TestAcceptingInput = false);
+
+                vm.Value = "15,5";
+                Ui.Call(vm, "OnStart");
+
+                Assert.Equal("", vm.ErrorMessage);
+                Assert.Equal(new[] { "207§15,5§" }, car.Replies);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void Password_calibration_sends_a_confirmed_password_and_records_the_change()
         {
             car.Dp(9);
@@ -122,6 +149,18 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
             var result = (VehicleHistoryTestResult)Ui.History.Last("AddTestResult")[0];
             Assert.Contains(Base.Properties.Resources.TestCompleted, result.ResultDescription);
             Assert.Equal(new[] { "207", "204" }, car.Replies);
+        }
+
+        [Fact]
+        public void Action_calibration_reads_a_start_command_that_follows_button_commands()
+        {
+            car.Dp(2);
+            var vm = new ActionCalibrationViewModel { Module = car.Module.Object };
+
+            var parse = Task.Run(() => vm.ParseMessage("107§1§108§1§201§x§2§0§105§Run".Split('§')));
+
+            Assert.True(parse.Wait(5000), "the message is never parsed to its end");
+            Assert.Equal(("Datapoint 2", "Run"), (vm.CalibrationName, vm.StartText));
         }
 
         [Fact]

@@ -120,6 +120,16 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Aft_history_closed_before_its_start_message_stores_no_result()
+        {
+            var vm = new AftHistoryViewModel { Module = car.Module.Object };
+
+            vm.Cleanup();
+
+            Assert.DoesNotContain(Ui.History.Calls, c => c.Name == "AddTestResult");
+        }
+
+        [Fact]
         public void Aft_maintenance_resets_the_chosen_component_and_logs_the_vehicles_update()
         {
             car.Dp(1);

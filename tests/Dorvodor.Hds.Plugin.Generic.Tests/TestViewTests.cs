@@ -124,6 +124,21 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Progress_bar_test_quit_without_starting_gives_the_recording_its_datapoints_back()
+        {
+            car.Dp(1);
+            car.Category(40, 41, 42);
+            var original = new[] { car.Dp(43) };
+            Ui.Recording.Object.Datapoints = original;
+            var vm = new ProgressBarViewModel { Module = car.Module.Object };
+            vm.ParseMessage("201§name§1§0§0§111§40".Split('§'));
+
+            vm.Cleanup();
+
+            Assert.Same(original, Ui.Recording.Object.Datapoints);
+        }
+
+        [Fact]
         public void Visual_dpf_regeneration_waits_for_the_button_press_then_completes_and_stops_recording()
         {
             // The start message is not handled here: it reads PluginBase's precondition view model, whose class holds WPF controls.
