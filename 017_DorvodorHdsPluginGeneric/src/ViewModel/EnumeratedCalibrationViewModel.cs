@@ -119,12 +119,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // fields that do not parse as a command are passed over.
             for (var index = 0; index < fields.Length; ++index)
             {
-                if (!short.TryParse(fields[index++], out var num))
+                if (!short.TryParse(fields[index++], out var command))
                 {
                     continue;
                 }
 
-                switch ((TestCommand)num)
+                switch ((TestCommand)command)
                 {
                     case TestCommand.StartSpecialTest:
                         // With index at 1 after the command, the pre-increment skips fields[1];
@@ -140,23 +140,23 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                             this.PopulateAssociatedParameters(dotIndex);
                         }
 
-                        var num2 = 0;
+                        var itemCount = 0;
                         if (!string.IsNullOrEmpty(fields[++index]))
                         {
-                            num2 = Convert.ToInt32(fields[index], CultureInfo.InvariantCulture);
+                            itemCount = Convert.ToInt32(fields[index], CultureInfo.InvariantCulture);
                         }
 
                         var items = new List<EnumItem>();
                         // Each item takes two fields, which EnumItem receives in reverse order;
                         // items whose first field is NA or N/A are dropped but still consume both
                         // fields. Example: with a count of 2, the pairs are fields 5–6 and 7–8.
-                        for (var index2 = 0; index2 < num2; ++index2)
+                        for (var i = 0; i < itemCount; ++i)
                         {
-                            var str1 = fields[++index];
-                            var str2 = fields[++index];
-                            if (str1 != "NA" && str1 != "N/A")
+                            var value = fields[++index];
+                            var id = fields[++index];
+                            if (value != "NA" && value != "N/A")
                             {
-                                items.Add(new EnumItem(str2, str1));
+                                items.Add(new EnumItem(id, value));
                             }
                         }
 
@@ -188,8 +188,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                         this.ShowTattletale = fields[++index] != "0";
                         if (this.showTattletale)
                         {
-                            var num3 = uint.Parse(fields[++index]);
-                            this.tattletaleDatapoint = this.Module.CreateDatapoint(num3);
+                            var tattletaleId = uint.Parse(fields[++index]);
+                            this.tattletaleDatapoint = this.Module.CreateDatapoint(tattletaleId);
                         }
 
                         // The confirmation flag works the same way and pulls in the message text

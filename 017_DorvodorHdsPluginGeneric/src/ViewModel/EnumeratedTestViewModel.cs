@@ -339,11 +339,11 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // Takes the first associated datapoint whose lower-cased long description ends with
             // the ExecutionStatusLowerCase text and removes it from the visible list, so it serves
             // only as the failure report.
-            var x = GetAssoicatedCategoryDatapoints(associatedCatId).FirstOrDefault(o => o.Datapoint.LongDescription.ToLower().EndsWith(Properties.Resources.ExecutionStatusLowerCase));
-            if (x != null)
+            var statusParameter = GetAssoicatedCategoryDatapoints(associatedCatId).FirstOrDefault(o => o.Datapoint.LongDescription.ToLower().EndsWith(Properties.Resources.ExecutionStatusLowerCase));
+            if (statusParameter != null)
             {
-                resultDatapoint = x.Datapoint;
-                ParameterList.Datapoints.Remove(x);
+                resultDatapoint = statusParameter.Datapoint;
+                ParameterList.Datapoints.Remove(statusParameter);
             }
         }
 

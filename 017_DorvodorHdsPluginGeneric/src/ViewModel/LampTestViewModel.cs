@@ -295,9 +295,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 for (int j = 0; j < number; j++)
                 {
                     // Parsing to int and back normalises the value, so "01" becomes "1".
-                    var status1 = Int32.Parse(fields[++fieldCtr]).ToString();
-                    var text1 = fields[++fieldCtr];
-                    newLamp.LampEnum.Add(new EnumItem(status1, text1));
+                    var enumId = Int32.Parse(fields[++fieldCtr]).ToString();
+                    var enumText = fields[++fieldCtr];
+                    newLamp.LampEnum.Add(new EnumItem(enumId, enumText));
                 }
                 this.Lamps.Add(newLamp);
                 // Placeholders are added before AssignImageForButton, which writes to these lists

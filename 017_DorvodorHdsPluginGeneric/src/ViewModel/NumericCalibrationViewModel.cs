@@ -137,19 +137,19 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         {
           // int.Parse only accepts plain decimal text, so only the number before any units is
           // parsed, and "500" becomes "0x1F4".
-          int num = int.Parse( MaximumValue.Split( ' ' )[0] );
-          MaximumValue = $"0x{ (object)num :X}";
-          num = int.Parse( MinimumValue.Split( ' ' )[0] );
-          MinimumValue = string.Format( "0x{0:X}", (object)num );
+          int limit = int.Parse( MaximumValue.Split( ' ' )[0] );
+          MaximumValue = $"0x{ (object)limit :X}";
+          limit = int.Parse( MinimumValue.Split( ' ' )[0] );
+          MinimumValue = string.Format( "0x{0:X}", (object)limit );
         }
         else
         {
           // Int32Converter also reads "0x"-prefixed hex text, so "0x1F4" is turned back into
           // "500".
-          double num = (double)(int)new Int32Converter().ConvertFromString( MaximumValue );
-          MaximumValue = $"{ (object)num }";
-          num = (double)(int)new Int32Converter().ConvertFromString( MinimumValue );
-          MinimumValue = $"{ (object)num }";
+          double limit = (double)(int)new Int32Converter().ConvertFromString( MaximumValue );
+          MaximumValue = $"{ (object)limit }";
+          limit = (double)(int)new Int32Converter().ConvertFromString( MinimumValue );
+          MinimumValue = $"{ (object)limit }";
         }
       }
     }
@@ -307,9 +307,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         string.Compare( this.MaximumValue, "N/A", StringComparison.OrdinalIgnoreCase ) == 0))
         return true;
 
-      double num1;
+      double minimum;
 
-      double num2;
+      double maximum;
 
       try
       {
@@ -317,15 +317,15 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         {
           // In hex mode the limits have the form "0x1F4", and the first two characters are dropped
           // before the rest is parsed in base 16.
-          num1 = (double)Convert.ToInt32( this.MinimumValue.Substring( 2, this.MinimumValue.Length - 2 ), 16 );
-          num2 = (double)Convert.ToInt32( this.MaximumValue.Substring( 2, this.MaximumValue.Length - 2 ), 16 );
+          minimum = (double)Convert.ToInt32( this.MinimumValue.Substring( 2, this.MinimumValue.Length - 2 ), 16 );
+          maximum = (double)Convert.ToInt32( this.MaximumValue.Substring( 2, this.MaximumValue.Length - 2 ), 16 );
         }
         else
         {
           // If a limit has no space, IndexOf returns -1 and Substring throws
           // ArgumentOutOfRangeException, which the FormatException handler does not catch.
-          num1 = double.Parse( this.MinimumValue.Substring( 0, this.MinimumValue.IndexOf( ' ' ) ), NumberStyles.Float, CultureInfo.InvariantCulture );
-          num2 = double.Parse( this.MaximumValue.Substring( 0, this.MaximumValue.IndexOf( ' ' ) ), NumberStyles.Float, CultureInfo.InvariantCulture );
+          minimum = double.Parse( this.MinimumValue.Substring( 0, this.MinimumValue.IndexOf( ' ' ) ), NumberStyles.Float, CultureInfo.InvariantCulture );
+          maximum = double.Parse( this.MaximumValue.Substring( 0, this.MaximumValue.IndexOf( ' ' ) ), NumberStyles.Float, CultureInfo.InvariantCulture );
         }
       }
       catch (FormatException)
@@ -333,7 +333,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         return false;
       }
 
-      return value >= num1 && value <= num2;
+      return value >= minimum && value <= maximum;
     }
 
     /// <summary>

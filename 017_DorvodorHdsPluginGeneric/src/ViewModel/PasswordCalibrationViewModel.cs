@@ -128,8 +128,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         return;
       }
 
-      int num = 0;
-      switch (int.Parse( fields[num++] ))
+      int fieldIndex = 0;
+      switch (int.Parse( fields[fieldIndex++] ))
       {
         case 201:
           this.HandleStartSpecialTestMessage( fields );
@@ -149,21 +149,21 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           this.StartTestEnabled = true;
           this.QuitTestEnabled = true;
           // 217 re-enables Start and Quit and shows the module's text from field 1 as the error.
-          this.ErrorMessage = fields[num++];
+          this.ErrorMessage = fields[fieldIndex++];
           break;
       }
     }
 
     private void HandleStartSpecialTestMessage( string[] fields )
     {
-      int num = 2;
-      uint id = uint.Parse( fields[num++] );
+      int fieldIndex = 2;
+      uint id = uint.Parse( fields[fieldIndex++] );
       this.Datapoint = this.Module.CreateDatapoint( id );
       this.Datapoint.UpdateDescriptions();
-      int datapointIndex = int.Parse( fields[num++] );
+      int datapointIndex = int.Parse( fields[fieldIndex++] );
       // Field 4 is only parsed to check its format; field 5 sets the maximum password length.
-      int.Parse( fields[num++] );
-      this.MaxLength = int.Parse( fields[num++] );
+      int.Parse( fields[fieldIndex++] );
+      this.MaxLength = int.Parse( fields[fieldIndex++] );
       this.PopulateAssociatedParameters( datapointIndex );
     }
   }
