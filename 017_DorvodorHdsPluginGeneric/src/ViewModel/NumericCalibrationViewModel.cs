@@ -138,18 +138,18 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           // int.Parse only accepts plain decimal text, so only the number before any units is
           // parsed, and "500" becomes "0x1F4".
           int limit = int.Parse( MaximumValue.Split( ' ' )[0] );
-          MaximumValue = $"0x{ (object)limit :X}";
+          MaximumValue = $"0x{limit:X}";
           limit = int.Parse( MinimumValue.Split( ' ' )[0] );
-          MinimumValue = string.Format( "0x{0:X}", (object)limit );
+          MinimumValue = string.Format( "0x{0:X}", limit );
         }
         else
         {
           // Int32Converter also reads "0x"-prefixed hex text, so "0x1F4" is turned back into
           // "500".
           double limit = (double)(int)new Int32Converter().ConvertFromString( MaximumValue );
-          MaximumValue = $"{ (object)limit }";
+          MaximumValue = $"{limit}";
           limit = (double)(int)new Int32Converter().ConvertFromString( MinimumValue );
-          MinimumValue = $"{ (object)limit }";
+          MinimumValue = $"{limit}";
         }
       }
     }
@@ -186,8 +186,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           if (fieldIndex < fields.Length && int.TryParse( fields[fieldIndex], out int result ))
             IsHex = result != 0;
 
-          this.Module.DatapointReceived += new DatapointReceivedEventHandler( this.Module_DatapointReceived );
-          this.Module.SubscribeDatapoints( (IList<IXvdsDatapoint>)new List<IXvdsDatapoint>()
+          this.Module.DatapointReceived += this.Module_DatapointReceived;
+          this.Module.SubscribeDatapoints( new List<IXvdsDatapoint>()
           {
             Datapoint
           } );
@@ -203,7 +203,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             MetricUnits = Datapoint.MetricUnits
           };
 
-          DispatcherHelper.CheckBeginInvokeOnUI( (System.Action)(() => this.UpdateView()) );
+          DispatcherHelper.CheckBeginInvokeOnUI( () => this.UpdateView() );
           break;
         case 206:
 
@@ -249,7 +249,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         return;
       }
 
-      DispatcherHelper.CheckBeginInvokeOnUI( (System.Action)(() => this.UpdateView()) );
+      DispatcherHelper.CheckBeginInvokeOnUI( () => this.UpdateView() );
     }
 
     /// <summary>
@@ -281,8 +281,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
       // The limits are stored as "number units", for example "200 revs/mi", and CheckBounds later
       // cuts this text at the first space.
-      this.MinimumValue = string.Format( CultureInfo.InvariantCulture, "{0} {1}", (object)double.Parse( stringMin ), (object)this.Datapoint.Units );
-      this.MaximumValue = string.Format( CultureInfo.InvariantCulture, "{0} {1}", (object)double.Parse( stringMax ), (object)this.Datapoint.Units );
+      this.MinimumValue = string.Format( CultureInfo.InvariantCulture, "{0} {1}", double.Parse( stringMin ), this.Datapoint.Units );
+      this.MaximumValue = string.Format( CultureInfo.InvariantCulture, "{0} {1}", double.Parse( stringMax ), this.Datapoint.Units );
     }
 
     /// <summary>
@@ -389,7 +389,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         Messenger.Default.Send<NotificationMessage<string>>( new NotificationMessage<string>( global::Dorvodor.Hds.Plugin.Base.Properties.Resources.UpdatingParameterValue, "Show Busy Message" ) );
         // The value is sent as "<SendData code>§<value>§". In hex mode the hex text has already
         // been converted to a decimal number.
-        this.Module.SendMessageResponse( (short)0, string.Format( "{0:d}§{1}§", (object)TestCommand.StartTestButtonClicked, (object)this.valueEcu ) );
+        this.Module.SendMessageResponse( (short)0, string.Format( "{0:d}§{1}§", TestCommand.StartTestButtonClicked, this.valueEcu ) );
       }
     }
 
@@ -400,7 +400,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
     {
       // Detaching the handler stops a disposed view model from still being called when datapoints
       // arrive.
-      this.Module.DatapointReceived -= new DatapointReceivedEventHandler( this.Module_DatapointReceived );
+      this.Module.DatapointReceived -= this.Module_DatapointReceived;
       base.Cleanup();
     }
   }

@@ -208,7 +208,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       else
       {
         this.TestAcceptingInput = false;
-        this.Module.SendMessageResponse( ( short ) 0, string.Format( "{0:d}§{1}", ( object ) TestCommand.StartTestButtonClicked, ( object ) this.EnteredValue ) );
+        this.Module.SendMessageResponse( ( short ) 0, string.Format( "{0:d}§{1}", TestCommand.StartTestButtonClicked, this.EnteredValue ) );
         // One result object collects every start and value change in this session, and Cleanup
         // saves it once.
         if (this.testResult == null)
@@ -243,7 +243,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         this.SetupNumericTicks();
       }
 
-      this.Module.DatapointReceived += new DatapointReceivedEventHandler( this.Module_DatapointReceived );
+      this.Module.DatapointReceived += this.Module_DatapointReceived;
       return index;
     }
 
@@ -289,9 +289,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           while (tick <= maximum)
           {
             if (step >= 1.0)
-              this.ticks.Add( string.Format( "{0:f0}", ( object ) tick ) );
+              this.ticks.Add( string.Format( "{0:f0}", tick ) );
             else
-              this.ticks.Add( string.Format( "{0:f1}", ( object ) tick ).TrimEnd( '0' ).TrimEnd( '.' ) );
+              this.ticks.Add( string.Format( "{0:f1}", tick ).TrimEnd( '0' ).TrimEnd( '.' ) );
             tick += step;
           }
 
@@ -300,9 +300,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
           if (tick > maximum)
           {
             if (step >= 1.0)
-              this.ticks.Add( string.Format( "{0:f0}", ( object ) maximum ) );
+              this.ticks.Add( string.Format( "{0:f0}", maximum ) );
             else
-              this.ticks.Add( string.Format( "{0:f1}", ( object ) maximum ).TrimEnd( '0' ).TrimEnd( '.' ) );
+              this.ticks.Add( string.Format( "{0:f1}", maximum ).TrimEnd( '0' ).TrimEnd( '.' ) );
           }
         }
         else
@@ -314,9 +314,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             if (tick > maximum)
               tick = maximum;
             if (step >= 1.0)
-              this.ticks.Add( string.Format( "{0:f0}", ( object ) tick ) );
+              this.ticks.Add( string.Format( "{0:f0}", tick ) );
             else
-              this.ticks.Add( string.Format( "{0:f1}", ( object ) tick ).TrimEnd( '0' ).TrimEnd( '.' ) );
+              this.ticks.Add( string.Format( "{0:f1}", tick ).TrimEnd( '0' ).TrimEnd( '.' ) );
             tick += step;
           }
         }
@@ -404,7 +404,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>().AddTestResult( this.testResult );
       }
 
-      this.Module.DatapointReceived -= new DatapointReceivedEventHandler( this.Module_DatapointReceived );
+      this.Module.DatapointReceived -= this.Module_DatapointReceived;
       base.Cleanup();
     }
 

@@ -111,7 +111,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       else
       {
         // The password is sent as "<SendData code>§<password>§".
-        string message = string.Format( "{0:d}§{1}§", (object)TestCommand.StartTestButtonClicked, (object)this.NewPassword );
+        string message = string.Format( "{0:d}§{1}§", TestCommand.StartTestButtonClicked, this.NewPassword );
         this.Module.SendMessageResponse( (short)0, message );
       }
     }
