@@ -110,7 +110,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
         public string SecondaryToggleOptionText { get; private set; }
 
-        public bool CanExececute
+        public bool CanExecute
         {
             get { return canExecute; }
             set
@@ -118,8 +118,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 // Stores true only when an option can actually be sent, meaning toggle mode or a
                 // current selection; for example, setting true with no selection and no toggle
                 // mode stores false.
-                if (Set("CanExececute", ref canExecute, value && (SecondToggleOptionAvailable || SelectedEnumeration != null)))
-                    RaisePropertyChanged(() => CanExececute);
+                if (Set("CanExecute", ref canExecute, value && (SecondToggleOptionAvailable || SelectedEnumeration != null)))
+                    RaisePropertyChanged(() => CanExecute);
             }
         }
 
@@ -278,9 +278,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
         protected override void OnStart()
         {
-            // The order matters: clearing CanExececute first blocks a second start, and the option
+            // The order matters: clearing CanExecute first blocks a second start, and the option
             // is fixed before its id goes into the reply.
-            CanExececute = false;
+            CanExecute = false;
             SelectedEnumeration = OneOrTwoOptionsAvailable ? Enumerations[0] : SelectedEnumeration;
             ProgressText = Base.Properties.Resources.TestInProgress;
 
@@ -307,7 +307,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         {
             // Same steps as OnStart but for the second option in two-button mode; it does not
             // create testResult, so a session that only uses this button stores no history record.
-            CanExececute = false;
+            CanExecute = false;
             SelectedEnumeration = Enumerations[1];
             ProgressText = Base.Properties.Resources.TestInProgress;
 
@@ -423,7 +423,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             RaisePropertyChanged(() => OneOrTwoOptionsAvailable);
             // Set last, after the options and selection exist, because the setter checks
             // SelectedEnumeration.
-            CanExececute = true;
+            CanExecute = true;
         }
 
         private void HandleUpdateSuccessMessage(string[] fields, ref int fieldIndex)
@@ -440,7 +440,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             var releaseType = fieldIndex < fields.Length ? int.Parse(fields[fieldIndex++]) : 0;
             var statusText = fields.Length >= 4 ? fields[fieldIndex++] : Base.Properties.Resources.TestCompleted;
 
-            CanExececute = true;
+            CanExecute = true;
             TestAcceptingInput = true;
             if (AbortTestVisible || StopTestVisible)
             {
@@ -494,7 +494,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // the user start again.
             if ((TestFailureType)failType != TestFailureType.MESSAGETIMEOUT)
             {
-                CanExececute = true;
+                CanExecute = true;
                 StartTestVisible = true;
                 TestAcceptingInput = true;
             }

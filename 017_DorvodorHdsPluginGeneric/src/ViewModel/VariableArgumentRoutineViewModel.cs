@@ -147,7 +147,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         /// Looked up only for QuickAftDosingSystemTest. When its value parses to 0 while that test
         /// is active, Module_DatapointReceived sends TestEnd.
         /// </summary>
-        private IXvdsDatapoint intakeAirOverrideTimeRemaingDatapoint;
+        private IXvdsDatapoint intakeAirOverrideTimeRemainingDatapoint;
         /// <summary>
         /// Makes the DefLeakTest retry-limit dialog appear at most once for this view model.
         /// Nothing sets it back to true.
@@ -321,7 +321,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             if (testId == VariableArgumentTestId.QuickAftDosingSystemTest)
             {
                 // Close valve when intake air overide test timer has expired
-                if (e.Datapoint.Id == intakeAirOverrideTimeRemaingDatapoint?.Id)
+                if (e.Datapoint.Id == intakeAirOverrideTimeRemainingDatapoint?.Id)
                 {
                     if (intakeAirTestIsActive)
                     {
@@ -1091,7 +1091,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             if (testId == VariableArgumentTestId.QuickAftDosingSystemTest)
             {
-                intakeAirOverrideTimeRemaingDatapoint = Module.GetDatapoint(1902);
+                intakeAirOverrideTimeRemainingDatapoint = Module.GetDatapoint(1902);
             }
 
             // The status datapoint is the category member whose description ends with the status
