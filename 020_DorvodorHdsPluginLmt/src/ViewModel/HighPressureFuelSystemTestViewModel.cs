@@ -190,7 +190,10 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             AddTestResultToVehicleHistory();
 
             // Restores the recording setup that HandleStartSpecialTestMessage replaced.
-            recordingService.Datapoints = orginalRecordingDatapoints;
+            if (orginalRecordingDatapoints != null)
+            {
+                recordingService.Datapoints = orginalRecordingDatapoints;
+            }
 
             base.Cleanup();
         }
@@ -430,12 +433,16 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             PluginLiveGraphViewModel.DataSeries = datapoints.Select(dp => new DatapointModel(dp)).ToList();
             Module.SubscribeDatapoints(DatapointsSubscribed);
 
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
 
             #region Vehicle History
             // Kept so that Cleanup can restore it. The recording then covers only the four live
             // datapoints.
-            orginalRecordingDatapoints = recordingService.Datapoints;
+            if (orginalRecordingDatapoints == null)
+            {
+                orginalRecordingDatapoints = recordingService.Datapoints;
+            }
             recordingService.Datapoints = datapoints;
             #endregion
         }
