@@ -1144,6 +1144,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                 UpdateRoutineStatusWhenEnteringTest();
             }
 
+            Module.DatapointReceived -= new DatapointReceivedEventHandler(Module_DatapointReceived);
             Module.DatapointReceived += new DatapointReceivedEventHandler(Module_DatapointReceived);
 
             CreateSessionForVehicleHistory();
