@@ -240,6 +240,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             RaisePropertyChanged(() => Buttons);
             
             // Attached after the buttons and DatapointsSubscribed are set. Cleanup detaches it.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
             Module.SubscribeDatapoints(DatapointsSubscribed);
         }
@@ -277,6 +278,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             // The pre-increment skips one field and reads the status from the field after it.
             // GetReturnCodeStatus turns the status into text.
             var status = int.Parse(fields[++fieldIndex]);
+            fieldIndex++;
             ProgressText = GetReturnCodeStatus(status);
 
             testResultDescription += ProgressText + Environment.NewLine;
