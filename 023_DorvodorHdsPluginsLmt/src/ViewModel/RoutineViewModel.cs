@@ -647,6 +647,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
 
             // We want to receive datapoint events, not datagrid events like JasonBoxViewModel
             // (we don't work with the datagrid formats.)
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
             Module.SubscribeDatapoints(this.DatapointsSubscribed);
         }
