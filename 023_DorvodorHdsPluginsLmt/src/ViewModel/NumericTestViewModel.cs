@@ -398,6 +398,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
             // Doing this after retrieving the datapoint for the commanded value
             // ensures that they will not receive the current test value, which
             // they should not be processing anyway.
+            this.Module.DatapointReceived -= Module_DatapointReceived;
             this.Module.DatapointReceived += Module_DatapointReceived;
             this.Module.SubscribeDatapoints(DatapointsSubscribed);
 
