@@ -252,6 +252,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
             PluginLiveGraphViewModel.DataSeries = fastAndDescriptions.Select(dp => new DatapointModel(dp)).ToList();
             
             Module.SubscribeDatapoints(DatapointsSubscribed);
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
         }
     }
