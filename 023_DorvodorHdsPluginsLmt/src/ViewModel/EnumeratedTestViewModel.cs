@@ -231,6 +231,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
                                 // (0x31), which GetReturnCodeStatus turns into Resources.Roor. The
                                 // start button then returns so another run can begin.
                                 int status = int.Parse(fields[++index]);
+                                index++;
                                 this.ProgressText = this.GetReturnCodeStatus(status);
                                 this.StartButtonVisible = true;
                                 this.TestAcceptingInput = true;
@@ -464,6 +465,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
         private void PopulateEnumerations(string[] fields, ref int fieldIndex)
         {
             int numStates = int.Parse(fields[fieldIndex++]); 
+            this.Enumerations.Clear();
             for (int enumCount = 0; enumCount < numStates; enumCount++)
             {
                 string stateDescription = fields[fieldIndex++];
@@ -523,6 +525,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
 
             // Subscribes the set gathered by PopulateAssociatedParameters and hooks live updates;
             // Cleanup removes this handler.
+            this.Module.DatapointReceived -= this.Module_DatapointReceived;
             this.Module.DatapointReceived += this.Module_DatapointReceived;
             this.Module.SubscribeDatapoints(this.DatapointsSubscribed);
         }
