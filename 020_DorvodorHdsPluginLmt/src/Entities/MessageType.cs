@@ -10,7 +10,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.Entities
         MessageResponse = 0,
         StartSpecialTestCommand = (int)TestCommand.StartTest,
         SendMessageError = (int)TestCommand.SendMessageError,
-        UpdateSucessMessage = (int)TestCommand.UpdateSuccess,
+        UpdateSuccessMessage = (int)TestCommand.UpdateSuccess,
         StatusMessage = (int)TestCommand.MessageDraw,
         SetLabelCommand = (int)TestCommand.SetLabel,
         UpdateFailureMessage = (int)TestCommand.UpdateFailure,

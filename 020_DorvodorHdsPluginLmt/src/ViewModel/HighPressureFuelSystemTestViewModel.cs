@@ -63,7 +63,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         /// The recording service's datapoints from before this screen replaced them; Cleanup
         /// restores them.
         /// </summary>
-        private IList<IXvdsDatapoint> orginalRecordingDatapoints;
+        private IList<IXvdsDatapoint> originalRecordingDatapoints;
         private string testResultsDescription;
         private VehicleHistoryTestResult testResult;
         #endregion
@@ -190,9 +190,9 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             AddTestResultToVehicleHistory();
 
             // Restores the recording setup that HandleStartSpecialTestMessage replaced.
-            if (orginalRecordingDatapoints != null)
+            if (originalRecordingDatapoints != null)
             {
-                recordingService.Datapoints = orginalRecordingDatapoints;
+                recordingService.Datapoints = originalRecordingDatapoints;
             }
 
             base.Cleanup();
@@ -439,9 +439,9 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             #region Vehicle History
             // Kept so that Cleanup can restore it. The recording then covers only the four live
             // datapoints.
-            if (orginalRecordingDatapoints == null)
+            if (originalRecordingDatapoints == null)
             {
-                orginalRecordingDatapoints = recordingService.Datapoints;
+                originalRecordingDatapoints = recordingService.Datapoints;
             }
             recordingService.Datapoints = datapoints;
             #endregion

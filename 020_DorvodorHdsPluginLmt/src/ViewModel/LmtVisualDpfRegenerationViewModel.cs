@@ -55,7 +55,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         /// </summary>
         private LmtVisualDpfEngines dpfEngineConnected;
         private DatapointModel defLevel;
-        private DatapointModel dpfDifferntialPressure;
+        private DatapointModel dpfDifferentialPressure;
         private DatapointModel dpfInletPressure;
         private DatapointModel sootAccumulation;
         private DatapointModel aftInjectorStatus;
@@ -81,7 +81,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         private DatapointModel reductantTankLevel;
         private DatapointModel reductantTemperature;
         private DatapointModel particulateMatterSensor;
-        private DatapointModel particualteMatterSensorTemperature;
+        private DatapointModel particulateMatterSensorTemperature;
         private DatapointModel engineCoolantTemperature;
         private DatapointModel exhaustPressControlValvePosition;
         private DatapointModel reductantRevertingValvePosition;
@@ -158,7 +158,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         /// the bound control has nothing to show.
         /// </summary>
         public DatapointModel DefLevel { get => defLevel; private set => Set(ref defLevel, value); }
-        public DatapointModel DpfDifferntialPressure { get => dpfDifferntialPressure; private set => Set(ref dpfDifferntialPressure, value); }
+        public DatapointModel DpfDifferntialPressure { get => dpfDifferentialPressure; private set => Set(ref dpfDifferentialPressure, value); }
         public DatapointModel SootAccumulation { get => sootAccumulation; private set => Set(ref sootAccumulation, value); }
         public DatapointModel AftInjectorStatus { get => aftInjectorStatus; private set => Set(ref aftInjectorStatus, value); }
         public DatapointModel EgtSensor1 { get => egtSensor1; private set => Set(ref egtSensor1, value); }
@@ -183,7 +183,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
         public DatapointModel ReductantTankLevel { get => reductantTankLevel; private set => Set(ref reductantTankLevel, value); }
         public DatapointModel ReductantTemperature { get => reductantTemperature; private set => Set(ref reductantTemperature, value); }
         public DatapointModel ParticulateMatterSensor { get => particulateMatterSensor; private set => Set(ref particulateMatterSensor, value); }
-        public DatapointModel ParticulateMatterSensorTemperature { get => particualteMatterSensorTemperature; private set => Set(ref particualteMatterSensorTemperature, value); }
+        public DatapointModel ParticulateMatterSensorTemperature { get => particulateMatterSensorTemperature; private set => Set(ref particulateMatterSensorTemperature, value); }
         public DatapointModel EngineCoolantTemperature { get => engineCoolantTemperature; private set => Set(ref engineCoolantTemperature, value); }
         public DatapointModel ExhaustPressureControlValvePosition { get => exhaustPressControlValvePosition; set => Set(ref exhaustPressControlValvePosition, value); }
         public DatapointModel DpfInletPressure { get => dpfInletPressure; set => Set(ref dpfInletPressure, value); }
@@ -213,7 +213,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                     Module.SendMessageResponse((short)MessageType.MessageResponse, string.Empty);
                     break;
 
-                case (short)MessageType.UpdateSucessMessage:
+                case (short)MessageType.UpdateSuccessMessage:
                     HandleUpdateSuccess(fields);
                     break;
 
@@ -278,9 +278,9 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
                 {
                     (int)TestMessage.ROUTINE_MESSAGE_NULL => Properties.Resources.TestNotStarted,
                     (int)TestMessage.FAILED_Abort => Properties.Resources.TestAborted,
-                    (int)TestMessage.FAILED_DUE_TO_INCOREECT_CONDITIONS => Properties.Resources.TestIncorrectConditions,
+                    (int)TestMessage.FAILED_DUE_TO_INCORRECT_CONDITIONS => Properties.Resources.TestIncorrectConditions,
                     (int)TestMessage.NOTSUPPORTED => Properties.Resources.TestNotSupported,
-                    (int)TestMessage.UNKNOW_RESULT => Properties.Resources.TestUnKnownResult,
+                    (int)TestMessage.UNKNOWN_RESULT => Properties.Resources.TestUnKnownResult,
                     (int)TestMessage.NO_RESPONSE_FROM_ECU => Properties.Resources.TestNoResponseFromECU,
                     (int)TestMessage.CONNECTION_INTERRUPT => Properties.Resources.TestConnectionInterruption,
                     _ => Properties.Resources.TestFailed,
