@@ -216,7 +216,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             FuelTestResults.ResultsReady = false;
 
             var message = $"{(int)HighPressureFuelSystemTestCommand.InitiateTest}§";
-            Module.SendMessageResponse((short)0, message);
+            Module.SendMessageResponse(ModuleMessageTypes.ExecuteCommand, message);
             // Set after sending, so the next success or failure reply is read as the answer to
             // InitiateTest.
             lastCommandSent = HighPressureFuelSystemTestCommand.InitiateTest;
@@ -238,7 +238,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             TestAcceptingInput = false;
 
             var message = $"{(int)HighPressureFuelSystemTestCommand.StopEngine}§";
-            Module.SendMessageResponse((short)0, message);
+            Module.SendMessageResponse(ModuleMessageTypes.ExecuteCommand, message);
             // A success reply to this command ends the test and saves the result in
             // HandleUpdateSuccess.
             lastCommandSent = HighPressureFuelSystemTestCommand.StopEngine;
@@ -252,7 +252,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             TestAcceptingInput = false;
 
             var message = $"{(int)HighPressureFuelSystemTestCommand.AbortTest}§";
-            Module.SendMessageResponse((short)0, message);
+            Module.SendMessageResponse(ModuleMessageTypes.ExecuteCommand, message);
             // Handled like a stop: success saves the result, and failure leaves the test active so
             // abort can be tried again.
             lastCommandSent = HighPressureFuelSystemTestCommand.AbortTest;

@@ -10,6 +10,7 @@
 using Dorvodor.Hds.Common.Entities;
 using Dorvodor.Hds.Common.Services;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
+using Dorvodor.Hds.Plugin.Lmt.Entities;
 using Dorvodor.Hds.Plugin.Lmt.Model;
 using Dorvodor.Hds.Plugin.Lmt.Properties;
 using Dorvodor.Hds.Plugin.Lmt.View;
@@ -346,7 +347,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
             // Example: clicking the third button sends ExecuteTest, the test datapoint id
             // as a decimal number, and enumValues[2], separated by §.
             var message = $"{(int)TestCommand.ExecuteTest}§{Datapoint.Id:d}§{enumValues[index]}";
-            Module.SendMessageResponse((short)0, message);
+            Module.SendMessageResponse(ModuleMessageTypes.ExecuteCommand, message);
         }
 
         /// <summary>

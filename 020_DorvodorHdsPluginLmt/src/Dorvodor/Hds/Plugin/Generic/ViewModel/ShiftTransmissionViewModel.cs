@@ -151,7 +151,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             StartTestEnabled = false;
             // The {0:d} format writes the enum's integer value followed by § and the gear number;
             // Start stays off until the module replies with UpdateSucceeded.
-            Module.SendMessageResponse(0, string.Format("{0:d}§{1:d}", TestCommand.ExecuteTest, gearCommanded));
+            Module.SendMessageResponse(ModuleMessageTypes.ExecuteCommand, string.Format("{0:d}§{1:d}", TestCommand.ExecuteTest, gearCommanded));
 
         }
 
