@@ -261,7 +261,7 @@ namespace Dorvodor.Hds.Plugins.Lmt.ViewModel
             // Input stays off after quitting; quitCommandSent tells Cleanup not to send the
             // message again.
             TestAcceptingInput = false;
-            Module.SendMessageResponse(0, $"{204:d}");
+            Module.SendMessageResponse(0, $"{TestCommand.TestQuit:d}");
             quitCommandSent = true;
         }
 
