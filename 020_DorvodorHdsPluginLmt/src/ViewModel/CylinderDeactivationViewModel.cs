@@ -472,7 +472,7 @@ namespace Dorvodor.Hds.Plugin.Lmt.ViewModel
 
             RaisePropertyChanged(() => Cylinders);
 
-            Module.SendMessageResponse(CommandMsgConstants.cmd_none, string.Format("{0:d}", (int)TestCommand.STOP_TEST));
+            Module.SendMessageResponse(CommandMsgConstants.cmd_none, string.Format("{0:d}", TestCommand.STOP_TEST));
         }
 
         /// <summary>
