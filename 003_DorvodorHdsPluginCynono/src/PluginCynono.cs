@@ -59,7 +59,6 @@ namespace Dorvodor.Hds.Plugin.Cynono
 
         protected override void HandleShowCautionDialogCommand(string[] fields, out bool handled)
         {
-            int resultsState = int.Parse(fields[2]);
             Module.SendMessageResponse(0, "0");
             handled = true;
         }
