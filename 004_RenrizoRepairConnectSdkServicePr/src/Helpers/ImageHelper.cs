@@ -149,7 +149,7 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Helpers
 
                 XmlNode imageNode = imgDoc.SelectSingleNode("//xsd:IMAGE", nsmgr);
 
-                if (imageNode.SelectSingleNode("@VALUE") != null)
+                if (imageNode?.SelectSingleNode("@VALUE") != null)
                 {
                     decodedBitmap = new Bitmap(new MemoryStream(Convert.FromBase64String(imageNode.SelectSingleNode("@VALUE").Value)));
                 }
