@@ -68,5 +68,29 @@ namespace Dorvodor.Hds.Plugin.Cynono.Tests
             Assert.Equal(Resources.CurrentStatusOn, vm.ProgressText);
             Assert.Equal(Resources.OffUpperCase, vm.StartText);
         }
+
+        [Fact]
+        public void Outputs_gen5_shows_the_status_of_the_chosen_output_when_an_unknown_one_is_left_out()
+        {
+            var module = new FakeModule();
+            module[21].Value = "999";
+            module[22].Value = "130";
+            module[23].Value = "104";
+            module[31].Value = "Inactive";
+            module[32].Value = "Active";
+            module[33].Value = "Inactive";
+            var type = typeof(IOFunctionsViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Cynono.ViewModel.OutputsGen5ViewModel");
+            var vm = (PluginViewModelBase)Activator.CreateInstance(type);
+            vm.Module = module;
+            vm.ParseMessage(Message("201§306§100§0§0§3§21§22§23§3§31§32§33"));
+            Assert.Equal(Resources.CurrentStatusOn, vm.ProgressText);
+
+            var tests = ((IEnumerable<EnumItem>)type.GetProperty("AvailableTests").GetValue(vm)).ToList();
+            var selectedTest = type.GetProperty("SelectedTest");
+            selectedTest.SetValue(vm, tests.Single(t => t.Id == "23"));
+            Assert.Equal(Resources.CurrentStatusOff, vm.ProgressText);
+            selectedTest.SetValue(vm, tests.Single(t => t.Id == "22"));
+            Assert.Equal(Resources.CurrentStatusOn, vm.ProgressText);
+        }
     }
 }

@@ -151,7 +151,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
                 dp.UpdateDescriptions();
                 statusDPs.Add(dp);
 
-                if (i == 0)
+                if (i == (testSwitchIndices.Count > 0 ? testSwitchIndices[0] : 0))
                 {
                     SetCurrentStatus(dp);
                     SetStartText(dp);
