@@ -203,5 +203,13 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Tests
             Assert.Equal("Citro\u00EBn & Co", MtcHelper.DeserializeMakes(xml).Single().Name);
         }
 
+        [Fact]
+        public void GraphicXmlWithoutAnImageDecodesToNothing()
+        {
+            var xml = "<GRAPHICIMAGE xmlns=\"http://Renrizo.com/RenrizoService/GraphicImage.xsd\" />";
+            Assert.Null(ImageHelper.DecodeImageFromXml(xml));
+            Assert.Null(ImageHelper.DecodeSvgImageFromXml(xml));
+            Assert.Null(ImageHelper.DecodeSvgImageDataFromXml(xml));
+        }
     }
 }
