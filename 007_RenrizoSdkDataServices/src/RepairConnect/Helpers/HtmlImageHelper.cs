@@ -30,18 +30,18 @@ namespace Renrizo.Sdk.DataServices.RepairConnect.Helpers
             return HelperImageEntries(htmlContent, true);
         }
 
-        private static List<ImageEntry> HelperImageEntries(string o, bool x)
+        private static List<ImageEntry> HelperImageEntries(string htmlContent, bool withCaptions)
         {
             string imageRegex = @"<img[^>]*?[href|src]\s*=\s*[""']?(http[^'"" >]+?)[ '""][^>]*?>";
-            MatchCollection imgMatches = Regex.Matches(o, imageRegex, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            MatchCollection imgMatches = Regex.Matches(htmlContent, imageRegex, RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
-            if (x) // Consider the captions in front matter.
+            if (withCaptions) // Consider the captions in front matter.
             { 
                 string narrativeResumeReportRegex = @"<div class=""FIGURE""(.+[\r\n|\r|\n]+\s*)+?<span class=""CAPTION"">(.+)</span>(.+[\r\n|\r|\n]+\s*)+?" + imageRegex;
-                MatchCollection narrativeResumeReportMatches = Regex.Matches(o, narrativeResumeReportRegex, RegexOptions.IgnoreCase | RegexOptions.Multiline);
+                MatchCollection narrativeResumeReportMatches = Regex.Matches(htmlContent, narrativeResumeReportRegex, RegexOptions.IgnoreCase | RegexOptions.Multiline);
                 if (imgMatches.Count != narrativeResumeReportMatches.Count)
                 {
-                    x = false;
+                    withCaptions = false;
                 }
                 else
                 {
@@ -50,7 +50,7 @@ namespace Renrizo.Sdk.DataServices.RepairConnect.Helpers
             }
 
             List<ImageEntry> imageEntries = new List<ImageEntry>();
-            int captionGroup = x ? 5 : 2;
+            int captionGroup = withCaptions ? 5 : 2;
             foreach (Match img in imgMatches)
             {
                 if (img.Groups.Count == captionGroup)
@@ -68,7 +68,7 @@ namespace Renrizo.Sdk.DataServices.RepairConnect.Helpers
                         }
 
                         // create the entry.
-                        ImageEntry imageEntry = x ? new ImageEntry(finalImageHref, imageHref, img.Groups[captionGroup - 3].Value.Trim()) : new ImageEntry(finalImageHref, imageHref);
+                        ImageEntry imageEntry = withCaptions ? new ImageEntry(finalImageHref, imageHref, img.Groups[captionGroup - 3].Value.Trim()) : new ImageEntry(finalImageHref, imageHref);
                         if (imageEntries.FirstOrDefault(q => q.Id.Equals(imageEntry.Id)) == null)
                         {
                             imageEntries.Add(imageEntry);
