@@ -90,8 +90,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
         {
             var datapointsInEachColumn = datapoints.Count / headers.Length;
 
-            int NUMBER_OF_COLUMNS = headers.Length;
-            for (int col = 0; col < NUMBER_OF_COLUMNS; col++)
+            for (int col = 0; col < headers.Length; col++)
             {
                 var model = new IOFunctionModel
                 {
@@ -121,12 +120,12 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
             Datapoint = Module.CreateDatapoint(uint.Parse(fields[2]));
             Datapoint.UpdateDescriptions();
 
-            int F = 3;
-            var wtecCheck = fields[F++].ToUpper();
+            int fieldIndex = 3;
+            var wtecCheck = fields[fieldIndex++].ToUpper();
             IsWtec = wtecCheck.Contains(Resources.WtecUpperCase);
-            var item = fields[F++].Split(';').Select(tok => uint.Parse(tok)).ToArray();
+            var vdsIds = fields[fieldIndex++].Split(';').Select(tok => uint.Parse(tok)).ToArray();
 
-            DatapointsSubscribed = item.Select(vdsid => Module.CreateDatapoint(vdsid)).ToList();
+            DatapointsSubscribed = vdsIds.Select(vdsid => Module.CreateDatapoint(vdsid)).ToList();
 
             if (IsWtec)
             {
