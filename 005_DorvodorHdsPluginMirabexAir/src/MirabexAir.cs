@@ -17,7 +17,7 @@ namespace Dorvodor.Hds.Plugin.MirabexAir
 
         protected override void HandleShowCautionDialogCommand(string[] fields, out bool handled)
         {
-            Module.SendMessageResponse((short)0, "0");
+            Module.SendMessageResponse(0, "0");
             
             handled = true;
         }
