@@ -300,9 +300,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
         {
             TestAcceptingInput = false;
             desiredState = StartText == Resources.OnUpperCase ? 1 : 0;
-            string item;
-            item = $"207§{GetSelectedItemId(SelectedTest.Value)}§{desiredState:d}§";
-            Module.SendMessageResponse(0, item);
+            Module.SendMessageResponse(0, $"207§{GetSelectedItemId(SelectedTest.Value)}§{desiredState:d}§");
             testResult ??= new VehicleHistoryTestResult(Datapoint.LongDescription, null);
         }
 
