@@ -95,7 +95,7 @@ namespace Renrizo.RepairConnect.Sdk.ServiceProxy.Helpers
 
         /* Escapes '&' characters that do not start one of the known XML entities
            (&quot; &apos; &lt; &gt; &amp;) or a numeric character reference,
-           as seen in DE1177 - 2009 VW TOUAREG data. */
+           as seen in 2009 VW TOUAREG data. */
         private static string FixUnescapedAmpersands(string xmlData)
         {
             if (string.IsNullOrEmpty(xmlData) || !xmlData.Contains('&'))
