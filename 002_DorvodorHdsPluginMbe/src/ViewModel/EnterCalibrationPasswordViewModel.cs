@@ -306,31 +306,31 @@ namespace Dorvodor.Hds.Plugin.Mbe.ViewModel
         {
             UpdateValue();
 
-            var sb1 = new StringBuilder();
-            var sb2 = new StringBuilder();
-            sb2.Append("ASK=");
+            var passwordPairs = new StringBuilder();
+            var askedLevels = new StringBuilder();
+            askedLevels.Append("ASK=");
 
             for (int index = 0; index < 7; index++)
             {
                 if (passwordsSaved[index].Length != 0)
                 {
-                    sb1.Append((index + 1).ToString());
-                    sb1.Append('=');
-                    sb1.Append(passwordsSaved[index]);
-                    sb1.Append('§');
+                    passwordPairs.Append((index + 1).ToString());
+                    passwordPairs.Append('=');
+                    passwordPairs.Append(passwordsSaved[index]);
+                    passwordPairs.Append('§');
                 }
                 else if (passwordEnabled[index])
                 {
-                    sb2.Append(index + 1);
-                    sb2.Append(";");
+                    askedLevels.Append(index + 1);
+                    askedLevels.Append(";");
                 }
             }
             // The ASK part is always sent, even as "ASK=§" when no level is pending.
-            sb2.Append('§');
+            askedLevels.Append('§');
 
             string tx = $"{(short)TestCommand.StartTestButtonClicked}§";
-            tx += sb2.ToString();
-            tx += sb1.ToString();
+            tx += askedLevels.ToString();
+            tx += passwordPairs.ToString();
             _ = Module.SendMessageResponse(0, tx);
         }
 
