@@ -61,6 +61,12 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
                 HandleStartTestMessage(fields);
             }
         }
+
+        public override void Cleanup()
+        {
+            Module.DatapointReceived -= Module_DatapointReceived;
+            base.Cleanup();
+        }
         #endregion
 
         #region Controller Methods/Events
