@@ -377,6 +377,12 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
             base.OnQuit();
         }
 
+        public override void Cleanup()
+        {
+            Module.DatapointReceived -= Module_DatapointReceived;
+            base.Cleanup();
+        }
+
         private string GetTestInProgressText()
         {
             switch (testId)
