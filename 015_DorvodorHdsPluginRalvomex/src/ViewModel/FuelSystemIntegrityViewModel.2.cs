@@ -1,6 +1,0 @@
-namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
-{
-    public partial class FuelSystemIntegrityViewModel
-    {
-    }
-}
