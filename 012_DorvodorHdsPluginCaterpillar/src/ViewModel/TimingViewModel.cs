@@ -434,7 +434,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 										// Send a Caterpillar 111 to tell the device to start polling the dragged datapoints
 										string commandMsg = ((int)CaterpillarCommandId.MessageReset).ToString();
 
-										Module.SendMessageResponse((short)(int)TestCommand.Command, commandMsg);
+										Module.SendMessageResponse((short)TestCommand.Command, commandMsg);
 
 										this.initializeSent = true;
 										this.allowTest = false;
@@ -540,7 +540,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 			// Send start test command
 			string commandMsg = string.Format("{0:d}§", RunTestCommand);
 			// Sends the run command; the format "{0:d}§" turns 207 into "207§".
-			Module.SendMessageResponse((short)(int)TestCommand.Command, commandMsg);
+			Module.SendMessageResponse((short)TestCommand.Command, commandMsg);
 
 			// The result is created once and titled by the third subscribed datapoint's long
 			// description.
