@@ -149,7 +149,7 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
 		private void OnSolenoidSelected(SolenoidModel solenoid)
         {
 			var driveOnValue = (int)Math.Pow(2, solenoid.Index);
-			var reply = $"{(short)109}§{statusData ^ driveOnValue}§";
+			var reply = $"{Entities.CaterpillarCommandId.MessageDpUpdate:d}§{statusData ^ driveOnValue}§";
 			Module.SendMessageResponse(0, reply);
 		}
 
