@@ -348,10 +348,10 @@ namespace Dorvodor.Hds.Plugin.Caterpillar.ViewModel
             {
                 for (int i = 0; i < NumberOfComponents; i++)
                 {
-                    IXvdsDatapoint XD = this.Module.CreateDatapoint(Convert.ToUInt32(fields[index++]));
-                    XD.UpdateAttributes(DatapointAttributes.ValueWithUnits);
-                    XD.UpdateDescriptions();
-                    this.displayedDatapoints.Add(XD);
+                    IXvdsDatapoint displayedDatapoint = this.Module.CreateDatapoint(Convert.ToUInt32(fields[index++]));
+                    displayedDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
+                    displayedDatapoint.UpdateDescriptions();
+                    this.displayedDatapoints.Add(displayedDatapoint);
                 }
 
                 this.notDisplayedRatingNumberDP = this.Module.CreateDatapoint(Convert.ToUInt32(fields[index++]));
