@@ -354,7 +354,10 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
             // datapoint list.
             autoStopCancellation?.Cancel();
             EndRecording();
-            recordingService.Datapoints = originalRecordingDatapoints;
+            if (originalRecordingDatapoints != null)
+            {
+                recordingService.Datapoints = originalRecordingDatapoints;
+            }
 
             base.Cleanup();
         }
