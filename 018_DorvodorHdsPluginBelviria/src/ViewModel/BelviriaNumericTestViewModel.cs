@@ -402,6 +402,7 @@ namespace Dorvodor.Hds.Plugin.Belviria.ViewModel
 
             // Live readings for the test datapoint update CurrentValue through
             // Module_DatapointReceived until Cleanup removes the handler.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
             Module.SubscribeDatapoints(DatapointsSubscribed!);
 
