@@ -400,6 +400,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             {
                 SetupPreconditionService();
             }
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
         }
 
@@ -686,6 +687,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 storage.AddTestResult(testResult);
             }
             StopTestTimer();
+            Module.DatapointReceived -= Module_DatapointReceived;
             base.OnQuit();
         }
         /// <summary>
