@@ -289,6 +289,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
             // Subscribed only after every table is built, so updates find their models in
             // visibleModels. OnQuit removes this handler.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
         }
 
