@@ -200,6 +200,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             }
 
             // Added here and removed in OnQuit.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
         }
 
