@@ -411,6 +411,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             UpdateDisplayText();
 
             // Cleanup removes this handler.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
 
             Module.SubscribeDatapoints(DatapointsSubscribed);
