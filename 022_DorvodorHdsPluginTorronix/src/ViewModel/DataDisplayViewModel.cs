@@ -90,6 +90,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             }
 
             // The handler is attached before subscribing so the first values are not missed.
+            Module.DatapointReceived -= Module_DatapointReceived;
             Module.DatapointReceived += Module_DatapointReceived;
             Module.SubscribeDatapoints(DatapointsSubscribed);
             var routineId = int.Parse(fields[4]);
