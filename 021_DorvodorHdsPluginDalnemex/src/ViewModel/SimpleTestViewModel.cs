@@ -784,7 +784,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 // The "d" format writes the enum as its number, so the reply holds the
                 // UpdateTestFailure command number as text.
                 var setupFailureAChar = string.Format("{0:d}", TestCommand.UpdateTestFailure);
-                Module.SendMessageResponse((short)0, setupFailureAChar);
+                Module.SendMessageResponse(0, setupFailureAChar);
             }
             ChangeTestStatus(DalnemexTestStatus.Failure, additionalInfo);
         }
@@ -840,7 +840,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             // Standard label only while the test is running.
             runningTest = true;
 
-            Module.SendMessageResponse((short)0, dalnemexTestData.StartTestCommand);
+            Module.SendMessageResponse(0, dalnemexTestData.StartTestCommand);
             ChangeTestStatus(DalnemexTestStatus.Standard, string.Empty);
         }
 
@@ -1263,7 +1263,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             // same leading 0 as the other replies.
             var stopCommandResponse = string.Format("{0}§", (int)TestCommand.StopTest);
 
-            Module.SendMessageResponse((short)0, stopCommandResponse);
+            Module.SendMessageResponse(0, stopCommandResponse);
         }
 
     }

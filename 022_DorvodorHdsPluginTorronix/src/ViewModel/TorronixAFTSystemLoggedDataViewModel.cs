@@ -440,7 +440,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             if ((result > 0) && (result < 15))
             {
                 // Send a message to indicate that the upgrade plugin has been notified of the update failure.
-                Module.SendMessageResponse((short)0, string.Empty);
+                Module.SendMessageResponse(0, string.Empty);
             }
         }
 
@@ -535,7 +535,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             }
 
             // Every extended command is acknowledged, whatever its code.
-            Module.SendMessageResponse((short)0, string.Empty);
+            Module.SendMessageResponse(0, string.Empty);
         }
 
         /// <summary>
@@ -622,7 +622,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
                 // The enum is formatted with "d" as its integer value, followed by zero children,
                 // giving "<code>§0".
-                Module.SendMessageResponse((short)0, start);
+                Module.SendMessageResponse(0, start);
             }
         }
 

@@ -306,7 +306,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
 
             // The ids are strings, so the "d" format doesn't apply. For example, test "1" with no
             // subtest sends "<code>§1§255§".
-            Module.SendMessageResponse((short)0, start);
+            Module.SendMessageResponse(0, start);
 
             if (testResult == null)
             {

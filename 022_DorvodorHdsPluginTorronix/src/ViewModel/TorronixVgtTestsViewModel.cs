@@ -242,7 +242,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel {
             // Only directions 1 to 14 get an empty acknowledgement; 0, which is also the value
             // when field 2 is absent, and 15 or more get none.
             if (directionOfTest > 0 && directionOfTest < 15) {
-                Module.SendMessageResponse((short)0, string.Empty);
+                Module.SendMessageResponse(0, string.Empty);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel {
                 this.testResultsDescription = testResultsDescription + ProgressText + Environment.NewLine;
             }
 
-            Module.SendMessageResponse((short)0, string.Empty);
+            Module.SendMessageResponse(0, string.Empty);
         }
 
         public void OnButton1Click() {
@@ -363,7 +363,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel {
             // The "d" format writes each enum as its number, so the reply is the ExecuteTest
             // code, a § separator and the button index, for example ending in §3 for button 3.
             string data = string.Format("{0:d}§{1:d}", TestCommand.ExecuteTest, buttonIndex);
-            Module.SendMessageResponse((short)0, data);
+            Module.SendMessageResponse(0, data);
         }
 
         /// <summary>
