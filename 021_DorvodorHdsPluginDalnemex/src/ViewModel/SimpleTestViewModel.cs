@@ -71,7 +71,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
         private IList<IXvdsDatapoint> datapointsFromInit;
         /// <summary>
         /// Holds every displayed datapoint from the last SubscribeAssociatedDPs call, including
-        /// ones the module had already subscribed, so that UnsubscribeAssosicatedDPs can release
+        /// ones the module had already subscribed, so that UnsubscribeAssociatedDPs can release
         /// the same set.
         /// </summary>
         private IList<IXvdsDatapoint> subscriptionList;
@@ -538,7 +538,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
         /// step, so the old step's status datapoint stops raising events for a step that is no
         /// longer current.
         /// </summary>
-        private void UnsubscribeAssosicatedDPs(bool includeStepDatapoint)
+        private void UnsubscribeAssociatedDPs(bool includeStepDatapoint)
         {
             if (subscriptionList != null && subscriptionList.Count > 0)
             {
@@ -807,7 +807,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                     Thread.Sleep(500);//Give the dalnemex vehicle some breathing room
                     if (runningTest)
                     {
-                        UnsubscribeAssosicatedDPs(true);
+                        UnsubscribeAssociatedDPs(true);
                         dalnemexTestData.MoveToNextStep();
                         dalnemexTestData.Step.Status = StepStatus.Pending;
                         dalnemexTestData.MainTestDatapoint.UpdateAttributes(DatapointAttributes.ValueWithUnits);
@@ -1151,7 +1151,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
                 // readings and subscriptions, before anything is sent to the vehicle.
                 if (SkipStandardTest)
                 {
-                    UnsubscribeAssosicatedDPs(true);
+                    UnsubscribeAssociatedDPs(true);
                     dalnemexTestData.MoveToNextStep();
                     CreateDPListAndRedraw();
                     SubscribeAssociatedDPs();
