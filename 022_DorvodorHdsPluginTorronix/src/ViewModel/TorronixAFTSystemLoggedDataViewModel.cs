@@ -276,7 +276,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             var triggerCategoryId = int.Parse(subString[i++]);
             var updateCategoryId = int.Parse(subString[i++]);
             var completionCategoryId = int.Parse(subString[i++]);
-            var presssureCategoryId = int.Parse(subString[i++]);
+            var pressureCategoryId = int.Parse(subString[i++]);
 
             // The order matters for resultDatapoint, which ends up as the status datapoint of the
             // last of these categories that has one.
@@ -285,7 +285,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             GetAssociatedParameters(triggerCategoryId, RegenerationTriggersTableViewModel);
             GetAssociatedParameters(updateCategoryId, LatestCompleteRegenTableViewModel);
             GetAssociatedParameters(completionCategoryId, CompletionHistoryTableViewModel);
-            GetAssociatedParameters(presssureCategoryId, DPFPressureRegionsTableViewModel);
+            GetAssociatedParameters(pressureCategoryId, DPFPressureRegionsTableViewModel);
 
             // Subscribed only after every table is built, so updates find their models in
             // visibleModels. OnQuit removes this handler.
