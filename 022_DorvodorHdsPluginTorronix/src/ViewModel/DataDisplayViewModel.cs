@@ -69,9 +69,9 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
         {
             Datapoint = Module.CreateDatapoint(uint.Parse(fields[2]));
             Datapoint.UpdateDescriptions();
-            var category = int.Parse(fields[3]);
-            var data = Module.GetCategoryById(category);
-            var points = data.GetDatapoints(DatapointAttributes.ValueWithUnits);
+            var categoryId = int.Parse(fields[3]);
+            var category = Module.GetCategoryById(categoryId);
+            var points = category.GetDatapoints(DatapointAttributes.ValueWithUnits);
             DatapointsSubscribed.AddRange(points);
             recordDatapoints = points.Select(o => new DatapointModel(o)).ToList();
 
