@@ -14,7 +14,7 @@ namespace Dorvodor.Hds.Shell.Services
 		/// <summary>
 		/// In .NET, hh is the 12-hour clock with no AM/PM, so 14:05:09.123 formats as 02:05:09.123.
 		/// </summary>
-		private const string newTimeString = "hh:mm:ss.fff";
+		private const string newTimeString = "HH:mm:ss.fff";
 
 		#endregion Fields
 
