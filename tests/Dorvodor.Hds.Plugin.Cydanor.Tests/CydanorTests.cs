@@ -31,6 +31,8 @@ namespace Dorvodor.Hds.Plugin.Cydanor.Tests
             vm.QuitTestCommand.Execute(null);
             Messenger.Default.Unregister(this);
 
+            // The quit goes out once the exit message's lifetime has passed, without holding the caller meanwhile.
+            Assert.True(SpinWait.SpinUntil(() => module.Replies.Count > 0, 5000));
             Assert.Equal(17, vm.Enumerations.Count);
             Assert.Equal("Select an output", vm.ProgressText);
             Assert.Equal(new[] { "Restoring outputs" }, busy);

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
 
 namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
@@ -353,12 +353,12 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
             }
         }
 
-        protected override void OnQuit()
+        protected override async void OnQuit()
         {
             if (displayOnExit)
             {
                 MessengerInstance.Send(new NotificationMessage<string>(messageExit, "Show Busy Message"));
-                Thread.Sleep(lifeTimeExit);
+                await Task.Delay(lifeTimeExit);
                 MessengerInstance.Send(new NotificationMessage("Hide Busy Message"));
             }
 
