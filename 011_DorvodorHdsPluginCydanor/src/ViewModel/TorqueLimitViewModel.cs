@@ -7,7 +7,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
+using System.Threading.Tasks;
 
 namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
 {
@@ -413,12 +413,12 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
             }
         }
 
-        protected override void OnQuit()
+        protected override async void OnQuit()
         {
             if (this.displayOnExit)
             {
                 MessengerInstance.Send(new NotificationMessage<string>(messageExit, "Show Busy Message"));
-                Thread.Sleep(lifeTimeExit);
+                await Task.Delay(lifeTimeExit);
                 MessengerInstance.Send(new NotificationMessage("Hide Busy Message"));
             }
 
