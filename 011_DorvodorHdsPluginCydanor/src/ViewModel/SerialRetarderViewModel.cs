@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
-using System.Threading;
+using System.Threading.Tasks;
 using Dorvodor.VehicleHistory.Data;
 using CommonServiceLocator;
 
@@ -334,13 +334,13 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
 		/// <summary>
 		/// Override method to send a quit message to the JVM.
 		/// </summary>
-        protected override void OnQuit()
+        protected override async void OnQuit()
         {
             testInProgress = false;
             if (displayOnExit)
             {
                 MessengerInstance.Send(new NotificationMessage<string>(messageExit, "Show Busy Message"));
-                Thread.Sleep(lifeTimeExit);
+                await Task.Delay(lifeTimeExit);
                 MessengerInstance.Send(new NotificationMessage("Hide Busy Message"));
             }
             if(testResult != null)
