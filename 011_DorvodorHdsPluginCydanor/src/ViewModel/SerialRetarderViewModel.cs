@@ -164,7 +164,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
                         #region TestCommand.SendStartHeaderRead
                         case TestCommand.StartTest:
                             fieldIndex += 2;
-                            uint dataPointNum = uint.Parse(fields[2]);
+                            uint dataPointNum = uint.Parse(fields[fieldIndex - 1]);
                             Datapoint = Module.CreateDatapoint(dataPointNum);
                             Datapoint.UpdateDescriptions();
 
