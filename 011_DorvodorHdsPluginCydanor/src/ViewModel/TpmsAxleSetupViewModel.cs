@@ -259,7 +259,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
 
         private void HandleStartTestMessage(string[] fields, ref int fieldIndex)
         {
-            Datapoint = Module.CreateDatapoint(uint.Parse(fields[2]));
+            Datapoint = Module.CreateDatapoint(uint.Parse(fields[fieldIndex + 1]));
             Datapoint.UpdateDescriptions();
             fieldIndex += 4;
 
