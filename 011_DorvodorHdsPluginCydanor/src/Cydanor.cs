@@ -28,13 +28,13 @@ namespace Dorvodor.Hds.Plugin.Cydanor
         {
             if (precondition == "VehicleNotMoving")
             {
-                AddPrecondition( (Udi) Udi.VehicleSpeed, TriggerType.InRange, "0.0", "0.0");
-                AddPrecondition( (Udi) Udi.WheelSpeedGearSlctd, TriggerType.InRange, "0.0", "0.0" );
+                AddPrecondition( Udi.VehicleSpeed, TriggerType.InRange, "0.0", "0.0");
+                AddPrecondition( Udi.WheelSpeedGearSlctd, TriggerType.InRange, "0.0", "0.0" );
             }
             else if (precondition == "VehicleSpeedLess5mph")
             {
                 double vsThreshold = 0.0;
-                IXvdsDatapoint xvdsDatapoint = Module.GetDatapoint((Udi) Udi.VehicleSpeed);
+                IXvdsDatapoint xvdsDatapoint = Module.GetDatapoint(Udi.VehicleSpeed);
                 if (xvdsDatapoint == null) return;
 
                 xvdsDatapoint.UpdateAttributes(DatapointAttributes.Units);
@@ -49,8 +49,8 @@ namespace Dorvodor.Hds.Plugin.Cydanor
                     else
                         vsThreshold = 8.45;
                 }
-                AddPrecondition( (Udi) Udi.VehicleSpeed, TriggerType.GreaterThan, vsThreshold.ToString());
-                AddPrecondition( (Udi) Udi.WheelSpeedGearSlctd, TriggerType.GreaterThan, vsThreshold.ToString());
+                AddPrecondition( Udi.VehicleSpeed, TriggerType.GreaterThan, vsThreshold.ToString());
+                AddPrecondition( Udi.WheelSpeedGearSlctd, TriggerType.GreaterThan, vsThreshold.ToString());
             }
         }
     }
