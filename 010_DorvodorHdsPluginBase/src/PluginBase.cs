@@ -107,7 +107,7 @@ namespace Dorvodor.Hds.Plugin.Base
                     case (int)PluginCommand.GetPluginVersion:
                         // Replies with the numeric value of TestCommand.OK followed by the § field
                         // separator, and does not pass the message on.
-                        Module.SendMessageResponse((short)0, $"{TestCommand.OK:d}§");
+                        Module.SendMessageResponse(0, $"{TestCommand.OK:d}§");
                         return;
                     default:
                         break;
@@ -147,7 +147,7 @@ namespace Dorvodor.Hds.Plugin.Base
         {
             // Ok to start test
             handled = false;
-            Module.SendMessageResponse((short)0, "0");
+            Module.SendMessageResponse(0, "0");
         }
 
         protected virtual void HandleStartTestCommand(string[] fields, out bool handled)
@@ -362,16 +362,16 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Maximum, "212", "100");
                     break;
                 case "FuelTempAbove68F":
-                    AddPrecondition((int)Udi.EngineFuel1Temp, TriggerType.Minimum, "68", "20");
+                    AddPrecondition(Udi.EngineFuel1Temp, TriggerType.Minimum, "68", "20");
                     break;
                 case "AccPedalZero":
                     AddPrecondition(Udi.AcceleratorPedalPosition, TriggerType.Equal, "0");
                     break;
                 case "AmTemAbv32F":
-                    AddPrecondition((int)Udi.AmbientAirTemp, TriggerType.Minimum, "32", "0");
+                    AddPrecondition(Udi.AmbientAirTemp, TriggerType.Minimum, "32", "0");
                     break;
                 case "TankLvlAbv10":
-                    AddPrecondition((int)Udi.DefTankLevel, TriggerType.Minimum, "10");
+                    AddPrecondition(Udi.DefTankLevel, TriggerType.Minimum, "10");
                     break;
                 case "VehicleSpeedLess5mph":
                 {
@@ -439,10 +439,10 @@ namespace Dorvodor.Hds.Plugin.Base
                 }
 
                 case "AmbientTempAbove0F":
-                    AddPrecondition((int)Udi.AmbientAirTemp, TriggerType.Minimum, "0", "-18");
+                    AddPrecondition(Udi.AmbientAirTemp, TriggerType.Minimum, "0", "-18");
                     break;
                 case "AmbientTempAboveNegative58F":
-                    AddPrecondition((int)Udi.AmbientAirTemp, TriggerType.Minimum, "-58", "-50");
+                    AddPrecondition(Udi.AmbientAirTemp, TriggerType.Minimum, "-58", "-50");
                     break;
                 case "DefTankLevelAbove25":
                     AddPrecondition(Udi.DefTankLevel, TriggerType.Minimum, "25");
@@ -451,37 +451,37 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition(Udi.DefTankLevel, TriggerType.Minimum, "10");
                     break;
                 case "DefTankTempAbove21F":
-                    AddPrecondition((int)Udi.DefTankTemp, TriggerType.Minimum, "21", "-6");
+                    AddPrecondition(Udi.DefTankTemp, TriggerType.Minimum, "21", "-6");
                     break;
                 case "DefTankTempAbove32":
-                    AddPrecondition((int)Udi.DefTankTemp, TriggerType.Minimum, "32", "0");
+                    AddPrecondition(Udi.DefTankTemp, TriggerType.Minimum, "32", "0");
                     break;
                 case "DefTankTempBelow125":
-                    AddPrecondition((int)Udi.DefTankTemp, TriggerType.Maximum, "125", "52");
+                    AddPrecondition(Udi.DefTankTemp, TriggerType.Maximum, "125", "52");
                     break;
                 case "DefTempAbove14F":
-                    AddPrecondition((int)Udi.SCRDEFTemperature, TriggerType.Minimum, "14", "-10");
+                    AddPrecondition(Udi.SCRDEFTemperature, TriggerType.Minimum, "14", "-10");
                     break;
                 case "ParkNeutral":
                     AddPrecondition(Udi.TransmissionCurrentRange, TriggerType.Equal, Resources.ParkNeutral);
                     break;
                 case "CruiseControlEnabled":
-                    AddPrecondition((int)Udi.CrzCntrActivState, TriggerType.Equal, Resources.Enabled);
+                    AddPrecondition(Udi.CrzCntrActivState, TriggerType.Equal, Resources.Enabled);
                     break;
                 case "PTOEnabled":
-                    AddPrecondition((int)Udi.PowertakeoffGov1State, TriggerType.Equal, Resources.Enabled);
+                    AddPrecondition(Udi.PowertakeoffGov1State, TriggerType.Equal, Resources.Enabled);
                     break;
                 case "PTOPumpMode":
-                    AddPrecondition((int)Udi.ModeSelectGov1PTO, TriggerType.Equal, Resources.Enabled);
+                    AddPrecondition(Udi.ModeSelectGov1PTO, TriggerType.Equal, Resources.Enabled);
                     break;
                 case "TransmissionDrivenPTO":
-                    AddPrecondition((int)Udi.OverrideGov1PTO, TriggerType.Equal, Resources.Enabled);
+                    AddPrecondition(Udi.OverrideGov1PTO, TriggerType.Equal, Resources.Enabled);
                     break;
                 case "TransmissionDrivenPTODisabled":
-                    AddPrecondition((int)Udi.OverrideGov1PTO, TriggerType.Equal, Resources.Disabled);
+                    AddPrecondition(Udi.OverrideGov1PTO, TriggerType.Equal, Resources.Disabled);
                     break;
                 case "PTOIgnoreVSSDisabled":
-                    AddPrecondition((int)Udi.OverrideGov2PTO, TriggerType.Equal, Resources.Disabled);
+                    AddPrecondition(Udi.OverrideGov2PTO, TriggerType.Equal, Resources.Disabled);
                     break;
                 case "ParkBrakeEngaged":
                     AddPrecondition(Udi.ParkingBrakeSwitch, TriggerType.Equal, Resources.Engaged);
@@ -490,31 +490,31 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition(Udi.AcceleratorPedalPosition, TriggerType.Equal, "0");
                     break;
                 case "AccelPedalPosRel":
-                    AddPrecondition((int)Udi.PterAccelMp1ShFrPos, TriggerType.Equal, "Released");
+                    AddPrecondition(Udi.PterAccelMp1ShFrPos, TriggerType.Equal, "Released");
                     break;
                 case "ClutchReleased":
-                    AddPrecondition((int)Udi.ClutchSwitch, TriggerType.Equal, Resources.Released);
+                    AddPrecondition(Udi.ClutchSwitch, TriggerType.Equal, Resources.Released);
                     break;
                 case "TransmissionInNeutral":
                     AddPrecondition(Udi.TransmissionCurrentRange, TriggerType.Equal, Resources.Neutral);
                     break;
                 case "AftHydrocarbonDosingProhibited":
-                    AddPrecondition((int)Udi.PterDoserForbiddenStatus, TriggerType.Equal, Resources.False);
+                    AddPrecondition(Udi.PterDoserForbiddenStatus, TriggerType.Equal, Resources.False);
                     break;
                 case "EngineOperatingStateIdling":
-                    AddPrecondition((int)Udi.EngineOperatingState, TriggerType.Equal, Resources.Idling);
+                    AddPrecondition(Udi.EngineOperatingState, TriggerType.Equal, Resources.Idling);
                     break;
                 case "EngineOperatingStateStationary":
-                    AddPrecondition((int)Udi.EngineOperatingState, TriggerType.Equal, Resources.Stationary);
+                    AddPrecondition(Udi.EngineOperatingState, TriggerType.Equal, Resources.Stationary);
                     break;
                 case "BrakePedalReleased":
-                    AddPrecondition((int)Udi.BrakeSwitch, TriggerType.Equal, Resources.Released);
+                    AddPrecondition(Udi.BrakeSwitch, TriggerType.Equal, Resources.Released);
                     break;
                 case "DpfRegenInhibitSwitchPositionNotActive":
-                    AddPrecondition((int)Udi.DpfRegenerationInhibitSwitch, TriggerType.Equal, Resources.NotActive);
+                    AddPrecondition(Udi.DpfRegenerationInhibitSwitch, TriggerType.Equal, Resources.NotActive);
                     break;
                 case "ScrPumpStateInitialising":
-                    AddPrecondition((int)Udi.PterSCRPumpState, TriggerType.Equal, Resources.Initialising);
+                    AddPrecondition(Udi.PterSCRPumpState, TriggerType.Equal, Resources.Initialising);
                     break;
                 case "OilTempAbove36F":
                     AddPrecondition(Udi.EngineOilTemperature, TriggerType.Minimum, "36", "2");
@@ -532,19 +532,19 @@ namespace Dorvodor.Hds.Plugin.Base
                     AddPrecondition(Udi.BatteryVolts, TriggerType.Maximum, "16");
                     break;
                 case "ECTAN58F":
-                    AddPrecondition((int)Udi.EngineCoolantTemperature, TriggerType.Minimum, "-58", "-50");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Minimum, "-58", "-50");
                     break;
                 case "ECTB212F":
-                    AddPrecondition((int)Udi.EngineCoolantTemperature, TriggerType.Maximum, "212", "100");
+                    AddPrecondition(Udi.EngineCoolantTemperature, TriggerType.Maximum, "212", "100");
                     break;
                 case "AmbientTempAN58F":
-                    AddPrecondition((int)Udi.ShroudAAT, TriggerType.Minimum, "-58", "-50");
+                    AddPrecondition(Udi.ShroudAAT, TriggerType.Minimum, "-58", "-50");
                     break;
                 case "VehMotionParked":
-                    AddPrecondition((int)Udi.VehicleMotionDisplay, TriggerType.Equal, "PARKED");
+                    AddPrecondition(Udi.VehicleMotionDisplay, TriggerType.Equal, "PARKED");
                     break;
                 case "RemoteAcceleratorPedalOrLeverEnabled":
-                    AddPrecondition((int)Udi.CcRmAccelEnableSw, TriggerType.Equal, Resources.Enable);
+                    AddPrecondition(Udi.CcRmAccelEnableSw, TriggerType.Equal, Resources.Enable);
                     break;
             }
         }
