@@ -425,8 +425,7 @@ namespace Dorvodor.Hds.Plugin.Cydanor.ViewModel
             if (this.testResult != null)
             {
                 this.testResult.ResultDescription = testResultDescription;
-                Dorvodor.VehicleHistory.Data.IVehicleHistoryStorage storage = CommonServiceLocator.ServiceLocator.Current.GetInstance<Dorvodor.VehicleHistory.Data.IVehicleHistoryStorage>();
-                storage.AddTestResult(testResult);
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<Dorvodor.VehicleHistory.Data.IVehicleHistoryStorage>().AddTestResult(testResult);
             }
 
             base.OnQuit();
