@@ -368,7 +368,7 @@ namespace Dorvodor.Hds.Plugin.Base.ViewModel
                 dp => new DatapointModel(dp)));
         }
 
-        protected List<DatapointModel> GetAssoicatedCategoryDatapoints(int associatedCategoryId)
+        protected List<DatapointModel> GetAssociatedCategoryDatapoints(int associatedCategoryId)
         {
             List<DatapointModel> associatedCategoryParams = new List<DatapointModel>();
             

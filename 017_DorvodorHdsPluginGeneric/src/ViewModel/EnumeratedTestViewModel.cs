@@ -339,7 +339,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // Takes the first associated datapoint whose lower-cased long description ends with
             // the ExecutionStatusLowerCase text and removes it from the visible list, so it serves
             // only as the failure report.
-            var statusParameter = GetAssoicatedCategoryDatapoints(associatedCatId).FirstOrDefault(o => o.Datapoint.LongDescription.ToLower().EndsWith(Properties.Resources.ExecutionStatusLowerCase));
+            var statusParameter = GetAssociatedCategoryDatapoints(associatedCatId).FirstOrDefault(o => o.Datapoint.LongDescription.ToLower().EndsWith(Properties.Resources.ExecutionStatusLowerCase));
             if (statusParameter != null)
             {
                 resultDatapoint = statusParameter.Datapoint;

@@ -1003,7 +1003,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             }
             else if (testId == VariableArgumentTestId.StarterLockout)
             {
-                DatapointModel argumentDatapoint = GetAssoicatedCategoryDatapoints(associatedCategoryId).FirstOrDefault(dp => dp.Description.Trim().ToLower().EndsWith(Resources.MaxTimeLowerCase));
+                DatapointModel argumentDatapoint = GetAssociatedCategoryDatapoints(associatedCategoryId).FirstOrDefault(dp => dp.Description.Trim().ToLower().EndsWith(Resources.MaxTimeLowerCase));
                 if (argumentDatapoint != null)
                 {
                     string maxTime = argumentDatapoint.Datapoint.Value;
@@ -1097,7 +1097,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
             // The status datapoint is the category member whose description ends with the status
             // word. It is taken out of ParameterList for every test except MPGaugeTest, which
             // keeps it listed.
-            DatapointModel testStatusDatapoint = GetAssoicatedCategoryDatapoints(associatedCategoryId).FirstOrDefault(dp => dp.Description.Trim().ToLower().EndsWith(BaseResources.StatusLowerCase));
+            DatapointModel testStatusDatapoint = GetAssociatedCategoryDatapoints(associatedCategoryId).FirstOrDefault(dp => dp.Description.Trim().ToLower().EndsWith(BaseResources.StatusLowerCase));
             if (testStatusDatapoint != null)
             {
                 if (testId != VariableArgumentTestId.MPGaugeTest)

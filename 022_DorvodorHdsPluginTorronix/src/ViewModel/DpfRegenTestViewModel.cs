@@ -187,7 +187,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             // GetTestInProgressInformation.
             testId = (ProceduralTestId)int.Parse(subString[4]);
             PopulateAssociatedParameters(columns, false);
-            var datapoints = GetAssoicatedCategoryDatapoints(columns);
+            var datapoints = GetAssociatedCategoryDatapoints(columns);
 
             // This gets the execution status paramater. The parameters can be identified by short names. 
             resultDatapoint = datapoints.Select(model => model.Datapoint).FirstOrDefault(datapoint => datapoint.LongDescription.EndsWith(Plugin.Torronix.Properties.Resources.Executionstatus, System.StringComparison.CurrentCultureIgnoreCase));

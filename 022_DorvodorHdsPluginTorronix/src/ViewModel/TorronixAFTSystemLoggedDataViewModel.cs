@@ -304,7 +304,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
             var category = associatedCatId != 0 ? Module.GetCategoryById(associatedCatId) : null;
             tableViewModel.Title = category?.Description;
 
-            var datapointModels = GetAssoicatedCategoryDatapoints(associatedCatId);
+            var datapointModels = GetAssociatedCategoryDatapoints(associatedCatId);
             // A status datapoint is one whose long description ends with the execution-status
             // resource text, compared case-insensitively in the current culture.
             var resultModels = datapointModels.Where(p => p.Datapoint.LongDescription.EndsWith(Properties.Resources.Executionstatus, System.StringComparison.CurrentCultureIgnoreCase)).ToList();

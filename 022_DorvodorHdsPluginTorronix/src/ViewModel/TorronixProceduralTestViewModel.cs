@@ -473,7 +473,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
                 }
 
                 PopulateAssociatedParameters(associatedCatId, false);       // the intermal datapoint order is off, so we need to reorder it
-                var associatedDatapoints = GetAssoicatedCategoryDatapoints(associatedCatId);
+                var associatedDatapoints = GetAssociatedCategoryDatapoints(associatedCatId);
 
                 // Six injectors, mapped by category position: status at i+1, spill valve at 2i+7,
                 // needle control valve at 2i+8. For example, i = 2 uses points 3, 11 and 12, and
@@ -506,7 +506,7 @@ namespace Dorvodor.Hds.Plugin.Torronix.ViewModel
                 PopulateAssociatedParameters(associatedCatId);
                 // Datapoints whose description ends in the execution-status text are taken out of
                 // the displayed list, and the last of them is kept as the result datapoint.
-                var removeDataPoints = GetAssoicatedCategoryDatapoints(associatedCatId)
+                var removeDataPoints = GetAssociatedCategoryDatapoints(associatedCatId)
                       .Where(p => p.Datapoint.LongDescription.EndsWith(Properties.Resources.Executionstatus, StringComparison.CurrentCultureIgnoreCase)).ToList();
 
                 if (removeDataPoints?.Count > 0)
