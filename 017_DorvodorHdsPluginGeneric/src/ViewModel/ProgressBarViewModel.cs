@@ -19,7 +19,7 @@ using Dorvodor.Xvds;
 using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
-using System.Threading;
+using System.Threading.Tasks;
 
 namespace Dorvodor.Hds.Plugin.Generic.ViewModel;
 
@@ -323,14 +323,12 @@ public class ProgressBarViewModel : PluginViewModelBase
         base.OnStart();
     }
 
-    protected override void OnQuit()
+    protected override async void OnQuit()
     {
         if (DisplayOnExit)
         {
             MessengerInstance.Send(new NotificationMessage<string>(MessageExit, "Show Busy Message"));
-            // Blocks the calling thread for LifeTimeExit milliseconds between showing and hiding
-            // the busy message.
-            Thread.Sleep(LifeTimeExit);
+            await Task.Delay(LifeTimeExit);
             MessengerInstance.Send(new NotificationMessage("Hide Busy Message"));
         }
         base.OnQuit();
