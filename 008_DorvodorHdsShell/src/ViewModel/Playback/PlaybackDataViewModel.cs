@@ -74,20 +74,13 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
                     // Handle all the event and reorganize the textbox appropriately.
                     UpdateDatapointCheckboxes();
 
-                    // An empty text clears every selection, the literal "Module" graphs the
-                    // current selection, and any other text only refreshes the selection state.
+                    // An empty text clears every selection, and any other text only refreshes the
+                    // selection state.
                     if (GraphText == string.Empty)
                     {
                         if (ClearAllCommand.CanExecute(null))
                         {
                             ClearAllCommand.Execute(null);
-                        }
-                    }
-                    else if (GraphText == "Module")
-                    {
-                        if (GraphCommand.CanExecute(null))
-                        {
-                            GraphCommand.Execute(null);
                         }
                     }
                     else
