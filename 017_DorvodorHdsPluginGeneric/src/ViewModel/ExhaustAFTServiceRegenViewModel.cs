@@ -52,7 +52,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         {
             int nextIndex = 0;
 
-            while (nextIndex < fields.Length)
+            if (nextIndex < fields.Length)
             {
                 // Only the first field is tested, and a match hands over the full array
                 // rather than an index.
@@ -60,7 +60,6 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 {
                     HandleStartSpecialTestMessage(fields);
                 }
-                break;
             }
         }
 
