@@ -20,6 +20,15 @@ namespace Dorvodor.Hds.Plugin.Cynono.Tests
 
         static string[] Message(string text) => text.Split('§');
 
+        // The view model is internal to the plugin: its view creates it.
+        static PluginViewModelBase NewOutputsGen5(FakeModule module, out Type type)
+        {
+            type = typeof(IOFunctionsViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Cynono.ViewModel.OutputsGen5ViewModel");
+            var vm = (PluginViewModelBase)Activator.CreateInstance(type);
+            vm.Module = module;
+            return vm;
+        }
+
         [Fact]
         public void IO_functions_grid_shows_each_function_in_its_columns_and_follows_the_readings()
         {
@@ -56,10 +65,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.Tests
             module[21].Value = "130";
             module[22].Value = "999";
             module[31].Value = "Active";
-            // The view model is internal to the plugin: its view creates it.
-            var type = typeof(IOFunctionsViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Cynono.ViewModel.OutputsGen5ViewModel");
-            var vm = (PluginViewModelBase)Activator.CreateInstance(type);
-            vm.Module = module;
+            var vm = NewOutputsGen5(module, out var type);
             vm.ParseMessage(Message("201§306§100§0§0§2§21§22§1§31"));
 
             var tests = (IEnumerable<EnumItem>)type.GetProperty("AvailableTests").GetValue(vm);
@@ -79,9 +85,7 @@ namespace Dorvodor.Hds.Plugin.Cynono.Tests
             module[31].Value = "Inactive";
             module[32].Value = "Active";
             module[33].Value = "Inactive";
-            var type = typeof(IOFunctionsViewModel).Assembly.GetType("Dorvodor.Hds.Plugin.Cynono.ViewModel.OutputsGen5ViewModel");
-            var vm = (PluginViewModelBase)Activator.CreateInstance(type);
-            vm.Module = module;
+            var vm = NewOutputsGen5(module, out var type);
             vm.ParseMessage(Message("201§306§100§0§0§3§21§22§23§3§31§32§33"));
             Assert.Equal(Resources.CurrentStatusOn, vm.ProgressText);
 
