@@ -119,6 +119,8 @@ namespace Dorvodor.UpdateService
 
             if (String.IsNullOrWhiteSpace(installer.DownloadPath) == false)
             {
+                installer.DownloadPath = KeptInTemporaryFolder(installer.DownloadPath);
+
                 try
                 {
                     if (Directory.CreateDirectory(Path.GetDirectoryName(installer.DownloadPath)).Exists == true)
@@ -156,6 +158,17 @@ namespace Dorvodor.UpdateService
             }
 
             this.webClient.DownloadFileAsync(uri, downloadPath);
+        }
+
+        /// <summary>
+        /// The path when it lies in the temporary folder, else the file of that name there: a client names no other place
+        /// for the service to write a download to or run an installer from.
+        /// </summary>
+        private static String KeptInTemporaryFolder(String path)
+        {
+            String folder = Path.GetTempPath();
+            String fullPath = Path.GetFullPath(path);
+            return fullPath.StartsWith(folder, StringComparison.OrdinalIgnoreCase) ? fullPath : Path.Combine(folder, Path.GetFileName(fullPath));
         }
 
         private Boolean InstallApplication(Installer installer)
@@ -202,7 +215,9 @@ namespace Dorvodor.UpdateService
 
             Log.WriteLine("Waited some time to let the app clean up before install.");
 
-            if (Authenticode.Authenticate(installer.DownloadPath) == false)
+            String downloadPath = String.IsNullOrWhiteSpace(installer.DownloadPath) ? installer.DownloadPath : KeptInTemporaryFolder(installer.DownloadPath);
+
+            if (Authenticode.Authenticate(downloadPath) == false)
             {
                 Thread.Sleep(2000);
                 Log.WriteError("Installer failed to verify before install.");
@@ -214,21 +229,21 @@ namespace Dorvodor.UpdateService
             Process process = new Process();
             process.StartInfo = new ProcessStartInfo();
 
-            if (Path.GetExtension(installer.DownloadPath) == ".msi")
+            if (Path.GetExtension(downloadPath) == ".msi")
             {
                 process.StartInfo.FileName = "msiexec.exe";
                 if (!string.IsNullOrEmpty(installer.Arguments))
                 {
-                    process.StartInfo.Arguments = installer.Arguments + " \"" + installer.DownloadPath + "\"";
+                    process.StartInfo.Arguments = installer.Arguments + " \"" + downloadPath + "\"";
                 }
                 else
                 {
-                    process.StartInfo.Arguments = "\"" + installer.DownloadPath + "\"";
+                    process.StartInfo.Arguments = "\"" + downloadPath + "\"";
                 }
             }
             else
             {
-                process.StartInfo.FileName = installer.DownloadPath;
+                process.StartInfo.FileName = downloadPath;
                 if (!string.IsNullOrEmpty(installer.Arguments))
                 {
                 process.StartInfo.Arguments = installer.Arguments;

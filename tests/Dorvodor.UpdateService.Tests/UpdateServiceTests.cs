@@ -157,6 +157,42 @@ namespace Dorvodor.UpdateService.Tests
         }
 
         [Fact]
+        public void DownloadAndInstallOutsideTheTemporaryFolderUseTheFileOfThatNameInIt()
+        {
+            // A client names a folder of its own (027's Update one in the user's temporary folder, not the service's):
+            // the service writes and runs nothing there.
+            string name = "kept-" + Guid.NewGuid().ToString("N") + ".msi";
+            File.Copy(Path.Combine(service.Folder, "served", "app.msi"), Path.Combine(service.Folder, "served", name));
+            string outside = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "outside-" + Guid.NewGuid().ToString("N"));
+            string kept = Path.Combine(Path.GetTempPath(), name);
+            try
+            {
+                var statuses = new BlockingCollection<Installer>();
+                using (var client = service.Connect(statuses, out _))
+                {
+                    client.Download(new Installer("App", service.Url(name)) { DownloadPath = Path.Combine(outside, name) });
+                    Installer result = service.WaitFor(statuses, e => e.Url == service.Url(name) && e.Status != InstallerStatus.Downloading);
+                    Assert.Equal(InstallerStatus.Downloaded, result.Status);
+                    Assert.Equal(kept, result.DownloadPath);
+                }
+                Assert.False(Directory.Exists(outside));
+
+                service.RequestInstall(Path.Combine(outside, name), "/i /qn");
+                for (int i = 0; i < 100 && !(File.Exists(service.InstallerSettings) && File.ReadAllText(service.InstallerSettings).Contains(name)); i++) Thread.Sleep(100);
+                var installStatuses = new BlockingCollection<Installer>();
+                using (service.Connect(installStatuses, out _))
+                {
+                    Assert.Equal(InstallerStatus.Installed, service.WaitFor(installStatuses, e => e.Status != InstallerStatus.Installing).Status);
+                }
+                Assert.Contains("/i /qn " + kept, File.ReadAllText(Path.Combine(service.Folder, "msiexec.log")));
+            }
+            finally
+            {
+                File.Delete(kept);
+            }
+        }
+
+        [Fact]
         public void InstallerWithoutSignatureIsNotRun()
         {
             string package = Path.Combine(service.Folder, "served", "unsigned.msi");
