@@ -43,6 +43,16 @@ namespace Dorvodor.Hds.Plugin.Ddec.Tests
         }
 
         [Fact]
+        public void Analog_output_test_limits_glow_plug_control_to_25()
+        {
+            var vm = new AnalogTestViewModel { Module = PinsAndStates(5, 4, "Glow Plug Control").Module.Object };
+            vm.ParseMessage(M("201§118§9§x§4§5"));
+            Ui.Flag(() => vm.SelectedItemIndex = 1);
+
+            Assert.Equal(("Glow Plug Control", "0 - 25"), (vm.Function, vm.Range));
+        }
+
+        [Fact]
         public void Digital_output_test_offers_on_and_off_for_a_ddec5_output_and_shows_the_result()
         {
             var car = PinsAndStates(135, 136, "Ignition Relay");

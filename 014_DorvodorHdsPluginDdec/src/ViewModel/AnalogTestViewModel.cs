@@ -195,7 +195,7 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
             ActualValue = state.ValueWithUnit;
 
             // The function text is upper-cased before comparison, so the resource strings are
-            // expected in upper case.
+            // expected in upper case or upper-cased too.
             if (Function.ToUpper().Equals(Resources.NotConfigured))
             {
                 Command = string.Empty;
@@ -208,7 +208,7 @@ namespace Dorvodor.Hds.Plugin.Ddec.ViewModel
             StartTestEnabled = true;
 
             // Glow plug control is limited to 0-25; every other configured function allows 0-100.
-            if (Function.ToUpper().Equals(Resources.GlowPlugControl))
+            if (Function.ToUpper().Equals(Resources.GlowPlugControl.ToUpper()))
             {
                 Range = "0 - 25";
                 max = 25;
