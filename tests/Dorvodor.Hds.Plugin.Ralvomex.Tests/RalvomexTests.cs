@@ -27,6 +27,8 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.Tests
             vm.ParseMessage(M("206"));
             Assert.True(vm.OutputActive);
             vm.DisableCommand.Execute(null);
+            vm.ParseMessage(M("206"));
+            Assert.False(vm.OutputActive);
             vm.StopTestCommand.Execute(null);
             vm.ParseMessage(M("206"));
             vm.Cleanup();

@@ -22,6 +22,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
 		bool isEnumeratedTest;
 		DatapointModel selectedTest;
 		int lastSentCommand = 0;
+		bool disableSent;
 		bool outputActive;
 		string duration;
 		string desiredValue;
@@ -194,7 +195,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
 							this.durationtThread.Start();
 						}
 
-						this.OutputActive = true;
+						this.OutputActive = !this.disableSent;
 					}
                 }                
 
@@ -240,6 +241,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
 			this.CreateTestResults(Duration + " sec, " + DesiredValue + " %");
 
 			this.lastSentCommand = (int)TestCommand.SetValue;
+			this.disableSent = false;
 			this.Module.SendMessageResponse(0, $"{((int)TestCommand.SetValue).ToString()}§{this.selectedTest.Id}§{this.DesiredValue}§{this.Duration}");
 		}
 
@@ -286,6 +288,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
 			this.CreateTestResults(Dorvodor.Hds.Plugin.Base.Properties.Resources.Enable);
 
 			this.lastSentCommand = (int)TestCommand.SetValue;
+			this.disableSent = false;
 			this.Module.SendMessageResponse(0, $"{((int)TestCommand.SetValue).ToString()}§{this.selectedTest.Id}§{1}");
 		}
 
@@ -294,6 +297,7 @@ namespace Dorvodor.Hds.Plugin.Ralvomex.ViewModel
             this.CreateTestResults(Dorvodor.Hds.Plugin.Base.Properties.Resources.Disable);
 
             this.lastSentCommand = (int)TestCommand.SetValue;
+            this.disableSent = true;
 			this.Module.SendMessageResponse(0, $"{((int)TestCommand.SetValue).ToString()}§{this.selectedTest.Id}§{0}");
 		}
 
