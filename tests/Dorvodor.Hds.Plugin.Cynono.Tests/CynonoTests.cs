@@ -76,6 +76,16 @@ namespace Dorvodor.Hds.Plugin.Cynono.Tests
         }
 
         [Fact]
+        public void Outputs_gen5_takes_message_108_as_quit_enabled_and_leaves_start_alone()
+        {
+            var vm = NewOutputsGen5(new FakeModule(), out _);
+            // The flag is kept before the base view model's announcement fails under Mono.
+            try { vm.ParseMessage(Message("108§0")); } catch (NotImplementedException) { }
+
+            Assert.Equal((true, false), (vm.StartTestEnabled, vm.QuitTestEnabled));
+        }
+
+        [Fact]
         public void Outputs_gen5_shows_the_status_of_the_chosen_output_when_an_unknown_one_is_left_out()
         {
             var module = new FakeModule();

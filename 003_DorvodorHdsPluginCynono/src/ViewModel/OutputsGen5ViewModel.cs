@@ -100,9 +100,9 @@ namespace Dorvodor.Hds.Plugin.Cynono.ViewModel
                         bool start_enabled = int.Parse(fields[index++]) != 0;
                         StartTestEnabled = start_enabled;
                         break;
-                    case 108: // stopEnabled
-                        bool stop_enabled = int.Parse(fields[index++]) != 0;
-                        StartTestEnabled = stop_enabled;
+                    case 108: // quitEnabled
+                        bool quit_enabled = int.Parse(fields[index++]) != 0;
+                        QuitTestEnabled = quit_enabled;
                         break;
                     case 109: // status
                         int.Parse(fields[index++]);
