@@ -67,6 +67,19 @@ namespace Dorvodor.Hds.Plugin.Torlalor.Tests
         }
 
         [Fact]
+        public void Engine_abuse_history_shows_severity_2_of_a_category_without_severity_3()
+        {
+            var car = new Vehicle();
+            car.Dp(33, "3", "h");
+            car.Category(23, 31, 32, 33, 34);
+            var vm = new EngineAbuseHistoryViewModel { Module = car.Module.Object };
+            vm.ParseMessage(M("201§1003§9§x§1§23"));
+
+            var record = vm.AbuseRecordLists.Single();
+            Assert.Equal(("3 h", true, false), (record.Severity2Time.ValueWithUnit, record.Severity2ThresholdAvailable, record.Severity3ThresholdAvailable));
+        }
+
+        [Fact]
         public void Fuel_injector_performance_lays_out_the_testpoints_per_injector_and_follows_the_routine()
         {
             var car = new Vehicle();

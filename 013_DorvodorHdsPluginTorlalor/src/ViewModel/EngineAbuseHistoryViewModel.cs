@@ -149,8 +149,8 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
             EngineAbuseRecordModel abuseRecord = new EngineAbuseRecordModel(category.Description);
 
             // Models map by position: [0] is severity 1 time, [1] its threshold, [2]/[3] severity
-            // 2, and [4]/[5] severity 3. Severity 2 and 3 are set only when all six are present.
-            // With 3 to 5 models, the extra ones get no severity slot.
+            // 2, and [4]/[5] severity 3. Severity 2 is set when four are present, severity 3 when
+            // all six are. With 3 or 5 models, the odd one gets no severity slot.
             if (models.Count > 0)
             {
                 abuseRecord.Severity1Time = models[0];
@@ -160,14 +160,17 @@ namespace Dorvodor.Hds.Plugin.Torlalor.ViewModel
                 abuseRecord.Severity1Threshold = models[1];
                 abuseRecord.SeverityUnits = abuseRecord.Severity1Threshold.Datapoint.Units;
             }
-            if (models.Count > 5)
+            if (models.Count > 3)
             {
                 abuseRecord.Severity2Time = models[2];
                 abuseRecord.Severity2Threshold = models[3];
+                abuseRecord.Severity2ThresholdAvailable = true;
+            }
+            if (models.Count > 5)
+            {
                 abuseRecord.Severity3Time = models[4];
                 abuseRecord.Severity3Threshold = models[5];
                 abuseRecord.Severity3ThresholdAvailable = true;
-                abuseRecord.Severity2ThresholdAvailable = true;
             }
             // Coolant level and oil pressure have a comparator different than >
             if (category.Description == Properties.Resources.EngineCoolantLevel)
