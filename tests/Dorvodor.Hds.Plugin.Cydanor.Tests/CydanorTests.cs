@@ -94,6 +94,25 @@ namespace Dorvodor.Hds.Plugin.Cydanor.Tests
         }
 
         [Fact]
+        public void Serial_retarder_shows_the_exit_message_on_quit_without_holding_the_caller()
+        {
+            var module = new FakeModule();
+            var vm = new SerialRetarderViewModel { Module = module };
+            var busy = new List<string>();
+            Messenger.Default.Register<NotificationMessage<string>>(this, m => busy.Add(m.Content));
+            // Start turns Start off, which the base view model fails to announce under Mono once the state is set.
+            try { vm.ParseMessage(Message("201§0§100§0§0")); } catch (System.NotImplementedException) { }
+            vm.ParseMessage(Message("210§1§Leaving the retarder test§1000§0§0§0"));
+            vm.QuitTestCommand.Execute(null);
+            Messenger.Default.Unregister(this);
+
+            Assert.Empty(module.Replies);
+            Assert.True(SpinWait.SpinUntil(() => module.Replies.Count > 0, 5000));
+            Assert.Equal(new[] { "Leaving the retarder test" }, busy);
+            Assert.Equal(new[] { "204" }, module.Replies);
+        }
+
+        [Fact]
         public void Serial_retarder_lets_the_vehicle_turn_the_link_choice_off_and_on()
         {
             var vm = new SerialRetarderViewModel { Module = new FakeModule() };
