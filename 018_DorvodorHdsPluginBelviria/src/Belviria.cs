@@ -33,13 +33,13 @@ namespace Dorvodor.Hds.Plugin.Belviria
             switch (precondition)
             {
                 case "KOEO":
-                    AddPrecondition(Udi.EngineSpeed, TriggerType.LowerLimit, "0");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.Equal, "0");
                     break;
                 case "KOER":
                     AddPrecondition(Udi.EngineSpeed, TriggerType.Equal, "400");
                     break;
                 case "VehicleStopped":
-                    AddPrecondition(Udi.VehicleSpeed, TriggerType.LowerLimit, "0");
+                    AddPrecondition(Udi.VehicleSpeed, TriggerType.Equal, "0");
                     break;
                 case "BatteryGreater10.5":
                     AddPrecondition(Udi.BatteryVolts, TriggerType.Equal, "10.5");

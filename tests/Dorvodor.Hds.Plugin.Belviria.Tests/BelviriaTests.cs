@@ -12,6 +12,8 @@ namespace Dorvodor.Hds.Plugin.Belviria.Tests
     // Under Mono only the steps that leave Start, Quit and input enabled as they are: the base view model
     // announces their changes to WPF's CommandManager through the UI dispatcher, neither of which runs there.
     // So Start, which disables Quit (and begins the recording of the recorded tests), is not run here.
+    // Nor the preconditions in Belviria.SetPrecondition: Mono can't load its base PluginBase (TypeLoadException: its
+    // field testView is a UserControl of PresentationFramework).
     public class BelviriaTests
     {
         public BelviriaTests() => Services.Start();
