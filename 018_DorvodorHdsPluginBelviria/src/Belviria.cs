@@ -36,13 +36,13 @@ namespace Dorvodor.Hds.Plugin.Belviria
                     AddPrecondition(Udi.EngineSpeed, TriggerType.Equal, "0");
                     break;
                 case "KOER":
-                    AddPrecondition(Udi.EngineSpeed, TriggerType.Equal, "400");
+                    AddPrecondition(Udi.EngineSpeed, TriggerType.LowerLimit, "400");
                     break;
                 case "VehicleStopped":
                     AddPrecondition(Udi.VehicleSpeed, TriggerType.Equal, "0");
                     break;
                 case "BatteryGreater10.5":
-                    AddPrecondition(Udi.BatteryVolts, TriggerType.Equal, "10.5");
+                    AddPrecondition(Udi.BatteryVolts, TriggerType.LowerLimit, "10.5");
                     break;
                 case "EngineRPMLess400":
                     AddPrecondition(Udi.EngineSpeed, TriggerType.UpperLimit, "400");
