@@ -133,6 +133,20 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Change_state_value_calibration_keeps_start_off_when_a_value_is_typed_before_a_state_is_picked()
+        {
+            car.Dp(3, "Unknown");
+            car.Dp(4, "10", "min");
+            var vm = new ChangeStateValueCalibrationViewModel { Module = car.Module.Object };
+            Ui.Flag(() => vm.StartTestEnabled = false);
+            vm.ParseMessage("201§x§3§§2§Enable§1§Disable§0§4§0§60".Split('§'));
+
+            vm.EnteredValue = "30";
+            Assert.Null(vm.SelectedEnum);
+            Assert.False(vm.StartTestEnabled);
+        }
+
+        [Fact]
         public void Action_calibration_follows_the_modules_screen_commands_and_logs_the_result()
         {
             car.Dp(2);
