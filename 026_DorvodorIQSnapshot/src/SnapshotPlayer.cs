@@ -151,6 +151,7 @@ namespace Dorvodor.IQ.Snapshot
             {
                 this.startTimestamp = this.GetStartTimestamp();
                 this.currentTimestamp = this.startTimestamp;
+                this.previousTimestamp = this.startTimestamp;
                 this.bookmarkIndex = 0;
                 this.faultIndex = 0;
                 this.parameterIndex = 0;
@@ -299,6 +300,7 @@ namespace Dorvodor.IQ.Snapshot
             //Subtract the number of milliseconds spent processing in this callback
             //from the number of milliseconds until the next thing needs to be processed.
             int deltaTimestampMilliseconds = deltaTimestamp - currentTimestamp;
+            previousTimestamp = currentTimestamp;
             currentTimestamp = deltaTimestamp;
             int workTicks = Environment.TickCount - workTickCount;
             deltaTimestampMilliseconds = Math.Max(deltaTimestampMilliseconds - workTicks, 0);

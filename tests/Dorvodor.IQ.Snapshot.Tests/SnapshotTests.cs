@@ -173,6 +173,40 @@ public class SnapshotTests
     }
 
     [Fact]
+    public void ResumeAfterPauseWaitsForTheNextEntryOnly()
+    {
+        string path = NewFile();
+        using (var recorder = NewRecorder(path))
+        {
+            recorder.Start();
+            foreach (int t in new[] { 100000, 101500, 101550 })
+            {
+                recorder.RecordParameter(Speed(t, "600"));
+            }
+        }
+        using (var player = new SnapshotPlayer(path))
+        {
+            int pauseAt = 101500;
+            var done = new ManualResetEventSlim();
+            player.SnapshotParameterReceived += (s, e) => { if (e.Parameter.Timestamp == pauseAt) player.Pause(); };
+            player.PlaybackStateChanged += (s, e) => { if (player.PlaybackState == SnapshotPlayerState.Stopped) done.Set(); };
+            player.Start();
+            Assert.True(SpinWait.SpinUntil(() => player.CurrentTimestamp == 101550, 5000));
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            player.Resume();
+            Assert.True(done.Wait(5000));
+            Assert.InRange(watch.ElapsedMilliseconds, 0, 1000); // the 50 ms to the next entry, not the 1.5 s played before the pause
+
+            pauseAt = -1;
+            done.Reset();
+            player.Start();
+            player.Pause();
+            player.Resume();
+            Assert.True(done.Wait(5000));
+        }
+    }
+
+    [Fact]
     public void DamagedFileRaisesSnapshotException()
     {
         string path = NewFile();
