@@ -256,6 +256,7 @@ namespace Dorvodor.IQ.Snapshot
             {
                 return;
             }
+            lock(this) // the lock callers hold to record and stop
             if((Environment.TickCount - this.startTicks) > this.MaxRecordingLength)
             {
                 this.timer.Dispose();

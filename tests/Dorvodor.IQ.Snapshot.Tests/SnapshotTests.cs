@@ -113,6 +113,23 @@ public class SnapshotTests
     }
 
     [Fact]
+    public void MaximumLengthWaitsForACallerHoldingTheRecorder()
+    {
+        var reasons = new List<SnapshotRecordingStoppedReason>();
+        var recorder = NewRecorder(NewFile());
+        recorder.MaxRecordingLength = 50;
+        recorder.RecordingStopped += (s, e) => reasons.Add(e.Reason);
+        recorder.Start();
+        lock (recorder) // as the shell records and stops
+        {
+            Thread.Sleep(300);
+            recorder.RecordParameter(Speed(0, "600"));
+            recorder.Stop();
+        }
+        Assert.Equal(SnapshotRecordingStoppedReason.User, Assert.Single(reasons));
+    }
+
+    [Fact]
     public void WritesAndReadsASnapshotFile()
     {
         var reader = new SnapshotReader();
