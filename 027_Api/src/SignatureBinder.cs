@@ -38,7 +38,7 @@ internal sealed class SignatureBinder : System.Reflection.Binder {
         candidates = match;
         for (index = 0; (index < candidates.Length); index += 1) {
             field = candidates[index];
-            equalsType = field.FieldType.Equals(value.GetType());
+            equalsType = (value == null) ? !field.FieldType.IsValueType : field.FieldType.Equals(value.GetType());
             if (equalsType) {
                 return field;
             }
@@ -178,7 +178,7 @@ internal sealed class SignatureBinder : System.Reflection.Binder {
 
         bool result = true;
         for (int index = 0; index < parameters.Length; index += 1) {
-            bool isEqual = parameters[index].ParameterType.Equals(values[index].GetType());
+            bool isEqual = (values[index] == null) ? !parameters[index].ParameterType.IsValueType : parameters[index].ParameterType.Equals(values[index].GetType());
             if (isEqual == false) {
                 result = false;
                 break;
