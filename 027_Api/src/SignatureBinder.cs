@@ -61,6 +61,14 @@ internal sealed class SignatureBinder : System.Reflection.Binder {
             method = match[index];
             isGeneric = (this.isGenericBinding == method.IsGenericMethodDefinition);
             if ((isGeneric)) {
+                if ((this.isGenericBinding)) {
+                    try {
+                        method = ((System.Reflection.MethodInfo)method).MakeGenericMethod(this.typeArguments);
+                    } catch (Exception) {
+                        continue;
+                    }
+                }
+
                 parameters = method.GetParameters();
                 equalsLength = this.ParametersMatch(parameters, args);
                 if ((equalsLength)) {

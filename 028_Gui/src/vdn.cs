@@ -49,9 +49,21 @@ internal sealed class ReflectionBinder : Binder
 			{
 				continue;
 			}
-			if (ParametersMatch(method.GetParameters(), args))
+			MethodBase candidate = method;
+			if (hasGenericArguments)
 			{
-				return method;
+				try
+				{
+					candidate = ((MethodInfo)method).MakeGenericMethod(genericArguments);
+				}
+				catch (Exception)
+				{
+					continue;
+				}
+			}
+			if (ParametersMatch(candidate.GetParameters(), args))
+			{
+				return candidate;
 			}
 		}
 		return null;

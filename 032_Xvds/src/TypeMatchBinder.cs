@@ -45,7 +45,22 @@ internal sealed class TypeMatchBinder : System.Reflection.Binder
         for (int i = 0; i < match.Length; i++)
         {
             System.Reflection.MethodBase method = match[i];
-            if (this.isGeneric == method.IsGenericMethodDefinition && this.ParametersMatch(method.GetParameters(), args))
+            if (this.isGeneric != method.IsGenericMethodDefinition)
+            {
+                continue;
+            }
+            if (this.isGeneric)
+            {
+                try
+                {
+                    method = ((System.Reflection.MethodInfo)method).MakeGenericMethod(this.genericArguments);
+                }
+                catch (System.Exception)
+                {
+                    continue;
+                }
+            }
+            if (this.ParametersMatch(method.GetParameters(), args))
             {
                 return method;
             }

@@ -21,5 +21,11 @@ namespace Dorvodor.Registration.Api.Tests
             Assert.Equal("none", typeof(Target).InvokeMember("Echo", Static, new SignatureBinder(), null, new object[] { null }));
             Assert.Equal("Text", new SignatureBinder().BindToField(BindingFlags.SetField, typeof(Target).GetFields(), null, null).Name);
         }
+
+        [Fact]
+        public void AGenericMethodIsInvokedWithTheBindersTypeArguments()
+        {
+            Assert.Equal("x", typeof(Target).InvokeMember("Same", Static, new SignatureBinder(typeof(string), new[] { typeof(string) }), null, new object[] { "x" }));
+        }
     }
 }
