@@ -32,7 +32,7 @@ internal sealed class ReflectionBinder : Binder
 	{
 		foreach (FieldInfo field in match)
 		{
-			if (field.FieldType.Equals(value.GetType()))
+			if ((value == null) ? !field.FieldType.IsValueType : field.FieldType.Equals(value.GetType()))
 			{
 				return field;
 			}
@@ -146,7 +146,7 @@ internal sealed class ReflectionBinder : Binder
 		}
 		for (int i = 0; i < parameters.Length; i++)
 		{
-			if (!parameters[i].ParameterType.Equals(args[i].GetType()))
+			if ((args[i] == null) ? parameters[i].ParameterType.IsValueType : !parameters[i].ParameterType.Equals(args[i].GetType()))
 			{
 				return false;
 			}
