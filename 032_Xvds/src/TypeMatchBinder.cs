@@ -31,7 +31,7 @@ internal sealed class TypeMatchBinder : System.Reflection.Binder
         for (int i = 0; i < match.Length; i++)
         {
             System.Reflection.FieldInfo field = match[i];
-            if (field.GetType().Equals(value.GetType()))
+            if ((value == null) ? !field.FieldType.IsValueType : field.FieldType.Equals(value.GetType()))
             {
                 return field;
             }
@@ -137,7 +137,7 @@ internal sealed class TypeMatchBinder : System.Reflection.Binder
         for (int i = 0; i < match.Length; i++)
         {
             System.Reflection.PropertyInfo property = match[i];
-            bool matches = property.GetType().Equals(returnType) && TypeMatchBinder.ParametersMatch(property.GetIndexParameters(), indexes);
+            bool matches = property.PropertyType.Equals(returnType) && TypeMatchBinder.ParametersMatch(property.GetIndexParameters(), indexes);
             if (matches)
             {
                 return property;
