@@ -130,6 +130,8 @@ namespace Dorvodor.Xvds.Tests
             IXvdsDatapoint fan = module.GetDatapoint(716);
             fan.UpdateEnumerations();
             Assert.Equal(2, fan.Enumerations.Count);
+            Assert.Equal(0, client.Api.WI_GetDPEnumGroupItemInfo(module.Handle, fan.Id, 0, 1, out _, out _, out _, out string format));
+            Assert.Equal("%d", format);
         }
 
         [Fact]

@@ -201,12 +201,13 @@ namespace Dorvodor.Xvds
             itemCount = value;
             return result;
         }
-        public static short GetEnumeration(this IDeviceApi api, int handle, uint id, short groupIndex, short itemIndex, ref int itemId, ref int resourceId, ref int value, string format)
+        public static short GetEnumeration(this IDeviceApi api, int handle, uint id, short groupIndex, short itemIndex, ref int itemId, ref int resourceId, ref int value, ref string format)
         {
-            short result = api.WI_GetDPEnumGroupItemInfo(handle, id, groupIndex, itemIndex, out int item, out int resource, out int itemValue, format);
+            short result = api.WI_GetDPEnumGroupItemInfo(handle, id, groupIndex, itemIndex, out int item, out int resource, out int itemValue, out string itemFormat);
             itemId = item;
             resourceId = resource;
             value = itemValue;
+            format = itemFormat;
             return result;
         }
 

@@ -88,7 +88,7 @@ namespace Dorvodor.Xvds
         short WI_GetDPEnumGroupCount(int ModHandle, uint Vdsid, out short GroupCount);
         short WI_GetDPEnumGroupInfo(int ModHandle, uint Vdsid, short GroupIndex, out int GroupID, out int GroupResID);
         short WI_GetDPEnumGroupItemCount(int ModHandle, uint Vdsid, short GroupIndex, out short ItemCount);
-        short WI_GetDPEnumGroupItemInfo(int ModHandle, uint Vdsid, short GroupIndex, short ItemIndex, out int ItemID, out int ItemResID, out int ItemValue, string Format);
+        short WI_GetDPEnumGroupItemInfo(int ModHandle, uint Vdsid, short GroupIndex, short ItemIndex, out int ItemID, out int ItemResID, out int ItemValue, out string Format);
         short WI_LoadResourceString(int ModHandle, int ResID, DescriptionType DescriptionType, StringBuilder Description, short DescriptionLength);
         short WI_GetPIDForVDSID(int ModHandle, uint Vdsid, out uint PID);
         short WI_GetDeviceInfo(StringBuilder UserInfo, short UserInfoBufferSize);

@@ -477,7 +477,7 @@ namespace Dorvodor.Xvds
       return XvdsApiWin.WI_GetDPEnumGroupItemCount(ModHandle, Vdsid, GroupIndex, out ItemCount);
     }
 
-    public short WI_GetDPEnumGroupItemInfo(int ModHandle, uint Vdsid, short GroupIndex, short ItemIndex, out int ItemID, out int ItemResID, out int ItemValue, string Format)
+    public short WI_GetDPEnumGroupItemInfo(int ModHandle, uint Vdsid, short GroupIndex, short ItemIndex, out int ItemID, out int ItemResID, out int ItemValue, out string Format)
     {
       short Error;
       byte[] RxFormat = new byte[256];

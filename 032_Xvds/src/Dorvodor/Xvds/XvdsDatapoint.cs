@@ -971,7 +971,7 @@ namespace Dorvodor.Xvds
                     // Each entry needs two successful calls, one for its data and one for its long
                     // description looked up by description id. Either failure stops the update
                     // with the entries gathered so far.
-                    if (this.libraryInterface.GetEnumeration(this.module.Handle, this.id, i, j, ref enumValue, ref enumDescValue, ref enumData, strValue) != 0)
+                    if (this.libraryInterface.GetEnumeration(this.module.Handle, this.id, i, j, ref enumValue, ref enumDescValue, ref enumData, ref strValue) != 0)
                     {
                         return;
                     }
