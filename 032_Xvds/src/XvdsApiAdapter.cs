@@ -452,7 +452,7 @@ internal class XvdsApiAdapter : IDeviceApi
 	/// The item description is read into a buffer whose size comes from EmbeddedData.GetInt(4), not
 	/// from any caller argument. The native side is given no separate length for this buffer.
 	/// </summary>
-	public short WI_GetDPEnumGroupItemInfo(int hModule, uint nDataPointID, short EnumGroupIndex, short itemIndex, out int pnItemValue, out int pnMinValue, out int pnMaxValue, string psEnumGroupItemDesc) {
+	public short WI_GetDPEnumGroupItemInfo(int hModule, uint nDataPointID, short EnumGroupIndex, short itemIndex, out int pnItemValue, out int pnMinValue, out int pnMaxValue, out string psEnumGroupItemDesc) {
 
 		short retVal;
 		// Fixed-size description buffer. Its length is the same on every call.
