@@ -235,10 +235,10 @@ internal static class GuiApiInterop
     public static extern Int16 WI_GetModuleNameFromHandle (int drvHandle, StringBuilder buffer, int bufLength);
     
     /// <summary>
-    /// The second argument is passed by value here.
+    /// The second argument receives the support state.
     /// </summary>
     [DllImport(XVDS_DLL, CharSet = CharSet.Unicode, CallingConvention = CallingConvention.Cdecl)]
-    public static extern Int16 WI_GetFaultNotifySupport (int drvHandle, FaultNotifySupport pbRetVal);
+    public static extern Int16 WI_GetFaultNotifySupport (int drvHandle, out FaultNotifySupport pbRetVal);
     
     /// <summary>
     /// szCategories is sent as one UTF-16 string.

@@ -170,8 +170,8 @@ internal class XvdsApiAdapter : IDeviceApi
 		return GetModuleNameFromHandleProxy.Invoke(hModule, sName, nNameSize);
 	}
 
-	public short WI_GetFaultNotifySupport(int hModule, FaultNotifySupport FaultNotify) {
-		return GetFaultNotifySupportProxy.Invoke(hModule, FaultNotify);
+	public short WI_GetFaultNotifySupport(int hModule, out FaultNotifySupport FaultNotify) {
+		return GetFaultNotifySupportProxy.Invoke(hModule, out FaultNotify);
 	}
 
 	public short WI_CategorySelectionNotify(int hModule, string szCategoryID) {
