@@ -19,7 +19,8 @@ namespace Dorvodor.Hds.Shell.Helper
         /// <summary>
         /// Scales columns by MaxColumns/Columns. For example, with 12 items, 3 Rows, MaxColumns 6
         /// and Columns 4: 12/3×1.5 = 6 columns and 2 rows. If Columns or Rows is zero, the division
-        /// gives infinity or NaN.
+        /// gives infinity or NaN, so no positive count results, and measure and arrange then use
+        /// Columns and Rows as set, as they do while MaxColumns is 0.
         /// </summary>
         private void CalcModelRowsColumns()
         {
@@ -44,8 +45,8 @@ namespace Dorvodor.Hds.Shell.Helper
             double cellWidth = 0.0;
             double cellHeight = 0.0;
             int childIndex = 0;
-            int columns = Columns;
-            int rows = Rows;
+            int columns = actualColumns > 0 ? actualColumns : Columns;
+            int rows = actualRows > 0 ? actualRows : Rows;
             if (columns > 0 && rows > 0)
             {
                 cellWidth = arrangeSize.Width / columns;
@@ -128,8 +129,8 @@ namespace Dorvodor.Hds.Shell.Helper
             int firstColumn = FirstColumn;
             if (base.InternalChildren.Count > 0)
             {
-                int columns = Columns;
-                int rows = Rows;
+                int columns = actualColumns > 0 ? actualColumns : Columns;
+                int rows = actualRows > 0 ? actualRows : Rows;
                 int columnsFromFirst = 0;
                 int rowsWithOverflow = 0;
                 if (columns == 0 || rows == 0)
