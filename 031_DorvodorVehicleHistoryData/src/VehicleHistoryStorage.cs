@@ -1587,8 +1587,8 @@ namespace Dorvodor.VehicleHistory.Data
         }
 
         /// <summary>
-        /// logContent is assigned as InnerXml, so it must be well-formed XML content: markup in it
-        /// becomes child nodes, and a parse error throws before the entry is attached. The index
+        /// logContent is assigned as InnerText, so markup characters in it are escaped and stored
+        /// as plain text, which GetSession reads back unchanged. The index
         /// count is recounted from the saved file, so UpdateLogNoteCountInIndexFile has to follow
         /// the save.
         /// </summary>
@@ -1598,7 +1598,7 @@ namespace Dorvodor.VehicleHistory.Data
             {
                 var detailsNode = CreateActivityLogNode(VehicleHistoryEntryType.LogNote);
                 var logNote = xmlDocument.CreateElement(LogNote);
-                logNote.InnerXml = logContent;
+                logNote.InnerText = logContent;
                 detailsNode.AppendChild(logNote);
                 rootNode.AppendChild(detailsNode);
 

@@ -93,6 +93,16 @@ namespace Dorvodor.VehicleHistory.Data.Tests
         }
 
         [Fact]
+        public void LogNoteWithAmpersandAndLessThanReadsBackAsTheSameText()
+        {
+            Create();
+            storage.AddLogNote("Oil & filter, pressure <30 psi");
+
+            var note = storage.GetSession(storage.VehicleHistorySessionSummaries.Single().Filename).Entries.OfType<VehicleHistoryLogNoteEntry>().Single();
+            Assert.Equal("Oil & filter, pressure <30 psi", note.LogNote);
+        }
+
+        [Fact]
         public void RebuildsIndexFromSessionFiles()
         {
             Create();
