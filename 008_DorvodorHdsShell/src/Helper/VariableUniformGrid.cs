@@ -64,6 +64,8 @@ namespace Dorvodor.Hds.Shell.Helper
                     {
                         rows++;
                     }
+
+                    cellHeight = arrangeSize.Height / rows;
                 }
                 else if (rows > 0)
                 {
@@ -73,6 +75,8 @@ namespace Dorvodor.Hds.Shell.Helper
                     {
                         columns++;
                     }
+
+                    cellWidth = arrangeSize.Width / columns;
                 }
                 else
                 {
