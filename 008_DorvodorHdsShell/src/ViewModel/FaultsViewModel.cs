@@ -486,13 +486,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
                         var singleOccurenceFaults = singleOccurenceFaultClone?.Where(fg => !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
                         var inactiveFaults = inactiveFaultClone?.Where(fg => !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().Contains(fg)).ToList();
 
-                        if (deletedFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
+                        if ((deletedFaults?.Any() ?? false) && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
                             faultGroup.Faults.RemoveAll(f => deletedFaults.Contains(f.Fault?.Name ?? ""));
 
-                        if (pendingFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
+                        if ((pendingFaults?.Any() ?? false) && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
                             faultGroup.PendingFaults.RemoveAll(f => pendingFaults.Contains(f.Fault?.Name ?? ""));
                         
-                        if (singleOccurenceFaults?.Any() ?? false && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
+                        if ((singleOccurenceFaults?.Any() ?? false) && !protocol.Datapoints.OfDataType(Xvds.DataPointType.Fault).Select(f => f.Name).ToList().SequenceEqual(new [] { "No Read", "No Faults"}))
                             faultGroup.SingleOccurrenceFaults.RemoveAll(f => singleOccurenceFaults.Contains(f.Fault?.Name ?? ""));
 
                         // Inactive faults are removed whenever they no longer appear, with no
