@@ -328,9 +328,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 foreach (var fault in e.FaultCodes)
                 {
                     var name = fault.Name;
-                    // An incoming fault whose name matches a known model updates that model in
-                    // place and is not added again.
-                    var existing = allFaults.FirstOrDefault(f => f.Fault.Name == name && f.Description == f.Fault.Description);
+                    // An incoming fault whose name and description match a known model updates
+                    // that model in place and is not added again.
+                    var existing = allFaults.FirstOrDefault(f => f.Fault.Name == name && f.Description == fault.Description);
                     if (existing != null)
                     {
                         if(_undefinedParameterCount < undefinedParametersLimit && (_repairConnectService.Connected && string.IsNullOrEmpty(existing.Description)) && (existing.Fault.CauseDescription == "Undefined Parameter"))
