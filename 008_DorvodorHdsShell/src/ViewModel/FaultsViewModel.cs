@@ -350,9 +350,9 @@ namespace Dorvodor.Hds.Shell.ViewModel
                         existing.Fault.Table = fault.Table;
                         existing.Fault.TableIndex = fault.FaultIndex;
                         existing.Fault.Module = fault.Module;
-                        // This assumes every incoming fault matching an existing model carries a
-                        // table.
-                        existing.Fault.SourceName = fault.Table.Source.Name;
+                        // A fault without a table keeps the source name it has.
+                        if (fault.Table != null)
+                            existing.Fault.SourceName = fault.Table.Source.Name;
                         continue;
                     }
                     // Create a module model for the fault.
