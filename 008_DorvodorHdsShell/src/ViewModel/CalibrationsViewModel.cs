@@ -179,12 +179,13 @@ namespace Dorvodor.Hds.Shell.ViewModel
 
         /// <summary>
         /// Runs per category over modules whose interface is communicating. Both flags are reset or
-        /// overwritten here, so the result reflects only the current datapoints.
+        /// set here, so the result reflects only the current datapoints.
         /// </summary>
         private void UpdateIsProgrammingRequired()
         {
             var categories = new List<CategoryModel>();
             _calibrationSelectable = false;
+            _programmingRequired = false;
             var checker = new DatapointAccessLevelChecker();
             // Adds one category per test, so duplicates are possible. A blank category falls back
             // to MISCELLANEOUS.
@@ -196,16 +197,18 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     if (moduleInterface != null)
                     {
                         var module = _xvdsClient.Modules.FirstOrDefault(msp => msp.ShortName == moduleInterface.ShortName);
-                        // Reassigned for every matching module, so the value left is the one from
-                        // the last module checked.
-                        _programmingRequired = module.Datapoints.Any(datapoint => checker.HasDatapointCategory(categoryModel.CategoryName, datapoint) && TestModel.GetAsCalibrationModel(datapoint).DatapointInProgress);
+                        // Set by any module with a calibration of any category in progress.
+                        _programmingRequired |= module.Datapoints.Any(datapoint => checker.HasDatapointCategory(categoryModel.CategoryName, datapoint) && TestModel.GetAsCalibrationModel(datapoint).DatapointInProgress);
 
                         // Calibration must be selectable if:
                         //     - We are in a non-complete state
                         //     - We are currently programming
                         //     - We are not currently programming and any of differing values (checking one is enough)
-                        if (module.Datapoints.Any(datapoint => checker.HasDatapointCategory(categoryModel.CategoryName, datapoint) && (_calibrationSelectable = TestModel.GetAsCalibrationModel(datapoint).State != Constants.CalibrationStates.Complete)))
+                        if (module.Datapoints.Any(datapoint => checker.HasDatapointCategory(categoryModel.CategoryName, datapoint) && TestModel.GetAsCalibrationModel(datapoint).State != Constants.CalibrationStates.Complete))
+                        {
+                            _calibrationSelectable = true;
                             break;
+                        }
                     }
                 }
                 // After the datapoint check, any selectable test or test with a datapoint in
