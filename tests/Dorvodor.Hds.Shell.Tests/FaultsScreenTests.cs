@@ -65,5 +65,29 @@ namespace Dorvodor.Hds.Shell.Tests
                 .Any(e => e.ModuleFaults.SelectMany(c => c.Faults).Count(f => f.State == "Inactive") == 2));
             screen.ViewDeactivatedCommand.Execute(null);
         }
+
+        [Fact]
+        public void FaultsOfAManufacturersAdapterGoToTheManufacturerEntry()
+        {
+            ConnectEngine();
+            WaitFor(() => client.Modules.All(m => m.FaultCodes.Count == 3));
+            var adapter = connection.Rp1210Implementation;
+            connection.Rp1210Implementation = "DORVODOR OEM"; // an adapter of the manufacturer's own
+            var screen = new FaultsViewModel(client, connection, ServiceLocator.GetService<IRepairConnectService>(), modules, null,
+                ServiceLocator.GetService<ILaunchAppOnDisconnectService>(), ServiceLocator.GetService<IVehicleHistoryStorageService>(), ServiceLocator.GetService<IFaultService>(), ServiceLocator.GetService<ILogService>(),
+                ServiceLocator.GetService<IActivationCodeManagerService>(), (VehicleHistoryHttpClient)ServiceLocator.GetService<IVehicleHistoryHttpClient>(),
+                ServiceLocator.GetService<IPrintReportService>());
+            try
+            {
+                screen.ViewActivatedCommand.Execute(null);
+                Assert.True(screen.FaultTask.Wait(5000));
+                Assert.NotNull(screen.Modules.Single(m => m.ShortName == "OEM").Groups.Single().FaultCodeTable);
+            }
+            finally
+            {
+                screen.ViewDeactivatedCommand.Execute(null);
+                connection.Rp1210Implementation = adapter;
+            }
+        }
     }
 }

@@ -388,11 +388,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     var vhOemGroup = oemGroups.FirstOrDefault(m => m.Faults.FirstOrDefault(f => f.Visibility == System.Windows.Visibility.Visible) != null);
                     // Base faults group by description. Other faults group by table.
                     var existingGroup = isOem ? vhOemGroup : existingModule.Groups.FirstOrDefault(g => (fault.IsBaseFault == false && g.FaultCodeTable == fault.Table) || (fault.IsBaseFault == true && g.SpnDescription == fault.Description));
-                    // If no group fits, a new one goes to the OEM list or to the module as
-                    // appropriate.
+                    // If no group fits, a new one of the fault's table goes to the OEM list or
+                    // to the module as appropriate.
                     if (existingGroup == null)
                     {
-                        existingGroup = new Models.OemGroupModel();
+                        existingGroup = new Models.OemGroupModel { FaultCodeTable = fault.Table };
                         if (isOem)
                             oemGroups.Add(existingGroup);
                         else
@@ -650,16 +650,16 @@ namespace Dorvodor.Hds.Shell.ViewModel
                     switch (oemFaultCodeTableCount)
                     {
                         case 0 when oemFaultCodeTableZeroCount == 1:
-                            manufacturerGroup.Description = $"1 manufacturer inactive fault was found using fault code table {manufacturerGroup.FaultCodeTable.Name} ({Enum.GetName(typeof(OemManufacturerType), OemUtil.FindOemInfo(manufacturerGroup.FaultCodeTable.Name).Manufacturer)})";
+                            manufacturerGroup.Description = $"1 manufacturer inactive fault was found using fault code table {manufacturerGroup.FaultCodeTable?.Name} ({Enum.GetName(typeof(OemManufacturerType), OemUtil.FindOemInfo(manufacturerGroup.FaultCodeTable?.Name).Manufacturer)})";
                             break;
                         case 0:
-                            manufacturerGroup.Description = $"{oemFaultCodeTableZeroCount} manufacturer inactive faults were found using fault code table {manufacturerGroup.FaultCodeTable.Name} ({Enum.GetName(typeof(OemManufacturerType), OemUtil.FindOemInfo(manufacturerGroup.FaultCodeTable.Name).Manufacturer)})";
+                            manufacturerGroup.Description = $"{oemFaultCodeTableZeroCount} manufacturer inactive faults were found using fault code table {manufacturerGroup.FaultCodeTable?.Name} ({Enum.GetName(typeof(OemManufacturerType), OemUtil.FindOemInfo(manufacturerGroup.FaultCodeTable?.Name).Manufacturer)})";
                             break;
                         case 1:
-                            manufacturerGroup.Description = $"1 manufacturer fault was found using fault code table {manufacturerGroup.FaultCodeTable.Name} ({Enum.GetName(typeof(OemManufacturerType), OemUtil.FindOemInfo(manufacturerGroup.FaultCodeTable.Name).Manufacturer)})";
+                            manufacturerGroup.Description = $"1 manufacturer fault was found using fault code table {manufacturerGroup.FaultCodeTable?.Name} ({Enum.GetName(typeof(OemManufacturerType), OemUtil.FindOemInfo(manufacturerGroup.FaultCodeTable?.Name).Manufacturer)})";
                             break;
                         default:
-                            manufacturerGroup.Description = $"{oemFaultCodeTableCount} manufacturer faults were found using fault code table {manufacturerGroup.FaultCodeTable.Name} ({Enum.GetName(typeof(OemManufacturerType), OemUtil.FindOemInfo(manufacturerGroup.FaultCodeTable.Name).Manufacturer)})";
+                            manufacturerGroup.Description = $"{oemFaultCodeTableCount} manufacturer faults were found using fault code table {manufacturerGroup.FaultCodeTable?.Name} ({Enum.GetName(typeof(OemManufacturerType), OemUtil.FindOemInfo(manufacturerGroup.FaultCodeTable?.Name).Manufacturer)})";
                             break;
                     }
                 }
