@@ -243,6 +243,23 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void PlaybackDataMarksEveryModuleLoadingOnlyWhileOneIs()
+        {
+            var data = new PlaybackDataViewModel();
+            data.Modules.Add(new ModuleModel(new SnapshotModule(1, 1, 0, "Engine #1", "ENG", "Engine Application")));
+            data.Modules.Add(new ModuleModel(new SnapshotModule(1, 3, 11, "Brakes", "ABS", "Brake Application")));
+            var navigation = ServiceLocator.GetService<INavigationService>();
+            data.ViewActivatedCommand.Execute(null);
+            data.Modules[0].IsLoading = true;
+            navigation.UpdateLeftModuleListBoxSourceWithModules(data.Modules);
+            Assert.True(data.Modules[1].IsLoading);
+            data.Modules[0].IsLoading = false; // the engine is loaded
+            navigation.UpdateLeftModuleListBoxSourceWithModules(data.Modules);
+            data.ViewDeactivatedCommand.Execute(null);
+            Assert.All(data.Modules, m => Assert.False(m.IsLoading));
+        }
+
+        [Fact]
         public void SummaryCountsTheVehiclesFaultsAndARecordingFromItPlaysThemBack()
         {
             IXvdsModule engine = ConnectEngine();

@@ -187,6 +187,11 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
         }
 
         /// <summary>
+        /// The modules marked loading only because another module was loading.
+        /// </summary>
+        private readonly List<ModuleModel> modulesMarkedLoading = new List<ModuleModel>();
+
+        /// <summary>
         /// Checks the modules for the updated warning flag.
         /// </summary>
         /// <param name="obj">Parameter</param>
@@ -194,11 +199,11 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
         {
             bool modulesLoading = false;
 
-            // If any one module is loading, all of them are marked loading. If none is, all are
-            // cleared.
+            // If any one module is loading, all of them are marked loading. If none is (the ones
+            // marked here not counted), all are cleared.
             foreach (ModuleModel m in Modules)
             {
-                if (m.IsLoading)
+                if (m.IsLoading && !modulesMarkedLoading.Contains(m))
                 {
                     modulesLoading = true;
                 }
@@ -208,11 +213,14 @@ namespace Dorvodor.Hds.Shell.ViewModel.Playback
             {
                 foreach (ModuleModel moduleModel in Modules)
                 {
+                    if (!moduleModel.IsLoading)
+                        modulesMarkedLoading.Add(moduleModel);
                     moduleModel.IsLoading = true;
                 }
             }
             else
             {
+                modulesMarkedLoading.Clear();
                 foreach (ModuleModel moduleModel in Modules)
                 {
                     moduleModel.IsLoading = false;
