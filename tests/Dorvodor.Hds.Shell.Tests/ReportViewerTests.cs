@@ -46,6 +46,14 @@ namespace Dorvodor.Hds.Shell.Tests
         }
 
         [Fact]
+        public void ReportWithoutFaultsKeepsTheChosenCalibrations()
+        {
+            var report = new ReportViewModel { IncludeCalibrationsInReport = true }; // no vehicle: no faults
+            report.UpdateReportCommand.Execute(null);
+            Assert.Equal("None;None;false~Calibration;False~", report.Parameters.Single(p => p.Name == FormatCommonMessages.ReportFilterSql).Values.Single());
+        }
+
+        [Fact]
         public void SavingAsCsvWritesEachModulesDatapointRows()
         {
             var report = ConnectedReport();

@@ -420,8 +420,8 @@ namespace Dorvodor.Hds.Shell.ViewModel
                 activeFaultCount = _xvdsClient.DiagnosticTroubleCodes.Count(d => d.Status < 128);
                 inactiveFaultCount = _xvdsClient.DiagnosticTroubleCodes.Count(d => d.Status >= 128);
 
-                // With no faults the filter is a single None entry, and calibrations are left out
-                // even if selected.
+                // With no faults the fault filter is a single None entry; calibrations follow
+                // when selected.
                 if (TotalFaultCount == 0)
                 {
                     sqlFilterBuilder = new StringBuilder(FormatCommonMessages.None + ";None;false~");
@@ -451,11 +451,11 @@ namespace Dorvodor.Hds.Shell.ViewModel
                                 break;
                         }
                     }
+                }
 
-                    if (IncludeCalibrationsInReport)
-                    {
-                        sqlFilterBuilder.Append(calibrationFilter.Replace("\"", string.Empty) + "~");
-                    }
+                if (IncludeCalibrationsInReport)
+                {
+                    sqlFilterBuilder.Append(calibrationFilter.Replace("\"", string.Empty) + "~");
                 }
             }
 
