@@ -147,6 +147,30 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Change_state_value_calibration_reads_the_modules_dotted_limits_under_a_comma_culture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                car.Dp(3, "Unknown");
+                car.Dp(4, "10", "min");
+                var vm = new ChangeStateValueCalibrationViewModel { Module = car.Module.Object };
+                Ui.Flag(() => vm.StartTestEnabled = false);
+                vm.ParseMessage("201§x§3§§2§Enable§1§Disable§0§4§0.5§20.5".Split('§'));
+
+                Ui.Flag(() => vm.EnteredValue = "20,5");
+                Assert.True((bool)Ui.Call(vm, "CheckBounds"));
+                Ui.Flag(() => vm.EnteredValue = "30");
+                Assert.False((bool)Ui.Call(vm, "CheckBounds"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void Action_calibration_follows_the_modules_screen_commands_and_logs_the_result()
         {
             car.Dp(2);

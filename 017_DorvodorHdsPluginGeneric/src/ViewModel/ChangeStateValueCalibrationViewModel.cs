@@ -494,11 +494,11 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                     return true;
                 }
 
-                // Parsing uses the current culture, so the decimal separator follows the machine's
-                // settings.
+                // The entered value follows the machine's culture, the bounds from the message are
+                // invariant (a dot as decimal separator).
                 double valNum = double.Parse(enteredValue);
-                double valMax = double.Parse(strMaxValue);
-                double valMin = double.Parse(strMinValue);
+                double valMax = double.Parse(strMaxValue, CultureInfo.InvariantCulture);
+                double valMin = double.Parse(strMinValue, CultureInfo.InvariantCulture);
 
                 // Both ends are inclusive. With min 10 and max 60, 10 and 60 pass, 61 fails, and
                 // "abc" fails through the FormatException below.
