@@ -74,6 +74,23 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Compression_performance_shows_and_records_the_modules_failure_reason_in_the_last_field()
+        {
+            car.Dp(5);
+            var vm = new CompressionPerformanceViewModel { Module = car.Module.Object };
+            vm.ParseMessage("201§x§5".Split('§'));
+            Ui.Flag(() => vm.TestAcceptingInput = false);
+            Ui.Call(vm, "OnStart");
+            Ui.Flag(() => vm.StartTestEnabled = false);
+            Ui.Flag(() => vm.TestAcceptingInput = true);
+            vm.ParseMessage("217§Engine speed too low".Split('§'));
+            Ui.Call(vm, "OnQuit");
+
+            Assert.Equal("Engine speed too low", vm.ProgressText);
+            Assert.Contains("Engine speed too low", ((VehicleHistoryTestResult)Ui.History.Last("AddTestResult")[0]).ResultDescription);
+        }
+
+        [Fact]
         public void Wheel_sequence_numbers_the_wheels_in_the_order_they_start_turning()
         {
             var vm = new WheelSequenceViewModel { Module = car.Module.Object };

@@ -331,10 +331,9 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
             string error = Base.Properties.Resources.TestFailed;
 
-            // A custom error is taken only when at least two fields remain. For example, at index
-            // 1 in a 3-field message fields[1] is used, while in a 2-field message the TestFailed
-            // text is kept and the field is left for the loop.
-            if (index < substring.Length - 1)
+            // A custom error is taken when a non-empty field remains, also as the last field. For
+            // example, "207§reason" shows "reason", while "207§" keeps the TestFailed text.
+            if (index < substring.Length && !string.IsNullOrEmpty(substring[index]))
             {
                 error = substring[index++];
             }
