@@ -1296,11 +1296,12 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       }
 
       // A percent unit, or a value with a unit after a space, is treated as a number, and any
-      // value above 0 counts as open. Otherwise the text has to be OPEN or ON.
+      // value above 0 counts as open; text that is no number there (a two-word state) is not
+      // open. Otherwise the text has to be OPEN or ON.
       if(DefDosingValveCommandedPosition.Datapoint.Units == "%" || DefDosingValveCommandedPosition.ValueWithUnit.Contains(" "))
       {
         return DefDosingValveCommandedPosition.ValueWithUnit != "N/A" &&
-               double.Parse(DefDosingValveCommandedPosition.Datapoint.Value) > 0;
+               double.TryParse(DefDosingValveCommandedPosition.Datapoint.Value, out double position) && position > 0;
       }
 
       return DefDosingValveCommandedPosition.ValueWithUnit.ToUpper() == Generic.Properties.Resources.OpenUpperCase ||
