@@ -111,6 +111,27 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Procedural_test_aborted_then_closed_stores_its_result_once()
+        {
+            car.Dp(1);
+            car.Category(40, 41);
+            var vm = new ProceduralTestViewModel { Module = car.Module.Object };
+            vm.ParseMessage("201§x§1§40§17".Split('§'));
+            Ui.Call(vm, "SendProceduralTestStartCommand");
+            Ui.Flag(() => vm.TestAcceptingInput = true);
+            Ui.Flag(() => vm.StartTestEnabled = true);
+            Ui.Flag(() => vm.StartTestVisible = true);
+            vm.ParseMessage("217§x§0§Step failed".Split('§'));
+            Ui.Flag(() => vm.TestAcceptingInput = false);
+
+            vm.AbortTestCommand.Execute(null);
+            vm.Cleanup();
+
+            var saved = Assert.Single(Ui.History.Calls, c => c.Name == "AddTestResult");
+            Assert.Contains("Step failed", ((VehicleHistoryTestResult)saved.Args[0]).ResultDescription);
+        }
+
+        [Fact]
         public void Progress_bar_test_shows_its_progress_and_logs_its_category()
         {
             car.Dp(1);

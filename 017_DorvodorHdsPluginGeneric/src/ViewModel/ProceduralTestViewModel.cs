@@ -195,8 +195,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
 
         public override void Cleanup()
         {
-            // A result exists only once a start command has been sent. Closing the screen mid-test
-            // still saves it, with the recording when one is running.
+            // A result exists only from a start command until it is saved. Closing the screen
+            // mid-test still saves it, with the recording when one is running.
             if (testResult != null)
             {
                 if (includeRecordingInTestResult && recordingService.IsRecording)
@@ -316,8 +316,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         {
             Module.SendMessageResponse(0,
                                        $"{(int)TestCommand.ProceduralTestStart:d}§{0:d}");
-            // One result object is created per screen and reused across restarts. Its description
-            // is replaced on each save.
+            // A result object is created on the first start after each save, so a saved result
+            // is never stored again.
             if (testResult == null)
             {
                 testResult = new VehicleHistoryTestResult(Datapoint.LongDescription, null);
@@ -854,9 +854,10 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
                 }
                 var service = CommonServiceLocator.ServiceLocator.Current.GetInstance<IVehicleHistoryStorage>();
                 service.AddTestResult(testResult);
-                // The description is cleared after every save, so each saved result holds only the
-                // text gathered since the previous one.
+                // The description and the result are cleared after every save, so each saved result
+                // holds only the text gathered since the previous one and is stored once.
                 testResultsDescription = String.Empty;
+                testResult = null;
             }
         }
     }
