@@ -132,6 +132,29 @@ namespace Dorvodor.Hds.Plugin.Generic.Tests
         }
 
         [Fact]
+        public void Visual_dpf_regeneration_shows_the_def_spray_only_for_dosing_readings_of_every_def_signal()
+        {
+            var vm = new VisualDpfRegenerationViewModel { Module = car.Module.Object };
+            var pressure = car.Dp((uint)Xvds.Udi.DefPressure, "--", "psi");
+            var pump = car.Dp((uint)Xvds.Udi.DefPump1DutyCycle, "20", "%");
+            var valve = car.Dp((uint)Xvds.Udi.DefDosingValveCommandedPosition, "Open");
+            vm.DatapointsSubscribed.AddRange(new[] { pressure, pump, valve });
+            Ui.Call(vm, "SetupDatapointModels");
+            void Receive(Xvds.IXvdsDatapoint dp, string value)
+            {
+                car.Set(dp.Id, value);
+                Ui.Call(vm, "Module_DatapointReceived", car.Module.Object, new Xvds.DatapointReceivedEventArgs(dp));
+            }
+
+            Receive(pump, "25");
+            Assert.False(vm.ShowDefSprayImage);
+            Receive(pressure, "50");
+            Assert.True(vm.ShowDefSprayImage);
+            Receive(valve, "Not Open");
+            Assert.False(vm.ShowDefSprayImage);
+        }
+
+        [Fact]
         public void Progress_bar_test_shows_its_progress_and_logs_its_category()
         {
             car.Dp(1);

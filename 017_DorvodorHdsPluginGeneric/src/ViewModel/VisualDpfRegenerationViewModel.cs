@@ -1273,7 +1273,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
     /// <summary>
     /// Placeholder "--" values are skipped so the current image state stays as it is. The spray
     /// shows only when every DEF signal that is present indicates dosing, and a signal that is
-    /// missing counts as satisfied.
+    /// missing counts as satisfied; another signal still holding "--" counts as not dosing.
     /// </summary>
     private void CheckIfDefSprayCanBeDisplayed(DatapointModel datapoint)
     {
@@ -1316,8 +1316,8 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
       }
 
       // The 45 limit is compared against the English-unit value, so it does not depend on which
-      // units the user has chosen.
-      if(DefPressure != null && DefPressure.Datapoint.Value != "N/A" && double.Parse(DefPressure.Datapoint.EnglishValue) > 45.0)
+      // units the user has chosen. A value that is no number yet ("--") is not in range.
+      if(DefPressure != null && DefPressure.Datapoint.Value != "N/A" && double.TryParse(DefPressure.Datapoint.EnglishValue, out double pressure) && pressure > 45.0)
       {
         return true;
       }
@@ -1337,7 +1337,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         // An N/A reading from a percent-based dosing state counts as dosing, while for the duty
         // cycle and the pressure N/A counts as not dosing.
         return DefDosingUnitState.Datapoint.Value == "N/A" ||
-               double.Parse(DefDosingUnitState.Datapoint.Value) > 0;
+               double.TryParse(DefDosingUnitState.Datapoint.Value, out double state) && state > 0;
       }
 
       return DefDosingUnitState.ValueWithUnit.ToLower() == Generic.Properties.Resources.DosingLowerCase;
@@ -1350,7 +1350,7 @@ namespace Dorvodor.Hds.Plugin.Generic.ViewModel
         return true;
       }
 
-      if(DefPump1DutyCycle != null && DefPump1DutyCycle.Datapoint.Value != "N/A" && double.Parse(DefPump1DutyCycle.Datapoint.Value) > 0.0)
+      if(DefPump1DutyCycle != null && DefPump1DutyCycle.Datapoint.Value != "N/A" && double.TryParse(DefPump1DutyCycle.Datapoint.Value, out double dutyCycle) && dutyCycle > 0.0)
       {
         return true;
       }
