@@ -293,7 +293,9 @@ namespace Dorvodor.Xvds.Tests
             client.LogSettings.LogFaultCodePayload = false;
             Assert.Equal(0, client.Api.WI_StopSingleFileLogging());
 
-            Assert.Contains("Fault code 110000 (group 7001, key 1) received", File.ReadAllText(engineLog));
+            string log = File.ReadAllText(engineLog);
+            Assert.Contains("Fault code 110000 (group 7001, key 1) received", log);
+            Assert.Contains("Fault code 110000 (group 7001, key 1) active", log); // the first payload of an active code
             string[] datapoints = File.ReadAllLines(Path.Combine(folder, "Engine #1_DatapointOutput.tab"));
             Assert.StartsWith("PID\t", datapoints[0]);
             Assert.StartsWith("54\t", datapoints[1]);

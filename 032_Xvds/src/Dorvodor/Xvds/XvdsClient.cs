@@ -810,9 +810,12 @@ namespace Dorvodor.Xvds
                 }
             }
 
+            // RawData is assigned before IsActive and the Updated flags are read below, so those
+            // checks see this payload.
+            faultCode.RawData = faultByteData;
+
             // Index -1 means the code was not yet in the module's list. Only then do the
-            // "received" and, if active, "active" notifications fire. They fire before RawData is
-            // set for this update.
+            // "received" and, if active, "active" notifications fire.
             if (index == -1)
             {
                 faultCode.onFaultCodeReceived();
@@ -821,10 +824,6 @@ namespace Dorvodor.Xvds
                     faultCode.onFaultCodeActive();
                 }
             }
-
-            // RawData is assigned before IsActive and the Updated flags are read below, so those
-            // checks see this payload.
-            faultCode.RawData = faultByteData;
 
             if (faultCode.IsActive)
             {
