@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -210,6 +211,23 @@ namespace Dorvodor.Xvds.Tests
 
             Assert.Equal(XvdsResult.ErrorCancel, module.RunVehicleAppCommand(VehicleAppCommand.RunProcedureByVdsid, new StringBuilder("202", 16), ref ok));
             Assert.False(ok);
+        }
+
+        [Fact]
+        public void ShorterDataInputReplyEndsTheEngineBuffer()
+        {
+            client.GenericDataInputMessageReceived += (s, e) => { e.ResponseMessage = "Pat"; e.Result = 1; };
+            IntPtr buffer = Marshal.StringToHGlobalAnsi("Technician"); // the engine's text in its buffer
+            try
+            {
+                int result = 0;
+                client.CallbackGenericDataInputMessageReceived("Technician name", 1, 1, ref result, buffer, 10, '\0');
+                Assert.Equal("Pat", Marshal.PtrToStringAnsi(buffer));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
         }
 
         [Fact]

@@ -936,13 +936,17 @@ namespace Dorvodor.Xvds
             // Handlers answer through the event args. Result and ResponseMessage are written back
             // to native memory only after every subscriber has run.
             result = e.Result;
-            // The response goes back as ASCII, capped at bufferSize bytes. No terminating zero is
-            // appended, so a shorter reply leaves the rest of the earlier buffer contents in
-            // place. For example, a 10-byte reply with bufferSize 8 copies 8 bytes, and a 3-byte
-            // reply copies 3.
+            // The response goes back as ASCII, capped at bufferSize bytes, with a terminating zero
+            // where it fits, so a shorter reply ends there and none of the earlier buffer contents
+            // remain. For example, a 10-byte reply with bufferSize 8 copies 8 bytes, and a 3-byte
+            // reply copies 3 and a zero.
             var responseMessageBytes = Encoding.ASCII.GetBytes(e.ResponseMessage);
             int maxLen = (responseMessageBytes.Length > bufferSize) ? bufferSize : responseMessageBytes.Length;
             Marshal.Copy(responseMessageBytes, 0, responseMessagePtr, maxLen);
+            if (maxLen < bufferSize)
+            {
+                Marshal.WriteByte(responseMessagePtr, maxLen, 0);
+            }
         }
 
         public void CallbackGenericMessageReceived(string message, int buttonReason, int iconReason, ref int result)
