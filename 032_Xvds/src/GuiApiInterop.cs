@@ -55,10 +55,10 @@ internal static class GuiApiInterop
 
     /// <summary>
     /// With CharSet.Unicode the StringBuilder travels as UTF-16, so its Capacity must be at least
-    /// the size passed in lEcuNameBufferSize. A C# long is 64 bits and is passed as such.
+    /// the size passed in lEcuNameBufferSize. The native long is 32 bits, so it is passed as an int.
     /// </summary>
     [DllImport(XVDS_DLL, CharSet=CharSet.Unicode, CallingConvention=CallingConvention.Cdecl)]
-    public static extern Int16 WI_AutoIDGetEcuName (Int16 wModuleID, int uAddress, bool bUseVIN, StringBuilder pcEcuName, long lEcuNameBufferSize);
+    public static extern Int16 WI_AutoIDGetEcuName (Int16 wModuleID, int uAddress, bool bUseVIN, StringBuilder pcEcuName, int lEcuNameBufferSize);
 
     /// <summary>
     /// wBufferSize must not exceed the StringBuilder Capacity. bIsStarVinInUse is a plain bool and

@@ -14,7 +14,7 @@ namespace Dorvodor.Xvds
 
     public short WI_AutoIDGetEcuName(short protocol, int ecuId, bool getShortVersion, StringBuilder appDescription, long symbolicNameLength)
     {
-      return XvdsApiWin.WI_AutoIDGetEcuName(protocol, ecuId, getShortVersion, appDescription, symbolicNameLength);
+      return XvdsApiWin.WI_AutoIDGetEcuName(protocol, ecuId, getShortVersion, appDescription, (int)symbolicNameLength);
     }
 
     public short WI_AutoIDGetSecondaryModulesForModuleID(short ModuleID, AutoIdItem[] AutoIdItems, ref short AutoIdItemsLength)

@@ -23,7 +23,7 @@ namespace Dorvodor.Xvds
 		public static extern short WI_AutoIDGetSecondaryModulesForModuleID(short ModuleID, byte[] AutoIdItems, ref short AutoIdItemsLength);
 
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
-		public static extern short WI_AutoIDGetEcuName(short protocol, int ecuId, bool getShortVersion, StringBuilder appDescription, long symbolicNameLength);
+		public static extern short WI_AutoIDGetEcuName(short protocol, int ecuId, bool getShortVersion, StringBuilder appDescription, int symbolicNameLength);
 
 		[DllImport(DllName, CharSet = CharSet.Unicode)]
 		public static extern short WI_AutoIDGetVehicleVinInfo(StringBuilder vin, short vinBufferLength, ref bool isValid);
