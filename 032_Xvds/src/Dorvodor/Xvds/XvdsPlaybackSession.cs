@@ -22,6 +22,9 @@ namespace Dorvodor.Xvds
 
         List<XvdsPlaybackModule> playbackModules;
 
+        // The modules this session added to the client table, the only ones its Unload removes.
+        List<XvdsModule> openedModules = new List<XvdsModule>();
+
         /// <summary>
         /// Held in a field so the delegate handed to native code in Load stays reachable and is not
         /// collected while the native side can still call it. Held per session, so Load hands
@@ -225,6 +228,7 @@ namespace Dorvodor.Xvds
                     lock (client.moduleTable)
                     {
                         client.moduleTable.Add(module.Handle, module);
+                        openedModules.Add(module);
                         module.OnPlaybackModuleOpening();
                     }
                     module.OnAfterOpenModule();
@@ -260,15 +264,16 @@ namespace Dorvodor.Xvds
             }
             lock (client.moduleTable)
             {
-                // Removes every module ID this session lists, including modules that another
-                // session registered first.
-                foreach (XvdsPlaybackModule playbackModule in playbackModules)
+                // Removes only the modules this session added, so a module that another session
+                // registered first stays in the table.
+                foreach (XvdsModule openedModule in openedModules)
                 {
-                    if (client.moduleTable.ContainsKey(playbackModule.Handle))
+                    if (client.moduleTable.TryGetValue(openedModule.Handle, out IXvdsModule registered) && registered == openedModule)
                     {
-                        client.moduleTable.Remove(playbackModule.Handle);
+                        client.moduleTable.Remove(openedModule.Handle);
                     }
                 }
+                openedModules.Clear();
             }
             playbackLanguage = null;
             recordingPath = null;
