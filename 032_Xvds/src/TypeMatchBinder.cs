@@ -137,7 +137,7 @@ internal sealed class TypeMatchBinder : System.Reflection.Binder
         for (int i = 0; i < match.Length; i++)
         {
             System.Reflection.PropertyInfo property = match[i];
-            bool matches = property.PropertyType.Equals(returnType) && TypeMatchBinder.ParametersMatch(property.GetIndexParameters(), indexes);
+            bool matches = (returnType == null || property.PropertyType.Equals(returnType)) && TypeMatchBinder.ParametersMatch(property.GetIndexParameters(), indexes);
             if (matches)
             {
                 return property;
