@@ -3,8 +3,8 @@
  * reads a country, a manufacturer name and a model year from fixed positions using static lookup
  * tables. Text given to the constructor, to the VinString setter or to ConvertVin goes through
  * CalculateVinCheckDigit, which trims it and upper-cases it. When that text is 17 characters long
- * and its ninth character is not a digit, it also rewrites that character. The constructors then
- * store CheckIsValid's verdict in CheckStatus. Both the correction and the validation build the
+ * and its ninth character is not a digit, it also rewrites that character. The constructors and
+ * the VinString setter then store CheckIsValid's verdict in CheckStatus. Both the correction and the validation build the
  * checksum the same way: ConvertVinCharsTo, then AddWeightsToVinPositions, then
  * GetCheckDigitFromWeighedValues. The tables are read-only after type initialization, and the
  * instance methods only forward the stored string to their static counterparts.
@@ -212,7 +212,7 @@ namespace Dorvodor.Vehicle
             // Status is judged on the stored, already corrected string. A wrong X or letter in the
             // check position is replaced first and so does not produce InvalidCheckDigit. A wrong
             // digit there still does, because the correction leaves digits alone. CheckStatus is
-            // set only in the two constructors.
+            // set here and in the other constructor and the VinString setter.
             this.CheckStatus = CheckIsValid(this.vinString);
         }
 
@@ -231,8 +231,8 @@ namespace Dorvodor.Vehicle
         /// <returns>True if the CheckStatus is Valid; otherwise, false.</returns>
         public bool IsValid
         {
-            // Reads the status saved at construction. Assigning VinString later does not update
-            // CheckStatus, so call CheckIsValid() to judge the current value.
+            // Reads the status saved when the VIN was last given, by the constructor or the
+            // VinString setter.
             get {return this.CheckStatus == VinCheckStatus.Valid;}
         }
 
@@ -244,8 +244,8 @@ namespace Dorvodor.Vehicle
             get { return this.vinString; }
             // Applies the same correction as the constructor: the stored string is trimmed,
             // upper-cased and may have its ninth character rewritten, and null becomes an empty
-            // string. CheckStatus is left as it was.
-            set { this.vinString = Vin.CalculateVinCheckDigit(value); }
+            // string. CheckStatus is judged again on the stored string.
+            set { this.vinString = Vin.CalculateVinCheckDigit(value); this.CheckStatus = CheckIsValid(this.vinString); }
         }
 
         /// <summary>
@@ -503,8 +503,8 @@ namespace Dorvodor.Vehicle
         /// <returns><see cref="VinCheckStatus">Returns the VinCheckStatus of the given Vin object</see></returns>
         public VinCheckStatus CheckIsValid()
         {
-            // Re-evaluates the current VinString, unlike IsValid, which reads the status stored at
-            // construction.
+            // Re-evaluates the current VinString, unlike IsValid, which reads the status stored
+            // when the VIN was given.
             return CheckIsValid(this.VinString);
         }
 

@@ -21,6 +21,15 @@ namespace Dorvodor.Vehicle.Tests
         }
 
         [Fact]
+        public void AnotherVinSetOnAVinIsJudgedAnew()
+        {
+            var vin = new Vin("1M8GDM9AXKP042788") { VinString = "1M8GDM9A1KP042788" };
+            Assert.Equal(VinCheckStatus.InvalidCheckDigit, vin.CheckStatus);
+            vin.VinString = "1M8GDM9AAKP042788";
+            Assert.True(vin.IsValid);
+        }
+
+        [Fact]
         public void LowerCaseAndPaddedVinsGetTheRightCheckDigit()
         {
             Assert.Equal("1M8GDM9AXKP042788", Vin.ConvertVin("1m8gdm9aakp042788"));
