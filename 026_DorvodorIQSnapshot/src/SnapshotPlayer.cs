@@ -95,6 +95,8 @@ namespace Dorvodor.IQ.Snapshot
                 this.timer.Change(Timeout.Infinite, Timeout.Infinite);
                 this.previousTimestamp = value;
                 this.AdjustIndicesToNewCurrentTime();
+                if (this.PlaybackState == SnapshotPlayerState.Playing) // a seek while playing goes on from the new time
+                    this.RestartTimer();
             }
         }
 

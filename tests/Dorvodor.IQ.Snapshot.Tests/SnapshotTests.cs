@@ -224,6 +224,32 @@ public class SnapshotTests
     }
 
     [Fact]
+    public void SeekingWhilePlayingGoesOnFromTheNewTime()
+    {
+        string path = NewFile();
+        using (var recorder = NewRecorder(path))
+        {
+            recorder.Start();
+            foreach (int t in new[] { 0, 1000, 1050 })
+            {
+                recorder.RecordParameter(Speed(t, "600"));
+            }
+        }
+        var events = new List<int>();
+        using (var player = new SnapshotPlayer(path))
+        {
+            var done = new ManualResetEventSlim();
+            player.SnapshotParameterReceived += (s, e) => events.Add(e.Parameter.Timestamp);
+            player.PlaybackStateChanged += (s, e) => { if (player.PlaybackState == SnapshotPlayerState.Stopped) done.Set(); };
+            player.Start();
+            Assert.True(SpinWait.SpinUntil(() => player.CurrentTimestamp == 1000, 5000));
+            player.CurrentTimestamp = 1020;
+            Assert.True(done.Wait(5000));
+        }
+        Assert.Equal(new[] { 0, 1050 }, events);
+    }
+
+    [Fact]
     public void DamagedFileRaisesSnapshotException()
     {
         string path = NewFile();
