@@ -165,7 +165,7 @@ internal sealed class SignatureBinder : System.Reflection.Binder {
         candidates = match;
         for (index = 0; (index < candidates.Length); index += 1) {
             property = candidates[index];
-            equalsReturnType = property.PropertyType.Equals(returnType);
+            equalsReturnType = (returnType == null) || property.PropertyType.Equals(returnType);
             if (equalsReturnType) {
                 bool equalsLength = ParametersMatch(property.GetIndexParameters(), indexes);
                 if ((equalsLength)) {

@@ -130,7 +130,7 @@ internal sealed class ReflectionBinder : Binder
 	{
 		foreach (PropertyInfo property in match)
 		{
-			if (property.PropertyType.Equals(returnType) && ParametersMatch(property.GetIndexParameters(), indexes))
+			if ((returnType == null || property.PropertyType.Equals(returnType)) && ParametersMatch(property.GetIndexParameters(), indexes))
 			{
 				return property;
 			}
