@@ -30,7 +30,7 @@ internal sealed class MemberBinder : Binder
 		for (int i = 0; i < fields.Length; i++)
 		{
 			FieldInfo field = fields[i];
-			if (field.GetType().Equals(value.GetType()))
+			if ((value == null) ? !field.FieldType.IsValueType : field.FieldType.Equals(value.GetType()))
 			{
 				return field;
 			}
@@ -48,6 +48,17 @@ internal sealed class MemberBinder : Binder
 			if (hasGenericArguments != method.IsGenericMethodDefinition)
 			{
 				continue;
+			}
+			if (hasGenericArguments)
+			{
+				try
+				{
+					method = ((MethodInfo)method).MakeGenericMethod(genericArguments);
+				}
+				catch (Exception)
+				{
+					continue;
+				}
 			}
 			ParameterInfo[] parameters = method.GetParameters();
 			if (MatchesArguments(parameters, args))
@@ -126,7 +137,7 @@ internal sealed class MemberBinder : Binder
 		for (int i = 0; i < properties.Length; i++)
 		{
 			PropertyInfo property = properties[i];
-			if (property.GetType().Equals(returnType) && MatchesTypes(property.GetIndexParameters(), indexes))
+			if ((returnType == null || property.PropertyType.Equals(returnType)) && MatchesTypes(property.GetIndexParameters(), indexes))
 			{
 				return property;
 			}
@@ -142,7 +153,7 @@ internal sealed class MemberBinder : Binder
 		}
 		for (int i = 0; i < parameters.Length; i++)
 		{
-			if (!parameters[i].ParameterType.Equals(args[i].GetType()))
+			if ((args[i] == null) ? parameters[i].ParameterType.IsValueType : !parameters[i].ParameterType.Equals(args[i].GetType()))
 			{
 				return false;
 			}
