@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Dorvodor.Hds.Plugin.Base.ViewModel;
 using Dorvodor.Hds.Plugin.Dalnemex.Entities;
 using Dorvodor.Hds.Plugin.Dalnemex.Model;
@@ -66,6 +68,31 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Tests
             Assert.Equal("5", vm.GetType().GetProperty("NumericValue").GetValue(vm));
             Assert.Equal(new uint[] { 111 }, vm.ParameterList.Datapoints.Select(dp => dp.Datapoint.Id));
             Assert.Equal(new uint[] { 111, 110 }, module.Subscribed.Select(dp => dp.Id));
+        }
+
+        [Fact]
+        public void Countdown_that_runs_out_stops_the_actuator_and_lets_the_next_press_start_again()
+        {
+            var module = new CategoryModule { Categories = { [7] = new uint[] { 130, 131 } } };
+            var model = new DalnemexTestModel();
+            model.ParseFromStartMessage(module, Message(
+                "201§254§100§2§110§1§120§1§50§1§111§1§112§0§0§2§Manual end: hold the button§2§1§9§True§1§30§True§0§15§5§Delay§Wait§Seconds§7"));
+            // Its constructor can't run under Mono (above): the screen is taken as Start left it, the 90 s countdown running.
+            var type = typeof(Resources).Assembly.GetType("Dorvodor.Hds.Plugin.Dalnemex.ViewModel.SelectionViewModel");
+            var vm = (PluginViewModelBase)FormatterServices.GetUninitializedObject(type);
+            void Set(Type owner, string field, object value) => owner.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(vm, value);
+            Set(typeof(PluginViewModelBase), "module", module);
+            Set(typeof(PluginViewModelBase), "quitTestEnabled", true);
+            Set(type, "dalnemexTestData", model);
+            Set(type, "runningTest", true);
+            Set(type, "testStatus", Enum.Parse(type.GetField("testStatus", BindingFlags.NonPublic | BindingFlags.Instance).FieldType, "Standard"));
+            Set(type, "testStartTime", DateTime.Now.AddSeconds(-91));
+            vm.StartText = Base.Properties.Resources.Stop;
+
+            type.GetMethod("UpdateTestTimer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(vm, new object[] { null });
+
+            Assert.Equal("215§", module.Replies.Single());
+            Assert.Equal(Base.Properties.Resources.Start, vm.StartText);
         }
     }
 }

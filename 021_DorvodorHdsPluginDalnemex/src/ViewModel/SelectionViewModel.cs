@@ -56,8 +56,8 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
         private bool numericEnabled;
         private EnumItem selectedCycle;
         /// <summary>
-        /// True from the moment the start command is sent until Stop is pressed; datapoint updates
-        /// and failure messages are ignored while it is false.
+        /// True from the moment the start command is sent until Stop is pressed or a countdown runs
+        /// out; datapoint updates and failure messages are ignored while it is false.
         /// </summary>
         private bool runningTest;
         /// <summary>
@@ -853,9 +853,11 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.ViewModel
             else
             {
                 TimeRemaining = Properties.Resources.ZeroTime;
-                // Sends the stop command to the host, then marks the test complete and unlocks the
-                // inputs with the selection prompt.
+                // Sends the stop command to the host, ends the run so the button starts again, then
+                // marks the test complete and unlocks the inputs with the selection prompt.
                 StopTest();
+                runningTest = false;
+                StartText = Base.Properties.Resources.Start;
                 ChangeTestStatusAndUpdateView(DalnemexTestStatus.Complete);
                 UpdateView(true, true);
                 resetTimer = false;
