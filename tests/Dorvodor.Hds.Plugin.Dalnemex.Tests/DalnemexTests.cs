@@ -23,13 +23,20 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Tests
 
         static string[] Message(string text) => text.Split('§');
 
+        // A two-step test with a 1:30 countdown and a 0-15 s delay, its selections from category 7.
+        static DalnemexTestModel CountdownTest(CategoryModule module)
+        {
+            var model = new DalnemexTestModel();
+            model.ParseFromStartMessage(module, Message(
+                "201§254§100§2§110§1§120§1§50§1§111§1§112§0§0§2§Manual end: hold the button§2§1§9§True§1§30§True§0§15§5§Delay§Wait§Seconds§7"));
+            return model;
+        }
+
         [Fact]
         public void Test_model_reads_steps_warnings_timing_and_selections_from_the_start_message_and_walks_the_steps()
         {
             var module = new CategoryModule { Categories = { [7] = new uint[] { 130, 131 } } };
-            var model = new DalnemexTestModel();
-            model.ParseFromStartMessage(module, Message(
-                "201§254§100§2§110§1§120§1§50§1§111§1§112§0§0§2§Manual end: hold the button§2§1§9§True§1§30§True§0§15§5§Delay§Wait§Seconds§7"));
+            var model = CountdownTest(module);
 
             Assert.Equal(254, model.ScreenId);
             Assert.Equal(120u, model.Step.PreconditionValues.Single().Datapoint.Id);
@@ -74,9 +81,7 @@ namespace Dorvodor.Hds.Plugin.Dalnemex.Tests
         public void Countdown_that_runs_out_stops_the_actuator_and_lets_the_next_press_start_again()
         {
             var module = new CategoryModule { Categories = { [7] = new uint[] { 130, 131 } } };
-            var model = new DalnemexTestModel();
-            model.ParseFromStartMessage(module, Message(
-                "201§254§100§2§110§1§120§1§50§1§111§1§112§0§0§2§Manual end: hold the button§2§1§9§True§1§30§True§0§15§5§Delay§Wait§Seconds§7"));
+            var model = CountdownTest(module);
             // Its constructor can't run under Mono (above): the screen is taken as Start left it, the 90 s countdown running.
             var type = typeof(Resources).Assembly.GetType("Dorvodor.Hds.Plugin.Dalnemex.ViewModel.SelectionViewModel");
             var vm = (PluginViewModelBase)FormatterServices.GetUninitializedObject(type);
